@@ -1,0 +1,20 @@
+using UnityEngine;
+
+// 动作名字对应后缀
+public enum EAnimNameType
+{
+    eLeft = 0,
+    eRight,
+}
+
+// 动作名字对应播放事件
+public enum EAnimEventID
+{
+    /// <summary>
+    /// Values count up from zero in order; inserting one shifts the rest.
+    /// </summary>
+    ePlayAnim = 0,
+    ePlayEffect,
+    eDestroyRole,
+    eLoadPrefab,
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using Welvavex.Logic.CoDef;
+using Welvavex.Base.Event;
+using Welvavex.Base.Db;
+using Welvavex.Logic.Event;
+using Welvavex.Logic.ResDef;
+
+public class CameraPlayAnimCommon : CameraAnimTrigger
+{
+    public override void BeginCameraAnim(GameObject camRoot, string animName)
+    {
+        // Does nothing when there is no legacy Animation component.
+        if (null == animation)
+        {
+            return;
+        }
+
+        animation.Play(animName);
+    }
+}

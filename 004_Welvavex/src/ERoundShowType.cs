@@ -1,0 +1,24 @@
+/* 
+    EBuffParentType.cs - BuffManager.cs 中的mount
+ */
+public enum EBuffParentType
+{
+    /// <summary>
+    /// eWorld is zero, so it is the default mount.
+    /// </summary>
+    eWorld = 0,
+    eRootEffect, //  SceneEffectRecord.cs - eSceneEffectType - _recRootEffectGo
+    eFromCode
+}
+
+/* 
+   EBufferActionType.cs
+*/
+public enum EBufferActionType
+{
+    eNone = 0,
+    eShow,
+    eHide,
+    eMoveToLeft,
+    eMoveToRight,
+}

@@ -1,0 +1,16 @@
+public enum EBtnPosType
+{
+    eOdd = 0,
+    eEven
+}
+
+public enum EOtherGoType
+{
+    /// <summary>
+    /// Values are explicit: player kinds are even, enemy kinds odd.
+    /// </summary>
+    ePlayerArmy = 0,
+    eEnemyArmy = 1,
+    ePlayerHero = 2,
+    eEnemyHero = 3
+}

@@ -1,0 +1,69 @@
+using Welvavex.Base.Time;
+using UnityEngine;
+
+public class QuickCallAnim : MonoBehaviour 
+{
+	public delegate void QuickCallEvent();
+
+	public delegate void QuickCallEventNo(int index);
+
+	public delegate void QuickTweenEvent();
+
+	public QuickCallAnim.QuickCallEvent pQuickCallEvent;
+
+	public QuickCallAnim.QuickCallEventNo pQuickCallEventNo;
+
+	public QuickCallAnim.QuickTweenEvent pQuickTweenEvent;
+
+	private TweenPosition tweenpos;
+
+	private int i;
+
+	private void Start()
+	{
+	}
+
+	public void CallNoDelay(int index)
+	{
+		if (this.pQuickCallEventNo != null)
+		{
+			this.pQuickCallEventNo(index);
+		}
+	}
+
+	public void CallAnimEvent()
+	{
+		// The timer's id is kept in i so CallAnim can remove it after the callback.
+		Welvavex.Base.Time.TimerFactory.GetInstance().CreateAndStart(50, new Welvavex.Base.Util.Void_Void(this.CallAnim), out this.i, false, true, true);
+	}
+
+	public void CallAnim()
+	{
+		if (this.pQuickCallEvent != null)
+		{
+			this.pQuickCallEvent();
+			// Removal happens only when a callback ran; with none set, the timer stays registered.
+			Welvavex.Base.Time.TimerFactory.GetInstance().Remove(this.i);
+		}
+	}
+
+	public void CallTweenEvent()
+	{
+		if (this.pQuickTweenEvent != null)
+		{
+			this.pQuickTweenEvent();
+		}
+	}
+
+	public void TweenBegin(float tweenHigt, float delayTime = 0f)
+	{
+		// Fetched before Begin, so the object must already carry a TweenPosition.
+		this.tweenpos = base.gameObject.transform.GetComponent<TweenPosition>();
+		// x and z go to zero and y rises by tweenHigt: y 10 with tweenHigt 5 tweens to (0, 15, 0).
+		Vector3 to = new Vector3(0f, base.gameObject.transform.localPosition.y + tweenHigt, 0f);
+		TweenPosition.Begin(base.gameObject, delayTime, to);
+		this.tweenpos.eventReceiver = base.gameObject;
+		// NGUI sends this message to eventReceiver when the tween ends, invoking pQuickTweenEvent.
+		this.tweenpos.callWhenFinished = "CallTweenEvent";
+	}
+}

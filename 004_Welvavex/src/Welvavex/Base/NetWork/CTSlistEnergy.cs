@@ -1,0 +1,24 @@
+using SimpleJson;
+
+namespace Welvavex.Base.NetWork
+{
+	/// <summary>
+	/// Lists received friend energy; no fields, so the payload is always empty.
+	/// </summary>
+	public class CTSlistEnergy:CTSObject
+	{
+		//no param
+		public CTSlistEnergy():base("backend.friendHandler.listEnergy"){
+			
+			
+		}
+		
+		override public JsonObject DeserializeObject(){
+			JsonObject data=new JsonObject();
+			
+			return data;
+		}
+		
+		
+	}
+}

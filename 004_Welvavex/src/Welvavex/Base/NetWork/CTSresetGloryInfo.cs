@@ -1,0 +1,24 @@
+using SimpleJson;
+
+namespace Welvavex.Base.NetWork
+{
+	/// <summary>
+	/// Resets glory progress; no fields, so the payload is always empty.
+	/// </summary>
+	public class CTSresetGloryInfo:CTSObject
+	{
+		//no param
+		public CTSresetGloryInfo():base("backend.gloryHandler.resetGloryInfo"){
+			
+			
+		}
+		
+		override public JsonObject DeserializeObject(){
+			JsonObject data=new JsonObject();
+			
+			return data;
+		}
+		
+		
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace Welvavex.Base.NetWork
+{
+    /// <summary>
+    /// Holds a message and its callback as plain objects; readers must cast both back.
+    /// </summary>
+    public class CachedMsgData
+    {
+        public System.Object msgObj;
+        public System.Object cb;
+        public CachedMsgData (System.Object aMsg, System.Object aCb)
+	    {
+            msgObj = aMsg;
+            cb = aCb;
+	    }
+    }
+}

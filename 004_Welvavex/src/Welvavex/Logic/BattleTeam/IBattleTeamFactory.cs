@@ -1,0 +1,18 @@
+using Welvavex.Logic.BattleTeam.Mgr;
+
+using Welvavex.Logic.CoDef;
+
+namespace Welvavex.Logic.BattleTeam
+{
+	public class IBattleTeamFactory
+	{
+		/// <summary>
+		/// Returns the BattleTeamMgr singleton through the IBattleTeam interface.
+		/// </summary>
+		public static IBattleTeam GetInstance()
+		{
+			IBattleTeam btt = BattleTeamMgr.GetInstance();
+            return btt;
+		}
+	}
+}

@@ -1,0 +1,24 @@
+namespace Welvavex.Logic.NewbieGuide
+{
+    /// <summary>
+    /// Finishes at once; only base Enter and Exit run.
+    /// </summary>
+    public class Step_Skip : Step
+    {
+        public Step_Skip()
+        {
+
+        }
+
+        public override void Enter()
+        {
+            base.Enter();
+            Exit();
+        }
+
+        public override void Exit()
+        {
+            base.Exit();
+        }
+    }
+}

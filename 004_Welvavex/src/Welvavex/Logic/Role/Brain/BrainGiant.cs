@@ -1,0 +1,19 @@
+using Welvavex.Base.Util;
+using Welvavex.Logic.Battle;
+using Welvavex.Logic.Role.Brain.Imple;
+using Welvavex.Logic.Role.Brain.State;
+using Welvavex.Logic.Role.Brain.State.Action;
+using Welvavex.Logic.Role.CoDef;
+
+namespace Welvavex.Logic.Role.Brain
+{
+    /// <summary>
+    /// Giant brain, with no behaviour beyond BrainSoldierBase.
+    /// </summary>
+    public class BrainGiant : BrainSoldierBase
+    {
+        public BrainGiant()
+        {
+        }
+    }
+}

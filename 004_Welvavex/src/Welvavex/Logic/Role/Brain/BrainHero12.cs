@@ -1,0 +1,19 @@
+using Welvavex.Base.Util;
+using Welvavex.Logic.Battle;
+using Welvavex.Logic.Role.Brain.Imple;
+using Welvavex.Logic.Role.Brain.State;
+using Welvavex.Logic.Role.Brain.State.Action;
+using Welvavex.Logic.Role.CoDef;
+
+namespace Welvavex.Logic.Role.Brain
+{
+    /// <summary>
+    /// Hero brain inheriting BrainCH_C7, with no changes of its own.
+    /// </summary>
+    public class BrainHero12 : BrainCH_C7
+    {
+        public BrainHero12()
+        {
+        }
+    }
+}

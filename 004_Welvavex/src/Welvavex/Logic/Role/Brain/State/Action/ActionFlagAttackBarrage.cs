@@ -1,0 +1,67 @@
+using System;
+using Welvavex.Base.Util;
+using Welvavex.Logic.Role.Anim;
+using UnityEngine;
+
+using Welvavex.Base.Time;
+
+namespace Welvavex.Logic.Role.Brain.State.Action
+{
+    /// <summary>
+    /// One-shot step: dispatches the barrage command and completes on the next update; eRunning is
+    /// never entered.
+    /// </summary>
+    public class ActionFlagAttackBarrage : ActionBase
+    {
+        private BrainFlagBase brain;
+        public ActionFlagAttackBarrage()
+        {
+        }
+
+        public override void OnEnable(bool flag)
+        {
+            if (flag)
+            {
+                this.brain = (BrainFlagBase)roleCommonObj.brain;
+                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eReady;
+            }
+            else
+            {
+                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+            }
+
+            base.OnEnable(flag);
+
+        }
+
+
+        public override void Update()
+        {
+            if (roleCommonObj.roleMonoHandler.DebugID == RoleMonoHandler.MatchDebugID)
+            {
+                RoleMonoHandler.MatchDebugID = roleCommonObj.roleMonoHandler.DebugID;
+            }
+
+            switch (state)
+            {
+                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                    {
+                        brain.DispatchCmd("AttackBarrage", null);
+                        state = EActionState.eDone;
+                        break;
+                    }
+                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                    {
+                        break;
+                    }
+                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                    {
+                        InvokeActionCompleteHandler();
+                        break;
+                    }
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Welvavex.Base.Db.checkin_info;
+
+namespace Welvavex.Logic.UData
+{
+    public class DailyGift
+    {
+        public checkin_info_data data;
+        public bool gotit;
+    }
+}

@@ -1,0 +1,150 @@
+using System;
+
+
+using Welvavex.Base.UI;
+using UnityEngine;
+using Welvavex.Base.Res;
+using Welvavex.Base.SoundMgr;
+using Welvavex.Logic.UData;
+using SimpleJson;
+using Welvavex.Base.MLan;
+using Welvavex.Base.NetWork;
+namespace Welvavex.Logic.UI.Frame
+{
+    public class CallHeroCardFrame : GUIFrameDefaultImpl
+    {
+        private RoleData rd;
+        public Welvavex.Base.Util.Void_Void SucceedCb;
+        public int page = -1;
+
+        public CallHeroCardFrame(int id) : base(id)
+        {
+        }
+
+        public override void OnInitOnce()
+        {
+
+        }
+
+        public override void OnActive()
+        {
+            base.OnActive();
+            // The bindings are crossed: Cancel runs OnYes (summon) and Confirm runs OnNo (close).
+            // The same crossing must be undone in OnDeactive.
+            GUIEventMgr.funcs[TabEvents.bCancel] += OnYes;
+            GUIEventMgr.funcs[TabEvents.bConfirm] += OnNo;
+            Init();
+        }
+
+        
+        private void Init()
+        {
+            Welvavex.Base.Util.Logger.Assert(false, "Init : page : " + page.ToString());
+            // page must be set to a key of roleDatasDic before showing, or the lookup throws.
+            rd = LocalUserData.GetInstance().roleDatasDic[page];
+            int growStarGold = Formula_cs.GetGoldNeededForGrowStar(rd);
+            // Text 100832 takes the hero name and the gold cost for the summon.
+            GetRoot().transform.Find("Label_in")
+                .gameObject
+                .GetComponent<UILabel>()
+                .text = MLangMgr.Inst().GetTextById(100832, new string[] { MLangMgr.Inst().GetText(rd.roleHeroInfo.role_name), growStarGold.ToString() });
+        }
+        
+
+        public override void OnDeactive()
+        {
+            GUIEventMgr.funcs[TabEvents.bCancel] -= OnYes;
+            GUIEventMgr.funcs[TabEvents.bConfirm] -= OnNo;
+            base.OnDeactive();
+        }
+
+        public override void OnLoadAsset()
+        {
+            base.OnLoadAsset();
+
+            IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/Determine.prefab", this, "OnLoadFinished", true);
+
+        }
+
+        void OnLoadFinished(String name, AssetRef asset)
+        {
+            GameObject frame = UnityEngine.Object.Instantiate(asset.Asset, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as GameObject;
+
+            SetRoot(frame);
+        }
+
+
+        private void OnYes(GameObject go, UnityEngine.Object obj, string command)
+        {
+            // A hero already owned cannot be summoned again; the press is ignored.
+            if (rd.cardListData.has_card == (int)ECardConstData.eHas_Card)
+            {
+                return;
+            }
+
+            int cur_soul_num = rd.cardListData.soul_num;
+            int needSoulNumLevelUp = Formula_cs.SoulNeedForCall(rd);
+            if (cur_soul_num < needSoulNumLevelUp)
+            {
+                ErrorMessageBox.GetInstance().MsgBox(ELogicErrorCode.eNotEnoughCardSoulForEvolve);
+                return;
+            }
+
+            int curGold = LocalUserData.GetInstance().userListData.gold;
+            int curStarGold = Formula_cs.GetGoldNeededForGrowStar(rd);
+            if (curGold < curStarGold)
+            {
+                // Modals are closed before the gold purchase flow opens so it is not hidden behind
+                // this dialog.
+                GUIFrameMgrFactory.GetInstance().ReleaseAllModal();
+                UICommonUtil.OnBuyGoldByMode();
+                return;
+            }
+
+            // Shards are spent and the card is marked owned before the server replies, so a second
+            // press returns early at the ownership check. With 30 shards held and 20 needed, 10
+            // remain. Gold is not deducted here.
+            rd.cardListData.soul_num -= needSoulNumLevelUp;
+            rd.cardListData.has_card = (int)ECardConstData.eHas_Card;
+
+            CTSunite pak_req = new CTSunite();
+
+            pak_req.Target_id = rd.cardListData.id;
+
+     
+            // The screen block is lifted only on success; other reply codes leave it in place.
+            UIUtil.BlockScreenForWaiting(true);
+            SocketClient.ShareInstance().SendMsg(pak_req, (JsonObject resjd) => 
+            {
+                STCunite stc = new STCunite();
+                stc.Parse(resjd);
+
+                if (stc.code == ErrorCode.OK)
+                {
+                    UIUtil.BlockScreenForWaiting(false);
+                    GUIFrameMgrFactory.GetInstance().ReleaseAllModal();
+                    var noviceCardGetResult = GUIFrameMgrFactory.GetInstance().GetFrame((int)EModalID.eMID_NOVICE_CALL_CARD_RESULT) as NoviceTeachingCardFrame;
+                    noviceCardGetResult.rd = rd;
+                    noviceCardGetResult.is_show_mode = true;
+                    GUIFrameMgrFactory.GetInstance().ShowModal((int)EModalID.eMID_NOVICE_CALL_CARD_RESULT, true);
+
+                    // The callback runs once and is cleared, so a later summon does not run it
+                    // again unless it is set anew.
+                    if (null != SucceedCb)
+                    {
+                        SucceedCb();
+                        SucceedCb = null;
+                    }
+
+                }
+            });
+        }
+
+        private void OnNo(GameObject go, UnityEngine.Object obj, string command)
+        {
+
+            GUIFrameMgrFactory.GetInstance().ReleaseAllModal();
+        }
+
+    }
+}

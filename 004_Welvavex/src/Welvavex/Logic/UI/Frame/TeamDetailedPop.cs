@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using Welvavex.Base.DataReader;
+using Welvavex.Base.Db;
+using Welvavex.Base.NetWork;
+using Welvavex.Base.Res;
+using Welvavex.Base.UI;
+using Welvavex.Logic.UData;
+using UnityEngine;
+
+namespace Welvavex.Logic.UI.Frame
+{
+	public class TeamDetailedPop : GUIFrameDefaultImpl
+	{
+		private List<GameObject> lCards = new List<GameObject>();
+
+		public TeamDetailedPop(int id) : 
+			base(id)
+		{
+		}
+
+		public override void OnActive()
+		{
+			base.OnActive();
+			GUIEventMgr.funcs[633] += new GUIEventMgr.EventFunction(this.FormBack);
+			this.RefreshTeam();
+		}
+
+		public override void OnDeactive()
+		{
+			base.OnDeactive();
+			GUIEventMgr.funcs[633] -= new GUIEventMgr.EventFunction(this.FormBack);
+		}
+
+		/// <summary>
+		/// This closes frame 97, the same id RankFrame opens as a modal.
+		/// </summary>
+		public void FormBack(GameObject go, Object obj, string command)
+		{
+			GUIFrameMgrFactory.GetInstance().Deactive(97, true);
+		}
+
+		public override void OnLoadAsset()
+		{
+			base.OnLoadAsset();
+			IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/ArenaBattleList/ArenaPopupWindow.prefab", this, "OnLoadFinished", true);
+		}
+
+		public void OnLoadFinished(string name, AssetRef ass)
+		{
+			// The root is placed at Vector3.one, unlike the other frames, which use the zero
+			// vector.
+			GameObject root = UnityEngine.Object.Instantiate(ass.Asset, Vector3.one, Quaternion.identity) as GameObject;
+			base.SetRoot(root);
+		}
+
+		private Transform GetPath(string path)
+		{
+			return base.GetRoot().transform.FindChild(path);
+		}
+
+		/// <summary>
+		/// Everything here comes from rankInfo, which RankFrame sets before the popup opens.
+		/// </summary>
+		public void RefreshTeam()
+		{
+			this.GetPath("Title/lv_num").GetComponent<global::UILabel>().text = LocalUserData.GetInstance().rankInfo.level.ToString();
+			this.GetPath("Title/name").GetComponent<global::UILabel>().text = LocalUserData.GetInstance().rankInfo.playerName;
+			this.GetPath("Info/Pro1/pro").GetComponent<global::UILabel>().text = LocalUserData.GetInstance().rankInfo.rank;
+			this.GetPath("Info/Pro2/pro").GetComponent<global::UILabel>().text = LocalUserData.GetInstance().rankInfo.force;
+			this.GetPath("Icon").GetComponent<global::UITextureWrap>().textureFileName = UtilForFrame.GetRoleHeadIconByBasicAvatar(UData.Formula_cs.GetRoleInfo(UData.Formula_cs.GetAllCardsInfoById(LocalUserData.GetInstance().rankInfo.show_card_id).hero_id).icon_name, UtilForFrame.EHeadIconSize.eLarge);
+			this.ShowArenaHeadportrait(LocalUserData.GetInstance().rankInfo);
+		}
+
+		/// <summary>
+		/// pArena is used only for the form count; the card data is always read from rankInfo.
+		/// </summary>
+		public void ShowArenaHeadportrait(playerArenaRank pArena)
+		{
+			AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareCard.prefab", true);
+			bool flag = false;
+			int num = 0;
+			// For an NPC opponent, npcForms is used instead of cards.
+			if (LocalUserData.GetInstance().rankInfo.npcForms != null && 0 < LocalUserData.GetInstance().rankInfo.npcForms.Count)
+			{
+				flag = true;
+				// The first npcForms entry is removed from the stored list itself, so each refresh
+				// of the same info drops one more entry.
+				LocalUserData.GetInstance().rankInfo.npcForms.Remove(LocalUserData.GetInstance().rankInfo.npcForms[0]);
+				num = LocalUserData.GetInstance().rankInfo.npcForms.Count;
+			}
+			else
+			{
+				// For a player opponent the loop runs form.Count times but reads cards[i], so
+				// cards needs at least as many entries as form.
+				num = pArena.form.Count;
+			}
+			for (int i = 0; i < num; i++)
+			{
+				int num2 = 0;
+				int grade = 0;
+				int star = 0;
+				int num3 = 0;
+				num2 = ((!flag) ? LocalUserData.GetInstance().rankInfo.cards[i].quality : LocalUserData.GetInstance().rankInfo.npcForms[i].quality);
+				grade = ((!flag) ? LocalUserData.GetInstance().rankInfo.cards[i].grade : LocalUserData.GetInstance().rankInfo.npcForms[i].grade);
+				num3 = ((!flag) ? LocalUserData.GetInstance().rankInfo.cards[i].card_id : LocalUserData.GetInstance().rankInfo.npcForms[i].card_id);
+				star = ((!flag) ? LocalUserData.GetInstance().rankInfo.cards[i].star : LocalUserData.GetInstance().rankInfo.npcForms[i].star);
+				GameObject gameObject = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+				(gameObject.gameObject.GetComponent(typeof(global::CardAttrAttachPicMono)) as global::CardAttrAttachPicMono).SetInfo(0, star, num2, 0, grade);
+				all_cards_info.all_cards_info_data allCardsInfoById = UData.Formula_cs.GetAllCardsInfoById(num3);
+				// lCards grows on each refresh and is never cleared here.
+				this.lCards.Add(gameObject);
+				gameObject.transform.FindChild("suit_num").GetComponent<global::UILabel>().text = UData.Formula_cs.ConvertCardNumber(allCardsInfoById.num);
+				gameObject.transform.FindChild("suit").GetComponent<global::UISprite>().spriteName = CardUtils.ConvertSuits4id(allCardsInfoById.suits);
+				gameObject.transform.FindChild("Icon").GetComponent<global::UITextureWrap>().textureFileName = UtilForFrame.GetRoleHeadIconByBasicAvatar(UData.Formula_cs.GetRoleInfo(allCardsInfoById.hero_id).icon_name, UtilForFrame.EHeadIconSize.eLarge);
+				UtilForFrame.ShowCardStart(gameObject, star);
+				// Slot objects are named from Icon1 upward; the loop count must not exceed the
+				// Icon slots in the prefab.
+				gameObject.transform.parent = this.GetPath("Info/Icon" + (i + 1)).transform;
+				gameObject.transform.localPosition = Vector3.zero;
+				gameObject.transform.localScale = Vector3.one;
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// Carries no data; the id alone is the whole event.
+    /// </summary>
+    public class Event_ActiveFrameWhenSomeFrameActiving : EventDataBase
+    {
+        public const int EVENT_ID = 583;
+        public Event_ActiveFrameWhenSomeFrameActiving() : base(EVENT_ID)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// Carries no data; the id alone signals the new-feature UI closing.
+    /// </summary>
+    public class Event_CloseNewFeatureUI : EventDataBase
+    {
+        public const int EVENT_ID = 589;
+
+        public Event_CloseNewFeatureUI() : base(EVENT_ID)
+		{
+		}
+    }
+}

@@ -1,0 +1,16 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// Carries no data; the id alone signals the frame closing.
+    /// </summary>
+    public class Event_CloseRestraintFrame : EventDataBase
+    {
+        public const int EVENT_ID = 594;
+
+        public Event_CloseRestraintFrame() : base(EVENT_ID)
+		{
+		}
+    }
+}

@@ -1,0 +1,17 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+	/// <summary>
+	/// Carries no data; the id alone signals the event.
+	/// </summary>
+	public class Event_ConnectToServer : EventDataBase
+	{
+		public const int EVENT_ID = 525;
+
+		public Event_ConnectToServer()
+			: base(EVENT_ID)
+		{
+		}
+	}
+}

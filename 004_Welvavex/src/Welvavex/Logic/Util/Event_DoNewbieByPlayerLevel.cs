@@ -1,0 +1,16 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// unlock_level is carried as a string and starts empty.
+    /// </summary>
+    public class Event_DoNewbieByPlayerLevel : EventDataBase 
+    {
+        public const int EVENT_ID = 549;
+        public string unlock_level = string.Empty;
+        public Event_DoNewbieByPlayerLevel() : base(EVENT_ID)
+		{
+		}
+    }
+}

@@ -1,0 +1,16 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// Carries no data; the id alone signals the tutorial continues.
+    /// </summary>
+    public class Event_NewbieGoOn : EventDataBase
+    {
+        public const int EVENT_ID = 557;
+
+        public Event_NewbieGoOn() : base(EVENT_ID)
+		{
+		}
+    }
+}

@@ -1,0 +1,15 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// Carries no data; the id alone signals the selection animation ended.
+    /// </summary>
+    public class Event_NewbieStartGachaSelectCardAnimEnd : EventDataBase 
+    {
+        public const int EVENT_ID = 551;
+        public Event_NewbieStartGachaSelectCardAnimEnd() : base(EVENT_ID)
+		{
+		}
+    }
+}

@@ -1,0 +1,19 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+	/// <summary>
+	/// level holds the new level and must be set by the sender.
+	/// </summary>
+	public class Event_PlayerLevelUp : EventDataBase
+	{
+		public const int EVENT_ID = 563;
+
+        public int level;
+
+		public Event_PlayerLevelUp()
+			: base(EVENT_ID)
+		{
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// Carries no data; the id alone signals the PvP outcome period.
+    /// </summary>
+    public class Event_PvpOutcomePeriod : EventDataBase
+    {
+        public const int EVENT_ID = 574;
+
+        public Event_PvpOutcomePeriod()
+            : base(EVENT_ID)
+        {
+        }
+    }
+}

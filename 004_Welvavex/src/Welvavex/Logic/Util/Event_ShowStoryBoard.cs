@@ -1,0 +1,15 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// Carries no data; the id alone signals showing the storyboard.
+    /// </summary>
+    public class Event_ShowStoryBoard : EventDataBase
+    {
+        public const int EVENT_ID = 559;
+        public Event_ShowStoryBoard() : base(EVENT_ID)
+		{
+		}
+    }
+}

@@ -1,0 +1,17 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+	/// <summary>
+	/// Carries no data; the id alone signals a socket disconnect.
+	/// </summary>
+	public class Event_SocketDisConnect : EventDataBase
+	{
+		public const int EVENT_ID = 535;
+
+		public Event_SocketDisConnect()
+			: base(EVENT_ID)
+		{
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+	/// <summary>
+	/// sendRoute names the route of the request being answered.
+	/// </summary>
+	public class Event_SocketResponseMsg : EventDataBase
+	{
+		public const int EVENT_ID = 533;
+		public string sendRoute = string.Empty;
+
+		public Event_SocketResponseMsg()
+			: base(EVENT_ID)
+		{
+		}
+	}
+}

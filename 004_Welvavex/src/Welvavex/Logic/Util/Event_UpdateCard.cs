@@ -1,0 +1,18 @@
+using Welvavex.Base.Event;
+
+namespace Welvavex.Logic.Util
+{
+    /// <summary>
+    /// hero_id names the card to refresh and must be set by the sender.
+    /// </summary>
+    public class Event_UpdateCard : EventDataBase
+    {
+        public const int EVENT_ID = 588;
+        public int hero_id;
+        public Event_UpdateCard()
+            : base(EVENT_ID)
+        {
+
+        }
+    }
+}
