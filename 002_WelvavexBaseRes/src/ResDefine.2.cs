@@ -7,6 +7,11 @@ namespace Welvavex.Base.Res
 		/// </summary>
 		eOrig,
 		eLocal,
+		ePersData,
+		ePackData,
+		eResPushPath,
+		kResPath_Origin,
+		kResPath_DataProj,
 	}
 	
 	public interface IRes

@@ -126,6 +126,19 @@ public class ResImpl : IRes
                         path =Application.streamingAssetsPath + "/res/android";
                     break;
                 }         
+            case EResPathType.ePersData:
+                path = Application.persistentDataPath;
+                break;
+            case EResPathType.ePackData:
+                path = Application.streamingAssetsPath;
+                break;
+            case EResPathType.eResPushPath:
+            case EResPathType.kResPath_DataProj:
+                path = GetResPath(EResPathType.eLocal);
+                break;
+            case EResPathType.kResPath_Origin:
+                path = GetResPath(EResPathType.eOrig);
+                break;
         }
         return path;
     }

@@ -59,7 +59,7 @@ namespace Welvavex.Base.Event
             }
         }
 
-        public void DispatchEvent(string name, object value)
+        public void DispatchEvent(string name, object value = null)
         {
             EventMgr mgr = IEventFactory.GetInstance();
             if (!mgr.IsMainThread())
