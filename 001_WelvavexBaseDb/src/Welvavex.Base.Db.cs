@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using System.Data;
-using Welvavex.Base.IResource;
 
 namespace Welvavex.Base.Db
 {

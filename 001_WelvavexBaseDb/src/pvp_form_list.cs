@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Mono.Data.Sqlite;
-using Welvavex.Base.IResource;
 using Welvavex.Base.Db;
 
 namespace Welvavex.Base.Db

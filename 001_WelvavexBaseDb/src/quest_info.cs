@@ -2,8 +2,6 @@ using Welvavex.Base.Util;
 using System.Data;
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
-using Welvavex.Base.IResource;
-using Welvavex.Base.CsvMod;
 namespace Welvavex.Base.Db
 {
 	/// <summary>

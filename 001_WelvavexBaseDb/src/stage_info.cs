@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Welvavex.Base.Util;
 using Mono.Data.Sqlite;
-using Welvavex.Base.IResource;
 using UnityEngine;
 
 namespace Welvavex.Base.Db

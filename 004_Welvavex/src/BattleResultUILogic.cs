@@ -1,21 +1,15 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Welvavex.Logic.Battle;
-using Ld.Utils;
 using Welvavex.Logic;
 using Welvavex.Base;
 using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using Welvavex.Base.NetWork;
-using Welvavex.Base.Db.item_info;
-using Welvavex.Base.Db.base_items;
-using Welvavex.Base.DbLogic.LocalMonster;
-using Welvavex.Base.Db.Pathways;
+using static Welvavex.Base.Db.item_info;
 using Welvavex.Logic.UData;
-using Welvavex.Base.Db.all_cards_info;
-using Welvavex.Logic.Card;
-using Welvavex.Base.Db.role_level_info;
+using static Welvavex.Base.Db.all_cards_info;
+using static Welvavex.Base.Db.role_level_info;
 using Welvavex.Logic.UI.Frame;
 
 /// <summary>

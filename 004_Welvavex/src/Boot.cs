@@ -1,6 +1,4 @@
 using UnityEngine;
-using Welvavex.Logic.Report;
-using Welvavex.Logic.Archive;
 using Welvavex.Base.Res;
 using Welvavex.Base.Res.Imple;
 

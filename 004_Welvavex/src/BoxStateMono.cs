@@ -1,6 +1,5 @@
 using UnityEngine;
 using Welvavex.Base.Util;
-using Welvavex.Logic.NewStage;
 using Welvavex.Logic.UData;
 
 public class BoxStateMono : MonoBehaviour

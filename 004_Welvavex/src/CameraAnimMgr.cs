@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Welvavex.Base.Calc;
 using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 

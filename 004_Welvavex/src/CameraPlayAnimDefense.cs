@@ -1,9 +1,6 @@
 using UnityEngine;
 using Welvavex.Logic.CoDef;
-using Welvavex.Base.Event;
 using Welvavex.Base.Db;
-using Welvavex.Logic.Event;
-using Welvavex.Logic.ResDef;
 
 public class CameraPlayAnimDefense : CameraAnimTrigger
 {

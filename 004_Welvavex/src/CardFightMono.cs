@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Logic.UI.CardEevnt;
 using Welvavex.Base.Res;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Base.Util;

@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 
 using Welvavex.Base.Res;
-using Welvavex.Base.Protocol;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Util;
 using Welvavex.Base.MLan;
-using Welvavex.Base.Event;
-using Welvavex.Base.Lan;
 using SimpleJson;
-using GameCmd;
-using ProtoCsStub;
 
 [RequireComponent(typeof(MeshRenderer))]
 public class ChangeMeshTexture : MonoBehaviour {

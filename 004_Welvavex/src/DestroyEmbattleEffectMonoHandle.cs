@@ -1,6 +1,3 @@
-using Welvavex.Base.Event;
-using Welvavex.Base.IClick;
-using Welvavex.Base.IResource;
 using Welvavex.Base.Util;
 using UnityEngine;
 public class DestroyEmbattleEffectMonoHandle : MonoBehaviour

@@ -1,10 +1,8 @@
 using System;
 
-using Welvavex.Base.EventData;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Util;
 
-using Welvavex.Logic.Main;
 using Welvavex.Logic.Role.CoDef;
 
 using UnityEngine;

@@ -1,10 +1,8 @@
 using UnityEngine;
 
-using Welvavex.Base.EventData;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Util;
 
-using Welvavex.Logic.Main;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.UI.Frame;
 

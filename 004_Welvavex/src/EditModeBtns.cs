@@ -7,16 +7,11 @@ using Welvavex.Logic.Audio;
 
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Skill;
-using Welvavex.Logic.Team;
 
-using Welvavex.Base.Scene;
 
-using Welvavex.Logic.Battle;
 using Welvavex.Logic;
 
-using Welvavex.Base.NetService;
 
-using Welvavex.Logic.Decoration;
 
 #region Edit Mode Button Classes
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Base.Collection;
 /// <summary>
 /// Effect blood.
 /// description:

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Base.Collection;
 using Welvavex.Base.Res;
 using Welvavex.Base.Util;
 

@@ -1,10 +1,8 @@
-using Welvavex.Base.IResource;
 using Welvavex.Base.Util;
 using Welvavex.Logic.Audio.Mgr;
 using UnityEngine;
 using System.Collections.Generic;
 using Welvavex.Base.Db;
-using Welvavex.Base.Data;
 
 /// <summary>
 /// Spawns effect prefabs under hang points and plays audio clips, but only while the configured

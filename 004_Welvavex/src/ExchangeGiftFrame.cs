@@ -7,7 +7,6 @@ using Welvavex.Logic.UData;
 using System;
 using UnityEngine;
 using Welvavex.Logic.Util;
-using Welvavex.Base.Event;
 using SimpleJson;
 
 /// <summary>

@@ -1,17 +1,12 @@
 using Welvavex.Base.Db;
 using Welvavex.EffectNumber;
-using Welvavex.Base.Event;
 using Welvavex.Logic.Scene;
-using Welvavex.Base.Net;
-using Welvavex.Base.PB;
 using Welvavex.Logic.UI;
 using UnityEngine;
 using Welvavex.Base.Time;
 using Welvavex.Base.Utils;
-using Welvavex.Base.DataCollecter;
 using Welvavex.Base.Res;
 using SimpleJson;
-using SRF;
 
 
 /**飘血飘字** */

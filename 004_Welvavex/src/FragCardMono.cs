@@ -2,17 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Welvavex.Base.DataType;
 using Welvavex.Base.Util;
 using Welvavex.Base.MLan;
 
 using Welvavex.Logic.Role;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Role.InfoUtil;
 
 using UnityEngine;
 
-using Welvavex.Base.Db.stage_info;
+using static Welvavex.Base.Db.stage_info;
 using Welvavex.Logic.Role.CoDef;
 using System.Reflection;
 using Welvavex.Logic.UI.Frame;

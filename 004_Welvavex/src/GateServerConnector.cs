@@ -8,7 +8,6 @@ using Welvavex.Base.Util;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Time;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Base.MTModeObject;
 
 //向http服务器获取主服务器IP/PORT
 public class GateServerConnector

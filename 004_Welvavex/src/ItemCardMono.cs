@@ -1,8 +1,6 @@
 using Welvavex.Base.MLan;
-using Welvavex.Base.DataType;
 using Welvavex.Base.Util;
 
-using Welvavex.Logic.Role.InfoUtil;
 using Welvavex.Logic.UData;
 
 using UnityEngine;

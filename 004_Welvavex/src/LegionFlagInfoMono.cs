@@ -2,8 +2,7 @@ using System ;
 using System.Collections ;
 using System.Collections.Generic ;
 using UnityEngine ;
-using Welvavex.Logic.UData.Formula;
-using Welvavex.Base.Db.formula ;
+using static Welvavex.Logic.UData.Formula;
 using Welvavex.Base.Util ;
 
 /// <summary>

@@ -4,7 +4,7 @@ using Welvavex.Base.MLan ;
 using Welvavex.Base.Util ;
 using Welvavex.Logic.UI.Frame ;
 using Welvavex.Logic.UData ;
-using Welvavex.Logic.UData.Formula;
+using static Welvavex.Logic.UData.Formula;
 using Welvavex.Base.Db ;
 /// <summary>
 /// Fills the loading screen with a random tip text and a random hero portrait.

@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using SimpleJson;
 using Welvavex.Base.Db;
-using Welvavex.Utils;
 using Object = UnityEngine.Object;
-using Welvavex.Base.Event;
 using Welvavex.Logic.Role;
 using Welvavex.Base.Res;
 

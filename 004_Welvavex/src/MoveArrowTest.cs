@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using SimpleJson;
 using Welvavex.Base.Db;
-using Welvavex.Utils;
 using Object = UnityEngine.Object;
-using Welvavex.Base.Event;
 using Welvavex.Logic.Role;
 using Welvavex.Base.Res;
 

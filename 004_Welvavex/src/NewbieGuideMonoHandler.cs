@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Welvavex.Base.Event;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.NewbieGuide;
 

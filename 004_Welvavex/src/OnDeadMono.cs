@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Welvavex.Base.Event;
 using Welvavex.Base.Time;
 using Welvavex.Logic.Util;
 using Welvavex.Base.Util;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Welvavex.Base.Replay;
 
 /// <summary>
 /// Every named case is empty, so a click currently does nothing for any button name.

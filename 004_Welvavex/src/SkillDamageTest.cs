@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Logic.Util.Animation;
 using Welvavex.Logic.Role;
 using Welvavex.Logic;
 using Welvavex.Logic.CoDef;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Base.EventHandler;
 using Welvavex.Logic.UData;
 using SimpleJson;
 using Welvavex.Base.Util;

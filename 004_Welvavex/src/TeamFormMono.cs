@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Welvavex.Logic.BattleTeam.Mono;
 using Welvavex.Base.Util;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.Role.CoDef;

@@ -1,5 +1,4 @@
 using UnityEngine ;
-using Welvavex.Logic.Resource.IconManager ;
 using Welvavex.Logic.UData ;
 using Welvavex.Base.Util ;
 

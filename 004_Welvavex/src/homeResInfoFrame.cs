@@ -1,6 +1,5 @@
 using UnityEngine;
 using Welvavex.Base.UI;
-using Welvavex.Logic.UI.MessageID.Common;
 using Welvavex.Base.Event;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Res;

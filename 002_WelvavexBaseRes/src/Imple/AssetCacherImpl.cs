@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Logger = Welvavex.Base.Util.Logger;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Reflection;
-using Welvavex.Base.Event;  
 using Welvavex.Base.Util;
 using Logger = Welvavex.Base.Util.Logger;
 

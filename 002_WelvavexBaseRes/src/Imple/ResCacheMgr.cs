@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using Ionic.Zip;
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using System.Security.Cryptography;

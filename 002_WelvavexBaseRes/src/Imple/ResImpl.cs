@@ -1,7 +1,6 @@
 using System.IO;
 using System.Reflection;
 using UnityEngine;
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Object = UnityEngine.Object;
 using Logger = Welvavex.Base.Util.Logger;

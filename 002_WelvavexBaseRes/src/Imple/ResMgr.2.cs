@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Welvavex.Base.Event;
 using Welvavex.Base.Time;
 using System.IO;
 using Welvavex.Base.Util;

@@ -1,10 +1,7 @@
 using UnityEngine;
 using SimpleJson;
 using Welvavex.Base.Db;
-using Welvavex.Utils;
 using Welvavex.Logic.Role;
-using Welvavex.Base.Event;
-using Welvavex.Logic.Role.Render;
 using Welvavex.Base.Res;
 using Welvavex.Base.Time;
 

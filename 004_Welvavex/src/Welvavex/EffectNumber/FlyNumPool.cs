@@ -1,18 +1,13 @@
 using Welvavex.Base.Db;
 using Welvavex.EffectNumber;
-using Welvavex.Base.Event;
 using Welvavex.Logic.Scene;
-using Welvavex.Base.Net;
-using Welvavex.Base.PB;
 using Welvavex.Logic.UI;
 using UnityEngine;
 using System.Collections.Generic;
 using Welvavex.Base.Time;
 using Welvavex.Base.Utils;
-using Welvavex.Base.DataCollecter;
 using Welvavex.Base.Res;
 using SimpleJson;
-using SRF;
 using Welvavex.EffectNumber;
 
 namespace Welvavex.EffectNumber

@@ -4,14 +4,10 @@ using Welvavex.Logic;
 using Welvavex.Base.Util;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.CoDef;
-using Welvavex.Logic.Factory;
 using Welvavex.Logic.Formation.Mgr;
 
 using Welvavex.Base.Db;
 
-using Welvavex.Logic.CoDef.TDef;
-using Welvavex.Logic.CoDef.Buff;
-using Welvavex.Logic.CoDef.Buff.Cs;
 
 /// <summary>
 /// 缓存战斗资源.

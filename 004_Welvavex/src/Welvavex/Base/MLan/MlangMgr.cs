@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Reflection;
 using System.Globalization;
-using Welvavex.Base.IResource;
 using Welvavex.Base.Util;
 using Welvavex.Base.Db;
 

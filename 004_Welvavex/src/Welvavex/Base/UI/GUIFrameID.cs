@@ -1,7 +1,5 @@
 using Welvavex;
 using Welvavex.Base.UI;
-using Welvavex.Base.InputManage;
-using Welvavex.Base.Event;
 
 namespace Welvavex.Base.UI
 {

@@ -4,7 +4,6 @@ using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Skill;
-using Welvavex.Logic.Skill.Imple;
 using UnityEngine;
 using Welvavex.Logic.Role;
 

@@ -8,7 +8,6 @@ using Welvavex.Base.Util;
 
 using Welvavex.Logic.CoDef;
 
-using Welvavex.Logic.RefDef;
 
 using Welvavex.Logic.Role;
 
@@ -19,7 +18,6 @@ using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 
 using Welvavex.Logic.Stage;
-using Event = Welvavex.Logic.Util.Event;
 using Logger = Welvavex.Base.Util.Logger;
 
 #endregion

@@ -13,7 +13,6 @@ using Welvavex.Logic.Skill;
 using Welvavex.Logic.UData;
 
 using Welvavex.Logic.Stage;
-using Event = Welvavex.Logic.Util.Event;
 #endregion
 
 namespace Welvavex.Logic.BattleTeam

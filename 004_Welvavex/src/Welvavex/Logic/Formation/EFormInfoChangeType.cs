@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Logic.Tool;
 
 namespace Welvavex.Logic.Formation
 {

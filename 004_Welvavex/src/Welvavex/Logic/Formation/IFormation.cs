@@ -1,4 +1,3 @@
-using Welvavex.Logic.Tool;
 using Welvavex.Logic.UData;
 using UnityEngine;
 using Welvavex.Logic.CoDef;

@@ -4,8 +4,6 @@ using Welvavex.Base.Util;
 using UnityEngine;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.CoDef;
-using Welvavex.Logic.CoDef.TDef.Role;
-using Welvavex.Logic.CoDef.TDef;
 namespace Welvavex.Logic.Lua
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using Welvavex.Base.UI;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.Resource;
 
 using UnityEngine;
 using UniLua;

@@ -2,7 +2,6 @@ using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Base.Util;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.Resource;
 
 using UnityEngine;
 using UniLua;

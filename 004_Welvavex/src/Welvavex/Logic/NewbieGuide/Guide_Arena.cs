@@ -2,7 +2,6 @@ using Welvavex.Logic.Stage;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.Util;
 using Welvavex.Base.UI;
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 namespace Welvavex.Logic.NewbieGuide
 {

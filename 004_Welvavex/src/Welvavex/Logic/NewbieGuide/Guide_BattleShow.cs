@@ -3,10 +3,8 @@ using Welvavex.Base.UI;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.UI;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.Web;
 using Welvavex.Logic.Util;
 using Welvavex.Base.Res;
-using Welvavex.Logic.Excel;
 using Welvavex.Base.Util;
 
 namespace Welvavex.Logic.NewbieGuide

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Base.Event;
 using Welvavex.Base.UI;
 using Welvavex.Logic.UI.Frame;
 

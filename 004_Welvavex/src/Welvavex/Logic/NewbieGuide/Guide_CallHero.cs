@@ -1,9 +1,7 @@
 using UnityEngine;
-using Welvavex.Base.Event;
 using Welvavex.Base.UI;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.Excel;
 using Welvavex.Base.Util;
 
 namespace Welvavex.Logic.NewbieGuide

@@ -1,9 +1,7 @@
 using Welvavex.Base.Event;
 using Welvavex.Base.UI;
-using Welvavex.Logic.Excel;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Web;
 
 namespace Welvavex.Logic.NewbieGuide
 {

@@ -1,8 +1,5 @@
-using Welvavex.Base.Event;
 using Welvavex.Base.UI;
-using Welvavex.Logic.Excel;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.Web;
 using Welvavex.Logic.Util;
 
 namespace Welvavex.Logic.NewbieGuide

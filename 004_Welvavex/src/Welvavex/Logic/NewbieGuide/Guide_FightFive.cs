@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Welvavex.Base.Event;
 using Welvavex.Base.UI;
 using Welvavex.Base.Util;
 using Welvavex.Logic.Util;

@@ -3,8 +3,6 @@ using Welvavex.Base.Util;
 using Welvavex.Base.UI;
 using Welvavex.Base.Event;
 using Welvavex.Logic.Util;
-using Ld.Data;
-using Welvavex.Logic.Sound;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.NewbieGuide;
 using ESuit = Welvavex.Logic.Role.CoDef.ESuit;

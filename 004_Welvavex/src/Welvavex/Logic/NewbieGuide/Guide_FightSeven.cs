@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Welvavex.Base.UI;
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Welvavex.Logic.Util;
-using Ld.Data;
-using Welvavex.Logic.Sound;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.NewbieGuide;
 

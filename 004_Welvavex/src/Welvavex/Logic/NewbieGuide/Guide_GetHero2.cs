@@ -1,7 +1,6 @@
 using Welvavex.Logic.Util;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Base.UI;
-using Welvavex.Logic.Model;
 
 namespace Welvavex.Logic.NewbieGuide
 {

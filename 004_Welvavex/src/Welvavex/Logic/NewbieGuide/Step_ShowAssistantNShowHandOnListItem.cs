@@ -1,7 +1,6 @@
 using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Time;
-using Welvavex.Base.Event;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Base.Res;

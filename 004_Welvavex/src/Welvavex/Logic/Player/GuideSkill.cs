@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Welvavex.Base.Db;
-using Welvavex.Base.Event;
 using Welvavex.Base.Res;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Logic.Stage;

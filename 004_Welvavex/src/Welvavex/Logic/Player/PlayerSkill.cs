@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Skill.Impl;
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Welvavex.Logic.Util;
 using Welvavex.Base.Db;

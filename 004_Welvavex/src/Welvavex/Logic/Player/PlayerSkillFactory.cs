@@ -1,4 +1,4 @@
-using Welvavex.Base.Db.skill_active_info;
+using static Welvavex.Base.Db.skill_active_info;
 
 namespace Welvavex.Logic.Player
 {

@@ -4,7 +4,6 @@ using Welvavex.Base.Util;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Db;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Effect;
 
 namespace Welvavex.Logic.Role
 {

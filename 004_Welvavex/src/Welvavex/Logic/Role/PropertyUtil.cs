@@ -1,9 +1,6 @@
 using System.Linq;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.DB;
 using Welvavex.Base.Util;
-using LdLogSys;
-using Welvavex.Logic.Battle;
 using Welvavex.Base.Db;
 using Mathf = UnityEngine.Mathf;
 

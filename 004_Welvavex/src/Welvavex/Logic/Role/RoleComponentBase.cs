@@ -4,7 +4,6 @@ using Welvavex.Base.Util;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.Brain;
-using Welvavex.Logic.Role.Physics;
 using Welvavex.Logic.Role.CoDef;
 
 namespace Welvavex.Logic.Role

@@ -1,28 +1,18 @@
 using System;
 using System.Collections.Generic;
-using Welvavex.Logic.DB;
-using Welvavex.Logic.ResourcesMgr;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.TimeClock;
-using Welvavex.Logic.Role.Table;
 using Welvavex.Logic.Audio;
-using Welvavex.Base.BroadCast;
 using Welvavex.Base.Time;
-using Welvavex.Logic.Battle;
 using Welvavex.Logic.Formation;
-using Welvavex.Static.Lang;
 using Welvavex.Base.Util;
-using LdLogSys;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.Imple;
 using Welvavex.Logic.Skill;
 using UnityEngine;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Static;
 using Welvavex.Base.Db;
-using Welvavex.Logic.MsgIdConst;
-using Welvavex.Logic.Role.Imple.HeroActor;
 
 namespace Welvavex.Logic.Role
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Base.Config;
 
 namespace Welvavex.Logic.Stage
 {

@@ -13,7 +13,6 @@ using Welvavex.Logic.NetWork;
 using Welvavex.Logic.NewbieGuide;
 using Welvavex.Logic.Util;
 using Welvavex.Base.Util;
-using Welvavex.Logic.Recruit;
 using Welvavex.Base.MLan;
 
 namespace Welvavex.Logic.Stage

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Welvavex.Base.Config;
 using Welvavex.Base.Util;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.Battle;
 using Welvavex.Base.UI;
 using Welvavex.Logic.Scene;
 

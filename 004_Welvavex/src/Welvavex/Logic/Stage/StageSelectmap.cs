@@ -1,7 +1,4 @@
 using UnityEngine;
-using Welvavex.Base.IResource;
-using Welvavex.Base.ResLib;
-using Welvavex.Base.Scene;
 using Welvavex.Base.Event;
 
 using Welvavex.Base.UI;

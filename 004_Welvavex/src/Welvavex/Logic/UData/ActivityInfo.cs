@@ -1,5 +1,5 @@
-using Welvavex.Base.Db.activity_info;
-using Welvavex.Base.Db.stage_activity_info;
+using static Welvavex.Base.Db.activity_info;
+using static Welvavex.Base.Db.stage_activity_info;
 
 namespace Welvavex.Logic.UData
 {

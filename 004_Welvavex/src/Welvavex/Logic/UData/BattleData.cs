@@ -15,7 +15,6 @@ using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Role.Common;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.BattleTeam;
@@ -27,8 +26,8 @@ using Welvavex.Logic.Skill;
 using Welvavex.Base.Event;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Db;
-using Welvavex.Base.Db.role_info;
-using Welvavex.Base.Db.tve_stage_info;
+using static Welvavex.Base.Db.role_info;
+using static Welvavex.Base.Db.tve_stage_info;
 
 using Welvavex.Logic.TimeClock;
 using Welvavex.Logic.UI;

@@ -1,6 +1,6 @@
-using Welvavex.Base.Db.building_info;
-using Welvavex.Base.Db.building_level_info;
-using Welvavex.Base.Db.building_list;
+using static Welvavex.Base.Db.building_info;
+using static Welvavex.Base.Db.building_level_info;
+using static Welvavex.Base.Db.building_list;
 
 namespace Welvavex.Logic.UData
 {

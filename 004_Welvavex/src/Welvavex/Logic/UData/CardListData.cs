@@ -1,5 +1,5 @@
-using Welvavex.Base.Db.card_info;
-using Welvavex.Base.Db.card_list;
+using static Welvavex.Base.Db.card_info;
+using static Welvavex.Base.Db.card_list;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,4 +1,4 @@
-using Welvavex.Base.Db.checkin_info;
+using static Welvavex.Base.Db.checkin_info;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,4 +1,4 @@
-using Welvavex.Base.Db.tve_stage_info;
+using static Welvavex.Base.Db.tve_stage_info;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,4 +1,4 @@
-using Welvavex.Base.Db.enemy_list;
+using static Welvavex.Base.Db.enemy_list;
 
 namespace Welvavex.Logic.UData
 {

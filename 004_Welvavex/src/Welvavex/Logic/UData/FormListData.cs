@@ -1,5 +1,5 @@
-using Welvavex.Base.Db.card_list;
-using Welvavex.Base.Db.form_list;
+using static Welvavex.Base.Db.card_list;
+using static Welvavex.Base.Db.form_list;
 
 namespace Welvavex.Logic.UData
 {

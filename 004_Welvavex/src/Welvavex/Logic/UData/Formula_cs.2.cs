@@ -1,23 +1,16 @@
 using System.Timers;
 using System.Collections.Generic;
 using Welvavex.Base;
-using Welvavex.Base.Debug;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Util;
-using Ld.ServerRules;
 using Welvavex.Base.MLan;
-using Welvavex.Logic.Buff;
 using Welvavex.Logic.Scene;
 using Welvavex.Logic.Skill;
 using Welvavex.Logic.Role;
 using Welvavex.Base.Db;
 using Welvavex.Logic.Formation;
-using Welvavex.Logic.Event;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.User;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.Summon;
-using Ld.Net2.Proxy;
 
 namespace Welvavex.Logic.UData
 {

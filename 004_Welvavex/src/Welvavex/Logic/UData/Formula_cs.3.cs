@@ -7,8 +7,6 @@ using Welvavex.Base.Event;
 using Welvavex.Base.Db;
 
 using Welvavex.Base.UI;
-using Welvavex.Base.HeroMath;
-using Welvavex.Logic.CommandLogic;
 using Welvavex.Logic.PlayerPackage;
 using Welvavex.Base.Util;
 

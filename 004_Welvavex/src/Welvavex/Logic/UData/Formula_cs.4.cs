@@ -1,29 +1,24 @@
 using System.Collections.Generic;
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Welvavex.Base.Db;
 using Welvavex.Logic.PlayerPackage;
-using Welvavex.Base.Db.card_list;
+using static Welvavex.Base.Db.card_list;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Base.Db.basic_atk_info;
-using Welvavex.Base.Db.skill_active_info;
-using Welvavex.Base.Db.equipment_list;
-using Welvavex.Base.Db.stage_info;
-using Welvavex.Base.Db.quest_info;
-using Welvavex.Base.Db.bag_info;
-using Welvavex.Base.Db.daily_reward_info;
-using Welvavex.Base.Db.all_cards_info;
-using Welvavex.Base.Db.user_level_info;
-using Welvavex.Base.Db.map_info;
-using Welvavex.Base.Db.quest_activity_info;
-using Welvavex.Base.Db.feature_unlock_info;
-using Welvavex.Base.Db.spend_info;
-using Welvavex.Base.Db.mine_config_info;
+using static Welvavex.Base.Db.skill_active_info;
+using static Welvavex.Base.Db.equipment_list;
+using static Welvavex.Base.Db.stage_info;
+using static Welvavex.Base.Db.quest_info;
+using static Welvavex.Base.Db.bag_info;
+using static Welvavex.Base.Db.daily_reward_info;
+using static Welvavex.Base.Db.all_cards_info;
+using static Welvavex.Base.Db.user_level_info;
+using static Welvavex.Base.Db.map_info;
+using static Welvavex.Base.Db.quest_activity_info;
+using static Welvavex.Base.Db.feature_unlock_info;
+using static Welvavex.Base.Db.spend_info;
+using static Welvavex.Base.Db.mine_config_info;
 using Welvavex.Base.Time;
-using Welvavex.Base.Common;
 using System;
-using Welvavex.Logic.DataSnapShot;
-using Welvavex.Logic.Route;
 
 
 namespace Welvavex.Logic.UData

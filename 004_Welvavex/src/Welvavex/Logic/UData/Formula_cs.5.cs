@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Welvavex.Base.Util;
-using Welvavex.Base.IResource;
-using Welvavex.Base.Event;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Db;
 using Welvavex.Logic.UI.Frame;

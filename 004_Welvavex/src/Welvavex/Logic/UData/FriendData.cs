@@ -1,4 +1,4 @@
-using Welvavex.Base.Db.friend_list;
+using static Welvavex.Base.Db.friend_list;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,4 +1,3 @@
-using Welvavex.Base.Log;
 using UnityEngine;
 
 namespace Welvavex.Logic.UData

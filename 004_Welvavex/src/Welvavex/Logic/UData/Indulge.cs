@@ -1,4 +1,3 @@
-using Welvavex.Base.UData;
 using System;
 using System.Xml.Serialization;
 

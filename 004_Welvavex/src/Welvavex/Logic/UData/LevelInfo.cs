@@ -1,4 +1,4 @@
-using Welvavex.Base.Db.stage_info;
+using static Welvavex.Base.Db.stage_info;
 using Welvavex.Logic.UData;
 
 namespace Welvavex.Logic.UData

@@ -1,7 +1,7 @@
 using Welvavex.Base.NetWork;
-using Welvavex.Base.Db.quest_info;
-using Welvavex.Base.Db.daily_reward_info;
-using Welvavex.Base.Db.quest_activity_info;
+using static Welvavex.Base.Db.quest_info;
+using static Welvavex.Base.Db.daily_reward_info;
+using static Welvavex.Base.Db.quest_activity_info;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,5 +1,5 @@
-using Welvavex.Base.Db.role_info;
-using Welvavex.Base.Db.card_info;
+using static Welvavex.Base.Db.role_info;
+using static Welvavex.Base.Db.card_info;
 using Welvavex.Base.NetWork;
 
 namespace Welvavex.Logic.UData {

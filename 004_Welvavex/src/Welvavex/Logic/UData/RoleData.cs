@@ -1,10 +1,10 @@
-using Welvavex.Base.Db.building_info;
-using Welvavex.Base.Db.building_level_info;
-using Welvavex.Base.Db.card_info;
-using Welvavex.Base.Db.card_grade_info;
-using Welvavex.Base.Db.card_list;
-using Welvavex.Base.Db.role_info;
-using Welvavex.Base.Db.role_level_info;
+using static Welvavex.Base.Db.building_info;
+using static Welvavex.Base.Db.building_level_info;
+using static Welvavex.Base.Db.card_info;
+using static Welvavex.Base.Db.card_grade_info;
+using static Welvavex.Base.Db.card_list;
+using static Welvavex.Base.Db.role_info;
+using static Welvavex.Base.Db.role_level_info;
 
 namespace Welvavex.Logic.UData
 {

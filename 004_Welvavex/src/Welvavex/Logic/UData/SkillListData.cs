@@ -1,4 +1,4 @@
-using Welvavex.Base.Db.skill_list;
+using static Welvavex.Base.Db.skill_list;
 using System.Collections.Generic;
 
 namespace Welvavex.Logic.UData

@@ -1,6 +1,6 @@
-using Welvavex.Base.Db.stage_info;
-using Welvavex.Base.Db.pve_stage_list;
-using Welvavex.Base.Db.pvp_stage_list;
+using static Welvavex.Base.Db.stage_info;
+using static Welvavex.Base.Db.pve_stage_list;
+using static Welvavex.Base.Db.pvp_stage_list;
 using Welvavex.Base.Time;
 
 namespace Welvavex.Logic.UData

@@ -1,4 +1,3 @@
-using Welvavex.Base.Def;
 using Welvavex.Base.Event;
 using Welvavex.Base.Res;
 using Welvavex.Base.UI;

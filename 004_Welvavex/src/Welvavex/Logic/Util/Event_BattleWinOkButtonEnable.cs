@@ -1,5 +1,4 @@
 using System;
-using Welvavex.Base.ResourceLib;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.CoDef;
 using Welvavex.Base.Event;

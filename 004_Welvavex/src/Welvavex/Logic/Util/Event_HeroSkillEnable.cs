@@ -1,4 +1,3 @@
-using Welvavex.Base.Event;
 
 namespace Welvavex.Logic.Util
 {

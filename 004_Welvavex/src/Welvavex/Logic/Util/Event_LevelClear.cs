@@ -1,5 +1,4 @@
 using Welvavex.Base.Event;
-using Welvavex.Base.ResourceLib;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Scene;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Welvavex.Base.Audio;
 using Welvavex.Base.Res;
 using Welvavex.Base.Res.Imple;
 using Welvavex.Base.Util;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.CoBase;
 using Welvavex.Logic.CoDef;
-using Welvavex.Logic.BaseRole;
 namespace Welvavex.Logic.BattleTeam.Imple
 {
 

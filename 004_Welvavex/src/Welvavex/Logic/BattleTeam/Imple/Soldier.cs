@@ -1,9 +1,7 @@
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Imple;
-using u3d_mono;
 using UnityEngine;
 using Welvavex.Base.Util;
-using Welvavex.Base.Event;
 
 namespace Welvavex.Logic.BattleTeam.Imple
 {

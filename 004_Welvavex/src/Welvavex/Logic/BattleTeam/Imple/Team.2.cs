@@ -3,13 +3,8 @@ using Welvavex.Logic.Player;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Skill;
-using Welvavex.Logic.Skill.Imple;
-using Welvavex.Logic.Skill.IMS;
-using Welvavex.Logic.Skill.PS;
 using Welvavex.Logic.UData;
-using Sheets;
 using Welvavex.Logic.Formation.Mgr;
-using Welvavex.Logic.Tool;
 
 namespace Welvavex.Logic.BattleTeam.Imple
 {

@@ -4,7 +4,6 @@ using Welvavex.Base.Event;
 using Welvavex.Base.Time;
 using Welvavex.Base.Util;
 using Welvavex.Logic.Audio.Mgr;
-using Welvavex.Logic.BattleTeam.Imple.Command;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.Player;
 using Welvavex.Logic.Role;

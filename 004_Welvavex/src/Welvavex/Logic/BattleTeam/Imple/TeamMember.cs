@@ -4,7 +4,6 @@
 using Welvavex.Logic.Role.Imple;
 using UnityEngine;
 using Welvavex.Base.Util;
-using Welvavex.Base.Event;
 
 namespace Welvavex.Logic.BattleTeam.Imple
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Welvavex.Logic.Os;
 using System;
 using UnityEngine;
 using Welvavex.Base.Util;

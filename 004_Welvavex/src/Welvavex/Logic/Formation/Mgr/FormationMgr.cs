@@ -6,9 +6,6 @@ using Welvavex.Base.Util;
 using Welvavex.Base.Db;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.CoDef;
-using Welvavex.Logic.CoDef.TDef;
-using Welvavex.Logic.CoDef.TDef.Role;
-using Welvavex.Logic.Factory.Core;
 
 namespace Welvavex.Logic.Formation.Mgr
 {

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using Welvavex.Base.Util;
-using Welvavex.Base.Effect;
 using Welvavex.Base.Res;
-using Welvavex.Base.MonoTool;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.Brain.State.Action;
 using Welvavex.Logic.Role.Imple;

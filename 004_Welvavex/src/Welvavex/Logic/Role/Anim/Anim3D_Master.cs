@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using tk2dRuntime.TileMap;
-using Welvavex.Base.Event;
 using Welvavex.Base;
 using Welvavex.Base.Time;
 using Welvavex.Base.Db;

@@ -1,4 +1,3 @@
-using tk2dRuntime.TileMap;
 using Welvavex.Base.Time;
 using Welvavex.Base.Util;
 using System;

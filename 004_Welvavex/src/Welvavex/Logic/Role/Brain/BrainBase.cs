@@ -16,7 +16,6 @@ namespace Welvavex.Logic.Role.Brain
     using Brain;
     using Logic.Role.CoDef;
     using Logic.Util;
-    using Logic.Role.CoDef.Skill;
     using Base.Event;
     using Base.Db;
 

@@ -3,7 +3,6 @@ namespace Welvavex.Logic.Role.Brain
 	using Base.Util;
 	using Logic.Role.CoDef;
 	using Logic.BattleTeam;
-	using Logic.Role.CoDef.Skill;
 	using Role;
 
 	//目标标识

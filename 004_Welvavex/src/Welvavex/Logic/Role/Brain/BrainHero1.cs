@@ -1,11 +1,7 @@
 using UnityEngine;
-using Welvavex.Base.ResLoader;
 using Welvavex.Base.Util;
-using Welvavex.Logic.Asset;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Imple;
-using Welvavex.Logic.Battle;
-using Welvavex.Logic.Role.Brain.Imple;
 using Welvavex.Logic.Role.Brain.State;
 using Welvavex.Logic.Role.Brain.State.Action;
 using Welvavex.Logic.BattleTeam;

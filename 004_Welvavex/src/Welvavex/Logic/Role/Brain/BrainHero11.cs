@@ -1,6 +1,4 @@
 using Welvavex.Base.Util;
-using Welvavex.Logic.Battle;
-using Welvavex.Logic.Role.Brain.Imple;
 using Welvavex.Logic.Role.Brain.State;
 using Welvavex.Logic.Role.Brain.State.Action;
 using Welvavex.Logic.Role.CoDef;

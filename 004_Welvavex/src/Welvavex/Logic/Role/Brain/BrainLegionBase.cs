@@ -7,7 +7,6 @@ namespace Welvavex.Logic.Role.Brain
 
     using Welvavex.Base.Util;
     using Welvavex.Base.Db;
-    using Welvavex.Base.Event;
     using Welvavex.Logic.Role.CoDef;
     using Welvavex.Logic.Role.Imple;
     using Welvavex.Logic.Role.Brain.State;
@@ -15,7 +14,6 @@ namespace Welvavex.Logic.Role.Brain
     using Welvavex.Logic.BattleTeam;
     using Welvavex.Logic.BattleTeam.Imple;
     using Welvavex.Logic.CoDef;
-    using Welvavex.Logic.Item;
 
     public class BrainLegionBase : BrainBase
     {

@@ -2,17 +2,11 @@ using Welvavex.Logic.Util;
 using UnityEngine;
 using System.Collections.Generic;
 using Welvavex.Base.Util;
-using Welvavex.Base.Event;
-using Welvavex.Db;
-using Welvavex.Logic.Asset;
-using Welvavex.Logic.Battle;
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Logic.Role.Brain.Imple;
 using Welvavex.Logic.Role.Brain.State;
 using Welvavex.Logic.Role.Brain.State.Action;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Imple;
-using Data;
 
 namespace Welvavex.Logic.Role.Brain
 {

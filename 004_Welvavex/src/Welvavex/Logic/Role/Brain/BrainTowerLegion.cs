@@ -1,6 +1,5 @@
 namespace Welvavex.Logic.Role.Brain
 {
-    using Welvavex.Base.Db.formula_result;
     using Welvavex.Logic.BattleTeam;
     using Welvavex.Logic.BattleTeam.Imple;
     using Welvavex.Logic.Formation;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using BaseUtil;
 
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
@@ -15,11 +14,9 @@ using Welvavex.Logic.CoDef;
 
 using System.Collections.Generic;
 using System;
-using Welvavex.Base.Facility;
 using Welvavex.Base.Time;
 using Welvavex.Base.Util;
 using Welvavex.Base.Event;
-using ModelUtil.Model;
 using Welvavex.Logic.UData;
 
 using Welvavex.Base.Db;

@@ -9,12 +9,7 @@ using Welvavex.Logic.UData;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Skill;
-using Welvavex.Logic.Effect;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Physics;
-using Welvavex.Logic.PVP.Output;
-using Welvavex.Logic.PVP;
-using Welvavex.Logic.BattleTeam.RoleSuit;
 using Welvavex.Base.Res;
 
 namespace Welvavex.Logic.Role.Imple

@@ -5,13 +5,9 @@ using Welvavex.Base.Db;
 using Welvavex.Base.Time;
 using Welvavex.Base.Util;
 
-using Welvavex.Logic.Online;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.Role;
-using Welvavex.Logic.Combat;
-using Welvavex.Logic.FirstFightGuide;
-using Welvavex.Logic.Mutex;
 
 namespace Welvavex.Logic.Skill.Impl
 {

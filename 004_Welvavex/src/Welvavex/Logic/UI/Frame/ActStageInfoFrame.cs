@@ -3,8 +3,6 @@ using Welvavex.Base.MLan;
 using Welvavex.Base.UI;
 
 using Welvavex.Logic.UData;
-using Welvavex.Logic.UI.PveInfoPanel;
-using Welvavex.Logic.UI.CardIcon;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
-using Welvavex.Base.DB;
 using Welvavex.Base.Util;
 using Welvavex.Base.NetWork;
-using Welvavex.Base.Event;
 using Welvavex.Base.MLan;
 using Welvavex.Logic.UData;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Welvavex.Base.UI;
 using Welvavex.Logic.UData;
 using UnityEngine;
-using Welvavex.Logic.UI.CardIcon;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Db;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Base;
-using Welvavex.Base.DB;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Util;
 using Welvavex.Logic.UData;

@@ -9,10 +9,9 @@ using System;
 using System.Collections.Generic;
 using Welvavex.Base.NetWork;
 using Ionic.Zlib;
-using Welvavex.Base.Db.card_info;
-using Welvavex.Base.Db.role_info;
+using static Welvavex.Base.Db.card_info;
+using static Welvavex.Base.Db.role_info;
 using Welvavex.Base.Event;
-using Welvavex.Base.Game;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -8,10 +8,8 @@ using Welvavex.Base.Res;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.NetWork;
 using Welvavex.Base.Event;
-using Welvavex.Base.Scene;
 using Welvavex.Logic.Util;
 using Welvavex.Base.Util;
-using Welvavex.Logic.AudioManager;
 using UnityEngine;
 
 namespace Welvavex.Logic.UI.Frame

@@ -5,8 +5,6 @@ using Welvavex.Base.MLan;
 using Welvavex.Base.Res;
 using Welvavex.Base.UI;
 using Welvavex.Base.Util;
-using Welvavex.Logic.DataReader;
-using Welvavex.Logic.DialogueSystem.Command;
 using Welvavex.Logic.DialogueSystem.Def;
 using UnityEngine;
 

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
-using Welvavex.Base.DataReader;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Res;
 using Welvavex.Base.UI;
 using Welvavex.Base.Util;
 using Welvavex.Logic;
-using Welvavex.Logic.Adv;
 using Welvavex.Logic.Audio.Mgr;
-using Welvavex.Logic.BaseData;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 using UnityEngine;

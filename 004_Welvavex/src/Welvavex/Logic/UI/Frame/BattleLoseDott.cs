@@ -1,9 +1,7 @@
 using Welvavex.Base.MLan;
 using Welvavex.Base.Res;
 using Welvavex.Base.UI;
-using Welvavex.Logic.Adv;
 using Welvavex.Logic.Audio.Mgr;
-using Welvavex.Logic.BaseData;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 using UnityEngine;

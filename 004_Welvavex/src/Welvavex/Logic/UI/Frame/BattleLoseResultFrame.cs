@@ -3,12 +3,10 @@ using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.UI.Control;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Logic.Util;
-using Welvavex.NewbieGuide;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.UI.Control;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Time;
 using Welvavex.Base.MLan;
@@ -13,7 +12,6 @@ using SimpleJson;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.Util;
-using Welvavex.NewbieGuide;
 
 namespace Welvavex.Logic.UI.Frame
 {

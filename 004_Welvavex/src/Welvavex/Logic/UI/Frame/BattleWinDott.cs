@@ -2,7 +2,6 @@ using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.UI.Control;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Time;
 using Welvavex.Logic.Audio.Mgr;

@@ -3,7 +3,6 @@ using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.UI.Control;
 using Welvavex.Logic.UData;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Util;
@@ -13,7 +12,6 @@ using Welvavex.Base.MLan;
 using Welvavex.Logic.Shop;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Logic.Util;
-using Welvavex.NewbieGuide;
 
 namespace Welvavex.Logic.UI.Frame
 {

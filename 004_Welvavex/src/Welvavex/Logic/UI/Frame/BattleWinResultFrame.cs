@@ -8,7 +8,6 @@ using Welvavex.Base.Util;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Res;
 using Welvavex.Base.MLan;
-using Welvavex.Logic.Network;
 
 namespace Welvavex.Logic.UI.Frame
 {

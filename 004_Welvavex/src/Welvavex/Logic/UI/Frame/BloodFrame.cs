@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Welvavex.Base.UI;
 using UnityEngine;
 using Welvavex.Base.Res;
-using Welvavex.Base.SoundMgr;
 using Welvavex.Logic.UData;
 namespace Welvavex.Logic.UI.Frame
 {

@@ -4,7 +4,6 @@ using System;
 using Welvavex.Base.UI;
 using UnityEngine;
 using Welvavex.Base.Res;
-using Welvavex.Base.SoundMgr;
 using Welvavex.Logic.UData;
 using SimpleJson;
 using Welvavex.Base.MLan;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Welvavex.Logic.UData;
-using Welvavex.Base.Db.all_cards_info;
+using static Welvavex.Base.Db.all_cards_info;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -7,7 +7,6 @@ using Welvavex.Base.Res;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Event;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.AudioManager;
 using UnityEngine;
 namespace Welvavex.Logic.UI.Frame
 {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
-using Welvavex.Base.Core;
 using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using Welvavex.Base.Event;

@@ -9,7 +9,6 @@ using Welvavex.Logic.UData;
 using Welvavex.Base.NetWork;
 using SimpleJson;
 using Welvavex.Base.MLan;
-using Welvavex.Logic.Tutu;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -7,7 +7,6 @@ using Welvavex.Base.Db;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 
-using Welvavex.Base.IResource;
 using Welvavex.Logic;
 
 namespace Welvavex.Logic.UI.Frame

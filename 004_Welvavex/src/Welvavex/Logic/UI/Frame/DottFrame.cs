@@ -4,7 +4,6 @@ using UnityEngine;
 using Welvavex.Base.Res;
 using Welvavex.Logic;
 using Welvavex.Base.UI;
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Welvavex.Base.NetWork;
 using Welvavex.Logic.UData;

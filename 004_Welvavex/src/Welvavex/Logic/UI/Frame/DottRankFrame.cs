@@ -10,11 +10,8 @@ using Welvavex.Base.Util;
 
 using Welvavex.Logic.NetWork;
 using Welvavex.Logic.UData;
-using Welvavex.Base.Db.unit_group_layout;
-using Welvavex.Base.Db.battle_data;
 using Welvavex.Base.Db;
-using Welvavex.Base.Db.all_cards_info;
-using Welvavex.Base.Db.force;
+using static Welvavex.Base.Db.all_cards_info;
 using Welvavex.Base.NetWork;
 
 namespace Welvavex.Logic.UI.Frame

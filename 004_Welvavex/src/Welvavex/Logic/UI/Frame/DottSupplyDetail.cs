@@ -6,15 +6,12 @@ using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Base.Event;
 using Welvavex.Base.NetWork;
-using Welvavex.Base.Db.map_base_info;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Util;
-using Welvavex.Logic.Ev3Script;
-using Welvavex.Logic.CityCtx.Assaulting;
 using Welvavex.Logic.UI;
 using Welvavex.Base.Db;
-using Welvavex.Base.Db.guard_tower_item_info;
-using Welvavex.Base.Db.tve_stage_info;
+using static Welvavex.Base.Db.guard_tower_item_info;
+using static Welvavex.Base.Db.tve_stage_info;
 
 namespace Welvavex.Logic.UI.Frame
 {

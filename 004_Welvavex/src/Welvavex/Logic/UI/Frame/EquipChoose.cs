@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Welvavex.Base.Util;
 using Welvavex.Base.UI;
-using Welvavex.Base.Event;
 using Welvavex.Base.Res;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.PlayerPackage;

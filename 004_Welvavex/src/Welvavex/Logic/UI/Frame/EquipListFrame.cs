@@ -3,14 +3,10 @@ namespace Welvavex.Logic.UI.Frame
     /// <summary>
     /// This file related to listing the equipment , when player choose the equipment at page EquipmentFrame.cs.
     /// </summary>
-    using Welvavex.Base.Def;
     using Welvavex.Base.Event;
     using Welvavex.Base.Util;
     using UData;
     using Role;
-    using Def;
-    using IResource;
-    using Welvavex.Logic.Card;
     using Welvavex.Logic.DialogueSystem.Def;
 
     using UnityEngine;

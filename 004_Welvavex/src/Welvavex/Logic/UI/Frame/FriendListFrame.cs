@@ -7,12 +7,10 @@ using Welvavex.Logic.UData;
 using Welvavex.Base.UI;
 using SimpleJson;
 using Welvavex.Base.NetWork;
-using Welvavex.Base.Text;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Welvavex.Base.Res;
-using Welvavex.Base.EffectLib;
 using Welvavex.Logic.UI.Frame;
 
 namespace Welvavex.Logic.UI.Frame {

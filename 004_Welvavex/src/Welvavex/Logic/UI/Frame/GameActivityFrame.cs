@@ -1,14 +1,12 @@
 using Welvavex.Base;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
-using Welvavex.Base.Event;
 using Welvavex.Base.NetWork;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Util;
 using Welvavex.Base.MLan;
 using System;
 using Welvavex.Logic.Audio;
-using Welvavex.Logic.CityCtx;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -5,9 +5,7 @@ using Welvavex.Base.MLan;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Logic.UData;
-using Welvavex.Base.Event;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.AudioManager;
 using UnityEngine;
 namespace Welvavex.Logic.UI.Frame
 {

@@ -11,8 +11,6 @@ namespace Welvavex.Logic.UI.Frame
     using Welvavex.Logic.UData;
     using Welvavex.Logic.NetWork;
     using Welvavex.Base.MLan;
-    using Welvavex.Base.Event;
-    using ECode;
 
     /// <summary>
     /// Tab page listing the player's mine-raid reports on the left and the selected report's

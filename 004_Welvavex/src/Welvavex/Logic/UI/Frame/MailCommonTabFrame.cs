@@ -3,9 +3,7 @@ using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Base.Db;
-using Welvavex.Logic.UI.Widget;
 using Welvavex.Logic.UData;
-using Welvavex.Base.Event;
 
 namespace Welvavex.Logic.UI.Frame {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
-using Welvavex.Base.Core;
 using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using Welvavex.Base.Event;

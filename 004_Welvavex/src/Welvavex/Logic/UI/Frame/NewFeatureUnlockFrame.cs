@@ -6,13 +6,10 @@ using Welvavex.Base.Util;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Action;
 using Welvavex.Logic.Skill;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.Buff;
 using Welvavex.Base.Db;
-using Welvavex.Logic.Map;
 using Welvavex.Base.Event;
 
 namespace Welvavex.Logic.UI.Frame

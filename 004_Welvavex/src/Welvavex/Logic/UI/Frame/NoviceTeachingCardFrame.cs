@@ -2,16 +2,12 @@ using UnityEngine;
 using System;
 using Welvavex.Base.UI;
 using Welvavex.Base.Util;
-using Welvavex.Logic.Item;
 using Welvavex.Logic.UData;
-using Welvavex.Base.Event;
-using Welvavex.Base.Msg;
 using Welvavex.Base.Time;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Db;
 using Welvavex.Logic.Role;
 using Welvavex.Base.Res;
-using Welvavex.Base.Audio;
 using Welvavex.Logic.Scene;
 
 namespace Welvavex.Logic.UI.Frame

@@ -8,7 +8,6 @@ using Welvavex.Base.NetWork;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Pay;
 using Welvavex.Base.MLan;
-using Welvavex.Logic.Guide;
 using Welvavex.Base.Db;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Base.Res;

@@ -6,7 +6,6 @@ using Welvavex.Base.Util;
 using Welvavex.Logic.Audio.Mgr;
 using UnityEngine;
 using Welvavex.Base.Res;
-using Welvavex.Logic.Global;
 
 namespace Welvavex.Logic.UI.Frame
 {

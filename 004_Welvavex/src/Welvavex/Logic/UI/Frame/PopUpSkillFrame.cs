@@ -5,8 +5,7 @@ using Welvavex.Base.UI;
 using Welvavex.Base.Res;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Db;
-using Welvavex.Base.Db.char_info;
-using Welvavex.Base.Db.skill_active_info;
+using static Welvavex.Base.Db.skill_active_info;
 using Welvavex.Base.MLan;
 
 

@@ -4,12 +4,8 @@ using Welvavex.Base.Res;
 using Welvavex.Logic.UData;
 using Welvavex.Base.NetWork;
 using SimpleJson;
-using Welvavex.Base.DataBundle;
-using Welvavex.Base.Event;
-using Welvavex.Base.DataBundle.db_netErrorManager;
 using Welvavex.Base.Util;
 using UnityEngine;
-using Welvavex.Base.Db.spell_item;
 using MLan = Welvavex.Base.MLan;
 
 namespace Welvavex.Logic.UI.Frame

@@ -3,12 +3,8 @@ using Welvavex.Base.Db;
 using Welvavex.Base.MLan;
 using Welvavex.Base.UI;
 using Welvavex.Logic.UData;
-using Welvavex.Base.Sound;
-using Welvavex.Base.Event;
 using Welvavex.Base.Res;
-using Welvavex.Logic.Sound;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.AudioManager;
 using UnityEngine;
 
 namespace Welvavex.Logic.UI.Frame

@@ -1,13 +1,10 @@
 using System;
 using System.Collections;
-using Welvavex.Base.DataReader;
 using Welvavex.Base.Event;
 using Welvavex.Base.MLan;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Res;
 using Welvavex.Base.UI;
-using Welvavex.Logic.BaseData;
-using Welvavex.Logic.Card;
 using Welvavex.Logic.UData;
 using SimpleJson;
 using UnityEngine;

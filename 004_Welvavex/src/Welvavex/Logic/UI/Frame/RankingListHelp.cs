@@ -1,9 +1,7 @@
-using Welvavex.Base.DataReader;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Res;
 using Welvavex.Base.UI;
 using Welvavex.Logic;
-using Welvavex.Logic.Adv;
 using Welvavex.Logic.UData;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using Welvavex.Base.UI;
-using Welvavex.Base.UI.UILogicUtil;
 using Welvavex.Base.MLan;
 using Welvavex.Logic.UData;
 using D = Welvavex.Base.UI.GUIEventMgr;

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Welvavex.Base.Db.equipment_info;
-using Welvavex.Base.DBReader;
+using static Welvavex.Base.Db.equipment_info;
 using Welvavex.Base.Event;
 using Welvavex.Base.MLan;
 using Welvavex.Base.NetWork;

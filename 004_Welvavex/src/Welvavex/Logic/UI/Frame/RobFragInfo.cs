@@ -1,6 +1,5 @@
 using System;
-using Welvavex.Base.Db.equipment_info;
-using Welvavex.Base.DBReader;
+using static Welvavex.Base.Db.equipment_info;
 using Welvavex.Base.Event;
 using Welvavex.Base.MLan;
 using Welvavex.Base.NetWork;

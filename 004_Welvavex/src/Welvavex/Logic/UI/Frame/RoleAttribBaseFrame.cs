@@ -1,16 +1,11 @@
 using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Logic.UData;
-using Welvavex.Base.Event;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Db;
-using Welvavex.Base.Db.data_switch;
-using Welvavex.Base.Db.card_list;
+using static Welvavex.Base.Db.card_list;
 using Ionic.Zlib;
 using Welvavex.Base.Util;
-using Welvavex.Base.Network;
-using Welvavex.Logic.Network.role;
-using Welvavex.Logic.Network.packet;
 using System;
 using Welvavex.Base.Res;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Welvavex.Logic.Battle.new_for_algo_define;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.UData;
@@ -11,19 +10,10 @@ using Welvavex.Logic.NewbieGuide;
 using Welvavex.Base.UI;
 using Welvavex.Base.Event;
 using Welvavex.Logic.Util;
-using Welvavex.Base.Login;
-using Welvavex.Base.Luac;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Util;
-using Welvavex.Base.Version;
 
-using Welvavex.Base.Version.Core;
-using Welvavex.Base.Resource;
-using Welvavex.Base.IResource;
-using Welvavex.Base.REngine;
-using Welvavex.Base.GUIDB;
 
-using Welvavex.Logic.BuildSystem;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -11,13 +11,9 @@ using Welvavex.Logic.Scene;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.Island;
-using Welvavex.Logic.ArenaSystem;
 using Welvavex.Base.Event;
-using Welvavex.Logic.EventSystem;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Time;
-using Welvavex.Base.Net.Client;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using Welvavex.Base.Res;
 using Welvavex.Base.UI;
 using Welvavex.Base.Event;
-using Welvavex.Logic.UStruct;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Pay;
 using Welvavex.Logic.Util;

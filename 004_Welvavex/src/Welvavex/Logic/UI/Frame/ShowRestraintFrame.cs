@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Welvavex.Base.Res;
 using Welvavex.Base.UI;
-using Welvavex.Base.SND;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.NewbieGuide;
 using Welvavex.Logic.Util;

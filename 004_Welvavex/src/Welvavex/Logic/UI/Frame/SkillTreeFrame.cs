@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Welvavex.Base.Db;
 using Welvavex.Base.MLan;
 using Welvavex.Base.NetWork;
-using Welvavex.Base.SNet;
 using Welvavex.Base.UI;
 using Welvavex.Logic.UData;
 using SimpleJson;

@@ -2,12 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Welvavex.Base.UI;
-using Welvavex.Base.Sys;
 using Welvavex.Base.Db;
-using Welvavex.Logic.NetEvent;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.AI;
-using Welvavex.Logic.ParticlesEffect;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Welvavex.Base.Event;
 using Welvavex.Base.UI;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.NetEvent;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -1,12 +1,8 @@
 /// 面板： 兵详情 基类
 	
 	using UnityEngine;
-	using Welvavex.Base.Sys;
 	using Welvavex.Base.UI;
-    using Welvavex.Logic.NetEvent;
-    using Welvavex.Logic.ParticlesEffect;
     using Welvavex.Logic.UData;
-    using Welvavex.Logic.AI;
 	
 	namespace Welvavex.Logic.UI.Frame
 	{

@@ -6,14 +6,10 @@ using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Res;
-using Welvavex.Base.PL.Resource;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Audio.Def;
 using Welvavex.Logic.Audio.Mgr;
 
-using Welvavex.Logic.UI.Tip;
-using Welvavex.Logic.Tip;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
-using Welvavex.Logic.UI.Widget;
 using Welvavex.Base.NetWork;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.ManagedObject;
 using Welvavex.Logic.UData;
 using Welvavex.Base.Util;
 using Welvavex.Logic.NetWork;
 using Welvavex.Base.Event;
-using Welvavex.Logic.AssetBundle.Dlc;
 using Welvavex.Base.Plat;
 using Welvavex.Base.MLan;
 

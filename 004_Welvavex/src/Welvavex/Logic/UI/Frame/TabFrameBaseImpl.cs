@@ -5,11 +5,10 @@ using Welvavex.Logic.UData;
 using System.Collections.Generic;
 using Welvavex.Base.Res;
 using UnityEngine;
-using Welvavex.Base.Audio;
 using Welvavex.Logic.UI.MonoHandler;
 using Welvavex.Base.Db;
-using Welvavex.Base.Db.card_list;
-using Welvavex.Base.Db.skill_active_info;
+using static Welvavex.Base.Db.card_list;
+using static Welvavex.Base.Db.skill_active_info;
 using Welvavex.Base.MLan;
 using System;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Welvavex.Base.DataReader;
 using Welvavex.Base.Db;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Res;

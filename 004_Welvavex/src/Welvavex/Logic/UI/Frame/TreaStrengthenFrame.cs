@@ -5,11 +5,9 @@ using System.Collections.Generic;
 using Welvavex.Logic.UData;
 using SimpleJson;
 using Welvavex.Base.NetWork;
-using Welvavex.Base.DataBundle;
 using Welvavex.Base;
-using Welvavex.Base.Db.equipment_lv_info;
+using static Welvavex.Base.Db.equipment_lv_info;
 using Welvavex.Base.Event;
-using Welvavex.Base.DataBundle.db_netErrorManager;
 using Welvavex.Base.Util;
 using MLan = Welvavex.Base.MLan;
 

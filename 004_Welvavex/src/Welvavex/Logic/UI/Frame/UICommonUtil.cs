@@ -5,7 +5,6 @@ namespace Welvavex.Logic.UI.Frame
     using Welvavex.Base.MLan;
     using Welvavex.Base.NetWork;
     using Welvavex.Base.Res;
-    using Welvavex.Base.Scene;
     using Welvavex.Base.UI;
     using Welvavex.Base.Util;
     using Welvavex.Logic.Role.CoDef;

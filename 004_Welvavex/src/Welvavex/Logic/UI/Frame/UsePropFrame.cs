@@ -8,7 +8,6 @@ using Welvavex.Logic.Role;
 using Welvavex.Base.Event;
 using Welvavex.Base.Db;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Task;
 namespace Welvavex.Logic.UI.Frame
 {
     /// <summary>

@@ -13,17 +13,11 @@ namespace Welvavex.Logic.UI.Frame
 	using Welvavex.Logic.CoDef;
 	using Welvavex.Logic.UData;
 	using Welvavex.Logic.BattleTeam;
-	using Welvavex.Logic.Arena;
 	using Welvavex.Logic.UI;
-	using Welvavex.Logic.UI.PvE;
-	using Welvavex.Logic.UI.EquipControl;
-	using Welvavex.Logic.UI.BattleArena;
-	using Welvavex.Logic.UI.CardControl;
-	using Welvavex.Logic.UI.StageBattle;
 
 	using UnityEngine;
-	using Welvavex.Base.Db.card_list;
-	using Welvavex.Base.Db.card_info;
+	using static Welvavex.Base.Db.card_list;
+	using static Welvavex.Base.Db.card_info;
 	using Welvavex.Base.NetWork;
 
 	///<summary> 用于其中的辅助函数

@@ -2,14 +2,12 @@ using System;
 using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
-using Welvavex.Base.Core;
 using Welvavex.Base.Util;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Db;
 using Welvavex.Logic.NetWork;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Battle;
 using Welvavex.Logic.Stage;
 
 namespace Welvavex.Logic.UI.Frame

@@ -2,7 +2,6 @@ using UnityEngine;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Base.Util;
-using Welvavex.Logic.ObjectPool;
 namespace Welvavex.Logic.Role.Brain.State.Action
 {
     /// <summary>

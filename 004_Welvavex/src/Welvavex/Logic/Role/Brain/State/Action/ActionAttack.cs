@@ -3,7 +3,6 @@ using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Anim;
 using System;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.ObjectPool;
 using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 

@@ -3,7 +3,6 @@ using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Anim;
 using System;
 using Welvavex.Base.Util;
-using Welvavex.Logic.ObjectPool;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

@@ -1,5 +1,4 @@
 using Welvavex.Logic.Role.Anim;
-using Welvavex.Logic.AI.BarrageDataMgr;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

@@ -3,9 +3,7 @@ using Welvavex.Logic.Role.CoDef;
 using System.Collections.Generic;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Base.Util;
-using Welvavex.Logic.ObjectPool;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Role.Skill;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

@@ -2,11 +2,8 @@ using System;
 using UnityEngine;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Skill;
 using Welvavex.Base.Util;
 using Welvavex.Base.Time;
-using Welvavex.Logic.ObjectPool;
-using Welvavex.Logic.Map;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

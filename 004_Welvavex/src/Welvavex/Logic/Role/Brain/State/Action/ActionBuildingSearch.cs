@@ -1,5 +1,4 @@
 using Welvavex.Base.Util;
-using Welvavex.Resource;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.CoDef;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Welvavex.Debug;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Anim;
 

@@ -1,10 +1,8 @@
 using System;
 using Welvavex.Base.Util;
-using Welvavex.Base.CollisionObject;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
-using Welvavex.Logic.BattleObject;
 using UnityEngine;
 
 namespace Welvavex.Logic.Role.Brain.State.Action

@@ -4,17 +4,9 @@ using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using Welvavex.Base.Event;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Role.Brain.Cmd.Param;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
-using Welvavex.Logic.BattleObject;
-using Welvavex.Logic.Task;
-using Welvavex.Logic.Map;
-using Welvavex.Logic.BattleObject.Projectile;
-using Welvavex.Logic.Role.State;
-using Welvavex.Logic.Battle;
-using Welvavex.Logic.FX;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

@@ -4,7 +4,6 @@ using Welvavex.Base.Util;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
-using Welvavex.Logic.BattleObject;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

@@ -3,7 +3,6 @@ using Welvavex.Base.Util;
 using Welvavex.Logic.Role.Anim;
 
 using Welvavex.Base.Time;
-using Welvavex.Base.Event;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;

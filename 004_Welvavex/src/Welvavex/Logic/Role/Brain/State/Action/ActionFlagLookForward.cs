@@ -3,12 +3,7 @@ using Welvavex.Base.Util;
 
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
-using Welvavex.Logic.Role.Brain.Cmd.Param;
-using Welvavex.Logic.Role.State;
-using Welvavex.Base.Event;
-using Welvavex.Logic.Battle;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.BattleTeam.Event;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

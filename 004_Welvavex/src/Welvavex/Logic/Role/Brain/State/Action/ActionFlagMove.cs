@@ -3,18 +3,12 @@ using Welvavex.Base.Util;
 
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Anim;
-using Welvavex.Logic.BattleObject;
 using UnityEngine;
 using Welvavex.Logic.Util;
 
 using Welvavex.Base.Time;
-using Welvavex.Base.Event;
-using Welvavex.Logic.Objects;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
-using Welvavex.Logic.Role.Brain.Cmd.Param;
-using Welvavex.Logic.Role.Brain.CoDef;
-using Welvavex.Logic.BattleObject.State.Buff;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

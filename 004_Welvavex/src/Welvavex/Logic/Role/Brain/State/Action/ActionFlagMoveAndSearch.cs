@@ -1,6 +1,5 @@
 using System;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Brain.CoDef;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Base.Util;
 using UnityEngine;

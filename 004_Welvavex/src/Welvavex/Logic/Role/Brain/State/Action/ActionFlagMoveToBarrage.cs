@@ -1,7 +1,6 @@
 using System;
 using Welvavex.Base.Db;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Brain.CoDef;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Base.Util;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Brain.CoDef;
-using Welvavex.Logic.Attribute;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.BattleTeam;
 using UnityEngine;

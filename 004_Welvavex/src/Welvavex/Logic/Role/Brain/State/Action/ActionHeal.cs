@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Welvavex.Logic.Role.Anim;
-using Welvavex.Logic.Role.Attribute;
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Logic.BattleTeam.CoDef;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

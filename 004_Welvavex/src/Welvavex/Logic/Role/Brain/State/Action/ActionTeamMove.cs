@@ -1,10 +1,8 @@
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Logic.ResManager;
 using UnityEngine;
 using Welvavex.Base.Util;
 using Welvavex.Logic.TimeClock;
 using Welvavex.Logic.Role.Anim;
-using Welvavex.Logic.Role.Common;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

@@ -1,6 +1,5 @@
 using System;
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Logic.ResManager;
 using UnityEngine;
 using Welvavex.Base.Util;
 using Welvavex.Logic.TimeClock;

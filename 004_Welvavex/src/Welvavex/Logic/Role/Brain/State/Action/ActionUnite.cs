@@ -4,7 +4,6 @@ using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.Imple;
 using Welvavex.Base.Db;
-using Welvavex.Base.Event;
 
 using Welvavex.Base.Util;
 

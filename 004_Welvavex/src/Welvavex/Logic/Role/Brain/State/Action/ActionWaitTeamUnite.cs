@@ -3,7 +3,6 @@ using UnityEngine;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Logic.BattleLegion;
 
 using Welvavex.Base.Util;
 
