@@ -5,6 +5,7 @@
 using System;
 using UnityEngine;
 using Welvavex.Logic.Role;
+using CoDef = Welvavex.Logic.Role.CoDef;
 
 [RequireComponent(typeof(UISprite))]
 public class BgUISpriteHelper : MonoBehaviour

@@ -10,6 +10,7 @@ using Welvavex.Base.MLan;
 using Welvavex.Base.Util;
 
 using Welvavex.Logic.Role;
+using CoDef = Welvavex.Logic.Role.CoDef;
 
 /// <summary>
 /// 

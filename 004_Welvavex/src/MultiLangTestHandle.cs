@@ -10,11 +10,11 @@ public class MultiLangTestHandle : MonoBehaviour
 	{
 		if (eML == EMultiLang.eCN)
 		{
-			Welvavex.SysDef.LANGUAGE = Welvavex.LangDef.LANG_CN;
+			Welvavex.SysDef.LANGUAGE = LangDef.LANG_CN;
 		}
 		else if (eML == EMultiLang.eEN)
 		{
-			Welvavex.SysDef.LANGUAGE = Welvavex.LangDef.LANG_EN;
+			Welvavex.SysDef.LANGUAGE = LangDef.LANG_EN;
 		}
 
 		// The label's GameObject name is used as the alias to look up.

@@ -286,16 +286,16 @@ namespace Welvavex.Base.MLan
 				return string.Empty;
 			}
 			
-			if (lang == Welvavex.LangDef.LANG_EN) {
+			if (lang == LangDef.LANG_EN) {
 				return info.en;
 			}
-			if (lang == Welvavex.LangDef.LANG_JP) {
+			if (lang == LangDef.LANG_JP) {
 				return info.jp;
 			}
-			if (lang == Welvavex.LangDef.LANG_CN) {
+			if (lang == LangDef.LANG_CN) {
 				return info.cn;
 			}
-			if (lang == Welvavex.LangDef.LANG_TN) {
+			if (lang == LangDef.LANG_TN) {
 				return info.tn;
 			}
 			Logger.LogWarning("unknown lang: " + lang);

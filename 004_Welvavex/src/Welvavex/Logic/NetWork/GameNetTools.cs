@@ -5,6 +5,7 @@ using SimpleJson;
 using Welvavex.Base.NetWork;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.NetWork;
+using Welvavex.Logic.Util;
 using Welvavex.Base.Event;
 
 

@@ -3,6 +3,7 @@ using Welvavex.Base.UI;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.UI;
 using Welvavex.Base.Util;
+using Welvavex.Logic.Util;
 
 namespace Welvavex.Logic.NewbieGuide
 {

@@ -710,244 +710,244 @@ namespace Welvavex.Logic.UData
             {
                 if (num == 1)
                 {
-                    return Welvavex.Logic.Card.eSpadesA;
+                    return Welvavex.Logic.UData.Card.eSpadesA;
                 }
                 else if (num == 2)
                 {
-                    return Welvavex.Logic.Card.eSpades2;
+                    return Welvavex.Logic.UData.Card.eSpades2;
                 }
                 else if (num == 3)
                 {
-                    return Welvavex.Logic.Card.eSpades3;
+                    return Welvavex.Logic.UData.Card.eSpades3;
                 }
                 else if (num == 4)
                 {
-                    return Welvavex.Logic.Card.eSpades4;
+                    return Welvavex.Logic.UData.Card.eSpades4;
                 }
                 else if (num == 5)
                 {
-                    return Welvavex.Logic.Card.eSpades5;
+                    return Welvavex.Logic.UData.Card.eSpades5;
                 }
                 else if (num == 6)
                 {
-                    return Welvavex.Logic.Card.eSpades6;
+                    return Welvavex.Logic.UData.Card.eSpades6;
                 }
                 else if (num == 7)
                 {
-                    return Welvavex.Logic.Card.eSpades7;
+                    return Welvavex.Logic.UData.Card.eSpades7;
                 }
                 else if (num == 8)
                 {
-                    return Welvavex.Logic.Card.eSpades8;
+                    return Welvavex.Logic.UData.Card.eSpades8;
                 }
                 else if (num == 9)
                 {
-                    return Welvavex.Logic.Card.eSpades9;
+                    return Welvavex.Logic.UData.Card.eSpades9;
                 }
                 else if (num == 10)
                 {
-                    return Welvavex.Logic.Card.eSpades10;
+                    return Welvavex.Logic.UData.Card.eSpades10;
                 }
                 else if (num == 11)
                 {
-                    return Welvavex.Logic.Card.eSpadesJ;
+                    return Welvavex.Logic.UData.Card.eSpadesJ;
                 }
                 else if (num == 12)
                 {
-                    return Welvavex.Logic.Card.eSpadesQ;
+                    return Welvavex.Logic.UData.Card.eSpadesQ;
                 }
                 else if (num == 13)
                 {
-                    return Welvavex.Logic.Card.eSpadesK;
+                    return Welvavex.Logic.UData.Card.eSpadesK;
                 }
                 else if (num == -11)
                 {
-                    return Welvavex.Logic.Card.eNSpades11;
+                    return Welvavex.Logic.UData.Card.eNSpades11;
                 }
                 else if (num == -9)
                 {
-                    return Welvavex.Logic.Card.eNSpades9;
+                    return Welvavex.Logic.UData.Card.eNSpades9;
                 }
             }
             else if (suit == 3)
             {
                 if (num == 1)
                 {
-                    return Welvavex.Logic.Card.eHeartA;
+                    return Welvavex.Logic.UData.Card.eHeartA;
                 }
                 else if (num == 2)
                 {
-                    return Welvavex.Logic.Card.eHeart2;
+                    return Welvavex.Logic.UData.Card.eHeart2;
                 }
                 else if (num == 3)
                 {
-                    return Welvavex.Logic.Card.eHeart3;
+                    return Welvavex.Logic.UData.Card.eHeart3;
                 }
                 else if (num == 4)
                 {
-                    return Welvavex.Logic.Card.eHeart4;
+                    return Welvavex.Logic.UData.Card.eHeart4;
                 }
                 else if (num == 5)
                 {
-                    return Welvavex.Logic.Card.eHeart5;
+                    return Welvavex.Logic.UData.Card.eHeart5;
                 }
                 else if (num == 6)
                 {
-                    return Welvavex.Logic.Card.eHeart6;
+                    return Welvavex.Logic.UData.Card.eHeart6;
                 }
                 else if (num == 7)
                 {
-                    return Welvavex.Logic.Card.eHeart7;
+                    return Welvavex.Logic.UData.Card.eHeart7;
                 }
                 else if (num == 8)
                 {
-                    return Welvavex.Logic.Card.eHeart8;
+                    return Welvavex.Logic.UData.Card.eHeart8;
                 }
                 else if (num == 9)
                 {
-                    return Welvavex.Logic.Card.eHeart9;
+                    return Welvavex.Logic.UData.Card.eHeart9;
                 }
                 else if (num == 10)
                 {
-                    return Welvavex.Logic.Card.eHeart10;
+                    return Welvavex.Logic.UData.Card.eHeart10;
                 }
                 else if (num == 11)
                 {
-                    return Welvavex.Logic.Card.eHeartJ;
+                    return Welvavex.Logic.UData.Card.eHeartJ;
                 }
                 else if (num == 12)
                 {
-                    return Welvavex.Logic.Card.eHeartQ;
+                    return Welvavex.Logic.UData.Card.eHeartQ;
                 }
                 else if (num == 13)
                 {
-                    return Welvavex.Logic.Card.eHeartK;
+                    return Welvavex.Logic.UData.Card.eHeartK;
                 }
                 else if (num == -7)
                 {
-                    return Welvavex.Logic.Card.eNHeart7;
+                    return Welvavex.Logic.UData.Card.eNHeart7;
                 }
             }
             else if (suit == 2)
             {
                 if (num == 1)
                 {
-                    return Welvavex.Logic.Card.eClubA;
+                    return Welvavex.Logic.UData.Card.eClubA;
                 }
                 else if (num == 2)
                 {
-                    return Welvavex.Logic.Card.eClub2;
+                    return Welvavex.Logic.UData.Card.eClub2;
                 }
                 else if (num == 3)
                 {
-                    return Welvavex.Logic.Card.eClub3;
+                    return Welvavex.Logic.UData.Card.eClub3;
                 }
                 else if (num == 4)
                 {
-                    return Welvavex.Logic.Card.eClub4;
+                    return Welvavex.Logic.UData.Card.eClub4;
                 }
                 else if (num == 5)
                 {
-                    return Welvavex.Logic.Card.eClub5;
+                    return Welvavex.Logic.UData.Card.eClub5;
                 }
                 else if (num == 6)
                 {
-                    return Welvavex.Logic.Card.eClub6;
+                    return Welvavex.Logic.UData.Card.eClub6;
                 }
                 else if (num == 7)
                 {
-                    return Welvavex.Logic.Card.eClub7;
+                    return Welvavex.Logic.UData.Card.eClub7;
                 }
                 else if (num == 8)
                 {
-                    return Welvavex.Logic.Card.eClub8;
+                    return Welvavex.Logic.UData.Card.eClub8;
                 }
                 else if (num == 9)
                 {
-                    return Welvavex.Logic.Card.eClub9;
+                    return Welvavex.Logic.UData.Card.eClub9;
                 }
                 else if (num == 10)
                 {
-                    return Welvavex.Logic.Card.eClub10;
+                    return Welvavex.Logic.UData.Card.eClub10;
                 }
                 else if (num == 11)
                 {
-                    return Welvavex.Logic.Card.eClubJ;
+                    return Welvavex.Logic.UData.Card.eClubJ;
                 }
                 else if (num == 12)
                 {
-                    return Welvavex.Logic.Card.eClubQ;
+                    return Welvavex.Logic.UData.Card.eClubQ;
                 }
                 else if (num == 13)
                 {
-                    return Welvavex.Logic.Card.eClubK;
+                    return Welvavex.Logic.UData.Card.eClubK;
                 }
                 else if (num == -5)
                 {
-                    return Welvavex.Logic.Card.eNClub5;
+                    return Welvavex.Logic.UData.Card.eNClub5;
                 }
             }
             else if (suit == 1)
             {
                 if (num == 1)
                 {
-                    return Welvavex.Logic.Card.eDiamondA;
+                    return Welvavex.Logic.UData.Card.eDiamondA;
                 }
                 else if (num == 2)
                 {
-                    return Welvavex.Logic.Card.eDiamond2;
+                    return Welvavex.Logic.UData.Card.eDiamond2;
                 }
                 else if (num == 3)
                 {
-                    return Welvavex.Logic.Card.eDiamond3;
+                    return Welvavex.Logic.UData.Card.eDiamond3;
                 }
                 else if (num == 4)
                 {
-                    return Welvavex.Logic.Card.eDiamond4;
+                    return Welvavex.Logic.UData.Card.eDiamond4;
                 }
                 else if (num == 5)
                 {
-                    return Welvavex.Logic.Card.eDiamond5;
+                    return Welvavex.Logic.UData.Card.eDiamond5;
                 }
                 else if (num == 6)
                 {
-                    return Welvavex.Logic.Card.eDiamond6;
+                    return Welvavex.Logic.UData.Card.eDiamond6;
                 }
                 else if (num == 7)
                 {
-                    return Welvavex.Logic.Card.eDiamond7;
+                    return Welvavex.Logic.UData.Card.eDiamond7;
                 }
                 else if (num == 8)
                 {
-                    return Welvavex.Logic.Card.eDiamond8;
+                    return Welvavex.Logic.UData.Card.eDiamond8;
                 }
                 else if (num == 9)
                 {
-                    return Welvavex.Logic.Card.eDiamond9;
+                    return Welvavex.Logic.UData.Card.eDiamond9;
                 }
                 else if (num == 10)
                 {
-                    return Welvavex.Logic.Card.eDiamond10;
+                    return Welvavex.Logic.UData.Card.eDiamond10;
                 }
                 else if (num == 11)
                 {
-                    return Welvavex.Logic.Card.eDiamondJ;
+                    return Welvavex.Logic.UData.Card.eDiamondJ;
                 }
                 else if (num == 12)
                 {
-                    return Welvavex.Logic.Card.eDiamondQ;
+                    return Welvavex.Logic.UData.Card.eDiamondQ;
                 }
                 else if (num == 13)
                 {
-                    return Welvavex.Logic.Card.eDiamondK;
+                    return Welvavex.Logic.UData.Card.eDiamondK;
                 }
                 else if (num == -3)
                 {
-                    return Welvavex.Logic.Card.eNDiamond3;
+                    return Welvavex.Logic.UData.Card.eNDiamond3;
                 }
             }
 
-            return Welvavex.Logic.Card.eNone;
+            return Welvavex.Logic.UData.Card.eNone;
         }
 
         public static void BubbleSort(ref int[] list)

@@ -828,7 +828,7 @@ namespace Welvavex.Logic.UData
             return list;
         }
 
-        public static Welvavex.Logic.Role.CoDef.EIDType GetIdType(int id)
+        public static Welvavex.Logic.UData.EIDType GetIdType(int id)
         {
             // Ids in [100, UnReachableStarNum] are cards; this range is tested first, so if
             // UnReachableStarNum reaches 1001 or beyond it swallows the role, building and later

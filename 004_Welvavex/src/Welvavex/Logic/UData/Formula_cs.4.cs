@@ -17,6 +17,16 @@ using static Welvavex.Base.Db.quest_activity_info;
 using static Welvavex.Base.Db.feature_unlock_info;
 using static Welvavex.Base.Db.spend_info;
 using static Welvavex.Base.Db.mine_config_info;
+using all_cards_info_api = Welvavex.Base.Db.all_cards_info;
+using bag_info_api = Welvavex.Base.Db.bag_info;
+using daily_reward_info_api = Welvavex.Base.Db.daily_reward_info;
+using map_info_api = Welvavex.Base.Db.map_info;
+using quest_info_api = Welvavex.Base.Db.quest_info;
+using spend_info_api = Welvavex.Base.Db.spend_info;
+using stage_info_api = Welvavex.Base.Db.stage_info;
+using user_level_info_api = Welvavex.Base.Db.user_level_info;
+using feature_unlock_info_api = Welvavex.Base.Db.feature_unlock_info;
+using mine_config_info_api = Welvavex.Base.Db.mine_config_info;
 using Welvavex.Base.Time;
 using System;
 

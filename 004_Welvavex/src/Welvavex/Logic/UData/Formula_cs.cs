@@ -21,7 +21,7 @@ using Logger = Welvavex.Base.Util.Logger;
         public static void ReFreshCardList(Db.card_list.card_list_data cd, 
                                             Db.role_info.role_info_data rd, 
                                             Db.card_info.card_info_data cardInfo, 
-                                            CoDef.ETeamType teamType, 
+                                            Role.CoDef.ETeamType teamType, 
                                             ref Db.card_list.card_list_data diffCardList )
         {
             // Any missing record makes this a no-op, and in that case diffCardList is not created
@@ -106,7 +106,7 @@ using Logger = Welvavex.Base.Util.Logger;
             }
             // Hero cards update the plain stat fields and other team types update the am_ fields,
             // so one card record can hold two stat sets.
-            if ( CoDef.ETeamType.eHero == teamType )
+            if ( Role.CoDef.ETeamType.eHero == teamType )
             {
                 // The old values are saved into the diff record first, so that after recalculation
                 // each field can be turned into new minus old.

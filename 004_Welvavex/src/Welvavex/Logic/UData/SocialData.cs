@@ -6,6 +6,7 @@ using SimpleJson;
 using System;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Base.MLan;
+using Welvavex.Base.Util;
 
 
 namespace Welvavex.Logic.UData

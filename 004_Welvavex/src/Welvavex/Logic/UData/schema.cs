@@ -23,6 +23,7 @@ namespace Welvavex.Logic.UData
         eResIDArenaCion = 14,
         eResIDGloryCion = 15,
         eResIDPeopCard = 16,
+        SEID_EQUIPMENT = eIDTypeEquipment,
     };
 
 

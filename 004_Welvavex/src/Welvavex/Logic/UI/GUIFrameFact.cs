@@ -152,7 +152,7 @@ namespace Welvavex.Logic.UI
             // These four frames are built ahead of the story board, even though the story board's
             // comment says the mask must be built first. Keep this order unless you know why the
             // mask needs to come first.
-            GUIFrameMgrFactory.GetInstance().BuildFrame<Frame.ExchangeCodeFrame>((int)GUIFrameDefine.EFrameID.EF_EXCHANGE_CODE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);//新手兑换码界面
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ExchangeCodeFrame>((int)GUIFrameDefine.EFrameID.EF_EXCHANGE_CODE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);//新手兑换码界面
             GUIFrameMgrFactory.GetInstance().BuildFrame<Frame.StartServerRewardsFrame>((int)GUIFrameDefine.EFrameID.EF_STARTSERVER_REWARDS_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);//开服礼包街面
             GUIFrameMgrFactory.GetInstance().BuildFrame<Frame.VIPFrame>((int)GUIFrameDefine.EFrameID.EF_VIP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);//VIP界面
             GUIFrameMgrFactory.GetInstance().BuildFrame<Frame.PayFrame>((int)GUIFrameDefine.EFrameID.EF_PAY, GUIAssetType.EResoType.EGAT_AUTO_SCALE);//充值界面
@@ -316,7 +316,7 @@ namespace Welvavex.Logic.UI
             // The add-star board is built next to the call-hero card frame.
             GUIFrameMgrFactory.GetInstance().BuildFrame<Frame.AddStarFrame>((int)GUIFrameDefine.EFrameID.EF_ADD_STAR_BOARD, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             // The exchange gift frame is built under EF_EXCHANGE_FRAME.
-            GUIFrameMgrFactory.GetInstance().BuildFrame<Frame.ExchangeGiftFrame>((int)GUIFrameDefine.EFrameID.EF_EXCHANGE_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ExchangeGiftFrame>((int)GUIFrameDefine.EFrameID.EF_EXCHANGE_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             // The GM frame is built with the home group like any other home frame.
             GUIFrameMgrFactory.GetInstance().BuildFrame<Frame.GMFrame>((int)GUIFrameDefine.EFrameID.EF_GM_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             // EF_GET_FOUR_GIFTS and EF_GET_FOUR_TIME_GIFT are separate IDs with separate frame

@@ -5,6 +5,7 @@ using UnityEngine;
 using Welvavex.Logic.Player;
 using System.Collections.Generic;
 using Welvavex.Base.Res;
+using Welvavex.Base.Db;
 
 
 namespace Welvavex.Logic.Role.Anim

@@ -9,6 +9,7 @@ using Logger = Welvavex.Base.Util.Logger;
 
 namespace Welvavex.Logic.Skill.Impl
 {
+    using CoDef = Welvavex.Logic.Role.CoDef;
     //计算技能伤害
     public class SkillDamageCal
     {

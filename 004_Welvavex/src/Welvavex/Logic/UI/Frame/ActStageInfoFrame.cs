@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Welvavex.Base.Db;
 using Welvavex.Base.Util;
+using Welvavex.Base.NetWork;
 
 namespace Welvavex.Logic.UI.Frame
 {

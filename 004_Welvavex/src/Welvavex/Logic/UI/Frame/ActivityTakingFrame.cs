@@ -5,6 +5,7 @@ using Welvavex.Logic.UData;
 using UnityEngine;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Db;
+using Welvavex.Base.NetWork;
 
 namespace Welvavex.Logic.UI.Frame
 {

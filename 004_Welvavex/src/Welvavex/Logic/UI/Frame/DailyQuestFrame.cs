@@ -65,7 +65,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // The first-click flag is still set when leaving, so the server is told once the
                 // player has seen the feature.
-                Util.UICommonUtil.NoticeServerFirstClickNewFeature(EHomeFeature.eDailyQuest);
+                UICommonUtil.NoticeServerFirstClickNewFeature(EHomeFeature.eDailyQuest);
             }
 
             base.OnDeactive();

@@ -112,7 +112,7 @@ namespace Welvavex.Logic.UI.Frame
             CardDropInfoFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(60) as CardDropInfoFrame;
             // The rune shown is picked from the card's suit, the same mapping CanEvolve uses to
             // count owned runes.
-            int rune_id = Formula_cs.GetRuneId((CoDef.ESuit)GetRoleListRoleData(Page).cardInfoData.suits);
+            int rune_id = Formula_cs.GetRuneId((Role.CoDef.ESuit)GetRoleListRoleData(Page).cardInfoData.suits);
             Logger.LogError("runeId" + rune_id.ToString());
             frame.SetDropInfo(rune_id);
             GUIFrameMgrFactory.GetInstance().Active(60);
@@ -291,7 +291,7 @@ namespace Welvavex.Logic.UI.Frame
 
             // Runes are counted from the player's stock for the card's suit, not from soul_num on
             // the card.
-            int RuneCount = Formula_cs.GetRuneCount(Formula_cs.GetRuneId((CoDef.ESuit)roleData.cardInfoData.suits));
+            int RuneCount = Formula_cs.GetRuneCount(Formula_cs.GetRuneId((Role.CoDef.ESuit)roleData.cardInfoData.suits));
             if (soul_need > RuneCount)
             {
                 if (evolve)

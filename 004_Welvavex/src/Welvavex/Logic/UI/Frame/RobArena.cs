@@ -75,7 +75,7 @@ namespace Welvavex.Logic.UI.Frame
             LocalUserData.GetInstance().Roblist.timeCb = TimeCb;
             GUIEventMgr.EventRefreshUICB += PushRefStamina;
             // The fragment's whole item supplies the icon texture used in RefFrame.
-            treaDataInfo = DBReaderProxy.equipment_info.GetDataById(dataInfo.whole);
+            treaDataInfo = Base.Db.equipment_info.GetDataById(dataInfo.whole);
             // Only the icon slot named by skill_icon is enabled; RefFrame later sets its texture
             // through the same path.
             GetRoot().transform.FindChild("main/" + DataInfo.skill_icon).gameObject.SetActive(true);

@@ -43,10 +43,10 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             GUIEventMgr.funcs[EventConstant.CLICK_REFRESH_FRAG_BTN] += GetTargetInof;
             GUIEventMgr.funcs[EventConstant.CLICK_CLOSE_FRAG_BTN] += BackFrame;
-            equip = DBReaderProxy.equipment_info.GetDataById(treaData.id);
+            equip = Base.Db.equipment_info.GetDataById(treaData.id);
             // The whole item supplies the icon texture, while quality and name come from the
             // fragment row.
-            treaDataInfo = DBReaderProxy.equipment_info.GetDataById(equip.whole);
+            treaDataInfo = Base.Db.equipment_info.GetDataById(equip.whole);
             GetRoot().transform.FindChild("cimelia_frag/" + equip.skill_icon).gameObject.SetActive(true);
             Ref();
         }
@@ -121,7 +121,7 @@ namespace Welvavex.Logic.UI.Frame
                         var rank = GUIFrameMgrFactory.GetInstance().GetFrame(FrameName.ROB_ARENA) as RobArena;
                         // The raid screen is given the fragment row before it is forwarded, since
                         // its OnActive needs it.
-                        rank.DataInfo = DBReaderProxy.equipment_info.GetDataById(treaData.id);
+                        rank.DataInfo = Base.Db.equipment_info.GetDataById(treaData.id);
                         GUIFrameMgrFactory.GetInstance().ForwardFrame(FrameName.ROB_ARENA, true);
                     }
                     else

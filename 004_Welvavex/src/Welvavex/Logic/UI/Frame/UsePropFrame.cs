@@ -160,8 +160,8 @@ namespace Welvavex.Logic.UI.Frame
             GameObject go = UICommonUtil.MakePeopCard(pdata != null ? pdata.cellMapNet.id : fdata.fragNet.id, GetRoot().transform.FindChild("Up/Equip_Icon/Icon").gameObject, 0, pdata != null ? true : false);
             // The border and backing both take their quality from the item table, or from the
             // fragment's equipment table for fragments.
-            go.transform.FindChild("around").GetComponent<BgUISpriteHelper>().SetQuality((CoDef.EQuality)(pdata != null ? pdata.GetItemInfo.quality : fdata.fragEquipInfo.quality)); // 背景品质
-            go.transform.FindChild("under").GetComponent<BgUISpriteHelper>().SetQuality((CoDef.EQuality)(pdata != null ? pdata.GetItemInfo.quality : fdata.fragEquipInfo.quality)); // 背景品质
+            go.transform.FindChild("around").GetComponent<BgUISpriteHelper>().SetQuality((Role.CoDef.EQuality)(pdata != null ? pdata.GetItemInfo.quality : fdata.fragEquipInfo.quality)); // 背景品质
+            go.transform.FindChild("under").GetComponent<BgUISpriteHelper>().SetQuality((Role.CoDef.EQuality)(pdata != null ? pdata.GetItemInfo.quality : fdata.fragEquipInfo.quality)); // 背景品质
 
             GetRoot().transform.FindChild("Up/ItemName").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(pdata != null ? pdata.GetItemInfo.name : fdata.frag_Info.name);
             //btn

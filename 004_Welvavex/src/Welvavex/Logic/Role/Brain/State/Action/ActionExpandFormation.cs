@@ -18,11 +18,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             if (flag)
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eReady;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady;
             }
             else
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
             }
 
             base.OnEnable(flag);
@@ -36,17 +36,17 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             switch (state)
             {
-                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady:
                     {
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning:
                     {
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eStop:
                     {
                         this.InvokeActionCompleteHandler();
                         break;

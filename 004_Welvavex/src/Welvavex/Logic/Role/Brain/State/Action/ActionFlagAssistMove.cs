@@ -31,11 +31,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                 // The cast assumes the role's brain is a BrainFlagBase; another brain type throws
                 // here.
                 this.brain = (BrainFlagBase)roleCommonObj.brain;
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eReady;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady;
             }
             else
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
             }
 
             base.OnEnable(flag);
@@ -51,7 +51,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
             switch (state)
             {
-                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady:
                     {
                         //获得目标
                         targetFlag = brain.GetHelpTeam().GetCenterFlag();
@@ -63,18 +63,18 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                             roleCommonObj.thisActor.SetTurnAround(targetPos - roleCommonObj.go.transform.position);
                             this.SetTargetPos(targetPos);
                             this.brain.DispatchCmd("FollowFlag", null);
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eRunning;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning;
                             // Running checks are throttled; the arrival branch sets the frequency
                             // back to 1 so completion is reported promptly.
                             SetUpdateFreq(5);
                         }
                         else
                         {
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                         }
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning:
                     {
                         if (targetFlag != null && targetFlag.IsAlive())
                         {
@@ -82,13 +82,13 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                             double dis = targetFlag.GetRadius() + roleCommonParam.radius;
                             if (roleCommonObj.navAgent.pathStatus == UnityEngine.NavMeshPathStatus.PathComplete && roleCommonObj.navAgent.remainingDistance <= dis)
                             {
-                                state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                                state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                                 SetUpdateFreq(1);
                             }
                             //不完整路径判断,直接退出使用备用状态处理
                             else if (roleCommonObj.navAgent.pathStatus == UnityEngine.NavMeshPathStatus.PathPartial)
                             {
-                                state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                                state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                             }
                             //继续移动
                             else
@@ -109,13 +109,13 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                         }
                         else
                         {
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                         }
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eStop:
                     {
                         // Idle is sent only if a move animation was started, so a step that never
                         // moved plays no extra idle.

@@ -32,11 +32,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             if (flag)
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eReady;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady;
             }
             else
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
             }
 
             base.OnEnable(flag);
@@ -53,12 +53,12 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
             switch (state)
             {
-                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady:
                     {
-                        this.state = Welvavex.Logic.Role.Brain.State.EActionState.eRunning;
+                        this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning;
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning:
                     {
                         if (roleCommonObj != null && roleCommonObj.targetFlag != null && roleCommonObj.targetFlag.IsAlive())
                         {
@@ -83,17 +83,17 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                             // Facing is set after the command so the actor looks at the target
                             // whichever branch ran.
                             roleCommonObj.thisActor.GetGameObject().transform.LookAt(roleCommonObj.targetFlag.GetGameObject().transform);
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                         }
                         else
                         {
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                         }
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eStop:
                     {
                         InvokeActionCompleteHandler();
                         break;

@@ -23,11 +23,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             if (flag)
             {
                 this.brain = (BrainFlagBase)roleCommonObj.brain;
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eReady;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady;
             }
             else
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
             }
 
             base.OnEnable(flag);
@@ -44,19 +44,19 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
             switch (state)
             {
-                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady:
                     {
                         brain.DispatchCmd("AttackBarrage", null);
                         state = EActionState.eDone;
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning:
                     {
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eStop:
                     {
                         InvokeActionCompleteHandler();
                         break;

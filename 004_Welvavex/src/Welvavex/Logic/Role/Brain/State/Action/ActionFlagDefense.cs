@@ -32,11 +32,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             if (flag)
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eReady;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady;
             }
             else
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
             }
 
             base.OnEnable(flag);
@@ -48,7 +48,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             switch (this.state)
             {
-                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady:
                     {
                         this.SendMessage(EPlayAnimType.eIdle);
                         this.state = EActionState.eRunning;
@@ -57,7 +57,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                         this.SetUpdateFreq(5);
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning:
                     {
                         //search
                         ITargetFlag flag = null;
@@ -69,12 +69,12 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                             _brain.RequireTargetLegion(out flag);
                             if (flag != null)
                             {
-                                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                                 this.SetUpdateFreq(1);
                             }
                             else if (_brain.TargetLegion != null)
                             {
-                                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                             }
                         }
                         else
@@ -86,19 +86,19 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                             bool find = brain.RequireHateTargetTeam(out hateTeam);
                             if (find)
                             {
-                                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                                 this.SetUpdateFreq(1);
                             }
                             else if(brain.GetTargetTeam() != null)
                             {
-                                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                             }
                         }
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eStop:
                     {
                         this.InvokeActionCompleteHandler();
                         break;

@@ -30,11 +30,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             if (flag)
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eReady;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady;
             }
             else
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
             }
 
             base.OnEnable(flag);
@@ -46,13 +46,13 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             bool isOnMyPoint = false;
             switch (state)
             {
-                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady:
                     {
-                        state = Welvavex.Logic.Role.Brain.State.EActionState.eRunning;
+                        state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning;
                         break;
                     }
                     //等待达成指定阵型，处于原地状态
-                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning:
                     {
                         // No timeout: if the team never reaches position this step stays running.
                         if (roleCommonObj.brain.IsTeamOnPosition())
@@ -67,13 +67,13 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                                 BrainFlagBase brain = (BrainFlagBase)roleCommonObj.brain;
                                 brain.DispatchCmd("OnlyIdle", null);
                             }
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                         }
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eStop:
                     {
                         // Completion is reported before the FixedPosSelf callback, so the team is
                         // told after the handler has run.

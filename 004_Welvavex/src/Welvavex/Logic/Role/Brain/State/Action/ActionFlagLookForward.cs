@@ -32,11 +32,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             if (flag)
             {
                 // Enabling starts straight in eRunning, skipping eReady.
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eRunning;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning;
             }
             else
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
             }
 
             base.OnEnable(flag);
@@ -47,13 +47,13 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             switch (state)
             {
-                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady:
                     {
-                        state = Welvavex.Logic.Role.Brain.State.EActionState.eRunning;
+                        state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning;
                         break;
                     }
                     //等待达成指定阵型，处于原地状态
-                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning:
                     {
                         if(roleCommonObj.brain != null)
                         {
@@ -79,14 +79,14 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                         {
                             // Without a brain the state is eBreak, which the switch has no case
                             // for, so nothing runs afterwards, not even completion.
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eBreak;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eBreak;
                             Logger.LogWarning("LookForward break  !!!");
                         }
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eStop:
                     {
                         // In replay the step unhooks its own update instead of reporting
                         // completion.

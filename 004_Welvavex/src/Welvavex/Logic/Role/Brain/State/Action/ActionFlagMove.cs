@@ -71,11 +71,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             if (flag)
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eReady;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady;
             }
             else
             {
-                this.state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                this.state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
             }
 
             base.OnEnable(flag);
@@ -97,7 +97,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
             switch (state)
             {
-                case Welvavex.Logic.Role.Brain.State.EActionState.eReady:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eReady:
                     {
                         SetUpdateFreq(1);
                         targetFlag = roleCommonObj.targetFlag;
@@ -208,15 +208,15 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                                 roleCommonObj.brain.NewCorrectTargetPos(targetFlag.GetPosition());
                             }
                             
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eRunning;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning;
                         }
                         else
                         {
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                         }
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eRunning:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eRunning:
                     {
                         if (targetFlag != null && targetFlag.IsAlive())
                         {
@@ -228,7 +228,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                             //进入攻击范围
                             if ((roleCommonObj.thisActor.GetPosition() - tempTargetPos).sqrMagnitude <= catchupRadiusMin2)
                             {
-                                state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                                state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                                 this.SetUpdateFreq(1);
                             }
                             else
@@ -270,13 +270,13 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                         else
                         {
                             this.SetUpdateFreq(1);
-                            state = Welvavex.Logic.Role.Brain.State.EActionState.eDone;
+                            state = Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone;
                         }
                         break;
                     }
-                case Welvavex.Logic.Role.Brain.State.EActionState.eDone:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eFail:
-                case Welvavex.Logic.Role.Brain.State.EActionState.eStop:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eDone:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eFail:
+                case Welvavex.Logic.Role.Brain.State.Action.EActionState.eStop:
                     {
                         if (isMoving)
                         {
