@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 namespace Welvavex.Logic.UData{
-    public class Formula
+    public partial class Formula
     {
         public Formula()
         {
