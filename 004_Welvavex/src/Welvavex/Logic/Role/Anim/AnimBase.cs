@@ -1,4 +1,3 @@
-using tk2dRuntime.TileMap;
 using Welvavex.Base.Time;
 using Welvavex.Base.Util;
 using System;
@@ -6,6 +5,7 @@ using UnityEngine;
 using Welvavex.Logic.Player;
 using System.Collections.Generic;
 using Welvavex.Base.Res;
+using Welvavex.Base.Db;
 
 
 namespace Welvavex.Logic.Role.Anim
