@@ -141,6 +141,7 @@ namespace Welvavex.Base.Db
 		
 		private void ConnectDB() {
 			sdba = new DbAccess("Data Source=" + GetLocalDbPath());
+			ddba = new DbAccess("Data Source=" + GetLocalDbPath()); //the dynamic tables live in the same file
 		}
 	}
 }

@@ -107,12 +107,26 @@ namespace Welvavex.Base.Db
             // compile and silently land in the wrong fields. This order must stay in step with the
             // constructor signature and with the copies in readData and LoadAllData.
             skill_active_info_data newData = new skill_active_info_data(id, skill_name, skill_description, skill_desc_short, skill_description2, skill_priority, skill_type, skill_target, skill_atk_type, hero_ratio, army_ratio, harm_num, add_to, duration, ph_atk_enhance, mg_atk_enhance, ph_def_enhance, mg_def_enhance, speed_enhance, skill_point1, skill_point2, skill_point3, skill_point4, skill_point5, effect_num1, effect_num2, effect_num3, effect_num4, effect_num5, duration1, duration2, duration3, duration4, duration5, aim_suit, atk_range, skill_icon, eff_res_prepare, eff_res_execute, eff_res_hit, se_play_time, se_res_name, show_type);
+            ReadResLists(reader, newData);
             // This runs only after a cache miss in GetDataById, so the key is absent and Add
             // cannot throw for this id. Adding before Close keeps the row available to the
             // caller's dataMap[id] lookup.
             dataMap.Add(id, newData);
             DataBaseMgr.GetInstance().staticDBA.Close();
             return true;
+        }
+
+        /// <summary>
+        /// The four resource columns that CacheBattScene registers. The list columns hold names
+        /// separated by commas, e.g. "fx_a,fx_b"; an empty column gives an empty list.
+        /// </summary>
+        private static void ReadResLists(SqliteDataReader reader, skill_active_info_data data)
+        {
+            char[] sep = new char[] { ',' };
+            data.act_icon = reader.GetString(reader.GetOrdinal("act_icon"));
+            data.effect_act = reader.GetString(reader.GetOrdinal("effect_act")).Split(sep, System.StringSplitOptions.RemoveEmptyEntries);
+            data.ab_list = reader.GetString(reader.GetOrdinal("ab_list")).Split(sep, System.StringSplitOptions.RemoveEmptyEntries);
+            data.eff_list = reader.GetString(reader.GetOrdinal("eff_list")).Split(sep, System.StringSplitOptions.RemoveEmptyEntries);
         }
 
         public static skill_active_info_data GetDataById(int id)
@@ -183,6 +197,7 @@ namespace Welvavex.Base.Db
                 // The positional order must match the constructor exactly. Swapping two int
                 // arguments compiles and stores values in the wrong fields.
                 skill_active_info_data newData = new skill_active_info_data(id, skill_name, skill_description, skill_desc_short, skill_description2, skill_priority, skill_type, skill_target, skill_atk_type, hero_ratio, army_ratio, harm_num, add_to, duration, ph_atk_enhance, mg_atk_enhance, ph_def_enhance, mg_def_enhance, speed_enhance, skill_point1, skill_point2, skill_point3, skill_point4, skill_point5, effect_num1, effect_num2, effect_num3, effect_num4, effect_num5, duration1, duration2, duration3, duration4, duration5, aim_suit, atk_range, skill_icon, eff_res_prepare, eff_res_execute, eff_res_hit, se_play_time, se_res_name, show_type);
+                ReadResLists(reader, newData);
 
                 // Only the first object seen for an id is cached, and a later query never replaces
                 // it. The returned list, however, holds the freshly built objects, so an item in
@@ -336,6 +351,7 @@ namespace Welvavex.Base.Db
                 // The positional order must match the constructor exactly. Swapping two int
                 // arguments compiles and stores values in the wrong fields.
                 skill_active_info_data newData = new skill_active_info_data(id, skill_name, skill_description, skill_desc_short, skill_description2, skill_priority, skill_type, skill_target, skill_atk_type, hero_ratio, army_ratio, harm_num, add_to, duration, ph_atk_enhance, mg_atk_enhance, ph_def_enhance, mg_def_enhance, speed_enhance, skill_point1, skill_point2, skill_point3, skill_point4, skill_point5, effect_num1, effect_num2, effect_num3, effect_num4, effect_num5, duration1, duration2, duration3, duration4, duration5, aim_suit, atk_range, skill_icon, eff_res_prepare, eff_res_execute, eff_res_hit, se_play_time, se_res_name, show_type);
+                ReadResLists(reader, newData);
 
                 dataMap.Add(id, newData);
             }
@@ -529,6 +545,22 @@ namespace Welvavex.Base.Db
             /// 战斗画面策划指导特效类型
             /// </summary>
             public int show_type;
+            /// <summary>
+            /// 技能动作资源
+            /// </summary>
+            public string act_icon;
+            /// <summary>
+            /// 动作特效资源列表; CacheBattScene reads element 0
+            /// </summary>
+            public string[] effect_act;
+            /// <summary>
+            /// 状态资源列表
+            /// </summary>
+            public string[] ab_list;
+            /// <summary>
+            /// 特效资源列表
+            /// </summary>
+            public string[] eff_list;
 
             /// <summary>
             /// Leaves every int at 0 and every string at null. Rows read from the table always go

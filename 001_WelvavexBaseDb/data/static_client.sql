@@ -1,0 +1,2213 @@
+-- The static game database (static_client.bytes), as SQL: one CREATE TABLE for every table the
+-- readers in 001_WelvavexBaseDb/src read (the columns and types the readers read), and the rows the
+-- game reads. The *_list tables (and user_info, user_config) are the player's own, read through
+-- DataBaseMgr.dynamicDBA; offline play reads them. Texts are plain placeholders.
+-- StaticDbBuilder.Build turns this file into the database file.
+
+CREATE TABLE act_form_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  level_id INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  hero_pos_x REAL NOT NULL DEFAULT 0,
+  hero_pos_y REAL NOT NULL DEFAULT 0,
+  hero_pos_z REAL NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  wave INTEGER NOT NULL DEFAULT 0,
+  show_type INTEGER NOT NULL DEFAULT 0,
+  skill_order INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE activity_form_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  level_id INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  hero_pos_x REAL NOT NULL DEFAULT 0,
+  hero_pos_y REAL NOT NULL DEFAULT 0,
+  hero_pos_z REAL NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  wave INTEGER NOT NULL DEFAULT 0,
+  show_type INTEGER NOT NULL DEFAULT 0,
+  skill_order INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE activity_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  act_type INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  icon TEXT NOT NULL DEFAULT 'NULL',
+  pic1 TEXT NOT NULL DEFAULT 'NULL',
+  des INTEGER NOT NULL DEFAULT 0,
+  reward1 INTEGER NOT NULL DEFAULT 0,
+  reward2 INTEGER NOT NULL DEFAULT 0,
+  reward3 INTEGER NOT NULL DEFAULT 0,
+  reward4 INTEGER NOT NULL DEFAULT 0,
+  reward5 INTEGER NOT NULL DEFAULT 0,
+  time_type INTEGER NOT NULL DEFAULT 0,
+  time_start TEXT NOT NULL DEFAULT 'NULL',
+  time_close TEXT NOT NULL DEFAULT 'NULL'
+);
+
+CREATE TABLE all_cards_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  card_type INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  description INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  grade_exp INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  army_num INTEGER NOT NULL DEFAULT 0,
+  card_soul_id INTEGER NOT NULL DEFAULT 0,
+  whole_card_id INTEGER NOT NULL DEFAULT 0,
+  available INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (1, 1, 1, 1, 23, 1, 1, 1, 1, 1, 1, 1, 101, 10, 0, 1, 1);
+INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (2, 2, 1, 2, 23, 2, 2, 1, 1, 1, 1, 2, 101, 10, 0, 2, 1);
+INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (3, 3, 1, 3, 23, 3, 3, 1, 1, 1, 1, 3, 101, 10, 0, 3, 1);
+
+CREATE TABLE arena_config_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  BattleNum INTEGER NOT NULL DEFAULT 0,
+  GiveNumTime INTEGER NOT NULL DEFAULT 0,
+  CoolDown INTEGER NOT NULL DEFAULT 0,
+  ResetCost INTEGER NOT NULL DEFAULT 0,
+  BuyNumCost INTEGER NOT NULL DEFAULT 0,
+  BuyNumGrow INTEGER NOT NULL DEFAULT 0,
+  BuyNumTime INTEGER NOT NULL DEFAULT 0,
+  RefreshShopCost INTEGER NOT NULL DEFAULT 0,
+  RefreshShopGrow INTEGER NOT NULL DEFAULT 0,
+  RefreshShopTime INTEGER NOT NULL DEFAULT 0,
+  BattleListNum INTEGER NOT NULL DEFAULT 0,
+  RankListNum INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO arena_config_info (id, BattleNum, GiveNumTime, CoolDown, ResetCost, BuyNumCost, BuyNumGrow, BuyNumTime, RefreshShopCost, RefreshShopGrow, RefreshShopTime, BattleListNum, RankListNum) VALUES (1, 5, 0, 600, 10, 20, 10, 5, 10, 5, 3, 10, 50);
+
+CREATE TABLE army_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO army_list (id, num) VALUES (101, 20);
+
+CREATE TABLE army_num_info (
+  army_num INTEGER NOT NULL DEFAULT 0,
+  army_card_num INTEGER NOT NULL DEFAULT 0,
+  gold INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (1, 1, 100);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (2, 2, 200);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (3, 3, 300);
+
+CREATE TABLE bag_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  bag_type INTEGER NOT NULL DEFAULT 0,
+  bag_name INTEGER NOT NULL DEFAULT 0,
+  pkg_limit INTEGER NOT NULL DEFAULT 0,
+  diamond INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (1, 1, 13, 100, 10);
+
+CREATE TABLE battle_report_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  result INTEGER NOT NULL DEFAULT 0,
+  player_id TEXT NOT NULL DEFAULT 'NULL',
+  user_name TEXT NOT NULL DEFAULT 'NULL',
+  self_status TEXT NOT NULL DEFAULT 'NULL',
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  show_card_id INTEGER NOT NULL DEFAULT 0,
+  show_hero_id INTEGER NOT NULL DEFAULT 0,
+  show_army_id INTEGER NOT NULL DEFAULT 0,
+  show_force INTEGER NOT NULL DEFAULT 0,
+  battle_result INTEGER NOT NULL DEFAULT 0,
+  battle_time INTEGER NOT NULL DEFAULT 0,
+  battle_lost_type INTEGER NOT NULL DEFAULT 0,
+  battle_lost INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE broadcast_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  LV1_min INTEGER NOT NULL DEFAULT 0,
+  LV1_max INTEGER NOT NULL DEFAULT 0,
+  priority1 INTEGER NOT NULL DEFAULT 0,
+  LV2_min INTEGER NOT NULL DEFAULT 0,
+  LV2_max INTEGER NOT NULL DEFAULT 0,
+  priority2 INTEGER NOT NULL DEFAULT 0,
+  open INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  messag_id INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE buff_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  buff_type INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  des INTEGER NOT NULL DEFAULT 0,
+  icon TEXT NOT NULL DEFAULT 'NULL',
+  "group" INTEGER NOT NULL DEFAULT 0,
+  target INTEGER NOT NULL DEFAULT 0,
+  hp INTEGER NOT NULL DEFAULT 0,
+  ph_atk INTEGER NOT NULL DEFAULT 0,
+  mg_atk INTEGER NOT NULL DEFAULT 0,
+  ph_def INTEGER NOT NULL DEFAULT 0,
+  mg_def INTEGER NOT NULL DEFAULT 0,
+  speed INTEGER NOT NULL DEFAULT 0,
+  item_id INTEGER NOT NULL DEFAULT 0,
+  item_num INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE building_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  health INTEGER NOT NULL DEFAULT 0,
+  attack INTEGER NOT NULL DEFAULT 0,
+  defense INTEGER NOT NULL DEFAULT 0,
+  damage_radius INTEGER NOT NULL DEFAULT 0,
+  attack_speed INTEGER NOT NULL DEFAULT 0,
+  min_attack_scope INTEGER NOT NULL DEFAULT 0,
+  max_attack_scope INTEGER NOT NULL DEFAULT 0,
+  space INTEGER NOT NULL DEFAULT 0,
+  search_scope INTEGER NOT NULL DEFAULT 0,
+  hit_rate INTEGER NOT NULL DEFAULT 0,
+  magic INTEGER NOT NULL DEFAULT 0,
+  dodge INTEGER NOT NULL DEFAULT 0,
+  crit INTEGER NOT NULL DEFAULT 0,
+  hp_recover INTEGER NOT NULL DEFAULT 0,
+  health_up INTEGER NOT NULL DEFAULT 0,
+  scale_factor_battle INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO building_info (id, health, attack, defense, damage_radius, attack_speed, min_attack_scope, max_attack_scope, space, search_scope, hit_rate, magic, dodge, crit, hp_recover, health_up, scale_factor_battle) VALUES (1, 5000, 100, 50, 50, 100, 0, 600, 200, 800, 90, 0, 0, 5, 10, 200, 100);
+
+CREATE TABLE building_level_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  kind INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  update_avatar TEXT NOT NULL DEFAULT 'NULL',
+  lvup_gold INTEGER NOT NULL DEFAULT 0,
+  lvup_exp INTEGER NOT NULL DEFAULT 0,
+  lvup_limitation INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO building_level_info (id, kind, level, update_avatar, lvup_gold, lvup_exp, lvup_limitation) VALUES (1, 1, 1, 'tower_1', 500, 100, 1);
+INSERT INTO building_level_info (id, kind, level, update_avatar, lvup_gold, lvup_exp, lvup_limitation) VALUES (2, 1, 2, 'tower_1', 1000, 200, 2);
+INSERT INTO building_level_info (id, kind, level, update_avatar, lvup_gold, lvup_exp, lvup_limitation) VALUES (3, 1, 3, 'tower_1', 1500, 300, 3);
+
+CREATE TABLE building_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  kind INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  exp INTEGER NOT NULL DEFAULT 0,
+  attack INTEGER NOT NULL DEFAULT 0,
+  health INTEGER NOT NULL DEFAULT 0,
+  defense INTEGER NOT NULL DEFAULT 0,
+  force INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO building_list (id, kind, level, exp, attack, health, defense, force) VALUES (1, 1, 1, 0, 100, 5000, 50, 100);
+
+CREATE TABLE card_color_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  color TEXT NOT NULL DEFAULT 'NULL',
+  r1 INTEGER NOT NULL DEFAULT 0,
+  g1 INTEGER NOT NULL DEFAULT 0,
+  b1 INTEGER NOT NULL DEFAULT 0,
+  r2 INTEGER NOT NULL DEFAULT 0,
+  g2 INTEGER NOT NULL DEFAULT 0,
+  b2 INTEGER NOT NULL DEFAULT 0,
+  r3 INTEGER NOT NULL DEFAULT 0,
+  g3 INTEGER NOT NULL DEFAULT 0,
+  b3 INTEGER NOT NULL DEFAULT 0,
+  r4 INTEGER NOT NULL DEFAULT 0,
+  g4 INTEGER NOT NULL DEFAULT 0,
+  b4 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO card_color_info (id, color) VALUES (1, 'white');
+INSERT INTO card_color_info (id, color) VALUES (2, 'green');
+INSERT INTO card_color_info (id, color) VALUES (3, 'blue');
+INSERT INTO card_color_info (id, color) VALUES (4, 'purple');
+
+CREATE TABLE card_color_quality (
+  id INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  gameobject_name TEXT NOT NULL DEFAULT 'NULL',
+  H INTEGER NOT NULL DEFAULT 0,
+  S INTEGER NOT NULL DEFAULT 0,
+  V INTEGER NOT NULL DEFAULT 0,
+  A INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO card_color_quality (id, quality, gameobject_name, H, S, V, A) VALUES (1, 1, 'quality_1', 0, 0, 100, 100);
+INSERT INTO card_color_quality (id, quality, gameobject_name, H, S, V, A) VALUES (2, 2, 'quality_2', 0, 0, 100, 100);
+INSERT INTO card_color_quality (id, quality, gameobject_name, H, S, V, A) VALUES (3, 3, 'quality_3', 0, 0, 100, 100);
+INSERT INTO card_color_quality (id, quality, gameobject_name, H, S, V, A) VALUES (4, 4, 'quality_4', 0, 0, 100, 100);
+
+CREATE TABLE card_grade_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  limit_1 INTEGER NOT NULL DEFAULT 0,
+  limit_2 INTEGER NOT NULL DEFAULT 0,
+  limit_3 INTEGER NOT NULL DEFAULT 0,
+  limit_4 INTEGER NOT NULL DEFAULT 0,
+  limit_5 INTEGER NOT NULL DEFAULT 0,
+  army_limit1 INTEGER NOT NULL DEFAULT 0,
+  army_limit2 INTEGER NOT NULL DEFAULT 0,
+  army_limit3 INTEGER NOT NULL DEFAULT 0,
+  army_limit4 INTEGER NOT NULL DEFAULT 0,
+  army_limit5 INTEGER NOT NULL DEFAULT 0,
+  grade_num1 INTEGER NOT NULL DEFAULT 0,
+  grade_num2 INTEGER NOT NULL DEFAULT 0,
+  grade_num3 INTEGER NOT NULL DEFAULT 0,
+  grade_num4 INTEGER NOT NULL DEFAULT 0,
+  grade_num5 INTEGER NOT NULL DEFAULT 0,
+  base_up10 INTEGER NOT NULL DEFAULT 0,
+  base_up11 INTEGER NOT NULL DEFAULT 0,
+  base_up12 INTEGER NOT NULL DEFAULT 0,
+  base_up13 INTEGER NOT NULL DEFAULT 0,
+  base_up14 INTEGER NOT NULL DEFAULT 0,
+  base_up15 INTEGER NOT NULL DEFAULT 0,
+  base_up20 INTEGER NOT NULL DEFAULT 0,
+  base_up21 INTEGER NOT NULL DEFAULT 0,
+  base_up22 INTEGER NOT NULL DEFAULT 0,
+  base_up23 INTEGER NOT NULL DEFAULT 0,
+  base_up24 INTEGER NOT NULL DEFAULT 0,
+  base_up25 INTEGER NOT NULL DEFAULT 0,
+  base_up30 INTEGER NOT NULL DEFAULT 0,
+  base_up31 INTEGER NOT NULL DEFAULT 0,
+  base_up32 INTEGER NOT NULL DEFAULT 0,
+  base_up33 INTEGER NOT NULL DEFAULT 0,
+  base_up34 INTEGER NOT NULL DEFAULT 0,
+  base_up35 INTEGER NOT NULL DEFAULT 0,
+  base_up40 INTEGER NOT NULL DEFAULT 0,
+  base_up41 INTEGER NOT NULL DEFAULT 0,
+  base_up42 INTEGER NOT NULL DEFAULT 0,
+  base_up43 INTEGER NOT NULL DEFAULT 0,
+  base_up44 INTEGER NOT NULL DEFAULT 0,
+  base_up45 INTEGER NOT NULL DEFAULT 0,
+  base_up50 INTEGER NOT NULL DEFAULT 0,
+  base_up51 INTEGER NOT NULL DEFAULT 0,
+  base_up52 INTEGER NOT NULL DEFAULT 0,
+  base_up53 INTEGER NOT NULL DEFAULT 0,
+  base_up54 INTEGER NOT NULL DEFAULT 0,
+  base_up55 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO card_grade_info (id, limit_1, army_limit1, grade_num1, base_up10) VALUES (1, 10, 10, 1, 1);
+INSERT INTO card_grade_info (id, limit_1, army_limit1, grade_num1, base_up10) VALUES (2, 20, 10, 2, 1);
+INSERT INTO card_grade_info (id, limit_1, army_limit1, grade_num1, base_up10) VALUES (3, 30, 10, 3, 1);
+
+CREATE TABLE card_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  number INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  description INTEGER NOT NULL DEFAULT 0,
+  property_up1 INTEGER NOT NULL DEFAULT 0,
+  property_up2 INTEGER NOT NULL DEFAULT 0,
+  property_up3 INTEGER NOT NULL DEFAULT 0,
+  property_up4 INTEGER NOT NULL DEFAULT 0,
+  property_up5 INTEGER NOT NULL DEFAULT 0,
+  split_num INTEGER NOT NULL DEFAULT 0,
+  soul_value INTEGER NOT NULL DEFAULT 0,
+  soul_gold INTEGER NOT NULL DEFAULT 0,
+  rune_grade10 INTEGER NOT NULL DEFAULT 0,
+  rune_grade11 INTEGER NOT NULL DEFAULT 0,
+  rune_grade12 INTEGER NOT NULL DEFAULT 0,
+  rune_grade13 INTEGER NOT NULL DEFAULT 0,
+  rune_grade14 INTEGER NOT NULL DEFAULT 0,
+  rune_grade15 INTEGER NOT NULL DEFAULT 0,
+  rune_grade20 INTEGER NOT NULL DEFAULT 0,
+  rune_grade21 INTEGER NOT NULL DEFAULT 0,
+  rune_grade22 INTEGER NOT NULL DEFAULT 0,
+  rune_grade23 INTEGER NOT NULL DEFAULT 0,
+  rune_grade24 INTEGER NOT NULL DEFAULT 0,
+  rune_grade25 INTEGER NOT NULL DEFAULT 0,
+  rune_grade30 INTEGER NOT NULL DEFAULT 0,
+  rune_grade31 INTEGER NOT NULL DEFAULT 0,
+  rune_grade32 INTEGER NOT NULL DEFAULT 0,
+  rune_grade33 INTEGER NOT NULL DEFAULT 0,
+  rune_grade34 INTEGER NOT NULL DEFAULT 0,
+  rune_grade35 INTEGER NOT NULL DEFAULT 0,
+  rune_grade40 INTEGER NOT NULL DEFAULT 0,
+  rune_grade41 INTEGER NOT NULL DEFAULT 0,
+  rune_grade42 INTEGER NOT NULL DEFAULT 0,
+  rune_grade43 INTEGER NOT NULL DEFAULT 0,
+  rune_grade44 INTEGER NOT NULL DEFAULT 0,
+  rune_grade45 INTEGER NOT NULL DEFAULT 0,
+  rune_grade50 INTEGER NOT NULL DEFAULT 0,
+  rune_grade51 INTEGER NOT NULL DEFAULT 0,
+  rune_grade52 INTEGER NOT NULL DEFAULT 0,
+  rune_grade53 INTEGER NOT NULL DEFAULT 0,
+  rune_grade54 INTEGER NOT NULL DEFAULT 0,
+  rune_grade55 INTEGER NOT NULL DEFAULT 0,
+  gold_grade10 INTEGER NOT NULL DEFAULT 0,
+  gold_grade11 INTEGER NOT NULL DEFAULT 0,
+  gold_grade12 INTEGER NOT NULL DEFAULT 0,
+  gold_grade13 INTEGER NOT NULL DEFAULT 0,
+  gold_grade14 INTEGER NOT NULL DEFAULT 0,
+  gold_grade15 INTEGER NOT NULL DEFAULT 0,
+  gold_grade20 INTEGER NOT NULL DEFAULT 0,
+  gold_grade21 INTEGER NOT NULL DEFAULT 0,
+  gold_grade22 INTEGER NOT NULL DEFAULT 0,
+  gold_grade23 INTEGER NOT NULL DEFAULT 0,
+  gold_grade24 INTEGER NOT NULL DEFAULT 0,
+  gold_grade25 INTEGER NOT NULL DEFAULT 0,
+  gold_grade30 INTEGER NOT NULL DEFAULT 0,
+  gold_grade31 INTEGER NOT NULL DEFAULT 0,
+  gold_grade32 INTEGER NOT NULL DEFAULT 0,
+  gold_grade33 INTEGER NOT NULL DEFAULT 0,
+  gold_grade34 INTEGER NOT NULL DEFAULT 0,
+  gold_grade35 INTEGER NOT NULL DEFAULT 0,
+  gold_grade40 INTEGER NOT NULL DEFAULT 0,
+  gold_grade41 INTEGER NOT NULL DEFAULT 0,
+  gold_grade42 INTEGER NOT NULL DEFAULT 0,
+  gold_grade43 INTEGER NOT NULL DEFAULT 0,
+  gold_grade44 INTEGER NOT NULL DEFAULT 0,
+  gold_grade45 INTEGER NOT NULL DEFAULT 0,
+  gold_grade50 INTEGER NOT NULL DEFAULT 0,
+  gold_grade51 INTEGER NOT NULL DEFAULT 0,
+  gold_grade52 INTEGER NOT NULL DEFAULT 0,
+  gold_grade53 INTEGER NOT NULL DEFAULT 0,
+  gold_grade54 INTEGER NOT NULL DEFAULT 0,
+  gold_grade55 INTEGER NOT NULL DEFAULT 0,
+  soul_star1 INTEGER NOT NULL DEFAULT 0,
+  soul_star2 INTEGER NOT NULL DEFAULT 0,
+  soul_star3 INTEGER NOT NULL DEFAULT 0,
+  soul_star4 INTEGER NOT NULL DEFAULT 0,
+  soul_star5 INTEGER NOT NULL DEFAULT 0,
+  gold_star1 INTEGER NOT NULL DEFAULT 0,
+  gold_star2 INTEGER NOT NULL DEFAULT 0,
+  gold_star3 INTEGER NOT NULL DEFAULT 0,
+  gold_star4 INTEGER NOT NULL DEFAULT 0,
+  gold_star5 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (1, 1, 1, 1, 23, 1, 10, 100, 10, 1000);
+INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (2, 2, 2, 2, 23, 1, 10, 100, 10, 1000);
+INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (3, 3, 3, 3, 23, 1, 10, 100, 10, 1000);
+
+CREATE TABLE card_level_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  update_avatar TEXT NOT NULL DEFAULT 'NULL',
+  health INTEGER NOT NULL DEFAULT 0,
+  attack INTEGER NOT NULL DEFAULT 0,
+  defense INTEGER NOT NULL DEFAULT 0,
+  lvup_gold INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (101, 1, 1, 100, 10, 5, 100);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (102, 1, 2, 200, 20, 10, 200);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (103, 1, 3, 300, 30, 15, 300);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (201, 2, 1, 100, 10, 5, 100);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (202, 2, 2, 200, 20, 10, 200);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (203, 2, 3, 300, 30, 15, 300);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (301, 3, 1, 100, 10, 5, 100);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (302, 3, 2, 200, 20, 10, 200);
+INSERT INTO card_level_info (id, card_id, level, health, attack, defense, lvup_gold) VALUES (303, 3, 3, 300, 30, 15, 300);
+
+CREATE TABLE card_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  used_by INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  grade_exp INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  ph_atk INTEGER NOT NULL DEFAULT 0,
+  mg_atk INTEGER NOT NULL DEFAULT 0,
+  ph_def INTEGER NOT NULL DEFAULT 0,
+  mg_def INTEGER NOT NULL DEFAULT 0,
+  hp INTEGER NOT NULL DEFAULT 0,
+  am_ph_atk INTEGER NOT NULL DEFAULT 0,
+  am_mg_atk INTEGER NOT NULL DEFAULT 0,
+  am_ph_def INTEGER NOT NULL DEFAULT 0,
+  am_mg_def INTEGER NOT NULL DEFAULT 0,
+  am_hp INTEGER NOT NULL DEFAULT 0,
+  force INTEGER NOT NULL DEFAULT 0,
+  soul_num INTEGER NOT NULL DEFAULT 0,
+  has_card INTEGER NOT NULL DEFAULT 0,
+  gem_id1 INTEGER NOT NULL DEFAULT 0,
+  gem_id2 INTEGER NOT NULL DEFAULT 0,
+  gem_id3 INTEGER NOT NULL DEFAULT 0,
+  gem_id4 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO card_list (id, used_by, card_id, level, quality, grade, star, hero_id, army_id, member_num, ph_atk, mg_atk, ph_def, mg_def, hp, force, has_card) VALUES (1, 1, 1, 1, 1, 1, 1, 1, 101, 10, 100, 50, 40, 30, 1000, 100, 1);
+INSERT INTO card_list (id, used_by, card_id, level, quality, grade, star, hero_id, army_id, member_num, ph_atk, mg_atk, ph_def, mg_def, hp, force, has_card) VALUES (2, 1, 2, 1, 1, 1, 1, 2, 101, 10, 100, 50, 40, 30, 1000, 100, 1);
+
+CREATE TABLE card_soul_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  has_card INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE checkin_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  unit INTEGER NOT NULL DEFAULT 0,
+  open TEXT NOT NULL DEFAULT 'NULL',
+  close TEXT NOT NULL DEFAULT 'NULL',
+  next INTEGER NOT NULL DEFAULT 0,
+  des INTEGER NOT NULL DEFAULT 0,
+  icon TEXT NOT NULL DEFAULT 'NULL',
+  count INTEGER NOT NULL DEFAULT 0,
+  item INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  get INTEGER NOT NULL DEFAULT 0,
+  time TEXT NOT NULL DEFAULT 'NULL'
+);
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 50037, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 1, 50037, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 1, 50037, 300, 0, '0');
+
+CREATE TABLE config_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  game_state TEXT NOT NULL DEFAULT 'NULL',
+  Language TEXT NOT NULL DEFAULT 'NULL',
+  ios_http_server_url TEXT NOT NULL DEFAULT 'NULL',
+  android_http_server_url TEXT NOT NULL DEFAULT 'NULL',
+  res_server_url TEXT NOT NULL DEFAULT 'NULL',
+  news_url_cn TEXT NOT NULL DEFAULT 'NULL',
+  help_faq_url TEXT NOT NULL DEFAULT 'NULL',
+  appstrore_url TEXT NOT NULL DEFAULT 'NULL',
+  appstore_rate_url TEXT NOT NULL DEFAULT 'NULL',
+  android_google_play_url TEXT NOT NULL DEFAULT 'NULL',
+  shaderModel TEXT NOT NULL DEFAULT 'NULL',
+  systemMemorySize TEXT NOT NULL DEFAULT 'NULL'
+);
+INSERT INTO config_info (id, game_state, Language, ios_http_server_url, android_http_server_url, res_server_url, news_url_cn, help_faq_url) VALUES (1, 'normal', 'cn', 'http://127.0.0.1:8080/', 'http://127.0.0.1:8080/', 'http://127.0.0.1:8080/res/', 'http://127.0.0.1:8080/news', 'http://127.0.0.1:8080/faq');
+
+CREATE TABLE daily_reward_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  sort_id INTEGER NOT NULL DEFAULT 0,
+  task_name INTEGER NOT NULL DEFAULT 0,
+  task_obj INTEGER NOT NULL DEFAULT 0,
+  task_icon TEXT NOT NULL DEFAULT 'NULL',
+  follow_task INTEGER NOT NULL DEFAULT 0,
+  task_type INTEGER NOT NULL DEFAULT 0,
+  open_level INTEGER NOT NULL DEFAULT 0,
+  open_time TEXT NOT NULL DEFAULT 'NULL',
+  close_time TEXT NOT NULL DEFAULT 'NULL',
+  obj_type INTEGER NOT NULL DEFAULT 0,
+  done_num INTEGER NOT NULL DEFAULT 0,
+  obj_num INTEGER NOT NULL DEFAULT 0,
+  goto_ui INTEGER NOT NULL DEFAULT 0,
+  id1 INTEGER NOT NULL DEFAULT 0,
+  num1 INTEGER NOT NULL DEFAULT 0,
+  id2 INTEGER NOT NULL DEFAULT 0,
+  num2 INTEGER NOT NULL DEFAULT 0,
+  id3 INTEGER NOT NULL DEFAULT 0,
+  num3 INTEGER NOT NULL DEFAULT 0,
+  id4 INTEGER NOT NULL DEFAULT 0,
+  num4 INTEGER NOT NULL DEFAULT 0,
+  gets INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 50037, 100);
+
+CREATE TABLE daily_reward_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  task_name INTEGER NOT NULL DEFAULT 0,
+  task_obj INTEGER NOT NULL DEFAULT 0,
+  task_icon INTEGER NOT NULL DEFAULT 0,
+  follow_task INTEGER NOT NULL DEFAULT 0,
+  task_type INTEGER NOT NULL DEFAULT 0,
+  open_level INTEGER NOT NULL DEFAULT 0,
+  open_time TEXT NOT NULL DEFAULT 'NULL',
+  close_time TEXT NOT NULL DEFAULT 'NULL',
+  obj_type INTEGER NOT NULL DEFAULT 0,
+  done_num INTEGER NOT NULL DEFAULT 0,
+  obj_num INTEGER NOT NULL DEFAULT 0,
+  goto_ui INTEGER NOT NULL DEFAULT 0,
+  id1 INTEGER NOT NULL DEFAULT 0,
+  type1 INTEGER NOT NULL DEFAULT 0,
+  num1 INTEGER NOT NULL DEFAULT 0,
+  id2 INTEGER NOT NULL DEFAULT 0,
+  type2 INTEGER NOT NULL DEFAULT 0,
+  num2 INTEGER NOT NULL DEFAULT 0,
+  id3 INTEGER NOT NULL DEFAULT 0,
+  type3 INTEGER NOT NULL DEFAULT 0,
+  num3 INTEGER NOT NULL DEFAULT 0,
+  id4 INTEGER NOT NULL DEFAULT 0,
+  type4 INTEGER NOT NULL DEFAULT 0,
+  num4 INTEGER NOT NULL DEFAULT 0,
+  gets INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE effect_size (
+  id INTEGER NOT NULL DEFAULT 0,
+  role_name TEXT NOT NULL DEFAULT 'NULL',
+  animation_clip_name TEXT NOT NULL DEFAULT 'NULL',
+  effect_name TEXT NOT NULL DEFAULT 'NULL',
+  home_size REAL NOT NULL DEFAULT 0,
+  battle_size REAL NOT NULL DEFAULT 0
+);
+
+CREATE TABLE enemy_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  player_id TEXT NOT NULL DEFAULT 'NULL',
+  user_name TEXT NOT NULL DEFAULT 'NULL',
+  self_status TEXT NOT NULL DEFAULT 'NULL',
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  show_card_id INTEGER NOT NULL DEFAULT 0,
+  show_hero_id INTEGER NOT NULL DEFAULT 0,
+  show_army_id INTEGER NOT NULL DEFAULT 0,
+  show_force INTEGER NOT NULL DEFAULT 0,
+  battle_result INTEGER NOT NULL DEFAULT 0,
+  battle_time INTEGER NOT NULL DEFAULT 0,
+  battle_lost_type INTEGER NOT NULL DEFAULT 0,
+  battle_lost INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE equipment_bag_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  pkg_limit INTEGER NOT NULL DEFAULT 0,
+  diamond INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE equipment_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  description INTEGER NOT NULL DEFAULT 0,
+  pos INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  skill_icon TEXT NOT NULL DEFAULT 'NULL',
+  ph_atk INTEGER NOT NULL DEFAULT 0,
+  mg_atk INTEGER NOT NULL DEFAULT 0,
+  ph_def INTEGER NOT NULL DEFAULT 0,
+  mg_def INTEGER NOT NULL DEFAULT 0,
+  hp INTEGER NOT NULL DEFAULT 0,
+  ph_atk_enhance REAL NOT NULL DEFAULT 0,
+  mg_atk_enhance REAL NOT NULL DEFAULT 0,
+  ph_def_enhance REAL NOT NULL DEFAULT 0,
+  mg_def_enhance REAL NOT NULL DEFAULT 0,
+  hp_enhance REAL NOT NULL DEFAULT 0,
+  skill_enhance REAL NOT NULL DEFAULT 0,
+  ph_atk_up INTEGER NOT NULL DEFAULT 0,
+  mg_atk_up INTEGER NOT NULL DEFAULT 0,
+  ph_def_up INTEGER NOT NULL DEFAULT 0,
+  mg_def_up INTEGER NOT NULL DEFAULT 0,
+  hp_up INTEGER NOT NULL DEFAULT 0,
+  ph_atk_enhance_up REAL NOT NULL DEFAULT 0,
+  mg_atk_enhance_up REAL NOT NULL DEFAULT 0,
+  ph_def_enhance_up REAL NOT NULL DEFAULT 0,
+  mg_def_enhance_up REAL NOT NULL DEFAULT 0,
+  hp_enhance_up REAL NOT NULL DEFAULT 0,
+  skill_enhance_up REAL NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  rank INTEGER NOT NULL DEFAULT 0,
+  build_consume INTEGER NOT NULL DEFAULT 0,
+  build_consume_up INTEGER NOT NULL DEFAULT 0,
+  set_id INTEGER NOT NULL DEFAULT 0,
+  sell_consume INTEGER NOT NULL DEFAULT 0,
+  sell_consume_up INTEGER NOT NULL DEFAULT 0,
+  synthetic INTEGER NOT NULL DEFAULT 0,
+  whole INTEGER NOT NULL DEFAULT 0,
+  debris1 INTEGER NOT NULL DEFAULT 0,
+  debris2 INTEGER NOT NULL DEFAULT 0,
+  debris3 INTEGER NOT NULL DEFAULT 0,
+  debris4 INTEGER NOT NULL DEFAULT 0,
+  debris5 INTEGER NOT NULL DEFAULT 0,
+  debris6 INTEGER NOT NULL DEFAULT 0,
+  indiana_n_p INTEGER NOT NULL DEFAULT 0,
+  indiana_p_p INTEGER NOT NULL DEFAULT 0,
+  Crit_2 INTEGER NOT NULL DEFAULT 0,
+  Crit_3 INTEGER NOT NULL DEFAULT 0,
+  Crit_4 INTEGER NOT NULL DEFAULT 0,
+  Crit_5 INTEGER NOT NULL DEFAULT 0,
+  Strong_max INTEGER NOT NULL DEFAULT 0,
+  give_exp INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, ph_atk, hp, quality, rank, build_consume, sell_consume, whole, Strong_max, give_exp) VALUES (2001, 15, 15, 1, 1, 'equip_1', 10, 50, 1, 1, 100, 50, 2001, 10, 10);
+
+CREATE TABLE equipment_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  team_index INTEGER NOT NULL DEFAULT 0,
+  ph_atk INTEGER NOT NULL DEFAULT 0,
+  mg_atk INTEGER NOT NULL DEFAULT 0,
+  ph_def INTEGER NOT NULL DEFAULT 0,
+  mg_def INTEGER NOT NULL DEFAULT 0,
+  hp INTEGER NOT NULL DEFAULT 0,
+  ph_atk_enhance REAL NOT NULL DEFAULT 0,
+  mg_atk_enhance REAL NOT NULL DEFAULT 0,
+  ph_def_enhance REAL NOT NULL DEFAULT 0,
+  mg_def_enhance REAL NOT NULL DEFAULT 0,
+  hp_enhance REAL NOT NULL DEFAULT 0,
+  skill_enhance REAL NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE equipment_lv_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  equipment_id INTEGER NOT NULL DEFAULT 0,
+  lv INTEGER NOT NULL DEFAULT 0,
+  exp_cost INTEGER NOT NULL DEFAULT 0,
+  exp_cost_add INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (1, 2001, 1, 100, 10);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (2, 2001, 2, 200, 10);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (3, 2001, 3, 300, 10);
+
+CREATE TABLE feature_unlock_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  unlock_level INTEGER NOT NULL DEFAULT 0,
+  unlock_type INTEGER NOT NULL DEFAULT 0,
+  msg INTEGER NOT NULL DEFAULT 0,
+  msg_levelup INTEGER NOT NULL DEFAULT 0,
+  tutorial_msg INTEGER NOT NULL DEFAULT 0,
+  guide_step INTEGER NOT NULL DEFAULT 0,
+  pic TEXT NOT NULL DEFAULT 'NULL',
+  need_go INTEGER NOT NULL DEFAULT 0,
+  guide_unlock_level INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (1, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (2, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (3, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (4, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (5, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (6, 3, 1, 16, 16, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (7, 5, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (8, 3, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (9, 5, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (10, 8, 1, 16, 16, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (11, 2, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (12, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (13, 2, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (14, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (15, 3, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (16, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (17, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (18, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (19, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (20, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (21, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (22, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (23, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (24, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (25, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (26, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (27, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (30, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (31, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (32, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (33, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (34, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (35, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (36, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (41, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (42, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (43, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (44, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (45, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+
+CREATE TABLE form_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  form_id INTEGER NOT NULL DEFAULT 0,
+  team_id INTEGER NOT NULL DEFAULT 0,
+  role_type INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  member_number INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0
+);
+
+CREATE TABLE form_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  form_id INTEGER NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  hero_pos_x REAL NOT NULL DEFAULT 0,
+  hero_pos_y REAL NOT NULL DEFAULT 0,
+  hero_pos_z REAL NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  idx INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO form_list (id, form_id, team_type, card_id, team_shape, pos_x, pos_y, pos_z, hero_pos_x, hero_pos_y, hero_pos_z, status, idx) VALUES (1, 1, 1, 1, 1, 0.0, 0.0, 4.0, 0.0, 0.0, 2.0, 1, 1);
+INSERT INTO form_list (id, form_id, team_type, card_id, team_shape, pos_x, pos_y, pos_z, hero_pos_x, hero_pos_y, hero_pos_z, status, idx) VALUES (2, 1, 2, 2, 1, 3.0, 0.0, 4.0, 3.0, 0.0, 2.0, 1, 2);
+
+CREATE TABLE friend_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  player_id TEXT NOT NULL DEFAULT 'NULL',
+  user_name TEXT NOT NULL DEFAULT 'NULL',
+  self_status TEXT NOT NULL DEFAULT 'NULL',
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  show_card_id INTEGER NOT NULL DEFAULT 0,
+  show_hero_id INTEGER NOT NULL DEFAULT 0,
+  show_army_id INTEGER NOT NULL DEFAULT 0,
+  show_force INTEGER NOT NULL DEFAULT 0,
+  accept INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE gacha_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  gacha_cnt INTEGER NOT NULL DEFAULT 0,
+  gacha_credit INTEGER NOT NULL DEFAULT 0,
+  gacha_special_time_start INTEGER NOT NULL DEFAULT 0,
+  gacha_special_time_end INTEGER NOT NULL DEFAULT 0,
+  gacha_price INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (1, 5, 1000, 0, 0, 280);
+
+CREATE TABLE gem_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  value INTEGER NOT NULL DEFAULT 0,
+  atk_enhance INTEGER NOT NULL DEFAULT 0,
+  def_enhance INTEGER NOT NULL DEFAULT 0,
+  hp_enhance INTEGER NOT NULL DEFAULT 0,
+  skill_enhance INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE gem_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  gem_id INTEGER NOT NULL DEFAULT 0,
+  gem_num INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE giftbag_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  gift_type INTEGER NOT NULL DEFAULT 0,
+  sub_type INTEGER NOT NULL DEFAULT 0,
+  open_time TEXT NOT NULL DEFAULT 'NULL',
+  close_time TEXT NOT NULL DEFAULT 'NULL',
+  id1 INTEGER NOT NULL DEFAULT 0,
+  num1 INTEGER NOT NULL DEFAULT 0,
+  id2 INTEGER NOT NULL DEFAULT 0,
+  num2 INTEGER NOT NULL DEFAULT 0,
+  id3 INTEGER NOT NULL DEFAULT 0,
+  num3 INTEGER NOT NULL DEFAULT 0,
+  id4 INTEGER NOT NULL DEFAULT 0,
+  num4 INTEGER NOT NULL DEFAULT 0,
+  gets INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE guard_tower_item_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  trader_id INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  explain INTEGER NOT NULL DEFAULT 0,
+  icon TEXT NOT NULL DEFAULT 'NULL',
+  hp_restore_tower INTEGER NOT NULL DEFAULT 0,
+  ph_atk_hero INTEGER NOT NULL DEFAULT 0,
+  hp_restore_army INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE guard_tower_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  BattleNum INTEGER NOT NULL DEFAULT 0,
+  GiveNumTime INTEGER NOT NULL DEFAULT 0,
+  StageID INTEGER NOT NULL DEFAULT 0,
+  RefGuardShopCost INTEGER NOT NULL DEFAULT 0,
+  RefGuardShopGrow INTEGER NOT NULL DEFAULT 0,
+  RefGuardShopTime INTEGER NOT NULL DEFAULT 0,
+  GuardRankListNum INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE guide_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  next_id INTEGER NOT NULL DEFAULT 0,
+  guide_id INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO guide_info (id, next_id, guide_id) VALUES (1, 2, 1);
+INSERT INTO guide_info (id, next_id, guide_id) VALUES (2, 3, 1);
+INSERT INTO guide_info (id, next_id, guide_id) VALUES (3, 0, 1);
+
+CREATE TABLE highest_rank_reward_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  rank_upper INTEGER NOT NULL DEFAULT 0,
+  rank_lower INTEGER NOT NULL DEFAULT 0,
+  coefficient INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE id_info (
+  id_start INTEGER NOT NULL DEFAULT 0,
+  id_end INTEGER NOT NULL DEFAULT 0,
+  item_type INTEGER NOT NULL DEFAULT 0,
+  table_name TEXT NOT NULL DEFAULT 'NULL',
+  filed_name TEXT NOT NULL DEFAULT 'NULL'
+);
+
+CREATE TABLE item_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  des INTEGER NOT NULL DEFAULT 0,
+  icon TEXT NOT NULL DEFAULT 'NULL',
+  type INTEGER NOT NULL DEFAULT 0,
+  sub_type INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  use_level INTEGER NOT NULL DEFAULT 0,
+  use_item INTEGER NOT NULL DEFAULT 0,
+  use_num INTEGER NOT NULL DEFAULT 0,
+  max INTEGER NOT NULL DEFAULT 0,
+  stackable INTEGER NOT NULL DEFAULT 0,
+  buy_type INTEGER NOT NULL DEFAULT 0,
+  buy_num INTEGER NOT NULL DEFAULT 0,
+  sell_type INTEGER NOT NULL DEFAULT 0,
+  sell_num INTEGER NOT NULL DEFAULT 0,
+  reward INTEGER NOT NULL DEFAULT 0,
+  batch INTEGER NOT NULL DEFAULT 0,
+  space INTEGER NOT NULL DEFAULT 0,
+  item1 INTEGER NOT NULL DEFAULT 0,
+  num1 INTEGER NOT NULL DEFAULT 0,
+  item2 INTEGER NOT NULL DEFAULT 0,
+  num2 INTEGER NOT NULL DEFAULT 0,
+  item3 INTEGER NOT NULL DEFAULT 0,
+  num3 INTEGER NOT NULL DEFAULT 0,
+  item4 INTEGER NOT NULL DEFAULT 0,
+  num4 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO item_info (id, name, des, icon, type, quality, use_level, max, stackable, sell_type, sell_num) VALUES (1001, 13, 13, 'item_1', 1, 1, 1, 999, 1, 1, 10);
+INSERT INTO item_info (id, name, des, icon, type, quality, use_level, max, stackable, sell_type, sell_num) VALUES (1002, 14, 14, 'item_2', 2, 2, 1, 999, 1, 1, 20);
+INSERT INTO item_info (id, name, des, icon, type, max, buy_type, buy_num) VALUES (50037, 17, 17, 'gold', 3, 1, 2, 10);
+INSERT INTO item_info (id, name, des, icon, type, max, buy_type, buy_num) VALUES (50038, 18, 18, 'energy', 3, 1, 2, 10);
+
+CREATE TABLE lang_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  alias TEXT NOT NULL DEFAULT 'NULL',
+  cn TEXT NOT NULL DEFAULT 'NULL',
+  en TEXT NOT NULL DEFAULT 'NULL',
+  jp TEXT NOT NULL DEFAULT 'NULL',
+  tn TEXT NOT NULL DEFAULT 'NULL'
+);
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (1, 'NULL', 'Card 1', 'Card 1', 'Card 1', 'Card 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (2, 'NULL', 'Card 2', 'Card 2', 'Card 2', 'Card 2');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (3, 'NULL', 'Card 3', 'Card 3', 'Card 3', 'Card 3');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (4, 'NULL', 'Soldier 1', 'Soldier 1', 'Soldier 1', 'Soldier 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (5, 'NULL', 'Tower 1', 'Tower 1', 'Tower 1', 'Tower 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (6, 'NULL', 'Skill 1', 'Skill 1', 'Skill 1', 'Skill 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (7, 'NULL', 'Skill 2', 'Skill 2', 'Skill 2', 'Skill 2');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (8, 'NULL', 'Skill 3', 'Skill 3', 'Skill 3', 'Skill 3');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9, 'NULL', 'Map 1', 'Map 1', 'Map 1', 'Map 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (10, 'NULL', 'Stage 1', 'Stage 1', 'Stage 1', 'Stage 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (11, 'NULL', 'Stage 2', 'Stage 2', 'Stage 2', 'Stage 2');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (12, 'NULL', 'Stage 3', 'Stage 3', 'Stage 3', 'Stage 3');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (13, 'NULL', 'Item 1', 'Item 1', 'Item 1', 'Item 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (14, 'NULL', 'Item 2', 'Item 2', 'Item 2', 'Item 2');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (15, 'NULL', 'Equipment 1', 'Equipment 1', 'Equipment 1', 'Equipment 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (16, 'NULL', 'Feature unlocked', 'Feature unlocked', 'Feature unlocked', 'Feature unlocked');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (17, 'NULL', 'Gold', 'Gold', 'Gold', 'Gold');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (18, 'NULL', 'Energy', 'Energy', 'Energy', 'Energy');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (19, 'NULL', 'Quest 1', 'Quest 1', 'Quest 1', 'Quest 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (20, 'NULL', 'Shop item 1', 'Shop item 1', 'Shop item 1', 'Shop item 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (21, 'NULL', 'Shop item 2', 'Shop item 2', 'Shop item 2', 'Shop item 2');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (22, 'NULL', 'Shop item 3', 'Shop item 3', 'Shop item 3', 'Shop item 3');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (23, 'NULL', 'Card description', 'Card description', 'Card description', 'Card description');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (24, 'NULL', 'Passive skill 1', 'Passive skill 1', 'Passive skill 1', 'Passive skill 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9001, 'NULL', 'Text 9001', 'Text 9001', 'Text 9001', 'Text 9001');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9002, 'NULL', 'Text 9002', 'Text 9002', 'Text 9002', 'Text 9002');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9004, 'NULL', 'Text 9004', 'Text 9004', 'Text 9004', 'Text 9004');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9005, 'NULL', 'Text 9005', 'Text 9005', 'Text 9005', 'Text 9005');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9006, 'NULL', 'Text 9006', 'Text 9006', 'Text 9006', 'Text 9006');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9007, 'NULL', 'Text 9007', 'Text 9007', 'Text 9007', 'Text 9007');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (50008, 'NULL', 'Text 50008', 'Text 50008', 'Text 50008', 'Text 50008');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (50027, 'NULL', 'Text 50027', 'Text 50027', 'Text 50027', 'Text 50027');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (50029, 'NULL', 'Text 50029', 'Text 50029', 'Text 50029', 'Text 50029');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (50035, 'NULL', 'Text 50035', 'Text 50035', 'Text 50035', 'Text 50035');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (50040, 'NULL', 'Text 50040', 'Text 50040', 'Text 50040', 'Text 50040');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (50045, 'NULL', 'Text 50045', 'Text 50045', 'Text 50045', 'Text 50045');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (50046, 'NULL', 'Text 50046', 'Text 50046', 'Text 50046', 'Text 50046');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (60001, 'NULL', 'Text 60001', 'Text 60001', 'Text 60001', 'Text 60001');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (60002, 'NULL', 'Text 60002', 'Text 60002', 'Text 60002', 'Text 60002');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (60003, 'NULL', 'Text 60003', 'Text 60003', 'Text 60003', 'Text 60003');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (60106, 'NULL', 'Text 60106', 'Text 60106', 'Text 60106', 'Text 60106');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (60107, 'NULL', 'Text 60107', 'Text 60107', 'Text 60107', 'Text 60107');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70004, 'NULL', 'Text 70004', 'Text 70004', 'Text 70004', 'Text 70004');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70011, 'NULL', 'Text 70011', 'Text 70011', 'Text 70011', 'Text 70011');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70012, 'NULL', 'Text 70012', 'Text 70012', 'Text 70012', 'Text 70012');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70013, 'NULL', 'Text 70013', 'Text 70013', 'Text 70013', 'Text 70013');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70015, 'NULL', 'Text 70015', 'Text 70015', 'Text 70015', 'Text 70015');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70033, 'NULL', 'Text 70033', 'Text 70033', 'Text 70033', 'Text 70033');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70034, 'NULL', 'Text 70034', 'Text 70034', 'Text 70034', 'Text 70034');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70035, 'NULL', 'Text 70035', 'Text 70035', 'Text 70035', 'Text 70035');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70036, 'NULL', 'Text 70036', 'Text 70036', 'Text 70036', 'Text 70036');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70101, 'NULL', 'Text 70101', 'Text 70101', 'Text 70101', 'Text 70101');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70102, 'NULL', 'Text 70102', 'Text 70102', 'Text 70102', 'Text 70102');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70103, 'NULL', 'Text 70103', 'Text 70103', 'Text 70103', 'Text 70103');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70104, 'NULL', 'Text 70104', 'Text 70104', 'Text 70104', 'Text 70104');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70105, 'NULL', 'Text 70105', 'Text 70105', 'Text 70105', 'Text 70105');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70111, 'NULL', 'Text 70111', 'Text 70111', 'Text 70111', 'Text 70111');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70122, 'NULL', 'Text 70122', 'Text 70122', 'Text 70122', 'Text 70122');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70151, 'NULL', 'Text 70151', 'Text 70151', 'Text 70151', 'Text 70151');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70152, 'NULL', 'Text 70152', 'Text 70152', 'Text 70152', 'Text 70152');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 70153', 'Text 70153', 'Text 70153', 'Text 70153');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70154, 'NULL', 'Text 70154', 'Text 70154', 'Text 70154', 'Text 70154');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70155, 'NULL', 'Text 70155', 'Text 70155', 'Text 70155', 'Text 70155');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 70158', 'Text 70158', 'Text 70158', 'Text 70158');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70182, 'NULL', 'Text 70182', 'Text 70182', 'Text 70182', 'Text 70182');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70185, 'NULL', 'Text 70185', 'Text 70185', 'Text 70185', 'Text 70185');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70186, 'NULL', 'Text 70186', 'Text 70186', 'Text 70186', 'Text 70186');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70188, 'NULL', 'Text 70188', 'Text 70188', 'Text 70188', 'Text 70188');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70189, 'NULL', 'Text 70189', 'Text 70189', 'Text 70189', 'Text 70189');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70198, 'NULL', 'Text 70198', 'Text 70198', 'Text 70198', 'Text 70198');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70200, 'NULL', 'Text 70200', 'Text 70200', 'Text 70200', 'Text 70200');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70219, 'NULL', 'Text 70219', 'Text 70219', 'Text 70219', 'Text 70219');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70227, 'NULL', 'Text 70227', 'Text 70227', 'Text 70227', 'Text 70227');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70231, 'NULL', 'Text 70231', 'Text 70231', 'Text 70231', 'Text 70231');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70232, 'NULL', 'Text 70232', 'Text 70232', 'Text 70232', 'Text 70232');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70233, 'NULL', 'Text 70233', 'Text 70233', 'Text 70233', 'Text 70233');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70234, 'NULL', 'Text 70234', 'Text 70234', 'Text 70234', 'Text 70234');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70238, 'NULL', 'Text 70238', 'Text 70238', 'Text 70238', 'Text 70238');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70245, 'NULL', 'Text 70245', 'Text 70245', 'Text 70245', 'Text 70245');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70246, 'NULL', 'Text 70246', 'Text 70246', 'Text 70246', 'Text 70246');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70247, 'NULL', 'Text 70247', 'Text 70247', 'Text 70247', 'Text 70247');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70254, 'NULL', 'Text 70254', 'Text 70254', 'Text 70254', 'Text 70254');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (91099, 'NULL', 'Text 91099', 'Text 91099', 'Text 91099', 'Text 91099');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (91100, 'NULL', 'Text 91100', 'Text 91100', 'Text 91100', 'Text 91100');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100029, 'NULL', 'Text 100029', 'Text 100029', 'Text 100029', 'Text 100029');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100030, 'NULL', 'Text 100030', 'Text 100030', 'Text 100030', 'Text 100030');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100031, 'NULL', 'Text 100031', 'Text 100031', 'Text 100031', 'Text 100031');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100032, 'NULL', 'Text 100032', 'Text 100032', 'Text 100032', 'Text 100032');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100033, 'NULL', 'Text 100033', 'Text 100033', 'Text 100033', 'Text 100033');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100036, 'NULL', 'Text 100036', 'Text 100036', 'Text 100036', 'Text 100036');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100038, 'NULL', 'Text 100038', 'Text 100038', 'Text 100038', 'Text 100038');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100148, 'NULL', 'Text 100148', 'Text 100148', 'Text 100148', 'Text 100148');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100149, 'NULL', 'Text 100149', 'Text 100149', 'Text 100149', 'Text 100149');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100832, 'NULL', 'Text 100832', 'Text 100832', 'Text 100832', 'Text 100832');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101038, 'NULL', 'Text 101038', 'Text 101038', 'Text 101038', 'Text 101038');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101039, 'NULL', 'Text 101039', 'Text 101039', 'Text 101039', 'Text 101039');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101040, 'NULL', 'Text 101040', 'Text 101040', 'Text 101040', 'Text 101040');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101041, 'NULL', 'Text 101041', 'Text 101041', 'Text 101041', 'Text 101041');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101045, 'NULL', 'Text 101045', 'Text 101045', 'Text 101045', 'Text 101045');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101105, 'NULL', 'Text 101105', 'Text 101105', 'Text 101105', 'Text 101105');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101109, 'NULL', 'Text 101109', 'Text 101109', 'Text 101109', 'Text 101109');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101113, 'NULL', 'Text 101113', 'Text 101113', 'Text 101113', 'Text 101113');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101115, 'NULL', 'Text 101115', 'Text 101115', 'Text 101115', 'Text 101115');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101116, 'NULL', 'Text 101116', 'Text 101116', 'Text 101116', 'Text 101116');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101123, 'NULL', 'Text 101123', 'Text 101123', 'Text 101123', 'Text 101123');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101124, 'NULL', 'Text 101124', 'Text 101124', 'Text 101124', 'Text 101124');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101126, 'NULL', 'Text 101126', 'Text 101126', 'Text 101126', 'Text 101126');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101128, 'NULL', 'Text 101128', 'Text 101128', 'Text 101128', 'Text 101128');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101129, 'NULL', 'Text 101129', 'Text 101129', 'Text 101129', 'Text 101129');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101158, 'NULL', 'Text 101158', 'Text 101158', 'Text 101158', 'Text 101158');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101159, 'NULL', 'Text 101159', 'Text 101159', 'Text 101159', 'Text 101159');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101160, 'NULL', 'Text 101160', 'Text 101160', 'Text 101160', 'Text 101160');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101163, 'NULL', 'Text 101163', 'Text 101163', 'Text 101163', 'Text 101163');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101165, 'NULL', 'Text 101165', 'Text 101165', 'Text 101165', 'Text 101165');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101166, 'NULL', 'Text 101166', 'Text 101166', 'Text 101166', 'Text 101166');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101167, 'NULL', 'Text 101167', 'Text 101167', 'Text 101167', 'Text 101167');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101210, 'NULL', 'Text 101210', 'Text 101210', 'Text 101210', 'Text 101210');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101218, 'NULL', 'Text 101218', 'Text 101218', 'Text 101218', 'Text 101218');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101220, 'NULL', 'Text 101220', 'Text 101220', 'Text 101220', 'Text 101220');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101221, 'NULL', 'Text 101221', 'Text 101221', 'Text 101221', 'Text 101221');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101223, 'NULL', 'Text 101223', 'Text 101223', 'Text 101223', 'Text 101223');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101226, 'NULL', 'Text 101226', 'Text 101226', 'Text 101226', 'Text 101226');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101227, 'NULL', 'Text 101227', 'Text 101227', 'Text 101227', 'Text 101227');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101228, 'NULL', 'Text 101228', 'Text 101228', 'Text 101228', 'Text 101228');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101229, 'NULL', 'Text 101229', 'Text 101229', 'Text 101229', 'Text 101229');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101233, 'NULL', 'Text 101233', 'Text 101233', 'Text 101233', 'Text 101233');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101234, 'NULL', 'Text 101234', 'Text 101234', 'Text 101234', 'Text 101234');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (900, 'attack_tips', 'Attack tips', 'Attack tips', 'Attack tips', 'Attack tips');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (901, 'card_can_summon', 'Card can summon', 'Card can summon', 'Card can summon', 'Card can summon');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (902, 'card_has_card', 'Card has card', 'Card has card', 'Card has card', 'Card has card');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (903, 'defense_tips', 'Defense tips', 'Defense tips', 'Defense tips', 'Defense tips');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (904, 'feature_unlock_msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (906, 'general_atk', 'General atk', 'General atk', 'General atk', 'General atk');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (907, 'general_def', 'General def', 'General def', 'General def', 'General def');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (908, 'general_life', 'General life', 'General life', 'General life', 'General life');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (909, 'general_matk', 'General matk', 'General matk', 'General matk', 'General matk');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (910, 'general_mdef', 'General mdef', 'General mdef', 'General mdef', 'General mdef');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (911, 'invade_tips', 'Invade tips', 'Invade tips', 'Invade tips', 'Invade tips');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (912, 'msg_legion_is_strongest', 'Msg legion is strongest', 'Msg legion is strongest', 'Msg legion is strongest', 'Msg legion is strongest');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (913, 'no_target', 'No target', 'No target', 'No target', 'No target');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (914, 'stageLock', 'Stagelock', 'Stagelock', 'Stagelock', 'Stagelock');
+
+CREATE TABLE mail_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  title INTEGER NOT NULL DEFAULT 0,
+  "from" INTEGER NOT NULL DEFAULT 0,
+  contents INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  item_id1 INTEGER NOT NULL DEFAULT 0,
+  item_type1 INTEGER NOT NULL DEFAULT 0,
+  item_num1 INTEGER NOT NULL DEFAULT 0,
+  item_id2 INTEGER NOT NULL DEFAULT 0,
+  item_type2 INTEGER NOT NULL DEFAULT 0,
+  item_num2 INTEGER NOT NULL DEFAULT 0,
+  item_id3 INTEGER NOT NULL DEFAULT 0,
+  item_type3 INTEGER NOT NULL DEFAULT 0,
+  item_num3 INTEGER NOT NULL DEFAULT 0,
+  item_id4 INTEGER NOT NULL DEFAULT 0,
+  item_type4 INTEGER NOT NULL DEFAULT 0,
+  item_num4 INTEGER NOT NULL DEFAULT 0,
+  item_id5 INTEGER NOT NULL DEFAULT 0,
+  item_type5 INTEGER NOT NULL DEFAULT 0,
+  item_num5 INTEGER NOT NULL DEFAULT 0,
+  item_id6 INTEGER NOT NULL DEFAULT 0,
+  item_type6 INTEGER NOT NULL DEFAULT 0,
+  item_num6 INTEGER NOT NULL DEFAULT 0,
+  item_id7 INTEGER NOT NULL DEFAULT 0,
+  item_type7 INTEGER NOT NULL DEFAULT 0,
+  item_num7 INTEGER NOT NULL DEFAULT 0,
+  item_id8 INTEGER NOT NULL DEFAULT 0,
+  item_type8 INTEGER NOT NULL DEFAULT 0,
+  item_num8 INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE mail_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  title TEXT NOT NULL DEFAULT 'NULL',
+  sender TEXT NOT NULL DEFAULT 'NULL',
+  contents TEXT NOT NULL DEFAULT 'NULL',
+  isread INTEGER NOT NULL DEFAULT 0,
+  time INTEGER NOT NULL DEFAULT 0,
+  id1 INTEGER NOT NULL DEFAULT 0,
+  type1 INTEGER NOT NULL DEFAULT 0,
+  num1 INTEGER NOT NULL DEFAULT 0,
+  id2 INTEGER NOT NULL DEFAULT 0,
+  type2 INTEGER NOT NULL DEFAULT 0,
+  num2 INTEGER NOT NULL DEFAULT 0,
+  id3 INTEGER NOT NULL DEFAULT 0,
+  type3 INTEGER NOT NULL DEFAULT 0,
+  num3 INTEGER NOT NULL DEFAULT 0,
+  id4 INTEGER NOT NULL DEFAULT 0,
+  type4 INTEGER NOT NULL DEFAULT 0,
+  num4 INTEGER NOT NULL DEFAULT 0,
+  gets INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE map_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  map_id INTEGER NOT NULL DEFAULT 0,
+  difficulty INTEGER NOT NULL DEFAULT 0,
+  map_name INTEGER NOT NULL DEFAULT 0,
+  level_limit INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO map_info (id, map_id, difficulty, map_name, level_limit) VALUES (1, 1, 1, 9, 1);
+INSERT INTO map_info (id, map_id, difficulty, map_name, level_limit) VALUES (2, 1, 2, 9, 5);
+
+CREATE TABLE map_list (
+  map_id INTEGER NOT NULL DEFAULT 0,
+  star_num INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO map_list (map_id, star_num) VALUES (1, 0);
+
+CREATE TABLE map_reward_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  map_id INTEGER NOT NULL DEFAULT 0,
+  difficulty INTEGER NOT NULL DEFAULT 0,
+  star_num INTEGER NOT NULL DEFAULT 0,
+  star_cop INTEGER NOT NULL DEFAULT 0,
+  cop_item1 INTEGER NOT NULL DEFAULT 0,
+  cop_num1 INTEGER NOT NULL DEFAULT 0,
+  cop_item2 INTEGER NOT NULL DEFAULT 0,
+  cop_num2 INTEGER NOT NULL DEFAULT 0,
+  cop_item3 INTEGER NOT NULL DEFAULT 0,
+  cop_num3 INTEGER NOT NULL DEFAULT 0,
+  cop_item4 INTEGER NOT NULL DEFAULT 0,
+  cop_num4 INTEGER NOT NULL DEFAULT 0,
+  star_sil INTEGER NOT NULL DEFAULT 0,
+  sil_item1 INTEGER NOT NULL DEFAULT 0,
+  sil_num1 INTEGER NOT NULL DEFAULT 0,
+  sil_item2 INTEGER NOT NULL DEFAULT 0,
+  sil_num2 INTEGER NOT NULL DEFAULT 0,
+  sil_item3 INTEGER NOT NULL DEFAULT 0,
+  sil_num3 INTEGER NOT NULL DEFAULT 0,
+  sil_item4 INTEGER NOT NULL DEFAULT 0,
+  sil_num4 INTEGER NOT NULL DEFAULT 0,
+  star_gold INTEGER NOT NULL DEFAULT 0,
+  gold_item1 INTEGER NOT NULL DEFAULT 0,
+  gold_num1 INTEGER NOT NULL DEFAULT 0,
+  gold_item2 INTEGER NOT NULL DEFAULT 0,
+  gold_num2 INTEGER NOT NULL DEFAULT 0,
+  gold_item3 INTEGER NOT NULL DEFAULT 0,
+  gold_num3 INTEGER NOT NULL DEFAULT 0,
+  gold_item4 INTEGER NOT NULL DEFAULT 0,
+  gold_num4 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO map_reward_info (id, map_id, difficulty, star_num, star_cop, cop_item1, cop_num1, star_sil, sil_item1, sil_num1, star_gold, gold_item1, gold_num1) VALUES (1, 1, 1, 9, 3, 50037, 100, 6, 50037, 200, 9, 50037, 300);
+
+CREATE TABLE mine_config_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  gold_get_ratio INTEGER NOT NULL DEFAULT 0,
+  diamond_get_ratio INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO mine_config_info (id, gold_get_ratio, diamond_get_ratio) VALUES (1, 30, 20);
+
+CREATE TABLE pve_battle_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  level_id INTEGER NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  member_number INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  team_lv1 INTEGER NOT NULL DEFAULT 0,
+  team_lv2 INTEGER NOT NULL DEFAULT 0,
+  team_lv3 INTEGER NOT NULL DEFAULT 0,
+  team_lv4 INTEGER NOT NULL DEFAULT 0,
+  team_lv5 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO pve_battle_info (id, level_id, team_type, team_shape, member_number, pos_x, pos_y, pos_z, team_lv1) VALUES (1, 101, 1, 1, 10, 0.0, 0.0, -4.0, 1);
+
+CREATE TABLE pve_card_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  role_id INTEGER NOT NULL DEFAULT 0,
+  role_type INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  strength INTEGER NOT NULL DEFAULT 0,
+  intelligence INTEGER NOT NULL DEFAULT 0,
+  agility INTEGER NOT NULL DEFAULT 0,
+  stamina INTEGER NOT NULL DEFAULT 0,
+  attack INTEGER NOT NULL DEFAULT 0,
+  health INTEGER NOT NULL DEFAULT 0,
+  defense INTEGER NOT NULL DEFAULT 0,
+  gem_id1 INTEGER NOT NULL DEFAULT 0,
+  gem_id2 INTEGER NOT NULL DEFAULT 0,
+  gem_id3 INTEGER NOT NULL DEFAULT 0,
+  gem_id4 INTEGER NOT NULL DEFAULT 0,
+  level1 INTEGER NOT NULL DEFAULT 0,
+  level2 INTEGER NOT NULL DEFAULT 0,
+  level3 INTEGER NOT NULL DEFAULT 0,
+  level4 INTEGER NOT NULL DEFAULT 0,
+  level5 INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE pve_form_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  level_id INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  hero_pos_x REAL NOT NULL DEFAULT 0,
+  hero_pos_y REAL NOT NULL DEFAULT 0,
+  hero_pos_z REAL NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  wave INTEGER NOT NULL DEFAULT 0,
+  show_type INTEGER NOT NULL DEFAULT 0,
+  skill_order INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (1, 0, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (2, 0, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 2, 2, 2, 2, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (3, 101, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
+
+CREATE TABLE pve_form_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  level_id INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  hero_pos_x REAL NOT NULL DEFAULT 0,
+  hero_pos_y REAL NOT NULL DEFAULT 0,
+  hero_pos_z REAL NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  wave INTEGER NOT NULL DEFAULT 0,
+  show_type INTEGER NOT NULL DEFAULT 0,
+  skill_order INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE pve_role_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  kind INTEGER NOT NULL DEFAULT 0,
+  gem_id1 INTEGER NOT NULL DEFAULT 0,
+  gem_id2 INTEGER NOT NULL DEFAULT 0,
+  gem_id3 INTEGER NOT NULL DEFAULT 0,
+  gem_id4 INTEGER NOT NULL DEFAULT 0,
+  level1 INTEGER NOT NULL DEFAULT 0,
+  level2 INTEGER NOT NULL DEFAULT 0,
+  level3 INTEGER NOT NULL DEFAULT 0,
+  level4 INTEGER NOT NULL DEFAULT 0,
+  level5 INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE pve_scene_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  level_id INTEGER NOT NULL DEFAULT 0,
+  map_id INTEGER NOT NULL DEFAULT 0,
+  pos_id INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  map_file TEXT NOT NULL DEFAULT 'NULL',
+  form_id INTEGER NOT NULL DEFAULT 0,
+  reward_gold INTEGER NOT NULL DEFAULT 0,
+  reward_exp INTEGER NOT NULL DEFAULT 0,
+  output_type INTEGER NOT NULL DEFAULT 0,
+  output_period INTEGER NOT NULL DEFAULT 0,
+  output_num INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO pve_scene_info (id, level_id, map_id, pos_id, name, level, map_file, form_id, reward_gold, reward_exp, output_type, output_period, output_num) VALUES (1, 101, 1, 1, 10, 1, 'battle_1', 101, 100, 50, 1, 60, 10);
+
+CREATE TABLE pve_stage_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  map_id INTEGER NOT NULL DEFAULT 0,
+  pos_id INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  description INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  unlock_stage INTEGER NOT NULL DEFAULT 0,
+  energy INTEGER NOT NULL DEFAULT 0,
+  limits INTEGER NOT NULL DEFAULT 0,
+  s_map_file TEXT NOT NULL DEFAULT 'NULL',
+  s_fog_file TEXT NOT NULL DEFAULT 'NULL',
+  enemy_role_id INTEGER NOT NULL DEFAULT 0,
+  enemy_power INTEGER NOT NULL DEFAULT 0,
+  form_id INTEGER NOT NULL DEFAULT 0,
+  story_id1 INTEGER NOT NULL DEFAULT 0,
+  story_id2 INTEGER NOT NULL DEFAULT 0,
+  story_id3 INTEGER NOT NULL DEFAULT 0,
+  reward_gold INTEGER NOT NULL DEFAULT 0,
+  reward_exp INTEGER NOT NULL DEFAULT 0,
+  output_type INTEGER NOT NULL DEFAULT 0,
+  output_capacity INTEGER NOT NULL DEFAULT 0,
+  output_num INTEGER NOT NULL DEFAULT 0,
+  output_period INTEGER NOT NULL DEFAULT 0,
+  box_type INTEGER NOT NULL DEFAULT 0,
+  box_item_id INTEGER NOT NULL DEFAULT 0,
+  box_item_num INTEGER NOT NULL DEFAULT 0,
+  box_star_num INTEGER NOT NULL DEFAULT 0,
+  reward_item1 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio1 INTEGER NOT NULL DEFAULT 0,
+  reward_item2 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio2 INTEGER NOT NULL DEFAULT 0,
+  reward_item3 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio3 INTEGER NOT NULL DEFAULT 0,
+  reward_item4 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio4 INTEGER NOT NULL DEFAULT 0,
+  goal INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO pve_stage_info (id, map_id, pos_id, name, description, type, level, unlock_stage, energy, limits, s_map_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_item1, reward_ratio1, goal) VALUES (101, 1, 1, 10, 10, 1, 1, 102, 6, 3, 'battle_1', 3, 100, 101, 100, 50, 1001, 50, 1);
+INSERT INTO pve_stage_info (id, map_id, pos_id, name, description, type, level, unlock_stage, energy, limits, s_map_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_item1, reward_ratio1, goal) VALUES (102, 1, 2, 11, 11, 1, 2, 103, 6, 3, 'battle_1', 3, 100, 101, 100, 50, 1001, 50, 1);
+INSERT INTO pve_stage_info (id, map_id, pos_id, name, description, type, level, unlock_stage, energy, limits, s_map_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_item1, reward_ratio1, goal) VALUES (103, 1, 3, 12, 12, 1, 3, 0, 6, 3, 'battle_1', 3, 100, 101, 100, 50, 1001, 50, 1);
+
+CREATE TABLE pve_stage_list (
+  stage_id INTEGER NOT NULL DEFAULT 0,
+  map_id INTEGER NOT NULL DEFAULT 0,
+  difficulty INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  times INTEGER NOT NULL DEFAULT 0,
+  end1 INTEGER NOT NULL DEFAULT 0,
+  end2 INTEGER NOT NULL DEFAULT 0,
+  end3 INTEGER NOT NULL DEFAULT 0,
+  reset INTEGER NOT NULL DEFAULT 0,
+  resetcost INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO pve_stage_list (stage_id, map_id, difficulty, star, times) VALUES (101, 1, 1, 0, 0);
+
+CREATE TABLE pvp_building_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  kind INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  attack INTEGER NOT NULL DEFAULT 0,
+  health INTEGER NOT NULL DEFAULT 0,
+  defense INTEGER NOT NULL DEFAULT 0,
+  force INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE pvp_card_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  ph_atk INTEGER NOT NULL DEFAULT 0,
+  mg_atk INTEGER NOT NULL DEFAULT 0,
+  ph_def INTEGER NOT NULL DEFAULT 0,
+  mg_def INTEGER NOT NULL DEFAULT 0,
+  hp INTEGER NOT NULL DEFAULT 0,
+  am_ph_atk INTEGER NOT NULL DEFAULT 0,
+  am_mg_atk INTEGER NOT NULL DEFAULT 0,
+  am_ph_def INTEGER NOT NULL DEFAULT 0,
+  am_mg_def INTEGER NOT NULL DEFAULT 0,
+  am_hp INTEGER NOT NULL DEFAULT 0,
+  force INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE pvp_form_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  form_id INTEGER NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  hero_pos_x REAL NOT NULL DEFAULT 0,
+  hero_pos_y REAL NOT NULL DEFAULT 0,
+  hero_pos_z REAL NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  wave INTEGER NOT NULL DEFAULT 0,
+  skill_order INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE pvp_role_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  kind INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  gem_id1 INTEGER NOT NULL DEFAULT 0,
+  gem_id2 INTEGER NOT NULL DEFAULT 0,
+  gem_id3 INTEGER NOT NULL DEFAULT 0,
+  gem_id4 INTEGER NOT NULL DEFAULT 0,
+  grade_exp INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE pvp_stage_list (
+  stage_id INTEGER NOT NULL DEFAULT 0,
+  map_id INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  s_player_name TEXT NOT NULL DEFAULT 'NULL',
+  player_id TEXT NOT NULL DEFAULT 'NULL',
+  outcome INTEGER NOT NULL DEFAULT 0,
+  player_role_id INTEGER NOT NULL DEFAULT 0,
+  player_force INTEGER NOT NULL DEFAULT 0,
+  player_form_id INTEGER NOT NULL DEFAULT 0,
+  revolt INTEGER NOT NULL DEFAULT 0,
+  revolt_time INTEGER NOT NULL DEFAULT 0,
+  refill_duration INTEGER NOT NULL DEFAULT 0,
+  protect_time INTEGER NOT NULL DEFAULT 0,
+  refresh_times INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE quest_activity_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  sort_id INTEGER NOT NULL DEFAULT 0,
+  task_name INTEGER NOT NULL DEFAULT 0,
+  task_obj INTEGER NOT NULL DEFAULT 0,
+  task_icon TEXT NOT NULL DEFAULT 'NULL',
+  pre_task TEXT NOT NULL DEFAULT 'NULL',
+  follow_task TEXT NOT NULL DEFAULT 'NULL',
+  task_type INTEGER NOT NULL DEFAULT 0,
+  open_level INTEGER NOT NULL DEFAULT 0,
+  open_time TEXT NOT NULL DEFAULT 'NULL',
+  close_time TEXT NOT NULL DEFAULT 'NULL',
+  obj_type INTEGER NOT NULL DEFAULT 0,
+  done_num INTEGER NOT NULL DEFAULT 0,
+  obj_length INTEGER NOT NULL DEFAULT 0,
+  obj_num INTEGER NOT NULL DEFAULT 0,
+  need_count INTEGER NOT NULL DEFAULT 0,
+  goto_ui INTEGER NOT NULL DEFAULT 0,
+  id1 INTEGER NOT NULL DEFAULT 0,
+  num1 INTEGER NOT NULL DEFAULT 0,
+  id2 INTEGER NOT NULL DEFAULT 0,
+  num2 INTEGER NOT NULL DEFAULT 0,
+  id3 INTEGER NOT NULL DEFAULT 0,
+  num3 INTEGER NOT NULL DEFAULT 0,
+  id4 INTEGER NOT NULL DEFAULT 0,
+  num4 INTEGER NOT NULL DEFAULT 0,
+  gets INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE quest_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  sort_id INTEGER NOT NULL DEFAULT 0,
+  task_name INTEGER NOT NULL DEFAULT 0,
+  task_obj INTEGER NOT NULL DEFAULT 0,
+  task_icon TEXT NOT NULL DEFAULT 'NULL',
+  pre_task TEXT NOT NULL DEFAULT 'NULL',
+  follow_task TEXT NOT NULL DEFAULT 'NULL',
+  task_type INTEGER NOT NULL DEFAULT 0,
+  open_level INTEGER NOT NULL DEFAULT 0,
+  open_time TEXT NOT NULL DEFAULT 'NULL',
+  close_time TEXT NOT NULL DEFAULT 'NULL',
+  obj_type INTEGER NOT NULL DEFAULT 0,
+  done_num INTEGER NOT NULL DEFAULT 0,
+  obj_length INTEGER NOT NULL DEFAULT 0,
+  obj_num INTEGER NOT NULL DEFAULT 0,
+  need_count INTEGER NOT NULL DEFAULT 0,
+  goto_ui INTEGER NOT NULL DEFAULT 0,
+  id1 INTEGER NOT NULL DEFAULT 0,
+  num1 INTEGER NOT NULL DEFAULT 0,
+  id2 INTEGER NOT NULL DEFAULT 0,
+  num2 INTEGER NOT NULL DEFAULT 0,
+  id3 INTEGER NOT NULL DEFAULT 0,
+  num3 INTEGER NOT NULL DEFAULT 0,
+  id4 INTEGER NOT NULL DEFAULT 0,
+  num4 INTEGER NOT NULL DEFAULT 0,
+  gets INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 101, 1, 0, 50037, 100);
+
+CREATE TABLE quests_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  avatar TEXT NOT NULL DEFAULT 'NULL',
+  quest_receive_describe INTEGER NOT NULL DEFAULT 0,
+  mission_target_describe INTEGER NOT NULL DEFAULT 0,
+  type_id INTEGER NOT NULL DEFAULT 0,
+  exp INTEGER NOT NULL DEFAULT 0,
+  gold INTEGER NOT NULL DEFAULT 0,
+  diamond INTEGER NOT NULL DEFAULT 0,
+  item INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE recover_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  recover_type INTEGER NOT NULL DEFAULT 0,
+  recover_time INTEGER NOT NULL DEFAULT 0,
+  recover_num INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO recover_info (id, recover_type, recover_time, recover_num) VALUES (1, 1, 360, 1);
+INSERT INTO recover_info (id, recover_type, recover_time, recover_num) VALUES (2, 2, 1800, 1);
+
+CREATE TABLE resource_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  icon TEXT NOT NULL DEFAULT 'NULL',
+  name INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE reward_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  pvp_rank_limit INTEGER NOT NULL DEFAULT 0,
+  pvp_rank_caps INTEGER NOT NULL DEFAULT 0,
+  rankingID INTEGER NOT NULL DEFAULT 0,
+  item1_type INTEGER NOT NULL DEFAULT 0,
+  reward1_num INTEGER NOT NULL DEFAULT 0,
+  item2_type INTEGER NOT NULL DEFAULT 0,
+  reward2_num INTEGER NOT NULL DEFAULT 0,
+  item3_type INTEGER NOT NULL DEFAULT 0,
+  reward3_num INTEGER NOT NULL DEFAULT 0,
+  item4_type INTEGER NOT NULL DEFAULT 0,
+  reward4_num INTEGER NOT NULL DEFAULT 0,
+  item5_type INTEGER NOT NULL DEFAULT 0,
+  reward5_num INTEGER NOT NULL DEFAULT 0,
+  item6_type INTEGER NOT NULL DEFAULT 0,
+  reward6_num INTEGER NOT NULL DEFAULT 0,
+  wbreward_type INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE role_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  base_name TEXT NOT NULL DEFAULT 'NULL',
+  suits INTEGER NOT NULL DEFAULT 0,
+  restriction INTEGER NOT NULL DEFAULT 0,
+  brain_type INTEGER NOT NULL DEFAULT 0,
+  ph_atk INTEGER NOT NULL DEFAULT 0,
+  mg_atk INTEGER NOT NULL DEFAULT 0,
+  ph_def INTEGER NOT NULL DEFAULT 0,
+  mg_def INTEGER NOT NULL DEFAULT 0,
+  hp INTEGER NOT NULL DEFAULT 0,
+  common_atk_type INTEGER NOT NULL DEFAULT 0,
+  common_atk_ph_ratio INTEGER NOT NULL DEFAULT 0,
+  common_atk_mg_ratio INTEGER NOT NULL DEFAULT 0,
+  skill_atk_type INTEGER NOT NULL DEFAULT 0,
+  skill_atk_ph_ratio INTEGER NOT NULL DEFAULT 0,
+  skill_atk_mg_ratio INTEGER NOT NULL DEFAULT 0,
+  move_speed INTEGER NOT NULL DEFAULT 0,
+  attack_speed INTEGER NOT NULL DEFAULT 0,
+  max_attack_scope INTEGER NOT NULL DEFAULT 0,
+  min_attack_scope INTEGER NOT NULL DEFAULT 0,
+  damage_radius INTEGER NOT NULL DEFAULT 0,
+  search_scope INTEGER NOT NULL DEFAULT 0,
+  space INTEGER NOT NULL DEFAULT 0,
+  army_limit1 INTEGER NOT NULL DEFAULT 0,
+  army_limit2 INTEGER NOT NULL DEFAULT 0,
+  army_limit3 INTEGER NOT NULL DEFAULT 0,
+  army_limit4 INTEGER NOT NULL DEFAULT 0,
+  army_limit5 INTEGER NOT NULL DEFAULT 0,
+  ph_atk_up INTEGER NOT NULL DEFAULT 0,
+  mg_atk_up INTEGER NOT NULL DEFAULT 0,
+  ph_def_up INTEGER NOT NULL DEFAULT 0,
+  mg_def_up INTEGER NOT NULL DEFAULT 0,
+  health_up INTEGER NOT NULL DEFAULT 0,
+  up_star1 INTEGER NOT NULL DEFAULT 0,
+  up_star2 INTEGER NOT NULL DEFAULT 0,
+  up_star3 INTEGER NOT NULL DEFAULT 0,
+  up_star4 INTEGER NOT NULL DEFAULT 0,
+  up_star5 INTEGER NOT NULL DEFAULT 0,
+  soldiers_career INTEGER NOT NULL DEFAULT 0,
+  army_limit0 INTEGER NOT NULL DEFAULT 0,
+  hit_rate INTEGER NOT NULL DEFAULT 0,
+  magic INTEGER NOT NULL DEFAULT 0,
+  dodge INTEGER NOT NULL DEFAULT 0,
+  crit INTEGER NOT NULL DEFAULT 0,
+  role_type INTEGER NOT NULL DEFAULT 0,
+  role_name INTEGER NOT NULL DEFAULT 0,
+  nickname INTEGER NOT NULL DEFAULT 0,
+  role_describe INTEGER NOT NULL DEFAULT 0,
+  icon_name TEXT NOT NULL DEFAULT 'NULL',
+  avatar_name TEXT NOT NULL DEFAULT 'NULL',
+  skill_id INTEGER NOT NULL DEFAULT 0,
+  scale_factor_menu INTEGER NOT NULL DEFAULT 0,
+  scale_factor_battle INTEGER NOT NULL DEFAULT 0,
+  action_name TEXT NOT NULL DEFAULT 'NULL',
+  line_rush TEXT NOT NULL DEFAULT 'NULL',
+  line_retreat TEXT NOT NULL DEFAULT 'NULL',
+  line_skill TEXT NOT NULL DEFAULT 'NULL',
+  bullet_res TEXT NOT NULL DEFAULT 'NULL'
+);
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (1, 'hero_1', 1, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 1, 1, 23, 'hero_1', 'hero_1', 1, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (2, 'hero_2', 2, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 2, 2, 23, 'hero_2', 'hero_2', 2, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (3, 'hero_3', 3, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 3, 3, 23, 'hero_3', 'hero_3', 3, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (101, 'soldier_1', 1, 0, 1, 20, 50, 40, 30, 200, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 2, 4, 4, 23, 'soldier_1', 'soldier_1', 0, 100, 100, 'soldier');
+
+CREATE TABLE role_level_info (
+  level INTEGER NOT NULL DEFAULT 0,
+  lvup_gold INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (1, 100);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (2, 200);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (3, 300);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (4, 400);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (5, 500);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (6, 600);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (7, 700);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (8, 800);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (9, 900);
+INSERT INTO role_level_info (level, lvup_gold) VALUES (10, 1000);
+
+CREATE TABLE role_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  kind INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  gem_id1 INTEGER NOT NULL DEFAULT 0,
+  gem_id2 INTEGER NOT NULL DEFAULT 0,
+  gem_id3 INTEGER NOT NULL DEFAULT 0,
+  gem_id4 INTEGER NOT NULL DEFAULT 0,
+  grade_exp INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE role_relation_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  atk_enhance INTEGER NOT NULL DEFAULT 0,
+  def_enhance INTEGER NOT NULL DEFAULT 0,
+  hp_enhance INTEGER NOT NULL DEFAULT 0,
+  skill_enhance INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE rune_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  icon TEXT NOT NULL DEFAULT 'NULL',
+  des INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE rune_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE screen_scale_config (
+  id INTEGER NOT NULL DEFAULT 0,
+  width INTEGER NOT NULL DEFAULT 0,
+  height INTEGER NOT NULL DEFAULT 0,
+  factor REAL NOT NULL DEFAULT 0
+);
+INSERT INTO screen_scale_config (id, width, height, factor) VALUES (1, 1136, 640, 1.0);
+
+CREATE TABLE screen_scale_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  width INTEGER NOT NULL DEFAULT 0,
+  height INTEGER NOT NULL DEFAULT 0,
+  factor REAL NOT NULL DEFAULT 0
+);
+INSERT INTO screen_scale_info (id, width, height, factor) VALUES (1, 1136, 640, 1.0);
+
+CREATE TABLE shop_home_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  des INTEGER NOT NULL DEFAULT 0,
+  count INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  diamond INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO shop_home_info (id, type, des, count, num, diamond) VALUES (50037, 1, 17, 10, 10000, 10);
+INSERT INTO shop_home_info (id, type, des, count, num, diamond) VALUES (50038, 2, 18, 10, 60, 20);
+
+CREATE TABLE shop_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  tab INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  s_icon TEXT NOT NULL DEFAULT 'NULL',
+  description INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  gold INTEGER NOT NULL DEFAULT 0,
+  diamond INTEGER NOT NULL DEFAULT 0,
+  item INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO shop_info (id, tab, name, s_icon, description, num, gold, diamond, item) VALUES (1, 1, 20, 'item_1', 20, 1, 100, 0, 1001);
+INSERT INTO shop_info (id, tab, name, s_icon, description, num, gold, diamond, item) VALUES (2, 1, 21, 'item_2', 21, 1, 200, 0, 1002);
+INSERT INTO shop_info (id, tab, name, s_icon, description, num, gold, diamond, item) VALUES (3, 2, 22, 'item_1', 22, 5, 0, 50, 1001);
+
+CREATE TABLE shop_info_ios (
+  id INTEGER NOT NULL DEFAULT 0,
+  tab INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  s_icon TEXT NOT NULL DEFAULT 'NULL',
+  description INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  money INTEGER NOT NULL DEFAULT 0,
+  currency INTEGER NOT NULL DEFAULT 0,
+  gold INTEGER NOT NULL DEFAULT 0,
+  diamond INTEGER NOT NULL DEFAULT 0,
+  product_id TEXT NOT NULL DEFAULT 'NULL',
+  first_num TEXT NOT NULL DEFAULT 'NULL',
+  first_description TEXT NOT NULL DEFAULT 'NULL',
+  goods_id INTEGER NOT NULL DEFAULT 0,
+  app_id INTEGER NOT NULL DEFAULT 0,
+  app_goods_version TEXT NOT NULL DEFAULT 'NULL'
+);
+INSERT INTO shop_info_ios (id, tab, type, name, s_icon, description, num, money, currency, diamond, product_id, first_num, first_description, goods_id, app_id, app_goods_version) VALUES (1, 1, 1, 20, 'diamond_1', 20, 60, 6, 1, 60, 'diamond_60', '0', 'NULL', 1, 1, '1');
+
+CREATE TABLE skill_active_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  skill_name INTEGER NOT NULL DEFAULT 0,
+  skill_description INTEGER NOT NULL DEFAULT 0,
+  skill_desc_short INTEGER NOT NULL DEFAULT 0,
+  skill_description2 INTEGER NOT NULL DEFAULT 0,
+  skill_priority INTEGER NOT NULL DEFAULT 0,
+  skill_type INTEGER NOT NULL DEFAULT 0,
+  skill_target INTEGER NOT NULL DEFAULT 0,
+  skill_atk_type INTEGER NOT NULL DEFAULT 0,
+  hero_ratio INTEGER NOT NULL DEFAULT 0,
+  army_ratio INTEGER NOT NULL DEFAULT 0,
+  harm_num INTEGER NOT NULL DEFAULT 0,
+  add_to INTEGER NOT NULL DEFAULT 0,
+  duration INTEGER NOT NULL DEFAULT 0,
+  ph_atk_enhance INTEGER NOT NULL DEFAULT 0,
+  mg_atk_enhance INTEGER NOT NULL DEFAULT 0,
+  ph_def_enhance INTEGER NOT NULL DEFAULT 0,
+  mg_def_enhance INTEGER NOT NULL DEFAULT 0,
+  speed_enhance INTEGER NOT NULL DEFAULT 0,
+  skill_point1 INTEGER NOT NULL DEFAULT 0,
+  skill_point2 INTEGER NOT NULL DEFAULT 0,
+  skill_point3 INTEGER NOT NULL DEFAULT 0,
+  skill_point4 INTEGER NOT NULL DEFAULT 0,
+  skill_point5 INTEGER NOT NULL DEFAULT 0,
+  effect_num1 INTEGER NOT NULL DEFAULT 0,
+  effect_num2 INTEGER NOT NULL DEFAULT 0,
+  effect_num3 INTEGER NOT NULL DEFAULT 0,
+  effect_num4 INTEGER NOT NULL DEFAULT 0,
+  effect_num5 INTEGER NOT NULL DEFAULT 0,
+  duration1 INTEGER NOT NULL DEFAULT 0,
+  duration2 INTEGER NOT NULL DEFAULT 0,
+  duration3 INTEGER NOT NULL DEFAULT 0,
+  duration4 INTEGER NOT NULL DEFAULT 0,
+  duration5 INTEGER NOT NULL DEFAULT 0,
+  aim_suit INTEGER NOT NULL DEFAULT 0,
+  atk_range INTEGER NOT NULL DEFAULT 0,
+  skill_icon TEXT NOT NULL DEFAULT 'NULL',
+  eff_res_prepare TEXT NOT NULL DEFAULT 'NULL',
+  eff_res_execute TEXT NOT NULL DEFAULT 'NULL',
+  eff_res_hit TEXT NOT NULL DEFAULT 'NULL',
+  se_play_time INTEGER NOT NULL DEFAULT 0,
+  se_res_name TEXT NOT NULL DEFAULT 'NULL',
+  show_type INTEGER NOT NULL DEFAULT 0,
+  act_icon TEXT NOT NULL DEFAULT 'NULL',
+  effect_act TEXT NOT NULL DEFAULT 'NULL',
+  ab_list TEXT NOT NULL DEFAULT 'NULL',
+  eff_list TEXT NOT NULL DEFAULT 'NULL'
+);
+INSERT INTO skill_active_info (id, skill_name, skill_description, skill_desc_short, skill_description2, skill_priority, skill_type, skill_target, skill_atk_type, hero_ratio, army_ratio, harm_num, duration, skill_point1, effect_num1, atk_range, skill_icon, eff_res_prepare, eff_res_execute, eff_res_hit, se_res_name, act_icon, effect_act, ab_list, eff_list) VALUES (1, 6, 6, 6, 6, 1, 0, 1, 1, 100, 100, 50, 0, 1, 10, 1, 'skill_1', 'NULL', 'skill_fx_1', 'NULL', 'NULL', 'skill_1', 'skill_fx_1', '', 'skill_fx_1');
+INSERT INTO skill_active_info (id, skill_name, skill_description, skill_desc_short, skill_description2, skill_priority, skill_type, skill_target, skill_atk_type, hero_ratio, army_ratio, harm_num, duration, skill_point1, effect_num1, atk_range, skill_icon, eff_res_prepare, eff_res_execute, eff_res_hit, se_res_name, act_icon, effect_act, ab_list, eff_list) VALUES (2, 7, 7, 7, 7, 1, 4, 1, 1, 100, 100, 50, 0, 1, 10, 1, 'skill_2', 'NULL', 'skill_fx_2', 'NULL', 'NULL', 'skill_2', 'skill_fx_2', '', 'skill_fx_2');
+INSERT INTO skill_active_info (id, skill_name, skill_description, skill_desc_short, skill_description2, skill_priority, skill_type, skill_target, skill_atk_type, hero_ratio, army_ratio, harm_num, duration, skill_point1, effect_num1, atk_range, skill_icon, eff_res_prepare, eff_res_execute, eff_res_hit, se_res_name, act_icon, effect_act, ab_list, eff_list) VALUES (3, 8, 8, 8, 8, 1, 3, 1, 1, 100, 100, 50, 0, 1, 10, 1, 'skill_3', 'NULL', 'skill_fx_3', 'NULL', 'NULL', 'skill_3', 'skill_fx_3', '', 'skill_fx_3');
+
+CREATE TABLE skill_active_level_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  skill_id INTEGER NOT NULL DEFAULT 0,
+  skill_lv INTEGER NOT NULL DEFAULT 0,
+  skill_up INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO skill_active_level_info (id, skill_id, skill_lv, skill_up) VALUES (11, 1, 1, 10);
+INSERT INTO skill_active_level_info (id, skill_id, skill_lv, skill_up) VALUES (12, 1, 2, 20);
+INSERT INTO skill_active_level_info (id, skill_id, skill_lv, skill_up) VALUES (21, 2, 1, 10);
+INSERT INTO skill_active_level_info (id, skill_id, skill_lv, skill_up) VALUES (22, 2, 2, 20);
+INSERT INTO skill_active_level_info (id, skill_id, skill_lv, skill_up) VALUES (31, 3, 1, 10);
+INSERT INTO skill_active_level_info (id, skill_id, skill_lv, skill_up) VALUES (32, 3, 2, 20);
+
+CREATE TABLE skill_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  role_type INTEGER NOT NULL DEFAULT 0,
+  using_type INTEGER NOT NULL DEFAULT 0,
+  aim_type INTEGER NOT NULL DEFAULT 0,
+  atk_dist INTEGER NOT NULL DEFAULT 0,
+  eff_type INTEGER NOT NULL DEFAULT 0,
+  eff_res_name TEXT NOT NULL DEFAULT 'NULL'
+);
+INSERT INTO skill_info (id, role_type, using_type, aim_type, atk_dist, eff_type, eff_res_name) VALUES (1, 1, 1, 1, 1, 1, 'skill_fx_1');
+
+CREATE TABLE skill_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  active INTEGER NOT NULL DEFAULT 0,
+  skill_type INTEGER NOT NULL DEFAULT 0,
+  pos INTEGER NOT NULL DEFAULT 0,
+  skill_id INTEGER NOT NULL DEFAULT 0,
+  card1 INTEGER NOT NULL DEFAULT 0,
+  card2 INTEGER NOT NULL DEFAULT 0,
+  card3 INTEGER NOT NULL DEFAULT 0,
+  card4 INTEGER NOT NULL DEFAULT 0,
+  card5 INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO skill_list (id, active, skill_type, pos, skill_id, card1, level) VALUES (1, 1, 1, 1, 1, 1, 1);
+
+CREATE TABLE skill_passive_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  skill_name INTEGER NOT NULL DEFAULT 0,
+  skill_description INTEGER NOT NULL DEFAULT 0,
+  ph_atk_enhance INTEGER NOT NULL DEFAULT 0,
+  mg_atk_enhance INTEGER NOT NULL DEFAULT 0,
+  mg_def_enhance INTEGER NOT NULL DEFAULT 0,
+  ph_def_enhance INTEGER NOT NULL DEFAULT 0,
+  hp_enhance INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO skill_passive_info (id, skill_name, skill_description, ph_atk_enhance) VALUES (1, 24, 24, 5);
+
+CREATE TABLE skill_passive_level_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  skill_id INTEGER NOT NULL DEFAULT 0,
+  skill_lv INTEGER NOT NULL DEFAULT 0,
+  card_power INTEGER NOT NULL DEFAULT 0,
+  skill_up INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO skill_passive_level_info (id, skill_id, skill_lv, card_power, skill_up) VALUES (1, 1, 1, 10, 5);
+
+CREATE TABLE skill_role_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  role_type INTEGER NOT NULL DEFAULT 0,
+  using_type INTEGER NOT NULL DEFAULT 0,
+  aim_type INTEGER NOT NULL DEFAULT 0,
+  atk_dist INTEGER NOT NULL DEFAULT 0,
+  eff_type INTEGER NOT NULL DEFAULT 0,
+  eff_res_name TEXT NOT NULL DEFAULT 'NULL'
+);
+INSERT INTO skill_role_info (id, role_type, using_type, aim_type, atk_dist, eff_type, eff_res_name) VALUES (1, 1, 1, 1, 1, 1, 'skill_fx_1');
+
+CREATE TABLE spend_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  obj INTEGER NOT NULL DEFAULT 0,
+  item_type INTEGER NOT NULL DEFAULT 0,
+  item_num INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (1, 1, 1, 2, 10);
+INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (2, 1, 2, 2, 20);
+INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (3, 2, 3, 2, 30);
+INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (4, 2, 4, 2, 40);
+
+CREATE TABLE stage_activity_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  stage_id INTEGER NOT NULL DEFAULT 0,
+  activity_id INTEGER NOT NULL DEFAULT 0,
+  pos_id INTEGER NOT NULL DEFAULT 0,
+  difficulty INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  description INTEGER NOT NULL DEFAULT 0,
+  pic TEXT NOT NULL DEFAULT 'NULL',
+  type INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  Monday INTEGER NOT NULL DEFAULT 0,
+  Tuesday INTEGER NOT NULL DEFAULT 0,
+  Wednesday INTEGER NOT NULL DEFAULT 0,
+  Thursday INTEGER NOT NULL DEFAULT 0,
+  Friday INTEGER NOT NULL DEFAULT 0,
+  Saturday INTEGER NOT NULL DEFAULT 0,
+  Sunday INTEGER NOT NULL DEFAULT 0,
+  open_time INTEGER NOT NULL DEFAULT 0,
+  energy INTEGER NOT NULL DEFAULT 0,
+  limits INTEGER NOT NULL DEFAULT 0,
+  s_map_file TEXT NOT NULL DEFAULT 'NULL',
+  enemy_power INTEGER NOT NULL DEFAULT 0,
+  form_id INTEGER NOT NULL DEFAULT 0,
+  reward_gold INTEGER NOT NULL DEFAULT 0,
+  reward_exp INTEGER NOT NULL DEFAULT 0,
+  reward_max INTEGER NOT NULL DEFAULT 0,
+  reward_item1 INTEGER NOT NULL DEFAULT 0,
+  reward_num1 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio1 INTEGER NOT NULL DEFAULT 0,
+  reward_item2 INTEGER NOT NULL DEFAULT 0,
+  reward_num2 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio2 INTEGER NOT NULL DEFAULT 0,
+  reward_item3 INTEGER NOT NULL DEFAULT 0,
+  reward_num3 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio3 INTEGER NOT NULL DEFAULT 0,
+  reward_item4 INTEGER NOT NULL DEFAULT 0,
+  reward_num4 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio4 INTEGER NOT NULL DEFAULT 0,
+  reward_item5 INTEGER NOT NULL DEFAULT 0,
+  reward_num5 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio5 INTEGER NOT NULL DEFAULT 0,
+  reward_item6 INTEGER NOT NULL DEFAULT 0,
+  reward_num6 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio6 INTEGER NOT NULL DEFAULT 0,
+  reward_item7 INTEGER NOT NULL DEFAULT 0,
+  reward_num7 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio7 INTEGER NOT NULL DEFAULT 0,
+  reward_item8 INTEGER NOT NULL DEFAULT 0,
+  reward_num8 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio8 INTEGER NOT NULL DEFAULT 0,
+  reward_item9 INTEGER NOT NULL DEFAULT 0,
+  reward_num9 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio9 INTEGER NOT NULL DEFAULT 0,
+  reward_item10 INTEGER NOT NULL DEFAULT 0,
+  reward_num10 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio10 INTEGER NOT NULL DEFAULT 0,
+  goal INTEGER NOT NULL DEFAULT 0,
+  cd_time INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE stage_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  map_id INTEGER NOT NULL DEFAULT 0,
+  pos_id INTEGER NOT NULL DEFAULT 0,
+  difficulty INTEGER NOT NULL DEFAULT 0,
+  name INTEGER NOT NULL DEFAULT 0,
+  description INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  pre_stage INTEGER NOT NULL DEFAULT 0,
+  next_stage INTEGER NOT NULL DEFAULT 0,
+  unlock_stage INTEGER NOT NULL DEFAULT 0,
+  energy INTEGER NOT NULL DEFAULT 0,
+  limits INTEGER NOT NULL DEFAULT 0,
+  s_map_file TEXT NOT NULL DEFAULT 'NULL',
+  s_weather TEXT NOT NULL DEFAULT 'NULL',
+  s_fog_file TEXT NOT NULL DEFAULT 'NULL',
+  enemy_role_id INTEGER NOT NULL DEFAULT 0,
+  enemy_power INTEGER NOT NULL DEFAULT 0,
+  form_id INTEGER NOT NULL DEFAULT 0,
+  story_id1 INTEGER NOT NULL DEFAULT 0,
+  story_id2 INTEGER NOT NULL DEFAULT 0,
+  story_id3 INTEGER NOT NULL DEFAULT 0,
+  reward_gold INTEGER NOT NULL DEFAULT 0,
+  reward_exp INTEGER NOT NULL DEFAULT 0,
+  output_type INTEGER NOT NULL DEFAULT 0,
+  output_capacity INTEGER NOT NULL DEFAULT 0,
+  output_num INTEGER NOT NULL DEFAULT 0,
+  output_period INTEGER NOT NULL DEFAULT 0,
+  box_type INTEGER NOT NULL DEFAULT 0,
+  box_item_id INTEGER NOT NULL DEFAULT 0,
+  box_item_num INTEGER NOT NULL DEFAULT 0,
+  box_star_num INTEGER NOT NULL DEFAULT 0,
+  reward_max INTEGER NOT NULL DEFAULT 0,
+  reward_item1 INTEGER NOT NULL DEFAULT 0,
+  reward_num1 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio1 INTEGER NOT NULL DEFAULT 0,
+  reward_item2 INTEGER NOT NULL DEFAULT 0,
+  reward_num2 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio2 INTEGER NOT NULL DEFAULT 0,
+  reward_item3 INTEGER NOT NULL DEFAULT 0,
+  reward_num3 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio3 INTEGER NOT NULL DEFAULT 0,
+  reward_item4 INTEGER NOT NULL DEFAULT 0,
+  reward_num4 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio4 INTEGER NOT NULL DEFAULT 0,
+  reward_item5 INTEGER NOT NULL DEFAULT 0,
+  reward_num5 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio5 INTEGER NOT NULL DEFAULT 0,
+  reward_item6 INTEGER NOT NULL DEFAULT 0,
+  reward_num6 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio6 INTEGER NOT NULL DEFAULT 0,
+  reward_item7 INTEGER NOT NULL DEFAULT 0,
+  reward_num7 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio7 INTEGER NOT NULL DEFAULT 0,
+  reward_item8 INTEGER NOT NULL DEFAULT 0,
+  reward_num8 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio8 INTEGER NOT NULL DEFAULT 0,
+  reward_item9 INTEGER NOT NULL DEFAULT 0,
+  reward_num9 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio9 INTEGER NOT NULL DEFAULT 0,
+  reward_item10 INTEGER NOT NULL DEFAULT 0,
+  reward_num10 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio10 INTEGER NOT NULL DEFAULT 0,
+  goal INTEGER NOT NULL DEFAULT 0,
+  must_item1 INTEGER NOT NULL DEFAULT 0,
+  must_num1 INTEGER NOT NULL DEFAULT 0,
+  must_item2 INTEGER NOT NULL DEFAULT 0,
+  must_num2 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (101, 1, 1, 1, 10, 10, 1, 1, 0, 102, 102, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (102, 1, 2, 1, 11, 11, 1, 2, 101, 103, 103, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (103, 1, 3, 1, 12, 12, 1, 3, 102, 0, 0, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+
+CREATE TABLE story_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  session_id INTEGER NOT NULL DEFAULT 0,
+  session_type INTEGER NOT NULL DEFAULT 0,
+  avatar TEXT NOT NULL DEFAULT 'NULL',
+  name INTEGER NOT NULL DEFAULT 0,
+  avatar_position INTEGER NOT NULL DEFAULT 0,
+  info_describe INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE suit_info (
+  suits INTEGER NOT NULL DEFAULT 0,
+  life_factor REAL NOT NULL DEFAULT 0,
+  dmg_factor1 INTEGER NOT NULL DEFAULT 0,
+  dmg_factor2 INTEGER NOT NULL DEFAULT 0,
+  dmg_factor3 INTEGER NOT NULL DEFAULT 0,
+  dmg_factor4 INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO suit_info (suits, life_factor, dmg_factor1, dmg_factor2, dmg_factor3, dmg_factor4) VALUES (1, 1.0, 100, 100, 100, 100);
+INSERT INTO suit_info (suits, life_factor, dmg_factor1, dmg_factor2, dmg_factor3, dmg_factor4) VALUES (2, 1.0, 100, 100, 100, 100);
+INSERT INTO suit_info (suits, life_factor, dmg_factor1, dmg_factor2, dmg_factor3, dmg_factor4) VALUES (3, 1.0, 100, 100, 100, 100);
+INSERT INTO suit_info (suits, life_factor, dmg_factor1, dmg_factor2, dmg_factor3, dmg_factor4) VALUES (4, 1.0, 100, 100, 100, 100);
+
+CREATE TABLE tve_form_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  level_id INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  hero_pos_x REAL NOT NULL DEFAULT 0,
+  hero_pos_y REAL NOT NULL DEFAULT 0,
+  hero_pos_z REAL NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  wave INTEGER NOT NULL DEFAULT 0,
+  show_type INTEGER NOT NULL DEFAULT 0,
+  skill_order INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE tve_form_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  level_id INTEGER NOT NULL DEFAULT 0,
+  hero_id INTEGER NOT NULL DEFAULT 0,
+  hero_pos_x REAL NOT NULL DEFAULT 0,
+  hero_pos_y REAL NOT NULL DEFAULT 0,
+  hero_pos_z REAL NOT NULL DEFAULT 0,
+  army_id INTEGER NOT NULL DEFAULT 0,
+  team_shape INTEGER NOT NULL DEFAULT 0,
+  member_num INTEGER NOT NULL DEFAULT 0,
+  pos_x REAL NOT NULL DEFAULT 0,
+  pos_y REAL NOT NULL DEFAULT 0,
+  pos_z REAL NOT NULL DEFAULT 0,
+  team_type INTEGER NOT NULL DEFAULT 0,
+  card_id INTEGER NOT NULL DEFAULT 0,
+  suits INTEGER NOT NULL DEFAULT 0,
+  num INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  quality INTEGER NOT NULL DEFAULT 0,
+  grade INTEGER NOT NULL DEFAULT 0,
+  star INTEGER NOT NULL DEFAULT 0,
+  status INTEGER NOT NULL DEFAULT 0,
+  wave INTEGER NOT NULL DEFAULT 0,
+  show_type INTEGER NOT NULL DEFAULT 0,
+  skill_order INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE tve_stage_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  wave_id INTEGER NOT NULL DEFAULT 0,
+  type INTEGER NOT NULL DEFAULT 0,
+  goal INTEGER NOT NULL DEFAULT 0,
+  s_map_file TEXT NOT NULL DEFAULT 'NULL',
+  s_weather TEXT NOT NULL DEFAULT 'NULL',
+  enemy_power INTEGER NOT NULL DEFAULT 0,
+  form_id INTEGER NOT NULL DEFAULT 0,
+  reward_money INTEGER NOT NULL DEFAULT 0,
+  reward_gold INTEGER NOT NULL DEFAULT 0,
+  reward_exp INTEGER NOT NULL DEFAULT 0,
+  reward_max INTEGER NOT NULL DEFAULT 0,
+  reward_item1 INTEGER NOT NULL DEFAULT 0,
+  reward_num1 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio1 REAL NOT NULL DEFAULT 0,
+  reward_item2 INTEGER NOT NULL DEFAULT 0,
+  reward_num2 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio2 REAL NOT NULL DEFAULT 0,
+  reward_item3 INTEGER NOT NULL DEFAULT 0,
+  reward_num3 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio3 REAL NOT NULL DEFAULT 0,
+  reward_item4 INTEGER NOT NULL DEFAULT 0,
+  reward_num4 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio4 REAL NOT NULL DEFAULT 0,
+  reward_item5 INTEGER NOT NULL DEFAULT 0,
+  reward_num5 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio5 REAL NOT NULL DEFAULT 0,
+  reward_item6 INTEGER NOT NULL DEFAULT 0,
+  reward_num6 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio6 REAL NOT NULL DEFAULT 0,
+  reward_item7 INTEGER NOT NULL DEFAULT 0,
+  reward_num7 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio7 REAL NOT NULL DEFAULT 0,
+  reward_item8 INTEGER NOT NULL DEFAULT 0,
+  reward_num8 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio8 REAL NOT NULL DEFAULT 0,
+  reward_item9 INTEGER NOT NULL DEFAULT 0,
+  reward_num9 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio9 REAL NOT NULL DEFAULT 0,
+  reward_item10 INTEGER NOT NULL DEFAULT 0,
+  reward_num10 INTEGER NOT NULL DEFAULT 0,
+  reward_ratio10 REAL NOT NULL DEFAULT 0
+);
+
+CREATE TABLE user_config (
+  id INTEGER NOT NULL DEFAULT 0,
+  user_id TEXT NOT NULL DEFAULT 'NULL',
+  token TEXT NOT NULL DEFAULT 'NULL'
+);
+
+CREATE TABLE user_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  user_name TEXT NOT NULL DEFAULT 'NULL',
+  avatar_id INTEGER NOT NULL DEFAULT 0,
+  level INTEGER NOT NULL DEFAULT 0,
+  exp INTEGER NOT NULL DEFAULT 0,
+  health INTEGER NOT NULL DEFAULT 0,
+  energy INTEGER NOT NULL DEFAULT 0,
+  gold INTEGER NOT NULL DEFAULT 0,
+  gem INTEGER NOT NULL DEFAULT 0,
+  force INTEGER NOT NULL DEFAULT 0,
+  honor INTEGER NOT NULL DEFAULT 0,
+  form_count INTEGER NOT NULL DEFAULT 0,
+  atk_form_id INTEGER NOT NULL DEFAULT 0,
+  def_form_id INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE user_level_info (
+  lv INTEGER NOT NULL DEFAULT 0,
+  exp INTEGER NOT NULL DEFAULT 0,
+  energy INTEGER NOT NULL DEFAULT 0,
+  stamina INTEGER NOT NULL DEFAULT 0,
+  army_num INTEGER NOT NULL DEFAULT 0,
+  guide_id INTEGER NOT NULL DEFAULT 0,
+  lvup_give_energy INTEGER NOT NULL DEFAULT 0,
+  lvup_give_stamina INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (1, 100, 51, 10, 11, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (2, 200, 52, 10, 12, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (3, 300, 53, 10, 13, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (4, 400, 54, 10, 14, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (5, 500, 55, 10, 15, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (6, 600, 56, 10, 16, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (7, 700, 57, 10, 17, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (8, 800, 58, 10, 18, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (9, 900, 59, 10, 19, 10, 5);
+INSERT INTO user_level_info (lv, exp, energy, stamina, army_num, lvup_give_energy, lvup_give_stamina) VALUES (10, 1000, 60, 10, 20, 10, 5);
+
+CREATE TABLE user_list (
+  id INTEGER NOT NULL DEFAULT 0,
+  user_name TEXT NOT NULL DEFAULT 'NULL',
+  self_status TEXT NOT NULL DEFAULT 'NULL',
+  level INTEGER NOT NULL DEFAULT 0,
+  exp INTEGER NOT NULL DEFAULT 0,
+  energy INTEGER NOT NULL DEFAULT 0,
+  stamina INTEGER NOT NULL DEFAULT 0,
+  gold INTEGER NOT NULL DEFAULT 0,
+  diamond INTEGER NOT NULL DEFAULT 0,
+  arena_money INTEGER NOT NULL DEFAULT 0,
+  show_force INTEGER NOT NULL DEFAULT 0,
+  show_card_id INTEGER NOT NULL DEFAULT 0,
+  guide_id INTEGER NOT NULL DEFAULT 0,
+  vip INTEGER NOT NULL DEFAULT 0,
+  gacha_cnt INTEGER NOT NULL DEFAULT 0,
+  gacha_credit INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO user_list (id, user_name, self_status, level, exp, energy, stamina, gold, diamond, arena_money, show_force, show_card_id, guide_id, vip, gacha_cnt, gacha_credit) VALUES (1, 'Player 1', '', 1, 0, 100, 15, 200000, 10000, 1000, 100, 2, 2, 0, 5, 1000);
+
+CREATE TABLE version_info (
+  ver INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO version_info (ver) VALUES (1);
+
+CREATE TABLE vip_info (
+  id INTEGER NOT NULL DEFAULT 0,
+  vip INTEGER NOT NULL DEFAULT 0,
+  gem_num INTEGER NOT NULL DEFAULT 0,
+  des INTEGER NOT NULL DEFAULT 0,
+  ticket_num INTEGER NOT NULL DEFAULT 0,
+  poewr_count INTEGER NOT NULL DEFAULT 0,
+  gold_count INTEGER NOT NULL DEFAULT 0,
+  elite_count INTEGER NOT NULL DEFAULT 0,
+  arena_count INTEGER NOT NULL DEFAULT 0,
+  friend_num INTEGER NOT NULL DEFAULT 0,
+  str_crit1 INTEGER NOT NULL DEFAULT 0,
+  str_crit2 INTEGER NOT NULL DEFAULT 0,
+  guard_tower INTEGER NOT NULL DEFAULT 0,
+  quick_gem INTEGER NOT NULL DEFAULT 0,
+  arena_cd INTEGER NOT NULL DEFAULT 0,
+  quick_more INTEGER NOT NULL DEFAULT 0,
+  Boss_Attack INTEGER NOT NULL DEFAULT 0,
+  Boss_Inspire INTEGER NOT NULL DEFAULT 0,
+  Boss_relive INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (1, 0, 0, 0, 0, 2, 2, 3, 5, 20);
+INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (2, 1, 100, 0, 1, 3, 3, 3, 5, 20);
+INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (3, 2, 200, 0, 2, 4, 4, 3, 5, 20);
