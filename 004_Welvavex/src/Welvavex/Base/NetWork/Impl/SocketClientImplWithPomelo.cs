@@ -433,7 +433,8 @@ namespace Welvavex.Base.NetWork.Impl
 
             // Thread.Abort ends the connect thread wherever it is. Thread is nulled so
             // ConnectServer can start a new one.
-            thread.Abort();
+            // (.NET has no Thread.Abort: the connect thread, bounded by the connect timeout, is waited for.)
+            if (thread.IsAlive && thread != Thread.CurrentThread) thread.Join();
             thread = null;
         }
 
