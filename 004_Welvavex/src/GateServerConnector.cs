@@ -156,7 +156,7 @@ public class GateServerConnector
 
         float start = Time.realtimeSinceStartup * 1000.0f;
 
-		string url = this.entryUrl;
+		string url = System.Environment.GetEnvironmentVariable("WELVAVEX_ENTRY_URL") ?? this.entryUrl;
 
         HttpWebRequest myHttpWebRequest = null;
         HttpWebResponse httpWebResponse = null;
