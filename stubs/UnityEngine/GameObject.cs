@@ -1,0 +1,241 @@
+// Stand-in for the Unity engine (UnityEngine.GameObject): components, activation, lookups and messages,
+// run headless. A placeholder (art that is not shipped) makes the children and components asked of it. Not the engine.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelfFlag = true;
+        internal bool inScene;
+        internal bool placeholder;
+        internal bool dontDestroyOnLoad;
+        Transform m_Transform;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, true) { }
+        public GameObject(string name, params Type[] components) : this(name, true)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        internal GameObject(string name, bool inScene)
+        {
+            this.name = name;
+            this.inScene = inScene;
+            tag = "Untagged";
+            m_Transform = (Transform)EngineHost.NewComponent(this, typeof(Transform));
+            components.Add(m_Transform);
+            if (inScene) EngineHost.Register(this);
+        }
+
+        public Transform transform { get { return m_Transform; } }
+        public GameObject gameObject { get { return this; } }
+        public int layer { get; set; }
+        public string tag { get; set; }
+        public bool isStatic { get; set; }
+        public bool CompareTag(string tag) { return this.tag == tag; }
+
+        public bool activeSelf { get { return activeSelfFlag; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = m_Transform; t != null; t = t.parent)
+                    if (!t.gameObject.activeSelfFlag) return false;
+                return true;
+            }
+        }
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+        /// <summary>In the scene and active: its behaviours get their messages.</summary>
+        internal bool IsLive { get { return inScene && !destroyed && activeInHierarchy; } }
+
+        /// <summary>A placeholder, or made under one: lookups that miss make what was asked.</summary>
+        internal bool IsLenient
+        {
+            get
+            {
+                for (Transform t = m_Transform; t != null; t = t.parent)
+                    if (t.gameObject.placeholder) return true;
+                return false;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfFlag == value) return;
+            EngineHost.ChangeHierarchy(this, () => activeSelfFlag = value);
+        }
+
+        public void SetActiveRecursively(bool state)
+        {
+            EngineHost.ChangeHierarchy(this, () => SetFlagDeep(m_Transform, state));
+        }
+
+        static void SetFlagDeep(Transform t, bool state)
+        {
+            t.gameObject.activeSelfFlag = state;
+            foreach (Transform c in t.children) SetFlagDeep(c, state);
+        }
+
+        public Animation animation { get { return GetComponent<Animation>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+
+        public Component AddComponent(Type componentType) { return EngineHost.AddComponent(this, componentType); }
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(string className)
+        {
+            Type t = EngineHost.FindComponentType(className);
+            if (t == null)
+            {
+                Debug.LogError("AddComponent: the script class '" + className + "' can not be found.");
+                return null;
+            }
+            return AddComponent(t);
+        }
+
+        Component Existing(Type type)
+        {
+            foreach (Component c in components)
+                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        Component Lenient(Type type)
+        {
+            if (!IsLenient || !EngineHost.CanCreate(type)) return null;
+            return AddComponent(type);
+        }
+
+        public Component GetComponent(Type type) { return Existing(type) ?? Lenient(type); }
+        public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in components)
+                if (!c.destroyed && c.GetType().Name == type) return c;
+            if (!IsLenient) return null;
+            Type t = EngineHost.FindComponentType(type);
+            return t != null ? Lenient(t) : null;
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> found = new List<Component>();
+            foreach (Component c in components)
+                if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
+            return found.ToArray();
+        }
+        public T[] GetComponents<T>() where T : Component { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c); }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            Component c = FindInChildren(m_Transform, type);
+            return c ?? Lenient(type);
+        }
+        public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
+
+        static Component FindInChildren(Transform t, Type type)
+        {
+            if (!t.gameObject.activeInHierarchy) return null;
+            Component c = t.gameObject.Existing(type);
+            if (c != null) return c;
+            foreach (Transform child in t.children)
+            {
+                c = FindInChildren(child, type);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            List<Component> found = new List<Component>();
+            CollectInChildren(m_Transform, type, includeInactive, found);
+            return found.ToArray();
+        }
+        public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+        {
+            return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
+        }
+
+        static void CollectInChildren(Transform t, Type type, bool includeInactive, List<Component> found)
+        {
+            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+            foreach (Component c in t.gameObject.components)
+                if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
+            foreach (Transform child in t.children) CollectInChildren(child, type, includeInactive, found);
+        }
+
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = m_Transform; t != null; t = t.parent)
+            {
+                Component c = t.gameObject.Existing(type);
+                if (c != null) return c;
+            }
+            return null;
+        }
+        public T GetComponentInParent<T>() where T : Component { return (T)GetComponentInParent(typeof(T)); }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = activeInHierarchy && EngineHost.Deliver(this, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool received = false;
+            for (Transform t = m_Transform; t != null; t = t.parent)
+                if (t.gameObject.activeInHierarchy) received |= EngineHost.Deliver(t.gameObject, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool received = Broadcast(m_Transform, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        static bool Broadcast(Transform t, string methodName, object value)
+        {
+            if (!t.gameObject.activeInHierarchy) return false;
+            bool received = EngineHost.Deliver(t.gameObject, methodName, value);
+            foreach (Transform child in new List<Transform>(t.children)) received |= Broadcast(child, methodName, value);
+            return received;
+        }
+
+        /// <summary>Finds an active object by name, or by path ("a/b/c", "/root/child").</summary>
+        public static GameObject Find(string name) { return EngineHost.FindObject(name); }
+
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            GameObject[] all = FindGameObjectsWithTag(tag);
+            return all.Length > 0 ? all[0] : null;
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject go in EngineHost.SceneObjects())
+                if (go.activeInHierarchy && go.tag == tag) found.Add(go);
+            return found.ToArray();
+        }
+    }
+}
