@@ -11,5 +11,13 @@ namespace Welvavex.Logic.CoDef
         /// Equals 2 and can size an array indexed by side. It must stay last.
         /// </summary>
         ePlayerCount,   // 玩家个数
+        // Other names the code gives the two sides; the own side is always ePlayerA.
+        ePlayerSelf = ePlayerA,
+        ePlayerSideSelf = ePlayerA,
+        eMe = ePlayerA,
+        ePlayer = ePlayerA,
+        PlayerA = ePlayerA,
+        eLeft = ePlayerA,
+        eSide_Right = ePlayerB,
     }
 }

@@ -53,6 +53,9 @@ namespace Welvavex.Logic.NewbieGuide
         eAllCloseButSpec = 0,
         eAllOpen,
         eAllClose,
+        specVisible = eAllCloseButSpec,
+        defaultVisible = eAllOpen,
+        closeVisible = eAllClose,
     }
     public enum ENewbieColliderID
     {
@@ -756,6 +759,7 @@ namespace Welvavex.Logic.Role.CoDef
         eHero,
         eBuilding,
         eMax,
+        eKing = eHero,
     }
     
     public static class RoleCommonDef

@@ -9,6 +9,15 @@ namespace Welvavex.Logic.NewbieGuide
     public class Step_EnableColliders : Step
     {
         public int type;
+        /// <summary>
+        /// Further values of type: eDisable closes every collider like closeVisible, eHeroType
+        /// leaves the colliders of the hero list as they are.
+        /// </summary>
+        public static class EnableType
+        {
+            public const int eDisable = (int)EColliderState.closeVisible;
+            public const int eHeroType = 4;
+        }
         private ENewbieColliderID mColliderID;
         public ENewbieColliderID _colliderID
         {

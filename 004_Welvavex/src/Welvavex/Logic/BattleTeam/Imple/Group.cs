@@ -43,6 +43,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         /// idle_noTeam->idle_hasTeam->fighting->end.
         /// </summary>
         private EBattleState battleState;
+        private EPlayerSide player;
 
         public EBattleState mBattleState { get { return battleState; } set { battleState = value; } }
 

@@ -97,6 +97,8 @@ namespace Welvavex.Logic.BattleTeam.Imple
         {
         }
 
+        private EPlayerSide playerSide { get { return hj; } }
+
         public string TeamSign
         {
             get { return teamSign; }
