@@ -71,5 +71,13 @@ namespace Welvavex.Logic.NewbieGuide
         {
             return mGroupIdx;
         }
+
+        /// <summary>
+        /// Lets a step destroy the objects it made, as an engine script would.
+        /// </summary>
+        protected static void Destroy(UnityEngine.Object obj)
+        {
+            UnityEngine.Object.Destroy(obj);
+        }
     }
 }
