@@ -15,7 +15,15 @@ public enum EPanOutType
     eDown = 0x08,
 
     eForward = 0x10,
-    eBackward = 0x20
+    eBackward = 0x20,
+
+    // Names the pan clamps report the sides with.
+    eMostLeft = eLeft,
+    eMostRight = eRight,
+    eMostLRMost = eForward,
+    eMostRMost = eBackward,
+    EPanOutType_LeftX = eLeft,
+    EPanOutType_RightX = eRight,
 }
 
 public enum ECameraMoveState

@@ -502,6 +502,7 @@ namespace Welvavex.Logic.Role.Anim
         eBeHit,
         eOnlyIdle,
         eNone,
+        eAttack = eStartAttack,
     }
     public enum EPlayMode
     {
@@ -593,6 +594,8 @@ namespace Welvavex.Logic.Role.CoDef
         ePhy = 1,
         eMag = 2,
         eTower = 3,
+        ePh_Atk = ePhy,
+        eMg_Atk = eMag,
     }
     public enum EAttackType
     {
@@ -601,6 +604,7 @@ namespace Welvavex.Logic.Role.CoDef
         eExplosive = 2,
         eUserSkill = 3,
         eSurpriseAttack = 4,
+        NORMAL = eNormal,
     }
     public enum EAttrProType
     {
@@ -656,6 +660,7 @@ namespace Welvavex.Logic.Role.CoDef
         eFine = 0,
         eDance,
         eDead,
+        eLive = eFine,
     }
     /// <summary>
     /// Quality starts at 1. A default zero value is not a valid quality, and eMax = 6 is an
@@ -731,6 +736,8 @@ namespace Welvavex.Logic.Role.CoDef
         eBowAndArrow = 2,
         eSwordAndShield = 1,
         eNone = 0,
+        Normal = eNone,
+        eCareer_None = eNone,
     }
     /// <summary>
     /// The suit order here is diamond, club, heart, spade, which is the same order as the Card suit
@@ -760,6 +767,8 @@ namespace Welvavex.Logic.Role.CoDef
         eBuilding,
         eMax,
         eKing = eHero,
+        eLegionTeam = eSoldier,
+        eFort = eBuilding,
     }
     
     public static class RoleCommonDef
@@ -891,6 +900,9 @@ namespace Welvavex.Logic.Skill
         eRunning = 1,
         eNoSkillTarget = 2,
         eOverHeating = 3,
+        eFinished = 4,
+        eEffectOver = 5,
+        eIdle = eNone,
     }
 
     public interface ISkillMgr

@@ -41,5 +41,6 @@ namespace Welvavex.Logic.BattleTeam.Imple
         eOffense,
         eDefense,
         eRaid,
+        stand = eNone,
     }
 }

@@ -10,7 +10,8 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             eLabel,
             eBackward,
-            eForward
+            eForward,
+            eNone = eLabel,
         }
         public EType jumpType = EType.eLabel;
     }
