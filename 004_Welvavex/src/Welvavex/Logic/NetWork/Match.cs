@@ -522,7 +522,7 @@ namespace Welvavex.Logic.Role.Anim
         /// <summary>
         /// clipFps of 0 keeps the clip's own frame rate.
         /// </summary>
-        void Play(String animName ,float clipStartTime, EPlayMode mode, float clipFps = 0);
+        void Play(String animName ,float clipStartTime = 0, EPlayMode mode = EPlayMode.eOnce, float clipFps = 0);
         bool IsPlay(String animName);
         void AddAnimEventCB(AnimEventCB cb);
         void RemoveAnimEventCB(AnimEventCB cb);

@@ -40,9 +40,23 @@ namespace Welvavex.Logic.Role
             roleCommonCb.AttachChangeStateCb(cb);
         }
 
-        public void InvokeChangeState(string cmd, BrainCmdParameter param)
+        public void InvokeChangeState(string cmd, BrainCmdParameter param = null)
         {
             roleCommonCb.InvokeChangeState(cmd, param);
+        }
+
+        /// <summary>
+        /// The engine's object calls, for the role components that make and drop their effects
+        /// as engine scripts do.
+        /// </summary>
+        protected static UnityEngine.Object Instantiate(UnityEngine.Object original, Vector3 position, Quaternion rotation)
+        {
+            return UnityEngine.Object.Instantiate(original, position, rotation);
+        }
+
+        protected static void Destroy(UnityEngine.Object obj)
+        {
+            UnityEngine.Object.Destroy(obj);
         }
 
         public void AttachOnAnimHitCb(OnAnimHitCb cb)

@@ -55,10 +55,10 @@ namespace Welvavex.Logic.Role.Brain
         {
             // Run must come after Init; ExecCmd and Update use actionChainMgr, which is only
             // created here, so a command before Run has no chain to start.
-            roleCommonCb.AttachChangeStateCb(new ChangeStateCb(ExecCmd));
+            roleCommonCb.AttachChangeStateCb(delegate(string cmd, BrainCmdParameter param) { ExecCmd(cmd, param); });
 
-            actionChainMgr = new ActionChainMgr();
-            actionChainMgr.Init(this);
+            actionChainMgr = new ActionChainMgr(this);
+            actionChainMgr.Init();
 
             actorSkillMgr = new ActorSkillMgr();
             actorSkillMgr.Init(roleCommonObj.thisActor);
