@@ -23,7 +23,7 @@ using Logger = Welvavex.Base.Util.Logger;
 
 namespace Welvavex.Logic.UData
 {
-    public partial class Formula
+    public partial class Formula_cs
     {
         /// <summary>
         /// 符文界面栏数量

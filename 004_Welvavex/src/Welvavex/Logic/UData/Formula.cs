@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 namespace Welvavex.Logic.UData{
-    public class Formula
+    public class Formula : Formula_cs
     {
         public Formula()
         {
