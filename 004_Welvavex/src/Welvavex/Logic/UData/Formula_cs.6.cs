@@ -428,15 +428,11 @@ namespace Welvavex.Logic.UData
         }
 
         /// <summary>
-        /// The name of what a card is used by (card_list.used_by), from the language aliases
-        /// card_used_by_N; 0 means unused.
+        /// The name of what a card is used by (card_list.used_by, 0 for unused), from the language
+        /// aliases card_used_by_N.
         /// </summary>
         public static string GetCardUsedByText(int used_by)
         {
-            if (0 == used_by)
-            {
-                return string.Empty;
-            }
             return MLangMgr.Inst().GetTextByAlias("card_used_by_" + used_by);
         }
         #endregion
