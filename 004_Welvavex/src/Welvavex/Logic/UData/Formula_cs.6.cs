@@ -497,11 +497,17 @@ namespace Welvavex.Logic.UData
 
         /// <summary>
         /// The same values indexed by EBattlePropertyKind, for a role on the battlefield. Our own
-        /// roles add the tower form's percent bonuses.
+        /// roles are named by their card_list id and add the tower form's percent bonuses; others
+        /// by their card_info id.
         /// </summary>
         public static int[] GetRolePropertyResult(int card_id, int roleType, int level, int quality, int grade, int star, bool isSelf)
         {
-            int[] baseResult = GetRolePropertyResult(roleType, level, card_id, quality, grade, star);
+            int cardInfoId = card_id;
+            if (isSelf && LocalUserData.GetInstance().roleDatasDic.ContainsKey(card_id))
+            {
+                cardInfoId = LocalUserData.GetInstance().roleDatasDic[card_id].cardListData.card_id;
+            }
+            int[] baseResult = GetRolePropertyResult(roleType, level, cardInfoId, quality, grade, star);
             if (null == baseResult)
             {
                 return null;
