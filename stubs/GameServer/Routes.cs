@@ -1,0 +1,2047 @@
+// Stand-in for the game's servers, not the real ones: the answer to every request route the client
+// names, with the fields its reply classes read, from the player state in State. Error codes are the
+// client's ErrorCode values. No charge is ever paid: the order routes answer unpaid.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public class Routes
+    {
+        const int OK = 200, FAILED = 500, NO_GOLD = 9991, NO_DIAMOND = 9992;
+        readonly State st;
+        readonly Dictionary<string, Func<Session, JsonObject, JsonObject>> table = new Dictionary<string, Func<Session, JsonObject, JsonObject>>();
+
+        public Routes(State st)
+        {
+            this.st = st;
+            Init();
+            Login();
+            Home();
+            Map();
+            Cards();
+            Gacha();
+            Equipment();
+            Friends();
+            Mail();
+            Arena();
+            Shop();
+            Glory();
+            Tower();
+            Orders();
+        }
+
+        public IEnumerable<string> Names { get { return table.Keys; } }
+
+        /// <summary>Answers one request or notify. backend.* routes need an entered player.</summary>
+        public JsonObject Handle(Session s, string route, JsonObject q)
+        {
+            Func<Session, JsonObject, JsonObject> h;
+            if (!table.TryGetValue(route, out h))
+            {
+                Session.Log("unknown route " + route);
+                return Err(FAILED);
+            }
+            if (route.StartsWith("backend.") && s.Player == null)
+            {
+                return Err(1009);
+            }
+            JsonObject r;
+            lock (st)
+            {
+                try
+                {
+                    r = h(s, q);
+                }
+                catch (Exception e)
+                {
+                    // A request the handler can't read (a missing or mistyped field) fails alone.
+                    Session.Log(route + " failed: " + e.Message);
+                    s.Pending.Clear();
+                    r = Err(FAILED);
+                }
+            }
+            Session.Log(route + " " + q.ToJsonString() + " -> " + (int)r["code"]);
+            return r;
+        }
+
+        void On(string route, Func<Session, JsonObject, JsonObject> h)
+        {
+            table[route] = h;
+        }
+
+        // ---- helpers ----
+
+        static JsonObject Ok(params object[] kv)
+        {
+            JsonObject o = new JsonObject { ["code"] = OK };
+            for (int i = 0; i < kv.Length; i += 2)
+            {
+                object v = kv[i + 1];
+                o[(string)kv[i]] = v is JsonNode n ? n.DeepClone() : v == null ? null : JsonValue.Create(v);
+            }
+            return o;
+        }
+
+        static JsonObject Err(int code)
+        {
+            return new JsonObject { ["code"] = code };
+        }
+
+        static int I(JsonNode n)
+        {
+            if (n == null)
+            {
+                return 0;
+            }
+            double d;
+            string t = n.GetValueKind() == System.Text.Json.JsonValueKind.String ? (string)n : n.ToJsonString();
+            return double.TryParse(t, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0;
+        }
+
+        static string S(JsonNode n)
+        {
+            return n == null ? null : n.GetValueKind() == System.Text.Json.JsonValueKind.String ? (string)n : n.ToJsonString();
+        }
+
+        static JsonObject Meta(Session s) { return s.Player["meta"].AsObject(); }
+        static JsonObject X(Session s) { return s.Player["x"].AsObject(); }
+        static JsonObject Pkg(Session s) { return s.Player["player_pkg"].AsObject(); }
+        static JsonArray A(JsonNode o, string key) { return o[key].AsArray(); }
+
+        static JsonObject Find(JsonArray a, string key, int v)
+        {
+            return a.Select(n => n.AsObject()).FirstOrDefault(n => I(n[key]) == v);
+        }
+
+        static void Add(JsonObject o, string key, int d)
+        {
+            o[key] = I(o[key]) + d;
+        }
+
+        /// <summary>Takes n of a meta value (gold, diamond, energy...) if there is enough.</summary>
+        static bool Pay(Session s, string key, int n)
+        {
+            if (I(Meta(s)[key]) < n)
+            {
+                return false;
+            }
+            Add(Meta(s), key, -n);
+            return true;
+        }
+
+        static void Push(Session s, string route, string key, JsonNode value)
+        {
+            s.Pending.Add(new KeyValuePair<string, JsonObject>(route, new JsonObject { [key] = value.DeepClone() }));
+        }
+
+        static void PushMeta(Session s) { Push(s, "updateMeta", "meta", Meta(s)); }
+        static void PushCard(Session s, JsonObject c) { Push(s, "updateCard", "card", new JsonArray(c.DeepClone())); }
+
+        int Price(string key) { return I(st.Data["prices"][key]); }
+        int NextId(Session s) { Add(X(s), "nextId", 1); return I(X(s)["nextId"]); }
+        static string Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(); }
+
+        JsonArray Servers(Account a)
+        {
+            JsonArray list = new JsonArray();
+            JsonObject cur = st.Data["servers"].AsArray().FirstOrDefault(v => I(v["server_id"]) == a.server) as JsonObject;
+            list.Add((cur ?? st.Data["servers"][0]).DeepClone());
+            foreach (JsonNode v in st.Data["servers"].AsArray())
+            {
+                list.Add(v.DeepClone());
+            }
+            return list;
+        }
+
+        /// <summary>The entry reply: every section of the player but the server's own extras.</summary>
+        static JsonObject Entry(JsonObject p)
+        {
+            JsonObject r = new JsonObject { ["code"] = OK };
+            foreach (KeyValuePair<string, JsonNode> kv in p)
+            {
+                if (kv.Key != "x")
+                {
+                    r[kv.Key] = kv.Value == null ? null : kv.Value.DeepClone();
+                }
+            }
+            r["serverTime"] = Now();
+            return r;
+        }
+
+        /// <summary>Gains exp and raises the level as the level table's exp (100 a level) is reached.</summary>
+        void GainExp(Session s, int exp)
+        {
+            JsonObject m = Meta(s);
+            Add(m, "exp", exp);
+            while (I(m["level"]) < I(st.Data["prices"]["maxLevel"]) && I(m["exp"]) >= I(m["level"]) * 100)
+            {
+                Add(m, "exp", -I(m["level"]) * 100);
+                Add(m, "level", 1);
+                if (I(m["level"]) == I(st.Data["prices"]["arenaLevel"]))
+                {
+                    Push(s, "joinArena", "arenaInfo", s.Player["arenaInfo"]);
+                }
+            }
+        }
+
+        string Kind(int id)
+        {
+            foreach (KeyValuePair<string, JsonNode> kv in st.Data["itemKinds"].AsObject())
+            {
+                if (kv.Value.AsArray().Any(v => I(v) == id))
+                {
+                    return kv.Key;
+                }
+            }
+            return "prop";
+        }
+
+        /// <summary>Gives an item by id as the data file's itemKinds name it, and pushes what it changed.</summary>
+        void Give(Session s, int id, int num)
+        {
+            if (id == 0 || num == 0)
+            {
+                return;
+            }
+            string kind = Kind(id);
+            switch (kind)
+            {
+                case "gold":
+                case "diamond":
+                case "energy":
+                case "stamina":
+                case "arenaCoin":
+                case "gloryMoney":
+                    Add(Meta(s), kind, num);
+                    PushMeta(s);
+                    break;
+                case "card":
+                    GiveCard(s, id);
+                    break;
+                case "equip":
+                    for (int i = 0; i < num; i++)
+                    {
+                        JsonObject e = NewEquip(s, id);
+                        A(Pkg(s), "eqpts").Add(e);
+                        Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
+                    }
+                    break;
+                case "eqptChip":
+                    Push(s, "updateEqptChip", "eqptChip", new JsonArray(AddCell(A(Pkg(s), "eqpt_chips"), id, num).DeepClone()));
+                    break;
+                case "army":
+                    Push(s, "updateArmy", "army", new JsonArray(AddCell(A(s.Player, "army"), id, num).DeepClone()));
+                    break;
+                case "rune":
+                    Push(s, "updateRune", "rune", new JsonArray(AddCell(A(s.Player, "rune"), id, num).DeepClone()));
+                    break;
+                default:
+                    Push(s, "updateProp", "prop", new JsonArray(AddCell(A(Pkg(s), "props"), id, num).DeepClone()));
+                    break;
+            }
+        }
+
+        static JsonObject AddCell(JsonArray list, int id, int num)
+        {
+            JsonObject c = Find(list, "id", id);
+            if (c == null)
+            {
+                c = new JsonObject { ["id"] = id, ["num"] = 0 };
+                list.Add(c);
+            }
+            Add(c, "num", num);
+            return c;
+        }
+
+        JsonObject NewEquip(Session s, int eid)
+        {
+            JsonObject e = st.Data["equipTemplate"].DeepClone().AsObject();
+            e["id"] = NextId(s);
+            e["eid"] = eid;
+            return e;
+        }
+
+        /// <summary>A new card, or 10 souls of it when the card is owned. Returns the card and whether it was new.</summary>
+        JsonObject GiveCard(Session s, int cardId, bool push = true)
+        {
+            JsonObject c = Find(A(s.Player, "card"), "card_id", cardId);
+            if (c != null && I(c["has_card"]) == 1)
+            {
+                Add(c, "soul_num", 10);
+            }
+            else if (c != null)
+            {
+                c["has_card"] = 1;
+            }
+            else
+            {
+                c = st.Data["cardTemplate"].DeepClone().AsObject();
+                JsonObject def = st.Data["cardDefs"][cardId.ToString()] as JsonObject;
+                c["id"] = NextId(s);
+                c["card_id"] = cardId;
+                c["hero_id"] = def != null ? I(def["hero_id"]) : cardId;
+                c["army_id"] = def != null ? I(def["army_id"]) : 101;
+                A(s.Player, "card").Add(c);
+            }
+            if (push)
+            {
+                PushCard(s, c);
+            }
+            return c;
+        }
+
+        JsonArray PoolDraw(int count)
+        {
+            JsonArray pool = st.Data["gachaPool"].AsArray();
+            JsonArray items = new JsonArray();
+            for (int i = 0; i < count; i++)
+            {
+                items.Add(pool[st.Rand(pool.Count)].DeepClone());
+            }
+            return items;
+        }
+
+        JsonObject Friend(JsonObject o, Session s)
+        {
+            JsonObject f = new JsonObject();
+            foreach (string k in new[] { "player_id", "player_name", "level", "quality", "star", "show_force", "show_hero_id", "show_army_id", "show_card_id", "self_status" })
+            {
+                f[k] = o[k] == null ? null : o[k].DeepClone();
+            }
+            string id = (string)o["player_id"];
+            f["isfriend"] = A(X(s), "friends").Any(v => (string)v == id) ? 1 : 0;
+            f["gift"] = A(X(s), "energyIn").Any(v => (string)v == id) ? 1 : 0;
+            return f;
+        }
+
+        JsonArray Friends(Session s, string listKey)
+        {
+            return new JsonArray(A(X(s), listKey).Select(v => st.Other((string)v)).Where(o => o != null).Select(o => (JsonNode)Friend(o, s)).ToArray());
+        }
+
+        static bool Has(JsonArray a, string id)
+        {
+            return a.Any(v => (string)v == id);
+        }
+
+        static void Remove(JsonArray a, string id)
+        {
+            JsonNode n = a.FirstOrDefault(v => (string)v == id);
+            if (n != null)
+            {
+                a.Remove(n);
+            }
+        }
+
+        /// <summary>An opponent's side for a fight start: forms, cards, building, npc forms.</summary>
+        JsonObject FightSide(JsonObject o)
+        {
+            JsonArray cards = o != null && o["cards"] != null ? o["cards"].DeepClone().AsArray() : new JsonArray();
+            JsonArray form = o != null && o["form"] != null ? o["form"].DeepClone().AsArray() : new JsonArray();
+            return Ok("form", form, "card", cards, "building", st.Data["player"]["building"], "npcForm", new JsonArray());
+        }
+
+        JsonObject ArenaRank(JsonObject o, int rank)
+        {
+            return new JsonObject
+            {
+                ["playerID"] = S(o["player_id"]), ["playerName"] = S(o["player_name"]), ["force"] = S(o["show_force"]),
+                ["show_card_id"] = I(o["show_card_id"]), ["rank"] = rank.ToString(), ["mr"] = "0", ["level"] = I(o["level"]),
+                ["building"] = st.Data["player"]["building"].DeepClone(), ["cards"] = o["cards"] == null ? new JsonArray() : o["cards"].DeepClone(),
+                ["npcForms"] = new JsonArray(), ["form"] = o["form"] == null ? new JsonArray() : o["form"].DeepClone(), ["eqptsBuf"] = new JsonArray()
+            };
+        }
+
+        JsonArray ArenaList()
+        {
+            return new JsonArray(st.Others().Select(o => (JsonNode)ArenaRank(o, I(o["rank"]))).ToArray());
+        }
+
+        // ---- connector.initHandler ----
+
+        void Init()
+        {
+            // No resource address and force "0": boot goes on without a download. The versions are
+            // the client's own, so no version box shows.
+            On("connector.initHandler.checkVer", (s, q) => Ok(
+                "appVer", S(q["appVer"]) ?? S(st.Data["appVer"]), "resourceVer", S(q["resourceVer"]) ?? S(st.Data["resourceVer"]),
+                "fileSize", "0", "force", "0"));
+            On("connector.initHandler.sysNotice", (s, q) => Ok("serverTime", Now(), "notices", st.Data["notices"]));
+        }
+
+        // ---- connector.registerHandler / loginHandler ----
+
+        void Login()
+        {
+            On("connector.registerHandler.uuid", (s, q) =>
+            {
+                string uuid = S(q["uuid"]);
+                if (string.IsNullOrEmpty(uuid))
+                {
+                    return Err(1102);
+                }
+                Account a = st.Accounts.FirstOrDefault(v => v.uuid == uuid && v.account == null) ?? st.NewAccount(uuid, null, null);
+                return Ok("userid", a.userid, "token", a.token, "username", a.username);
+            });
+            On("connector.registerHandler.account", (s, q) =>
+            {
+                string acc = S(q["account"]), pwd = S(q["password"]);
+                if (string.IsNullOrEmpty(acc) || acc.Length > 32)
+                {
+                    return Err(1104);
+                }
+                if (string.IsNullOrEmpty(pwd) || pwd.Length > 32)
+                {
+                    return Err(1105);
+                }
+                if (st.Accounts.Any(v => v.account == acc))
+                {
+                    return Err(1103);
+                }
+                Account a = st.NewAccount(S(q["uuid"]), acc, pwd);
+                return Ok("userid", a.userid, "token", a.token, "username", a.username);
+            });
+            On("connector.registerHandler.bindAccount", (s, q) =>
+            {
+                Account a = st.Accounts.FirstOrDefault(v => v.userid == S(q["userid"]));
+                if (a == null || a.token != S(q["token"]))
+                {
+                    return Err(1202);
+                }
+                string acc = S(q["account"]);
+                if (string.IsNullOrEmpty(acc))
+                {
+                    return Err(1104);
+                }
+                if (string.IsNullOrEmpty(S(q["password"])))
+                {
+                    return Err(1105);
+                }
+                if (st.Accounts.Any(v => v.account == acc && v != a))
+                {
+                    return Err(1103);
+                }
+                a.account = a.username = acc;
+                a.password = S(q["password"]);
+                return Ok();
+            });
+            On("connector.loginHandler.login", (s, q) =>
+            {
+                Account a = st.Accounts.FirstOrDefault(v => v.userid == S(q["userid"]));
+                if (a == null || string.IsNullOrEmpty(S(q["token"])))
+                {
+                    return Err(1206);
+                }
+                if (a.token != S(q["token"]))
+                {
+                    return Err(1202);
+                }
+                s.Account = a;
+                s.Player = null;
+                return Ok("servers", Servers(a));
+            });
+            On("connector.loginHandler.loginAccount", (s, q) =>
+            {
+                Account a;
+                if (string.IsNullOrEmpty(S(q["account"])))
+                {
+                    // A platform login names the user by id and token.
+                    a = st.Accounts.FirstOrDefault(v => v.userid == S(q["userid"]));
+                    if (a == null || a.token != S(q["token"]))
+                    {
+                        return Err(1003);
+                    }
+                }
+                else
+                {
+                    a = st.Accounts.FirstOrDefault(v => v.account == S(q["account"]));
+                    if (a == null)
+                    {
+                        return Err(1011);
+                    }
+                    if (a.password != S(q["password"]))
+                    {
+                        return Err(1012);
+                    }
+                    a.token = st.NewToken();
+                }
+                s.Account = a;
+                s.Player = null;
+                return Ok("servers", Servers(a), "userid", a.userid, "token", a.token, "username", a.username);
+            });
+            On("connector.loginHandler.logout", (s, q) =>
+            {
+                s.Account = null;
+                s.Player = null;
+                return Ok();
+            });
+            On("connector.loginHandler.getNames", (s, q) => Ok("names",
+                new JsonArray(st.Data["names"].AsArray().Select(v => (string)v).Where(n => !st.NameTaken(n)).OrderBy(n => st.Rand(1000)).Take(10).Select(n => (JsonNode)n).ToArray())));
+            On("connector.loginHandler.entry", (s, q) =>
+            {
+                if (s.Account == null)
+                {
+                    return Err(1009);
+                }
+                int sid = I(q["serverid"]);
+                if (!st.ServerIds().Contains(sid))
+                {
+                    return Err(1205);
+                }
+                s.Account.server = sid;
+                JsonObject p;
+                if (!s.Account.players.TryGetValue(sid, out p))
+                {
+                    return Err(1301);
+                }
+                s.Player = p;
+                return Entry(p);
+            });
+            On("connector.loginHandler.newEntry", (s, q) =>
+            {
+                if (s.Account == null)
+                {
+                    return Err(1009);
+                }
+                int sid = I(q["serverid"]);
+                if (!st.ServerIds().Contains(sid))
+                {
+                    return Err(1205);
+                }
+                string name = (S(q["playerName"]) ?? "").Trim();
+                if (s.Account.players.ContainsKey(sid))
+                {
+                    return Err(1302);
+                }
+                if (name.Length == 0)
+                {
+                    return Err(1305);
+                }
+                if (name.Length > 12)
+                {
+                    return Err(1306);
+                }
+                if (name.IndexOfAny("<>\"'\\/ ".ToCharArray()) >= 0)
+                {
+                    return Err(1304);
+                }
+                if (st.NameTaken(name))
+                {
+                    return Err(1303);
+                }
+                s.Account.server = sid;
+                s.Player = s.Account.players[sid] = st.NewPlayer(s.Account, name);
+                return Entry(s.Player);
+            });
+        }
+
+        // ---- backend.homeHandler ----
+
+        void Home()
+        {
+            Func<Session, string, int, int, JsonObject> buy = (s, what, noDiamond, noChance) =>
+            {
+                JsonObject shop = s.Player["shop"].AsObject();
+                if (I(shop[what + "_available"]) <= 0)
+                {
+                    return Err(noChance);
+                }
+                if (!Pay(s, "diamond", I(shop[what + "_price"])))
+                {
+                    return Err(noDiamond);
+                }
+                Add(Meta(s), what, I(shop[what + "_quantity"]));
+                Add(shop, what + "_available", -1);
+                PushMeta(s);
+                return Ok("shop", shop);
+            };
+            On("backend.homeHandler.buyEnergy", (s, q) => buy(s, "energy", 5301, 5302));
+            On("backend.homeHandler.buyGold", (s, q) => buy(s, "gold", 5201, 5202));
+            On("backend.homeHandler.featureOpen", (s, q) =>
+            {
+                JsonArray f = A(s.Player, "features");
+                if (f.Any(v => I(v) == I(q["id"])))
+                {
+                    return Err(5601);
+                }
+                f.Add(I(q["id"]));
+                return Ok("features", f);
+            });
+            // A quest's done: 0 not reached, 1 reached, 2 reward taken.
+            On("backend.homeHandler.getDailyGift", (s, q) =>
+            {
+                JsonObject m = Find(A(s.Player, "daily"), "id", I(q["dailyID"]));
+                if (m == null || I(m["done"]) == 0)
+                {
+                    return Err(5402);
+                }
+                if (I(m["done"]) >= 2)
+                {
+                    return Err(5401);
+                }
+                m["done"] = 2;
+                Give(s, I(st.Data["prices"]["questRewardId"]), I(st.Data["prices"]["questRewardNum"]));
+                return Ok("daily", A(s.Player, "daily"));
+            });
+            On("backend.homeHandler.getMissionGift", (s, q) =>
+            {
+                JsonObject m = Find(A(s.Player, "mission"), "id", I(q["missionID"])) ?? Find(A(s.Player, "act_quest"), "id", I(q["missionID"]));
+                if (m == null || I(m["done"]) == 0)
+                {
+                    return Err(5502);
+                }
+                if (I(m["done"]) >= 2)
+                {
+                    return Err(5401);
+                }
+                m["done"] = 2;
+                Give(s, I(st.Data["prices"]["questRewardId"]), I(st.Data["prices"]["questRewardNum"]));
+                return Ok("mission", A(s.Player, "mission"), "act_quest", A(s.Player, "act_quest"));
+            });
+            On("backend.homeHandler.getTargetDetailInfo", (s, q) =>
+            {
+                JsonObject o = st.Other(S(q["targetID"]));
+                if (o == null)
+                {
+                    return Err(4001);
+                }
+                return Ok("detailInfo", new JsonObject
+                {
+                    ["player_id"] = S(o["player_id"]), ["force"] = I(o["show_force"]), ["show_card_id"] = I(o["show_card_id"]),
+                    ["player_name"] = S(o["player_name"]), ["cards"] = o["cards"].DeepClone(), ["form"] = o["form"].DeepClone(),
+                    ["npcForms"] = new JsonArray(), ["level"] = I(o["level"]), ["unionName"] = "", ["vip"] = 0
+                });
+            });
+            On("backend.homeHandler.guideEnd", (s, q) =>
+            {
+                Meta(s)["guide_id"] = I(q["guideStep"]);
+                return Ok("nextStep", I(q["guideStep"]));
+            });
+            On("backend.homeHandler.signMonthly", (s, q) =>
+            {
+                JsonObject sign = s.Player["sign"].AsObject();
+                if (I(sign["today"]) == 1)
+                {
+                    return Err(5102);
+                }
+                sign["today"] = 1;
+                Add(sign, "cnt", 1);
+                Give(s, I(st.Data["prices"]["signRewardId"]), I(st.Data["prices"]["signRewardNum"]) * I(sign["cnt"]));
+                return Ok();
+            });
+            On("backend.homeHandler.updateStatus", (s, q) =>
+            {
+                Meta(s)["self_status"] = S(q["self_status"]) ?? "";
+                return Ok();
+            });
+            On("backend.activationHandler.useActivationCode", (s, q) =>
+            {
+                string code = S(q["activationCode"]) ?? "";
+                JsonObject award = st.Data["activationCodes"][code] as JsonObject;
+                if (award == null)
+                {
+                    return Err(6002);
+                }
+                if (Has(A(X(s), "usedCodes"), code))
+                {
+                    return Err(6004);
+                }
+                A(X(s), "usedCodes").Add(code);
+                for (int i = 1; i <= 4; i++)
+                {
+                    Give(s, I(award["awardID" + i]), I(award["num" + i]));
+                }
+                return Ok("awardInfo", award);
+            });
+            On("backend.adviseHandler.submitAdvise", (s, q) =>
+            {
+                string msg = S(q["msg"]) ?? "";
+                if (msg.Length > 200)
+                {
+                    return Err(6011);
+                }
+                Session.Log("advise from " + S(Meta(s)["player_name"]) + ": " + msg);
+                s.Pending.Add(new KeyValuePair<string, JsonObject>("pushNotify", new JsonObject { ["messageType"] = 1, ["message"] = "Thank you, your advice was received." }));
+                return Ok();
+            });
+        }
+
+        // ---- backend.mapHandler ----
+
+        JsonObject Stage(Session s, int id) { return Find(A(s.Player, "pve_stage"), "id", id); }
+
+        void Map()
+        {
+            On("backend.mapHandler.pveStart", (s, q) =>
+            {
+                JsonObject stg = Stage(s, I(q["stageID"]));
+                if (stg == null)
+                {
+                    return Err(2001);
+                }
+                if (I(stg["times"]) >= I(st.Data["prices"]["stageTimes"]))
+                {
+                    return Err(2002);
+                }
+                if (I(Meta(s)["energy"]) < I(st.Data["prices"]["stageEnergy"]))
+                {
+                    return Err(9994);
+                }
+                JsonObject r = Ok("forms", new JsonArray());
+                JsonObject o = st.Other(S(q["reinforceID"]) ?? "");
+                if (o != null && o["cards"].AsArray().Count > 0)
+                {
+                    r["reinforceCard"] = o["cards"][0].DeepClone();
+                }
+                return r;
+            });
+            On("backend.mapHandler.pveEnd", (s, q) =>
+            {
+                JsonObject stg = Stage(s, I(q["stageID"]));
+                if (stg == null)
+                {
+                    return Err(2001);
+                }
+                int stars = I(q["stars"]);
+                JsonArray items = new JsonArray();
+                if (stars > 0)
+                {
+                    Pay(s, "energy", I(st.Data["prices"]["stageEnergy"]));
+                    Add(stg, "times", 1);
+                    stg["stars"] = Math.Max(stars, I(stg["stars"]));
+                    Add(Meta(s), "gold", I(st.Data["prices"]["stageGold"]));
+                    GainExp(s, I(st.Data["prices"]["stageExp"]));
+                    JsonArray order = st.Data["stageOrder"].AsArray();
+                    int at = order.Select(v => I(v)).ToList().IndexOf(I(stg["id"]));
+                    if (at >= 0 && at + 1 < order.Count && Stage(s, I(order[at + 1])) == null)
+                    {
+                        A(s.Player, "pve_stage").Add(new JsonObject { ["id"] = I(order[at + 1]), ["stars"] = 0, ["times"] = 0, ["reset"] = 0, ["resetCost"] = I(stg["resetCost"]), ["end1"] = 0, ["end2"] = 0, ["end3"] = 0 });
+                    }
+                    PushMeta(s);
+                }
+                return Ok("pveStage", stg, "items", items);
+            });
+            On("backend.mapHandler.pveGacha", (s, q) =>
+            {
+                JsonArray items = PoolDraw(5);
+                int pick = Math.Max(0, Math.Min(4, I(q["clickIndex"])));
+                JsonObject got = items[pick].AsObject();
+                Give(s, I(got["item_id"]), I(got["num"]));
+                return Ok("items", items);
+            });
+            On("backend.mapHandler.activityStageStart", (s, q) =>
+            {
+                if (I(Meta(s)["energy"]) < I(st.Data["prices"]["stageEnergy"]))
+                {
+                    return Err(2054);
+                }
+                return Ok("forms", new JsonArray());
+            });
+            On("backend.mapHandler.activityStageEnd", (s, q) =>
+            {
+                int gold = 0, exp = 0;
+                JsonArray cnt = A(s.Player["activity_stage"], "activityCnt");
+                JsonObject c = AddCell(cnt, I(q["stageID"]), 0);
+                if (I(q["stars"]) > 0)
+                {
+                    Pay(s, "energy", I(st.Data["prices"]["stageEnergy"]));
+                    gold = I(st.Data["prices"]["stageGold"]);
+                    exp = I(st.Data["prices"]["stageExp"]);
+                    Add(Meta(s), "gold", gold);
+                    GainExp(s, exp);
+                    Add(c, "num", 1);
+                    PushMeta(s);
+                }
+                return Ok("rewardGold", gold, "rewardExp", exp, "items", new JsonArray(), "times", I(c["num"]));
+            });
+            On("backend.mapHandler.getValidActivityType", (s, q) => Ok("types", st.Data["activityTypes"]));
+            On("backend.mapHandler.pass1Key", (s, q) =>
+            {
+                JsonObject stg = Stage(s, I(q["stageID"]));
+                int times = Math.Max(1, I(q["times"]));
+                if (stg == null)
+                {
+                    return Err(2001);
+                }
+                if (I(stg["stars"]) < 3)
+                {
+                    return Err(2005);
+                }
+                if (I(stg["times"]) + times > I(st.Data["prices"]["stageTimes"]))
+                {
+                    return Err(2007);
+                }
+                if (I(Meta(s)["energy"]) < times * I(st.Data["prices"]["stageEnergy"]))
+                {
+                    return Err(2008);
+                }
+                if (I(q["cost"]) > 0 && !Pay(s, "diamond", I(q["cost"])))
+                {
+                    return Err(2060);
+                }
+                JsonArray sweep = new JsonArray();
+                for (int i = 0; i < times; i++)
+                {
+                    Pay(s, "energy", I(st.Data["prices"]["stageEnergy"]));
+                    Add(Meta(s), "gold", I(st.Data["prices"]["stageGold"]));
+                    GainExp(s, I(st.Data["prices"]["stageExp"]));
+                    sweep.Add(new JsonObject { ["index"] = i + 1, ["items"] = new JsonArray(), ["reward_gold"] = I(st.Data["prices"]["stageGold"]), ["reward_exp"] = I(st.Data["prices"]["stageExp"]) });
+                }
+                Add(stg, "times", times);
+                PushMeta(s);
+                return Ok("items", sweep, "pveStage", stg);
+            });
+            On("backend.mapHandler.resetElitePveStage", (s, q) =>
+            {
+                JsonObject stg = Stage(s, I(q["stageID"]));
+                if (stg == null)
+                {
+                    return Err(2058);
+                }
+                if (I(stg["reset"]) >= I(st.Data["prices"]["eliteResets"]))
+                {
+                    return Err(2056);
+                }
+                if (!Pay(s, "diamond", I(stg["resetCost"])))
+                {
+                    return Err(2057);
+                }
+                stg["times"] = 0;
+                Add(stg, "reset", 1);
+                PushMeta(s);
+                return Ok("pveStage", stg);
+            });
+            On("backend.mapHandler.getMapReward", (s, q) =>
+            {
+                JsonArray got = A(s.Player, "mapRewards");
+                int map = I(q["mapID"]), diff = I(q["difficult"]), box = I(q["boxIndex"]);
+                if (got.Any(v => I(v["mapID"]) == map && I(v["difficult"]) == diff && I(v["boxIndex"]) == box))
+                {
+                    return Err(2004);
+                }
+                int stars = A(s.Player, "pve_stage").Sum(v => I(v["stars"]));
+                if (stars < box * I(st.Data["prices"]["boxStars"]))
+                {
+                    return Err(2003);
+                }
+                got.Add(new JsonObject { ["mapID"] = map, ["difficult"] = diff, ["boxIndex"] = box });
+                Give(s, I(st.Data["prices"]["boxRewardId"]), I(st.Data["prices"]["boxRewardNum"]) * box);
+                return Ok();
+            });
+            Func<Session, JsonObject, JsonObject> pvpStage = (s, q) => Find(A(s.Player, "pvp_stage"), "id", I(q["stageID"]));
+            On("backend.mapHandler.pvpStart", (s, q) =>
+            {
+                JsonObject stg = pvpStage(s, q);
+                if (stg == null)
+                {
+                    return Err(2011);
+                }
+                if (S(stg["player_id"]) == S(X(s)["player_id"]))
+                {
+                    return Err(2012);
+                }
+                if (I(s.Player["pvpCount"]["count"]) <= 0)
+                {
+                    return Err(2015);
+                }
+                return FightSide(st.Other(S(stg["player_id"])));
+            });
+            On("backend.mapHandler.pvpEnd", (s, q) =>
+            {
+                JsonObject stg = pvpStage(s, q);
+                if (stg == null)
+                {
+                    return Err(2011);
+                }
+                JsonObject count = s.Player["pvpCount"].AsObject();
+                Add(count, "count", -1);
+                int quantity = 0;
+                if (I(q["result"]) == 1)
+                {
+                    stg["player_id"] = S(X(s)["player_id"]);
+                    stg["s_player_name"] = S(Meta(s)["player_name"]);
+                    stg["outcome"] = 1;
+                    quantity = I(st.Data["prices"]["pvpGold"]);
+                    Add(Meta(s), "gold", quantity);
+                    PushMeta(s);
+                }
+                JsonObject h = new JsonObject
+                {
+                    ["id"] = NextId(s), ["sid"] = I(stg["id"]), ["type"] = 1, ["p_type"] = 1, ["result"] = I(q["result"]), ["isread"] = 0, ["gapTime"] = 0,
+                    ["opp_name"] = S(stg["s_player_name"]), ["force"] = I(stg["player_force"]), ["res"] = quantity, ["card_id"] = I(Meta(s)["show_card_id"])
+                };
+                A(s.Player, "pvp_history").Insert(0, h);
+                Push(s, "newPvpHistory", "pvpHistory", h);
+                Push(s, "updatePvpCount", "pvpCount", count);
+                return Ok("pvpStage", stg, "resourceType", 1, "resourceQuantity", quantity);
+            });
+            On("backend.mapHandler.gatherStage", (s, q) =>
+            {
+                JsonObject stg = pvpStage(s, q);
+                if (stg == null || S(stg["player_id"]) != S(X(s)["player_id"]))
+                {
+                    return Err(2031);
+                }
+                int n = Math.Max(0, I(q["quantity"]));
+                Add(Meta(s), "gold", n);
+                PushMeta(s);
+                return Ok("gatheredResource", n);
+            });
+            On("backend.mapHandler.gatherAll", (s, q) =>
+            {
+                int gold = Math.Max(0, I(q["goldQuantity"])), dia = Math.Max(0, I(q["diamondQuantity"]));
+                Add(Meta(s), "gold", gold);
+                Add(Meta(s), "diamond", dia);
+                PushMeta(s);
+                return Ok("gatheredDiamond", dia, "gatheredGold", gold);
+            });
+            On("backend.mapHandler.buyPvpTimes", (s, q) =>
+            {
+                JsonObject count = s.Player["pvpCount"].AsObject();
+                if (!Pay(s, "diamond", I(count["buyTimesCost"])))
+                {
+                    return Err(2024);
+                }
+                Add(count, "count", 1);
+                PushMeta(s);
+                return Ok("pvpCount", count);
+            });
+            On("backend.mapHandler.refreshPvpStage", (s, q) =>
+            {
+                JsonObject stg = pvpStage(s, q);
+                if (stg == null)
+                {
+                    return Err(2011);
+                }
+                if (!Pay(s, "gold", I(st.Data["prices"]["pvpRefreshGold"])))
+                {
+                    return Err(NO_GOLD);
+                }
+                JsonObject o = st.Others().ElementAt(st.Rand(st.Others().Count()));
+                stg["player_id"] = S(o["player_id"]);
+                stg["s_player_name"] = S(o["player_name"]);
+                stg["player_force"] = I(o["show_force"]);
+                stg["outcome"] = 0;
+                Add(stg, "refresh_times", 1);
+                PushMeta(s);
+                Push(s, "updatePvpStage", "pvpStage", stg);
+                return Ok("pvpStage", stg);
+            });
+        }
+
+        // ---- backend.cardHandler ----
+
+        JsonObject Card(Session s, JsonNode id) { return Find(A(s.Player, "card"), "id", I(id)); }
+
+        void Cards()
+        {
+            On("backend.cardHandler.upgrade", (s, q) =>
+            {
+                JsonObject c = Card(s, q["id"]);
+                int to = I(q["level"]);
+                if (c == null || to <= I(c["level"]))
+                {
+                    return Err(3001);
+                }
+                if (to > I(Meta(s)["level"]) * I(st.Data["prices"]["cardLevelPerPlayerLevel"]))
+                {
+                    return Err(3003);
+                }
+                int cost = 0;
+                for (int l = I(c["level"]); l < to; l++)
+                {
+                    cost += l * I(st.Data["prices"]["cardLevelGold"]);
+                }
+                if (!Pay(s, "gold", cost))
+                {
+                    return Err(NO_GOLD);
+                }
+                int d = to - I(c["level"]);
+                c["level"] = to;
+                Add(c, "hp", 100 * d);
+                Add(c, "ph_atk", 10 * d);
+                Add(c, "mg_atk", 10 * d);
+                Add(c, "ph_def", 5 * d);
+                Add(c, "mg_def", 5 * d);
+                Add(c, "force", 10 * d);
+                PushCard(s, c);
+                PushMeta(s);
+                return Ok("meta", Meta(s));
+            });
+            On("backend.cardHandler.evolution", (s, q) =>
+            {
+                JsonObject c = Card(s, q["target_id"]);
+                if (c == null)
+                {
+                    return Err(FAILED);
+                }
+                if (I(c["quality"]) >= 5)
+                {
+                    return Err(3104);
+                }
+                if (!Pay(s, "gold", I(c["quality"]) * I(st.Data["prices"]["evolveGold"])))
+                {
+                    return Err(NO_GOLD);
+                }
+                Add(c, "quality", 1);
+                Add(c, "force", 50);
+                PushCard(s, c);
+                PushMeta(s);
+                return Ok("meta", Meta(s));
+            });
+            On("backend.cardHandler.growStar", (s, q) =>
+            {
+                JsonObject c = Card(s, q["target_id"]);
+                if (c == null)
+                {
+                    return Err(FAILED);
+                }
+                if (I(c["star"]) >= 5)
+                {
+                    return Err(3301);
+                }
+                int souls = I(c["star"]) * 10;
+                if (I(c["soul_num"]) < souls)
+                {
+                    return Err(3302);
+                }
+                if (!Pay(s, "gold", I(c["star"]) * I(st.Data["prices"]["starGold"])))
+                {
+                    return Err(NO_GOLD);
+                }
+                Add(c, "soul_num", -souls);
+                Add(c, "star", 1);
+                Add(c, "force", 50);
+                PushCard(s, c);
+                PushMeta(s);
+                return Ok("meta", Meta(s));
+            });
+            On("backend.cardHandler.raiseArmy", (s, q) =>
+            {
+                JsonObject c = Card(s, q["id"]);
+                if (c == null)
+                {
+                    return Err(FAILED);
+                }
+                if (I(c["member_num"]) >= I(st.Data["prices"]["maxMembers"]))
+                {
+                    return Err(3403);
+                }
+                JsonObject army = Find(A(s.Player, "army"), "id", I(c["army_id"]));
+                if (army == null || I(army["num"]) < 1)
+                {
+                    return Err(3401);
+                }
+                if (!Pay(s, "gold", I(st.Data["prices"]["raiseGold"])))
+                {
+                    return Err(NO_GOLD);
+                }
+                Add(army, "num", -1);
+                Add(c, "member_num", 1);
+                Add(c, "am_hp", 10);
+                PushCard(s, c);
+                Push(s, "updateArmy", "army", new JsonArray(army.DeepClone()));
+                PushMeta(s);
+                return Ok();
+            });
+            On("backend.cardHandler.unite", (s, q) =>
+            {
+                JsonObject c = Card(s, q["target_id"]);
+                if (c == null)
+                {
+                    return Err(3202);
+                }
+                if (I(c["has_card"]) == 1)
+                {
+                    return Err(3201);
+                }
+                if (I(c["soul_num"]) < I(st.Data["prices"]["uniteSouls"]))
+                {
+                    return Err(3202);
+                }
+                if (!Pay(s, "gold", I(st.Data["prices"]["uniteGold"])))
+                {
+                    return Err(NO_GOLD);
+                }
+                Add(c, "soul_num", -I(st.Data["prices"]["uniteSouls"]));
+                c["has_card"] = 1;
+                PushCard(s, c);
+                PushMeta(s);
+                return Ok();
+            });
+            On("backend.cardHandler.arrangeForm", (s, q) =>
+            {
+                JsonArray forms = A(s.Player, "form");
+                int id = I(q["form_id"]);
+                foreach (JsonNode f in forms.Where(f => I(f["form_id"]) == id).ToList())
+                {
+                    forms.Remove(f);
+                }
+                foreach (JsonNode f in q["form"] as JsonArray ?? new JsonArray())
+                {
+                    JsonObject nf = f.DeepClone().AsObject();
+                    nf["form_id"] = id;
+                    forms.Add(nf);
+                }
+                foreach (JsonObject c in A(s.Player, "card").Select(v => v.AsObject()))
+                {
+                    c["used_by"] = forms.Any(f => I(f["card_id"]) == I(c["id"])) ? 1 : 0;
+                }
+                return Ok();
+            });
+            On("backend.cardHandler.exchangeCardInForm", (s, q) =>
+            {
+                JsonObject f = Find(A(s.Player, "form"), "idx", I(q["formPos"]));
+                JsonObject c = Card(s, q["cardIndex"]);
+                if (f == null || c == null)
+                {
+                    return Err(FAILED);
+                }
+                JsonObject other = A(s.Player, "form").Select(v => v.AsObject()).FirstOrDefault(v => v != f && I(v["card_id"]) == I(c["id"]));
+                JsonObject r = Ok();
+                if (other != null)
+                {
+                    other["card_id"] = I(f["card_id"]);
+                    r["defForm"] = other.DeepClone();
+                }
+                JsonObject old = Card(s, f["card_id"]);
+                if (old != null && other == null)
+                {
+                    old["used_by"] = 0;
+                }
+                f["card_id"] = I(c["id"]);
+                c["used_by"] = 1;
+                r["attForm"] = f.DeepClone();
+                return r;
+            });
+            On("backend.cardHandler.form1key", (s, q) =>
+            {
+                // Puts the strongest cards into the form's places.
+                JsonArray forms = A(s.Player, "form");
+                List<JsonObject> best = A(s.Player, "card").Select(v => v.AsObject()).Where(c => I(c["has_card"]) == 1).OrderByDescending(c => I(c["force"])).ToList();
+                bool changed = false;
+                int i = 0;
+                foreach (JsonObject f in forms.Select(v => v.AsObject()).OrderBy(f => I(f["idx"])))
+                {
+                    if (i < best.Count && I(f["card_id"]) != I(best[i]["id"]))
+                    {
+                        f["card_id"] = I(best[i]["id"]);
+                        changed = true;
+                    }
+                    i++;
+                }
+                foreach (JsonObject c in best)
+                {
+                    c["used_by"] = forms.Any(f => I(f["card_id"]) == I(c["id"])) ? 1 : 0;
+                }
+                return Ok("form", forms, "meta", Meta(s), "isFormChanged", changed ? 1 : 0);
+            });
+        }
+
+        // ---- backend.gachaHandler ----
+
+        void Gacha()
+        {
+            // Type 1 copper (a free draw while gacha_cnt lasts, then gold), 2 diamond, 3 highly paid, 4 credit.
+            Func<Session, int, int, int> payGacha = (s, type, price) =>
+            {
+                switch (type)
+                {
+                    case 1:
+                        if (I(Meta(s)["gacha_cnt"]) > 0 && price == 0)
+                        {
+                            Add(Meta(s), "gacha_cnt", -1);
+                            return OK;
+                        }
+                        return Pay(s, "gold", price == 0 ? Price("gachaGold") : price) ? OK : NO_GOLD;
+                    case 2:
+                    case 3:
+                        return Pay(s, "diamond", price == 0 ? Price("gachaDiamond") * (type - 1) : price) ? OK : NO_DIAMOND;
+                    case 4:
+                        return Pay(s, "gacha_credit", price == 0 ? Price("gachaCredit") : price) ? OK : 2104;
+                }
+                return FAILED;
+            };
+            Func<Session, JsonArray, int[], JsonObject> draw = (s, items, picks) =>
+            {
+                JsonObject r = Ok("items", items, "soulNumber", 0, "isCard2Soul", 0, "isNewCard", 0);
+                foreach (int p in picks)
+                {
+                    JsonObject it = items[p].AsObject();
+                    if (I(it["type"]) == 1)
+                    {
+                        bool had = A(s.Player, "card").Any(c => I(c["card_id"]) == I(it["item_id"]) && I(c["has_card"]) == 1);
+                        JsonObject c = GiveCard(s, I(it["item_id"]));
+                        r["card"] = c.DeepClone();
+                        if (had)
+                        {
+                            r["isCard2Soul"] = 1;
+                            r["soulNumber"] = 10;
+                        }
+                        else
+                        {
+                            r["isNewCard"] = 1;
+                            s.Pending.Add(new KeyValuePair<string, JsonObject>("pushLiveMessage", new JsonObject { ["message"] = S(Meta(s)["player_name"]) + " drew a new card!" }));
+                        }
+                    }
+                    else
+                    {
+                        Give(s, I(it["item_id"]), I(it["num"]));
+                    }
+                }
+                PushMeta(s);
+                r["meta"] = Meta(s).DeepClone();
+                return r;
+            };
+            On("backend.gachaHandler.gacha", (s, q) =>
+            {
+                int paid = payGacha(s, I(q["gachaType"]), 0);
+                if (paid != OK)
+                {
+                    return Err(paid);
+                }
+                return draw(s, PoolDraw(5), new[] { Math.Max(0, Math.Min(4, I(q["clickIndex"]))) });
+            });
+            On("backend.gachaHandler.peekGachaStart", (s, q) =>
+            {
+                int paid = payGacha(s, I(q["gachaType"]), I(q["gachaType"]) == 1 ? Price("peekGold") : Price("peekDiamond"));
+                if (paid != OK)
+                {
+                    return Err(paid);
+                }
+                X(s)["peek"] = PoolDraw(5);
+                PushMeta(s);
+                return Ok("items", X(s)["peek"]);
+            });
+            On("backend.gachaHandler.peekGacha", (s, q) =>
+            {
+                JsonArray peek = X(s)["peek"] as JsonArray;
+                int count = Math.Max(1, I(q["count"]));
+                if (peek == null || count > peek.Count)
+                {
+                    return Err(2111);
+                }
+                int paid = payGacha(s, I(q["gachaType"]), I(q["gachaType"]) == 1 ? Price("gachaGold") * count : Price("gachaDiamond") * count);
+                if (paid != OK)
+                {
+                    return Err(paid);
+                }
+                X(s).Remove("peek");
+                int first = Math.Max(0, Math.Min(peek.Count - count, I(q["clickIndex"])));
+                return draw(s, peek, Enumerable.Range(first, count).ToArray());
+            });
+        }
+
+        // ---- backend.equipmentHandler ----
+
+        JsonObject Eqpt(Session s, JsonNode id) { return Find(A(Pkg(s), "eqpts"), "id", I(id)); }
+
+        void Equipment()
+        {
+            On("backend.equipmentHandler.listEqpts", (s, q) => Ok("eqpts", A(Pkg(s), "eqpts")));
+            On("backend.equipmentHandler.changeEqpt", (s, q) =>
+            {
+                JsonObject e = Eqpt(s, q["eqpt_id"]);
+                JsonObject c = Card(s, q["card_id"]);
+                if (e == null || c == null)
+                {
+                    return Err(FAILED);
+                }
+                JsonObject origin = Card(s, e["cid"]);
+                e["cid"] = I(c["id"]);
+                e["team_index"] = I(q["pos"]);
+                Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
+                JsonObject r = Ok("card", c);
+                if (origin != null)
+                {
+                    r["origin_card"] = origin.DeepClone();
+                }
+                return r;
+            });
+            On("backend.equipmentHandler.equip1Key", (s, q) =>
+            {
+                JsonObject c = Card(s, q["card_id"]);
+                if (c == null)
+                {
+                    return Err(FAILED);
+                }
+                JsonArray changed = new JsonArray();
+                foreach (JsonObject e in A(Pkg(s), "eqpts").Select(v => v.AsObject()).Where(e => I(e["cid"]) == 0).Take(4))
+                {
+                    e["cid"] = I(c["id"]);
+                    changed.Add(e.DeepClone());
+                }
+                return Ok("eqpts", changed);
+            });
+            Func<Session, JsonObject, int> upgrade = (s, e) =>
+            {
+                if (I(e["level"]) >= I(Meta(s)["level"]) * 2)
+                {
+                    return 9001;
+                }
+                if (!Pay(s, "gold", I(e["level"]) * I(st.Data["prices"]["eqptLevelGold"])))
+                {
+                    return NO_GOLD;
+                }
+                Add(e, "level", 1);
+                Add(e, "ph_atk", 5);
+                Add(e, "hp", 20);
+                return OK;
+            };
+            On("backend.equipmentHandler.upgradeEqpt", (s, q) =>
+            {
+                JsonObject e = Eqpt(s, q["eqpt_id"]);
+                if (e == null)
+                {
+                    return Err(FAILED);
+                }
+                int code = upgrade(s, e);
+                if (code != OK)
+                {
+                    return Err(code);
+                }
+                Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
+                PushMeta(s);
+                return Ok("levelUp", 1);
+            });
+            On("backend.equipmentHandler.upgradeEqpt1Key", (s, q) =>
+            {
+                JsonObject e = Eqpt(s, q["eqpt_id"]);
+                if (e == null)
+                {
+                    return Err(FAILED);
+                }
+                JsonArray ups = new JsonArray();
+                int code;
+                while ((code = upgrade(s, e)) == OK && ups.Count < 10)
+                {
+                    ups.Add(1);
+                }
+                if (ups.Count == 0)
+                {
+                    return Err(code);
+                }
+                PushMeta(s);
+                JsonObject r = Ok("eqpt", e, "levelUp", ups);
+                JsonObject c = Card(s, e["cid"]);
+                if (c != null)
+                {
+                    r["card"] = c.DeepClone();
+                }
+                return r;
+            });
+            On("backend.equipmentHandler.sellEqpt", (s, q) =>
+            {
+                JsonArray ids = q["eqpt_ids"] as JsonArray ?? new JsonArray();
+                List<JsonObject> es = ids.Select(v => Eqpt(s, v)).ToList();
+                if (es.Any(e => e == null))
+                {
+                    return Err(FAILED);
+                }
+                if (es.Any(e => I(e["cid"]) != 0))
+                {
+                    return Err(9101);
+                }
+                foreach (JsonObject e in es)
+                {
+                    A(Pkg(s), "eqpts").Remove(e);
+                    Add(Meta(s), "gold", I(st.Data["prices"]["eqptSellGold"]) * I(e["level"]));
+                }
+                PushMeta(s);
+                return Ok();
+            });
+            On("backend.equipmentHandler.sellEqpt1Key", (s, q) =>
+            {
+                List<JsonObject> es = A(Pkg(s), "eqpts").Select(v => v.AsObject()).Where(e => I(e["cid"]) == 0).ToList();
+                if (es.Count == 0)
+                {
+                    return Err(9011);
+                }
+                int gold = 0;
+                foreach (JsonObject e in es)
+                {
+                    A(Pkg(s), "eqpts").Remove(e);
+                    gold += I(st.Data["prices"]["eqptSellGold"]) * I(e["level"]);
+                }
+                Add(Meta(s), "gold", gold);
+                PushMeta(s);
+                return Ok("package", Pkg(s), "soldGold", gold);
+            });
+            Func<Session, JsonArray, int, int, string, string, int, int, JsonObject> sell = (s, list, id, n, route, key, notExist, notEnough) =>
+            {
+                JsonObject c = Find(list, "id", id);
+                if (c == null)
+                {
+                    return Err(notExist);
+                }
+                if (n <= 0 || I(c["num"]) < n)
+                {
+                    return Err(notEnough);
+                }
+                Add(c, "num", -n);
+                Add(Meta(s), "gold", n * I(st.Data["prices"]["propSellGold"]));
+                Push(s, route, key, new JsonArray(c.DeepClone()));
+                if (I(c["num"]) == 0)
+                {
+                    list.Remove(c);
+                }
+                PushMeta(s);
+                return Ok();
+            };
+            On("backend.equipmentHandler.sellEqptChip", (s, q) => sell(s, A(Pkg(s), "eqpt_chips"), I(q["eqptChipID"]), I(q["quantity"]), "updateEqptChip", "eqptChip", 9131, 9132));
+            On("backend.equipmentHandler.sellProp", (s, q) => sell(s, A(Pkg(s), "props"), I(q["prop_id"]), I(q["quantity"]), "updateProp", "prop", 9121, 9122));
+            On("backend.equipmentHandler.combineEqptChip", (s, q) =>
+            {
+                JsonObject c = Find(A(Pkg(s), "eqpt_chips"), "id", I(q["eqptChipID"]));
+                int need = I(st.Data["prices"]["chipsPerEqpt"]);
+                if (c == null || I(c["num"]) < need)
+                {
+                    return Err(9141);
+                }
+                if (A(Pkg(s), "eqpts").Count >= I(Pkg(s)["eqpt_max"]))
+                {
+                    return Err(9099);
+                }
+                Add(c, "num", -need);
+                Push(s, "updateEqptChip", "eqptChip", new JsonArray(c.DeepClone()));
+                JsonObject e = NewEquip(s, I(c["id"]));
+                A(Pkg(s), "eqpts").Add(e);
+                Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
+                return Ok();
+            });
+            On("backend.equipmentHandler.combineTreasureChip", (s, q) =>
+            {
+                int id = I(q["treasureID"]);
+                JsonObject chip = Find(A(X(s), "treasureChips"), "id", id);
+                if (A(Pkg(s), "treasures").Any(t => I(t["eid"]) == id))
+                {
+                    return Err(9152);
+                }
+                if (chip == null || A(chip, "chips").Any(c => I(c["num"]) < 1))
+                {
+                    return Err(9171);
+                }
+                foreach (JsonNode c in A(chip, "chips"))
+                {
+                    Add(c.AsObject(), "num", -1);
+                }
+                JsonObject t = NewEquip(s, id);
+                A(Pkg(s), "treasures").Add(t);
+                Push(s, "updateTreasure", "treasure", new JsonArray(t.DeepClone()));
+                Push(s, "updateTreasureChip", "treasureChip", new JsonArray(chip.DeepClone()));
+                return Ok();
+            });
+            On("backend.equipmentHandler.upgradeTreasure", (s, q) =>
+            {
+                JsonObject t = Find(A(Pkg(s), "treasures"), "id", I(q["id"]));
+                if (t == null)
+                {
+                    return Err(FAILED);
+                }
+                foreach (JsonNode id in q["treasureList"] as JsonArray ?? new JsonArray())
+                {
+                    JsonObject food = Find(A(Pkg(s), "treasures"), "id", I(id));
+                    if (food != null && food != t)
+                    {
+                        A(Pkg(s), "treasures").Remove(food);
+                        Add(t, "exp", 10 * I(food["level"]));
+                    }
+                }
+                while (I(t["exp"]) >= I(t["level"]) * 10)
+                {
+                    Add(t, "exp", -I(t["level"]) * 10);
+                    Add(t, "level", 1);
+                }
+                return Ok("treasure", t);
+            });
+            On("backend.equipmentHandler.extendEqptPackage", (s, q) => Extend(s, "eqpt_max", 9002));
+            On("backend.equipmentHandler.extendPackage", (s, q) =>
+            {
+                switch (I(q["packageType"]))
+                {
+                    case 1: return Extend(s, "eqpt_max", 9002);
+                    case 2: return Extend(s, "prop_max", 9003);
+                    case 3: return Extend(s, "eqpt_chip_max", 9004);
+                    case 4: return Extend(s, "treasure_max", 9005);
+                }
+                return Err(FAILED);
+            });
+            On("backend.equipmentHandler.getTreasureTarget", (s, q) =>
+            {
+                List<JsonObject> os = st.Others().ToList();
+                return Ok("targets", new JsonArray(os.Select(o => (JsonNode)new JsonObject
+                {
+                    ["player_id"] = S(o["player_id"]), ["player_name"] = S(o["player_name"]), ["level"] = I(o["level"]),
+                    ["show_force"] = I(o["show_force"]), ["cards"] = o["cards"].DeepClone()
+                }).ToArray()), "successChance", new JsonArray(os.Select(o => (JsonNode)50).ToArray()));
+            });
+            On("backend.equipmentHandler.robTreasureChipStart", (s, q) =>
+            {
+                JsonObject o = st.Other(S(q["targetPlayerID"]));
+                if (o == null)
+                {
+                    return Err(9161);
+                }
+                if (I(Meta(s)["stamina"]) < I(st.Data["prices"]["robStamina"]))
+                {
+                    return Err(9162);
+                }
+                return FightSide(o);
+            });
+            On("backend.equipmentHandler.robTreasureChipEnd", (s, q) =>
+            {
+                if (!Pay(s, "stamina", I(st.Data["prices"]["robStamina"])))
+                {
+                    return Err(9162);
+                }
+                int got = 0;
+                int chipId = I(q["treasureChipID"]);
+                if (I(q["result"]) == 1 && st.Rand(100) < 50)
+                {
+                    got = 1;
+                    JsonObject chip = A(X(s), "treasureChips").Select(v => v.AsObject()).FirstOrDefault(c => A(c, "chips").Any(v => I(v["id"]) == chipId));
+                    if (chip == null)
+                    {
+                        chip = new JsonObject { ["id"] = chipId / 10, ["chips"] = new JsonArray() };
+                        A(X(s), "treasureChips").Add(chip);
+                    }
+                    AddCell(A(chip, "chips"), chipId, 1);
+                    Push(s, "updateTreasureChip", "treasureChip", new JsonArray(chip.DeepClone()));
+                }
+                PushMeta(s);
+                return Ok("isGot", got);
+            });
+        }
+
+        JsonObject Extend(Session s, string key, int limit)
+        {
+            if (I(Pkg(s)[key]) >= I(st.Data["prices"]["packageMax"]))
+            {
+                return Err(limit);
+            }
+            if (!Pay(s, "diamond", I(st.Data["prices"]["extendDiamond"])))
+            {
+                return Err(NO_DIAMOND);
+            }
+            Add(Pkg(s), key, 10);
+            PushMeta(s);
+            return Ok("max", I(Pkg(s)[key]));
+        }
+
+        // ---- backend.friendHandler ----
+
+        void Friends()
+        {
+            On("backend.friendHandler.listFriends", (s, q) => Ok("friends", Friends(s, "friends"), "applying", Friends(s, "applying"), "maxFriend", I(st.Data["prices"]["maxFriend"])));
+            On("backend.friendHandler.recommendFriends", (s, q) => Ok("friends",
+                new JsonArray(st.Others().Where(o => !Has(A(X(s), "friends"), S(o["player_id"]))).Select(o => (JsonNode)Friend(o, s)).ToArray())));
+            On("backend.friendHandler.listReinforcements", (s, q) => Ok("reinforcements", new JsonArray(st.Others().Select(o => (JsonNode)Friend(o, s)).ToArray())));
+            On("backend.friendHandler.getFriendByID", (s, q) =>
+            {
+                JsonObject o = st.Other(S(q["userId"]));
+                return o == null ? Err(4001) : Ok("friend", Friend(o, s));
+            });
+            On("backend.friendHandler.getFriendByNickname", (s, q) =>
+            {
+                JsonObject o = st.Others().FirstOrDefault(v => S(v["player_name"]) == S(q["playerName"]));
+                return o == null ? Err(4001) : Ok("friend", Friend(o, s));
+            });
+            On("backend.friendHandler.apply4Friend", (s, q) =>
+            {
+                string id = S(q["playerId"]);
+                if (id == S(X(s)["player_id"]))
+                {
+                    return Err(4009);
+                }
+                JsonObject o = st.Other(id);
+                if (o == null)
+                {
+                    return Err(4001);
+                }
+                if (Has(A(X(s), "friends"), id))
+                {
+                    return Err(4005);
+                }
+                if (A(X(s), "friends").Count >= I(st.Data["prices"]["maxFriend"]))
+                {
+                    return Err(4014);
+                }
+                // The other players are the server's own: they take the request at once.
+                A(X(s), "friends").Add(id);
+                Remove(A(X(s), "applying"), id);
+                Push(s, "addFriend", "friend", Friend(o, s));
+                return Ok();
+            });
+            On("backend.friendHandler.acceptFriendRequest", (s, q) =>
+            {
+                string id = S(q["playerId"]);
+                if (!Has(A(X(s), "applying"), id))
+                {
+                    return Err(4001);
+                }
+                if (A(X(s), "friends").Count >= I(st.Data["prices"]["maxFriend"]))
+                {
+                    return Err(4014);
+                }
+                Remove(A(X(s), "applying"), id);
+                A(X(s), "friends").Add(id);
+                Push(s, "addFriend", "friend", Friend(st.Other(id), s));
+                return Ok();
+            });
+            On("backend.friendHandler.refuseFriendRequest", (s, q) =>
+            {
+                Remove(A(X(s), "applying"), S(q["playerId"]));
+                return Ok();
+            });
+            On("backend.friendHandler.deleteFriend", (s, q) =>
+            {
+                string id = S(q["playerId"]);
+                if (!Has(A(X(s), "friends"), id))
+                {
+                    return Err(4001);
+                }
+                Remove(A(X(s), "friends"), id);
+                return Ok("playerId", id);
+            });
+            On("backend.friendHandler.giftEnergy", (s, q) =>
+            {
+                string id = S(q["playerId"]);
+                if (!Has(A(X(s), "friends"), id))
+                {
+                    return Err(4004);
+                }
+                if (Has(A(X(s), "energySent"), id))
+                {
+                    return Err(4008);
+                }
+                if (A(X(s), "energySent").Count >= I(st.Data["prices"]["energySends"]))
+                {
+                    return Err(4007);
+                }
+                A(X(s), "energySent").Add(id);
+                return Ok();
+            });
+            On("backend.friendHandler.listEnergy", (s, q) => Ok("recieve_count", A(X(s), "energyIn").Count, "send_count", A(X(s), "energySent").Count, "friends", Friends(s, "energyIn")));
+            On("backend.friendHandler.acceptEnergyAndGiveBack", (s, q) =>
+            {
+                string id = S(q["playerId"]);
+                if (!Has(A(X(s), "energyIn"), id))
+                {
+                    return Err(4010);
+                }
+                Remove(A(X(s), "energyIn"), id);
+                Add(Meta(s), "energy", I(st.Data["prices"]["friendEnergy"]));
+                if (!Has(A(X(s), "energySent"), id))
+                {
+                    A(X(s), "energySent").Add(id);
+                }
+                PushMeta(s);
+                return Ok();
+            });
+            On("backend.friendHandler.acceptAllEnergy", (s, q) =>
+            {
+                int n = A(X(s), "energyIn").Count;
+                if (n == 0)
+                {
+                    return Err(4010);
+                }
+                A(X(s), "energyIn").Clear();
+                Add(Meta(s), "energy", n * I(st.Data["prices"]["friendEnergy"]));
+                PushMeta(s);
+                return Ok();
+            });
+        }
+
+        // ---- mail ----
+
+        void Mail()
+        {
+            On("backend.mailHandler.getMail", (s, q) => Ok("mails", A(s.Player, "mail")));
+            Func<Session, JsonObject, JsonObject> read = (s, q) =>
+            {
+                JsonObject m = Find(A(s.Player, "mail"), "id", I(q["mailIndex"]));
+                if (m == null)
+                {
+                    return Err(FAILED);
+                }
+                m["isread"] = 1;
+                return Ok();
+            };
+            Func<Session, JsonObject, JsonObject> readPvp = (s, q) =>
+            {
+                JsonObject h = Find(A(s.Player, "pvp_history"), "id", I(q["id"]));
+                if (h == null)
+                {
+                    return Err(FAILED);
+                }
+                h["isread"] = 1;
+                return Ok();
+            };
+            On("backend.mailHandler.readMail", read);
+            On("connector.mailHandler.readMail", read);
+            On("backend.mailHandler.readPvpHistory", readPvp);
+            On("connector.mailHandler.readPvpHistory", readPvp);
+            On("backend.mailHandler.getGift", (s, q) =>
+            {
+                JsonObject m = Find(A(s.Player, "mail"), "id", I(q["mailIndex"]));
+                if (m == null)
+                {
+                    return Err(FAILED);
+                }
+                if (A(X(s), "mailGot").Any(v => I(v) == I(m["id"])))
+                {
+                    return Err(5001);
+                }
+                A(X(s), "mailGot").Add(I(m["id"]));
+                m["isread"] = 1;
+                for (int i = 1; i <= 4; i++)
+                {
+                    Give(s, I(m["id" + i]), I(m["num" + i]));
+                }
+                return Ok();
+            });
+        }
+
+        // ---- backend.arenaHandler ----
+
+        void Arena()
+        {
+            On("backend.arenaHandler.getRankList", (s, q) => Ok("list", ArenaList()));
+            On("backend.arenaHandler.refreshViableList", (s, q) =>
+            {
+                if (I(q["refresh"]) == 1 && !Pay(s, "diamond", I(st.Data["prices"]["arenaRefreshDiamond"])))
+                {
+                    return Err(NO_DIAMOND);
+                }
+                return Ok("newList", ArenaList());
+            });
+            On("backend.arenaHandler.getTargetInfo", (s, q) =>
+            {
+                JsonObject o = st.Other(S(q["targetID"]));
+                return o == null ? Err(6024) : Ok("info", ArenaRank(o, I(o["rank"])));
+            });
+            On("backend.arenaHandler.arenaStart", (s, q) =>
+            {
+                JsonObject a = s.Player["arenaInfo"].AsObject();
+                if (I(Meta(s)["level"]) < I(st.Data["prices"]["arenaLevel"]))
+                {
+                    return Err(6023);
+                }
+                if (st.Other(S(q["targetID"])) == null)
+                {
+                    return Err(6024);
+                }
+                if (I(a["usedTimes"]) >= I(a["totalTimes"]) + I(a["addTimes"]))
+                {
+                    return Err(6025);
+                }
+                X(s)["arenaTarget"] = S(q["targetID"]);
+                return Ok();
+            });
+            On("backend.arenaHandler.arenaEnd", (s, q) =>
+            {
+                JsonObject a = s.Player["arenaInfo"].AsObject();
+                JsonObject o = st.Other(S(q["targetID"]));
+                if (o == null || S(X(s)["arenaTarget"]) != S(q["targetID"]))
+                {
+                    return Err(6027);
+                }
+                X(s).Remove("arenaTarget");
+                Add(a, "usedTimes", 1);
+                int old = I(a["rank"]), win = I(q["result"]) == 1 ? 1 : 0;
+                if (win == 1 && I(o["rank"]) < old)
+                {
+                    a["rank"] = I(o["rank"]);
+                }
+                int award = win * I(st.Data["prices"]["arenaCoinWin"]);
+                Add(Meta(s), "arenaCoin", award);
+                Add(a, "mr", win);
+                A(X(s), "arenaHistory").Insert(0, new JsonObject
+                {
+                    ["targetID"] = S(o["player_id"]), ["type"] = 1, ["result"] = I(q["result"]), ["endTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                    ["rankChange"] = old - I(a["rank"]), ["targetName"] = S(o["player_name"]), ["showCardID"] = S(o["show_card_id"])
+                });
+                PushMeta(s);
+                return Ok("newRank", I(a["rank"]), "newMr", I(a["mr"]), "awardNum", award, "mrc", win);
+            });
+            On("backend.arenaHandler.buyArenaTimes", (s, q) =>
+            {
+                JsonObject a = s.Player["arenaInfo"].AsObject();
+                if (I(a["buy_cnt"]) >= I(a["buyTotalTimes"]))
+                {
+                    return Err(6042);
+                }
+                if (!Pay(s, "diamond", I(a["buyCost"])))
+                {
+                    return Err(6037);
+                }
+                Add(a, "buy_cnt", 1);
+                Add(a, "addTimes", 1);
+                PushMeta(s);
+                return Ok("addTimes", I(a["addTimes"]), "usedTimes", I(a["usedTimes"]), "totalTimes", I(a["totalTimes"]));
+            });
+            On("backend.arenaHandler.resetFightValidTime", (s, q) =>
+            {
+                JsonObject a = s.Player["arenaInfo"].AsObject();
+                if (I(a["nextFightTime"]) == 0)
+                {
+                    return Err(6032);
+                }
+                if (!Pay(s, "diamond", I(st.Data["prices"]["arenaResetDiamond"])))
+                {
+                    return Err(6035);
+                }
+                a["nextFightTime"] = 0;
+                PushMeta(s);
+                return Ok();
+            });
+            On("backend.arenaHandler.getFightHistory", (s, q) => Ok("history", A(X(s), "arenaHistory")));
+            On("backend.arenaHandler.buyShopItem", (s, q) =>
+            {
+                JsonObject it = Find(A(X(s), "arenaShop"), "pos", I(q["pos"]));
+                int num = Math.Max(1, I(q["num"]));
+                if (it == null)
+                {
+                    return Err(FAILED);
+                }
+                if (I(it["leftBuy"]) < num)
+                {
+                    return Err(6041);
+                }
+                if (!Pay(s, "arenaCoin", I(it["price"]) * num))
+                {
+                    return Err(6040);
+                }
+                Add(it, "leftBuy", -num);
+                Give(s, I(it["item_id"]), I(it["item_num"]) * num);
+                PushMeta(s);
+                return Ok("itemID", I(it["item_id"]), "num", I(it["item_num"]) * num, "leftBuy", I(it["leftBuy"]));
+            });
+        }
+
+        // ---- backend.shopHandler ----
+
+        void Shop()
+        {
+            On("backend.shopHandler.getShopList", (s, q) =>
+            {
+                JsonArray list = X(s)["shops"][I(q["type"]).ToString()] as JsonArray;
+                if (list == null)
+                {
+                    return Err(FAILED);
+                }
+                if (I(q["refresh"]) == 1)
+                {
+                    if (!Pay(s, "diamond", I(st.Data["prices"]["shopRefreshDiamond"])))
+                    {
+                        return Err(6051);
+                    }
+                    foreach (JsonObject it in list.Select(v => v.AsObject()))
+                    {
+                        it["leftBuy"] = I(st.Data["prices"]["shopLeftBuy"]);
+                    }
+                    PushMeta(s);
+                }
+                return Ok("list", list);
+            });
+            On("backend.shopHandler.buyItem", (s, q) =>
+            {
+                JsonArray list = X(s)["shops"][I(q["type"]).ToString()] as JsonArray;
+                JsonObject it = list == null ? null : Find(list, "pos", I(q["pos"]));
+                int num = Math.Max(1, I(q["num"]));
+                if (it == null)
+                {
+                    return Err(FAILED);
+                }
+                if (I(it["leftBuy"]) < num)
+                {
+                    return Err(6055);
+                }
+                // money_type: 1 gold, 2 diamond, 3 arena coin, 4 glory money.
+                string[] money = { "", "gold", "diamond", "arenaCoin", "gloryMoney" };
+                int[] lack = { 0, 6052, 6051, 6053, 6054 };
+                int mt = Math.Max(1, Math.Min(4, I(it["money_type"])));
+                if (!Pay(s, money[mt], I(it["price"]) * num))
+                {
+                    return Err(lack[mt]);
+                }
+                Add(it, "leftBuy", -num);
+                Give(s, I(it["item_id"]), I(it["item_num"]) * num);
+                PushMeta(s);
+                return Ok("item_id", I(it["item_id"]), "item_num", I(it["item_num"]) * num, "leftBuy", I(it["leftBuy"]));
+            });
+        }
+
+        // ---- backend.gloryHandler ----
+
+        void Glory()
+        {
+            Func<Session, JsonObject> glory = s => s.Player["glory"].AsObject();
+            On("backend.gloryHandler.getStageInfo", (s, q) => Ok(
+                "boxReward", new JsonArray(new JsonObject { ["id"] = I(st.Data["prices"]["boxRewardId"]), ["num"] = I(st.Data["prices"]["boxRewardNum"]) }),
+                "supply", new JsonArray(new JsonObject { ["id"] = I(q["gloryStageID"]), ["supply"] = new JsonArray(1, 2, 3) })));
+            On("backend.gloryHandler.gloryStart", (s, q) =>
+            {
+                JsonObject g = glory(s);
+                if (I(g["cnt"]) >= I(g["maxCnt"]))
+                {
+                    return Err(7162);
+                }
+                if (I(q["gloryStageID"]) != I(g["curStage"]))
+                {
+                    return Err(7164);
+                }
+                return Ok("rewardItem", new JsonArray(), "supply", new JsonArray());
+            });
+            On("backend.gloryHandler.gloryEnd", (s, q) =>
+            {
+                JsonObject g = glory(s);
+                if (I(q["gloryStageID"]) != I(g["curStage"]))
+                {
+                    return Err(7164);
+                }
+                g["energy"] = I(q["energy"]);
+                int gold = 0, money = 0, exp = 0;
+                if (I(q["result"]) == 1)
+                {
+                    Add(g, "curStage", 1);
+                    gold = I(st.Data["prices"]["stageGold"]);
+                    exp = I(st.Data["prices"]["stageExp"]);
+                    money = I(st.Data["prices"]["gloryMoneyWin"]);
+                    Add(Meta(s), "gold", gold);
+                    Add(Meta(s), "gloryMoney", money);
+                    GainExp(s, exp);
+                }
+                else
+                {
+                    Add(g, "cnt", 1);
+                }
+                PushMeta(s);
+                Push(s, "updatePlayerGlory", "data", g);
+                return Ok("newStageID", I(g["curStage"]), "rewardGold", gold, "rewardGlory", money, "rewardExp", exp, "items", new JsonArray());
+            });
+            On("backend.gloryHandler.gainBoxReward", (s, q) =>
+            {
+                JsonObject g = glory(s);
+                Give(s, I(st.Data["prices"]["boxRewardId"]), I(st.Data["prices"]["boxRewardNum"]));
+                Add(g, "curStage", 1);
+                return Ok("rewardItems", new JsonArray(new JsonObject { ["id"] = I(st.Data["prices"]["boxRewardId"]), ["num"] = I(st.Data["prices"]["boxRewardNum"]) }), "newStageID", I(g["curStage"]));
+            });
+            On("backend.gloryHandler.gainSupply", (s, q) =>
+            {
+                JsonObject g = glory(s);
+                Add(g, "curStage", 1);
+                return Ok("rate", 10, "type", Math.Max(1, I(q["index"]) + 1), "newStageID", I(g["curStage"]));
+            });
+            On("backend.gloryHandler.resetGloryInfo", (s, q) =>
+            {
+                JsonObject g = glory(s);
+                g["curStage"] = 1;
+                g["stageCard"] = new JsonArray();
+                Push(s, "updatePlayerGlory", "data", g);
+                return Ok("newStageID", 1);
+            });
+            On("backend.gloryHandler.arrangeGloryForm", (s, q) =>
+            {
+                glory(s)["forms"] = (q["form"] ?? new JsonArray()).DeepClone();
+                return Ok();
+            });
+            On("backend.gloryHandler.setGloryForm", (s, q) =>
+            {
+                JsonArray forms = A(glory(s), "forms");
+                JsonObject f = Find(forms, "idx", I(q["changePos"]));
+                if (f == null)
+                {
+                    f = new JsonObject { ["form_id"] = 1, ["team_type"] = 1, ["team_shape"] = 1, ["pos_x"] = 0, ["pos_y"] = 0, ["pos_z"] = 0, ["hero_pos_x"] = 0, ["hero_pos_y"] = 0, ["hero_pos_z"] = 0, ["status"] = 1, ["idx"] = I(q["changePos"]) };
+                    forms.Add(f);
+                }
+                if (Card(s, q["cardIndex"]) == null)
+                {
+                    return Err(7161);
+                }
+                f["card_id"] = I(q["cardIndex"]);
+                return Ok("gloryForm", forms);
+            });
+            On("backend.gloryHandler.getGloryRankList", (s, q) => Ok("ranks", new JsonArray(st.Others().OrderBy(o => I(o["rank"])).Select((o, i) => (JsonNode)new JsonObject
+            {
+                ["rank"] = i + 1, ["player_id"] = S(o["player_id"]), ["show_force"] = I(o["show_force"]), ["player_name"] = S(o["player_name"]),
+                ["level"] = I(o["level"]), ["show_card_id"] = I(o["show_card_id"]), ["arg1"] = I(o["level"])
+            }).ToArray())));
+        }
+
+        // ---- backend.towerHandler ----
+
+        void Tower()
+        {
+            On("backend.towerHandler.getPassiveSkill", (s, q) =>
+            {
+                JsonObject t = s.Player["towerForm"].AsObject();
+                JsonArray cards = A(t, "cards");
+                return Ok("formula", I(t["formula"]), "card", cards, "total_plus", cards.Count(c => I(c) != 0) * 5,
+                    "force_plus", new JsonArray(cards.Select(c => (JsonNode)(I(c) != 0 ? 5 : 0)).ToArray()));
+            });
+            On("backend.towerHandler.setTowerForm", (s, q) =>
+            {
+                JsonArray cards = A(s.Player["towerForm"], "cards");
+                int pos = I(q["formPosition"]), id = I(q["cardID"]);
+                if (pos < 0 || pos >= cards.Count || (id != 0 && Card(s, id) == null))
+                {
+                    return Err(3603);
+                }
+                if (id != 0 && cards.Any(c => I(c) == id))
+                {
+                    return Err(3611);
+                }
+                cards[pos] = id;
+                return Ok("towerForm", s.Player["towerForm"]);
+            });
+            On("backend.towerHandler.towerLevelUp", (s, q) =>
+            {
+                JsonArray souls = q["souls"] as JsonArray ?? new JsonArray();
+                foreach (JsonNode so in souls)
+                {
+                    JsonObject c = Card(s, so["card_index"]);
+                    if (c == null)
+                    {
+                        return Err(3603);
+                    }
+                    if (I(c["soul_num"]) < I(so["number"]))
+                    {
+                        return Err(3602);
+                    }
+                }
+                if (!Pay(s, "gold", I(st.Data["prices"]["towerGold"])))
+                {
+                    return Err(NO_GOLD);
+                }
+                foreach (JsonNode so in souls)
+                {
+                    JsonObject c = Card(s, so["card_index"]);
+                    Add(c, "soul_num", -I(so["number"]));
+                    PushCard(s, c);
+                }
+                Add(s.Player["towerForm"].AsObject(), "formula", 1);
+                PushMeta(s);
+                return Ok("towerForm", s.Player["towerForm"]);
+            });
+        }
+
+        // ---- backend.orderHandler: no charge is ever paid ----
+
+        void Orders()
+        {
+            On("backend.orderHandler.applyNewOrderForSelf", (s, q) =>
+            {
+                string id = "ORDER-" + S(X(s)["player_id"]) + "-" + NextId(s);
+                A(X(s), "orders").Add(new JsonObject { ["orderID"] = id, ["shopID"] = S(q["shopID"]), ["amount"] = I(q["amount"]), ["paid"] = false });
+                return Ok("orderID", id);
+            });
+            On("backend.orderHandler.iosCharge", (s, q) => Err(2201));
+            On("backend.orderHandler.twQueryOrder", (s, q) => Err(2201));
+        }
+    }
+}
