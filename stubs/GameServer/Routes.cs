@@ -1927,6 +1927,10 @@ namespace GameServer
             On("backend.gloryHandler.gainBoxReward", (s, q) =>
             {
                 JsonObject g = glory(s);
+                if (I(q["gloryStageID"]) != I(g["curStage"]))
+                {
+                    return Err(7164);
+                }
                 Give(s, I(st.Data["prices"]["boxRewardId"]), I(st.Data["prices"]["boxRewardNum"]));
                 Add(g, "curStage", 1);
                 return Ok("rewardItems", new JsonArray(new JsonObject { ["id"] = I(st.Data["prices"]["boxRewardId"]), ["num"] = I(st.Data["prices"]["boxRewardNum"]) }), "newStageID", I(g["curStage"]));
@@ -1934,6 +1938,10 @@ namespace GameServer
             On("backend.gloryHandler.gainSupply", (s, q) =>
             {
                 JsonObject g = glory(s);
+                if (I(q["gloryStageID"]) != I(g["curStage"]))
+                {
+                    return Err(7164);
+                }
                 Add(g, "curStage", 1);
                 return Ok("rate", 10, "type", Math.Max(1, I(q["index"]) + 1), "newStageID", I(g["curStage"]));
             });

@@ -87,6 +87,7 @@ namespace GameServer
             p["meta"]["player_name"] = name;
             p["x"]["player_id"] = acc.userid;
             p["arenaInfo"]["player_id"] = acc.userid;
+            p["sign"]["month"] = DateTime.Now.Month;
             return p;
         }
 
