@@ -1,0 +1,243 @@
+// The start of the game, headless: it does the engine's part and no more. It makes the data folders under a
+// root folder and installs the shipped data there, loads the first scene (the Boot component, whose mainGo is
+// the "Main" prefab with the Main component), and runs the player loop at the frame rate the game sets. Typed
+// commands on standard input drive it:
+//   run N                  runs N frames (at Application.targetFrameRate, in real time)
+//   click <path>           a touch on the object at that path, as NGUI's UICamera delivers it
+//   event <id> [frame|path] [msg]
+//                          a button's GUIFrameEventID (name or number), sent by a BtnMonoHandler on a button
+//                          of the frame's root (default: the top active frame) or of the object at the path,
+//                          as the button of a prefab that is not shipped would
+//   screen                 the active frames, their labels' texts and their sprites' names
+//   quit                   ends (as does the end of input, or the game calling Application.Quit)
+// Usage: Player [root folder, default ./run] [--live]  (--live: frames run on their own; commands go between them)
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Welvavex.Base.Db;
+using Welvavex.Base.UI;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        bool live = Array.IndexOf(args, "--live") >= 0;
+        string root = "run";
+        foreach (string a in args)
+            if (!a.StartsWith("--")) root = a;
+        Install(Path.GetFullPath(root));
+        LoadFirstScene();
+
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        Thread reader = new Thread(() =>
+        {
+            string l;
+            while ((l = Console.ReadLine()) != null) lines.Add(l);
+            lines.CompleteAdding();
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        Stopwatch clock = Stopwatch.StartNew();
+        double due = 0;
+        while (!EngineHost.QuitRequested)
+        {
+            string line;
+            if (live)
+            {
+                if (!lines.TryTake(out line))
+                {
+                    if (lines.IsCompleted) break;
+                    Frame(clock, ref due);
+                    continue;
+                }
+            }
+            else if (!lines.TryTake(out line, Timeout.Infinite)) break;
+            if (!Command(line.Trim(), clock, ref due)) break;
+        }
+        // Closing the player: the game gets OnApplicationQuit at the end of one last frame.
+        if (!EngineHost.QuitRequested)
+        {
+            Application.Quit();
+            EngineHost.Step();
+        }
+        Console.Out.Flush();
+        Environment.Exit(0);
+        return 0;
+    }
+
+    /// <summary>The data folders under root (Application's persistent, streaming and data paths), the streaming
+    /// assets from the shipped files, the Lua folder, and the static database where DataBaseMgr opens it.</summary>
+    static void Install(string root)
+    {
+        EngineHost.SetDataRoot(root);
+        string shipped = Path.Combine(AppContext.BaseDirectory, "data");
+        CopyTree(Path.Combine(shipped, "streamingAssets"), Application.streamingAssetsPath);
+        Directory.CreateDirectory(Path.Combine(Application.streamingAssetsPath, "LuaRoot"));
+        Directory.CreateDirectory(Application.persistentDataPath);
+
+        // DataBaseMgr opens static_client.bytes under IResFact's kResPath_DataProj, which ResImpl.GetResPath
+        // makes dataPath/LocalRes on a desktop player. It also holds the player's dynamic tables, so it is
+        // built only when it is missing or older than the shipped SQL.
+        string dbDir = Application.dataPath + "/LocalRes";
+        Directory.CreateDirectory(dbDir);
+        string db = dbDir + "/static_client.bytes";
+        string sql = StaticDbBuilder.ShippedSqlPath();
+        if (!File.Exists(db) || File.GetLastWriteTimeUtc(db) < File.GetLastWriteTimeUtc(sql))
+            StaticDbBuilder.Build(sql, db);
+        Console.WriteLine("data root: " + root);
+    }
+
+    static void CopyTree(string from, string to)
+    {
+        if (!Directory.Exists(from)) return;
+        foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string dest = Path.Combine(to, Path.GetRelativePath(from, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(dest));
+            File.Copy(f, dest, true);
+        }
+    }
+
+    /// <summary>The first scene: a "Boot" object whose Boot component has mainGo = the "Main" prefab (art that is
+    /// not shipped, so a blank asset) carrying the Main component. Boot loads the level "Boot" (not shipped: it
+    /// loads empty) and instantiates Main after asking for it, so Main lives on into it.</summary>
+    static void LoadFirstScene()
+    {
+        EngineHost.RegisterScene("Start", () =>
+        {
+            GameObject mainGo = (GameObject)Resources.Load("Main", typeof(GameObject));
+            mainGo.AddComponent<global::Main>();
+            new GameObject("Boot").AddComponent<Boot>().mainGo = mainGo;
+        });
+        EngineHost.LoadScene("Start");
+    }
+
+    /// <summary>One frame, at its time: frame i starts i frame-times after the first.</summary>
+    static void Frame(Stopwatch clock, ref double due)
+    {
+        double wait = due - clock.Elapsed.TotalSeconds;
+        if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
+        else if (wait < -1) due = clock.Elapsed.TotalSeconds;
+        due += EngineHost.FrameTime;
+        EngineHost.Step();
+    }
+
+    static bool Command(string line, Stopwatch clock, ref double due)
+    {
+        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0 || w[0].StartsWith("#")) return true;
+        try
+        {
+            switch (w[0])
+            {
+                case "run":
+                    int n = w.Length > 1 ? int.Parse(w[1]) : 1;
+                    due = Math.Max(due, clock.Elapsed.TotalSeconds);
+                    for (int i = 0; i < n && !EngineHost.QuitRequested; i++) Frame(clock, ref due);
+                    break;
+                case "click":
+                    GameObject go = FindActive(line.Substring(line.IndexOf(' ') + 1).Trim());
+                    Console.WriteLine(go != null && EngineHost.Click(go) ? "clicked " + EngineHost.PathOf(go) : "no active object: " + line);
+                    break;
+                case "event":
+                    SendEvent(w);
+                    break;
+                case "screen":
+                    PrintScreen();
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Console.WriteLine("commands: run N | click <path> | event <GUIFrameEventID> [frame|path] [msg] | screen | quit");
+                    break;
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("error: " + e);
+        }
+        return true;
+    }
+
+    /// <summary>An active object by its path from the root ("Root/Child"), or by the end of its path.</summary>
+    static GameObject FindActive(string path)
+    {
+        List<GameObject> all = EngineHost.ActiveObjects();
+        GameObject found = all.Find(g => EngineHost.PathOf(g) == path);
+        return found ?? all.Find(g => EngineHost.PathOf(g).EndsWith("/" + path));
+    }
+
+    /// <summary>What a button's BtnMonoHandler does on a click: the button (a new child of the frame's root or of
+    /// the object at the path) carries a BtnMonoHandler with the event id and message, and is touched as
+    /// UICamera touches it, so GUIEventMgr.funcs[id] gets the button, its obj and the message.</summary>
+    static void SendEvent(string[] w)
+    {
+        GUIFrameEventID id;
+        if (w.Length < 2 || !Enum.TryParse(w[1], out id))
+        {
+            Console.WriteLine("unknown GUIFrameEventID: " + (w.Length > 1 ? w[1] : ""));
+            return;
+        }
+        GameObject parent = null;
+        GUIFrameID frameId;
+        if (w.Length > 2 && Enum.TryParse(w[2], out frameId))
+        {
+            GUIFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)frameId);
+            parent = frame != null ? frame.GetRoot() : null;
+        }
+        else if (w.Length > 2)
+        {
+            parent = FindActive(w[2]);
+        }
+        else
+        {
+            List<int> active = ActiveFrames();
+            if (active.Count > 0) parent = GUIFrameMgrFactory.GetInstance().GetFrame(active[active.Count - 1]).GetRoot();
+        }
+        if (w.Length > 2 && parent == null)
+        {
+            Console.WriteLine("no such frame or object: " + w[2]);
+            return;
+        }
+        GameObject btn = new GameObject(id.ToString());
+        if (parent != null) btn.transform.parent = parent.transform;
+        BtnMonoHandler handler = btn.AddComponent<BtnMonoHandler>();
+        handler.eventID = id;
+        if (w.Length > 3) handler.EventMsg = string.Join(" ", w, 3, w.Length - 3);
+        EngineHost.Click(btn);
+        UnityEngine.Object.Destroy(btn);
+        Console.WriteLine("sent " + id + " (" + (int)id + ") from " + EngineHost.PathOf(btn));
+    }
+
+    /// <summary>GUIFrameMgr's active list, bottom first.</summary>
+    static List<int> ActiveFrames()
+    {
+        GUIFrameMgr mgr = GUIFrameMgrFactory.GetInstance();
+        FieldInfo f = mgr.GetType().GetField("activeList", BindingFlags.Instance | BindingFlags.NonPublic);
+        return new List<int>((IEnumerable<int>)f.GetValue(mgr));
+    }
+
+    static void PrintScreen()
+    {
+        Console.WriteLine("level: " + Application.loadedLevelName);
+        foreach (int id in ActiveFrames())
+        {
+            GUIFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(id);
+            GameObject root = frame != null ? frame.GetRoot() : null;
+            string name = Enum.IsDefined(typeof(GUIFrameID), id) ? ((GUIFrameID)id).ToString() : id.ToString();
+            Console.WriteLine("frame " + id + " " + name + (root != null ? " (" + EngineHost.PathOf(root) + ")" : ""));
+            if (root == null) continue;
+            foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
+                Console.WriteLine("  label  " + EngineHost.PathOf(label.gameObject) + " = \"" + label.text + "\"");
+            foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>())
+                Console.WriteLine("  sprite " + EngineHost.PathOf(sprite.gameObject) + " = " + sprite.spriteName);
+        }
+        Console.WriteLine("end of screen");
+    }
+}
