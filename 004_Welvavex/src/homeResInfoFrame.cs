@@ -40,7 +40,7 @@ public class homeResInfoFrame:GUIFrameDefaultImpl
         // The event value must be a boxed EStageOutputType or int; type is set before ForwardFrame
         // so OnActive sees it.
         type = (EStageOutputType)(int)eb.eventValue;
-        GUIFrameMgrFactory.GetInstance().ForwardFrame(Welvavex.Logic.UI.GUILayerEnum.FRAME_ID_OUTPUTPANEL);
+        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ehomeResInfoFrame);
     }
 
     

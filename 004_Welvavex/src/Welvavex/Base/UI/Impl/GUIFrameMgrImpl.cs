@@ -939,7 +939,7 @@ namespace Welvavex.Base.UI.Impl
         /// </summary>
         public void ManageTeachingSkillHand(string target)
         {
-            StageBattleFrame tempGuiFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GFrameDef.EGFDef_StageBattleFrame) as StageBattleFrame;
+            StageBattleFrame tempGuiFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageBattleFrame) as StageBattleFrame;
             GameObject handTemp = tempGuiFrame.GetBtnGameObject(target);
             Transform parentT = handTemp.transform;
             // Only one guide effect exists; the old one is destroyed before the new one is made.
@@ -973,7 +973,7 @@ namespace Welvavex.Base.UI.Impl
         /// </summary>
         public void OpenBattleMask(string target)
         {
-            StageBattleFrame tempGuiFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GFrameDef.EGFDef_StageBattleFrame) as StageBattleFrame;
+            StageBattleFrame tempGuiFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageBattleFrame) as StageBattleFrame;
             GameObject maskBtn = tempGuiFrame.GetBtnGameObject(target);
             if (null != maskBtn)
             {

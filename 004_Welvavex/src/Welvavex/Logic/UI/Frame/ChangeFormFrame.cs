@@ -214,19 +214,19 @@ namespace Welvavex.Logic.UI.Frame
             // empty, and that empty path is then used as the cache key.
             string cardPrefabPath = string.Empty;
             Int32 grade = rd.cardListData.quality;
-            if (grade == (int)EQUALITY_ID.WHITE)
+            if (grade == (int)Role.CoDef.EQuality.eWhite)
             {
                 cardPrefabPath = prefab_WhiteCardPath;
             }
-            else if (grade == (int)EQUALITY_ID.GREEN)
+            else if (grade == (int)Role.CoDef.EQuality.eGreen)
             {
                 cardPrefabPath = prefab_GreenCardPath;
             }
-            else if (grade == (int)EQUALITY_ID.BLUE)
+            else if (grade == (int)Role.CoDef.EQuality.eBlue)
             {
                 cardPrefabPath = prefab_BlueCardPath;
             }
-            else if (grade == (int)EQUALITY_ID.PURPLE)
+            else if (grade == (int)Role.CoDef.EQuality.ePurple)
             {
                 cardPrefabPath = prefab_PupleCardPath;
             }

@@ -69,7 +69,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnTimeUp()
         {
-            GUIFrameMgrFactory.GetInstance().Deactive( (int)EGUIFrame.eFrame_CloudEffect , true );
+            GUIFrameMgrFactory.GetInstance().Deactive( (int)GUIFrameID.eCloudEffectFrame , true );
         }
     }
 }

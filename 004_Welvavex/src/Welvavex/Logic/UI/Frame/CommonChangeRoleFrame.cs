@@ -366,8 +366,8 @@ namespace Welvavex.Logic.UI.Frame
                 tmp.Add(++index, item.Value);
             }
             UtilForFrame.AddCards(tmp);
-            this.texasPoker = Formula_cs.CalculateShowHand(tmp, null);
-            int showHand = Formula_cs.CalculateShowHand(this.texasPoker);
+            this.texasPoker = Formula.CalculateShowHand(tmp, null);
+            int showHand = Formula.CalculateShowHand(this.texasPoker);
             return showHand;
         }
 
@@ -383,7 +383,7 @@ namespace Welvavex.Logic.UI.Frame
                 tmp.Add(++index, item.Value);
             }
             UtilForFrame.AddCards(tmp);
-            EShowHand txID = Formula_cs.CalculateShowHand(tmp, null);
+            EShowHand txID = Formula.CalculateShowHand(tmp, null);
             return txID;
         }
 

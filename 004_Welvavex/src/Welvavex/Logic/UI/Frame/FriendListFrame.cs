@@ -360,19 +360,19 @@ namespace Welvavex.Logic.UI.Frame {
                 //头像
                 int quality = pf.quality;
                 string quality_name = string.Empty;
-                if (quality == (Int32)EQUALITY_ID.WHITE)
+                if (quality == (Int32)Role.CoDef.EQuality.eWhite)
                 {
                     quality_name = "card_white_s";
                 }
-                else if (quality == (Int32)EQUALITY_ID.GREEN)
+                else if (quality == (Int32)Role.CoDef.EQuality.eGreen)
                 {
                     quality_name = "card_green_s";
                 }
-                else if (quality == (Int32)EQUALITY_ID.BLUE)
+                else if (quality == (Int32)Role.CoDef.EQuality.eBlue)
                 {
                     quality_name = "card_blue_s";
                 }
-                else if (quality == (Int32)EQUALITY_ID.PURPLE)
+                else if (quality == (Int32)Role.CoDef.EQuality.ePurple)
                 {
                     quality_name = "card_purple_s";
                 }

@@ -701,10 +701,10 @@ namespace Welvavex.Logic.UI.Frame
 
             // The hero's line is played, then the detail popup opens modally in display mode.
             EffectPlayCenter.GetInstance().PlayAudio(selectCardRoleData.roleHeroInfo.line_rush);
-            NoviceTeachingCardFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.EFRAME_NOVICE_CARD) as NoviceTeachingCardFrame;
+            NoviceTeachingCardFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eNoviceTeachingCard) as NoviceTeachingCardFrame;
             frame.rd = selectCardRoleData;
             frame.is_show_mode = true;
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.EFRAME_NOVICE_CARD, true);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eNoviceTeachingCard, true);
         }
 
 

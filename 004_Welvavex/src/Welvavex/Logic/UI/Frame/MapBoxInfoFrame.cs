@@ -97,7 +97,7 @@ namespace Welvavex.Logic.UI.Frame
 
                             ForwardGetGiftFrame();
                             
-                            SelectMapFrame smFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eSelectmapFrame) as SelectMapFrame;
+                            SelectMapFrame smFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame) as SelectMapFrame;
                             // Assumes the select-map frame exists; if GetFrame returns another
                             // type or null this throws.
                             smFrame.UpdateMapBoxState();

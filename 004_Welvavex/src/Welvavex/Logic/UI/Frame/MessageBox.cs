@@ -14,7 +14,7 @@ namespace Welvavex.Logic.UI.Frame
 			{
 			    case EMsgBoxType.eOkBtn:
 
-                    msgBoxID = (int)EFrameID.ECommonMsgBox;
+                    msgBoxID = (int)GUIFrameID.eMessageBoxFrame;
 
                     MessageBoxFrame frame = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(msgBoxID) as MessageBoxFrame;
 
@@ -36,7 +36,7 @@ namespace Welvavex.Logic.UI.Frame
 
                 case EMsgBoxType.eOkAndCancelBtn:
 
-                    msgBoxID = (int)EFrameID.EDetermineFrame;
+                    msgBoxID = (int)GUIFrameID.eDetermineFrame;
 
                     DetermineFrame determineFrame = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(msgBoxID) as DetermineFrame;
 
@@ -57,7 +57,7 @@ namespace Welvavex.Logic.UI.Frame
                 case EMsgBoxType.eTips:
 
                     // Screen tips take no callbacks; okCb and noCb are ignored for this type.
-                    msgBoxID = (int)EFrameID.EScreenTips;
+                    msgBoxID = (int)GUIFrameID.eScreenTipsFrame;
 
                     ScreenTipsFrame tipsFrame = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(msgBoxID) as ScreenTipsFrame;
 
@@ -86,7 +86,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 case EMsgBoxType.eOkBtn:
 
-                    msgBoxID = (int)EFrameID.ECommonMsgBox;
+                    msgBoxID = (int)GUIFrameID.eMessageBoxFrame;
 
                     MessageBoxFrame frame = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(msgBoxID) as MessageBoxFrame;
 
@@ -118,7 +118,7 @@ namespace Welvavex.Logic.UI.Frame
 
             int msgBoxID = 0;
 
-            msgBoxID = (int)EFrameID.EDetermineFrame;
+            msgBoxID = (int)GUIFrameID.eDetermineFrame;
 
             DetermineFrame determineFrame = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(msgBoxID) as DetermineFrame;
 

@@ -223,7 +223,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public void OnClickEmptyBtn(int btnId)
         {
-            RoleListForBattle roleForm = (RoleListForBattle)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameID.eForwardRoleListFrame_1);
+            RoleListForBattle roleForm = (RoleListForBattle)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRoleListForBattle);
             roleForm.ClearSelected();
 
             roleForm.GetID = RoleListFrame.EFrameState.eRoleBattle;
@@ -298,7 +298,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
             }
             Logger.LogMsg("Frame SelectedLength:" + roleForm.selected.Count);
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameID.eForwardRoleListFrame_1, mCloseCurFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRoleListForBattle, mCloseCurFrame);
         }
 
         /// <summary>

@@ -162,8 +162,8 @@ namespace Welvavex.Logic.UI.Frame
 
         private void On2Home(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrameID.eNewFuctionUnlockFrame, true);
-            SelectMapFrame mapFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameID.eMapSelectionFrame) as SelectMapFrame;
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eNewFeatureUnlockFrame, true);
+            SelectMapFrame mapFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame) as SelectMapFrame;
             mapFrame.ResetMapUI();
             StageHome.GetInstance().ShowMap2Home();
             return;
@@ -190,7 +190,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrameID.eNewFuctionUnlockFrame, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eNewFeatureUnlockFrame, true);
                 Logic.Util.Event_CloseNewFeatureUI tempEvent = new Logic.Util.Event_CloseNewFeatureUI();
                 Welvavex.Base.Event.IEventFactory.GetInstance().SendEvent(tempEvent);
             }

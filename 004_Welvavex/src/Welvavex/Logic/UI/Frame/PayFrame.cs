@@ -159,14 +159,14 @@ namespace Welvavex.Logic.UI.Frame
                 title.text = MLangMgr.Inst().GetText(privilege_id);
                 btn_name.text = MLangMgr.Inst().GetText(pay_id);
                 ShowHidenShopList(false);
-                GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.eVip);//Active vip frame
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eVip);//Active vip frame
             }
             else
             {
                 title.text = MLangMgr.Inst().GetText(pay_id);
                 btn_name.text = MLangMgr.Inst().GetText(privilege_id);
                 ShowHidenShopList(true);
-                GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.eVip, true);//deactive vip frame
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eVip, true);//deactive vip frame
             }
         }
         private void ShowHidenShopList(bool show)
@@ -187,8 +187,8 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         private void OnClosePayFrame(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.eVip,true);
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.ePay,true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eVip,true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePay,true);
             if(scroll != null)
             {
                 GameObject.Destroy(scroll);
@@ -223,13 +223,13 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void ClickOK()
         {
-            GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.ePay);
-            PayFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.ePay) as PayFrame;
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePay);
+            PayFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePay) as PayFrame;
             UILabel title = frame.GetRoot().transform.Find("title").gameObject.GetComponent<UILabel>();
             UILabel btn_name = frame.GetRoot().transform.Find("Btn_one/btn_vip").gameObject.GetComponent<UILabel>();
             title.text = MLangMgr.Inst().GetText(privilege_id);
             btn_name.text = MLangMgr.Inst().GetText(pay_id);
-            GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.eVip);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eVip);
             if(frame.scroll != null)
             {
                 frame.scroll.SetActive(false);

@@ -150,13 +150,13 @@ namespace Welvavex.Logic.UI.Frame
         }
         void OnGM(UnityEngine.GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eGM, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGM, true);
         }
 
         //点击兑换礼物
         void OnExchangeGift(UnityEngine.GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eExchangeGift, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eExchangeGift, true);
 
         }
 

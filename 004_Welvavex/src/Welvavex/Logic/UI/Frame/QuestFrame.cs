@@ -323,26 +323,26 @@ namespace Welvavex.Logic.UI.Frame
             int num = Formula_cs.MissionHowManyGifts(_data);
             if (num == 1)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.ePopUpGetOneGiftFrame, true);
-                GetOneGiftFrame ogf = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.ePopUpGetOneGiftFrame) as GetOneGiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpGetOneGiftFrame, true);
+                GetOneGiftFrame ogf = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpGetOneGiftFrame) as GetOneGiftFrame;
                 ogf.MakeGift(_data);
             }
             else if(num == 2)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.ePopUpGetTwoGiftFrame, true);
-                GetTwoGiftFrame tgf = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.ePopUpGetTwoGiftFrame) as GetTwoGiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpGetTwoGiftFrame, true);
+                GetTwoGiftFrame tgf = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpGetTwoGiftFrame) as GetTwoGiftFrame;
                 tgf.MakeGift(_data);
             }
             else if(num == 3)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.ePopUpGetThreeGiftFrame, true);
-                GetThreeGiftFrame tgf = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.ePopUpGetThreeGiftFrame) as GetThreeGiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpGetThreeGiftFrame, true);
+                GetThreeGiftFrame tgf = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpGetThreeGiftFrame) as GetThreeGiftFrame;
                 tgf.MakeGift(_data);
             }
             else if(num == 4)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.ePopUpGetFourGiftFrame, true);
-                GetFourGiftFrame fgf = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.ePopUpGetFourGiftFrame) as GetFourGiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpGetFourGiftFrame, true);
+                GetFourGiftFrame fgf = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpGetFourGiftFrame) as GetFourGiftFrame;
                 fgf.MakeGift(_data);
             }
         }

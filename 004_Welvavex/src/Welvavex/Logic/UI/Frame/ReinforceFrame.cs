@@ -321,7 +321,7 @@ namespace Welvavex.Logic.UI.Frame
                 BattleData.GetInstance().SetStageInfo(tempStageType, tempStageData);
 
                 // Closes the formation frame before the restart.
-                GUIFrameMgrFactory.GetInstance().DestroyFrame( (int)EFrameID.eFormation);
+                GUIFrameMgrFactory.GetInstance().DestroyFrame( (int)GUIFrameID.eFormationFrame);
                 StageBattleFactory.GetCurStageBattle().Start(null);
             }
             else

@@ -281,7 +281,7 @@ namespace Welvavex.Logic.UI.Frame
                 // The stored formula value is cast straight to the pattern enum, and its message
                 // id is looked up for the pattern text.
                 EShowHand shape = (EShowHand)LocalUserData.GetInstance().towerForm.towerform.formula;
-                int iPatternsMsgId = Formula_cs.CalculateShowHand(shape);
+                int iPatternsMsgId = Formula.CalculateShowHand(shape);
                 string patterns = MLangMgr.Inst().GetText(iPatternsMsgId);
                 label_patterns.text = patterns;
 

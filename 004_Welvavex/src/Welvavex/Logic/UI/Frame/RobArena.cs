@@ -262,7 +262,7 @@ namespace Welvavex.Logic.UI.Frame
         public void CloseRankFrame(GameObject btnGo, UnityEngine.Object obj, string command)
         {
             GUIFrameMgrFactory.GetInstance().BackFrame();
-            GUIFrameMgrFactory.GetInstance().Deactive(FrameName.ROB_FRAG_INFO, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eRobFragInfo, true);
         }
         //请求更换对手
         public void ReArenaList(GameObject btnGo, UnityEngine.Object obj, string command)

@@ -60,7 +60,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public void BackFrame(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(FrameName.ROB_FRAG_INFO, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eRobFragInfo, true);
         }
 
         public override void OnLoadAsset()
@@ -118,11 +118,11 @@ namespace Welvavex.Logic.UI.Frame
                     if (rec.code == ErrorCode.OK)
                     {
                         LocalUserData.GetInstance().RefRobArenaList(rec.Targets,rec.SuccessChance);
-                        var rank = GUIFrameMgrFactory.GetInstance().GetFrame(FrameName.ROB_ARENA) as RobArena;
+                        var rank = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRobArenaFrame) as RobArena;
                         // The raid screen is given the fragment row before it is forwarded, since
                         // its OnActive needs it.
                         rank.DataInfo = Base.Db.equipment_info.GetDataById(treaData.id);
-                        GUIFrameMgrFactory.GetInstance().ForwardFrame(FrameName.ROB_ARENA, true);
+                        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRobArenaFrame, true);
                     }
                     else
                     {

@@ -549,7 +549,7 @@ namespace Welvavex.Logic.UI.Frame
             // there is no icon to show.
             if (null != lst && lst.Count > 0 && !lst[0].pic.Equals("NULL"))
             {
-                GameObject tempBoss = AddNewFeature2Island(resPath + FLAG_UNLOCK_FEATURE, posDict[pos_id], flagChildPoint, (int)EInitWhere.eInMap);
+                GameObject tempBoss = AddNewFeature2Island(resPath + FLAG_UNLOCK_FEATURE, posDict[pos_id], flagChildPoint, (int)NewFeatureUnlockFrame.EInWhere.eInMap);
                 ((tempBoss.transform.Find("GameObject"))).gameObject.SetActiveRecursively(false);
                 ((tempBoss.transform.Find("root/icon"))).gameObject.GetComponent<UISprite>().spriteName = lst[0].pic;
                 (tempBoss.gameObject.GetComponent<NewFeatureMono>()).feature_name = MLangMgr.Inst().GetText(lst[0].msg_levelup);
@@ -573,12 +573,12 @@ namespace Welvavex.Logic.UI.Frame
 
             if (data.stageListData != null)
             {
-                PveStageInfoFrame frame = ((PveStageInfoFrame)(GUIFrameMgrFactory.GetInstance().GetFrame((short)GFrameId.ePveStageInfoFrame)));
+                PveStageInfoFrame frame = ((PveStageInfoFrame)(GUIFrameMgrFactory.GetInstance().GetFrame((short)GUIFrameID.ePveStageInfoFrame)));
 
                 // The frame receives the player's stage record fetched by stage id, not the list
                 // entry attached to the flag.
                 frame.stageListData = LocalUserData.GetInstance().GetPveStageDataById(data.stageListData.stageInfoData.id);
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((short)GFrameId.ePveStageInfoFrame, true);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((short)GUIFrameID.ePveStageInfoFrame, true);
             }
             else
             {

@@ -184,11 +184,11 @@ namespace Welvavex.Logic.UI.Frame
 			}
 			else
 			{
-				PvpStageInfoFrame frame = (GUIFrameMgrFactory.GetInstance().GetFrame(GUILayerEnum.FRAME_ID_PVPSTAGEINFO) as PvpStageInfoFrame);
+				PvpStageInfoFrame frame = (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePvpStageInfoFrame) as PvpStageInfoFrame);
 				// stageListData must be set before ForwardFrame so the info frame shows this
 				// island when it becomes active.
 				frame.stageListData = dataForLevel.stageListData;
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(GUILayerEnum.FRAME_ID_PVPSTAGEINFO);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePvpStageInfoFrame);
 			}
 		}
 

@@ -302,7 +302,7 @@ namespace Welvavex.Logic.UI.Frame
 			label_skill_result4.text = "+ " + mgDef.ToString() + "%";
 
 			//计算牌型
-			int showHandId = Formula_cs.CalculateShowHand((EShowHand)passiveSkill.formula);
+			int showHandId = Formula.CalculateShowHand((EShowHand)passiveSkill.formula);
 			string showHand = MLangMgr.Inst().GetText(showHandId);
 
 			cards_name.enabled = true;

@@ -506,7 +506,7 @@ namespace Welvavex.Logic.UI.Frame
             int skill_id = 0;
 
             //Calculate which dish is it.
-            EShowHand eShowHand = Formula_cs.CalculateShowHand(cardDatasDic, null);
+            EShowHand eShowHand = Formula.CalculateShowHand(cardDatasDic, null);
             // Each hand maps to one id from 10201 to 10219, in rising strength; flushes, straight
             // flushes and royal flushes are split by suit. A hand that matches no branch leaves
             // skill_id at 0, which InitSkillProperty still tries to look up.

@@ -233,7 +233,7 @@ namespace Welvavex.Logic.UI.Frame
             curTime = second;
             // The timer widget is part of the combat-info frame, not this frame's root. This line
             // needs that frame to have a root and to contain a battleTime child.
-            GameObject go = GUIFrameMgrFactory.GetInstance().GetFrame(EGUIFrameID.STAGE_BATTLE_COMBATINFO).GetRoot().transform.Find(battleTime).gameObject;
+            GameObject go = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUISubFrameID.eStageBattleCombatInfo).GetRoot().transform.Find(battleTime).gameObject;
             // An inactive widget is left untouched, so a time update that arrives after it has
             // been hidden is ignored.
             if (null != go && (go.active) )
@@ -372,7 +372,7 @@ namespace Welvavex.Logic.UI.Frame
                 AudioMgr.GetInstance().Source.volume = 0.2f;
                 UtilForFrame.DeactiveCountDownFrame();
                 
-                GUIFrameMgrFactory.GetInstance().Deactive(Welvavex.Base.UI.EGUIFrameID.STAGE_BATTLE_COMBATINFO, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)Welvavex.Base.UI.GUISubFrameID.eStageBattleCombatInfo, true);
                 
                 StageBattleFactory.GetCurStageBattle().PreparePlay();
                 SaveForm();

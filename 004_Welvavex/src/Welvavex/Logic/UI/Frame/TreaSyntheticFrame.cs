@@ -449,7 +449,7 @@ namespace Welvavex.Logic.UI.Frame {
 		}
 		public void GetTargetInof(GameObject go, UnityEngine.Object obj, string command)
 		{
-			RobFragInfo frame = (RobFragInfo)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameDefine.Names.RobFragInfo);
+			RobFragInfo frame = (RobFragInfo)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRobFragInfo);
 			frame.treaName = GetTreaInfo()[index].name;
 			// command is the fragment id set on the slot button in GetShowFrag. When no robNet
 			// entry matches, TreaData keeps its previous value.
@@ -460,7 +460,7 @@ namespace Welvavex.Logic.UI.Frame {
 					frame.TreaData = LocalUserData.GetInstance().GameActInstance.robNet[GetTreaInfo()[index].id][i];
 				}
 			}		
-			GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameDefine.Names.RobFragInfo);			
+			GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eRobFragInfo);			
 		}
 		//合成奇物
 		public void CombineTrea(GameObject go, UnityEngine.Object obj, string command)

@@ -62,7 +62,7 @@ namespace Welvavex.Logic.UI.Frame
 			if (eb.eventValue != null) {
 				selectPlayer = (playerFriend)eb.eventValue;
 			}
-            GUIFrameMgrFactory.GetInstance().ShowModal(Welvavex.Logic.UI.GUILayerEnum.FRAME_ID_FRIENDINFO);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.efriendInfoFrame);
 		}
 
 		private void OnShow() {
