@@ -7,6 +7,16 @@ namespace Welvavex.Base.Res
 		/// </summary>
 		eOrig,
 		eLocal,
+
+		/// <summary>
+		/// Other names the callers use for the two roots: the packed original resources and the
+		/// local (persistent) copy that updates are written to.
+		/// </summary>
+		kResPath_Origin = eOrig,
+		ePackData = eOrig,
+		kResPath_DataProj = eLocal,
+		ePersData = eLocal,
+		eResPushPath = eLocal,
 	}
 	
 	public interface IRes

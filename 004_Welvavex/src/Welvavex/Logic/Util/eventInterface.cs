@@ -138,6 +138,23 @@ namespace Welvavex.Logic.Util
         /// eMax is one past the last ID. A new ID has to go below it, or eMax has to move up.
         /// </summary>
         eMax = 600,
+
+        /// <summary>
+        /// Bounds of the id range, both outside it: a valid id is above eBegin and below eEnd.
+        /// </summary>
+        eBegin = 499,
+        eEnd = eMax,
+
+        /// <summary>
+        /// Other names the senders and listeners use for the ids above.
+        /// </summary>
+        Net_Connected = eSocketConnected,
+        eLegionBeHit = eTeamBeHit,
+        eBuildingDown = eBuildinDown,
+        eChangeMarquee = eShowMarquee,
+        MarqueeMessage = eShowMarquee,
+        eFightEnd = eCardFightEnd,
+        eOnGroupCanSelected = eCanSelectedLegion,
     }
 
 
