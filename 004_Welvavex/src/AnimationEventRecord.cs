@@ -5,6 +5,7 @@ public enum EAnimNameType
 {
     eLeft = 0,
     eRight,
+    none = 2,
 }
 
 // 动作名字对应播放事件

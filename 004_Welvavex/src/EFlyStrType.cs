@@ -6,6 +6,8 @@ public enum EFlyStrType
 {
     eUp = 0,    
     eDown = 1, 
+    eAppend = eUp,
+    eReduce = eDown,
 }
 
 /// <summary> 飘字类型 </summary>

@@ -15,7 +15,13 @@ public enum EPanOutType
     eDown = 0x08,
 
     eForward = 0x10,
-    eBackward = 0x20
+    eBackward = 0x20,
+    eMostLeft = eLeft,
+    eMostRight = eRight,
+    eMostRMost = eBackward,
+    eMostLRMost = eForward,
+    EPanOutType_LeftX = eLeft,
+    EPanOutType_RightX = eRight,
 }
 
 public enum ECameraMoveState

@@ -4,6 +4,7 @@ public enum EShowNumType
 {
     eCommon = 0,
     eSkill,
+    eLegion = 2,
 }
 
 public enum ECalculateType

@@ -8,7 +8,8 @@ public enum EBuffParentType
     /// </summary>
     eWorld = 0,
     eRootEffect, //  SceneEffectRecord.cs - eSceneEffectType - _recRootEffectGo
-    eFromCode
+    eFromCode,
+    eNull = eWorld,
 }
 
 /* 

@@ -1,7 +1,9 @@
 public enum EBtnPosType
 {
     eOdd = 0,
-    eEven
+    eEven,
+    oddType = eOdd,
+    evenType = eEven,
 }
 
 public enum EOtherGoType

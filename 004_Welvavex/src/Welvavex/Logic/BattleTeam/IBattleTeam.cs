@@ -23,7 +23,8 @@ namespace Welvavex.Logic.BattleTeam
         eRaid,      //!< eGrouping        抢夺
         eGoHome,    //!< eBattleTeamState 准备进入布阵界面
         eDead,      //!< eBattleTeamState 脱离角斗场
-        eMax
+        eMax,
+        eNoFight = eNone,
     }
 
     //! 军队的状态

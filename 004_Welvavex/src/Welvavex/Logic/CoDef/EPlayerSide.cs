@@ -11,5 +11,6 @@ namespace Welvavex.Logic.CoDef
         /// Equals 2 and can size an array indexed by side. It must stay last.
         /// </summary>
         ePlayerCount,   // 玩家个数
+        PlayerA = ePlayerA,
     }
 }

@@ -53,6 +53,9 @@ namespace Welvavex.Logic.NewbieGuide
         eAllCloseButSpec = 0,
         eAllOpen,
         eAllClose,
+        specVisible = eAllCloseButSpec,
+        defaultVisible = eAllOpen,
+        closeVisible = eAllClose,
     }
     public enum ENewbieColliderID
     {
@@ -499,6 +502,7 @@ namespace Welvavex.Logic.Role.Anim
         eBeHit,
         eOnlyIdle,
         eNone,
+        eAttack = eStartAttack,
     }
     public enum EPlayMode
     {
@@ -590,6 +594,8 @@ namespace Welvavex.Logic.Role.CoDef
         ePhy = 1,
         eMag = 2,
         eTower = 3,
+        ePh_Atk = ePhy,
+        eMg_Atk = eMag,
     }
     public enum EAttackType
     {
@@ -598,6 +604,7 @@ namespace Welvavex.Logic.Role.CoDef
         eExplosive = 2,
         eUserSkill = 3,
         eSurpriseAttack = 4,
+        NORMAL = eNormal,
     }
     public enum EAttrProType
     {
@@ -653,6 +660,7 @@ namespace Welvavex.Logic.Role.CoDef
         eFine = 0,
         eDance,
         eDead,
+        eLive = eFine,
     }
     /// <summary>
     /// Quality starts at 1. A default zero value is not a valid quality, and eMax = 6 is an
@@ -728,6 +736,7 @@ namespace Welvavex.Logic.Role.CoDef
         eBowAndArrow = 2,
         eSwordAndShield = 1,
         eNone = 0,
+        eCareer_None = eNone,
     }
     /// <summary>
     /// The suit order here is diamond, club, heart, spade, which is the same order as the Card suit
@@ -756,6 +765,9 @@ namespace Welvavex.Logic.Role.CoDef
         eHero,
         eBuilding,
         eMax,
+        eLegionTeam = eSoldier,
+        eKing = eHero,
+        eFort = eBuilding,
     }
     
     public static class RoleCommonDef
@@ -879,7 +891,8 @@ namespace Welvavex.Logic.Skill
     {
         eCloseShot = 1,
         eNoCloseShot = 2,
-        eSimpleMove = 3
+        eSimpleMove = 3,
+        NormalAttack = 0,
     }
     public enum ESkillState
     {
@@ -887,6 +900,9 @@ namespace Welvavex.Logic.Skill
         eRunning = 1,
         eNoSkillTarget = 2,
         eOverHeating = 3,
+        eIdle = eNone,
+        eFinished = 4,
+        eEffectOver = 5,
     }
 
     public interface ISkillMgr

@@ -819,6 +819,7 @@ namespace Welvavex.Logic.Stage
         {
             eColor,
             eBlack,
+            eGray = eBlack,
         }
 
         public void ChangeBuildingColor( GameObject buildGo, EBuildColor color )

@@ -44,6 +44,9 @@ namespace Welvavex.Logic.UData
         eRole = 11,//角色（主角，建筑等）
         eBuild = 12,//建筑
         eResource = 13,//资源
+        None = eNone,
+        Invalid = eNone,
+        item = eProp,
     };
 
 
@@ -65,6 +68,7 @@ namespace Welvavex.Logic.UData
         /// eMax is one past eRob (9), not a level type of its own.
         /// </summary>
         eMax = 10,
+        ePveRandom = 4,
     };
 
 
@@ -93,6 +97,7 @@ namespace Welvavex.Logic.UData
         eManual = 1, //手动
         eAuto1 = 2,  //半自动
         eMix = 3,    //混合
+        eAuto2x = 4,
     };
 
 
@@ -269,6 +274,8 @@ namespace Welvavex.Logic.UData
         /// </summary>
         eStateError_RequireLogin = 70187,              //身份验证失效，请重新登录游戏
         eAddStar_SolNumNotEnough = 70225,       //碎片数量不足，无法升星
+        eOK = eSucceed,
+        eFriendAlreadyApplied = eAlreadyApplied,
     }
 
 
@@ -500,6 +507,7 @@ namespace Welvavex.Logic.UData
         /// </summary>
         eMax =66,
 
+        ENone = eNone,
     }
 }
 
@@ -529,6 +537,8 @@ namespace Welvavex.Logic.UData
         eNormal = 1,
         eHard = 2,
         eMax = 3,
+        Elite = eHard,
+        eSum = eMax,
     };
 
 

@@ -36,5 +36,6 @@ namespace Welvavex.Logic.BattleTeam.Imple
         eOffense,
         eDefense,
         eRaid,
+        stand = eNone,
     }
 }

@@ -10,7 +10,8 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             eLabel,
             eBackward,
-            eForward
+            eForward,
+            eNone = 3,
         }
         public EType jumpType = EType.eLabel;
     }
