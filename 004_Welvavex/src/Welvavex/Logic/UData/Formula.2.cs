@@ -683,7 +683,7 @@ namespace Welvavex.Logic.UData
                 int suit = kvp.Value.cardInfoData.suits;
                 int num = kvp.Value.cardInfoData.number;
                 // An unknown suit or number maps to Card.eNone and is still added to the hand.
-                Welvavex.Logic.Card card = SuitNNum(suit, num);
+                Welvavex.Logic.UData.Card card = SuitNNum(suit, num);
                 cards.Add((int)card);
             }
             // The hand is ranked from the sorted codes, so the order SortCards gives must match
@@ -704,7 +704,7 @@ namespace Welvavex.Logic.UData
             return 0;
         }
 
-        public static Welvavex.Logic.Card SuitNNum(int suit, int num)
+        public static Welvavex.Logic.UData.Card SuitNNum(int suit, int num)
         {
             if (suit == 4)
             {

@@ -9,6 +9,9 @@ using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 using Welvavex.Base.Util;
 using Welvavex.Base.MLan;
+using static Welvavex.Base.Db.card_list;
+using static Welvavex.Base.Db.role_info;
+using static Welvavex.Base.Db.role_level_info;
 
 namespace Welvavex.Logic.UI.Frame
 {

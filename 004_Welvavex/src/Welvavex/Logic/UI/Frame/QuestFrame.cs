@@ -8,6 +8,7 @@ using Welvavex.Base.Event;
 using Welvavex.Base.NetWork;
 using System;
 using SimpleJson;
+using static Welvavex.Base.Db.quest_info;
 
 
 

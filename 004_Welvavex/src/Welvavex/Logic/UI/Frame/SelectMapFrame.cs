@@ -14,6 +14,9 @@ using Welvavex.Logic.Stage;
 using Welvavex.Base.Event;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Time;
+using static Welvavex.Base.Db.map_info;
+using static Welvavex.Base.Db.stage_info;
+using static Welvavex.Base.Db.feature_unlock_info;
 
 namespace Welvavex.Logic.UI.Frame
 {
