@@ -16,10 +16,12 @@ public enum EPanOutType
 
     eForward = 0x10,
     eBackward = 0x20,
+
+    // Names the pan clamps report the sides with.
     eMostLeft = eLeft,
     eMostRight = eRight,
-    eMostRMost = eBackward,
     eMostLRMost = eForward,
+    eMostRMost = eBackward,
     EPanOutType_LeftX = eLeft,
     EPanOutType_RightX = eRight,
 }

@@ -522,7 +522,7 @@ namespace Welvavex.Logic.Role.Anim
         /// <summary>
         /// clipFps of 0 keeps the clip's own frame rate.
         /// </summary>
-        void Play(String animName ,float clipStartTime, EPlayMode mode, float clipFps = 0);
+        void Play(String animName ,float clipStartTime = 0, EPlayMode mode = EPlayMode.eOnce, float clipFps = 0);
         bool IsPlay(String animName);
         void AddAnimEventCB(AnimEventCB cb);
         void RemoveAnimEventCB(AnimEventCB cb);
@@ -736,6 +736,7 @@ namespace Welvavex.Logic.Role.CoDef
         eBowAndArrow = 2,
         eSwordAndShield = 1,
         eNone = 0,
+        Normal = eNone,
         eCareer_None = eNone,
     }
     /// <summary>
@@ -765,8 +766,8 @@ namespace Welvavex.Logic.Role.CoDef
         eHero,
         eBuilding,
         eMax,
-        eLegionTeam = eSoldier,
         eKing = eHero,
+        eLegionTeam = eSoldier,
         eFort = eBuilding,
     }
     
@@ -891,8 +892,7 @@ namespace Welvavex.Logic.Skill
     {
         eCloseShot = 1,
         eNoCloseShot = 2,
-        eSimpleMove = 3,
-        NormalAttack = 0,
+        eSimpleMove = 3
     }
     public enum ESkillState
     {
@@ -900,9 +900,9 @@ namespace Welvavex.Logic.Skill
         eRunning = 1,
         eNoSkillTarget = 2,
         eOverHeating = 3,
-        eIdle = eNone,
         eFinished = 4,
         eEffectOver = 5,
+        eIdle = eNone,
     }
 
     public interface ISkillMgr

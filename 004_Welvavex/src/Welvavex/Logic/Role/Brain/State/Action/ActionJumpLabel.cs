@@ -11,7 +11,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             eLabel,
             eBackward,
             eForward,
-            eNone = 3,
+            eNone = eLabel,
         }
         public EType jumpType = EType.eLabel;
     }
