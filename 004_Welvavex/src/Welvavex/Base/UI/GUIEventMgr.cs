@@ -5,7 +5,7 @@ namespace Welvavex.Base.UI
     /// <summary>
     /// Global UI callback hooks that any code can set or clear.
     /// </summary>
-    public class GUIEventMgr
+    public partial class GUIEventMgr
     {
         public delegate void EventRefreshUI();
         public static EventRefreshUI EventRefreshUICB;
