@@ -6,8 +6,8 @@ public enum EFlyStrType
 {
     eUp = 0,    
     eDown = 1, 
-    eAppend = eUp,      // a value that goes up, shown with "+"
-    eReduce = eDown,    // a value that goes down, shown with "-"
+    eAppend = eUp,
+    eReduce = eDown,
 }
 
 /// <summary> 飘字类型 </summary>
