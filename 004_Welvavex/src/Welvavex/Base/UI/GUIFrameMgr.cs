@@ -8,7 +8,7 @@ namespace Welvavex.Base.UI
     /// Frames are addressed by int ids. A GUIFrameID value needs an explicit (int) cast to be
     /// passed.
     /// </summary>
-    public interface GUIFrameMgr
+    public partial interface GUIFrameMgr
     {
         void Start();
         void Shutdown();
