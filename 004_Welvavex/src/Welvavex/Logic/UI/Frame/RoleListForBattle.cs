@@ -20,6 +20,7 @@ namespace Welvavex.Logic.UI.Frame
         public RoleListFrameFreshListener freshListener;
 
         private string noneCardPrefabPath = "UI/Prefab/Icon/TakeOffCard.prefab";
+        public const int FrameID = (int)GUIFrameID.eRoleListForBattle;
         public RoleListForBattle(int id)
             : base(id)
         {
