@@ -14,6 +14,9 @@ using Welvavex.Logic.Stage;
 using Welvavex.Base.Event;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Time;
+using static Welvavex.Base.Db.map_info;
+using static Welvavex.Base.Db.stage_info;
+using static Welvavex.Base.Db.feature_unlock_info;
 
 namespace Welvavex.Logic.UI.Frame
 {
@@ -549,7 +552,7 @@ namespace Welvavex.Logic.UI.Frame
             // there is no icon to show.
             if (null != lst && lst.Count > 0 && !lst[0].pic.Equals("NULL"))
             {
-                GameObject tempBoss = AddNewFeature2Island(resPath + FLAG_UNLOCK_FEATURE, posDict[pos_id], flagChildPoint, (int)EInitWhere.eInMap);
+                GameObject tempBoss = AddNewFeature2Island(resPath + FLAG_UNLOCK_FEATURE, posDict[pos_id], flagChildPoint, (int)NewFeatureUnlockFrame.EInWhere.eInMap);
                 ((tempBoss.transform.Find("GameObject"))).gameObject.SetActiveRecursively(false);
                 ((tempBoss.transform.Find("root/icon"))).gameObject.GetComponent<UISprite>().spriteName = lst[0].pic;
                 (tempBoss.gameObject.GetComponent<NewFeatureMono>()).feature_name = MLangMgr.Inst().GetText(lst[0].msg_levelup);
@@ -573,12 +576,12 @@ namespace Welvavex.Logic.UI.Frame
 
             if (data.stageListData != null)
             {
-                PveStageInfoFrame frame = ((PveStageInfoFrame)(GUIFrameMgrFactory.GetInstance().GetFrame((short)GFrameId.ePveStageInfoFrame)));
+                PveStageInfoFrame frame = ((PveStageInfoFrame)(GUIFrameMgrFactory.GetInstance().GetFrame((short)GUIFrameID.ePveStageInfoFrame)));
 
                 // The frame receives the player's stage record fetched by stage id, not the list
                 // entry attached to the flag.
                 frame.stageListData = LocalUserData.GetInstance().GetPveStageDataById(data.stageListData.stageInfoData.id);
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((short)GFrameId.ePveStageInfoFrame, true);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((short)GUIFrameID.ePveStageInfoFrame, true);
             }
             else
             {
