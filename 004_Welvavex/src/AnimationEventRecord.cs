@@ -9,6 +9,7 @@ public enum EAnimNameType
 }
 
 // 动作名字对应播放事件
+#if EXTRA_COPY // the build keeps the copy in AnimEventMgr.cs, beside AnimEventItem that uses it
 public enum EAnimEventID
 {
     /// <summary>
@@ -19,3 +20,4 @@ public enum EAnimEventID
     eDestroyRole,
     eLoadPrefab,
 }
+#endif

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Welvavex.Logic.Role;
-using UnityEngine.Internal;
 
 /// <summary>
 /// Chooses a sprite by matching a key built from level, star, quality, grade and sol count against

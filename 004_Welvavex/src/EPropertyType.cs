@@ -37,9 +37,11 @@ public enum EEffectEventID
     eMax
 }
 
+#if EXTRA_COPY // the build keeps the copy in ChangePropertyMono.cs, whose eRoleData the callers use
 public enum EPropertyType
 {
     eCard = 0,
     eEquip,
     eManual,    
 }
+#endif
