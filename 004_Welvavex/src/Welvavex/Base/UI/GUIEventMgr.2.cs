@@ -23,4 +23,29 @@ namespace Welvavex.Base.UI
             TabSelected = GUIFrameEventID.eCommonTabSelected,
         }
     }
+
+    /// <summary>
+    /// The hook slots; the frames index them by the number or by the GUIFrameEventID itself.
+    /// </summary>
+    public class EventFuncTable
+    {
+        private GUIEventMgr.EventFunction[] slots;
+
+        public EventFuncTable(int size)
+        {
+            slots = new GUIEventMgr.EventFunction[size];
+        }
+
+        public GUIEventMgr.EventFunction this[int id]
+        {
+            get { return slots[id]; }
+            set { slots[id] = value; }
+        }
+
+        public GUIEventMgr.EventFunction this[GUIFrameEventID id]
+        {
+            get { return slots[(int)id]; }
+            set { slots[(int)id] = value; }
+        }
+    }
 }

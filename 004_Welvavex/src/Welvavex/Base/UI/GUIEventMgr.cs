@@ -18,6 +18,6 @@ namespace Welvavex.Base.UI
         /// Hooks are looked up by index. Slots 30 and 31 fire when a frame is activated and
         /// deactivated; empty slots are skipped.
         /// </summary>
-        public static EventFunction[] funcs = new EventFunction[840]; 
+        public static EventFuncTable funcs = new EventFuncTable(840); 
     }
 }
