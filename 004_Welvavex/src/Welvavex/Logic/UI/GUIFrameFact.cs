@@ -571,6 +571,9 @@ namespace Welvavex.Logic.UI
             // account, server list and create-player frames are built here but stay behind it
             // until something else brings them forward.
             GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameDefine.EFrameID.EF_LOADING_BOOT_FRAME);
+            // The stage's Lua frames, ids 210-219 as LuaMain.lua registers them; the first one opens.
+            GUIFrameMgrFactory.GetInstance().BuildLuaFrame(ELuaFrameType.eLuaStageLogin);
+            GUIFrameMgrFactory.GetInstance().Active((int)ELuaFrameType.eLuaStageLogin * 10);
 
         }
         /// <summary>
@@ -585,6 +588,7 @@ namespace Welvavex.Logic.UI
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameDefine.EFrameID.EF_SERVERLIST_FRAME);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameDefine.EFrameID.EF_CREATE_PLAYER_FRAME);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameDefine.EFrameID.EF_LOADING_BOOT_FRAME);
+            GUIFrameMgrFactory.GetInstance().DestroyLuaFrame(ELuaFrameType.eLuaStageLogin);
             //置顶栈底部帧
             GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(true);
         }

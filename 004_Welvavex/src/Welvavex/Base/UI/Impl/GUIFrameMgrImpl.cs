@@ -95,6 +95,7 @@ namespace Welvavex.Base.UI.Impl
             // InitUI returns early if the roots already exist, so repeated Start calls do not
             // build a second UIRoot.
             InitUI();
+            initUILua();
         }
 
         /// <summary>
