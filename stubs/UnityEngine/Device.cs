@@ -153,6 +153,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text, GUIStyle style) { return false; }
         public static string TextField(Rect position, string text) { return text; }
         public static string TextField(Rect position, string text, GUIStyle style) { return text; }
+        public static string TextField(Rect position, string text, int maxLength) { return text; }
         public static void Box(Rect position, string text) { }
         public static void DrawTexture(Rect position, Texture image) { }
     }

@@ -106,14 +106,22 @@ namespace UnityEngine
             Collider col = go.GetComponent<Collider>();
             if (col != null && !col.enabled) return false;
             if (ClickStarting != null) ClickStarting(go);
-            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            try
+            {
+                go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            }
+            finally
+            {
+                if (ClickEnded != null) ClickEnded(go);
+            }
             return true;
         }
 
         /// <summary>Lets the UI library note the object being clicked (NGUI's UICamera.current and friends).</summary>
         public static event Action<GameObject> ClickStarting;
+        public static event Action<GameObject> ClickEnded;
 
         /// <summary>The active objects of the loaded scenes, parents before children.</summary>
         public static List<GameObject> ActiveObjects()
@@ -627,7 +635,12 @@ namespace UnityEngine
                     StopCoroutines(mb, null, null);
                     CancelInvoke(mb, null);
                 }
-                if (c.gameObject != null) c.gameObject.components.Remove(c);
+                if (c.gameObject != null)
+                {
+                    c.gameObject.components.Remove(c);
+                    if (c.gameObject.removedTypes == null) c.gameObject.removedTypes = new List<Type>();
+                    c.gameObject.removedTypes.Add(c.GetType());
+                }
                 c.destroyed = true;
                 return;
             }

@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool inScene;
         internal bool placeholder;
         internal bool dontDestroyOnLoad;
+        internal List<Type> removedTypes;
         Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
@@ -109,9 +110,11 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>On a placeholder, the component asked for is made, unless one of its kind was destroyed there before.</summary>
         Component Lenient(Type type)
         {
             if (!IsLenient || !EngineHost.CanCreate(type)) return null;
+            if (removedTypes != null && removedTypes.Exists(t => type.IsAssignableFrom(t))) return null;
             return AddComponent(type);
         }
 

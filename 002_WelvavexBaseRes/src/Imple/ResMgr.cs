@@ -158,10 +158,10 @@ namespace Welvavex.Base.Res.Imple
 		/// </summary>
 		public void GC()
 		{
-            Logger.LogWarning("ResMgr.GC  StartTiem: " + Time.realtimeSinceStartup);
+            Logger.LogWarning("ResMgr.GC  StartTiem: " + UnityEngine.Time.realtimeSinceStartup);
             Resources.UnloadUnusedAssets();
             System.GC.Collect();
-            Logger.LogWarning("ResMgr.GC  EndTiem: " + Time.realtimeSinceStartup);
+            Logger.LogWarning("ResMgr.GC  EndTiem: " + UnityEngine.Time.realtimeSinceStartup);
 		}
 
 		public void OnLevelLoaded()
@@ -488,7 +488,7 @@ namespace Welvavex.Base.Res.Imple
 		private void GC_Res()
 		{
 			// deltaTime is in seconds, so it is scaled to milliseconds to match GC_RES_TIMER.
-			gc_timer += (long)(Time.deltaTime * 1000);
+			gc_timer += (long)(UnityEngine.Time.deltaTime * 1000);
 			
 			if (gc_timer > ResDefine.GetInstance().GC_RES_TIMER)
 			{
