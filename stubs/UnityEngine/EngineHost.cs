@@ -265,33 +265,30 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>GameObject.Find: an active object by name or path. A path through a placeholder is made when it is
+        /// not there, and so is an object of a placeholder scene (a scene not shipped) that has none of its name.</summary>
         internal static GameObject FindObject(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            string path = name.TrimStart('/');
-            string[] parts = path.Split(new char[] { '/' }, 2);
-            foreach (GameObject go in SceneObjects())
+            bool rootOnly = name.StartsWith("/");
+            string[] parts = name.TrimStart('/').Split(new char[] { '/' }, 2);
+            List<GameObject> all = SceneObjects();
+            foreach (GameObject go in all)
             {
-                if (go.name != parts[0]) continue;
-                if (name.StartsWith("/") && go.transform.parent != null) continue;
-                if (parts.Length == 1)
-                {
-                    if (go.activeInHierarchy) return go;
-                    continue;
-                }
-                if (go.placeholder) continue;
-                Transform t = StrictFind(go.transform, parts[1]);
+                if (go.name != parts[0] || (rootOnly && go.transform.parent != null)) continue;
+                Transform t = parts.Length == 1 ? go.transform : StrictFind(go.transform, parts[1]);
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
-            if (!placeholderScene) return null;
-            GameObject root = null;
-            foreach (GameObject go in SceneObjects())
-                if (go.transform.parent == null && go.name == parts[0]) { root = go; break; }
-            if (root == null)
-            {
-                root = new GameObject(parts[0]);
-                root.placeholder = true;
-            }
+            if (parts.Length > 1)
+                foreach (GameObject go in all)
+                {
+                    if (go.name != parts[0] || !go.activeInHierarchy || (rootOnly && go.transform.parent != null)) continue;
+                    Transform found = go.transform.Find(parts[1]);
+                    if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
+                }
+            if (!placeholderScene || all.Exists(go => go.name == parts[0])) return null;
+            GameObject root = new GameObject(parts[0]);
+            root.placeholder = true;
             return parts.Length == 1 ? root : root.transform.Find(parts[1]).gameObject;
         }
 

@@ -54,16 +54,9 @@ namespace UnityEngine
         /// <summary>In the scene and active: its behaviours get their messages.</summary>
         internal bool IsLive { get { return inScene && !destroyed && activeInHierarchy; } }
 
-        /// <summary>A placeholder, or made under one: lookups that miss make what was asked.</summary>
-        internal bool IsLenient
-        {
-            get
-            {
-                for (Transform t = m_Transform; t != null; t = t.parent)
-                    if (t.gameObject.placeholder) return true;
-                return false;
-            }
-        }
+        /// <summary>A placeholder (a blank object for art that is not shipped, or a part made on one): lookups
+        /// that miss make what was asked. Objects the code makes itself are strict.</summary>
+        internal bool IsLenient { get { return placeholder; } }
 
         public void SetActive(bool value)
         {

@@ -165,7 +165,7 @@ namespace UnityEngine
                     if (!c.destroyed && c.gameObject.name == part) { next = c; break; }
                 if (next == null)
                 {
-                    if (!gameObject.IsLenient) return null;
+                    if (!t.gameObject.IsLenient) return null;
                     next = EngineHost.NewChild(t, part);
                 }
                 t = next;
