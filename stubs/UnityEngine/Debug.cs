@@ -16,6 +16,7 @@ namespace UnityEngine
         public static void LogError(object message) { Write(message, LogType.Error); }
         public static void LogError(object message, Object context) { Write(message, LogType.Error); }
         public static void LogException(Exception e) { Write(e, LogType.Exception); }
+        public static void LogException(Exception e, Object context) { Write(e, LogType.Exception); }
 
         static void Write(object message, LogType type)
         {

@@ -44,6 +44,7 @@ namespace UnityEngine
             public string name;
             public bool additive;
             public AsyncOperation op;
+            public List<GameObject> doomed;
         }
 
         // ---- the host's side ----
@@ -66,7 +67,7 @@ namespace UnityEngine
         }
 
         /// <summary>Loads a scene now (a scene never registered loads empty, as a placeholder scene).</summary>
-        public static void LoadScene(string name) { LoadSceneNow(name, false); }
+        public static void LoadScene(string name) { LoadSceneNow(name, false, null); }
 
         /// <summary>The frame time the game asks for with Application.targetFrameRate (30 fps when unset).</summary>
         public static float FrameTime { get { return Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 30f; } }
@@ -813,10 +814,15 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>A level load done at the end of the frame. It unloads the objects there when it was asked for,
+        /// so an object made later in the same frame lives on into the new level, as in the engine.</summary>
         internal static AsyncOperation QueueLoad(string name, bool additive)
         {
             AsyncOperation op = new AsyncOperation();
-            if (name != null) pendingLoads.Add(new PendingLoad { name = name, additive = additive, op = op });
+            if (name == null) return op;
+            PendingLoad load = new PendingLoad { name = name, additive = additive, op = op };
+            if (!additive) load.doomed = SceneObjects().FindAll(go => go.transform.parent == null);
+            pendingLoads.Add(load);
             return op;
         }
 
@@ -832,20 +838,20 @@ namespace UnityEngine
                     continue;
                 }
                 pendingLoads.Remove(load);
-                LoadSceneNow(load.name, load.additive);
+                LoadSceneNow(load.name, load.additive, load.doomed);
                 load.op.m_Progress = 1f;
                 load.op.m_IsDone = true;
             }
         }
 
-        static void LoadSceneNow(string name, bool additive)
+        static void LoadSceneNow(string name, bool additive, List<GameObject> doomed)
         {
             Action build;
             bool known = scenes.TryGetValue(name, out build);
             if (!additive)
             {
-                foreach (GameObject go in SceneObjects())
-                    if (go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
+                foreach (GameObject go in doomed ?? SceneObjects())
+                    if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
                 loadedLevelName = name;
                 loadedLevel = Math.Max(0, sceneOrder.IndexOf(name));
                 placeholderScene = !known;
