@@ -44,6 +44,7 @@ namespace UnityEngine
             public string name;
             public bool additive;
             public AsyncOperation op;
+            public List<GameObject> doomed;
         }
 
         // ---- the host's side ----
@@ -66,7 +67,7 @@ namespace UnityEngine
         }
 
         /// <summary>Loads a scene now (a scene never registered loads empty, as a placeholder scene).</summary>
-        public static void LoadScene(string name) { LoadSceneNow(name, false); }
+        public static void LoadScene(string name) { LoadSceneNow(name, false, null); }
 
         /// <summary>The frame time the game asks for with Application.targetFrameRate (30 fps when unset).</summary>
         public static float FrameTime { get { return Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 30f; } }
@@ -106,14 +107,22 @@ namespace UnityEngine
             Collider col = go.GetComponent<Collider>();
             if (col != null && !col.enabled) return false;
             if (ClickStarting != null) ClickStarting(go);
-            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            try
+            {
+                go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            }
+            finally
+            {
+                if (ClickEnded != null) ClickEnded(go);
+            }
             return true;
         }
 
         /// <summary>Lets the UI library note the object being clicked (NGUI's UICamera.current and friends).</summary>
         public static event Action<GameObject> ClickStarting;
+        public static event Action<GameObject> ClickEnded;
 
         /// <summary>The active objects of the loaded scenes, parents before children.</summary>
         public static List<GameObject> ActiveObjects()
@@ -257,33 +266,30 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>GameObject.Find: an active object by name or path. A path through a placeholder is made when it is
+        /// not there, and so is an object of a placeholder scene (a scene not shipped) that has none of its name.</summary>
         internal static GameObject FindObject(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            string path = name.TrimStart('/');
-            string[] parts = path.Split(new char[] { '/' }, 2);
-            foreach (GameObject go in SceneObjects())
+            bool rootOnly = name.StartsWith("/");
+            string[] parts = name.TrimStart('/').Split(new char[] { '/' }, 2);
+            List<GameObject> all = SceneObjects();
+            foreach (GameObject go in all)
             {
-                if (go.name != parts[0]) continue;
-                if (name.StartsWith("/") && go.transform.parent != null) continue;
-                if (parts.Length == 1)
-                {
-                    if (go.activeInHierarchy) return go;
-                    continue;
-                }
-                if (go.placeholder) continue;
-                Transform t = StrictFind(go.transform, parts[1]);
+                if (go.name != parts[0] || (rootOnly && go.transform.parent != null)) continue;
+                Transform t = parts.Length == 1 ? go.transform : StrictFind(go.transform, parts[1]);
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
-            if (!placeholderScene) return null;
-            GameObject root = null;
-            foreach (GameObject go in SceneObjects())
-                if (go.transform.parent == null && go.name == parts[0]) { root = go; break; }
-            if (root == null)
-            {
-                root = new GameObject(parts[0]);
-                root.placeholder = true;
-            }
+            if (parts.Length > 1)
+                foreach (GameObject go in all)
+                {
+                    if (go.name != parts[0] || !go.activeInHierarchy || (rootOnly && go.transform.parent != null)) continue;
+                    Transform found = go.transform.Find(parts[1]);
+                    if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
+                }
+            if (!placeholderScene || all.Exists(go => go.name == parts[0])) return null;
+            GameObject root = new GameObject(parts[0]);
+            root.placeholder = true;
             return parts.Length == 1 ? root : root.transform.Find(parts[1]).gameObject;
         }
 
@@ -627,7 +633,12 @@ namespace UnityEngine
                     StopCoroutines(mb, null, null);
                     CancelInvoke(mb, null);
                 }
-                if (c.gameObject != null) c.gameObject.components.Remove(c);
+                if (c.gameObject != null)
+                {
+                    c.gameObject.components.Remove(c);
+                    if (c.gameObject.removedTypes == null) c.gameObject.removedTypes = new List<Type>();
+                    c.gameObject.removedTypes.Add(c.GetType());
+                }
                 c.destroyed = true;
                 return;
             }
@@ -803,10 +814,15 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>A level load done at the end of the frame. It unloads the objects there when it was asked for,
+        /// so an object made later in the same frame lives on into the new level, as in the engine.</summary>
         internal static AsyncOperation QueueLoad(string name, bool additive)
         {
             AsyncOperation op = new AsyncOperation();
-            if (name != null) pendingLoads.Add(new PendingLoad { name = name, additive = additive, op = op });
+            if (name == null) return op;
+            PendingLoad load = new PendingLoad { name = name, additive = additive, op = op };
+            if (!additive) load.doomed = SceneObjects().FindAll(go => go.transform.parent == null);
+            pendingLoads.Add(load);
             return op;
         }
 
@@ -822,20 +838,20 @@ namespace UnityEngine
                     continue;
                 }
                 pendingLoads.Remove(load);
-                LoadSceneNow(load.name, load.additive);
+                LoadSceneNow(load.name, load.additive, load.doomed);
                 load.op.m_Progress = 1f;
                 load.op.m_IsDone = true;
             }
         }
 
-        static void LoadSceneNow(string name, bool additive)
+        static void LoadSceneNow(string name, bool additive, List<GameObject> doomed)
         {
             Action build;
             bool known = scenes.TryGetValue(name, out build);
             if (!additive)
             {
-                foreach (GameObject go in SceneObjects())
-                    if (go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
+                foreach (GameObject go in doomed ?? SceneObjects())
+                    if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
                 loadedLevelName = name;
                 loadedLevel = Math.Max(0, sceneOrder.IndexOf(name));
                 placeholderScene = !known;

@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool inScene;
         internal bool placeholder;
         internal bool dontDestroyOnLoad;
+        internal List<Type> removedTypes;
         Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
@@ -53,16 +54,9 @@ namespace UnityEngine
         /// <summary>In the scene and active: its behaviours get their messages.</summary>
         internal bool IsLive { get { return inScene && !destroyed && activeInHierarchy; } }
 
-        /// <summary>A placeholder, or made under one: lookups that miss make what was asked.</summary>
-        internal bool IsLenient
-        {
-            get
-            {
-                for (Transform t = m_Transform; t != null; t = t.parent)
-                    if (t.gameObject.placeholder) return true;
-                return false;
-            }
-        }
+        /// <summary>A placeholder (a blank object for art that is not shipped, or a part made on one): lookups
+        /// that miss make what was asked. Objects the code makes itself are strict.</summary>
+        internal bool IsLenient { get { return placeholder; } }
 
         public void SetActive(bool value)
         {
@@ -109,9 +103,11 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>On a placeholder, the component asked for is made, unless one of its kind was destroyed there before.</summary>
         Component Lenient(Type type)
         {
             if (!IsLenient || !EngineHost.CanCreate(type)) return null;
+            if (removedTypes != null && removedTypes.Exists(t => type.IsAssignableFrom(t))) return null;
             return AddComponent(type);
         }
 
