@@ -72,12 +72,14 @@ static class Program
     }
 
     /// <summary>The data folders under root (Application's persistent, streaming and data paths), the streaming
-    /// assets from the shipped files, the Lua folder, and the static database where DataBaseMgr opens it.</summary>
+    /// assets from the shipped files, and the static database where DataBaseMgr opens it.</summary>
     static void Install(string root)
     {
         EngineHost.SetDataRoot(root);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "data");
-        CopyTree(Path.Combine(shipped, "streamingAssets"), Application.streamingAssetsPath);
+        // The build ships the streaming assets as the folders under data/ beside the program: res/ (002's
+        // resource index files and curSrcVersion) and LuaRoot/ (the Lua scripts).
+        foreach (string dir in Directory.GetDirectories(Path.Combine(AppContext.BaseDirectory, "data")))
+            CopyTree(dir, Path.Combine(Application.streamingAssetsPath, Path.GetFileName(dir)));
         Directory.CreateDirectory(Path.Combine(Application.streamingAssetsPath, "LuaRoot"));
         Directory.CreateDirectory(Application.persistentDataPath);
 
