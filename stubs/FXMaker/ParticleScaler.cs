@@ -1,5 +1,5 @@
 // Replacement for the ParticleScaler effect helper used with FXMaker effects, written from this game's calls
-// (is_alone is the game's own addition): a change of particleScale rescales the particle systems under the object.
+// (is_alone is the game's own addition): a change of particleScale rescales the effect's object. No particles are drawn.
 using UnityEngine;
 
 public class ParticleScaler : MonoBehaviour
@@ -11,22 +11,13 @@ public class ParticleScaler : MonoBehaviour
 
     float prevScale = 1f;
 
-    void Start() { prevScale = particleScale; }
-
     void Update() { UpdateNow(); }
 
-    /// <summary>Applies a changed particleScale now: sizes, speeds and (when asked) the object's scale follow it.</summary>
+    /// <summary>Applies a changed particleScale now.</summary>
     public void UpdateNow()
     {
         if (particleScale == prevScale || prevScale <= 0f) return;
-        float ratio = particleScale / prevScale;
-        foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>(true))
-        {
-            ps.startSize *= ratio;
-            ps.startSpeed *= ratio;
-            ps.gravityModifier *= ratio;
-        }
-        if (alsoScaleGameobject) transform.localScale *= ratio;
+        if (alsoScaleGameobject) transform.localScale *= particleScale / prevScale;
         prevScale = particleScale;
     }
 }

@@ -2,7 +2,6 @@
 // Rigidbody, ParticleSystem, LineRenderer, Animator, NavMeshAgent): they hold their values, with real
 // projection math for the camera, clips that run their time, and agents that walk straight to their
 // destination. Nothing here needs a device. Not the engine.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,38 +18,29 @@ namespace UnityEngine
         public float depth;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
         public float near { get { return nearClipPlane; } set { nearClipPlane = value; } }
-        public float far { get { return farClipPlane; } set { farClipPlane = value; } }
 
+        /// <summary>The enabled camera tagged "MainCamera". A scene starts with one: a placeholder scene (one not
+        /// shipped) gets it made when it is asked for.</summary>
         public static Camera main
         {
             get
             {
-                foreach (Camera c in allCameras)
+                List<Camera> cams = new List<Camera>();
+                foreach (Object o in FindObjectsOfType(typeof(Camera)))
+                    if (((Camera)o).enabled) cams.Add((Camera)o);
+                cams.Sort((a, b) => a.depth.CompareTo(b.depth));
+                foreach (Camera c in cams)
                     if (c.gameObject.tag == "MainCamera") return c;
-                return null;
+                if (!EngineHost.placeholderScene) return null;
+                GameObject go = new GameObject("Main Camera");
+                go.placeholder = true;
+                go.tag = "MainCamera";
+                return go.AddComponent<Camera>();
             }
         }
         public static Camera mainCamera { get { return main; } }
-        public static Camera current { get { return main; } }
-
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (Object o in FindObjectsOfType(typeof(Camera)))
-                {
-                    Camera c = (Camera)o;
-                    if (c.enabled) list.Add(c);
-                }
-                list.Sort((a, b) => a.depth.CompareTo(b.depth));
-                return list.ToArray();
-            }
-        }
 
         public Rect pixelRect
         {
@@ -108,14 +98,9 @@ namespace UnityEngine
             return new Ray(from, to - from);
         }
         public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
-
-        public void Render() { }
     }
 
     public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
     public sealed class AnimationClip : Object
     {
@@ -133,37 +118,29 @@ namespace UnityEngine
         public float time { get; set; }
         public float speed { get; set; } = 1f;
         public float weight { get; set; } = 1f;
-        public int layer { get; set; }
         public bool enabled { get { return playing; } set { playing = value; } }
         public WrapMode wrapMode { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         public float length { get { return clip != null ? clip.length : 0f; } }
         public float normalizedTime
         {
             get { return length > 0f ? time / length : 0f; }
             set { time = value * length; }
         }
-        public float normalizedSpeed
-        {
-            get { return length > 0f ? speed / length : 0f; }
-            set { speed = value * length; }
-        }
     }
 
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour
     {
         static readonly List<Animation> playing = new List<Animation>();
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip;
         public bool playAutomatically = true;
         public WrapMode wrapMode;
-        public bool animatePhysics;
 
         internal override void OnCloned()
         {
             Dictionary<string, AnimationState> copy = new Dictionary<string, AnimationState>();
             foreach (KeyValuePair<string, AnimationState> p in states)
-                copy[p.Key] = new AnimationState { clip = p.Value.clip, name = p.Key, speed = p.Value.speed, wrapMode = p.Value.wrapMode, layer = p.Value.layer };
+                copy[p.Key] = new AnimationState { clip = p.Value.clip, name = p.Key, speed = p.Value.speed, wrapMode = p.Value.wrapMode };
             states = copy;
         }
 
@@ -202,9 +179,8 @@ namespace UnityEngine
         }
 
         public bool Play() { return clip != null && Play(clip.name); }
-        public bool Play(PlayMode mode) { return Play(); }
-        public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-        public bool Play(string animation, PlayMode mode)
+        /// <summary>Plays the clip from its start, stopping the others.</summary>
+        public bool Play(string animation)
         {
             AnimationState s = State(animation, true);
             if (s == null)
@@ -213,16 +189,13 @@ namespace UnityEngine
                 return false;
             }
             foreach (AnimationState o in states.Values)
-                if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) o.playing = false;
+                if (o != s) o.playing = false;
             s.playing = true;
             s.time = 0f;
             if (!playing.Contains(this)) playing.Add(this);
             return true;
         }
 
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
         public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
         public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
         public void Blend(string animation, float targetWeight, float fadeLength)
@@ -233,11 +206,6 @@ namespace UnityEngine
             if (!s.playing) { s.playing = true; s.time = 0f; }
             if (!playing.Contains(this)) playing.Add(this);
         }
-        public AnimationState PlayQueued(string animation) { Play(animation); return State(animation, false); }
-        public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation); }
-        public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation); }
-
         public void Stop()
         {
             foreach (AnimationState s in states.Values) { s.playing = false; s.time = 0f; }
@@ -247,10 +215,6 @@ namespace UnityEngine
             AnimationState s = State(name, false);
             if (s != null) { s.playing = false; s.time = 0f; }
         }
-        public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0f; }
-        public void Rewind(string name) { AnimationState s = State(name, false); if (s != null) s.time = 0f; }
-        public void Sample() { }
-
         public AnimationClip GetClip(string name)
         {
             AnimationState s = State(name, false);
@@ -260,10 +224,6 @@ namespace UnityEngine
         {
             if (clip != null) AddState(clip, newName);
         }
-        public void RemoveClip(string clipName) { states.Remove(clipName); }
-        public int GetClipCount() { return states.Count; }
-
-        public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
 
         /// <summary>Runs the playing clips' time; a clip that is not looping stops at its end.</summary>
         internal static void TickAll(float dt)
@@ -293,25 +253,13 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
-        public bool applyRootMotion;
-
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public void Play(string stateName) { }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 
         public virtual bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
         {
@@ -357,48 +305,16 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        public float height = 2f;
-    }
-
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity;
-        public Vector3 angularVelocity;
-        public float mass = 1f;
-        public bool useGravity = true;
-        public bool isKinematic;
-        public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-    }
-
     public class Renderer : Component
     {
         public bool enabled = true;
-        public bool castShadows;
-        public bool receiveShadows;
-        public int sortingOrder;
-        public int lightmapIndex = -1;
         Material[] m_Materials = new Material[0];
-
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 
         public Material sharedMaterial
         {
             get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
             set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; }
         }
-        public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
 
         /// <summary>The renderer's own copy of its first material, made on first use as the engine does.</summary>
         public Material material
@@ -416,7 +332,6 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; }
         }
-        public Material[] materials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
 
         internal override void OnCloned() { m_Materials = (Material[])m_Materials.Clone(); }
     }
@@ -425,23 +340,13 @@ namespace UnityEngine
     {
     }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-    }
-
     public class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[0];
         public bool useWorldSpace = true;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-        public Color startColor = Color.white;
-        public Color endColor = Color.white;
 
         public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 
         internal override void OnCloned() { base.OnCloned(); positions = (Vector3[])positions.Clone(); }
     }
@@ -449,86 +354,24 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         public float length;
-        public int samples;
-        public int frequency = 44100;
-        public int channels = 2;
         public bool isReadyToPlay { get { return true; } }
     }
-
-    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
 
     public sealed class AudioSource : Behaviour
     {
         float playStart = -1f;
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
         public bool mute;
-        public bool playOnAwake = true;
-        public float minDistance = 1f;
-        public float maxDistance = 500f;
-        public AudioRolloffMode rolloffMode;
-        public bool ignoreListenerVolume;
 
         public bool isPlaying
         {
             get { return playStart >= 0f && (loop || clip == null || Time.time - playStart < clip.length); }
         }
-        public float time
-        {
-            get { return playStart >= 0f ? Time.time - playStart : 0f; }
-            set { playStart = Time.time - value; }
-        }
-
         public void Play() { playStart = Time.time; }
-        public void Play(ulong delay) { Play(); }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public void Stop() { playStart = -1f; }
-        public void Pause() { playStart = -1f; }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
-    }
-
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume = 1f;
-        public static bool pause;
-    }
-
-    public class ParticleSystem : Component
-    {
-        bool m_Playing;
-        public float startSize = 1f;
-        public float startSpeed = 5f;
-        public float startLifetime = 5f;
-        public float startRotation;
-        public Color startColor = Color.white;
-        public float emissionRate = 10f;
-        public float duration = 5f;
-        public float playbackSpeed = 1f;
-        public float gravityModifier;
-        public bool loop = true;
-        public bool playOnAwake = true;
-        public bool enableEmission = true;
-        public float time;
-
-        public bool isPlaying { get { return m_Playing; } }
-        public bool isStopped { get { return !m_Playing; } }
-        public bool isPaused { get { return false; } }
-        public int particleCount { get { return 0; } }
-
-        public void Play() { Play(true); }
-        public void Play(bool withChildren) { m_Playing = true; if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.m_Playing = true; }
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { m_Playing = false; if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.m_Playing = false; }
-        public void Pause() { m_Playing = false; }
-        public void Clear() { }
-        public void Clear(bool withChildren) { }
-        public void Simulate(float t) { time = t; }
-        public bool IsAlive() { return m_Playing; }
-        public bool IsAlive(bool withChildren) { return m_Playing; }
     }
 
     public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
@@ -542,27 +385,12 @@ namespace UnityEngine
         bool m_HasPath;
         bool m_Stopped;
         public float speed = 3.5f;
-        public float angularSpeed = 120f;
-        public float acceleration = 8f;
         public float stoppingDistance;
         public float radius = 0.5f;
-        public float height = 2f;
-        public float baseOffset;
-        public bool autoBraking = true;
-        public bool updatePosition = true;
-        public bool updateRotation = true;
-        public int avoidancePriority = 50;
         public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
-        public int walkableMask = -1;
-        public Vector3 velocity;
 
-        public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
-        public bool hasPath { get { return m_HasPath; } }
-        public bool pathPending { get { return false; } }
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
         public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
-        public Vector3 nextPosition { get { return transform.position; } set { transform.position = value; } }
-        public Vector3 steeringTarget { get { return m_Destination; } }
 
         public bool SetDestination(Vector3 target)
         {
@@ -572,44 +400,29 @@ namespace UnityEngine
             if (!moving.Contains(this)) moving.Add(this);
             return true;
         }
-        public void Stop() { m_Stopped = true; velocity = Vector3.zero; }
-        public void Stop(bool stopUpdates) { Stop(); }
+        public void Stop() { m_Stopped = true; }
         public void Resume() { m_Stopped = false; }
-        public void ResetPath() { m_HasPath = false; velocity = Vector3.zero; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; return true; }
-        public void Move(Vector3 offset) { transform.position += offset; }
+        public void ResetPath() { m_HasPath = false; }
 
         internal static void TickAll(float dt)
         {
             foreach (NavMeshAgent a in moving.ToArray())
             {
                 if (a.destroyed || !a.m_HasPath) { moving.Remove(a); continue; }
-                if (a.m_Stopped || !a.enabled || !a.gameObject.IsLive || !a.updatePosition) continue;
+                if (a.m_Stopped || !a.enabled || !a.gameObject.IsLive) continue;
                 Vector3 pos = a.transform.position;
                 Vector3 to = a.m_Destination - pos;
                 float dist = to.magnitude;
-                if (dist <= a.stoppingDistance || dist < 1E-04f)
-                {
-                    a.velocity = Vector3.zero;
-                    continue;
-                }
-                float step = Mathf.Min(a.speed * dt, dist - a.stoppingDistance);
+                if (dist <= a.stoppingDistance || dist < 1E-04f) continue;
                 Vector3 dir = to / dist;
-                a.velocity = dir * a.speed;
-                a.transform.position = pos + dir * step;
-                if (a.updateRotation && (dir.x != 0f || dir.z != 0f))
-                    a.transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0f, dir.z));
+                a.transform.position = pos + dir * Mathf.Min(a.speed * dt, dist - a.stoppingDistance);
+                if (dir.x != 0f || dir.z != 0f) a.transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0f, dir.z));
             }
         }
     }
 
     public static class Physics
     {
-        public const int kDefaultRaycastLayers = -5;
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, kDefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, kDefaultRaycastLayers); }
-
         /// <summary>The nearest enabled collider of an active object in the layer mask that the ray hits.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
@@ -628,9 +441,6 @@ namespace UnityEngine
             }
             return found;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit hit; return Raycast(new Ray(origin, direction), out hit, distance, kDefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast(new Ray(origin, direction), out hitInfo, distance, kDefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask); }
     }
 
     public struct LayerMask
@@ -651,11 +461,6 @@ namespace UnityEngine
             if (!extra.Contains(layerName)) extra.Add(layerName);
             int layer = 8 + extra.IndexOf(layerName);
             return layer < 32 ? layer : -1;
-        }
-        public static string LayerToName(int layer)
-        {
-            if (layer >= 0 && layer < names.Length) return names[layer];
-            return layer - 8 >= 0 && layer - 8 < extra.Count ? extra[layer - 8] : "";
         }
     }
 }

@@ -359,7 +359,7 @@ namespace UnityEngine
                 mb.enableSent = false;
                 Call(mb, "OnDisable");
             }
-            StopCoroutines(mb, null, null);
+            StopCoroutines(mb);
         }
 
         internal static void EnabledChanged(Behaviour b)
@@ -424,7 +424,7 @@ namespace UnityEngine
             if (m == null) return null;
             object r = Invoke(mb, m, null);
             IEnumerator routine = r as IEnumerator;
-            if (routine != null && name == "Start") StartCoroutine(mb, routine, name);
+            if (routine != null && name == "Start") StartCoroutine(mb, routine);
             return r;
         }
 
@@ -448,7 +448,7 @@ namespace UnityEngine
                 if (m == null) continue;
                 received = true;
                 IEnumerator routine = Invoke(mb, m, value) as IEnumerator;
-                if (routine != null) StartCoroutine(mb, routine, name);
+                if (routine != null) StartCoroutine(mb, routine);
             }
             return received;
         }
@@ -482,7 +482,7 @@ namespace UnityEngine
 
         // ---- coroutines and invokes ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null) return null;
             if (mb == null || !mb.gameObject.IsLive)
@@ -490,7 +490,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + (ReferenceEquals(mb, null) ? "" : mb.name) + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = mb, routine = routine, methodName = methodName };
+            Coroutine co = new Coroutine { owner = mb, routine = routine };
             coroutines.Add(co);
             Advance(co);
             return co;
@@ -519,7 +519,7 @@ namespace UnityEngine
             WaitForSeconds wfs = y as WaitForSeconds;
             if (wfs != null) co.waitUntil = Time.time + wfs.seconds;
             if (y is IEnumerator && !co.owner.destroyed && co.owner.gameObject.IsLive)
-                y = StartCoroutine(co.owner, (IEnumerator)y, null);
+                y = StartCoroutine(co.owner, (IEnumerator)y);
             co.waitFor = y;
         }
 
@@ -557,11 +557,10 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, string methodName, IEnumerator routine)
+        static void StopCoroutines(MonoBehaviour mb)
         {
             foreach (Coroutine co in coroutines)
-                if (co.owner == (object)mb && (methodName == null || co.methodName == methodName) && (routine == null || co.routine == routine))
-                    co.done = true;
+                if (co.owner == (object)mb) co.done = true;
         }
 
         internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate)
@@ -572,11 +571,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
             invokes.RemoveAll(e => e.owner == (object)mb && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Exists(e => e.owner == (object)mb && (method == null || e.method == method));
         }
 
         static void RunInvokes()
@@ -630,7 +624,7 @@ namespace UnityEngine
                 {
                     if (mb.enableSent && mb.gameObject.IsLive) { mb.enableSent = false; Call(mb, "OnDisable"); }
                     if (mb.awoken) Call(mb, "OnDestroy");
-                    StopCoroutines(mb, null, null);
+                    StopCoroutines(mb);
                     CancelInvoke(mb, null);
                 }
                 if (c.gameObject != null)
@@ -669,7 +663,7 @@ namespace UnityEngine
                     MonoBehaviour mb = c as MonoBehaviour;
                     if (mb != null)
                     {
-                        StopCoroutines(mb, null, null);
+                        StopCoroutines(mb);
                         CancelInvoke(mb, null);
                     }
                     c.destroyed = true;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
     public class Object
@@ -18,9 +16,6 @@ namespace UnityEngine
         string m_Name;
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() { return instanceId; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
@@ -44,14 +39,12 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original, null, null); }
 
         /// <summary>Destroys the object at the end of the frame (or after t seconds).</summary>
         public static void Destroy(Object obj) { EngineHost.ScheduleDestroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { EngineHost.ScheduleDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineHost.DestroyNow(obj); }
-        public static void DestroyObject(Object obj) { Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -59,13 +52,6 @@ namespace UnityEngine
             if (go == null && target is Component) go = ((Component)target).gameObject;
             if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
         }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -79,7 +65,6 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 
         /// <summary>A copy of a plain asset (material, text...) for Instantiate.</summary>
         internal virtual Object CloneObject()
@@ -103,17 +88,11 @@ namespace UnityEngine
             get { return m_GameObject != null ? m_GameObject.name : base.name; }
             set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; }
         }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
-        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
 
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public Component GetComponent(string type) { return gameObject.GetComponent(type); }
@@ -124,8 +103,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return gameObject.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return gameObject.GetComponentInParent(type); }
-        public T GetComponentInParent<T>() where T : Component { return gameObject.GetComponentInParent<T>(); }
         public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
         public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
 
@@ -133,8 +110,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, value, options); }
 
         /// <summary>Called on a fresh clone after its fields were copied, to give it its own copies of shared state.</summary>
         internal virtual void OnCloned() { }
