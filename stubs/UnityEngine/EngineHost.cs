@@ -104,8 +104,8 @@ namespace UnityEngine
         public static bool Click(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return false;
-            Collider col = go.GetComponent<Collider>();
-            if (col != null && !col.enabled) return false;
+            foreach (Component c in go.GetComponents(typeof(Collider)))
+                if (!((Collider)c).enabled) return false;
             if (ClickStarting != null) ClickStarting(go);
             try
             {
@@ -172,16 +172,18 @@ namespace UnityEngine
 
         internal static List<GameObject> SceneObjects()
         {
-            List<GameObject> list = new List<GameObject>(sceneObjects.Count);
-            foreach (GameObject go in sceneObjects)
-                if (!go.destroyed) list.Add(go);
-            return list;
+            sceneObjects.RemoveAll(go => go.destroyed);
+            return new List<GameObject>(sceneObjects);
         }
 
+        /// <summary>Puts an object and its children into the loaded scene.</summary>
         internal static void Register(GameObject go)
         {
-            go.inScene = true;
-            if (!sceneObjects.Contains(go)) sceneObjects.Add(go);
+            if (!go.inScene)
+            {
+                go.inScene = true;
+                sceneObjects.Add(go);
+            }
             foreach (Transform c in go.transform.children) Register(c.gameObject);
         }
 
@@ -669,7 +671,6 @@ namespace UnityEngine
                     c.destroyed = true;
                 }
                 n.destroyed = true;
-                sceneObjects.Remove(n);
             }
         }
 

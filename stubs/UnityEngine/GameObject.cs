@@ -21,7 +21,6 @@ namespace UnityEngine
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
-            this.inScene = inScene;
             tag = "Untagged";
             m_Transform = (Transform)EngineHost.NewComponent(this, typeof(Transform));
             components.Add(m_Transform);
