@@ -5,6 +5,7 @@ using Welvavex.Base.Util;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.NetWork.Impl;
 using Welvavex.Base.Event;
+using GUI = UnityEngine.GUI;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 

@@ -141,7 +141,7 @@ namespace Welvavex.Base.MLan
 			return GetFormatText(id, Language, args);
 		}
 		
-		public string GetTextById(int id, string[] req)
+		public string GetTextById(int id, params string[] req)
 		{
 			return StringReplace(GetText(id), replaceStr, req);
 		}

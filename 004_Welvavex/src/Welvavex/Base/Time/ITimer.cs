@@ -10,7 +10,7 @@ namespace Welvavex.Base.Time {
         /// reused.
         /// </summary>
         void Create(int aInterval, Void_Void aCb, out int aId, bool abNeedLoop = true, bool useUnityTime = false, bool autoDestruct = false);
-        void CreateAndStart(int aInterval, Void_Void aCbfunc, out int tempTimerId, bool abNeedLoop, bool useUnityTime, bool autoDestruct);
+        void CreateAndStart(int aInterval, Void_Void aCbfunc, out int tempTimerId, bool abNeedLoop = false, bool useUnityTime = false, bool autoDestruct = true);
         void Start(int aId);
         void Stop(int aId);
         void Remove(int aId);

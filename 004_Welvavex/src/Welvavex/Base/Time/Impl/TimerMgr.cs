@@ -90,7 +90,7 @@ namespace Welvavex.Base.Time.Impl
         /// <summary>
         /// Counting begins on the Update after the one that moves the timer out of the cache.
         /// </summary>
-        public void CreateAndStart(int aInterval, Void_Void playGoalAnim, out int tempTimerId, bool abNeedLoop, bool useUnityTime, bool autoDestruct)
+        public void CreateAndStart(int aInterval, Void_Void playGoalAnim, out int tempTimerId, bool abNeedLoop = false, bool useUnityTime = false, bool autoDestruct = true)
         {
             tempTimerId = -1;
             Create(aInterval, playGoalAnim, out tempTimerId, abNeedLoop, useUnityTime, autoDestruct);

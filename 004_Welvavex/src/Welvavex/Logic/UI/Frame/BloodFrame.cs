@@ -3,6 +3,7 @@ using System.ComponentModel;
 
 using Welvavex.Base.UI;
 using UnityEngine;
+using Component = UnityEngine.Component;
 using Welvavex.Base.Res;
 using Welvavex.Logic.UData;
 namespace Welvavex.Logic.UI.Frame

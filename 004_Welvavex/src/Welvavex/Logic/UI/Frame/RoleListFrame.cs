@@ -556,7 +556,7 @@ namespace Welvavex.Logic.UI.Frame
                 BtnMonoHandler btnItem = itemGo.GetComponent(typeof(BtnMonoHandler)) as BtnMonoHandler;
                 if (null != btnItem)
                 {
-                    btnItem.eventID = (int)GUIFrameEventID.eCardListCardSelect;
+                    btnItem.eventID = GUIFrameEventID.eCardListCardSelect;
                     btnItem.EventMsg = "-1";
                 }
 
@@ -566,7 +566,7 @@ namespace Welvavex.Logic.UI.Frame
             // From here on the item must have both BtnMonoHandler and cardIcon, because nothing
             // below checks them for null.
             BtnMonoHandler btn = itemGo.GetComponent("BtnMonoHandler") as BtnMonoHandler;
-            btn.eventID = (int)GUIFrameEventID.eCardListCardSelect;
+            btn.eventID = GUIFrameEventID.eCardListCardSelect;
 
             cardIcon icon = itemGo.GetComponent(typeof(cardIcon)) as cardIcon;
 
@@ -651,7 +651,7 @@ namespace Welvavex.Logic.UI.Frame
             // The page number is sent as the click message. OnCardSelect converts it back to an
             // int.
             itemGo.GetComponent<BtnMonoHandler>().EventMsg = "" + udata.page;
-            itemGo.GetComponent<BtnMonoHandler>().eventID = (int)GUIFrameEventID.eCardListCardSelect;
+            itemGo.GetComponent<BtnMonoHandler>().eventID = GUIFrameEventID.eCardListCardSelect;
 
             icon.SelectMask.SetActive(udata.selected);
 
@@ -1245,7 +1245,7 @@ namespace Welvavex.Logic.UI.Frame
             data.go = itemGo;
             BtnMonoHandler btn = itemGo.GetComponent("BtnMonoHandler") as BtnMonoHandler;
             btn.EventMsg = data._data.card_soul_id.ToString();
-            btn.eventID = (int)GUIFrameEventID.eClickZeroSoulCard;
+            btn.eventID = GUIFrameEventID.eClickZeroSoulCard;
 
             cardIcon icon = itemGo.GetComponent("cardIcon") as cardIcon;
 
@@ -1297,7 +1297,7 @@ namespace Welvavex.Logic.UI.Frame
             BtnMonoHandler btn = itemGo.GetComponent("BtnMonoHandler") as BtnMonoHandler;
 
             btn.EventMsg = data.cardSoulData.cardListData.id.ToString();
-            btn.eventID = (int)GUIFrameEventID.eCardSoulSelect;
+            btn.eventID = GUIFrameEventID.eCardSoulSelect;
 
             itemGo.transform.FindChild("title/army_name").gameObject.GetComponent<UILabel>().text = Welvavex.Base.MLan.MLangMgr.Inst().GetText(data.cardSoulData.roleHeroInfo.role_name);
             int suits = data.cardSoulData.cardInfoData.suits;
@@ -1340,7 +1340,7 @@ namespace Welvavex.Logic.UI.Frame
                 itemGo.transform.FindChild("SelectMask/select_text").gameObject.GetComponent<UILabel>().text = Welvavex.Base.MLan.MLangMgr.Inst().GetTextByAlias("card_can_summon");
                 itemGo.transform.FindChild("title/flag").gameObject.SetActive(true);
                 btn.EventMsg = page.ToString();
-                btn.eventID = (int)GUIFrameEventID.eCallCard;
+                btn.eventID = GUIFrameEventID.eCallCard;
                 data.go = itemGo;
                 cardSoulList.Add(data);
 
@@ -1371,7 +1371,7 @@ namespace Welvavex.Logic.UI.Frame
             BtnMonoHandler btn = itemGo.GetComponent("BtnMonoHandler") as BtnMonoHandler;
 
             btn.EventMsg = data.cardSoulData.cardListData.id.ToString();
-            btn.eventID = (int)GUIFrameEventID.eCardSoulSelect;
+            btn.eventID = GUIFrameEventID.eCardSoulSelect;
 
             itemGo.transform.FindChild("title/army_name").gameObject.GetComponent<UILabel>().text = Welvavex.Base.MLan.MLangMgr.Inst().GetText(data.cardSoulData.roleHeroInfo.role_name);
             int suits = data.cardSoulData.cardInfoData.suits;
@@ -1425,7 +1425,7 @@ namespace Welvavex.Logic.UI.Frame
                     itemGo.transform.FindChild("SelectMask/select_text").gameObject.GetComponent<UILabel>().text = Welvavex.Base.MLan.MLangMgr.Inst().GetTextByAlias("card_can_summon");
                     itemGo.transform.FindChild("title/flag").gameObject.SetActive(true);
                     btn.EventMsg = page.ToString();
-                    btn.eventID = (int)GUIFrameEventID.eCallCard;
+                    btn.eventID = GUIFrameEventID.eCallCard;
                     data.go = itemGo;
                     cardSoulList.Add(data);
 
@@ -1459,10 +1459,10 @@ namespace Welvavex.Logic.UI.Frame
                         itemGo.transform.FindChild("title/select_num").gameObject.GetComponent<UILabel>().text = data.soulNum.ToString();
                         itemGo.transform.FindChild("title/select_num_x").gameObject.GetComponent<UILabel>().enabled = true;
                         BtnMonoHandler btnmin = itemGo.transform.FindChild("ButtonMinus").gameObject.GetComponent("BtnMonoHandler") as BtnMonoHandler;
-                        btnmin.eventID = (int)GUIFrameEventID.eSubSoulNum;
+                        btnmin.eventID = GUIFrameEventID.eSubSoulNum;
                         BtnMonoHandler btnplus = itemGo.transform.FindChild("ButtonPlus").gameObject.GetComponent("BtnMonoHandler") as BtnMonoHandler;
-                        btnplus.eventID = (int)GUIFrameEventID.eAddSoulNum;
-                        btn.eventID = (int)GUIFrameEventID.eAddSoulNum;
+                        btnplus.eventID = GUIFrameEventID.eAddSoulNum;
+                        btn.eventID = GUIFrameEventID.eAddSoulNum;
                     }
                     else
                     {
@@ -1470,7 +1470,7 @@ namespace Welvavex.Logic.UI.Frame
                         itemGo.transform.FindChild("ButtonPlus").gameObject.SetActiveRecursively(false);
                         itemGo.transform.FindChild("title/select_num").gameObject.GetComponent<UILabel>().enabled = false;
                         itemGo.transform.FindChild("title/select_num_x").gameObject.GetComponent<UILabel>().enabled = false;
-                        btn.eventID = (int)GUIFrameEventID.eShowAddSubBtn;
+                        btn.eventID = GUIFrameEventID.eShowAddSubBtn;
                     }
                 }
             }
@@ -1515,7 +1515,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             SoldierCardUserData data = userData as SoldierCardUserData;
             BtnMonoHandler btn = itemGo.GetComponent("BtnMonoHandler") as BtnMonoHandler;
-            btn.eventID = (int)GUIFrameEventID.eSelectedSoldierCard;
+            btn.eventID = GUIFrameEventID.eSelectedSoldierCard;
             btn.EventMsg = Formula_cs.GetSoldierId(data.soldierCardData.id).ToString();
 
             itemGo.transform.FindChild("army_name").gameObject.GetComponent<UILabel>().text = Welvavex.Base.MLan.MLangMgr.Inst().GetText(Formula_cs.GetRoleInfo(data.soldierCardData.id).role_name);
@@ -1632,12 +1632,12 @@ namespace Welvavex.Logic.UI.Frame
             go.transform.FindChild("title/select_num").gameObject.GetComponent<UILabel>().enabled = true;
             go.transform.FindChild("title/select_num_x").gameObject.GetComponent<UILabel>().enabled = true;
             BtnMonoHandler btnmin = go.transform.FindChild("ButtonMinus").gameObject.GetComponent("BtnMonoHandler") as BtnMonoHandler;
-            btnmin.eventID = (int)GUIFrameEventID.eSubSoulNum;
+            btnmin.eventID = GUIFrameEventID.eSubSoulNum;
             BtnMonoHandler btnplus = go.transform.FindChild("ButtonPlus").gameObject.GetComponent("BtnMonoHandler") as BtnMonoHandler;
-            btnplus.eventID = (int)GUIFrameEventID.eAddSoulNum;
+            btnplus.eventID = GUIFrameEventID.eAddSoulNum;
 
             BtnMonoHandler btn = go.gameObject.GetComponent("BtnMonoHandler") as BtnMonoHandler;
-            btn.eventID = (int)GUIFrameEventID.eAddSoulNum;
+            btn.eventID = GUIFrameEventID.eAddSoulNum;
             go.transform.FindChild("SelectMask").gameObject.SetActiveRecursively(true);
             go.transform.FindChild("SelectMask/select_text").gameObject.GetComponent<UILabel>().text = Welvavex.Base.MLan.MLangMgr.Inst().GetText(70004);
 
@@ -1756,7 +1756,7 @@ namespace Welvavex.Logic.UI.Frame
                 btnplus.eventID = (int)GUIFrameEventID.eNone;
 
                 BtnMonoHandler btn = go.transform.parent.gameObject.GetComponent("BtnMonoHandler") as BtnMonoHandler;
-                btn.eventID = (int)GUIFrameEventID.eShowAddSubBtn;
+                btn.eventID = GUIFrameEventID.eShowAddSubBtn;
 
                 // After deselecting, an owned card shows its "has card" mask again.
                 if (data.cardSoulData.cardListData.has_card == 1)
