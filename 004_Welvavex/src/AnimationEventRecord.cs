@@ -5,9 +5,11 @@ public enum EAnimNameType
 {
     eLeft = 0,
     eRight,
+    none = 2,
 }
 
 // 动作名字对应播放事件
+#if EXTRA_COPY // the build keeps the copy in AnimEventMgr.cs, beside AnimEventItem that uses it
 public enum EAnimEventID
 {
     /// <summary>
@@ -18,3 +20,4 @@ public enum EAnimEventID
     eDestroyRole,
     eLoadPrefab,
 }
+#endif

@@ -4,6 +4,7 @@ public enum EShowNumType
 {
     eCommon = 0,
     eSkill,
+    eLegion = 2,
 }
 
 public enum ECalculateType
@@ -36,9 +37,11 @@ public enum EEffectEventID
     eMax
 }
 
+#if EXTRA_COPY // the build keeps the copy in ChangePropertyMono.cs, whose eRoleData the callers use
 public enum EPropertyType
 {
     eCard = 0,
     eEquip,
     eManual,    
 }
+#endif

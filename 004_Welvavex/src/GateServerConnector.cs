@@ -8,7 +8,6 @@ using Welvavex.Base.Util;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Time;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Base.MTModeObject;
 
 //向http服务器获取主服务器IP/PORT
 public class GateServerConnector
@@ -157,7 +156,7 @@ public class GateServerConnector
 
         float start = Time.realtimeSinceStartup * 1000.0f;
 
-		string url = this.entryUrl;
+		string url = System.Environment.GetEnvironmentVariable("WELVAVEX_ENTRY_URL") ?? this.entryUrl;
 
         HttpWebRequest myHttpWebRequest = null;
         HttpWebResponse httpWebResponse = null;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Welvavex.Base.UI;
-using Welvavex.Logic.UI.MessageID.Common;
 using Welvavex.Base.Event;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Res;
@@ -41,7 +40,7 @@ public class homeResInfoFrame:GUIFrameDefaultImpl
         // The event value must be a boxed EStageOutputType or int; type is set before ForwardFrame
         // so OnActive sees it.
         type = (EStageOutputType)(int)eb.eventValue;
-        GUIFrameMgrFactory.GetInstance().ForwardFrame(Welvavex.Logic.UI.GUILayerEnum.FRAME_ID_OUTPUTPANEL);
+        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ehomeResInfoFrame);
     }
 
     

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Reflection;
 using UnityEngine;
-using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Object = UnityEngine.Object;
 using Logger = Welvavex.Base.Util.Logger;
@@ -126,6 +125,19 @@ public class ResImpl : IRes
                         path =Application.streamingAssetsPath + "/res/android";
                     break;
                 }         
+            case EResPathType.ePersData:
+                path = Application.persistentDataPath;
+                break;
+            case EResPathType.ePackData:
+                path = Application.streamingAssetsPath;
+                break;
+            case EResPathType.eResPushPath:
+            case EResPathType.kResPath_DataProj:
+                path = GetResPath(EResPathType.eLocal);
+                break;
+            case EResPathType.kResPath_Origin:
+                path = GetResPath(EResPathType.eOrig);
+                break;
         }
         return path;
     }

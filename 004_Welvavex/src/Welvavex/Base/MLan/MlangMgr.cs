@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Reflection;
 using System.Globalization;
-using Welvavex.Base.IResource;
 using Welvavex.Base.Util;
 using Welvavex.Base.Db;
 
@@ -142,7 +141,7 @@ namespace Welvavex.Base.MLan
 			return GetFormatText(id, Language, args);
 		}
 		
-		public string GetTextById(int id, string[] req)
+		public string GetTextById(int id, params string[] req)
 		{
 			return StringReplace(GetText(id), replaceStr, req);
 		}
@@ -287,16 +286,16 @@ namespace Welvavex.Base.MLan
 				return string.Empty;
 			}
 			
-			if (lang == Welvavex.LangDef.LANG_EN) {
+			if (lang == LangDef.LANG_EN) {
 				return info.en;
 			}
-			if (lang == Welvavex.LangDef.LANG_JP) {
+			if (lang == LangDef.LANG_JP) {
 				return info.jp;
 			}
-			if (lang == Welvavex.LangDef.LANG_CN) {
+			if (lang == LangDef.LANG_CN) {
 				return info.cn;
 			}
-			if (lang == Welvavex.LangDef.LANG_TN) {
+			if (lang == LangDef.LANG_TN) {
 				return info.tn;
 			}
 			Logger.LogWarning("unknown lang: " + lang);

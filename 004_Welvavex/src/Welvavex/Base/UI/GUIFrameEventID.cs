@@ -1,7 +1,5 @@
 using Welvavex;
 using Welvavex.Base.UI;
-using Welvavex.Base.InputManage;
-using Welvavex.Base.Event;
 
 namespace Welvavex.Base.UI
 {
@@ -156,6 +154,92 @@ namespace Welvavex.Base.UI
         eChooseCard2Home = 150,         //取消选择用作强化的卡牌
 		eSelectChooseCardPopUp = 151,   //选中一张强化卡
         eChooseCard = 152,              //选卡牌吸收须弥晶石
+
+        /// <summary>
+        /// Button events the frames name that had no value. Pinned in the free 153 to 255 range, below
+        /// eHome2Mail, so nothing after them moves.
+        /// </summary>
+        eActTabClick = 153,
+        eAttrChangeLegion = 154,
+        eBack2PrevClosePos = 155,
+        eBackToHome = 156,
+        eBattleWinAgain = 157,
+        eCancel = 158,
+        eCimeliaSelectIndex = 159,
+        eCloseActitRewdConl = 160,
+        eCloseStrengItem = 161,
+        eCommonTabSelected = 162,
+        eDottDetailBackMenu = 163,
+        eEquipList2Prev = 164,
+        eFragCardSelected = 165,
+        eHome2OpenLevelUpFrame = 166,
+        eHome2SelectMap = 167,
+        eOnClickBack = 168,
+        eSelectTypeClickedInArmyManager = 169,
+        eSuit1 = 170,
+        eStrengthOnce = 171,
+        eMessageBoxCancel = 172,
+
+        /// <summary>
+        /// Other names the frames use for the buttons above and below. Each takes the value of the
+        /// event it names.
+        /// </summary>
+        EPlayerInfo = eHome2PlayerInfo,
+        eAddReinforcePlayer = eAddReinForce,
+        eBottom4Frame = eFrameBottom,
+        eBuyGold = eHomeBuyGold,
+        eBuyPower = eHomeBuyPower,
+        eCancelReinforce = eReinforceCancel,
+        eConfirmReinforceItem = eReinforceOk,
+        eCardListTabBtn = eCardList_Tab,
+        eFilitrateQualityBtn = eCardList_FilterBtn,
+        eOk = eCardList_OK,
+        eBackCommon = eCardListBack,
+        eClickQuestGoTo = eQuestGoTo,
+        eCloseCSBPopUp = eClosePopUpTextWin,
+        eCloseVipFrame = eClosePayFrame,
+        eDailyQuestClose = eCloseDailyQuest,
+        eBackTopFrame = eCloseQuest,
+        eDottStartFight = eDottFight,
+        eFormbackMenu = eCloseDottChangeForm,
+        eFriendlistSelect = eFriendSelect,
+        eGotoNewFeatureBtnClicked = eCloseNewFeatureUnlockFrame,
+        eNewFeatureGoHome = eNewFeatureUnlockFrame2Home,
+        eHome2Package = eHome2Bag,
+        eHomeSignInBtn = eHome2DailyGift,
+        eHome2SoldierBase2SoldierList = eSoldierBase2SoldierList,
+        eHome2SoldierList2SoldierBase = eSoldierList2SoldierBase,
+        eLoseResultEvolve = eLoseHeroEvolve,
+        eLoseResultHeroExpAdd = eLoseHeroAddSoldier,
+        eLoseResultHeroReform = eLoseHeroReforce,
+        eLoseResultHeroRise = eLoseHeroGrowStar,
+        eLoseResultHeroUpdate = eLoseHeroUpdate,
+        eMaillGetGift = eMaillgetGift,
+        eMask = eClosePopUpSimpleWin,
+        eMsgBoxOK = eMessageBoxOk,
+        eDetermineFrameYes = eMessageBoxYes,
+        eDetermineFrameNo = eMessageBoxNo,
+        eOpenGachaDrawFrame = eGachaFrame_Open,
+        eOpenPartyCenter = eOpenPlatformCenter,
+        eOperateCardFrameArrow = eFrame_Arrow,
+        eOperateCardFrameBack = eFrame_Back,
+        eOperateCardFrameClose = eFrame_Close,
+        eOperatecardEvolve = eEvolutionConfirm,
+        eOperatecardLevelUp = eLevelUpConfirm,
+        eOperatecardOperateClickTabMenu = eOperateCard_Tab,
+        eBack = eFrame_Back,
+        eClose = eFrame_Close,
+        ePackageExpand = eExpandEquipPackage,
+        ePlayerExchangeGift = eExchangeGift,
+        ePlayerGM = eGM,
+        ePlayerIfOK = ePlayerInfo_OK,
+        eSoundOpen = eOpenOrCloseMusic,
+        eStrengthClickList = eOneTreaAdd,
+        eSynthesize = eFragSynthetic,
+        eLuckyDrawClick = eLuckyDraw,
+        eConfirmPurchaseFrameOK = eHomeBuyYes,
+        eConfirmPurchaseFrameCancel = eHomeBuyNo,
+        eFrameEventSkip = eSkipTeachingGetCard,
 
         /// <summary>
         /// Starts a block at 256. eMail2Home through eMaillgetGift take 257 to 259.

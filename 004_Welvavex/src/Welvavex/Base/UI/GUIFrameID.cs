@@ -1,7 +1,5 @@
 using Welvavex;
 using Welvavex.Base.UI;
-using Welvavex.Base.InputManage;
-using Welvavex.Base.Event;
 
 namespace Welvavex.Base.UI
 {
@@ -256,6 +254,85 @@ namespace Welvavex.Base.UI
         /// takes 143 and equals eNone unless eNone is raised too.
         /// </summary>
         eNone = 143,    // 无效
+
+        ePopupMenuWeaponFrame = 144,//武器弹出菜单
+
+        /// <summary>
+        /// Other names the callers use for the frames above. Each takes the value of the frame it
+        /// names, so it must stay explicit.
+        /// </summary>
+        AssistantPopUpFrame = eAssistantPopUpFrame,
+        eAssistantPopFrame = eAssistantPopUpFrame,
+        eAssistantPopUp = eAssistantPopUpFrame,
+        AssistantPopUpRightFrame = eAssistantPopUpRightFrame,
+        eAssistantPopRightFrame = eAssistantPopUpRightFrame,
+        eAssistantPopUpRight = eAssistantPopUpRightFrame,
+        ACTITREWDCONL_FRAME = eActivReward,
+        eActivityRewardFrame = eActivReward,
+        eLabourActivityFrame = eActivReward,
+        ACTSTAGEINFO_FRAME = eActStageInfo,
+        EXCHANGECODE_FRAME = eExchangeCodeFrame,
+        GAME_ANNOUN = eGameAnnounceFrame,
+        HomeFrame = eStageHomeFrame,
+        eHomeFrame = eStageHomeFrame,
+        SELECT_MAP = eSelectMapFrame,
+        eSelectChapter = eSelectMapFrame,
+        SIGNRESULT_FRAME = eCheckInFrame,
+        STARTSERVERREWARDS_FRAME = eStartServerRewardsFrame,
+        eActivityFrame = eGameActivityFrame,
+        eCardAttrWithEquipFrame = eCardAttrWithEquip,
+        eCardListWithNewbieFrame = eRoleListForBattle,
+        eChangeFrom = eChangeFormArmy,
+        eChangeOwnedFormFrame = eChangeFormArmy,
+        eFormFrame = eChangeFormArmy,
+        eFormListFrame = eChangeFormArmy,
+        eDottFormFrame = eDottChangeForm,
+        eDottRankDetailInfoFrame = eTargetDetailDetailed,
+        eDottRankingFrame = eDottRankFrame,
+        eEmbattleFrame = eStageBattleFrameEm,
+        eEquipStrengthen = eEquipStrenthen,
+        eExchangeGift = eExchangeGiftFrame,
+        eFragInfoFrame = eFragConl,
+        eFriendFrame = eSocialCommonFrame,
+        eGM = eGMFrame,
+        eGachaDrawFrame = eGachaFrame,
+        eGetOneGiftsFrame = eGetOneGiftFrame,
+        ePopUpGetOneGiftFrame = eGetOneGiftFrame,
+        eGetTwoGiftsFrame = eGetTwoGiftFrame,
+        ePopUpGetTwoGiftFrame = eGetTwoGiftFrame,
+        eGetThreeGiftsFrame = eGetThreeGiftFrame,
+        ePopUpGetThreeGiftFrame = eGetThreeGiftFrame,
+        ePopUpGetFourGiftFrame = eGetFourGiftFrame,
+        eHaloListFrame = eRingSkillFrame,
+        eLoadingUIFrame = eLoadingFrame,
+        eLogin = eStageLoginFrame,
+        eMailInFrame = eMailCommonTabFrame,
+        eMainFrame = eStageBattleFrame,
+        eNoviceTeachingCardFrame = eNoviceTeachingCard,
+        eOperateCard = eCardListFrame,
+        eOperateSoldierFrame = eRinforceFrame,
+        ePay = ePayFrame,
+        ePlayerLvUpFrame = ePlayerLevelUpFrame,
+        ePopSkillFrame = ePopUpSkillFrame,
+        ePropInfoFrame = ePropInfoConl,
+        ePvpInfoFrame = ePvpStageInfoFrame,
+        eRewardChoicesFrame = eBattleWinLuckyDraw,
+        eRoleListFrame = eCardListFrame,
+        eServerFixFrame = eServerFixAnnounFrame,
+        eStageInfo = ePveStageInfoFrame,
+        eStoreFrame = eShopFrame,
+        eTeachMove114 = eTeachMoveFrame,
+        eTeachMove133 = eShowRestraintFrame,
+        eTimeLimitBattleBaseFrame = eTimeLimitBattleFrame,
+        eTowerInfoTabFrame = eTowerInfoFrame,
+        eTowerSkillTabFrame = eTowerSkillFrame,
+        eVip = eVIPFrame,
+        eWeaponLevelup = eControlEquipFrame,
+        frameCallHeroCard = eCallHeroCardFrame,
+        framePopupCardDropInfo = eCardDropInfoFrame,
+        framePopupRoleDetail = eTabFrameBaseImple,
+        framePopupSelectQuality = ePopupMenuQualityFrame,
+        framePopupSelectSuit = ePopupMenuSuitsFrame,
 
     }
 

@@ -1,7 +1,5 @@
 using Welvavex;
 using Welvavex.Base.UI;
-using Welvavex.Base.InputManage;
-using Welvavex.Base.Event;
 using UnityEngine;
 
 namespace Welvavex.Base.UI
@@ -10,7 +8,7 @@ namespace Welvavex.Base.UI
     /// Frames are addressed by int ids. A GUIFrameID value needs an explicit (int) cast to be
     /// passed.
     /// </summary>
-    public interface GUIFrameMgr
+    public partial interface GUIFrameMgr
     {
         void Start();
         void Shutdown();

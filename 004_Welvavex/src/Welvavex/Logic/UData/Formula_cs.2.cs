@@ -1,23 +1,16 @@
 using System.Timers;
 using System.Collections.Generic;
 using Welvavex.Base;
-using Welvavex.Base.Debug;
 using Welvavex.Base.NetWork;
 using Welvavex.Base.Util;
-using Ld.ServerRules;
 using Welvavex.Base.MLan;
-using Welvavex.Logic.Buff;
 using Welvavex.Logic.Scene;
 using Welvavex.Logic.Skill;
 using Welvavex.Logic.Role;
 using Welvavex.Base.Db;
 using Welvavex.Logic.Formation;
-using Welvavex.Logic.Event;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.User;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.Summon;
-using Ld.Net2.Proxy;
 
 namespace Welvavex.Logic.UData
 {
@@ -835,7 +828,7 @@ namespace Welvavex.Logic.UData
             return list;
         }
 
-        public static Welvavex.Logic.Role.CoDef.EIDType GetIdType(int id)
+        public static Welvavex.Logic.UData.EIDType GetIdType(int id)
         {
             // Ids in [100, UnReachableStarNum] are cards; this range is tested first, so if
             // UnReachableStarNum reaches 1001 or beyond it swallows the role, building and later

@@ -4,7 +4,6 @@ using Welvavex.Base.Time;
 using Welvavex.Base.Util;
 using Welvavex.Logic.BattleTeam.Mgr;
 using Welvavex.Logic.CoDef;
-using Welvavex.Logic.Effect.Imple;
 using Welvavex.Logic.Formation;
 using Welvavex.Logic.Formation.Mgr;
 using Welvavex.Logic.Player;
@@ -12,10 +11,9 @@ using Welvavex.Logic.PlayBack;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Imple;
-using Welvavex.Logic.Role.Imple.Actor;
+using static Welvavex.Logic.Role.Imple.Actor;
 using Welvavex.Logic.Skill;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.UI.FightUI;
 using Welvavex.Logic.Util;
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,6 +41,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         /// idle_noTeam->idle_hasTeam->fighting->end.
         /// </summary>
         private EBattleState battleState;
+        private EPlayerSide player;
 
         public EBattleState mBattleState { get { return battleState; } set { battleState = value; } }
 

@@ -3,13 +3,12 @@ using Welvavex.Base.MLan;
 using Welvavex.Base.UI;
 
 using Welvavex.Logic.UData;
-using Welvavex.Logic.UI.PveInfoPanel;
-using Welvavex.Logic.UI.CardIcon;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Welvavex.Base.Db;
 using Welvavex.Base.Util;
+using Welvavex.Base.NetWork;
 
 namespace Welvavex.Logic.UI.Frame
 {

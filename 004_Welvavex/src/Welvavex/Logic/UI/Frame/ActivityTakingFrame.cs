@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using Welvavex.Base.UI;
 using Welvavex.Logic.UData;
 using UnityEngine;
-using Welvavex.Logic.UI.CardIcon;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Db;
+using Welvavex.Base.NetWork;
 
 namespace Welvavex.Logic.UI.Frame
 {

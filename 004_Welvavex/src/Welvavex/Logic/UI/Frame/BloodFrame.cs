@@ -3,8 +3,8 @@ using System.ComponentModel;
 
 using Welvavex.Base.UI;
 using UnityEngine;
+using Component = UnityEngine.Component;
 using Welvavex.Base.Res;
-using Welvavex.Base.SoundMgr;
 using Welvavex.Logic.UData;
 namespace Welvavex.Logic.UI.Frame
 {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Welvavex.Base.UI;
 using Welvavex.Base.Res;
-using Welvavex.Base.Core;
 using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using Welvavex.Base.Event;
@@ -70,7 +69,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnTimeUp()
         {
-            GUIFrameMgrFactory.GetInstance().Deactive( (int)EGUIFrame.eFrame_CloudEffect , true );
+            GUIFrameMgrFactory.GetInstance().Deactive( (int)GUIFrameID.eCloudEffectFrame , true );
         }
     }
 }

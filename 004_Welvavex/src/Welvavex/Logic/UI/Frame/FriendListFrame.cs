@@ -7,12 +7,10 @@ using Welvavex.Logic.UData;
 using Welvavex.Base.UI;
 using SimpleJson;
 using Welvavex.Base.NetWork;
-using Welvavex.Base.Text;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Event;
 using Welvavex.Base.Util;
 using Welvavex.Base.Res;
-using Welvavex.Base.EffectLib;
 using Welvavex.Logic.UI.Frame;
 
 namespace Welvavex.Logic.UI.Frame {
@@ -362,19 +360,19 @@ namespace Welvavex.Logic.UI.Frame {
                 //头像
                 int quality = pf.quality;
                 string quality_name = string.Empty;
-                if (quality == (Int32)EQUALITY_ID.WHITE)
+                if (quality == (Int32)Role.CoDef.EQuality.eWhite)
                 {
                     quality_name = "card_white_s";
                 }
-                else if (quality == (Int32)EQUALITY_ID.GREEN)
+                else if (quality == (Int32)Role.CoDef.EQuality.eGreen)
                 {
                     quality_name = "card_green_s";
                 }
-                else if (quality == (Int32)EQUALITY_ID.BLUE)
+                else if (quality == (Int32)Role.CoDef.EQuality.eBlue)
                 {
                     quality_name = "card_blue_s";
                 }
-                else if (quality == (Int32)EQUALITY_ID.PURPLE)
+                else if (quality == (Int32)Role.CoDef.EQuality.ePurple)
                 {
                     quality_name = "card_purple_s";
                 }

@@ -1,6 +1,5 @@
 using System;
-using Welvavex.Base.Db.equipment_info;
-using Welvavex.Base.DBReader;
+using static Welvavex.Base.Db.equipment_info;
 using Welvavex.Base.Event;
 using Welvavex.Base.MLan;
 using Welvavex.Base.NetWork;
@@ -44,10 +43,10 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             GUIEventMgr.funcs[EventConstant.CLICK_REFRESH_FRAG_BTN] += GetTargetInof;
             GUIEventMgr.funcs[EventConstant.CLICK_CLOSE_FRAG_BTN] += BackFrame;
-            equip = DBReaderProxy.equipment_info.GetDataById(treaData.id);
+            equip = Base.Db.equipment_info.GetDataById(treaData.id);
             // The whole item supplies the icon texture, while quality and name come from the
             // fragment row.
-            treaDataInfo = DBReaderProxy.equipment_info.GetDataById(equip.whole);
+            treaDataInfo = Base.Db.equipment_info.GetDataById(equip.whole);
             GetRoot().transform.FindChild("cimelia_frag/" + equip.skill_icon).gameObject.SetActive(true);
             Ref();
         }
@@ -61,7 +60,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public void BackFrame(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(FrameName.ROB_FRAG_INFO, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eRobFragInfo, true);
         }
 
         public override void OnLoadAsset()
@@ -119,11 +118,11 @@ namespace Welvavex.Logic.UI.Frame
                     if (rec.code == ErrorCode.OK)
                     {
                         LocalUserData.GetInstance().RefRobArenaList(rec.Targets,rec.SuccessChance);
-                        var rank = GUIFrameMgrFactory.GetInstance().GetFrame(FrameName.ROB_ARENA) as RobArena;
+                        var rank = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRobArenaFrame) as RobArena;
                         // The raid screen is given the fragment row before it is forwarded, since
                         // its OnActive needs it.
-                        rank.DataInfo = DBReaderProxy.equipment_info.GetDataById(treaData.id);
-                        GUIFrameMgrFactory.GetInstance().ForwardFrame(FrameName.ROB_ARENA, true);
+                        rank.DataInfo = Base.Db.equipment_info.GetDataById(treaData.id);
+                        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRobArenaFrame, true);
                     }
                     else
                     {

@@ -6,14 +6,10 @@ using Welvavex.Base.Util;
 using Welvavex.Base.Time;
 using Welvavex.Base.MLan;
 using Welvavex.Base.Res;
-using Welvavex.Base.PL.Resource;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Audio.Def;
 using Welvavex.Logic.Audio.Mgr;
 
-using Welvavex.Logic.UI.Tip;
-using Welvavex.Logic.Tip;
 
 namespace Welvavex.Logic.UI.Frame
 {
@@ -237,7 +233,7 @@ namespace Welvavex.Logic.UI.Frame
             curTime = second;
             // The timer widget is part of the combat-info frame, not this frame's root. This line
             // needs that frame to have a root and to contain a battleTime child.
-            GameObject go = GUIFrameMgrFactory.GetInstance().GetFrame(EGUIFrameID.STAGE_BATTLE_COMBATINFO).GetRoot().transform.Find(battleTime).gameObject;
+            GameObject go = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUISubFrameID.eStageBattleCombatInfo).GetRoot().transform.Find(battleTime).gameObject;
             // An inactive widget is left untouched, so a time update that arrives after it has
             // been hidden is ignored.
             if (null != go && (go.active) )
@@ -376,7 +372,7 @@ namespace Welvavex.Logic.UI.Frame
                 AudioMgr.GetInstance().Source.volume = 0.2f;
                 UtilForFrame.DeactiveCountDownFrame();
                 
-                GUIFrameMgrFactory.GetInstance().Deactive(Welvavex.Base.UI.EGUIFrameID.STAGE_BATTLE_COMBATINFO, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)Welvavex.Base.UI.GUISubFrameID.eStageBattleCombatInfo, true);
                 
                 StageBattleFactory.GetCurStageBattle().PreparePlay();
                 SaveForm();
