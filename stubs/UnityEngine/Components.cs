@@ -215,6 +215,11 @@ namespace UnityEngine
             AnimationState s = State(name, false);
             if (s != null) { s.playing = false; s.time = 0f; }
         }
+        public void Rewind()
+        {
+            foreach (AnimationState s in states.Values) s.time = 0f;
+        }
+
         public AnimationClip GetClip(string name)
         {
             AnimationState s = State(name, false);
@@ -423,6 +428,8 @@ namespace UnityEngine
 
     public static class Physics
     {
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, -5); }
+
         /// <summary>The nearest enabled collider of an active object in the layer mask that the ray hits.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {

@@ -35,12 +35,14 @@ namespace UnityEngine
         static readonly bool[] buttons = new bool[3];
         static readonly bool[] buttonsDown = new bool[3];
         static readonly bool[] buttonsUp = new bool[3];
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
         public static int touchCount { get { return current.Count; } }
         public static Touch GetTouch(int index) { return current[index]; }
         public static bool GetMouseButtonDown(int button) { return buttonsDown[button]; }
         public static bool GetMouseButtonUp(int button) { return buttonsUp[button]; }
+        public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 
         /// <summary>The host sets the touches of the coming frame.</summary>
         public static void SetTouches(params Touch[] touches)
@@ -48,6 +50,9 @@ namespace UnityEngine
             current.Clear();
             current.AddRange(touches);
         }
+
+        /// <summary>The host sets an axis ("Mouse ScrollWheel"...) for the coming frames.</summary>
+        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
         /// <summary>The host presses or releases a mouse button for the coming frame.</summary>
         public static void SetMouseButton(int button, bool pressed)
