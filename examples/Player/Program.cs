@@ -113,7 +113,7 @@ static class Program
     {
         EngineHost.RegisterScene("Start", () =>
         {
-            GameObject mainGo = (GameObject)Resources.Load("Main", typeof(GameObject));
+            GameObject mainGo = (GameObject)Resources.Load("Main");
             mainGo.AddComponent<global::Main>();
             new GameObject("Boot").AddComponent<Boot>().mainGo = mainGo;
         });
