@@ -108,13 +108,15 @@ static class Program
 
     /// <summary>The first scene: a "Boot" object whose Boot component has mainGo = the "Main" prefab (art that is
     /// not shipped, so a blank asset) carrying the Main component. Boot loads the level "Boot" (not shipped: it
-    /// loads empty) and instantiates Main after asking for it, so Main lives on into it.</summary>
+    /// loads empty) and instantiates Main after asking for it, so Main lives on into it; Main is kept across
+    /// the game's later level loads, as its frames and stages live on.</summary>
     static void LoadFirstScene()
     {
         EngineHost.RegisterScene("Start", () =>
         {
             GameObject mainGo = (GameObject)Resources.Load("Main");
             mainGo.AddComponent<global::Main>();
+            mainGo.AddComponent<KeptAcrossLoads>();
             new GameObject("Boot").AddComponent<Boot>().mainGo = mainGo;
         });
         EngineHost.LoadScene("Start");
@@ -241,5 +243,14 @@ static class Program
                 Console.WriteLine("  sprite " + EngineHost.PathOf(sprite.gameObject) + " = " + sprite.spriteName);
         }
         Console.WriteLine("end of screen");
+    }
+}
+
+/// <summary>The engine's part of the "Main" prefab: the object is kept across level loads.</summary>
+class KeptAcrossLoads : MonoBehaviour
+{
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
     }
 }
