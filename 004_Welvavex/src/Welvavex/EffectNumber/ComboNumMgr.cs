@@ -21,7 +21,7 @@ public class ComboNumMgr
 		obj = Welvavex.Base.Res.IResFact.Inst().LoadAssetImmediately(path, true);
     }
 
-    public void Combo(int _maxC , bool isNew, int _beginC = 1)
+    public void Combo(int _maxC , bool isNew = true, int _beginC = 1)
     {
         if (null != comboNum)
         {

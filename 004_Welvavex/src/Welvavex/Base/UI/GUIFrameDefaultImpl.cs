@@ -186,7 +186,7 @@ namespace Welvavex.Base.UI
         /// With rollBackChange false the stored rollbacks are thrown away without running. With
         /// true they run, but they are kept for later.
         /// </summary>
-        public virtual void ActiveSub(GUISubFrameID id, bool rollBackChange)
+        public virtual void ActiveSub(GUISubFrameID id, bool rollBackChange = false)
         {
             if (!rollBackChange)
             {

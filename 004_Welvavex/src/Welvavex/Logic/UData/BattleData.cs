@@ -2619,8 +2619,8 @@ namespace Welvavex.Logic.UData{
 				infoData = data[i];
 				if(infoData != null)
 				{
-					newRoleData = Formula_cs.GetRoleDataByCardInfo(infoData.card_id, infoData.hero_id, infoData.army_id, 
-							                                       infoData.quality, 0, 0, 1, 1);
+					newRoleData = Formula_cs.GetRoleDataByAllCardsInfo(infoData.card_id, 0, infoData.hero_id, infoData.army_id, 
+							                                       infoData.quality, 0, 1, 1);
 					newCardDataList.Add(newRoleData);
 				}
 			}

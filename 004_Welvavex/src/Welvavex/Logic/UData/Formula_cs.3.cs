@@ -650,7 +650,7 @@ namespace Welvavex.Logic.UData
 
         public static EquipData GetEquipDataByNetEquip(Welvavex.Base.NetWork.equipment equip)
         {
-            EquipData eData = new EquipData(equip);
+            EquipData eData = new EquipData(equip, 2);
             // Fresh runs right after construction, so the returned data already has its computed
             // values.
             eData.Fresh();
@@ -659,7 +659,7 @@ namespace Welvavex.Logic.UData
 
         public static EquipData GetEquipDataByEquipList(Welvavex.Base.Db.equipment_list.equipment_list_data data)
         {
-            EquipData eData = new EquipData(data);
+            EquipData eData = new EquipData(data, 2);
             eData.Fresh();
             return eData;
         }

@@ -82,7 +82,7 @@ namespace Welvavex.Logic.UI
         /// The block is sent as an event; whatever listens to Event_WaitingBlock performs the
         /// actual blocking until the server replies.
         /// </summary>
-        public static void BlockScreenForWaiting(bool block)
+        public static void BlockScreenForWaiting(bool block = true)
         {
             //屏蔽屏幕点击,点击的话，服务器的结果还没有回调
             Welvavex.Base.Event.IEventFactory.GetInstance().SendEvent(new Welvavex.Logic.Util.Event_WaitingBlock(block));

@@ -1129,7 +1129,7 @@ namespace Welvavex.Logic.Formation.Mgr
 						// This overrides the color set from suits a few lines above with a direct
 						// cast of the same value.
 						td.teamRoleColor = (ESuit)item.pveFormInfoData.suits;
-						td.showType = (EShowType)item.pveFormInfoData.show_type;
+						td.showType = (int)(EShowType)item.pveFormInfoData.show_type;
                         PrepareFormation_Square(out posTable);
                         td.mFightState = BattleTeam.BattleTeamUtil.GetFightStateById(item.pveFormInfoData.status);
 

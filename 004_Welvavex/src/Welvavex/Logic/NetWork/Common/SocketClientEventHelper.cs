@@ -347,7 +347,7 @@ namespace Welvavex.Logic.NetWork.Common
         /// Socket请求
         /// </summary>
         /// <param name="eData"></param>
-        public void SetToLogin(EventDataBase eData)
+        public void SetToLogin(EventDataBase eData = null)
         {
             Logger.LogWarning("-----------Socket SetToLogin!");
             ChangeState(ESocketEventState.eSetPlayerReLogin);

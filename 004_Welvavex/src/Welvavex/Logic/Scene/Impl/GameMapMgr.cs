@@ -230,7 +230,7 @@ namespace Welvavex.Logic.Scene.Impl
             SortedDictionary<int, StageListData> sortedData = new SortedDictionary<int, StageListData>();
             // Keys of myPveStages are stage ids, so the result is ordered by stage id; entries
             // without table data are skipped.
-            Dictionary<int, StageListData> finishedLevelDataDic = LocalUserData.GetInstance().myPveStages;
+            SortedList<int, StageListData> finishedLevelDataDic = LocalUserData.GetInstance().myPveStages;
             foreach (var temp in finishedLevelDataDic)
             {
                 if (temp.Value.stageInfoData == null || temp.Value.stageInfoData.map_id != mapId)
@@ -302,7 +302,7 @@ namespace Welvavex.Logic.Scene.Impl
             foreach (var numKey in LocalUserData.GetInstance().myPveStages.Values)
             {
                 // Stages of PvP type are excluded from the PvE search.
-                const int soul_type = (int)stage_info.EStageType.ePvp;
+                const int soul_type = (int)ELevelType.ePvpLevel;
                 if (numKey.stageInfoData.type == soul_type) { continue; }
                 if (numKey.stageInfoData.difficulty != (int)GetCurMapDifficulty()){continue;}
 
@@ -486,7 +486,7 @@ namespace Welvavex.Logic.Scene.Impl
         public int GetLastPveStageInMap(int map_id, EStageDifficulty diff)
         {
             //优化获取精英地图的最终关卡耗时1=================================================
-            LastPveStageData data = new LastPveStageData(map_id, (int)diff, (int)stage_info.EStageType.ePvp);
+            LastPveStageData data = new LastPveStageData(map_id, (int)diff, (int)ELevelType.ePvpLevel);
             // Repeated calls for the same map and difficulty reuse the sorted rows from the cache
             // instead of querying the table again.
             if (pveStageRecDic.ContainsKey(data))
@@ -500,7 +500,7 @@ namespace Welvavex.Logic.Scene.Impl
             //优化{最后发现是这条语句耗时}
             List<stage_info.stage_info_data> levelDatas = stage_info.GetDataByQuery(new string[] { "map_id", "difficulty", "type" },
                                                                                     new string[] { "=", "=", "<" },
-                                                                                    new string[] { map_id.ToString(), ((int)diff).ToString(), ((int)stage_info.EStageType.ePvp).ToString() });
+                                                                                    new string[] { map_id.ToString(), ((int)diff).ToString(), ((int)ELevelType.ePvpLevel).ToString() });
            
             if (levelDatas == null || levelDatas.Count <= 0)
             {

@@ -38,7 +38,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnLoadUIFinished(string name, AssetRef asset)
         {           
-			GameObject go = Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject go = GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
 			// The extra reference keeps the loaded asset alive for as long as the instantiated
 			// root uses it.
 			asset.AddRef();
@@ -88,7 +88,7 @@ namespace Welvavex.Logic.UI.Frame
             }            
 
             AssetRef asset = IResFact.Inst().LoadAssetImmediately(Scroll_Prefab);            
-			scroll = Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+			scroll = GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             GameObject anchor = scroll.transform.FindChild("Anchor").gameObject;
             UIAnchor scroll_UIAnchor = anchor.GetComponent<UIAnchor>();            
             Camera UI_Camera = GUIFrameMgrFactory.GetInstance().GetDefaultUICamera();
@@ -124,7 +124,7 @@ namespace Welvavex.Logic.UI.Frame
             {
 
                 AssetRef resAsset = IResFact.Inst().LoadAssetImmediately(Friend_Prefab);
-				GameObject friend = Instantiate(resAsset.Asset, Vector3.zero, Quaternion.identity) as GameObject; 
+				GameObject friend = GameObject.Instantiate(resAsset.Asset, Vector3.zero, Quaternion.identity) as GameObject; 
                 UICheckbox checkbox = friend.GetComponent<UICheckbox>();
 
                 // Every row shares Offset as its radio root, so the rows' checkboxes act as one
@@ -334,9 +334,9 @@ namespace Welvavex.Logic.UI.Frame
                         }
                     }
 
-                    foreach (playerFriend pf in list)
+                    foreach (playerFriend accepted in list)
                     {
-                        recommendFriend.Remove(pf);
+                        recommendFriend.Remove(accepted);
                     }
 
                     GetRoot().transform.FindChild("left/InputName/Label").GetComponent<UILabel>().text = recieve.ToString();

@@ -568,7 +568,7 @@ namespace Welvavex.Logic.UI.Frame
                     if (teamData.Value.IsAlive == false) {
                         continue;
                     }
-                    string IconPath = UtilForFrame.GetRoleHeadIconByBasicAvatar(Formula_cs.GetRoleInfo(teamData.Key).icon_name, global::UtilForFrame.EHeadIconSize.eLarge);
+                    string IconPath = UtilForFrame.GetRoleHeadIconByBasicAvatar(Formula_cs.GetRoleInfo(teamData.Key).icon_name, UtilForFrame.EHeadIconSize.eLarge);
                     string Type = teamData.Value.teamType == ETeamType.eHero ? btnHero : btnSoldier;
 					
                     // Button path is the legion's button plus "/Hero" or "/Soldier", chosen by
@@ -595,7 +595,7 @@ namespace Welvavex.Logic.UI.Frame
                     if (teamData.Value.IsAlive == true) {
                         continue;
                     }
-                    string IconPath = UtilForFrame.GetRoleHeadIconByBasicAvatar(Formula_cs.GetRoleInfo(teamData.Key).icon_name, global::UtilForFrame.EHeadIconSize.eLarge);
+                    string IconPath = UtilForFrame.GetRoleHeadIconByBasicAvatar(Formula_cs.GetRoleInfo(teamData.Key).icon_name, UtilForFrame.EHeadIconSize.eLarge);
                     string Type = teamData.Value.teamType == ETeamType.eHero ? btnHero : btnSoldier;
                     Transform BtnTrans = rootGo.transform.FindChild(btnGoStrList[lData.Key] + "/" + Type);
                     if (null == BtnTrans) {

@@ -2393,7 +2393,7 @@ namespace Welvavex.Logic.UI.Frame
         /// Same flow as OnBuyGold, but for energy and its own counters. The confirm window here
         /// always opens modal.
         /// </summary>
-        public static void OnBuyPower(GameObject go, UnityEngine.Object obj, string command)
+        public static void OnBuyPower(GameObject go = null, UnityEngine.Object obj = null, string command = null)
         {
             GoodData good = LocalUserData.GetInstance().good;
             // The energy limit is reached.
