@@ -7,9 +7,9 @@ namespace Welvavex.Base.NetWork
     /// </summary>
     public class CachedMsgData
     {
-        public System.Object msgObj;
+        public CTSObject msgObj;
         public System.Object cb;
-        public CachedMsgData (System.Object aMsg, System.Object aCb)
+        public CachedMsgData (CTSObject aMsg, System.Object aCb)
 	    {
             msgObj = aMsg;
             cb = aCb;

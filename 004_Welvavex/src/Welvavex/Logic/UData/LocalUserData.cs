@@ -2057,7 +2057,7 @@ namespace Welvavex.Logic.UData
 
                 // A stage is only added when the map factory allows it to be activated. A stage
                 // that is already present is left as it is, so server progress is never reset.
-                if (IGameMapFactory.GetInstance().CanPveStageBeActived(nextStageId) == IGameMapFactory.ErrorCode.Success)
+                if (IGameMapFactory.GetInstance().CanPveStageBeActived(nextStageId) == ELogicErrorCode.eSucceed)
                 {
                     if (!myPveStages.ContainsKey(nextStageId))
                     {
@@ -2070,7 +2070,7 @@ namespace Welvavex.Logic.UData
             else
             {
                 nextStageId = IGameMapFactory.GetInstance().GetNextPveStageId(stageId);
-                if (IGameMapFactory.GetInstance().CanPveStageBeActived(nextStageId) == IGameMapFactory.ErrorCode.Success)
+                if (IGameMapFactory.GetInstance().CanPveStageBeActived(nextStageId) == ELogicErrorCode.eSucceed)
                 {
                     stage_info.stage_info_data data = Formula_cs.GetPveStageInfoDataByID(nextStageId);
                     AddPveStage(nextStageId, data.map_id, 0, 0, 0, 0, 0, 0, 0);

@@ -36,7 +36,7 @@ namespace Welvavex.Logic.UI
 			{
 				ActitRewdConl gf = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eLabourActivityFrame) as ActitRewdConl;
 				// The tab index is set before activation so the frame opens on the announce tab.
-				gf.tab.mCurTabIndex = (int)ActitRewdConl.EActivityTabState.announce;
+				gf.tab.mCurTabIndex = (int)ActitRewdConl.TabType.AnnounTabIndex;
 				GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eLabourActivityFrame);
 			}
 		}

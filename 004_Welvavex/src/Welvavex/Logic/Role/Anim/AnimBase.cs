@@ -559,7 +559,7 @@ namespace Welvavex.Logic.Role.Anim
                 EAnimNameType playType = EAnimNameType.eLeft;
                 if (isHero)
                 {
-                    if (EPlayerSide.ePlayerSideSelf == roleCommonParam.playerSide)
+                    if (Welvavex.Logic.CoDef.EPlayerSide.ePlayerSideSelf == roleCommonParam.playerSide)
                     {
                         otherGoType = EOtherGoType.ePlayerHero;
                     }
@@ -585,7 +585,7 @@ namespace Welvavex.Logic.Role.Anim
                         playType = EAnimNameType.eRight;
                     }
 
-                    if (EPlayerSide.ePlayerSideSelf == roleCommonParam.playerSide)
+                    if (Welvavex.Logic.CoDef.EPlayerSide.ePlayerSideSelf == roleCommonParam.playerSide)
                     {
                         otherGoType = EOtherGoType.ePlayerArmy;
                     }
@@ -696,7 +696,7 @@ namespace Welvavex.Logic.Role.Anim
 
             // Gravestones use the role's side, while hero graves use isOffense.
             int rotation = UnityEngine.Random.Range(0, 90);
-            if (EPlayerSide.ePlayerSideSelf == roleCommonParam.playerSide)
+            if (Welvavex.Logic.CoDef.EPlayerSide.ePlayerSideSelf == roleCommonParam.playerSide)
             {
                 graveGOList.Add(GameObject.Instantiate(graveAssetRef.Asset, pos, Quaternion.Euler(0, rotation, 0)) as GameObject);
             }

@@ -370,7 +370,7 @@ namespace Welvavex.Logic.Role.Brain
             GroupBattleStatus groupBattleStatus = IFormationFactory.GetFormationInstance().GetCardBattleStatus(cParam.legionId, roleCommonParam.playerSide);
 
             // 计算数值部分======================================================
-            if (EPlayerSide.eMe == roleCommonParam.playerSide)
+            if (Welvavex.Logic.CoDef.EPlayerSide.eMe == roleCommonParam.playerSide)
             {
                 propertyResult = Formula_cs.GetRolePropertyResultByServer(cParam.card_id, cParam.legionId, cParam.roleType);
                 // Server values are used only for our heroes; for non-hero roles, or when no

@@ -1,3 +1,4 @@
+using GUIFrameID = Welvavex.Base.UI.GUIFrameID;
 namespace Welvavex.Logic.UI.Frame
 {
     /// <summary>

@@ -491,7 +491,7 @@ namespace Welvavex.Logic.UI.Frame {
 	                itemInfo tmp = new itemInfo();
 	                tmp.item_id = rewards[i-1];
 	                tmp.num = rewardNum[i-1];
-	                tmp.type = (int)(EEquipType.equipment);
+	                tmp.type = (int)(EItemType.eEquip);
 	                GameObject tmpGo = UICommonUtil.MakeEquipCardSquare(tmp, iconRootGo);
 	                tmpGo.transform.FindChild("Label").gameObject.SetActiveRecursively(false);
 	            },(obj)=>{
@@ -501,7 +501,7 @@ namespace Welvavex.Logic.UI.Frame {
 	                itemInfo tmp = new itemInfo();
 	                tmp.item_id = rewards[i-1];
 	                tmp.num = rewardNum[i-1];
-	                tmp.type = (int)(EEquipType.equipment);
+	                tmp.type = (int)(EItemType.eEquip);
 	                GameObject tmpGo = UICommonUtil.MakeEquipFragSquare(tmp, iconRootGo);
 	                tmpGo.transform.FindChild("Label").gameObject.SetActiveRecursively(false);
 	            },(obj)=>{
