@@ -13,6 +13,9 @@ namespace Welvavex.Base.Db
         /// Used by every query in this class. It must match the table name in the database exactly.
         /// </summary>
         private const string tableName = "all_cards_info";
+        // Column names for GetDataByQuery.
+        public const string card_type = "card_type";
+        public const string hero_id = "hero_id";
 
         /// <summary>
         /// Maps a row id to its record. It is public and static, so every caller shares the same

@@ -892,7 +892,8 @@ namespace Welvavex.Logic.Skill
     {
         eCloseShot = 1,
         eNoCloseShot = 2,
-        eSimpleMove = 3
+        eSimpleMove = 3,
+        NormalAttack = 0,
     }
     public enum ESkillState
     {

@@ -276,6 +276,10 @@ namespace Welvavex.Logic.UData
         eAddStar_SolNumNotEnough = 70225,       //碎片数量不足，无法升星
         eOK = eSucceed,
         eFriendAlreadyApplied = eAlreadyApplied,
+        // The numbers of these three are not known: free values beside their neighbours.
+        eSendApplySucc = 70169,                       // 好友申请已发送
+        eAcceptEnergy_Success = 100107,               // 领取体力成功
+        eAcceptEnergy_NotExistEnergy = 100108,        // 没有可领取的体力
     }
 
 
@@ -508,6 +512,8 @@ namespace Welvavex.Logic.UData
         eMax =66,
 
         ENone = eNone,
+        // The activity list counts its features on from here: index 5 is eDefendTower.
+        eOther = eGoldInstance,
     }
 }
 

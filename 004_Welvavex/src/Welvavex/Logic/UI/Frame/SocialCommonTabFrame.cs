@@ -12,6 +12,16 @@ namespace Welvavex.Logic.UI.Frame
 		/// is also what Deactive gets on the first switch.
 		/// </summary>
 		private int currentSubFrame = 0;
+		/// <summary>
+		/// The tab numbers, 1 to 4 as the buttons BannerBtn1 to BannerBtn4 send them.
+		/// </summary>
+		public enum EContentType
+		{
+			friendList = 1,
+			addFriend = 2,
+			applyFriend = 3,
+			socialPower = 4,
+		}
 		protected	int	contentType = (int)EContentType.friendList;
 		
 		/// <summary>

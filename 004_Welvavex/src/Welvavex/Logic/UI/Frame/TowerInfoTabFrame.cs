@@ -9,6 +9,14 @@ namespace Welvavex.Logic.UI.Frame
     /// </summary>
     public class TowerInfoTabFrame : TabFrameBase
     {
+        /// <summary>
+        /// The tab numbers given to AddTab; the skill tab is the ring skill tab.
+        /// </summary>
+        public enum EContentType
+        {
+            eTowerSkillContent = 2,
+            towerSkill = eTowerSkillContent,
+        }
         protected int contentType = 1;
         public TowerInfoTabFrame(int _id)
             : base(_id)
