@@ -52,6 +52,55 @@ public partial class UIButtonWantBeClicked : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// Shows the stars on the button of skillBtnGo named btnName, making them from the star
+    /// asset the first time.
+    /// </summary>
+    private void ShowStars(string btnName)
+    {
+        dicState[btnName] = TWPlay;
+        GameObject starGo;
+        if (!starGoDic.TryGetValue(btnName, out starGo) || null == starGo)
+        {
+            GameObject btnGo;
+            if (!btnGoDic.TryGetValue(btnName, out btnGo))
+            {
+                for (int i = 0; null != skillBtnGo && i < skillBtnGo.Length; i++)
+                {
+                    if (null != skillBtnGo[i] && skillBtnGo[i].name == btnName)
+                    {
+                        btnGo = skillBtnGo[i];
+                    }
+                }
+                btnGoDic[btnName] = btnGo;
+            }
+            if (null == typeGo)
+            {
+                OnObjLoadFinished(wantBeClickedObjPath, IResFact.Inst().LoadAssetImmediately(wantBeClickedObjPath));
+            }
+            if (null == btnGo || null == typeGo)
+            {
+                return;
+            }
+            starGo = Instantiate(typeGo) as GameObject;
+            starGo.transform.parent = btnGo.transform;
+            starGo.transform.localPosition = Vector3.zero;
+            starGo.transform.localScale = Vector3.one;
+            starGoDic[btnName] = starGo;
+        }
+        starGo.SetActive(true);
+    }
+
+    private void HideStars(string btnName)
+    {
+        dicState[btnName] = TWBack;
+        GameObject starGo;
+        if (starGoDic.TryGetValue(btnName, out starGo) && null != starGo)
+        {
+            starGo.SetActive(false);
+        }
+    }
+
     private void Destroy()
     {
         List<GameObject> removes = new List<GameObject>();

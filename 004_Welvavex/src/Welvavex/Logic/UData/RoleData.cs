@@ -23,6 +23,7 @@ namespace Welvavex.Logic.UData
         public role_level_info_data roleHeroLvData;
         public building_info_data buildingInfoData;
         public building_level_info_data buildingLvData;
+        public System.Collections.Generic.List<Welvavex.Base.Db.skill_active_info.skill_active_info_data> combatSkillData = new System.Collections.Generic.List<Welvavex.Base.Db.skill_active_info.skill_active_info_data>();
 
     }
 

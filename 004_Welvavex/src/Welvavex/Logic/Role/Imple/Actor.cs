@@ -715,6 +715,22 @@ namespace Welvavex.Logic.Role.Imple
         }
 
         /// <summary>
+        /// Leaves a copy of this unit on the rim of the skill area, on the line from the centre
+        /// through the unit; a one-shot timer destroys it after 500 ms. One copy at a time.
+        /// </summary>
+        private void MakeAClone(Vector3 center, float radius)
+        {
+            if (cloneGo != null || roleCommonObj == null || null == roleCommonObj.go)
+            {
+                return;
+            }
+            Vector3 pos = center + (this.GetPosition() - center).normalized * radius;
+            cloneGo = GameObject.Instantiate(roleCommonObj.go, pos, roleCommonObj.go.transform.rotation) as GameObject;
+            int id;
+            TimerFactory.GetInstance().CreateAndStart(500, this.OnMakeACloneTimerCb, out id);
+        }
+
+        /// <summary>
         /// Plays the same TeamScale clip as StartScale. The clip itself sets the end state.
         /// </summary>
         public void StopScale()

@@ -447,6 +447,30 @@ namespace Welvavex.Logic.UI.Frame
             }
         }
 
+        /// <summary>
+        /// Switches only the BoxColliders under each card back; the back buttons stay as they
+        /// are.
+        /// </summary>
+        public void AllowCardBackCollider(bool allow)
+        {
+            if (null == root)
+            {
+                return;
+            }
+            for (int i = 1; i <= GACHA_CARD_NUM; i++)
+            {
+                Transform back = root.transform.Find("SubFrame2/GachaCard" + i + "/GachaCard_ForeFrame/CardBack");
+                if (null == back)
+                {
+                    continue;
+                }
+                foreach (Component coo in back.gameObject.GetComponentsInChildren(typeof(BoxCollider)))
+                {
+                    ((BoxCollider)coo).enabled = allow;
+                }
+            }
+        }
+
         private void ChangeButtonStatus()
         {
             if (null == GetRoot())
