@@ -8,6 +8,8 @@
 //                          a button's GUIFrameEventID (name or number), sent by a BtnMonoHandler on a button
 //                          of the frame's root (default: the top active frame) or of the object at the path,
 //                          as the button of a prefab that is not shipped would
+//   type <path> [text]     text typed into the input whose label is at that path (NGUI's UIInput writes what is
+//                          typed into its label)
 //   screen                 the active frames, their labels' texts and their sprites' names
 //   quit                   ends (as does the end of input, or the game calling Application.Quit)
 // Usage: Player [root folder, default ./run] [--live]  (--live: frames run on their own; commands go between them)
@@ -152,13 +154,19 @@ static class Program
                 case "event":
                     SendEvent(w);
                     break;
+                case "type":
+                    GameObject field = w.Length > 1 ? FindActive(w[1]) : null;
+                    UILabel typed = field != null ? field.GetComponent<UILabel>() : null;
+                    if (typed != null) typed.text = line.Substring(4).TrimStart().Substring(w[1].Length).Trim();
+                    Console.WriteLine(typed != null ? "typed into " + EngineHost.PathOf(field) : "no active label: " + line);
+                    break;
                 case "screen":
                     PrintScreen();
                     break;
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("commands: run N | click <path> | event <GUIFrameEventID> [frame|path] [msg] | screen | quit");
+                    Console.WriteLine("commands: run N | click <path> | event <GUIFrameEventID> [frame|path] [msg] | type <path> [text] | screen | quit");
                     break;
             }
         }

@@ -35,6 +35,19 @@ namespace Welvavex.Tests
             return run;
         }
 
+        /// <summary>Boots to the login screen, logs in by account as the server's starting player (player1/player1)
+        /// on the account frame, enters the first server and waits for the home screen.</summary>
+        public static GameRun ToHome(string playerJson = null)
+        {
+            GameRun run = ToLogin(playerJson);
+            run.Do("event eLoginSwitching", "run 5");
+            run.Do("type account/LabelInput/Label player1", "type password/Label player1", "event eAccountEntryGame");
+            run.WaitFor("user_account = \"player1\"", 300);
+            run.Do("event eEntryGame");
+            run.WaitFor("eStageHomeFrame", 600);
+            return run;
+        }
+
         public void StartServer(string playerJson = null)
         {
             gatePort = FreePort();

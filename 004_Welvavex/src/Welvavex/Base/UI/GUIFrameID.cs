@@ -305,7 +305,7 @@ namespace Welvavex.Base.UI
         ePopUpGetFourGiftFrame = eGetFourGiftFrame,
         eHaloListFrame = eRingSkillFrame,
         eLoadingUIFrame = eLoadingFrame,
-        eLogin = eStageLoginFrame,
+        eLogin = eAccountFrame,
         eMailInFrame = eMailCommonTabFrame,
         eMainFrame = eStageBattleFrame,
         eNoviceTeachingCardFrame = eNoviceTeachingCard,
