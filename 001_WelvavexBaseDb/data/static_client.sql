@@ -969,7 +969,9 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70103, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70104, 'NULL', 'Text 70104', 'Text 70104', 'Text 70104', 'Text 70104');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70105, 'NULL', 'Text 70105', 'Text 70105', 'Text 70105', 'Text 70105');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70111, 'NULL', 'Text 70111', 'Text 70111', 'Text 70111', 'Text 70111');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70118, 'NULL', 'Text 70118', 'Text 70118', 'Text 70118', 'Text 70118');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70122, 'NULL', 'Text 70122', 'Text 70122', 'Text 70122', 'Text 70122');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70123, 'NULL', 'Text 70123', 'Text 70123', 'Text 70123', 'Text 70123');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70151, 'NULL', 'Text 70151', 'Text 70151', 'Text 70151', 'Text 70151');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70152, 'NULL', 'Text 70152', 'Text 70152', 'Text 70152', 'Text 70152');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 70153', 'Text 70153', 'Text 70153', 'Text 70153');
@@ -978,6 +980,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70155, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 70158', 'Text 70158', 'Text 70158', 'Text 70158');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70175, 'NULL', 'Text 70175', 'Text 70175', 'Text 70175', 'Text 70175');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70182, 'NULL', 'Text 70182', 'Text 70182', 'Text 70182', 'Text 70182');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70185, 'NULL', 'Text 70185', 'Text 70185', 'Text 70185', 'Text 70185');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70186, 'NULL', 'Text 70186', 'Text 70186', 'Text 70186', 'Text 70186');

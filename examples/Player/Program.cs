@@ -247,6 +247,15 @@ static class Program
             if (root == null) continue;
             foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
                 Console.WriteLine("  label  " + EngineHost.PathOf(label.gameObject) + " = \"" + label.text + "\"");
+            // Copies a frame makes of its own root beside it (the floating tips) are on the screen with it.
+            Transform node = root.transform.parent;
+            for (int i = 0; node != null && i < node.childCount; i++)
+            {
+                GameObject copy = node.GetChild(i).gameObject;
+                if (copy == root || !copy.activeSelf || !copy.name.StartsWith(root.name)) continue;
+                foreach (UILabel label in copy.GetComponentsInChildren<UILabel>())
+                    Console.WriteLine("  label  " + EngineHost.PathOf(label.gameObject) + " = \"" + label.text + "\"");
+            }
             foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>())
                 Console.WriteLine("  sprite " + EngineHost.PathOf(sprite.gameObject) + " = " + sprite.spriteName);
         }

@@ -365,11 +365,12 @@ namespace GameServer
 
         void Init()
         {
-            // No resource address and force "0": boot goes on without a download. The versions are
-            // the client's own, so no version box shows.
+            // No resource address and force "0" (unless the data sets "force"): boot goes on without a
+            // download. The app version is the data's (the client warns when it differs), the
+            // resource version the client's own.
             On("connector.initHandler.checkVer", (s, q) => Ok(
-                "appVer", S(q["appVer"]) ?? S(st.Data["appVer"]), "resourceVer", S(q["resourceVer"]) ?? S(st.Data["resourceVer"]),
-                "fileSize", "0", "force", "0"));
+                "appVer", S(st.Data["appVer"]) ?? S(q["appVer"]), "resourceVer", S(q["resourceVer"]) ?? S(st.Data["resourceVer"]),
+                "fileSize", "0", "force", S(st.Data["force"]) ?? "0"));
             On("connector.initHandler.sysNotice", (s, q) => Ok("serverTime", Now(), "notices", st.Data["notices"]));
         }
 
