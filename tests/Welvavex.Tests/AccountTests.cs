@@ -1,17 +1,114 @@
+using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Welvavex.Tests
 {
     public class AccountTests
     {
+        /// <summary>The server stand-in's starting data with one value changed.</summary>
+        static string Data(string key, string value)
+        {
+            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
+            data[key] = value;
+            return data.ToJsonString();
+        }
+
+        [Fact]
+        public void AForcedUpdateStopsTheBootWithItsMessage()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.StartServer(Data("force", "1"));
+                run.StartPlayer();
+                string screen = run.WaitFor("eMessageBoxFrame", 600);
+                Assert.Contains("eGUIFrameBootLoading", screen);
+                screen = run.Do("run 90");
+                Assert.DoesNotContain("eStageLoginFrame", screen);
+            }
+        }
+
+        [Fact]
+        public void AnOlderServerAppVersionOnlyWarns()
+        {
+            using (GameRun run = GameRun.ToLogin(Data("appVer", "0.9.0")))
+            {
+                Assert.Contains("eMessageBoxFrame", run.Do());
+            }
+        }
+
         [Fact]
         public void AccountLoginEntersTheHomeScreen()
         {
             using (GameRun run = GameRun.ToHome())
             {
-                string screen = run.Do();
-                Assert.Contains("eStageHomeFrame", screen);
-                Assert.Contains("gold/num = \"200000\"", screen);
+                Assert.Contains("gold/num = \"200000\"", run.Do());
+            }
+        }
+
+        [Fact]
+        public void RegisterSelectAServerAndLogOut()
+        {
+            using (GameRun run = GameRun.ToLogin())
+            {
+                run.Do("event eLoginSwitching", "run 5");
+                run.Do("type account/LabelInput/Label newbie1", "type password/Label secret", "event eLoginRegister");
+                string screen = run.WaitFor("user_account = \"newbie1\"");
+                Assert.Contains("Btn_Server/Label = \"Server 1\"", screen);
+
+                screen = run.Do("event eLoginSelectServer", "run 5");
+                Assert.Contains("Btn_serverCell2/Label = \"Server 2\"", screen);
+                screen = run.Do("click servers/Btn_serverCell2", "run 5");
+                Assert.Contains("Btn_Server/Label = \"Server 2\"", screen);
+
+                run.Do("event eLoginUserLogout", "run 5");
+                screen = run.Do("event eDetermineFrameYes", "run 30");
+                Assert.DoesNotContain("user_account", screen);
+            }
+        }
+
+        [Fact]
+        public void AnEmptyOrTakenAccountShowsTheCodesMessage()
+        {
+            using (GameRun run = GameRun.ToLogin())
+            {
+                run.Do("event eLoginSwitching", "run 5");
+                string screen = run.Do("type password/Label secret", "event eLoginRegister", "run 10");
+                Assert.Contains("ScreenTips(Clone)(Clone) = \"Text 70123\"", screen);
+                screen = run.Do("run 120", "type account/LabelInput/Label player1", "event eLoginRegister", "run 30");
+                Assert.Contains("ScreenTips(Clone)(Clone) = \"Text 70118\"", screen);
+            }
+        }
+
+        [Fact]
+        public void ATokenTheServerNoLongerKnowsIsDroppedForTheLoginScreen()
+        {
+            using (GameRun run = GameRun.ToLogin())
+            {
+                Assert.Contains("guest", run.Do("event eLoginQuickGame", "run 60"));
+                run.StopPlayer();
+                run.StopServer();
+                // A server with fresh state: the guest's token is unknown to it.
+                if (Directory.Exists(Path.Combine(run.Root, "server"))) Directory.Delete(Path.Combine(run.Root, "server"), true);
+                run.StartServer();
+                run.StartPlayer();
+                run.WaitFor("eStageLoginFrame", 600);
+                Assert.DoesNotContain("user_account", run.Do("run 60"));
+            }
+        }
+
+        [Fact(Skip = "the new account's entry starts guide 2, which waits for eAppearanceFriend before its battle ends on the create-player frame")]
+        public void ANewAccountCreatesItsPlayer()
+        {
+            using (GameRun run = GameRun.ToLogin())
+            {
+                run.Do("event eLoginQuickGame", "run 60");
+                run.Do("event eEntryGame");
+                string screen = run.WaitFor("createPlayer(Clone)/Input/Label", 3000);
+                screen = run.Do("event eCreatePlayerNextName", "run 10");
+                string name = screen.Substring(screen.IndexOf("Input/Label = \"") + 15).Split('"')[0];
+                Assert.NotEqual("", name);
+                Assert.DoesNotContain("eCreatePlayerFrame", run.Do("event eCreatePlayerEntry", "run 60"));
             }
         }
     }

@@ -15,7 +15,7 @@ namespace Welvavex.Tests
     /// </summary>
     public sealed class GameRun : IDisposable
     {
-        static readonly string Repo = FindRepo();
+        internal static readonly string Repo = FindRepo();
         static readonly string Config = AppContext.BaseDirectory.Contains("/Release/") ? "Release" : "Debug";
 
         Process server, player;
