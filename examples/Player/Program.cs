@@ -7,7 +7,8 @@
 //   event <id> [frame|path] [msg]
 //                          a button's GUIFrameEventID (name or number), sent by a BtnMonoHandler on a button
 //                          of the frame's root (default: the top active frame) or of the object at the path,
-//                          as the button of a prefab that is not shipped would
+//                          as the button of a prefab that is not shipped would; a name that is no GUIFrameEventID
+//                          is a Lua frame button's message, sent by a LuaBtnMonoHandler there
 //   screen                 the active frames, their labels' texts and their sprites' names
 //   quit                   ends (as does the end of input, or the game calling Application.Quit)
 // Usage: Player [root folder, default ./run] [--live]  (--live: frames run on their own; commands go between them)
@@ -183,11 +184,13 @@ static class Program
     static void SendEvent(string[] w)
     {
         GUIFrameEventID id;
-        if (w.Length < 2 || !Enum.TryParse(w[1], out id))
+        if (w.Length < 2)
         {
-            Console.WriteLine("unknown GUIFrameEventID: " + (w.Length > 1 ? w[1] : ""));
+            Console.WriteLine("unknown GUIFrameEventID: ");
             return;
         }
+        // A name that is no GUIFrameEventID is the message of a Lua frame's button (its LuaBtnMonoHandler).
+        bool lua = !Enum.TryParse(w[1], out id);
         GameObject parent = null;
         GUIFrameID frameId;
         if (w.Length > 2 && Enum.TryParse(w[2], out frameId))
@@ -209,14 +212,21 @@ static class Program
             Console.WriteLine("no such frame or object: " + w[2]);
             return;
         }
-        GameObject btn = new GameObject(id.ToString());
+        GameObject btn = new GameObject(lua ? w[1] : id.ToString());
         if (parent != null) btn.transform.parent = parent.transform;
-        BtnMonoHandler handler = btn.AddComponent<BtnMonoHandler>();
-        handler.eventID = id;
-        if (w.Length > 3) handler.EventMsg = string.Join(" ", w, 3, w.Length - 3);
+        if (lua)
+        {
+            btn.AddComponent<LuaBtnMonoHandler>().EventMsg = w[1];
+        }
+        else
+        {
+            BtnMonoHandler handler = btn.AddComponent<BtnMonoHandler>();
+            handler.eventID = id;
+            if (w.Length > 3) handler.EventMsg = string.Join(" ", w, 3, w.Length - 3);
+        }
         EngineHost.Click(btn);
         UnityEngine.Object.Destroy(btn);
-        Console.WriteLine("sent " + id + " (" + (int)id + ") from " + EngineHost.PathOf(btn));
+        Console.WriteLine("sent " + (lua ? w[1] + " (Lua)" : id + " (" + (int)id + ")") + " from " + EngineHost.PathOf(btn));
     }
 
     /// <summary>GUIFrameMgr's active list, bottom first.</summary>
