@@ -4,23 +4,22 @@ using Welvavex.Base.Util;
 namespace Welvavex.Logic.NewbieGuide
 {
     /// <summary>
-    /// Runs groups of steps in order: each step is entered when the one before it exits, a group
-    /// goes on into the next group, and the end of the last group is reported through the
-    /// finished callback.
+    /// Runs the groups side by side: each group is a line of steps, entered one after the other
+    /// (a step is entered when the one before it exits), and every group of a guide waits from the
+    /// start for the trigger its first step listens to. The guide ends, through the finished
+    /// callback, once every running group has passed its last step.
     /// </summary>
     public class StepMgrImpl : IStepMgr
     {
         private List<List<IStep>> groups = new List<List<IStep>>();
 
-        private int curGroupIdx = -1;
-        private int curStepIdx = -1;
-        private IStep curStep = null;
+        // Per group: the index of its running step, or -1 when the group is not running.
+        private List<int> curStepIdx = new List<int>();
+        private int runningGroups = 0;
+        private int playId = 0;
         private bool playing = false;
 
-        private bool hasGoto = false;
-        private int gotoGuideIdx = -1;
-        private int gotoGroupIdx = -1;
-        private int gotoStepIdx = -1;
+        private Dictionary<int, int[]> gotos = new Dictionary<int, int[]>();
 
         private Void_Void onStepFinished = null;
         private Void_Int_Int_Int onStepGoto = null;
@@ -38,18 +37,24 @@ namespace Welvavex.Logic.NewbieGuide
         public void Stop()
         {
             playing = false;
-            hasGoto = false;
-            IStep step = curStep;
-            curStep = null;
-            if (null != step)
+            playId++;
+            gotos.Clear();
+            for (int g = 0; g < curStepIdx.Count; g++)
             {
-                step.Exit();
+                int idx = curStepIdx[g];
+                curStepIdx[g] = -1;
+                if (0 <= idx)
+                {
+                    groups[g][idx].Exit();
+                }
             }
+            runningGroups = 0;
         }
 
         public int AppendGroup()
         {
             groups.Add(new List<IStep>());
+            curStepIdx.Add(-1);
             return groups.Count - 1;
         }
 
@@ -86,33 +91,25 @@ namespace Welvavex.Logic.NewbieGuide
             getGuideIdx = cb;
         }
 
+        /// <summary>
+        /// Starts the guide at a step: that group from the step, the groups after it from their
+        /// first steps; the groups before it are left out.
+        /// </summary>
         public void GotoStep(int grpIdx, int stepIdx)
         {
-            // An index past the end of a group goes on into the next group.
-            while (0 <= grpIdx && grpIdx < groups.Count && stepIdx >= groups[grpIdx].Count)
-            {
-                grpIdx++;
-                stepIdx = 0;
-            }
-
+            Stop();
             if (grpIdx < 0 || grpIdx >= groups.Count || stepIdx < 0)
             {
                 Finish();
                 return;
             }
-
             playing = true;
-            hasGoto = false;
-            curGroupIdx = grpIdx;
-            curStepIdx = stepIdx;
-            curStep = groups[grpIdx][stepIdx];
-
-            Step st = curStep as Step;
-            if (null != st)
+            int id = playId;
+            runningGroups = groups.Count - grpIdx;
+            for (int g = grpIdx; g < groups.Count && playing && id == playId; g++)
             {
-                st.onFinished = OnStepFinished;
+                EnterStep(g, g == grpIdx ? stepIdx : 0);
             }
-            curStep.Enter();
         }
 
         public int GetGuideIdx()
@@ -122,50 +119,93 @@ namespace Welvavex.Logic.NewbieGuide
 
         internal void RequestGoto(Step step, int guideIdx, int grpIdx, int stepIdx)
         {
-            // Only the running step may redirect the manager.
-            if (step != curStep)
+            // Only a running step may redirect the manager.
+            int g = GroupOf(step);
+            if (g < 0)
             {
                 return;
             }
-            hasGoto = true;
-            gotoGuideIdx = guideIdx;
-            gotoGroupIdx = grpIdx;
-            gotoStepIdx = stepIdx;
+            gotos[g] = new int[] { guideIdx, grpIdx, stepIdx };
+        }
+
+        private int GroupOf(IStep step)
+        {
+            for (int g = 0; g < groups.Count; g++)
+            {
+                int idx = curStepIdx[g];
+                if (0 <= idx && groups[g][idx] == step)
+                {
+                    return g;
+                }
+            }
+            return -1;
+        }
+
+        private void EnterStep(int grpIdx, int stepIdx)
+        {
+            if (stepIdx >= groups[grpIdx].Count)
+            {
+                // This group has passed its last step.
+                curStepIdx[grpIdx] = -1;
+                runningGroups--;
+                if (0 >= runningGroups)
+                {
+                    Finish();
+                }
+                return;
+            }
+
+            curStepIdx[grpIdx] = stepIdx;
+            IStep step = groups[grpIdx][stepIdx];
+            Step st = step as Step;
+            if (null != st)
+            {
+                st.onFinished = OnStepFinished;
+            }
+            step.Enter();
         }
 
         private void OnStepFinished(Step step)
         {
             // A step that exits again after it has been left changes nothing.
-            if (!playing || step != curStep)
+            int g = playing ? GroupOf(step) : -1;
+            if (g < 0)
             {
                 return;
             }
             step.onFinished = null;
 
-            if (hasGoto)
+            int[] to;
+            if (gotos.TryGetValue(g, out to))
             {
-                hasGoto = false;
+                gotos.Remove(g);
                 int myGuideIdx = GetGuideIdx();
-                if (0 <= gotoGuideIdx && gotoGuideIdx != myGuideIdx && null != onStepGoto)
+                if (0 <= to[0] && to[0] != myGuideIdx && null != onStepGoto)
                 {
-                    curStep = null;
-                    playing = false;
-                    onStepGoto(gotoGuideIdx, gotoGroupIdx, gotoStepIdx);
+                    curStepIdx[g] = -1;
+                    Stop();
+                    onStepGoto(to[0], to[1], to[2]);
                     return;
                 }
-                GotoStep(0 <= gotoGroupIdx ? gotoGroupIdx : curGroupIdx, gotoStepIdx);
+                int toGroup = 0 <= to[1] ? to[1] : g;
+                if (toGroup != g && 0 <= toGroup && toGroup < groups.Count && 0 > curStepIdx[toGroup])
+                {
+                    // The line of steps moves into the other group.
+                    curStepIdx[g] = -1;
+                    EnterStep(toGroup, to[2]);
+                    return;
+                }
+                EnterStep(g, to[2]);
                 return;
             }
 
-            GotoStep(curGroupIdx, curStepIdx + 1);
+            EnterStep(g, curStepIdx[g] + 1);
         }
 
         private void Finish()
         {
-            curStep = null;
             playing = false;
-            curGroupIdx = -1;
-            curStepIdx = -1;
+            runningGroups = 0;
             if (null != onStepFinished)
             {
                 onStepFinished();
