@@ -40,7 +40,8 @@ namespace Welvavex.Logic
             _finCB = finCB;
             // The callback runs synchronously at the end of Start; no progress is reported between
             // loads.
-            finCB();
+            if (null != finCB)
+                finCB();
 
         }
 
