@@ -547,7 +547,7 @@ namespace GameServer
             Func<Session, string, int, int, JsonObject> buy = (s, what, noDiamond, noChance) =>
             {
                 JsonObject shop = s.Player["shop"].AsObject();
-                if (I(shop[what + "_available"]) <= 0)
+                if (I(shop[what + "_available"]) >= I(shop[what + "_total"]))
                 {
                     return Err(noChance);
                 }
@@ -556,7 +556,7 @@ namespace GameServer
                     return Err(noDiamond);
                 }
                 Add(Meta(s), what, I(shop[what + "_quantity"]));
-                Add(shop, what + "_available", -1);
+                Add(shop, what + "_available", 1);
                 PushMeta(s);
                 return Ok("shop", shop);
             };
