@@ -125,7 +125,9 @@ namespace UnityEngine
                     if (!c.destroyed && c.gameObject.name == part) { next = c; break; }
                 if (next == null)
                 {
-                    if (!t.gameObject.IsLenient) return null;
+                    // A numbered child past MaxNumbered is not made: code that probes Name1, Name2... until one is
+                    // missing (the tab bars) ends on a placeholder as on a prefab.
+                    if (!t.gameObject.IsLenient || Numbered(part) > MaxNumbered) return null;
                     next = EngineHost.NewChild(t, part);
                 }
                 t = next;
@@ -134,6 +136,17 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name) { return Find(name); }
+
+        /// <summary>The most numbered children of a kind (Name1..Name20) a placeholder makes on lookup.</summary>
+        internal const int MaxNumbered = 20;
+
+        static int Numbered(string name)
+        {
+            int i = name.Length;
+            while (i > 0 && char.IsDigit(name[i - 1])) i--;
+            int n;
+            return i > 0 && i < name.Length && int.TryParse(name.Substring(i), out n) ? n : 0;
+        }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
         public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
