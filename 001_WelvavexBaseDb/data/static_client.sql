@@ -981,6 +981,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70175, 'NULL', 'Text 70175', 'Text 70175', 'Text 70175', 'Text 70175');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70179, 'NULL', 'Text 70179', 'Text 70179', 'Text 70179', 'Text 70179');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70182, 'NULL', 'Text 70182', 'Text 70182', 'Text 70182', 'Text 70182');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70185, 'NULL', 'Text 70185', 'Text 70185', 'Text 70185', 'Text 70185');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70186, 'NULL', 'Text 70186', 'Text 70186', 'Text 70186', 'Text 70186');
