@@ -97,5 +97,29 @@ namespace Welvavex.Tests
                 Assert.Contains("Stars/level_Num = \"5\"", screen);
             }
         }
+
+        [Fact]
+        public void TheSignatureIsSavedAndFeedbackSent()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                run.Do("event EPlayerInfo eStageHomeFrame", "run 30");
+                run.Do("type Window_Up/Player_Info/PlayerNote/Label Hello there", "event ePlayerIfOK ePlayerInfoFrame", "run 30");
+
+                // The feedback field is there once the frame has looked it up (the first send, empty, sends nothing).
+                run.Do("event ePlayerGM ePlayerInfoFrame", "run 30", "event eSendGM", "run 5");
+                string screen = run.Do("type Window_Up/Text/Text/Label The map is great", "event eSendGM", "run 60");
+                Assert.Contains("Text 70163", screen);
+
+                // The next run of the game shows the signature the server kept.
+                run.StopPlayer();
+                run.StartPlayer();
+                run.WaitFor("user_account = \"player1\"", 600);
+                run.Do("event eEntryGame");
+                run.WaitFor("eStageHomeFrame", 600);
+                screen = run.Do("event EPlayerInfo eStageHomeFrame", "run 30");
+                Assert.Contains("PlayerNote/Label = \"Hello there\"", screen);
+            }
+        }
     }
 }
