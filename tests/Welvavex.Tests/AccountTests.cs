@@ -97,7 +97,7 @@ namespace Welvavex.Tests
             }
         }
 
-        [Fact(Skip = "the new account's entry starts guide 2, which waits for eAppearanceFriend before its battle ends on the create-player frame")]
+        [Fact(Skip = "the new account's entry starts guide 2, whose perform battle (StageBattle.InitCamera throws in Start) must end, through its storyboard, on the create-player frame")]
         public void ANewAccountCreatesItsPlayer()
         {
             using (GameRun run = GameRun.ToLogin())
