@@ -15,7 +15,7 @@ namespace Welvavex.Tests
         static bool started;
 
         // The install step: the database file from the shipped SQL, where DataBaseMgr looks for it.
-        static void StartDb()
+        internal static void StartDb()
         {
             if (started) return;
             Application.SetDataRoot(Path.Combine(Path.GetTempPath(), "welvavex-dbtest-" + System.Guid.NewGuid().ToString("N")));

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using Welvavex.Base.Db;
+using Welvavex.Base.Plat;
+using Welvavex.Logic.Pay;
+using Welvavex.Logic.Role.CoDef;
+using Welvavex.Logic.UData;
+using Xunit;
+
+namespace Welvavex.Tests
+{
+    /// <summary>
+    /// The game's rules computed from the shipped database rows.
+    /// </summary>
+    public class RulesTests
+    {
+        [Fact]
+        public void ErrorTextByCodeFromLangInfoAndAnUnknownCode()
+        {
+            DbTests.StartDb();
+            Assert.Equal("Text 70165", Formula_cs.GetErrorStringByErrorCode(ELogicErrorCode.ePlayerLevelNotEnough));
+            // No lang_info row for 70106: the text lookup answers its four blanks, which are not empty.
+            Assert.Equal("    ", Formula_cs.GetErrorStringByErrorCode(ELogicErrorCode.eNotEnoughGold));
+        }
+
+        [Fact]
+        public void CombatPowerOfACard()
+        {
+            DbTests.StartDb();
+            RoleData rd = Formula_cs.GetRoleData(card_list.GetDataById(1));
+
+            // hp 1000 + ph_atk 100 + mg_atk 50 + ph_def 40 + mg_def 30; the row's soldiers have no values yet.
+            Assert.Equal(1220, Formula_cs.GetCombatPower(rd, ETeamType.eHero));
+            Assert.Equal(0, Formula_cs.GetCombatPower(rd, ETeamType.eSoldier));
+
+            // The legion adds its soldiers' values times their number (10).
+            try
+            {
+                rd.cardListData.am_hp = 20;
+                rd.cardListData.am_ph_atk = 5;
+                Assert.Equal(1220 + 25 * 10, Formula_cs.GetCombatPower(rd.cardListData, rd));
+            }
+            finally
+            {
+                rd.cardListData.am_hp = 0;
+                rd.cardListData.am_ph_atk = 0;
+            }
+        }
+
+        [Fact]
+        public void StagesThatDropAnItem()
+        {
+            DbTests.StartDb();
+            List<stage_info.stage_info_data> stages = Formula_cs.GetStageDropItemInfo(1001);
+            Assert.Equal(new[] { 101, 102, 103 }, stages.ConvertAll(s => s.id));
+            Assert.Empty(Formula_cs.GetStageDropItemInfo(4242));
+        }
+
+        [Fact]
+        public void CardLevelUpTakesEachLevelsGoldAndStopsWhenGoldRunsOut()
+        {
+            DbTests.StartDb();
+            user_list.user_list_data user = LocalUserData.GetInstance().userListData;
+            user.level = 5;
+            user.gold = 350;
+            RoleData rd = Formula_cs.GetRoleData(card_list.GetDataById(2));
+            card_list.card_list_data diff;
+
+            // Level 1 costs 100, level 2 costs 200, level 3 would cost 300.
+            Assert.Equal(ELogicErrorCode.eNotEnoughGold, Formula_cs.ProcessLevelUp_Card(ref rd, out diff, 3));
+            Assert.Equal(3, rd.cardListData.level);
+            Assert.Equal(50, user.gold);
+            Assert.Equal(ELogicErrorCode.eNotEnoughGold, Formula_cs.CardEnableLevelUp(rd));
+
+            // A card never passes its player's level.
+            user.gold = 10000;
+            Assert.Equal(ELogicErrorCode.eSucceed, Formula_cs.ProcessLevelUp_Card(ref rd, out diff, 2));
+            Assert.Equal(ELogicErrorCode.eCardLevelEqualsUserLevel, Formula_cs.CardEnableLevelUp(rd));
+            Assert.Equal(10000 - 300 - 400, user.gold);
+
+            // Below the feature's unlock level nothing levels up.
+            user.level = 0;
+            Assert.Equal(ELogicErrorCode.eFeatureNotEnabled, Formula_cs.CardEnableLevelUp(rd));
+        }
+
+        [Fact]
+        public void PurchaseEndsUnpaid()
+        {
+            Platform_Local platform = (Platform_Local)PlatformFactory.GetInstance();
+            PaymentFactory.GetInstance().Buy(platform.GetBuySendData(0, "order-7", 0, string.Empty, 0, 3));
+
+            Assert.Equal("order-7", platform.lastPayment.orderId);
+            Assert.False(platform.lastPayment.paid);
+        }
+    }
+}
