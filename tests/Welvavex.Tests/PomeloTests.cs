@@ -6,6 +6,9 @@ using System.Text;
 using System.Threading;
 using Pomelo.DotNetClient;
 using SimpleJson;
+using Welvavex.Base.Event;
+using Welvavex.Base.NetWork;
+using Welvavex.Logic.Util;
 using Xunit;
 
 namespace Welvavex.Tests
@@ -127,6 +130,104 @@ namespace Welvavex.Tests
             Assert.Equal(12L, Convert.ToInt64(reply["gold"]));
             Assert.Equal(3L, Convert.ToInt64(pushed["x"]));
             Assert.False(pc.IsConnect());
+        }
+
+        [Fact]
+        public void SocketClientHandsTheReplyAndThePushToTheGameThreadsUpdate()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+
+            byte[] request = null;
+            ManualResetEventSlim closeNow = new ManualResetEventSlim();
+            Thread server = new Thread(() =>
+            {
+                using (TcpClient c = listener.AcceptTcpClient())
+                {
+                    NetworkStream s = c.GetStream();
+                    int type;
+                    ReadPackage(s, out type);
+                    WritePackage(s, 1, Encoding.UTF8.GetBytes("{\"code\":200,\"sys\":{\"heartbeat\":30}}"));
+                    ReadPackage(s, out type);
+                    request = ReadPackage(s, out type);
+                    List<byte> resp = new List<byte> { 2 << 1, 1 };
+                    resp.AddRange(Encoding.UTF8.GetBytes("{\"code\":200,\"names\":[\"Ann\"]}"));
+                    WritePackage(s, 4, resp.ToArray());
+                    // Push with the route written out: flag 3<<1, route length, route.
+                    string route = "onChat";
+                    List<byte> push = new List<byte> { 3 << 1, (byte)route.Length };
+                    push.AddRange(Encoding.UTF8.GetBytes(route + "{\"text\":\"hi\"}"));
+                    WritePackage(s, 4, push.ToArray());
+                    closeNow.Wait(5000);
+                }
+            });
+            server.Start();
+
+            GateServerConnector.GetInstance()._gameServerIP = "127.0.0.1";
+            GateServerConnector.GetInstance()._gameServerPort = port;
+            EventMgr events = IEventFactory.GetInstance();
+            events.Update();
+            int mainThread = Thread.CurrentThread.ManagedThreadId;
+            List<string> seen = new List<string>();
+            Void_EventDataBase onConnected = e => seen.Add("connected");
+            Void_EventDataBase onReplied = e => seen.Add("replied " + ((Event_SocketResponseMsg)e).sendRoute);
+            Void_EventDataBase onDisconnect = e => seen.Add("disconnected");
+            events.RegisterEvent(Event_SocketConnected.EVENT_ID, onConnected);
+            events.RegisterEvent(Event_SocketResponseMsg.EVENT_ID, onReplied);
+            events.RegisterEvent(Event_SocketDisConnect.EVENT_ID, onDisconnect);
+            ISocketClient client = SocketClientFactory.GetInstance();
+            try
+            {
+                client.ConnectServer();
+                Assert.True(Pump(() => seen.Contains("connected"), events, null));
+                Assert.True(client.IsPomeloConnect());
+
+                JsonObject reply = null, pushed = null;
+                int replyThread = 0, pushThread = 0;
+                client.RegisterBroadcastEvent("onChat", jo => { pushed = jo; pushThread = Thread.CurrentThread.ManagedThreadId; });
+                CTSgetNames cts = new CTSgetNames();
+                cts.Serverid = 3;
+                client.SendMsg(cts, jo => { reply = jo; replyThread = Thread.CurrentThread.ManagedThreadId; });
+
+                // The reply has arrived, yet its callback waits for the client's Update.
+                Assert.True(Pump(() => seen.Contains("replied connector.loginHandler.getNames"), events, null));
+                Assert.Null(reply);
+                Assert.True(Pump(() => reply != null && pushed != null, events, client));
+                Assert.Equal(mainThread, replyThread);
+                Assert.Equal(mainThread, pushThread);
+                Assert.Equal("Ann", ((List<object>)reply["names"])[0]);
+                Assert.Equal("hi", pushed["text"]);
+                Assert.Equal("{\"serverid\":3}", Encoding.UTF8.GetString(request, 3 + cts.route.Length, request.Length - 3 - cts.route.Length));
+
+                closeNow.Set();
+                Assert.True(Pump(() => seen.Contains("disconnected"), events, client));
+                Assert.False(client.IsPomeloConnect());
+            }
+            finally
+            {
+                closeNow.Set();
+                events.UnregisterEvent(Event_SocketConnected.EVENT_ID, onConnected);
+                events.UnregisterEvent(Event_SocketResponseMsg.EVENT_ID, onReplied);
+                events.UnregisterEvent(Event_SocketDisConnect.EVENT_ID, onDisconnect);
+                SocketClientFactory.ShutDown();
+                server.Join(5000);
+                listener.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The game thread's frames: the event queue, then the socket client (when given), until done.
+        /// </summary>
+        static bool Pump(Func<bool> done, EventMgr events, ISocketClient client)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                Thread.Sleep(10);
+                events.Update();
+                if (client != null) client.Update();
+            }
+            return done();
         }
     }
 }
