@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Welvavex.Logic.BattleTeam;
+using Welvavex.Logic.BattleTeam.Imple;
+using Welvavex.Logic.CoDef;
+using Welvavex.Logic.Role.Brain;
+using Welvavex.Logic.Role.CoDef;
+using Xunit;
+
+namespace Welvavex.Tests
+{
+    public class BattleTests
+    {
+        /// <summary>
+        /// Steps a move calculator over its duration in quarters; the reached position is kept.
+        /// </summary>
+        static List<Vector3> Fly(CalculateMove move, out Vector3? reached)
+        {
+            Vector3? at = null;
+            move.OnReachedEvent = p => at = p;
+            List<Vector3> path = new List<Vector3>();
+            float progress = 0f;
+            Vector3 pos = Vector3.zero;
+            move.Start();
+            for (int i = 0; i < 5; i++)
+            {
+                move.Step(move.duration / 4f, ref progress, ref pos);
+                path.Add(pos);
+            }
+            reached = at;
+            return path;
+        }
+
+        [Fact]
+        public void StraightAndParabolicPathsReachTheirTargetOverTheDuration()
+        {
+            Vector3 from = new Vector3(0f, 10f, 0f), to = new Vector3(30f, 10f, 40f);
+            Vector3? reached;
+
+            List<Vector3> line = Fly(new StraightLineMove { srcPos = from, desPos = to, duration = 2f }, out reached);
+            Assert.Equal(new Vector3(15f, 10f, 20f), line[1]);
+            Assert.Equal(to, reached);
+            Assert.Equal(to, line[4]);
+
+            // The arch peaks halfway at a quarter of the 50-unit flight above the line.
+            List<Vector3> arch = Fly(new ParabolaMove { srcPos = from, desPos = to, duration = 2f }, out reached);
+            Assert.Equal(new Vector3(15f, 10f + 12.5f, 20f), arch[1]);
+            Assert.True(arch[0].y > 10f && arch[2].y > 10f && arch[0].y < arch[1].y);
+            Assert.Equal(to, reached);
+        }
+
+        [Fact]
+        public void ArrowFollowsItsMovingTargetAndEndsThere()
+        {
+            GameObject src = new GameObject("archer"), des = new GameObject("target"), sprite = new GameObject("arrow");
+            des.transform.position = new Vector3(30f, 0f, 40f);
+            EffectArrow arrow = new GameObject("arrowFx").AddComponent<EffectArrow>();
+            arrow.srcGo = src;
+            arrow.desGo = des;
+            arrow.sprite = sprite;
+            arrow.duration = 1f;
+            arrow.useUnityTime = true;
+            arrow.SetMoveType(ECalculateType.eStraightLine);
+            int ended = 0;
+            arrow.OnEffectEndEvent = () => ended++;
+
+            arrow.BeginFlyArrow();
+            EngineHost.Step(0.5f);
+            Assert.Equal(new Vector3(15f, 0f, 20f), sprite.transform.position);
+
+            des.transform.position = new Vector3(60f, 0f, 80f);
+            EngineHost.Step(0.25f);
+            Assert.Equal(new Vector3(45f, 0f, 60f), sprite.transform.position);
+            EngineHost.Step(0.25f);
+            EngineHost.Step(0.25f);
+
+            Assert.Equal(1, ended);
+            Assert.True(sprite == null);
+            Assert.False(arrow.enabled);
+            Object.Destroy(src);
+            Object.Destroy(des);
+            Object.Destroy(arrow.gameObject);
+            EngineHost.Step(0f);
+        }
+
+        [Fact]
+        public void LegionBrainTakesCommands()
+        {
+            DbTests.StartDb();
+            // A hero team of card 1 on our side, as the battle group makes it, with its legion flag.
+            Team team = Team.CreateInstance(EPlayerSide.ePlayerA);
+            team.SetTeamRoleType(1);
+            team.SetKind((int)ETeamType.eHero);
+            team.SetCardId(1);
+            team.SetCardLevel(1);
+            team.LegionId = 1;
+            team.Quality = 1;
+            team.Grade = 0;
+            team.Star = 1;
+            Legion legion = new Legion(team, team.GetKind());
+            legion.AddTeam(team, team.GetKind());
+            legion.SetCenterFlag(team, 1, Vector3.zero, Vector3.zero, Vector3.zero, true);
+            Flag flag = legion.GetCenterFlag();
+            BrainBase brain = flag.roleCommonObj.brain;
+
+            // Our side's legion starts idle, with no action chain.
+            Assert.IsType<BrainLegionBase>(brain);
+            Assert.Equal(ERoleAction.eNone, brain.GetActionType());
+
+            brain.ExecCmd(CoBrain.CmdType.Victory);
+            Assert.Equal(ERoleAction.eVictory, brain.GetActionType());
+
+            BrainCmdParameter move = new BrainCmdParameter();
+            move.targetPos = new Vector3(5f, 0f, 7f);
+            brain.ExecCmd(CoBrain.CmdType.Move, move);
+            Assert.Equal(ERoleAction.eFlagMoveOnlyPos, brain.GetActionType());
+            Assert.Equal(move.targetPos, brain.roleCommonParam.targetPos);
+
+            brain.ExecCmd(CoBrain.CmdType.FixedPos);
+            Assert.Equal(ERoleAction.eFixedPos, brain.GetActionType());
+
+            brain.ExecCmd(CoBrain.CmdType.OnlyIdle);
+            Assert.Equal(ERoleAction.eNone, brain.GetActionType());
+
+            // A command the legion does not know goes on to the role brain.
+            brain.ExecCmd("StopAll");
+            Assert.Equal(ERoleAction.eStop, brain.GetActionType());
+
+            flag.Destroy();
+            EngineHost.Step(0f);
+        }
+    }
+}
