@@ -789,7 +789,21 @@ CREATE TABLE gacha_info (
   gacha_special_time_end INTEGER NOT NULL DEFAULT 0,
   gacha_price INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (1, 5, 1000, 0, 0, 280);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (1, 5, 1000, 0, 0, 10000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (2, 5, 1000, 0, 0, 280);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (4, 5, 1000, 0, 0, 100);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (10, 5, 1000, 0, 0, 2000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (11, 5, 1000, 0, 0, 10000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (12, 5, 1000, 0, 0, 20000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (13, 5, 1000, 0, 0, 30000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (14, 5, 1000, 0, 0, 40000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (15, 5, 1000, 0, 0, 50000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (20, 5, 1000, 0, 0, 50);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (21, 5, 1000, 0, 0, 280);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (22, 5, 1000, 0, 0, 560);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (23, 5, 1000, 0, 0, 840);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (24, 5, 1000, 0, 0, 1120);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (25, 5, 1000, 0, 0, 1400);
 
 CREATE TABLE gem_info (
   id INTEGER NOT NULL DEFAULT 0,

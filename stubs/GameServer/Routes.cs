@@ -1204,7 +1204,8 @@ namespace GameServer
                 {
                     return Err(paid);
                 }
-                return draw(s, PoolDraw(5), new[] { Math.Max(0, Math.Min(4, I(q["clickIndex"]))) });
+                // Four cards lie face down (GachaFrame.GACHA_CARD_NUM); the card clicked, 1 to 4, is the one granted.
+                return draw(s, PoolDraw(4), new[] { Math.Max(0, Math.Min(3, I(q["clickIndex"]) - 1)) });
             });
             On("backend.gachaHandler.peekGachaStart", (s, q) =>
             {
@@ -1213,15 +1214,17 @@ namespace GameServer
                 {
                     return Err(paid);
                 }
-                X(s)["peek"] = PoolDraw(5);
+                X(s)["peek"] = PoolDraw(4);
                 PushMeta(s);
                 return Ok("items", X(s)["peek"]);
             });
             On("backend.gachaHandler.peekGacha", (s, q) =>
             {
+                // The peeked cards are shuffled face down; count is the how-manieth draw of this peek, its price
+                // that many single draws (gacha_info rows 10+count, 20+count); the card clicked is granted.
                 JsonArray peek = X(s)["peek"] as JsonArray;
                 int count = Math.Max(1, I(q["count"]));
-                if (peek == null || count > peek.Count)
+                if (peek == null)
                 {
                     return Err(2111);
                 }
@@ -1230,9 +1233,8 @@ namespace GameServer
                 {
                     return Err(paid);
                 }
-                X(s).Remove("peek");
-                int first = Math.Max(0, Math.Min(peek.Count - count, I(q["clickIndex"])));
-                return draw(s, peek, Enumerable.Range(first, count).ToArray());
+                JsonArray shuffled = new JsonArray(peek.OrderBy(v => st.Rand(1000)).Select(v => v.DeepClone()).ToArray());
+                return draw(s, shuffled, new[] { Math.Max(0, Math.Min(3, I(q["clickIndex"]) - 1)) });
             });
         }
 
