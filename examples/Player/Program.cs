@@ -10,6 +10,10 @@
 //                          as the button of a prefab that is not shipped would
 //   type <path> [text]     text typed into the input whose label is at that path (NGUI's UIInput writes what is
 //                          typed into its label)
+//   tap <scene path>       a finger on a 3D object of the scene (a building of the home town), touched through
+//                          the input the game reads and hit by the game's raycast from its stage camera; where
+//                          the scene's art is not shipped, the object stands before that camera with a box
+//                          collider on the "selectable" layer, as the art's buildings have
 //   screen                 the active frames, their labels' texts and their sprites' names
 //   quit                   ends (as does the end of input, or the game calling Application.Quit)
 // Usage: Player [root folder, default ./run] [--live]  (--live: frames run on their own; commands go between them)
@@ -160,13 +164,16 @@ static class Program
                     if (typed != null) typed.text = line.Substring(4).TrimStart().Substring(w[1].Length).Trim();
                     Console.WriteLine(typed != null ? "typed into " + EngineHost.PathOf(field) : "no active label: " + line);
                     break;
+                case "tap":
+                    Tap(line.Substring(line.IndexOf(' ') + 1).Trim(), clock, ref due);
+                    break;
                 case "screen":
                     PrintScreen();
                     break;
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("commands: run N | click <path> | event <GUIFrameEventID> [frame|path] [msg] | type <path> [text] | screen | quit");
+                    Console.WriteLine("commands: run N | click <path> | event <GUIFrameEventID> [frame|path] [msg] | type <path> [text] | tap <scene path> | screen | quit");
                     break;
             }
         }
@@ -225,6 +232,37 @@ static class Program
         EngineHost.Click(btn);
         UnityEngine.Object.Destroy(btn);
         Console.WriteLine("sent " + id + " (" + (int)id + ") from " + EngineHost.PathOf(btn));
+    }
+
+    /// <summary>A press and a release at the screen point of a scene object, as a finger gives them: NGUI's UICamera
+    /// hands a touch that meets no widget to the UI page under it (UIPage, which lets the scene take input), and
+    /// the game's InputMgr reads it from Input.</summary>
+    static void Tap(string path, Stopwatch clock, ref double due)
+    {
+        GameObject go = GameObject.Find(path);
+        Camera cam = Welvavex.Logic.Stage.StageMgr.GetInstance().GetMainCamera();
+        UIPage page = (UIPage)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(UIPage)), p => ((UIPage)p).gameObject.activeInHierarchy);
+        if (go == null || cam == null || page == null)
+        {
+            Console.WriteLine("no scene object, camera or UI page: " + path);
+            return;
+        }
+        if (go.GetComponents<Collider>().Length == 0)
+        {
+            go.transform.position = cam.transform.position + cam.transform.forward * 10f;
+            go.AddComponent<BoxCollider>();
+            go.layer = LayerMask.NameToLayer("selectable");
+        }
+        Input.mousePosition = cam.WorldToScreenPoint(go.transform.position);
+        page.SendMessage("OnPress", true);
+        Frame(clock, ref due);
+        Input.SetMouseButton(0, true);
+        Frame(clock, ref due);
+        page.SendMessage("OnPress", false);
+        Input.SetMouseButton(0, false);
+        Frame(clock, ref due);
+        Input.SetMouseButton(0, false);
+        Console.WriteLine("tapped " + EngineHost.PathOf(go));
     }
 
     /// <summary>GUIFrameMgr's active list, bottom first.</summary>

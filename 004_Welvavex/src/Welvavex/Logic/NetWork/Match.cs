@@ -788,8 +788,8 @@ namespace Welvavex.Logic.Scene
 {
     public enum EMapType
     {
-        eNone = 0,
-        eHomeMap = 1,
+        eNone = -1,
+        eHomeMap = 0,
         ePveMap = 2,
         ePvpMap = 3,
 
