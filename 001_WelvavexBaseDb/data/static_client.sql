@@ -1244,7 +1244,8 @@ CREATE TABLE pve_form_info (
 );
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (1, 0, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (2, 0, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 2, 2, 2, 2, 1, 1, 1, 1);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (3, 101, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave, show_type) VALUES (3, 1101, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1, 2);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave, show_type) VALUES (4, 1203, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1, 2);
 
 CREATE TABLE pve_form_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1992,9 +1993,10 @@ CREATE TABLE stage_info (
   must_item2 INTEGER NOT NULL DEFAULT 0,
   must_num2 INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (101, 1, 1, 1, 10, 10, 1, 1, 0, 102, 102, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (102, 1, 2, 1, 11, 11, 1, 2, 101, 103, 103, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (103, 1, 3, 1, 12, 12, 1, 3, 102, 0, 0, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1101, 1, 1, 1, 10, 10, 1, 1, 0, 1102, 1102, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1102, 1, 2, 1, 11, 11, 1, 2, 1101, 1103, 1103, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1103, 1, 3, 1, 12, 12, 1, 3, 1102, 0, 0, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1203, 1, 3, 2, 12, 12, 1, 3, 0, 0, 0, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
 
 CREATE TABLE story_info (
   id INTEGER NOT NULL DEFAULT 0,
