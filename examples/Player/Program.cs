@@ -10,6 +10,9 @@
 //                          as the button of a prefab that is not shipped would
 //   type <path> [text]     text typed into the input whose label is at that path (NGUI's UIInput writes what is
 //                          typed into its label)
+//   tap <path> [layer]     a touch on a 3D object of the scene (a home building) at that path, as the engine
+//                          delivers it: the mouse goes down and up over it, for the game's own raycast at the layer
+//                          (default "selectable")
 //   screen                 the active frames, their labels' texts and their sprites' names
 //   quit                   ends (as does the end of input, or the game calling Application.Quit)
 // Usage: Player [root folder, default ./run] [--live]  (--live: frames run on their own; commands go between them)
@@ -160,13 +163,16 @@ static class Program
                     if (typed != null) typed.text = line.Substring(4).TrimStart().Substring(w[1].Length).Trim();
                     Console.WriteLine(typed != null ? "typed into " + EngineHost.PathOf(field) : "no active label: " + line);
                     break;
+                case "tap":
+                    Tap(w, clock, ref due);
+                    break;
                 case "screen":
                     PrintScreen();
                     break;
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("commands: run N | click <path> | event <GUIFrameEventID> [frame|path] [msg] | type <path> [text] | screen | quit");
+                    Console.WriteLine("commands: run N | click <path> | event <GUIFrameEventID> [frame|path] [msg] | type <path> [text] | tap <path> [layer] | screen | quit");
                     break;
             }
         }
@@ -225,6 +231,40 @@ static class Program
         EngineHost.Click(btn);
         UnityEngine.Object.Destroy(btn);
         Console.WriteLine("sent " + id + " (" + (int)id + ") from " + EngineHost.PathOf(btn));
+    }
+
+    /// <summary>What a touch on a 3D object of the scene (a home building) does: the object, looked up by its path as
+    /// the game looks up scene objects (a scene that is not shipped makes it), lies under the pointer at the screen's
+    /// middle, on the layer the game casts its ray at; for the touch it has a collider around the scene (art that is not
+    /// shipped has none), which every camera's ray meets. The finger first lands on the UI's background page (UIPage,
+    /// which hands the input to the scene while pressed), then the left button goes down for one frame and up the next.</summary>
+    static void Tap(string[] w, Stopwatch clock, ref double due)
+    {
+        GameObject target = w.Length > 1 ? GameObject.Find(w[1]) : null;
+        if (target == null)
+        {
+            Console.WriteLine("no scene object: " + (w.Length > 1 ? w[1] : ""));
+            return;
+        }
+        int layer = target.layer;
+        target.layer = LayerMask.NameToLayer(w.Length > 2 ? w[2] : "selectable");
+        BoxCollider touchable = target.AddComponent<BoxCollider>();
+        touchable.size = Vector3.one * 1000f;
+        List<GameObject> pages = new List<GameObject>();
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UIPage)))
+            if (((UIPage)o).gameObject.activeInHierarchy) pages.Add(((UIPage)o).gameObject);
+        Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
+        foreach (GameObject page in pages) page.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        Frame(clock, ref due);
+        Input.SetMouseButton(0, true);
+        Frame(clock, ref due);
+        Input.SetMouseButton(0, false);
+        Frame(clock, ref due);
+        Input.SetMouseButton(0, false);
+        foreach (GameObject page in pages) page.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        target.layer = layer;
+        UnityEngine.Object.Destroy(touchable);
+        Console.WriteLine("tapped " + EngineHost.PathOf(target));
     }
 
     /// <summary>GUIFrameMgr's active list, bottom first.</summary>

@@ -573,7 +573,7 @@ namespace Welvavex.Logic.Scene.Impl
                     break;
                 case EMapType.ePvpMap:
                     // PvP always maps to the fixed PvP index rather than curPvpMapId.
-                    curMapIdx = (int)EMapType.ePvpMap;
+                    curMapIdx = (int)EGameMapEnum.ePvpMap;
                     break;
                 default:
                     Logger.Assert(false, "error! Unknown EMapType = " + type);
@@ -589,15 +589,15 @@ namespace Welvavex.Logic.Scene.Impl
         /// </summary>
         public EMapType GetMapTypeByMapPosIdx(int idx)
         {
-            if (idx == (int)EMapType.eHomeMap)
+            if (idx == (int)EGameMapEnum.eHomeMap)
             {
                 return EMapType.eHomeMap;
             }
-            else if ((int)EMapType.eHomeMap < idx && idx < (int)EMapType.ePvpMap)
+            else if ((int)EGameMapEnum.eHomeMap < idx && idx < (int)EGameMapEnum.ePvpMap)
             {
                 return EMapType.ePveMap;
             }
-            else if (idx >= (int)EMapType.ePvpMap)
+            else if (idx >= (int)EGameMapEnum.ePvpMap)
             {
                 return EMapType.ePvpMap;
             }
