@@ -51,7 +51,7 @@ namespace Welvavex.Tests
         {
             DbTests.StartDb();
             List<stage_info.stage_info_data> stages = Formula_cs.GetStageDropItemInfo(1001);
-            Assert.Equal(new[] { 101, 102, 103 }, stages.ConvertAll(s => s.id));
+            Assert.Equal(new[] { 1101, 1102, 1103, 1203 }, stages.ConvertAll(s => s.id));
             Assert.Empty(Formula_cs.GetStageDropItemInfo(4242));
         }
 
