@@ -31,6 +31,17 @@ namespace UnityEngine
         internal static int loadedLevel;
         internal static bool quitRequested;
 
+        /// <summary>The engine builds all scripts into one assembly, so Type.GetType of a script's class name (an NGUI
+        /// component) finds it; here the component classes of the other assemblies are found by name.</summary>
+        static EngineHost()
+        {
+            AppDomain.CurrentDomain.TypeResolve += (sender, e) =>
+            {
+                Type t = FindComponentType(e.Name);
+                return t != null && t.FullName == e.Name ? t.Assembly : null;
+            };
+        }
+
         sealed class InvokeEntry
         {
             public MonoBehaviour owner;
