@@ -789,7 +789,21 @@ CREATE TABLE gacha_info (
   gacha_special_time_end INTEGER NOT NULL DEFAULT 0,
   gacha_price INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (1, 5, 1000, 0, 0, 280);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (1, 5, 1000, 0, 0, 10000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (2, 5, 1000, 0, 0, 280);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (4, 5, 1000, 0, 0, 100);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (10, 5, 1000, 0, 0, 2000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (11, 5, 1000, 0, 0, 10000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (12, 5, 1000, 0, 0, 20000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (13, 5, 1000, 0, 0, 30000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (14, 5, 1000, 0, 0, 40000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (15, 5, 1000, 0, 0, 50000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (20, 5, 1000, 0, 0, 50);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (21, 5, 1000, 0, 0, 280);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (22, 5, 1000, 0, 0, 560);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (23, 5, 1000, 0, 0, 840);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (24, 5, 1000, 0, 0, 1120);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_credit, gacha_special_time_start, gacha_special_time_end, gacha_price) VALUES (25, 5, 1000, 0, 0, 1400);
 
 CREATE TABLE gem_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -969,7 +983,9 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70103, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70104, 'NULL', 'Text 70104', 'Text 70104', 'Text 70104', 'Text 70104');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70105, 'NULL', 'Text 70105', 'Text 70105', 'Text 70105', 'Text 70105');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70111, 'NULL', 'Text 70111', 'Text 70111', 'Text 70111', 'Text 70111');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70118, 'NULL', 'Text 70118', 'Text 70118', 'Text 70118', 'Text 70118');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70122, 'NULL', 'Text 70122', 'Text 70122', 'Text 70122', 'Text 70122');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70123, 'NULL', 'Text 70123', 'Text 70123', 'Text 70123', 'Text 70123');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70151, 'NULL', 'Text 70151', 'Text 70151', 'Text 70151', 'Text 70151');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70152, 'NULL', 'Text 70152', 'Text 70152', 'Text 70152', 'Text 70152');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 70153', 'Text 70153', 'Text 70153', 'Text 70153');
@@ -978,6 +994,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70155, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 70158', 'Text 70158', 'Text 70158', 'Text 70158');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70175, 'NULL', 'Text 70175', 'Text 70175', 'Text 70175', 'Text 70175');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70182, 'NULL', 'Text 70182', 'Text 70182', 'Text 70182', 'Text 70182');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70185, 'NULL', 'Text 70185', 'Text 70185', 'Text 70185', 'Text 70185');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70186, 'NULL', 'Text 70186', 'Text 70186', 'Text 70186', 'Text 70186');
@@ -1242,6 +1259,15 @@ CREATE TABLE pve_form_info (
   show_type INTEGER NOT NULL DEFAULT 0,
   skill_order INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (901, 2, 1, -6.0, 0.0, 2.0, 101, 1, 10, -6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (902, 2, 2, -3.0, 0.0, 2.0, 101, 1, 10, -3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (903, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (904, 2, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (905, 2, 1, 6.0, 0.0, 2.0, 101, 1, 10, 6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (906, 2, 2, 9.0, 0.0, 2.0, 101, 1, 10, 9.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (907, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (908, 1, 3, -3.0, 0.0, -2.0, 101, 1, 10, -3.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (909, 1, 3, 3.0, 0.0, -2.0, 101, 1, 10, 3.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (1, 0, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (2, 0, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 2, 2, 2, 2, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave, show_type) VALUES (3, 1101, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1, 2);

@@ -7,7 +7,8 @@
 //   event <id> [frame|path] [msg]
 //                          a button's GUIFrameEventID (name or number), sent by a BtnMonoHandler on a button
 //                          of the frame's root (default: the top active frame) or of the object at the path,
-//                          as the button of a prefab that is not shipped would
+//                          as the button of a prefab that is not shipped would; a name that is no GUIFrameEventID
+//                          is a Lua frame button's message, sent by a LuaBtnMonoHandler there
 //   type <path> [text]     text typed into the input whose label is at that path (NGUI's UIInput writes what is
 //                          typed into its label)
 //   tap <scene path>       a finger on a 3D object of the scene (a building of the home town), touched through
@@ -198,11 +199,13 @@ static class Program
     static void SendEvent(string[] w)
     {
         GUIFrameEventID id;
-        if (w.Length < 2 || !Enum.TryParse(w[1], out id))
+        if (w.Length < 2)
         {
-            Console.WriteLine("unknown GUIFrameEventID: " + (w.Length > 1 ? w[1] : ""));
+            Console.WriteLine("unknown GUIFrameEventID: ");
             return;
         }
+        // A name that is no GUIFrameEventID is the message of a Lua frame's button (its LuaBtnMonoHandler).
+        bool lua = !Enum.TryParse(w[1], out id);
         GameObject parent = null;
         GUIFrameID frameId;
         if (w.Length > 2 && Enum.TryParse(w[2], out frameId))
@@ -224,14 +227,21 @@ static class Program
             Console.WriteLine("no such frame or object: " + w[2]);
             return;
         }
-        GameObject btn = new GameObject(id.ToString());
+        GameObject btn = new GameObject(lua ? w[1] : id.ToString());
         if (parent != null) btn.transform.parent = parent.transform;
-        BtnMonoHandler handler = btn.AddComponent<BtnMonoHandler>();
-        handler.eventID = id;
-        if (w.Length > 3) handler.EventMsg = string.Join(" ", w, 3, w.Length - 3);
+        if (lua)
+        {
+            btn.AddComponent<LuaBtnMonoHandler>().EventMsg = w[1];
+        }
+        else
+        {
+            BtnMonoHandler handler = btn.AddComponent<BtnMonoHandler>();
+            handler.eventID = id;
+            if (w.Length > 3) handler.EventMsg = string.Join(" ", w, 3, w.Length - 3);
+        }
         EngineHost.Click(btn);
         UnityEngine.Object.Destroy(btn);
-        Console.WriteLine("sent " + id + " (" + (int)id + ") from " + EngineHost.PathOf(btn));
+        Console.WriteLine("sent " + (lua ? w[1] + " (Lua)" : id + " (" + (int)id + ")") + " from " + EngineHost.PathOf(btn));
     }
 
     /// <summary>A press and a release at the screen point of a scene object, as a finger gives them: NGUI's UICamera
@@ -285,6 +295,15 @@ static class Program
             if (root == null) continue;
             foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
                 Console.WriteLine("  label  " + EngineHost.PathOf(label.gameObject) + " = \"" + label.text + "\"");
+            // Copies a frame makes of its own root beside it (the floating tips) are on the screen with it.
+            Transform node = root.transform.parent;
+            for (int i = 0; node != null && i < node.childCount; i++)
+            {
+                GameObject copy = node.GetChild(i).gameObject;
+                if (copy == root || !copy.activeSelf || !copy.name.StartsWith(root.name)) continue;
+                foreach (UILabel label in copy.GetComponentsInChildren<UILabel>())
+                    Console.WriteLine("  label  " + EngineHost.PathOf(label.gameObject) + " = \"" + label.text + "\"");
+            }
             foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>())
                 Console.WriteLine("  sprite " + EngineHost.PathOf(sprite.gameObject) + " = " + sprite.spriteName);
         }

@@ -788,8 +788,8 @@ namespace Welvavex.Logic.Scene
 {
     public enum EMapType
     {
-        eNone = -1,
-        eHomeMap = 0,
+        eNone = 0,
+        eHomeMap = 1,
         ePveMap = 2,
         ePvpMap = 3,
 
