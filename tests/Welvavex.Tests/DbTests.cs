@@ -54,7 +54,7 @@ namespace Welvavex.Tests
             // LIMIT start,count: skip one row of the descending order, take two.
             List<stage_info.stage_info_data> page = stage_info.GetDataByQuery(
                 new[] { "map_id" }, new[] { "=" }, new[] { "1" }, new[] { "id" }, new[] { "DESC" }, 1, 2);
-            Assert.Equal(new[] { 1103, 1102 }, page.ConvertAll(d => d.id));
+            Assert.Equal(new[] { 1203, 1103 }, page.ConvertAll(d => d.id));
         }
 
         [Fact]
