@@ -307,6 +307,13 @@ static class Program
             foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>())
                 Console.WriteLine("  sprite " + EngineHost.PathOf(sprite.gameObject) + " = " + sprite.spriteName);
         }
+        // Scroll lists a frame makes at the scene's top, beside the UI root (each with its own camera), are on the screen too.
+        foreach (GameObject go in EngineHost.ActiveObjects())
+        {
+            if (go.transform.parent != null || !go.name.EndsWith("(Clone)")) continue;
+            foreach (UILabel label in go.GetComponentsInChildren<UILabel>())
+                Console.WriteLine("  list   " + EngineHost.PathOf(label.gameObject) + " = \"" + label.text + "\"");
+        }
         Console.WriteLine("end of screen");
     }
 }
