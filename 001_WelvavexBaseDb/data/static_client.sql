@@ -537,7 +537,7 @@ CREATE TABLE daily_reward_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 50037, 100);
+INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 9001, 100);
 
 CREATE TABLE daily_reward_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1527,7 +1527,7 @@ CREATE TABLE quest_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 101, 1, 0, 50037, 100);
+INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 1, 1, 0, 9001, 100);
 
 CREATE TABLE quests_info (
   id INTEGER NOT NULL DEFAULT 0,

@@ -572,34 +572,35 @@ namespace GameServer
                 f.Add(I(q["id"]));
                 return Ok("features", f);
             });
-            // A quest's done: 0 not reached, 1 reached, 2 reward taken.
+            // A quest's done is its progress (the client compares it with the row's obj_num / obj_length); a quest whose
+            // reward is taken leaves the player's list (the client rebuilds its list from the list answered).
             On("backend.homeHandler.getDailyGift", (s, q) =>
             {
                 JsonObject m = Find(A(s.Player, "daily"), "id", I(q["dailyID"]));
-                if (m == null || I(m["done"]) == 0)
-                {
-                    return Err(5402);
-                }
-                if (I(m["done"]) >= 2)
+                if (m == null)
                 {
                     return Err(5401);
                 }
-                m["done"] = 2;
+                if (I(m["done"]) == 0)
+                {
+                    return Err(5402);
+                }
+                A(s.Player, "daily").Remove(m);
                 Give(s, I(st.Data["prices"]["questRewardId"]), I(st.Data["prices"]["questRewardNum"]));
                 return Ok("daily", A(s.Player, "daily"));
             });
             On("backend.homeHandler.getMissionGift", (s, q) =>
             {
                 JsonObject m = Find(A(s.Player, "mission"), "id", I(q["missionID"])) ?? Find(A(s.Player, "act_quest"), "id", I(q["missionID"]));
-                if (m == null || I(m["done"]) == 0)
-                {
-                    return Err(5502);
-                }
-                if (I(m["done"]) >= 2)
+                if (m == null)
                 {
                     return Err(5401);
                 }
-                m["done"] = 2;
+                if (I(m["done"]) == 0)
+                {
+                    return Err(5502);
+                }
+                m.Parent.AsArray().Remove(m);
                 Give(s, I(st.Data["prices"]["questRewardId"]), I(st.Data["prices"]["questRewardNum"]));
                 return Ok("mission", A(s.Player, "mission"), "act_quest", A(s.Player, "act_quest"));
             });
