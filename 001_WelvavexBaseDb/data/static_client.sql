@@ -491,9 +491,31 @@ CREATE TABLE checkin_info (
   get INTEGER NOT NULL DEFAULT 0,
   time TEXT NOT NULL DEFAULT 'NULL'
 );
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 50037, 100, 0, '0');
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 1, 50037, 200, 0, '0');
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 1, 50037, 300, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 3, 9001, 300, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (6, 2, '0', '0', 7, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (7, 2, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (8, 3, '0', '0', 9, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (9, 3, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (10, 4, '0', '0', 11, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (11, 4, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (12, 5, '0', '0', 13, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (13, 5, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (14, 6, '0', '0', 15, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (15, 6, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (16, 7, '0', '0', 17, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (17, 7, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (18, 8, '0', '0', 19, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (19, 8, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (20, 9, '0', '0', 21, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (21, 9, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (22, 10, '0', '0', 23, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (23, 10, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (24, 11, '0', '0', 25, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (25, 11, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (26, 12, '0', '0', 27, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (27, 12, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
 
 CREATE TABLE config_info (
   id INTEGER NOT NULL DEFAULT 0,
