@@ -1014,6 +1014,9 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70154, 'NULL', 'Text 70154', 'Text 70154', 'Text 70154', 'Text 70154');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70155, 'NULL', 'Text 70155', 'Text 70155', 'Text 70155', 'Text 70155');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 70158', 'Text 70158', 'Text 70158', 'Text 70158');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70159, 'NULL', 'Text 70159', 'Text 70159', 'Text 70159', 'Text 70159');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70160, 'NULL', 'Text 70160', 'Text 70160', 'Text 70160', 'Text 70160');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70161, 'NULL', 'Text 70161', 'Text 70161', 'Text 70161', 'Text 70161');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70163, 'NULL', 'Text 70163', 'Text 70163', 'Text 70163', 'Text 70163');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
