@@ -1523,6 +1523,7 @@ CREATE TABLE quest_activity_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO quest_activity_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1, id2, num2, id3, num3, id4, num4, gets) VALUES (101, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 18, 1, 1, 1, 1, 0, 9001, 100, 0, 0, 0, 0, 0, 0, 0);
 
 CREATE TABLE quest_info (
   id INTEGER NOT NULL DEFAULT 0,
