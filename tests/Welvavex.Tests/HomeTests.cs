@@ -121,5 +121,80 @@ namespace Welvavex.Tests
                 Assert.Contains("PlayerNote/Label = \"Hello there\"", screen);
             }
         }
+
+        [Fact]
+        public void AReachedQuestIsClaimedAndLeavesTheList()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                string screen = run.Do("event eHome2Quest eStageHomeFrame", "run 30");
+                Assert.Contains("quest(Clone)/GameObject/progress = \"1/1\"", screen);
+
+                screen = run.Do("event eClickQuestDone eQuestFrame 1", "run 30");
+                Assert.Contains("GetDailyGiftFrame1(Clone)/main/DailyGift/Gift1/gift_num = \"100\"", screen);
+                Assert.Contains("gold/num = \"200100\"", screen);
+                Assert.DoesNotContain("quest(Clone)", screen);
+            }
+        }
+
+        [Fact]
+        public void TheDailyQuestIsClaimedAtItsLevel()
+        {
+            using (GameRun run = GameRun.ToHome(WithMeta("level", 20)))
+            {
+                string screen = run.Do("event eHome2DailyQuest eStageHomeFrame", "run 30");
+                Assert.Contains("DailyQuest(Clone)/GameObject/name = \"Quest 1\"", screen);
+
+                screen = run.Do("event eClickDailyQuestDone eDailyQuestFrame 1", "run 30");
+                Assert.Contains("GetDailyGiftFrame1(Clone)/main/DailyGift/Gift1/gift_num = \"100\"", screen);
+                Assert.Contains("gold/num = \"200100\"", screen);
+                Assert.DoesNotContain("DailyQuest(Clone)", screen);
+            }
+        }
+
+        [Fact]
+        public void CheckInTakesTodaysGift()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                string screen = run.Do("event eActTabClick ACTITREWDCONL_FRAME 2", "run 30");
+                Assert.Contains("CheckIn/num = \"0\"", screen);
+                Assert.Contains("ActivityDailyGift(Clone)/SquareGold(Clone)/Label = \"200\"", screen);
+
+                screen = run.Do("event eCheckIn ActivityDailyGiftListScroll(Clone)/Anchor/Offset/ActivityDailyGift(Clone) 0", "run 30");
+                Assert.Contains("CheckIn/num = \"1\"", screen);
+                Assert.Contains("gold/num = \"200100\"", screen);
+            }
+        }
+
+        [Fact]
+        public void ACodeGivesItsGiftsAndAWrongOneShowsTheMessage()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                // The code field is there once the frame has looked it up (the first send, empty, sends nothing).
+                run.Do("event eActTabClick ACTITREWDCONL_FRAME 3", "run 30", "event eSendExchangeCode eExchangeCodeFrame", "run 5");
+                string screen = run.Do("type input/Label NOPE", "event eSendExchangeCode eExchangeCodeFrame", "run 30");
+                Assert.Contains("ScreenTips(Clone)(Clone) = \"Text 70159\"", screen);
+
+                screen = run.Do("type input/Label WELCOME", "event eSendExchangeCode eExchangeCodeFrame", "run 30");
+                Assert.Contains("eGetFourGiftsFrame", screen);
+                Assert.Contains("Gift1/gift_num = \"x1000\"", screen);
+            }
+        }
+
+        [Fact]
+        public void TheLaunchRewardIsClaimed()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                string screen = run.Do("event eActTabClick ACTITREWDCONL_FRAME 4", "run 30");
+                Assert.Contains("ActivityQuestFrame(Clone)/item/item1/SquareGold(Clone)/Label = \"100\"", screen);
+
+                screen = run.Do("event eGetStartServerQuestGift eStartServerRewardsFrame 101", "run 30");
+                Assert.Contains("gold/num = \"200100\"", screen);
+                Assert.DoesNotContain("ActivityQuestFrame(Clone)", screen);
+            }
+        }
     }
 }
