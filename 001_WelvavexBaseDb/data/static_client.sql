@@ -74,6 +74,7 @@ CREATE TABLE activity_info (
   time_start TEXT NOT NULL DEFAULT 'NULL',
   time_close TEXT NOT NULL DEFAULT 'NULL'
 );
+INSERT INTO activity_info (id, act_type, name, icon, pic1, des, reward1, reward2, reward3, reward4, reward5, time_type, time_start, time_close) VALUES (1, 1, 19, 'act_1', 'act_1', 19, 9001, -1, -1, -1, -1, 0, '0', '0');
 
 CREATE TABLE all_cards_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1976,6 +1977,7 @@ CREATE TABLE stage_activity_info (
   goal INTEGER NOT NULL DEFAULT 0,
   cd_time INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO stage_activity_info (id, stage_id, activity_id, pos_id, difficulty, name, description, pic, type, level, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, Sunday, open_time, energy, limits, s_map_file, enemy_power, form_id, reward_gold, reward_exp, reward_max) VALUES (1, 1301, 1, 1, 1, 10, 10, 'act_1', 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 6, 3, 'battle_1', 100, 101, 500, 50, 1);
 
 CREATE TABLE stage_info (
   id INTEGER NOT NULL DEFAULT 0,
