@@ -883,6 +883,10 @@ CREATE TABLE id_info (
   table_name TEXT NOT NULL DEFAULT 'NULL',
   filed_name TEXT NOT NULL DEFAULT 'NULL'
 );
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (1, 999, 1, 'all_cards_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (1001, 1999, 7, 'item_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (2001, 2999, 5, 'equipment_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (50000, 59999, 7, 'item_info', 'id');
 
 CREATE TABLE item_info (
   id INTEGER NOT NULL DEFAULT 0,
