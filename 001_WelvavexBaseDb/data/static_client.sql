@@ -735,6 +735,8 @@ INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (43, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (44, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (45, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (64, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (65, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 
 CREATE TABLE form_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1067,7 +1069,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (901, 'card_can_summon'
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (902, 'card_has_card', 'Card has card', 'Card has card', 'Card has card', 'Card has card');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (903, 'defense_tips', 'Defense tips', 'Defense tips', 'Defense tips', 'Defense tips');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (904, 'feature_unlock_msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg');
-INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit #', 'Gacha timelimit #', 'Gacha timelimit #', 'Gacha timelimit #');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (906, 'general_atk', 'General atk', 'General atk', 'General atk', 'General atk');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (907, 'general_def', 'General def', 'General def', 'General def', 'General def');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (908, 'general_life', 'General life', 'General life', 'General life', 'General life');
