@@ -724,12 +724,12 @@ INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (26, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (27, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (30, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (31, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (32, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (33, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (34, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (35, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (36, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (31, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (32, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (33, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (34, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (35, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (36, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (41, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (42, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (43, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
@@ -998,9 +998,11 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70154, 'NULL', 'Text 70154', 'Text 70154', 'Text 70154', 'Text 70154');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70155, 'NULL', 'Text 70155', 'Text 70155', 'Text 70155', 'Text 70155');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 70158', 'Text 70158', 'Text 70158', 'Text 70158');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70163, 'NULL', 'Text 70163', 'Text 70163', 'Text 70163', 'Text 70163');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70175, 'NULL', 'Text 70175', 'Text 70175', 'Text 70175', 'Text 70175');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70179, 'NULL', 'Text 70179', 'Text 70179', 'Text 70179', 'Text 70179');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70182, 'NULL', 'Text 70182', 'Text 70182', 'Text 70182', 'Text 70182');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70185, 'NULL', 'Text 70185', 'Text 70185', 'Text 70185', 'Text 70185');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70186, 'NULL', 'Text 70186', 'Text 70186', 'Text 70186', 'Text 70186');
@@ -1276,7 +1278,8 @@ INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_p
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (909, 1, 3, 3.0, 0.0, -2.0, 101, 1, 10, 3.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (1, 0, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (2, 0, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 2, 2, 2, 2, 1, 1, 1, 1);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (3, 101, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave, show_type) VALUES (3, 1101, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1, 2);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave, show_type) VALUES (4, 1203, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1, 2);
 
 CREATE TABLE pve_form_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -2024,10 +2027,11 @@ CREATE TABLE stage_info (
   must_item2 INTEGER NOT NULL DEFAULT 0,
   must_num2 INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (101, 1, 1, 1, 10, 10, 1, 1, 0, 102, 102, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (102, 1, 2, 1, 11, 11, 1, 2, 101, 103, 103, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (103, 1, 3, 1, 12, 12, 1, 3, 102, 0, 0, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1203, 1, 1, 2, 12, 12, 1, 3, 0, 0, 0, 12, 3, 'battle_1', 'NULL', 'NULL', 3, 200, 101, 200, 100, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1101, 1, 1, 1, 10, 10, 1, 1, 0, 1102, 1102, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1102, 1, 2, 1, 11, 11, 1, 2, 1101, 1103, 1103, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1103, 1, 3, 1, 12, 12, 1, 3, 1102, 0, 0, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1203, 1, 1, 2, 12, 12, 1, 3, 0, 1204, 1204, 12, 3, 'battle_1', 'NULL', 'NULL', 3, 200, 101, 200, 100, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1204, 1, 2, 2, 12, 12, 1, 4, 1203, 0, 0, 12, 3, 'battle_1', 'NULL', 'NULL', 3, 200, 101, 200, 100, 0, 0, 0, 0, 1);
 
 CREATE TABLE story_info (
   id INTEGER NOT NULL DEFAULT 0,

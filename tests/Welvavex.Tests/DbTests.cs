@@ -15,7 +15,7 @@ namespace Welvavex.Tests
         static bool started;
 
         // The install step: the database file from the shipped SQL, where DataBaseMgr looks for it.
-        static void StartDb()
+        internal static void StartDb()
         {
             if (started) return;
             Application.SetDataRoot(Path.Combine(Path.GetTempPath(), "welvavex-dbtest-" + System.Guid.NewGuid().ToString("N")));
@@ -54,7 +54,7 @@ namespace Welvavex.Tests
             // LIMIT start,count: skip one row of the descending order, take two.
             List<stage_info.stage_info_data> page = stage_info.GetDataByQuery(
                 new[] { "map_id" }, new[] { "=" }, new[] { "1" }, new[] { "id" }, new[] { "DESC" }, 1, 2);
-            Assert.Equal(new[] { 103, 102 }, page.ConvertAll(d => d.id));
+            Assert.Equal(new[] { 1203, 1103 }, page.ConvertAll(d => d.id));
         }
 
         [Fact]
