@@ -1032,6 +1032,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100036, 'NULL', 'Text 
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100038, 'NULL', 'Text 100038', 'Text 100038', 'Text 100038', 'Text 100038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100148, 'NULL', 'Text 100148', 'Text 100148', 'Text 100148', 'Text 100148');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100149, 'NULL', 'Text 100149', 'Text 100149', 'Text 100149', 'Text 100149');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100828, 'NULL', 'Text 100828', 'Text 100828', 'Text 100828', 'Text 100828');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100832, 'NULL', 'Text 100832', 'Text 100832', 'Text 100832', 'Text 100832');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101038, 'NULL', 'Text 101038', 'Text 101038', 'Text 101038', 'Text 101038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101039, 'NULL', 'Text 101039', 'Text 101039', 'Text 101039', 'Text 101039');

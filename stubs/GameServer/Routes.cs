@@ -942,13 +942,15 @@ namespace GameServer
         {
             On("backend.cardHandler.upgrade", (s, q) =>
             {
+                // The request names the level the card starts from (LevelUpFrame sends it before its own
+                // change); one level up, no higher than the player's level (Formula_cs.CardEnableLevelUp).
                 JsonObject c = Card(s, q["id"]);
-                int to = I(q["level"]);
-                if (c == null || to <= I(c["level"]))
+                int to = I(q["level"]) + 1;
+                if (c == null || to - 1 != I(c["level"]))
                 {
                     return Err(3001);
                 }
-                if (to > I(Meta(s)["level"]) * I(st.Data["prices"]["cardLevelPerPlayerLevel"]))
+                if (to > I(Meta(s)["level"]))
                 {
                     return Err(3003);
                 }
