@@ -139,6 +139,9 @@ CREATE TABLE bag_info (
   diamond INTEGER NOT NULL DEFAULT 0
 );
 INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (1, 1, 13, 100, 10);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (2, 2, 15, 200, 50);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (3, 3, 15, 200, 50);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (4, 4, 15, 200, 50);
 
 CREATE TABLE battle_report_list (
   id INTEGER NOT NULL DEFAULT 0,

@@ -1463,8 +1463,8 @@ namespace GameServer
             {
                 switch (I(q["packageType"]))
                 {
-                    case 1: return Extend(s, "eqpt_max", 9002);
-                    case 2: return Extend(s, "prop_max", 9003);
+                    case 1: return Extend(s, "prop_max", 9003);
+                    case 2: return Extend(s, "eqpt_max", 9002);
                     case 3: return Extend(s, "eqpt_chip_max", 9004);
                     case 4: return Extend(s, "treasure_max", 9005);
                 }
