@@ -3,7 +3,8 @@
 // the "Main" prefab with the Main component), and runs the player loop at the frame rate the game sets. Typed
 // commands on standard input drive it:
 //   run N                  runs N frames (at Application.targetFrameRate, in real time)
-//   click <path>           a touch on the object at that path, as NGUI's UICamera delivers it
+//   click <path>           a touch on the object at that path, as NGUI's UICamera delivers it (path#N: the Nth
+//                          of the objects at that path, from 0, as a list's same-named items)
 //   event <id> [frame|path] [msg]
 //                          a button's GUIFrameEventID (name or number), sent by a BtnMonoHandler on a button
 //                          of the frame's root (default: the top active frame) or of the object at the path,
@@ -181,8 +182,12 @@ static class Program
     static GameObject FindActive(string path)
     {
         List<GameObject> all = EngineHost.ActiveObjects();
-        GameObject found = all.Find(g => EngineHost.PathOf(g) == path);
-        return found ?? all.Find(g => EngineHost.PathOf(g).EndsWith("/" + path));
+        // "path#N": the Nth (from 0) of the objects at that path, as a list's items that share one name.
+        int n = 0, hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n)) path = path.Substring(0, hash);
+        List<GameObject> found = all.FindAll(g => EngineHost.PathOf(g) == path);
+        if (found.Count == 0) found = all.FindAll(g => EngineHost.PathOf(g).EndsWith("/" + path));
+        return n < found.Count ? found[n] : null;
     }
 
     /// <summary>What a button's BtnMonoHandler does on a click: the button (a new child of the frame's root or of

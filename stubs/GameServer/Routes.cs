@@ -1097,6 +1097,27 @@ namespace GameServer
             {
                 JsonObject f = Find(A(s.Player, "form"), "idx", I(q["formPos"]));
                 JsonObject c = Card(s, q["cardIndex"]);
+                if (f != null && I(q["cardIndex"]) == -1)
+                {
+                    // Card index -1 takes the card in that place off the form.
+                    JsonObject off = Card(s, f["card_id"]);
+                    if (off != null)
+                    {
+                        off["used_by"] = 0;
+                    }
+                    A(s.Player, "form").Remove(f);
+                    return Ok();
+                }
+                if (f == null && c != null && A(s.Player, "form").Count > 0 && I(q["formPos"]) >= 1 && I(q["formPos"]) <= 5)
+                {
+                    // An empty place gets a new row, shaped as the form's first; the client adds
+                    // both forms of the reply.
+                    f = A(s.Player, "form")[0].DeepClone().AsObject();
+                    f["idx"] = I(q["formPos"]);
+                    f["team_type"] = I(q["formPos"]);
+                    f["card_id"] = 0;
+                    A(s.Player, "form").Add(f);
+                }
                 if (f == null || c == null)
                 {
                     return Err(FAILED);
@@ -1116,6 +1137,7 @@ namespace GameServer
                 f["card_id"] = I(c["id"]);
                 c["used_by"] = 1;
                 r["attForm"] = f.DeepClone();
+                r["defForm"] = r["defForm"] ?? f.DeepClone();
                 return r;
             });
             On("backend.cardHandler.form1key", (s, q) =>
