@@ -365,11 +365,12 @@ namespace GameServer
 
         void Init()
         {
-            // No resource address and force "0": boot goes on without a download. The versions are
-            // the client's own, so no version box shows.
+            // No resource address and force "0" (unless the data sets "force"): boot goes on without a
+            // download. The app version is the data's (the client warns when it differs), the
+            // resource version the client's own.
             On("connector.initHandler.checkVer", (s, q) => Ok(
-                "appVer", S(q["appVer"]) ?? S(st.Data["appVer"]), "resourceVer", S(q["resourceVer"]) ?? S(st.Data["resourceVer"]),
-                "fileSize", "0", "force", "0"));
+                "appVer", S(st.Data["appVer"]) ?? S(q["appVer"]), "resourceVer", S(q["resourceVer"]) ?? S(st.Data["resourceVer"]),
+                "fileSize", "0", "force", S(st.Data["force"]) ?? "0"));
             On("connector.initHandler.sysNotice", (s, q) => Ok("serverTime", Now(), "notices", st.Data["notices"]));
         }
 
@@ -546,7 +547,7 @@ namespace GameServer
             Func<Session, string, int, int, JsonObject> buy = (s, what, noDiamond, noChance) =>
             {
                 JsonObject shop = s.Player["shop"].AsObject();
-                if (I(shop[what + "_available"]) <= 0)
+                if (I(shop[what + "_available"]) >= I(shop[what + "_total"]))
                 {
                     return Err(noChance);
                 }
@@ -555,7 +556,7 @@ namespace GameServer
                     return Err(noDiamond);
                 }
                 Add(Meta(s), what, I(shop[what + "_quantity"]));
-                Add(shop, what + "_available", -1);
+                Add(shop, what + "_available", 1);
                 PushMeta(s);
                 return Ok("shop", shop);
             };
@@ -1226,7 +1227,8 @@ namespace GameServer
                 {
                     return Err(paid);
                 }
-                return draw(s, PoolDraw(5), new[] { Math.Max(0, Math.Min(4, I(q["clickIndex"]))) });
+                // Four cards lie face down (GachaFrame.GACHA_CARD_NUM); the card clicked, 1 to 4, is the one granted.
+                return draw(s, PoolDraw(4), new[] { Math.Max(0, Math.Min(3, I(q["clickIndex"]) - 1)) });
             });
             On("backend.gachaHandler.peekGachaStart", (s, q) =>
             {
@@ -1235,15 +1237,17 @@ namespace GameServer
                 {
                     return Err(paid);
                 }
-                X(s)["peek"] = PoolDraw(5);
+                X(s)["peek"] = PoolDraw(4);
                 PushMeta(s);
                 return Ok("items", X(s)["peek"]);
             });
             On("backend.gachaHandler.peekGacha", (s, q) =>
             {
+                // The peeked cards are shuffled face down; count is the how-manieth draw of this peek, its price
+                // that many single draws (gacha_info rows 10+count, 20+count); the card clicked is granted.
                 JsonArray peek = X(s)["peek"] as JsonArray;
                 int count = Math.Max(1, I(q["count"]));
-                if (peek == null || count > peek.Count)
+                if (peek == null)
                 {
                     return Err(2111);
                 }
@@ -1252,9 +1256,8 @@ namespace GameServer
                 {
                     return Err(paid);
                 }
-                X(s).Remove("peek");
-                int first = Math.Max(0, Math.Min(peek.Count - count, I(q["clickIndex"])));
-                return draw(s, peek, Enumerable.Range(first, count).ToArray());
+                JsonArray shuffled = new JsonArray(peek.OrderBy(v => st.Rand(1000)).Select(v => v.DeepClone()).ToArray());
+                return draw(s, shuffled, new[] { Math.Max(0, Math.Min(3, I(q["clickIndex"]) - 1)) });
             });
         }
 
