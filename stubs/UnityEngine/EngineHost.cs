@@ -205,7 +205,9 @@ namespace UnityEngine
             Component c;
             try
             {
-                c = (Component)Activator.CreateInstance(type, true);
+                // The engine makes a script without calling a constructor that takes arguments (AnimationWrap has only one).
+                c = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? (Component)Activator.CreateInstance(type, true) : (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             }
             finally
             {

@@ -219,7 +219,7 @@ namespace Welvavex.Logic.UI.Frame
 				card_list_data cardListData = null;
 				// Both refs start as null and must be set here, because cardListData is read
 				// without a null check further down.
-				GetTabBaseFrame().EnhanceProperty(roleData, ref attentionCardListData, ref cardListData);
+				GetTabBaseFrame().EnhanceProperty(roleData, ref cardListData, ref attentionCardListData);
 
 				//set role name
 				root.transform.FindChild("Property/hero_name").gameObject.GetComponent<UILabel>().text
