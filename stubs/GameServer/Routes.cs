@@ -1264,26 +1264,48 @@ namespace GameServer
         // ---- backend.equipmentHandler ----
 
         JsonObject Eqpt(Session s, JsonNode id) { return Find(A(Pkg(s), "eqpts"), "id", I(id)); }
+        IEnumerable<JsonObject> Wearables(Session s) { return A(Pkg(s), "eqpts").Concat(A(Pkg(s), "treasures")).Select(v => v.AsObject()); }
+        int FormIdx(Session s, JsonObject c) { JsonObject f = Find(A(s.Player, "form"), "card_id", I(c["id"])); return f == null ? 0 : I(f["idx"]); }
 
         void Equipment()
         {
             On("backend.equipmentHandler.listEqpts", (s, q) => Ok("eqpts", A(Pkg(s), "eqpts")));
             On("backend.equipmentHandler.changeEqpt", (s, q) =>
             {
-                JsonObject e = Eqpt(s, q["eqpt_id"]);
                 JsonObject c = Card(s, q["card_id"]);
-                if (e == null || c == null)
+                if (c == null)
                 {
                     return Err(FAILED);
                 }
-                JsonObject origin = Card(s, e["cid"]);
-                e["cid"] = I(c["id"]);
-                e["team_index"] = I(q["pos"]);
-                Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
-                JsonObject r = Ok("card", c);
-                if (origin != null)
+                // Equipment and treasures are worn by the card's place in the form (team_index) at
+                // the equipment's position, which the server keeps as "pos" from the request.
+                // (one-key equipping does not know the positions: such a piece is taken off by any position asked)
+                List<JsonObject> worn = Wearables(s).Where(v => I(v["cid"]) == I(c["id"])
+                    && (I(v["pos"]) == I(q["pos"]) || v["pos"] == null && I(q["eqpt_id"]) == -1)).Take(I(q["eqpt_id"]) == -1 ? 1 : int.MaxValue).ToList();
+                JsonObject e = I(q["eqpt_id"]) == -1 ? null : Wearables(s).FirstOrDefault(v => I(v["id"]) == I(q["eqpt_id"]));
+                if (e == null && I(q["eqpt_id"]) != -1 || e == null && worn.Count == 0)
                 {
-                    r["origin_card"] = origin.DeepClone();
+                    return Err(FAILED);
+                }
+                foreach (JsonObject off in worn.Where(v => v != e))
+                {
+                    // Eqpt id -1 takes the equipment at that position off; a new one replaces it.
+                    off["cid"] = 0;
+                    off["team_index"] = 0;
+                    Push(s, "updateEquipment", "eqpt", new JsonArray(off.DeepClone()));
+                }
+                JsonObject r = Ok("card", c);
+                if (e != null)
+                {
+                    JsonObject origin = Card(s, e["cid"]);
+                    e["cid"] = I(c["id"]);
+                    e["team_index"] = FormIdx(s, c);
+                    e["pos"] = I(q["pos"]);
+                    Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
+                    if (origin != null && origin != c)
+                    {
+                        r["origin_card"] = origin.DeepClone();
+                    }
                 }
                 return r;
             });
@@ -1298,6 +1320,8 @@ namespace GameServer
                 foreach (JsonObject e in A(Pkg(s), "eqpts").Select(v => v.AsObject()).Where(e => I(e["cid"]) == 0).Take(4))
                 {
                     e["cid"] = I(c["id"]);
+                    e["team_index"] = FormIdx(s, c);
+                    Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
                     changed.Add(e.DeepClone());
                 }
                 return Ok("eqpts", changed);
