@@ -1100,6 +1100,27 @@ namespace GameServer
             {
                 JsonObject f = Find(A(s.Player, "form"), "idx", I(q["formPos"]));
                 JsonObject c = Card(s, q["cardIndex"]);
+                if (f != null && I(q["cardIndex"]) == -1)
+                {
+                    // Card index -1 takes the card in that place off the form.
+                    JsonObject off = Card(s, f["card_id"]);
+                    if (off != null)
+                    {
+                        off["used_by"] = 0;
+                    }
+                    A(s.Player, "form").Remove(f);
+                    return Ok();
+                }
+                if (f == null && c != null && A(s.Player, "form").Count > 0 && I(q["formPos"]) >= 1 && I(q["formPos"]) <= 5)
+                {
+                    // An empty place gets a new row, shaped as the form's first; the client adds
+                    // both forms of the reply.
+                    f = A(s.Player, "form")[0].DeepClone().AsObject();
+                    f["idx"] = I(q["formPos"]);
+                    f["team_type"] = I(q["formPos"]);
+                    f["card_id"] = 0;
+                    A(s.Player, "form").Add(f);
+                }
                 if (f == null || c == null)
                 {
                     return Err(FAILED);
@@ -1119,6 +1140,7 @@ namespace GameServer
                 f["card_id"] = I(c["id"]);
                 c["used_by"] = 1;
                 r["attForm"] = f.DeepClone();
+                r["defForm"] = r["defForm"] ?? f.DeepClone();
                 return r;
             });
             On("backend.cardHandler.form1key", (s, q) =>
@@ -1244,26 +1266,48 @@ namespace GameServer
         // ---- backend.equipmentHandler ----
 
         JsonObject Eqpt(Session s, JsonNode id) { return Find(A(Pkg(s), "eqpts"), "id", I(id)); }
+        IEnumerable<JsonObject> Wearables(Session s) { return A(Pkg(s), "eqpts").Concat(A(Pkg(s), "treasures")).Select(v => v.AsObject()); }
+        int FormIdx(Session s, JsonObject c) { JsonObject f = Find(A(s.Player, "form"), "card_id", I(c["id"])); return f == null ? 0 : I(f["idx"]); }
 
         void Equipment()
         {
             On("backend.equipmentHandler.listEqpts", (s, q) => Ok("eqpts", A(Pkg(s), "eqpts")));
             On("backend.equipmentHandler.changeEqpt", (s, q) =>
             {
-                JsonObject e = Eqpt(s, q["eqpt_id"]);
                 JsonObject c = Card(s, q["card_id"]);
-                if (e == null || c == null)
+                if (c == null)
                 {
                     return Err(FAILED);
                 }
-                JsonObject origin = Card(s, e["cid"]);
-                e["cid"] = I(c["id"]);
-                e["team_index"] = I(q["pos"]);
-                Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
-                JsonObject r = Ok("card", c);
-                if (origin != null)
+                // Equipment and treasures are worn by the card's place in the form (team_index) at
+                // the equipment's position, which the server keeps as "pos" from the request.
+                // (one-key equipping does not know the positions: such a piece is taken off by any position asked)
+                List<JsonObject> worn = Wearables(s).Where(v => I(v["cid"]) == I(c["id"])
+                    && (I(v["pos"]) == I(q["pos"]) || v["pos"] == null && I(q["eqpt_id"]) == -1)).Take(I(q["eqpt_id"]) == -1 ? 1 : int.MaxValue).ToList();
+                JsonObject e = I(q["eqpt_id"]) == -1 ? null : Wearables(s).FirstOrDefault(v => I(v["id"]) == I(q["eqpt_id"]));
+                if (e == null && I(q["eqpt_id"]) != -1 || e == null && worn.Count == 0)
                 {
-                    r["origin_card"] = origin.DeepClone();
+                    return Err(FAILED);
+                }
+                foreach (JsonObject off in worn.Where(v => v != e))
+                {
+                    // Eqpt id -1 takes the equipment at that position off; a new one replaces it.
+                    off["cid"] = 0;
+                    off["team_index"] = 0;
+                    Push(s, "updateEquipment", "eqpt", new JsonArray(off.DeepClone()));
+                }
+                JsonObject r = Ok("card", c);
+                if (e != null)
+                {
+                    JsonObject origin = Card(s, e["cid"]);
+                    e["cid"] = I(c["id"]);
+                    e["team_index"] = FormIdx(s, c);
+                    e["pos"] = I(q["pos"]);
+                    Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
+                    if (origin != null && origin != c)
+                    {
+                        r["origin_card"] = origin.DeepClone();
+                    }
                 }
                 return r;
             });
@@ -1278,6 +1322,8 @@ namespace GameServer
                 foreach (JsonObject e in A(Pkg(s), "eqpts").Select(v => v.AsObject()).Where(e => I(e["cid"]) == 0).Take(4))
                 {
                     e["cid"] = I(c["id"]);
+                    e["team_index"] = FormIdx(s, c);
+                    Push(s, "updateEquipment", "eqpt", new JsonArray(e.DeepClone()));
                     changed.Add(e.DeepClone());
                 }
                 return Ok("eqpts", changed);
@@ -1468,8 +1514,8 @@ namespace GameServer
             {
                 switch (I(q["packageType"]))
                 {
-                    case 1: return Extend(s, "eqpt_max", 9002);
-                    case 2: return Extend(s, "prop_max", 9003);
+                    case 1: return Extend(s, "prop_max", 9003);
+                    case 2: return Extend(s, "eqpt_max", 9002);
                     case 3: return Extend(s, "eqpt_chip_max", 9004);
                     case 4: return Extend(s, "treasure_max", 9005);
                 }
