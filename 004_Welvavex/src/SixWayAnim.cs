@@ -23,6 +23,8 @@ public class SixWayAnim : MonoBehaviour, IAnimator
 
     void Awake()
     {
+	    // Root is set on the prefab; a SixWayAnim made on the role object itself turns with that object.
+	    if (null == Root) Root = gameObject;
 	    targetCamera = Camera.mainCamera;
 	    animator = GetComponent<tk2dSpriteAnimator>();
 	    Logger.Assert(null != animator, " tk2dSpriteAnimator Get failed !! !! ");

@@ -250,6 +250,14 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>An abstract behaviour asked of a placeholder: the art carries one of its concrete kinds; the first by name is made.</summary>
+        internal static Type ConcreteKind(Type type)
+        {
+            Type[] kinds = Array.FindAll(type.Assembly.GetTypes(), t => !t.IsAbstract && type.IsAssignableFrom(t) && CanCreate(t));
+            Array.Sort(kinds, (a, b) => string.CompareOrdinal(a.Name, b.Name));
+            return kinds.Length > 0 ? kinds[0] : null;
+        }
+
         /// <summary>A new child made on a placeholder, because the code looked it up.</summary>
         internal static Transform NewChild(Transform parent, string name)
         {

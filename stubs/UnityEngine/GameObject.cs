@@ -95,6 +95,7 @@ namespace UnityEngine
         /// <summary>On a placeholder, the component asked for is made, unless one of its kind was destroyed there before.</summary>
         Component Lenient(Type type)
         {
+            if (IsLenient && type.IsAbstract) type = EngineHost.ConcreteKind(type) ?? type;
             if (!IsLenient || !EngineHost.CanCreate(type)) return null;
             if (removedTypes != null && removedTypes.Exists(t => type.IsAssignableFrom(t))) return null;
             return AddComponent(type);
@@ -123,6 +124,8 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type)
         {
             Component c = FindInChildren(m_Transform, type);
+            // A camera rig's camera sits below its root: a placeholder rig makes it on a child.
+            if (c == null && type == typeof(Camera) && IsLenient) return EngineHost.NewChild(m_Transform, "Camera").gameObject.GetComponent(type);
             return c ?? Lenient(type);
         }
         public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
