@@ -1738,7 +1738,7 @@ namespace GameServer
                 {
                     return Err(6024);
                 }
-                if (I(a["usedTimes"]) >= I(a["totalTimes"]) + I(a["addTimes"]))
+                if (I(a["usedTimes"]) >= I(a["totalTimes"]))
                 {
                     return Err(6025);
                 }
@@ -1784,6 +1784,8 @@ namespace GameServer
                 }
                 Add(a, "buy_cnt", 1);
                 Add(a, "addTimes", 1);
+                // The client shows totalTimes - usedTimes as the tries left: a bought try counts in the total.
+                Add(a, "totalTimes", 1);
                 PushMeta(s);
                 return Ok("addTimes", I(a["addTimes"]), "usedTimes", I(a["usedTimes"]), "totalTimes", I(a["totalTimes"]));
             });
