@@ -494,9 +494,31 @@ CREATE TABLE checkin_info (
   get INTEGER NOT NULL DEFAULT 0,
   time TEXT NOT NULL DEFAULT 'NULL'
 );
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 50037, 100, 0, '0');
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 1, 50037, 200, 0, '0');
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 1, 50037, 300, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 3, 9001, 300, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (6, 2, '0', '0', 7, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (7, 2, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (8, 3, '0', '0', 9, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (9, 3, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (10, 4, '0', '0', 11, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (11, 4, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (12, 5, '0', '0', 13, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (13, 5, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (14, 6, '0', '0', 15, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (15, 6, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (16, 7, '0', '0', 17, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (17, 7, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (18, 8, '0', '0', 19, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (19, 8, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (20, 9, '0', '0', 21, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (21, 9, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (22, 10, '0', '0', 23, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (23, 10, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (24, 11, '0', '0', 25, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (25, 11, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (26, 12, '0', '0', 27, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (27, 12, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
 
 CREATE TABLE config_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -540,7 +562,7 @@ CREATE TABLE daily_reward_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 50037, 100);
+INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 9001, 100);
 
 CREATE TABLE daily_reward_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1001,6 +1023,9 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70154, 'NULL', 'Text 70154', 'Text 70154', 'Text 70154', 'Text 70154');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70155, 'NULL', 'Text 70155', 'Text 70155', 'Text 70155', 'Text 70155');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 70158', 'Text 70158', 'Text 70158', 'Text 70158');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70159, 'NULL', 'Text 70159', 'Text 70159', 'Text 70159', 'Text 70159');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70160, 'NULL', 'Text 70160', 'Text 70160', 'Text 70160', 'Text 70160');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70161, 'NULL', 'Text 70161', 'Text 70161', 'Text 70161', 'Text 70161');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70163, 'NULL', 'Text 70163', 'Text 70163', 'Text 70163', 'Text 70163');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
@@ -1508,6 +1533,7 @@ CREATE TABLE quest_activity_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO quest_activity_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1, id2, num2, id3, num3, id4, num4, gets) VALUES (101, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 18, 1, 1, 1, 1, 0, 9001, 100, 0, 0, 0, 0, 0, 0, 0);
 
 CREATE TABLE quest_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1537,7 +1563,7 @@ CREATE TABLE quest_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 101, 1, 0, 50037, 100);
+INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 1, 1, 0, 9001, 100);
 
 CREATE TABLE quests_info (
   id INTEGER NOT NULL DEFAULT 0,
