@@ -1365,8 +1365,8 @@ namespace GameServer
                     return Err(FAILED);
                 }
                 JsonArray ups = new JsonArray();
-                int code;
-                while ((code = upgrade(s, e)) == OK && ups.Count < 10)
+                int code = OK;
+                while (ups.Count < 10 && (code = upgrade(s, e)) == OK)
                 {
                     ups.Add(1);
                 }
