@@ -989,6 +989,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70111, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70118, 'NULL', 'Text 70118', 'Text 70118', 'Text 70118', 'Text 70118');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70122, 'NULL', 'Text 70122', 'Text 70122', 'Text 70122', 'Text 70122');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70123, 'NULL', 'Text 70123', 'Text 70123', 'Text 70123', 'Text 70123');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70131, 'NULL', 'Text 70131', 'Text 70131', 'Text 70131', 'Text 70131');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70151, 'NULL', 'Text 70151', 'Text 70151', 'Text 70151', 'Text 70151');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70152, 'NULL', 'Text 70152', 'Text 70152', 'Text 70152', 'Text 70152');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 70153', 'Text 70153', 'Text 70153', 'Text 70153');
