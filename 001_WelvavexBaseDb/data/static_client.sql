@@ -140,6 +140,9 @@ CREATE TABLE bag_info (
   diamond INTEGER NOT NULL DEFAULT 0
 );
 INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (1, 1, 13, 100, 10);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (2, 2, 15, 200, 50);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (3, 3, 15, 200, 50);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (4, 4, 15, 200, 50);
 
 CREATE TABLE battle_report_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -758,6 +761,8 @@ INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (43, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (44, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (45, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (64, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (65, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 
 CREATE TABLE form_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -906,6 +911,10 @@ CREATE TABLE id_info (
   table_name TEXT NOT NULL DEFAULT 'NULL',
   filed_name TEXT NOT NULL DEFAULT 'NULL'
 );
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (1, 999, 1, 'all_cards_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (1001, 1999, 7, 'item_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (2001, 2999, 5, 'equipment_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (50000, 59999, 7, 'item_info', 'id');
 
 CREATE TABLE item_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1009,6 +1018,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70111, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70118, 'NULL', 'Text 70118', 'Text 70118', 'Text 70118', 'Text 70118');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70122, 'NULL', 'Text 70122', 'Text 70122', 'Text 70122', 'Text 70122');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70123, 'NULL', 'Text 70123', 'Text 70123', 'Text 70123', 'Text 70123');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70131, 'NULL', 'Text 70131', 'Text 70131', 'Text 70131', 'Text 70131');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70151, 'NULL', 'Text 70151', 'Text 70151', 'Text 70151', 'Text 70151');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70152, 'NULL', 'Text 70152', 'Text 70152', 'Text 70152', 'Text 70152');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 70153', 'Text 70153', 'Text 70153', 'Text 70153');
@@ -1052,6 +1062,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100036, 'NULL', 'Text 
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100038, 'NULL', 'Text 100038', 'Text 100038', 'Text 100038', 'Text 100038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100148, 'NULL', 'Text 100148', 'Text 100148', 'Text 100148', 'Text 100148');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100149, 'NULL', 'Text 100149', 'Text 100149', 'Text 100149', 'Text 100149');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100828, 'NULL', 'Text 100828', 'Text 100828', 'Text 100828', 'Text 100828');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100832, 'NULL', 'Text 100832', 'Text 100832', 'Text 100832', 'Text 100832');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101038, 'NULL', 'Text 101038', 'Text 101038', 'Text 101038', 'Text 101038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101039, 'NULL', 'Text 101039', 'Text 101039', 'Text 101039', 'Text 101039');
@@ -1091,7 +1102,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (901, 'card_can_summon'
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (902, 'card_has_card', 'Card has card', 'Card has card', 'Card has card', 'Card has card');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (903, 'defense_tips', 'Defense tips', 'Defense tips', 'Defense tips', 'Defense tips');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (904, 'feature_unlock_msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg');
-INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit #', 'Gacha timelimit #', 'Gacha timelimit #', 'Gacha timelimit #');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (906, 'general_atk', 'General atk', 'General atk', 'General atk', 'General atk');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (907, 'general_def', 'General def', 'General def', 'General def', 'General def');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (908, 'general_life', 'General life', 'General life', 'General life', 'General life');
@@ -1287,13 +1298,13 @@ CREATE TABLE pve_form_info (
   show_type INTEGER NOT NULL DEFAULT 0,
   skill_order INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (901, 2, 1, -6.0, 0.0, 2.0, 101, 1, 10, -6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (902, 2, 2, -3.0, 0.0, 2.0, 101, 1, 10, -3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (903, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (904, 2, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (905, 2, 1, 6.0, 0.0, 2.0, 101, 1, 10, 6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (906, 2, 2, 9.0, 0.0, 2.0, 101, 1, 10, 9.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (907, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (901, 2, 1, -6.0, 0.0, 2.0, 101, 1, 10, -6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (902, 2, 2, -3.0, 0.0, 2.0, 101, 1, 10, -3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (903, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (904, 2, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (905, 2, 1, 6.0, 0.0, 2.0, 101, 1, 10, 6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (906, 2, 2, 9.0, 0.0, 2.0, 101, 1, 10, 9.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (907, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (908, 1, 3, -3.0, 0.0, -2.0, 101, 1, 10, -3.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (909, 1, 3, 3.0, 0.0, -2.0, 101, 1, 10, 3.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (1, 0, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1);
@@ -1665,10 +1676,10 @@ CREATE TABLE role_info (
   line_skill TEXT NOT NULL DEFAULT 'NULL',
   bullet_res TEXT NOT NULL DEFAULT 'NULL'
 );
-INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (1, 'hero_1', 1, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 1, 1, 23, 'hero_1', 'hero_1', 1, 100, 100, 'hero');
-INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (2, 'hero_2', 2, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 2, 2, 23, 'hero_2', 'hero_2', 2, 100, 100, 'hero');
-INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (3, 'hero_3', 3, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 3, 3, 23, 'hero_3', 'hero_3', 3, 100, 100, 'hero');
-INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (101, 'soldier_1', 1, 0, 1, 20, 50, 40, 30, 200, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 2, 4, 4, 23, 'soldier_1', 'soldier_1', 0, 100, 100, 'soldier');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (1, 'hero1', 1, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 1, 1, 23, 'hero_1', 'hero_1', 1, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (2, 'hero2', 2, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 2, 2, 23, 'hero_2', 'hero_2', 2, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (3, 'hero3', 3, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 3, 3, 23, 'hero_3', 'hero_3', 3, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (101, 'soldier1', 1, 0, 1, 20, 50, 40, 30, 200, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 2, 4, 4, 23, 'soldier_1', 'soldier_1', 0, 100, 100, 'soldier');
 
 CREATE TABLE role_level_info (
   level INTEGER NOT NULL DEFAULT 0,
@@ -2269,4 +2280,4 @@ CREATE TABLE vip_info (
 );
 INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (1, 0, 0, 0, 0, 2, 2, 3, 5, 20);
 INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (2, 1, 100, 0, 1, 3, 3, 3, 5, 20);
-INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (3, 2, 200, 0, 2, 4, 4, 3, 5, 20);
+INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num, arena_cd) VALUES (3, 2, 200, 0, 2, 4, 4, 3, 5, 20, 1);
