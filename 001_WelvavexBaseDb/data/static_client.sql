@@ -1029,6 +1029,11 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70159, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70160, 'NULL', 'Text 70160', 'Text 70160', 'Text 70160', 'Text 70160');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70161, 'NULL', 'Text 70161', 'Text 70161', 'Text 70161', 'Text 70161');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70163, 'NULL', 'Text 70163', 'Text 70163', 'Text 70163', 'Text 70163');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70167, 'NULL', 'Text 70167', 'Text 70167', 'Text 70167', 'Text 70167');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70169, 'NULL', 'Text 70169', 'Text 70169', 'Text 70169', 'Text 70169');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100107, 'NULL', 'Text 100107', 'Text 100107', 'Text 100107', 'Text 100107');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100108, 'NULL', 'Text 100108', 'Text 100108', 'Text 100108', 'Text 100108');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70128, 'NULL', 'Text 70128', 'Text 70128', 'Text 70128', 'Text 70128');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70175, 'NULL', 'Text 70175', 'Text 70175', 'Text 70175', 'Text 70175');
