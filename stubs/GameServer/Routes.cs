@@ -314,7 +314,8 @@ namespace GameServer
             }
             string id = (string)o["player_id"];
             f["isfriend"] = A(X(s), "friends").Any(v => (string)v == id) ? 1 : 0;
-            f["gift"] = A(X(s), "energyIn").Any(v => (string)v == id) ? 1 : 0;
+            // gift: energy already sent to this friend today (the client then shows the given mark and sends no more).
+            f["gift"] = A(X(s), "energySent").Any(v => (string)v == id) ? 1 : 0;
             return f;
         }
 
