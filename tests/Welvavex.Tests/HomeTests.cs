@@ -196,5 +196,96 @@ namespace Welvavex.Tests
                 Assert.DoesNotContain("ActivityQuestFrame(Clone)", screen);
             }
         }
+
+        [Fact]
+        public void TheTimedEventShowsItsTriesAndStages()
+        {
+            using (GameRun run = GameRun.ToHome(WithMeta("level", 20)))
+            {
+                string screen = run.Do("event eHome2Activity eStageHomeFrame", "run 40");
+                Assert.Contains("ActivityInfo(Clone)/lable/time1 = \"3/3\"", screen);
+
+                run.Do("event eJoinActivity eActivityBattleFrame", "run 30");
+                screen = run.Do("event eOnActivityStageItemClick eTimeLimitBattleBaseFrame 1301", "run 30");
+                Assert.Contains("eActStageInfo", screen);
+                Assert.Contains("Award/FightTimeNum = \"3 / 3\"", screen);
+            }
+        }
+
+        [Fact]
+        public void AFriendIsGivenEnergyAndDeleted()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                run.Do("event eHome2Social eStageHomeFrame", "run 30");
+                run.Do("click FriendRootScrolllist(Clone)/Anchor/Offset/FriendScroll(Clone)/GiveButton", "run 30");
+                string screen = run.Do("event eOperateCard_Tab eSocialCommonFrame 4", "run 30");
+                Assert.Contains("socialprower(Clone)/left/InputID/Label = \"1\"", screen);
+
+                run.Do("event eOperateCard_Tab eSocialCommonFrame 1", "run 30");
+                screen = run.Do("event eDeleteFriend eFriendListFrame 20001", "run 30");
+                Assert.Contains("Determine(Clone)/Label_in = \"Text 70128\"", screen);
+                screen = run.Do("event eDetermineFrameYes", "run 30");
+                Assert.Contains("FriendList(Clone)/right/num = \"0\"", screen);
+            }
+        }
+
+        [Fact]
+        public void AddFriendFindsByNameAndIdAndSendsTheRequest()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                run.Do("event eHome2Social eStageHomeFrame", "run 30");
+                string screen = run.Do("event eOperateCard_Tab eSocialCommonFrame 2", "run 30");
+                Assert.Contains("FindFriend(Clone)/name = \"Berit\"", screen);
+                Assert.Contains("FindFriend(Clone)/name = \"Cato\"", screen);
+
+                // The search fields are there once the frame has looked them up (the first searches, empty, find no one).
+                run.Do("click left/NameButton", "run 30", "click left/IDButton", "run 30");
+                screen = run.Do("type left/InputID/Label Cato", "click left/NameButton", "run 30");
+                Assert.DoesNotContain("FindFriend(Clone)/name = \"Berit\"", screen);
+                screen = run.Do("type left/InputName/Label 20002", "click left/IDButton", "run 30");
+                Assert.Contains("FindFriend(Clone)/name = \"Berit\"", screen);
+                Assert.DoesNotContain("FindFriend(Clone)/name = \"Cato\"", screen);
+
+                screen = run.Do("click FriendRootScroll_add(Clone)/Anchor/Offset/FindFriend(Clone)/Button", "run 30");
+                Assert.Contains("Text 70169", screen);
+                Assert.DoesNotContain("FindFriend(Clone)/name", screen);
+            }
+        }
+
+        [Fact]
+        public void AFriendRequestIsAccepted()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                run.Do("event eHome2Social eStageHomeFrame", "run 30");
+                string screen = run.Do("event eOperateCard_Tab eSocialCommonFrame 3", "run 30");
+                Assert.Contains("ApplyFriend(Clone)/name = \"Berit\"", screen);
+
+                screen = run.Do("click left/YesButton", "run 30");
+                Assert.Contains("ApplyList(Clone)/right/num = \"0\"", screen);
+                screen = run.Do("event eOperateCard_Tab eSocialCommonFrame 1", "run 30");
+                Assert.Contains("FriendList(Clone)/right/num = \"2\"", screen);
+            }
+        }
+
+        [Fact]
+        public void EnergyIsTakenAndGivenBackThenNoneIsLeft()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                run.Do("event eHome2Social eStageHomeFrame", "run 30");
+                string screen = run.Do("event eOperateCard_Tab eSocialCommonFrame 4", "run 30");
+                Assert.Contains("socialprower(Clone)/left/InputName/Label = \"1\"", screen);
+
+                screen = run.Do("click FriendRootScrollPower(Clone)/Anchor/Offset/FindFriendpower(Clone)/GiveButton", "run 30");
+                Assert.Contains("socialprower(Clone)/left/InputName/Label = \"0\"", screen);
+                Assert.Contains("Text 100107", screen);
+
+                screen = run.Do("click right/Button", "run 30");
+                Assert.Contains("Text 100108", screen);
+            }
+        }
     }
 }
