@@ -300,6 +300,15 @@ public class UIDraggableCamera : MonoBehaviour
     Vector2 mMomentum = Vector2.zero;
 
     public Vector2 currentMomentum { get { return mMomentum; } set { mMomentum = value; } }
+
+    // The list prefab's scroll notify (art, not shipped) shows the items of the grid that this camera sees
+    // (UIGridContent.display). Nothing is drawn, so every item of the list is in view: each is shown.
+    void LateUpdate()
+    {
+        foreach (Transform item in rootForBounds != null ? rootForBounds : transform)
+            foreach (Component c in item.GetComponents(typeof(MonoBehaviour)))
+                if (c.GetType().Name == "UIGridContent") c.GetType().GetProperty("display").SetValue(c, true);
+    }
 }
 
 public class UIDragCamera : MonoBehaviour
