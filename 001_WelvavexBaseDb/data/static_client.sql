@@ -1788,7 +1788,7 @@ CREATE TABLE shop_info_ios (
   app_id INTEGER NOT NULL DEFAULT 0,
   app_goods_version TEXT NOT NULL DEFAULT 'NULL'
 );
-INSERT INTO shop_info_ios (id, tab, type, name, s_icon, description, num, money, currency, diamond, product_id, first_num, first_description, goods_id, app_id, app_goods_version) VALUES (1, 1, 1, 20, 'diamond_1', 20, 60, 6, 1, 60, 'diamond_60', '0', 'NULL', 1, 1, '1');
+INSERT INTO shop_info_ios (id, tab, type, name, s_icon, description, num, money, currency, diamond, product_id, first_num, first_description, goods_id, app_id, app_goods_version) VALUES (1, 0, 1, 20, 'diamond_1', 20, 60, 6, 1, 60, 'diamond_60', '0', 'NULL', 1, 1, '1');
 
 CREATE TABLE skill_active_info (
   id INTEGER NOT NULL DEFAULT 0,

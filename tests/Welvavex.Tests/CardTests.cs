@@ -15,6 +15,59 @@ namespace Welvavex.Tests
             return data.ToJsonString();
         }
 
+        /// <summary>The server stand-in's starting data with one value of the starting player's meta changed.</summary>
+        static string WithMeta(string key, int value)
+        {
+            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
+            data["player"]["meta"][key] = value;
+            return data.ToJsonString();
+        }
+
+        [Fact]
+        public void TheShopSellsForGoldAndRefreshesForDiamonds()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                run.Do("tap Home_LD/Shop");
+                Assert.Contains("ArenaShopCell(Clone)/Button/Label = \"200\"", run.WaitFor("eArenaShop", 90));
+                run.Do("event eBugArenaShop eArenaShop 1", "run 10", "event eDetermineFrameYes");
+                run.WaitFor("gold/num = \"199900\"", 60);
+                run.Do("event eRefArenaShop eArenaShop", "run 10", "event eDetermineFrameYes");
+                run.WaitFor("gem/test = \"9980\"", 60);
+            }
+        }
+
+        [Fact]
+        public void BuyingWithoutGoldOffersGold()
+        {
+            using (GameRun run = GameRun.ToHome(WithMeta("gold", 50)))
+            {
+                run.Do("tap Home_LD/Shop");
+                run.WaitFor("eArenaShop", 90);
+                run.Do("event eBugArenaShop eArenaShop 1", "run 10", "event eDetermineFrameYes");
+                Assert.Contains("gold/num = \"50\"", run.WaitFor("eConfirmPurchaseFrame", 60));
+            }
+        }
+
+        [Fact]
+        public void ATopUpStaysUnpaidAndTheVipPagesShow()
+        {
+            using (GameRun run = GameRun.ToHome(WithMeta("diamond", 5)))
+            {
+                run.Do("event eBuyGold eStageHomeFrame", "run 30", "event eConfirmPurchaseFrameOK", "run 30", "event eDetermineFrameYes");
+                Assert.Contains("Pay_Item(Clone)/fight/goods = \"Shop item 1\"", run.WaitFor("ePayFrame", 60));
+
+                // The order is made, the billing answers unpaid: nothing is credited.
+                Assert.Contains("gem/test = \"5\"", run.Do("event eBuyProduct ePayFrame 1", "run 60"));
+                lock (run.Log) Assert.Contains("billing answers unpaid, order ORDER-10001-", run.Log.ToString());
+
+                run.Do("event ePayOrVIP ePayFrame", "run 10", "event ePayOrVIP ePayFrame");
+                Assert.Contains("VIP_info(Clone)/Btn_two/vip2 = \"VIP2\"", run.WaitFor("main/num = \"1\"", 60));
+                run.Do("event eVIPRight eVIPFrame");
+                run.WaitFor("main/num = \"2\"", 30);
+            }
+        }
+
         [Fact]
         public void GachaDrawGrantsTheClickedCardThenTurnsItToSouls()
         {
