@@ -106,6 +106,18 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void TheCardListShowsTheCardsAndTheSouls()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                string screen = run.Do("event eHome2Troops eStageHomeFrame", "run 60");
+                Assert.Contains("list   CardListScroll(Clone)/ItemNode/White_Prefab(Clone)/army_name = \"Card 1 + 1\"", screen);
+                Assert.Contains("list   CardListScroll(Clone)/ItemNode/Soul_Prefab(Clone)/army_name = \"Card 3\"", screen);
+                Assert.Contains("Soul_Prefab(Clone)/title_soul_num = \"0 / 10\"", screen);
+            }
+        }
+
+        [Fact]
         public void LevelUpACard()
         {
             using (GameRun run = GameRun.ToHome(Data(5)))
