@@ -74,6 +74,8 @@ CREATE TABLE activity_info (
   time_start TEXT NOT NULL DEFAULT 'NULL',
   time_close TEXT NOT NULL DEFAULT 'NULL'
 );
+INSERT INTO activity_info (id, act_type, name, icon, pic1, des, time_type) VALUES (1, 6, 0, 'NULL', 'NULL', 0, 0);
+INSERT INTO activity_info (id, act_type, name, icon, pic1, des, time_type) VALUES (2, 7, 0, 'NULL', 'NULL', 0, 0);
 
 CREATE TABLE all_cards_info (
   id INTEGER NOT NULL DEFAULT 0,

@@ -89,5 +89,22 @@ namespace Welvavex.Tests
                 run.WaitFor("eChallengeRecord", 60);
             }
         }
+    
+
+        [Fact]
+        public void TheGloryRoadOpensFromTheActivitiesWithItsShopAndRanking()
+        {
+            using (GameRun run = GameRun.ToHome(PlayerAtLevel(10, p => p["meta"]["gloryMoney"] = 200)))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.WaitFor("eDottFrame", 60);
+                run.Do("event eOpenGloryShop eDottFrame");
+                Assert.Contains("ArenaShop(Clone)/token/num = \"200\"", run.WaitFor("eArenaShop", 60));
+                run.Do("event eFrame_Back eArenaShop", "run 10", "event eOpenDottRank eDottFrame");
+                run.WaitFor("eDottRankFrame", 60);
+                run.Do("event eRankShowPop eDottRankFrame 1");
+                run.WaitFor("Title/name = \"Cato\"", 60);
+            }
+        }
     }
 }
