@@ -106,5 +106,18 @@ namespace Welvavex.Tests
                 run.WaitFor("Title/name = \"Cato\"", 60);
             }
         }
+    
+
+        [Fact]
+        public void TheTreasureRobWithNoFragmentsShowsTheCodesTip()
+        {
+            using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1");
+                run.WaitFor("eActivTackFrame", 60);
+                run.Do("event eJoinActivity eActivTackFrame");
+                run.WaitFor("= \"Text 101220\"", 60);
+            }
+        }
     }
 }
