@@ -657,6 +657,9 @@ CREATE TABLE equipment_info (
   give_exp INTEGER NOT NULL DEFAULT 0
 );
 INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, ph_atk, hp, quality, rank, build_consume, sell_consume, whole, Strong_max, give_exp) VALUES (2001, 15, 15, 1, 1, 'equip_1', 10, 50, 1, 1, 100, 50, 2001, 10, 10);
+INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, quality, synthetic, whole, debris1, debris2) VALUES (3001, 15, 15, 6, 6, 'trea_1', 2, 2, 3001, 30011, 30012);
+INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, quality, synthetic, whole) VALUES (30011, 15, 15, 6, 7, 'trea_1', 2, 2, 3001);
+INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, quality, synthetic, whole) VALUES (30012, 15, 15, 6, 7, 'trea_1', 2, 2, 3001);
 
 CREATE TABLE equipment_list (
   id INTEGER NOT NULL DEFAULT 0,

@@ -500,6 +500,11 @@ namespace GameServer
                     return Err(1301);
                 }
                 s.Player = p;
+                // The treasure fragments the player holds reach the client only by their push.
+                if (A(X(s), "treasureChips").Count > 0)
+                {
+                    Push(s, "updateTreasureChip", "treasureChip", A(X(s), "treasureChips"));
+                }
                 return Entry(p);
             });
             On("connector.loginHandler.newEntry", (s, q) =>

@@ -119,5 +119,23 @@ namespace Welvavex.Tests
                 run.WaitFor("= \"Text 101220\"", 60);
             }
         }
+    
+
+        [Fact]
+        public void TheTreasureRobListsTargetsForAMissingFragmentAndStartsTheRaid()
+        {
+            string data = PlayerAtLevel(10, p => p["x"]["treasureChips"] = JsonNode.Parse("[{\"id\":3001,\"chips\":[{\"id\":30011,\"num\":1}]}]"));
+            using (GameRun run = GameRun.ToHome(data))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1", "run 30", "event eJoinActivity eActivTackFrame");
+                string screen = run.WaitFor("eTreaSyntheticFrame", 60);
+                Assert.Contains("cimelia_frag1/frag/label = \"1\"", screen);
+                Assert.Contains("cimelia_frag2/frag/label = \"0\"", screen);
+                run.Do("event eRobTreaInfo eTreaSyntheticFrame 30012", "run 30", "event eRobFragTarget eRobFragInfo");
+                Assert.Contains("RobTreasureArena(Clone)/opponent1/name = \"Aldric\"", run.WaitFor("eRobArenaFrame", 60));
+                run.Do("event eFormAnchorChallenge eRobArenaFrame 0");
+                run.WaitFor("level: Battle_Scene_02", 150);
+            }
+        }
     }
 }
