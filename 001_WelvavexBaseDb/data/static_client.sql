@@ -2151,6 +2151,7 @@ CREATE TABLE tve_stage_info (
   reward_num10 INTEGER NOT NULL DEFAULT 0,
   reward_ratio10 REAL NOT NULL DEFAULT 0
 );
+INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (1, 1, 1, 1, 'Battle_Scene_02', 100, 1);
 
 CREATE TABLE user_config (
   id INTEGER NOT NULL DEFAULT 0,

@@ -137,5 +137,20 @@ namespace Welvavex.Tests
                 run.WaitFor("level: Battle_Scene_02", 150);
             }
         }
+    
+
+        [Fact]
+        public void TheGloryRoadFightGoesThroughItsFormToTheBattle()
+        {
+            using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.WaitFor("eDottFrame", 60);
+                run.Do("event eDottFight eDottFrame");
+                run.WaitFor("eDottFormFrame", 60);
+                run.Do("event eDottStartFight eDottFormFrame");
+                run.WaitFor("level: Battle_Scene_02", 150);
+            }
+        }
     }
 }
