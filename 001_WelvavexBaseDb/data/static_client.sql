@@ -141,6 +141,9 @@ CREATE TABLE bag_info (
   diamond INTEGER NOT NULL DEFAULT 0
 );
 INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (1, 1, 13, 100, 10);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (2, 2, 15, 200, 50);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (3, 3, 15, 200, 50);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (4, 4, 15, 200, 50);
 
 CREATE TABLE battle_report_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -493,9 +496,31 @@ CREATE TABLE checkin_info (
   get INTEGER NOT NULL DEFAULT 0,
   time TEXT NOT NULL DEFAULT 'NULL'
 );
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 50037, 100, 0, '0');
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 1, 50037, 200, 0, '0');
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 1, 50037, 300, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 3, 9001, 300, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (6, 2, '0', '0', 7, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (7, 2, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (8, 3, '0', '0', 9, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (9, 3, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (10, 4, '0', '0', 11, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (11, 4, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (12, 5, '0', '0', 13, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (13, 5, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (14, 6, '0', '0', 15, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (15, 6, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (16, 7, '0', '0', 17, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (17, 7, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (18, 8, '0', '0', 19, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (19, 8, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (20, 9, '0', '0', 21, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (21, 9, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (22, 10, '0', '0', 23, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (23, 10, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (24, 11, '0', '0', 25, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (25, 11, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (26, 12, '0', '0', 27, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (27, 12, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
 
 CREATE TABLE config_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -539,7 +564,7 @@ CREATE TABLE daily_reward_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 50037, 100);
+INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 9001, 100);
 
 CREATE TABLE daily_reward_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -729,17 +754,19 @@ INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (26, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (27, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (30, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (31, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (32, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (33, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (34, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (35, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (36, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (31, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (32, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (33, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (34, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (35, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (36, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (41, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (42, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (43, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (44, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (45, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (64, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (65, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 
 CREATE TABLE form_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -888,6 +915,10 @@ CREATE TABLE id_info (
   table_name TEXT NOT NULL DEFAULT 'NULL',
   filed_name TEXT NOT NULL DEFAULT 'NULL'
 );
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (1, 999, 1, 'all_cards_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (1001, 1999, 7, 'item_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (2001, 2999, 5, 'equipment_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (50000, 59999, 7, 'item_info', 'id');
 
 CREATE TABLE item_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -991,15 +1022,21 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70111, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70118, 'NULL', 'Text 70118', 'Text 70118', 'Text 70118', 'Text 70118');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70122, 'NULL', 'Text 70122', 'Text 70122', 'Text 70122', 'Text 70122');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70123, 'NULL', 'Text 70123', 'Text 70123', 'Text 70123', 'Text 70123');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70131, 'NULL', 'Text 70131', 'Text 70131', 'Text 70131', 'Text 70131');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70151, 'NULL', 'Text 70151', 'Text 70151', 'Text 70151', 'Text 70151');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70152, 'NULL', 'Text 70152', 'Text 70152', 'Text 70152', 'Text 70152');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 70153', 'Text 70153', 'Text 70153', 'Text 70153');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70154, 'NULL', 'Text 70154', 'Text 70154', 'Text 70154', 'Text 70154');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70155, 'NULL', 'Text 70155', 'Text 70155', 'Text 70155', 'Text 70155');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 70158', 'Text 70158', 'Text 70158', 'Text 70158');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70159, 'NULL', 'Text 70159', 'Text 70159', 'Text 70159', 'Text 70159');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70160, 'NULL', 'Text 70160', 'Text 70160', 'Text 70160', 'Text 70160');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70161, 'NULL', 'Text 70161', 'Text 70161', 'Text 70161', 'Text 70161');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70163, 'NULL', 'Text 70163', 'Text 70163', 'Text 70163', 'Text 70163');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70175, 'NULL', 'Text 70175', 'Text 70175', 'Text 70175', 'Text 70175');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70179, 'NULL', 'Text 70179', 'Text 70179', 'Text 70179', 'Text 70179');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70182, 'NULL', 'Text 70182', 'Text 70182', 'Text 70182', 'Text 70182');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70185, 'NULL', 'Text 70185', 'Text 70185', 'Text 70185', 'Text 70185');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70186, 'NULL', 'Text 70186', 'Text 70186', 'Text 70186', 'Text 70186');
@@ -1029,6 +1066,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100036, 'NULL', 'Text 
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100038, 'NULL', 'Text 100038', 'Text 100038', 'Text 100038', 'Text 100038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100148, 'NULL', 'Text 100148', 'Text 100148', 'Text 100148', 'Text 100148');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100149, 'NULL', 'Text 100149', 'Text 100149', 'Text 100149', 'Text 100149');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100828, 'NULL', 'Text 100828', 'Text 100828', 'Text 100828', 'Text 100828');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100832, 'NULL', 'Text 100832', 'Text 100832', 'Text 100832', 'Text 100832');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101038, 'NULL', 'Text 101038', 'Text 101038', 'Text 101038', 'Text 101038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101039, 'NULL', 'Text 101039', 'Text 101039', 'Text 101039', 'Text 101039');
@@ -1068,7 +1106,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (901, 'card_can_summon'
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (902, 'card_has_card', 'Card has card', 'Card has card', 'Card has card', 'Card has card');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (903, 'defense_tips', 'Defense tips', 'Defense tips', 'Defense tips', 'Defense tips');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (904, 'feature_unlock_msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg');
-INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit #', 'Gacha timelimit #', 'Gacha timelimit #', 'Gacha timelimit #');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (906, 'general_atk', 'General atk', 'General atk', 'General atk', 'General atk');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (907, 'general_def', 'General def', 'General def', 'General def', 'General def');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (908, 'general_life', 'General life', 'General life', 'General life', 'General life');
@@ -1264,13 +1302,13 @@ CREATE TABLE pve_form_info (
   show_type INTEGER NOT NULL DEFAULT 0,
   skill_order INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (901, 2, 1, -6.0, 0.0, 2.0, 101, 1, 10, -6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (902, 2, 2, -3.0, 0.0, 2.0, 101, 1, 10, -3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (903, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (904, 2, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (905, 2, 1, 6.0, 0.0, 2.0, 101, 1, 10, 6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (906, 2, 2, 9.0, 0.0, 2.0, 101, 1, 10, 9.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 0);
-INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (907, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (901, 2, 1, -6.0, 0.0, 2.0, 101, 1, 10, -6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (902, 2, 2, -3.0, 0.0, 2.0, 101, 1, 10, -3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (903, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (904, 2, 2, 3.0, 0.0, 2.0, 101, 1, 10, 3.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (905, 2, 1, 6.0, 0.0, 2.0, 101, 1, 10, 6.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (906, 2, 2, 9.0, 0.0, 2.0, 101, 1, 10, 9.0, 0.0, 4.0, 1, 2, 2, 2, 1, 1, 1, 1, 1);
+INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (907, 2, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (908, 1, 3, -3.0, 0.0, -2.0, 101, 1, 10, -3.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave) VALUES (909, 1, 3, 3.0, 0.0, -2.0, 101, 1, 10, 3.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1);
 INSERT INTO pve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star) VALUES (1, 0, 1, 0.0, 0.0, 2.0, 101, 1, 10, 0.0, 0.0, 4.0, 1, 1, 1, 1, 1, 1, 1, 1);
@@ -1501,6 +1539,7 @@ CREATE TABLE quest_activity_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO quest_activity_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1, id2, num2, id3, num3, id4, num4, gets) VALUES (101, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 18, 1, 1, 1, 1, 0, 9001, 100, 0, 0, 0, 0, 0, 0, 0);
 
 CREATE TABLE quest_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1530,7 +1569,7 @@ CREATE TABLE quest_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 101, 1, 0, 50037, 100);
+INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 1, 1, 0, 9001, 100);
 
 CREATE TABLE quests_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1641,10 +1680,10 @@ CREATE TABLE role_info (
   line_skill TEXT NOT NULL DEFAULT 'NULL',
   bullet_res TEXT NOT NULL DEFAULT 'NULL'
 );
-INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (1, 'hero_1', 1, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 1, 1, 23, 'hero_1', 'hero_1', 1, 100, 100, 'hero');
-INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (2, 'hero_2', 2, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 2, 2, 23, 'hero_2', 'hero_2', 2, 100, 100, 'hero');
-INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (3, 'hero_3', 3, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 3, 3, 23, 'hero_3', 'hero_3', 3, 100, 100, 'hero');
-INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (101, 'soldier_1', 1, 0, 1, 20, 50, 40, 30, 200, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 2, 4, 4, 23, 'soldier_1', 'soldier_1', 0, 100, 100, 'soldier');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (1, 'hero1', 1, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 1, 1, 23, 'hero_1', 'hero_1', 1, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (2, 'hero2', 2, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 2, 2, 23, 'hero_2', 'hero_2', 2, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (3, 'hero3', 3, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 3, 3, 23, 'hero_3', 'hero_3', 3, 100, 100, 'hero');
+INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (101, 'soldier1', 1, 0, 1, 20, 50, 40, 30, 200, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 2, 4, 4, 23, 'soldier_1', 'soldier_1', 0, 100, 100, 'soldier');
 
 CREATE TABLE role_level_info (
   level INTEGER NOT NULL DEFAULT 0,

@@ -205,7 +205,9 @@ namespace UnityEngine
             Component c;
             try
             {
-                c = (Component)Activator.CreateInstance(type, true);
+                // The engine makes a script without calling a constructor that takes arguments (AnimationWrap has only one).
+                c = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? (Component)Activator.CreateInstance(type, true) : (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             }
             finally
             {
@@ -259,6 +261,14 @@ namespace UnityEngine
             }
             if (found != null) typeCache[name] = found;
             return found;
+        }
+
+        /// <summary>An abstract behaviour asked of a placeholder: the art carries one of its concrete kinds; the first by name is made.</summary>
+        internal static Type ConcreteKind(Type type)
+        {
+            Type[] kinds = Array.FindAll(type.Assembly.GetTypes(), t => !t.IsAbstract && type.IsAssignableFrom(t) && CanCreate(t));
+            Array.Sort(kinds, (a, b) => string.CompareOrdinal(a.Name, b.Name));
+            return kinds.Length > 0 ? kinds[0] : null;
         }
 
         /// <summary>A new child made on a placeholder, because the code looked it up.</summary>
