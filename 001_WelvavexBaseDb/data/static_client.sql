@@ -880,6 +880,7 @@ CREATE TABLE guard_tower_item_info (
   ph_atk_hero INTEGER NOT NULL DEFAULT 0,
   hp_restore_army INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO guard_tower_item_info (id, trader_id, name, explain, icon, hp_restore_tower, ph_atk_hero, hp_restore_army) VALUES (1, 1, 15, 15, 'NULL', 20, 0, 0);
 
 CREATE TABLE guard_tower_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -2191,6 +2192,7 @@ CREATE TABLE tve_stage_info (
   reward_ratio10 REAL NOT NULL DEFAULT 0
 );
 INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (1, 1, 1, 1, 'Battle_Scene_02', 100, 1);
+INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (2, 2, 3, 0, 'NULL', 0, 0);
 
 CREATE TABLE user_config (
   id INTEGER NOT NULL DEFAULT 0,

@@ -152,5 +152,20 @@ namespace Welvavex.Tests
                 run.WaitFor("level: Battle_Scene_02", 150);
             }
         }
+    
+
+        [Fact]
+        public void AGloryRoadSupplyAheadOfTheCurrentStageShowsTheCodesTip()
+        {
+            using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.WaitFor("eDottFrame", 60);
+                run.Do("event eClickDottEnemyItem eDottFrame 2");
+                run.WaitFor("eDottSupplyFrame", 60);
+                run.Do("event eChooseOnGoods eDottSupplyFrame 1");
+                run.WaitFor("= \"Text 101105\"", 60);
+            }
+        }
     }
 }
