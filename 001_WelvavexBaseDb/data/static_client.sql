@@ -75,6 +75,8 @@ CREATE TABLE activity_info (
   time_close TEXT NOT NULL DEFAULT 'NULL'
 );
 INSERT INTO activity_info (id, act_type, name, icon, pic1, des, reward1, reward2, reward3, reward4, reward5, time_type, time_start, time_close) VALUES (1, 1, 19, 'act_1', 'act_1', 19, 9001, -1, -1, -1, -1, 0, '0', '0');
+INSERT INTO activity_info (id, act_type, name, icon, pic1, des, time_type) VALUES (2, 6, 0, 'NULL', 'NULL', 0, 0);
+INSERT INTO activity_info (id, act_type, name, icon, pic1, des, time_type) VALUES (3, 7, 0, 'NULL', 'NULL', 0, 0);
 
 CREATE TABLE all_cards_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -681,6 +683,9 @@ CREATE TABLE equipment_info (
   give_exp INTEGER NOT NULL DEFAULT 0
 );
 INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, ph_atk, hp, quality, rank, build_consume, sell_consume, whole, Strong_max, give_exp) VALUES (2001, 15, 15, 1, 1, 'equip_1', 10, 50, 1, 1, 100, 50, 2001, 10, 10);
+INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, quality, synthetic, whole, debris1, debris2) VALUES (3001, 15, 15, 6, 6, 'trea_1', 2, 2, 3001, 30011, 30012);
+INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, quality, synthetic, whole) VALUES (30011, 15, 15, 6, 7, 'trea_1', 2, 2, 3001);
+INSERT INTO equipment_info (id, name, description, pos, type, skill_icon, quality, synthetic, whole) VALUES (30012, 15, 15, 6, 7, 'trea_1', 2, 2, 3001);
 
 CREATE TABLE equipment_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -876,6 +881,7 @@ CREATE TABLE guard_tower_item_info (
   ph_atk_hero INTEGER NOT NULL DEFAULT 0,
   hp_restore_army INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO guard_tower_item_info (id, trader_id, name, explain, icon, hp_restore_tower, ph_atk_hero, hp_restore_army) VALUES (1, 1, 15, 15, 'NULL', 20, 0, 0);
 
 CREATE TABLE guard_tower_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -2192,6 +2198,8 @@ CREATE TABLE tve_stage_info (
   reward_num10 INTEGER NOT NULL DEFAULT 0,
   reward_ratio10 REAL NOT NULL DEFAULT 0
 );
+INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (1, 1, 1, 1, 'Battle_Scene_02', 100, 1);
+INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (2, 2, 3, 0, 'NULL', 0, 0);
 
 CREATE TABLE user_config (
   id INTEGER NOT NULL DEFAULT 0,

@@ -89,5 +89,83 @@ namespace Welvavex.Tests
                 run.WaitFor("eChallengeRecord", 60);
             }
         }
+    
+
+        [Fact]
+        public void TheGloryRoadOpensFromTheActivitiesWithItsShopAndRanking()
+        {
+            using (GameRun run = GameRun.ToHome(PlayerAtLevel(10, p => p["meta"]["gloryMoney"] = 200)))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.WaitFor("eDottFrame", 60);
+                run.Do("event eOpenGloryShop eDottFrame");
+                Assert.Contains("ArenaShop(Clone)/token/num = \"200\"", run.WaitFor("eArenaShop", 60));
+                run.Do("event eFrame_Back eArenaShop", "run 10", "event eOpenDottRank eDottFrame");
+                run.WaitFor("eDottRankFrame", 60);
+                run.Do("event eRankShowPop eDottRankFrame 1");
+                run.WaitFor("Title/name = \"Cato\"", 60);
+            }
+        }
+    
+
+        [Fact]
+        public void TheTreasureRobWithNoFragmentsShowsTheCodesTip()
+        {
+            using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1");
+                run.WaitFor("eActivTackFrame", 60);
+                run.Do("event eJoinActivity eActivTackFrame");
+                run.WaitFor("= \"Text 101220\"", 60);
+            }
+        }
+    
+
+        [Fact]
+        public void TheTreasureRobListsTargetsForAMissingFragmentAndStartsTheRaid()
+        {
+            string data = PlayerAtLevel(10, p => p["x"]["treasureChips"] = JsonNode.Parse("[{\"id\":3001,\"chips\":[{\"id\":30011,\"num\":1}]}]"));
+            using (GameRun run = GameRun.ToHome(data))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1", "run 30", "event eJoinActivity eActivTackFrame");
+                string screen = run.WaitFor("eTreaSyntheticFrame", 60);
+                Assert.Contains("cimelia_frag1/frag/label = \"1\"", screen);
+                Assert.Contains("cimelia_frag2/frag/label = \"0\"", screen);
+                run.Do("event eRobTreaInfo eTreaSyntheticFrame 30012", "run 30", "event eRobFragTarget eRobFragInfo");
+                Assert.Contains("RobTreasureArena(Clone)/opponent1/name = \"Aldric\"", run.WaitFor("eRobArenaFrame", 60));
+                run.Do("event eFormAnchorChallenge eRobArenaFrame 0");
+                run.WaitFor("level: Battle_Scene_02", 150);
+            }
+        }
+    
+
+        [Fact]
+        public void TheGloryRoadFightGoesThroughItsFormToTheBattle()
+        {
+            using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.WaitFor("eDottFrame", 60);
+                run.Do("event eDottFight eDottFrame");
+                run.WaitFor("eDottFormFrame", 60);
+                run.Do("event eDottStartFight eDottFormFrame");
+                run.WaitFor("level: Battle_Scene_02", 150);
+            }
+        }
+    
+
+        [Fact]
+        public void AGloryRoadSupplyAheadOfTheCurrentStageShowsTheCodesTip()
+        {
+            using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.WaitFor("eDottFrame", 60);
+                run.Do("event eClickDottEnemyItem eDottFrame 2");
+                run.WaitFor("eDottSupplyFrame", 60);
+                run.Do("event eChooseOnGoods eDottSupplyFrame 1");
+                run.WaitFor("= \"Text 101105\"", 60);
+            }
+        }
     }
 }
