@@ -96,7 +96,7 @@ namespace Welvavex.Tests
         {
             using (GameRun run = GameRun.ToHome(PlayerAtLevel(10, p => p["meta"]["gloryMoney"] = 200)))
             {
-                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1", "run 30", "event eJoinActivity");
                 run.WaitFor("eDottFrame", 60);
                 run.Do("event eOpenGloryShop eDottFrame");
                 Assert.Contains("ArenaShop(Clone)/token/num = \"200\"", run.WaitFor("eArenaShop", 60));
@@ -113,7 +113,7 @@ namespace Welvavex.Tests
         {
             using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
             {
-                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1");
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 2");
                 run.WaitFor("eActivTackFrame", 60);
                 run.Do("event eJoinActivity eActivTackFrame");
                 run.WaitFor("= \"Text 101220\"", 60);
@@ -127,7 +127,7 @@ namespace Welvavex.Tests
             string data = PlayerAtLevel(10, p => p["x"]["treasureChips"] = JsonNode.Parse("[{\"id\":3001,\"chips\":[{\"id\":30011,\"num\":1}]}]"));
             using (GameRun run = GameRun.ToHome(data))
             {
-                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1", "run 30", "event eJoinActivity eActivTackFrame");
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 2", "run 30", "event eJoinActivity eActivTackFrame");
                 string screen = run.WaitFor("eTreaSyntheticFrame", 60);
                 Assert.Contains("cimelia_frag1/frag/label = \"1\"", screen);
                 Assert.Contains("cimelia_frag2/frag/label = \"0\"", screen);
@@ -144,7 +144,7 @@ namespace Welvavex.Tests
         {
             using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
             {
-                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1", "run 30", "event eJoinActivity");
                 run.WaitFor("eDottFrame", 60);
                 run.Do("event eDottFight eDottFrame");
                 run.WaitFor("eDottFormFrame", 60);
@@ -159,7 +159,7 @@ namespace Welvavex.Tests
         {
             using (GameRun run = GameRun.ToHome(PlayerAtLevel(10)))
             {
-                run.Do("event eHome2Activity", "run 60", "event eJoinActivity");
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 1", "run 30", "event eJoinActivity");
                 run.WaitFor("eDottFrame", 60);
                 run.Do("event eClickDottEnemyItem eDottFrame 2");
                 run.WaitFor("eDottSupplyFrame", 60);
