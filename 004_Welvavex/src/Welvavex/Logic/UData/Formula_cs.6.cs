@@ -507,6 +507,12 @@ namespace Welvavex.Logic.UData
             {
                 cardInfoId = LocalUserData.GetInstance().roleDatasDic[card_id].cardListData.card_id;
             }
+            else if (isSelf)
+            {
+                // A card that is not the player's own (a reinforcement, a perform battle's role) is the card of a legion in battle.
+                foreach (RoleData rd in BattleData.GetInstance().playerRoleDic.Values)
+                    if (null != rd && rd.cardListData.id == card_id) { cardInfoId = rd.cardListData.card_id; break; }
+            }
             int[] baseResult = GetRolePropertyResult(roleType, level, cardInfoId, quality, grade, star);
             if (null == baseResult)
             {
