@@ -902,8 +902,8 @@ namespace Welvavex.Logic.Skill
         eNoSkillTarget = 2,
         eOverHeating = 3,
         eFinished = 4,
-        eEffectOver = 5,
         eIdle = eNone,
+        eEffectOver = eNone,    // the skill's show is over: SkillBase sends eNone at its end
     }
 
     public interface ISkillMgr

@@ -96,8 +96,6 @@ namespace Welvavex.Logic.Skill.Impl
             // Code 1. Prefer the legion the caster is currently targeting. If there is none or it
             // is dead, fall back to the nearest enemy legion.
             ILegion legion = le.Legion.GetTargetLegion();
-            foreach (Legion dlg in ((Legion)le.Legion).TargetGroup.LegionList) Logger.LogError("DBG enemy " + dlg.LegionId + " hero " + (dlg.HeroTeam != null && dlg.HeroTeam.IsAlive()) + " mem " + (dlg.MemberTeam != null && dlg.MemberTeam.IsAlive()) + " target " + dlg.CanBeTarget() + " kind " + dlg.mKind + " hflag " + (dlg.HeroTeam != null && dlg.HeroTeam.GetCenterFlag() != null ? dlg.HeroTeam.GetCenterFlag().BeTarget().ToString() : "-") + " hm " + (dlg.HeroTeam != null ? string.Join(",", dlg.HeroTeam.GetMemberList().ConvertAll(m => m.IsAlive() + "/" + m.BeTarget())) : "-"));
-            { SortedList dl = le.Legion.GetNearstLegionList(); Logger.LogError("DBG filter1 f" + Time.frameCount + " target " + (legion != null) + " nearest " + (dl == null ? -1 : dl.Count) + " pos " + ((Legion)le.Legion).GetPosition() + " alive " + le.Legion.IsAlive()); if (dl != null && dl.Count > 0) { ILegion l0 = (ILegion)dl.GetByIndex(0); Logger.LogError("DBG l0 alive " + l0.IsAlive() + " hero " + (l0.GetHeroTeam() != null) + " heroalive " + ((Team)l0.GetHeroTeam()).IsAlive() + " n " + ((Team)l0.GetHeroTeam()).GetMemberList().Count + " mem " + (l0.GetMemberTeam() != null ? ((Team)l0.GetMemberTeam()).IsAlive() + "/" + ((Team)l0.GetMemberTeam()).GetMemberList().Count : "null") + " fx " + (le.go_effect_list != null)); } }
 
             if (le.go_effect_list != null)
                 le.go_effect_list.Clear();
