@@ -74,6 +74,7 @@ CREATE TABLE activity_info (
   time_start TEXT NOT NULL DEFAULT 'NULL',
   time_close TEXT NOT NULL DEFAULT 'NULL'
 );
+INSERT INTO activity_info (id, act_type, name, icon, pic1, des, reward1, reward2, reward3, reward4, reward5, time_type, time_start, time_close) VALUES (1, 1, 19, 'act_1', 'act_1', 19, 9001, -1, -1, -1, -1, 0, '0', '0');
 
 CREATE TABLE all_cards_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -139,6 +140,9 @@ CREATE TABLE bag_info (
   diamond INTEGER NOT NULL DEFAULT 0
 );
 INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (1, 1, 13, 100, 10);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (2, 2, 15, 200, 50);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (3, 3, 15, 200, 50);
+INSERT INTO bag_info (id, bag_type, bag_name, pkg_limit, diamond) VALUES (4, 4, 15, 200, 50);
 
 CREATE TABLE battle_report_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -491,9 +495,31 @@ CREATE TABLE checkin_info (
   get INTEGER NOT NULL DEFAULT 0,
   time TEXT NOT NULL DEFAULT 'NULL'
 );
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 50037, 100, 0, '0');
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 1, 50037, 200, 0, '0');
-INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 1, 50037, 300, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (1, 1, '0', '0', 2, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (2, 1, '0', '0', 3, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (3, 1, '0', '0', 0, 0, 'item_1', 3, 9001, 300, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (6, 2, '0', '0', 7, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (7, 2, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (8, 3, '0', '0', 9, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (9, 3, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (10, 4, '0', '0', 11, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (11, 4, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (12, 5, '0', '0', 13, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (13, 5, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (14, 6, '0', '0', 15, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (15, 6, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (16, 7, '0', '0', 17, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (17, 7, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (18, 8, '0', '0', 19, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (19, 8, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (20, 9, '0', '0', 21, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (21, 9, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (22, 10, '0', '0', 23, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (23, 10, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (24, 11, '0', '0', 25, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (25, 11, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (26, 12, '0', '0', 27, 0, 'item_1', 1, 9001, 100, 0, '0');
+INSERT INTO checkin_info (id, unit, open, close, next, des, icon, count, item, num, get, time) VALUES (27, 12, '0', '0', 0, 0, 'item_1', 2, 9001, 200, 0, '0');
 
 CREATE TABLE config_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -537,7 +563,7 @@ CREATE TABLE daily_reward_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 50037, 100);
+INSERT INTO daily_reward_info (id, sort_id, task_name, task_obj, task_icon, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_num, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', 0, 1, 1, '0', '0', 1, 1, 1, 9001, 100);
 
 CREATE TABLE daily_reward_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -724,17 +750,19 @@ INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (26, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (27, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (30, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (31, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (32, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (33, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (34, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (35, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
-INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (36, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (31, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (32, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (33, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (34, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (35, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (36, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (41, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (42, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (43, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (44, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (45, 10, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (64, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_level, unlock_type, msg, msg_levelup, tutorial_msg, guide_step, pic, need_go, guide_unlock_level) VALUES (65, 1, 1, 16, 0, 0, 0, 'NULL', 0, 0);
 
 CREATE TABLE form_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -883,6 +911,10 @@ CREATE TABLE id_info (
   table_name TEXT NOT NULL DEFAULT 'NULL',
   filed_name TEXT NOT NULL DEFAULT 'NULL'
 );
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (1, 999, 1, 'all_cards_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (1001, 1999, 7, 'item_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (2001, 2999, 5, 'equipment_info', 'id');
+INSERT INTO id_info (id_start, id_end, item_type, table_name, filed_name) VALUES (50000, 59999, 7, 'item_info', 'id');
 
 CREATE TABLE item_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -986,15 +1018,26 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70111, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70118, 'NULL', 'Text 70118', 'Text 70118', 'Text 70118', 'Text 70118');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70122, 'NULL', 'Text 70122', 'Text 70122', 'Text 70122', 'Text 70122');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70123, 'NULL', 'Text 70123', 'Text 70123', 'Text 70123', 'Text 70123');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70131, 'NULL', 'Text 70131', 'Text 70131', 'Text 70131', 'Text 70131');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70151, 'NULL', 'Text 70151', 'Text 70151', 'Text 70151', 'Text 70151');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70152, 'NULL', 'Text 70152', 'Text 70152', 'Text 70152', 'Text 70152');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70153, 'NULL', 'Text 70153', 'Text 70153', 'Text 70153', 'Text 70153');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70154, 'NULL', 'Text 70154', 'Text 70154', 'Text 70154', 'Text 70154');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70155, 'NULL', 'Text 70155', 'Text 70155', 'Text 70155', 'Text 70155');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70158, 'NULL', 'Text 70158', 'Text 70158', 'Text 70158', 'Text 70158');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70159, 'NULL', 'Text 70159', 'Text 70159', 'Text 70159', 'Text 70159');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70160, 'NULL', 'Text 70160', 'Text 70160', 'Text 70160', 'Text 70160');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70161, 'NULL', 'Text 70161', 'Text 70161', 'Text 70161', 'Text 70161');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70163, 'NULL', 'Text 70163', 'Text 70163', 'Text 70163', 'Text 70163');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70167, 'NULL', 'Text 70167', 'Text 70167', 'Text 70167', 'Text 70167');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70169, 'NULL', 'Text 70169', 'Text 70169', 'Text 70169', 'Text 70169');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100107, 'NULL', 'Text 100107', 'Text 100107', 'Text 100107', 'Text 100107');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100108, 'NULL', 'Text 100108', 'Text 100108', 'Text 100108', 'Text 100108');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70128, 'NULL', 'Text 70128', 'Text 70128', 'Text 70128', 'Text 70128');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70165, 'NULL', 'Text 70165', 'Text 70165', 'Text 70165', 'Text 70165');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70166, 'NULL', 'Text 70166', 'Text 70166', 'Text 70166', 'Text 70166');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70175, 'NULL', 'Text 70175', 'Text 70175', 'Text 70175', 'Text 70175');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70179, 'NULL', 'Text 70179', 'Text 70179', 'Text 70179', 'Text 70179');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70182, 'NULL', 'Text 70182', 'Text 70182', 'Text 70182', 'Text 70182');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70185, 'NULL', 'Text 70185', 'Text 70185', 'Text 70185', 'Text 70185');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70186, 'NULL', 'Text 70186', 'Text 70186', 'Text 70186', 'Text 70186');
@@ -1024,6 +1067,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100036, 'NULL', 'Text 
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100038, 'NULL', 'Text 100038', 'Text 100038', 'Text 100038', 'Text 100038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100148, 'NULL', 'Text 100148', 'Text 100148', 'Text 100148', 'Text 100148');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100149, 'NULL', 'Text 100149', 'Text 100149', 'Text 100149', 'Text 100149');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100828, 'NULL', 'Text 100828', 'Text 100828', 'Text 100828', 'Text 100828');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100832, 'NULL', 'Text 100832', 'Text 100832', 'Text 100832', 'Text 100832');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101038, 'NULL', 'Text 101038', 'Text 101038', 'Text 101038', 'Text 101038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101039, 'NULL', 'Text 101039', 'Text 101039', 'Text 101039', 'Text 101039');
@@ -1063,7 +1107,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (901, 'card_can_summon'
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (902, 'card_has_card', 'Card has card', 'Card has card', 'Card has card', 'Card has card');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (903, 'defense_tips', 'Defense tips', 'Defense tips', 'Defense tips', 'Defense tips');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (904, 'feature_unlock_msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg', 'Feature unlock msg');
-INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit', 'Gacha timelimit');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (905, 'gacha_timelimit', 'Gacha timelimit #', 'Gacha timelimit #', 'Gacha timelimit #', 'Gacha timelimit #');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (906, 'general_atk', 'General atk', 'General atk', 'General atk', 'General atk');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (907, 'general_def', 'General def', 'General def', 'General def', 'General def');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (908, 'general_life', 'General life', 'General life', 'General life', 'General life');
@@ -1502,6 +1546,7 @@ CREATE TABLE quest_activity_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO quest_activity_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1, id2, num2, id3, num3, id4, num4, gets) VALUES (101, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 18, 1, 1, 1, 1, 0, 9001, 100, 0, 0, 0, 0, 0, 0, 0);
 
 CREATE TABLE quest_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1531,7 +1576,7 @@ CREATE TABLE quest_info (
   num4 INTEGER NOT NULL DEFAULT 0,
   gets INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 101, 1, 0, 50037, 100);
+INSERT INTO quest_info (id, sort_id, task_name, task_obj, task_icon, pre_task, follow_task, task_type, open_level, open_time, close_time, obj_type, done_num, obj_length, obj_num, need_count, goto_ui, id1, num1) VALUES (1, 1, 19, 19, 'quest_1', '0', '0', 1, 1, '0', '0', 1, 1, 1, 1, 1, 0, 9001, 100);
 
 CREATE TABLE quests_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1954,6 +1999,7 @@ CREATE TABLE stage_activity_info (
   goal INTEGER NOT NULL DEFAULT 0,
   cd_time INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO stage_activity_info (id, stage_id, activity_id, pos_id, difficulty, name, description, pic, type, level, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, Sunday, open_time, energy, limits, s_map_file, enemy_power, form_id, reward_gold, reward_exp, reward_max) VALUES (1, 1301, 1, 1, 1, 10, 10, 'act_1', 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 6, 3, 'battle_1', 100, 101, 500, 50, 1);
 
 CREATE TABLE stage_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -2028,7 +2074,8 @@ CREATE TABLE stage_info (
 INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1101, 1, 1, 1, 10, 10, 1, 1, 0, 1102, 1102, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
 INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1102, 1, 2, 1, 11, 11, 1, 2, 1101, 1103, 1103, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
 INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1103, 1, 3, 1, 12, 12, 1, 3, 1102, 0, 0, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1203, 1, 1, 2, 12, 12, 1, 3, 0, 0, 0, 12, 3, 'battle_1', 'NULL', 'NULL', 3, 200, 101, 200, 100, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1203, 1, 1, 2, 12, 12, 1, 3, 0, 1204, 1204, 12, 3, 'battle_1', 'NULL', 'NULL', 3, 200, 101, 200, 100, 1, 1001, 1, 50, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1204, 1, 2, 2, 12, 12, 1, 4, 1203, 0, 0, 12, 3, 'battle_1', 'NULL', 'NULL', 3, 200, 101, 200, 100, 0, 0, 0, 0, 1);
 
 CREATE TABLE story_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -2244,4 +2291,4 @@ CREATE TABLE vip_info (
 );
 INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (1, 0, 0, 0, 0, 2, 2, 3, 5, 20);
 INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (2, 1, 100, 0, 1, 3, 3, 3, 5, 20);
-INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (3, 2, 200, 0, 2, 4, 4, 3, 5, 20);
+INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num, arena_cd) VALUES (3, 2, 200, 0, 2, 4, 4, 3, 5, 20, 1);

@@ -31,6 +31,17 @@ namespace UnityEngine
         internal static int loadedLevel;
         internal static bool quitRequested;
 
+        /// <summary>The engine builds all scripts into one assembly, so Type.GetType of a script's class name (an NGUI
+        /// component) finds it; here the component classes of the other assemblies are found by name.</summary>
+        static EngineHost()
+        {
+            AppDomain.CurrentDomain.TypeResolve += (sender, e) =>
+            {
+                Type t = FindComponentType(e.Name);
+                return t != null && t.FullName == e.Name ? t.Assembly : null;
+            };
+        }
+
         sealed class InvokeEntry
         {
             public MonoBehaviour owner;
@@ -194,7 +205,9 @@ namespace UnityEngine
             Component c;
             try
             {
-                c = (Component)Activator.CreateInstance(type, true);
+                // The engine makes a script without calling a constructor that takes arguments (AnimationWrap has only one).
+                c = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? (Component)Activator.CreateInstance(type, true) : (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             }
             finally
             {
