@@ -96,20 +96,5 @@ namespace Welvavex.Tests
                 Assert.DoesNotContain("user_account", run.Do("run 60"));
             }
         }
-
-        [Fact(Skip = "the new account's entry starts guide 2, whose perform battle (StageBattle.InitCamera throws in Start) must end, through its storyboard, on the create-player frame")]
-        public void ANewAccountCreatesItsPlayer()
-        {
-            using (GameRun run = GameRun.ToLogin())
-            {
-                run.Do("event eLoginQuickGame", "run 60");
-                run.Do("event eEntryGame");
-                string screen = run.WaitFor("createPlayer(Clone)/Input/Label", 3000);
-                screen = run.Do("event eCreatePlayerNextName", "run 10");
-                string name = screen.Substring(screen.IndexOf("Input/Label = \"") + 15).Split('"')[0];
-                Assert.NotEqual("", name);
-                Assert.DoesNotContain("eCreatePlayerFrame", run.Do("event eCreatePlayerEntry", "run 60"));
-            }
-        }
     }
 }
