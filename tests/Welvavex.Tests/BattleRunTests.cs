@@ -39,6 +39,7 @@ namespace Welvavex.Tests
                 run.Do("event eCreatePlayerNextName", "run 10");
                 run.Do("event eCreatePlayerEntry", "run 60");
                 lock (run.Log) Assert.Contains("backend.homeHandler.guideEnd {\"guideStep\":2} -> 200", run.Log.ToString());
+                Assert.Contains("level: Home", run.WaitFor("eNoviceTeachingCardFrame", 600));   // home, where the next guide goes on
             }
         }
     }

@@ -27,6 +27,11 @@ namespace Welvavex.Logic.NetWork
                 if (stc.code == ErrorCode.OK)
                 {
                     LocalUserData.GetInstance().SetGuideId(0 < stc.NextStep ? stc.NextStep : guideId);
+                    // The guide's perform battle ends with this report: its stage then hands over to home.
+                    if (Welvavex.Logic.Stage.StageMgr.GetInstance().getCurrentType() == Welvavex.Logic.Stage.EStageType.eStageBattle_Perform)
+                    {
+                        Welvavex.Logic.Stage.StageBattle_Perform.GetInstace().StepTwo2Home();
+                    }
                 }
                 else
                 {
