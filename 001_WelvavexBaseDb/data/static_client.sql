@@ -1442,7 +1442,7 @@ CREATE TABLE pve_stage_list (
   reset INTEGER NOT NULL DEFAULT 0,
   resetcost INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO pve_stage_list (stage_id, map_id, difficulty, star, times) VALUES (101, 1, 1, 0, 0);
+INSERT INTO pve_stage_list (stage_id, map_id, difficulty, star, times) VALUES (1101, 1, 1, 0, 0);
 
 CREATE TABLE pvp_building_list (
   id INTEGER NOT NULL DEFAULT 0,
