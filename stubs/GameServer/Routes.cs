@@ -699,7 +699,7 @@ namespace GameServer
                 {
                     return Err(9994);
                 }
-                JsonObject r = Ok("forms", new JsonArray());
+                JsonObject r = Ok("forms", st.Data["stageForms"]?[I(q["stageID"]).ToString()]?.DeepClone() ?? new JsonArray());
                 JsonObject o = st.Other(S(q["reinforceID"]) ?? "");
                 if (o != null && o["cards"].AsArray().Count > 0)
                 {

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Welvavex.Tests
+{
+    /// <summary>
+    /// A PVE stage reached without the map's islands: the quest list's go button (a quest to clear stage 1101)
+    /// opens the stage's info frame, as the card drop info does.
+    /// </summary>
+    public class PveBattleTests
+    {
+        /// <summary>The server stand-in's starting data with the stage quest (2) given and the player changed.</summary>
+        static string Data(Action<JsonObject> change = null)
+        {
+            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
+            data["player"]["mission"].AsArray().Add(JsonNode.Parse("{\"id\":2,\"done\":0}"));
+            if (change != null) change(data["player"].AsObject());
+            return data.ToJsonString();
+        }
+
+        static string ToStage(GameRun run)
+        {
+            run.Do("event eHome2Quest eStageHomeFrame", "run 30");
+            return run.Do("event eClickQuestGoTo eQuestFrame 2", "run 60");
+        }
+
+        [Fact]
+        public void AStageIsFoughtFromItsInfoToTheWinFrame()
+        {
+            using (GameRun run = GameRun.ToHome(Data()))
+            {
+                string screen = ToStage(run);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/background/Tittle_Name = \"Stage 1\"", screen);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Enemy/enemy_army/army1/SquareCard(Clone)/suit = Heart", screen);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/drop/drop2/SquareCard(Clone)/suit = Club", screen);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"3 / 3\"", screen);
+
+                screen = run.Do("event eSelectMapPlay eStageInfo", "run 60");
+                Assert.Contains("ReinforceFrame(Clone)/Grid/Grid1/CardBack/background/cardPos/White_Prefab(Clone)/title/army_name = \"Card 1\"", screen);
+
+                run.Do("event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
+                run.WaitFor("eStageBattleFrameEm", 600);
+                run.Do("event eBattleFight eStageBattleFrameEm");
+                screen = run.WaitFor("eBattleWinResultFrame", 1800);
+                Assert.Contains("BattleResultWin(Clone)/Award/Level_num = \"1\"", screen);
+                lock (run.Log)
+                {
+                    string log = run.Log.ToString();
+                    Assert.Contains("OneGroupAllDie >> ePlayerB", log);
+                    Assert.Contains("backend.mapHandler.pveEnd jo :{\"code\":200,\"pveStage\":{\"id\":1101,\"stars\":3,\"times\":1", log);
+                }
+            }
+        }
+    }
+}
