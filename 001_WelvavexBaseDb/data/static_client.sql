@@ -2300,4 +2300,4 @@ CREATE TABLE vip_info (
 );
 INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (1, 0, 0, 0, 0, 2, 2, 3, 5, 20);
 INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num) VALUES (2, 1, 100, 0, 1, 3, 3, 3, 5, 20);
-INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num, arena_cd) VALUES (3, 2, 200, 0, 2, 4, 4, 3, 5, 20, 1);
+INSERT INTO vip_info (id, vip, gem_num, des, ticket_num, poewr_count, gold_count, elite_count, arena_count, friend_num, arena_cd, quick_gem) VALUES (3, 2, 200, 0, 2, 4, 4, 3, 5, 20, 1, 1);

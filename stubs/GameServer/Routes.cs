@@ -801,7 +801,7 @@ namespace GameServer
                 }
                 Add(stg, "times", times);
                 PushMeta(s);
-                return Ok("items", sweep, "pveStage", stg);
+                return Ok("wipeItems", sweep, "times", I(stg["times"]));
             });
             On("backend.mapHandler.resetElitePveStage", (s, q) =>
             {

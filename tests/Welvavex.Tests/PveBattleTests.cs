@@ -53,5 +53,48 @@ namespace Welvavex.Tests
                 }
             }
         }
+        /// <summary>Stage 1101 cleared with three stars (the sweep's condition), with the sweep tickets (prop 7001) and VIP level given.</summary>
+        static string ThreeStars(int tickets, int vip)
+        {
+            return Data(p =>
+            {
+                p["pve_stage"][0]["stars"] = 3;
+                p["meta"]["vip"] = vip;
+                if (tickets > 0) p["player_pkg"]["props"].AsArray().Add(JsonNode.Parse("{\"id\":7001,\"num\":" + tickets + "}"));
+            });
+        }
+
+        [Fact]
+        public void TicketsSweepAThreeStarStageAndTheResultsShow()
+        {
+            using (GameRun run = GameRun.ToHome(ThreeStars(5, 0)))
+            {
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/QuickFight_Num = \"5\"", ToStage(run));
+                string screen = run.Do("event eQuickFight eStageInfo 2", "run 60");
+                Assert.Contains("QuickFightResultScroll(Clone)/Fight/QuickFight(Clone)/Gold_Num = \"100\"", screen);
+                Assert.Contains("QuickFightResultScroll(Clone)/Fight/QuickFight(Clone)/Exp_Num = \"50\"", screen);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"1 / 3\"", screen);
+            }
+        }
+
+        /// <summary>Without tickets a sweep costs diamonds, a right of the VIP levels with quick_gem (VIP 2 here):
+        /// below it the tip names the level (101160); at it the price is asked (70227) and the sweep is paid.</summary>
+        [Fact]
+        public void TheDiamondSweepWaitsForItsVipLevel()
+        {
+            using (GameRun run = GameRun.ToHome(ThreeStars(0, 0)))
+            {
+                ToStage(run);
+                Assert.Contains("ScreenTips(Clone)(Clone) = \"Text 101160\"", run.Do("event eQuickFight eStageInfo 1", "run 30"));
+            }
+            using (GameRun run = GameRun.ToHome(ThreeStars(0, 2)))
+            {
+                ToStage(run);
+                Assert.Contains("Determine(Clone)/Label_in = \"Text 70227\"", run.Do("event eQuickFight eStageInfo 1", "run 30"));
+                string screen = run.Do("event eDetermineFrameYes eDetermineFrame", "run 60");
+                Assert.Contains("QuickFightResultScroll(Clone)/Fight/QuickFight(Clone)/Gold_Num = \"100\"", screen);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"2 / 3\"", screen);
+            }
+        }
     }
 }
