@@ -96,5 +96,51 @@ namespace Welvavex.Tests
                 Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"2 / 3\"", screen);
             }
         }
+        /// <summary>An elite (hard) stage with no tries left, reached by the quest to clear it (3); resets used as given.</summary>
+        static string SpentElite(int resets)
+        {
+            return Data(p =>
+            {
+                p["mission"].AsArray().Add(JsonNode.Parse("{\"id\":3,\"done\":0}"));
+                p["pve_stage"].AsArray().Add(JsonNode.Parse("{\"id\":1203,\"stars\":3,\"times\":3,\"reset\":" + resets + ",\"resetCost\":20,\"end1\":0,\"end2\":0,\"end3\":0}"));
+            });
+        }
+
+        /// <summary>The reset asks (101163) and gives the tries back; with the day's resets used, the code offers a higher VIP level (101159).</summary>
+        [Fact]
+        public void AnEliteStageIsResetUntilItsResetsAreUsed()
+        {
+            string[] reset = { "event eHome2Quest eStageHomeFrame", "run 30", "event eClickQuestGoTo eQuestFrame 3", "run 60", "event eBuyHardTime eStageInfo", "run 30" };
+            using (GameRun run = GameRun.ToHome(SpentElite(0)))
+            {
+                string screen = run.Do(reset);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/background/Tittle_Name = \"Stage 3\"", screen);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"0 / 3\"", screen);
+                Assert.Contains("Determine(Clone)/Label_in = \"Text 101163\"", screen);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"3 / 3\"", run.Do("event eDetermineFrameYes eDetermineFrame", "run 60"));
+            }
+            using (GameRun run = GameRun.ToHome(SpentElite(3)))
+            {
+                run.Do(reset);
+                string screen = run.Do("event eDetermineFrameYes eDetermineFrame", "run 60");
+                Assert.Contains("Determine(Clone)/Label_in = \"Text 101159\"", screen);
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"0 / 3\"", screen);
+            }
+        }
+
+        /// <summary>With less energy than the stage takes, the server refuses the start and the code offers to buy energy.</summary>
+        [Fact]
+        public void WithoutEnergyTheStartOffersToBuyEnergy()
+        {
+            using (GameRun run = GameRun.ToHome(Data(p => p["meta"]["energy"] = 3)))
+            {
+                ToStage(run);
+                run.Do("event eSelectMapPlay eStageInfo", "run 60", "event eSelectedReinforceItem eRinforceFrame 0", "run 10");
+                string screen = run.Do("event eConfirmReinforceItem eRinforceFrame", "run 60");
+                Assert.Contains("eConfirmPurchaseFrame", screen);
+                Assert.Contains("BuyBox(Clone)/num1 = \"2\"", screen);
+                Assert.Contains("level: Home", screen);
+            }
+        }
     }
 }
