@@ -48,6 +48,7 @@ namespace Welvavex.Tests
                 lock (run.Log)
                 {
                     string log = run.Log.ToString();
+                    Assert.Contains("backend.cardHandler.arrangeForm jo :{\"code\":200}", log);   // the fight saves the lineup
                     Assert.Contains("OneGroupAllDie >> ePlayerB", log);
                     Assert.Contains("backend.mapHandler.pveEnd jo :{\"code\":200,\"pveStage\":{\"id\":1101,\"stars\":3,\"times\":1", log);
                 }
