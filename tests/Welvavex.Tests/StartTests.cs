@@ -19,5 +19,22 @@ namespace Welvavex.Tests
                 Assert.Contains("guest", screen);
             }
         }
+
+        /// <summary>
+        /// The login frame's offline button with the server gone: the standalone data comes from the database and
+        /// the code's offline player (guide_id 2) goes on to the guide's perform battle, played with no server.
+        /// </summary>
+        [Fact]
+        public void TheOfflineButtonPlaysOnWithTheServerStopped()
+        {
+            using (GameRun run = GameRun.ToLogin())
+            {
+                run.StopServer();
+                run.Do("run 30", "event eLogin2Home eStageLoginFrame");
+                string screen = run.WaitFor("eStageBattleFrame", 600);
+                Assert.Contains("level: Battle_Scene_20", screen);
+                lock (run.Log) Assert.DoesNotContain("LoadDataForStandAlone", run.Log.ToString());   // no exception on the way
+            }
+        }
     }
 }
