@@ -27,9 +27,10 @@ namespace Welvavex.Tests
         }
 
         [Fact]
-        public void AStageIsFoughtFromItsInfoToTheWinFrame()
+        public void AStageIsFoughtFromItsInfoToTheWinFrameAndTheLevelUp()
         {
-            using (GameRun run = GameRun.ToHome(Data()))
+            // 60 experience: the stage's 50 raise the player to level 2.
+            using (GameRun run = GameRun.ToHome(Data(p => p["meta"]["exp"] = 60)))
             {
                 string screen = ToStage(run);
                 Assert.Contains("PvE_GameLevelInfo(Clone)/background/Tittle_Name = \"Stage 1\"", screen);
@@ -43,8 +44,11 @@ namespace Welvavex.Tests
                 run.Do("event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
                 run.WaitFor("eStageBattleFrameEm", 600);
                 run.Do("event eBattleFight eStageBattleFrameEm");
-                screen = run.WaitFor("eBattleWinResultFrame", 1800);
-                Assert.Contains("BattleResultWin(Clone)/Award/Level_num = \"1\"", screen);
+                run.WaitFor("eBattleWinResultFrame", 1800);
+                screen = run.WaitFor("ePlayerLvUpFrame", 120);
+                Assert.Contains("BattleResultWin(Clone)/Award/Level_num = \"2\"", screen);
+                Assert.Contains("PlayerLvUpFrame(Clone)/armygrp_lv_pre = \"1\"", screen);
+                Assert.Contains("PlayerLvUpFrame(Clone)/armygrp_lv_after = \"2\"", screen);
                 lock (run.Log)
                 {
                     string log = run.Log.ToString();
