@@ -54,6 +54,7 @@ namespace GameServer
             Console.WriteLine("game server stand-in: gate http://127.0.0.1:" + gatePort + "/entry, pomelo 127.0.0.1:" + port
                 + ", " + new List<string>(routes.Names).Count + " routes" + (opt["save-dir"] != "" ? ", saving to " + opt["save-dir"] : ""));
 
+            Packs.Address = "http://127.0.0.1:" + gatePort + "/res";
             new Thread(() => Gate(gate, port)) { IsBackground = true }.Start();
             new Thread(() => Accept(pomelo, heartbeat, routes)) { IsBackground = true }.Start();
 
@@ -108,10 +109,11 @@ namespace GameServer
                     return;
                 }
                 bool entry = ctx.Request.Url.AbsolutePath == "/entry";
-                Session.Log("gate " + ctx.Request.HttpMethod + " " + ctx.Request.Url.PathAndQuery + (entry ? "" : " -> 404"));
-                byte[] body = Encoding.UTF8.GetBytes(entry ? "{\"add\":\"127.0.0.1:" + port + "\",\"msg\":\"\"}" : "not found");
-                ctx.Response.StatusCode = entry ? 200 : 404;
-                ctx.Response.ContentType = entry ? "application/json" : "text/plain";
+                byte[] pack = entry ? null : Packs.Get(ctx.Request.Url.AbsolutePath);
+                Session.Log("gate " + ctx.Request.HttpMethod + " " + ctx.Request.Url.PathAndQuery + (entry || pack != null ? "" : " -> 404"));
+                byte[] body = pack ?? Encoding.UTF8.GetBytes(entry ? "{\"add\":\"127.0.0.1:" + port + "\",\"msg\":\"\"}" : "not found");
+                ctx.Response.StatusCode = entry || pack != null ? 200 : 404;
+                ctx.Response.ContentType = entry ? "application/json" : pack != null ? "application/octet-stream" : "text/plain";
                 ctx.Response.ContentLength64 = body.Length;
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
                 ctx.Response.Close();

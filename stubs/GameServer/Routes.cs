@@ -366,12 +366,23 @@ namespace GameServer
 
         void Init()
         {
-            // No resource address and force "0" (unless the data sets "force"): boot goes on without a
-            // download. The app version is the data's (the client warns when it differs), the
-            // resource version the client's own.
-            On("connector.initHandler.checkVer", (s, q) => Ok(
-                "appVer", S(st.Data["appVer"]) ?? S(q["appVer"]), "resourceVer", S(q["resourceVer"]) ?? S(st.Data["resourceVer"]),
-                "fileSize", "0", "force", S(st.Data["force"]) ?? "0"));
+            // Force "0" (unless the data sets "force"). The app version is the data's (the client warns
+            // when it differs). When the data's resource version is newer than the client's and packs
+            // of the versions between lie under res/, the reply names that version, the packs and their
+            // address (the client downloads and unzips them); else the resource version is the client's own.
+            On("connector.initHandler.checkVer", (s, q) =>
+            {
+                JsonArray packs = Packs.Newer(I(q["resourceVer"]), I(st.Data["resourceVer"]));
+                JsonObject r = Ok("appVer", S(st.Data["appVer"]) ?? S(q["appVer"]),
+                    "resourceVer", packs.Count > 0 ? S(st.Data["resourceVer"]) : S(q["resourceVer"]) ?? S(st.Data["resourceVer"]),
+                    "fileSize", Packs.Size(packs).ToString(), "force", S(st.Data["force"]) ?? "0");
+                if (packs.Count > 0)
+                {
+                    r["resourceAdd"] = Packs.Address;
+                    r["resourceMax"] = packs;
+                }
+                return r;
+            });
             On("connector.initHandler.sysNotice", (s, q) => Ok("serverTime", Now(), "notices", st.Data["notices"]));
         }
 

@@ -233,7 +233,7 @@ namespace Welvavex.Logic.Stage
             {
                 Logger.LogMsg("UPDATE! Version need update");
                 string[] srcUrls = VersChkrFact.Inst().GetVersUpdUrl(EVerType.eResVer);
-                string destPath = VersChkrFact.Inst().GetVerFilePath(EResPathType.eResPushPath, false);
+                string destPath = IResFact.Inst().GetResPath(EResPathType.eResPushPath);
                 if (srcUrls != null)
                 {
                     ResUpdFact.Inst().AddUpdRes(srcUrls, destPath);
