@@ -1123,6 +1123,9 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (911, 'invade_tips', 'I
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (912, 'msg_legion_is_strongest', 'Msg legion is strongest', 'Msg legion is strongest', 'Msg legion is strongest', 'Msg legion is strongest');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (913, 'no_target', 'No target', 'No target', 'No target', 'No target');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (914, 'stageLock', 'Stagelock', 'Stagelock', 'Stagelock', 'Stagelock');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (21008, 'NULL', 'Text 21008', 'Text 21008', 'Text 21008', 'Text 21008');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (21009, 'NULL', 'Text 21009', 'Text 21009', 'Text 21009', 'Text 21009');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100835, 'NULL', 'Text 100835', 'Text 100835', 'Text 100835', 'Text 100835');
 
 CREATE TABLE mail_info (
   id INTEGER NOT NULL DEFAULT 0,

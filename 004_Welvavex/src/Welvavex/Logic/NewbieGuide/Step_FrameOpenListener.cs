@@ -57,6 +57,12 @@ namespace Welvavex.Logic.NewbieGuide
         {
             base.Enter();
             IEventFactory.GetInstance().RegisterEvent((int)EEventID.eGuiNotice, OnGuiNoticeCB);
+            // A guide that starts where the one before it ended finds the frame already up.
+            GUIFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(destFrameId);
+            if (null != frame && frame.IsActive())
+            {
+                OnDestFrameActived();
+            }
         }
 
         public override void Exit()
@@ -72,7 +78,11 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 return;
             }
+            OnDestFrameActived();
+        }
 
+        private void OnDestFrameActived()
+        {
             if (null != onDestFrameAfterActived)
             {
                 onDestFrameAfterActived();

@@ -1,0 +1,40 @@
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Welvavex.Tests
+{
+    public class GuideRunTests
+    {
+        /// <summary>
+        /// A player who left at guide 3 logs in: the teaching card shows, its skip goes back home, the
+        /// guide's box is confirmed and guide 3's end reaches the server; guide 4 follows on the home
+        /// screen with its assistant, and the summon building it points at opens the gacha frame.
+        /// </summary>
+        [Fact]
+        public void GuideThreeRunsToItsEndAndGuideFourLeadsToTheGacha()
+        {
+            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
+            data["player"]["meta"]["guide_id"] = 3;
+            using (GameRun run = GameRun.ToLogin(data.ToJsonString()))
+            {
+                run.Do("event eLoginSwitching", "run 5");
+                run.Do("type account/LabelInput/Label player1", "type password/Label player1", "event eAccountEntryGame");
+                run.WaitFor("user_account = \"player1\"", 300);
+                run.Do("event eEntryGame");
+                run.WaitFor("eNoviceTeachingCardFrame", 600);
+                run.Do("run 100", "event eSkipTeachingGetCard", "run 30");
+                Assert.Contains("MessageBox(Clone)/Label_in = \"Text 100835\"", run.WaitFor("eMessageBoxFrame", 60));
+                run.Do("event eMsgBoxOK");
+                string screen = run.WaitFor("AssistantPopUpRightFrame", 120);
+                Assert.Contains("eStageHomeFrame", screen);
+                lock (run.Log)
+                {
+                    Assert.Contains("backend.homeHandler.guideEnd {\"guideStep\":3} -> 200", run.Log.ToString());
+                    Assert.Contains("NewbieGuideStepMgr StartGuide 4", run.Log.ToString());
+                }
+                Assert.Contains("eGachaFrame", run.Do("tap Home_LD/Summon", "run 60"));
+            }
+        }
+    }
+}
