@@ -635,10 +635,11 @@ namespace GameServer
                     ["npcForms"] = new JsonArray(), ["level"] = I(o["level"]), ["unionName"] = "", ["vip"] = 0
                 });
             });
+            // The player's guide_id is the guide to run next (the login resumes guides 1..11 by it, 12 goes home).
             On("backend.homeHandler.guideEnd", (s, q) =>
             {
-                Meta(s)["guide_id"] = I(q["guideStep"]);
-                return Ok("nextStep", I(q["guideStep"]));
+                Meta(s)["guide_id"] = I(q["guideStep"]) + 1;
+                return Ok("nextStep", I(q["guideStep"]) + 1);
             });
             On("backend.homeHandler.signMonthly", (s, q) =>
             {

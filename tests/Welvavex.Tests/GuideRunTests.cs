@@ -9,7 +9,8 @@ namespace Welvavex.Tests
         /// <summary>
         /// A player who left at guide 3 logs in: the teaching card shows, its skip goes back home, the
         /// guide's box is confirmed and guide 3's end reaches the server; guide 4 follows on the home
-        /// screen with its assistant, and the summon building it points at opens the gacha frame.
+        /// screen with its assistant, and the summon building it points at opens the gacha frame. The next
+        /// login goes on with guide 4.
         /// </summary>
         [Fact]
         public void GuideThreeRunsToItsEndAndGuideFourLeadsToTheGacha()
@@ -34,6 +35,16 @@ namespace Welvavex.Tests
                     Assert.Contains("NewbieGuideStepMgr StartGuide 4", run.Log.ToString());
                 }
                 Assert.Contains("eGachaFrame", run.Do("tap Home_LD/Summon", "run 60"));
+
+                // Back another time, the player resumes at guide 4, not at the guide already done.
+                run.StopPlayer();
+                lock (run.Log) run.Log.Clear();
+                run.StartPlayer();
+                run.WaitFor("Server 1", 600);
+                run.Do("event eEntryGame");
+                screen = run.WaitFor("AssistantPopUpRightFrame", 600);
+                Assert.DoesNotContain("eNoviceTeachingCardFrame", screen);
+                lock (run.Log) Assert.Contains("guide_id : 4", run.Log.ToString());
             }
         }
     }
