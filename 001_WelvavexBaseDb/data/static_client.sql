@@ -714,6 +714,10 @@ CREATE TABLE equipment_lv_info (
 INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (1, 2001, 1, 100, 10);
 INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (2, 2001, 2, 200, 10);
 INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (3, 2001, 3, 300, 10);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (4, 3001, 1, 0, 10);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (5, 3001, 2, 10, 10);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (6, 3001, 3, 20, 20);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (7, 3001, 4, 30, 30);
 
 CREATE TABLE feature_unlock_info (
   id INTEGER NOT NULL DEFAULT 0,
