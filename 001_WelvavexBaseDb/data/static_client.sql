@@ -101,6 +101,9 @@ CREATE TABLE all_cards_info (
 INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (1, 1, 1, 1, 23, 1, 1, 1, 1, 1, 1, 1, 101, 10, 0, 1, 1);
 INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (2, 2, 1, 2, 23, 2, 2, 1, 1, 1, 1, 2, 101, 10, 0, 2, 1);
 INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (3, 3, 1, 3, 23, 3, 3, 1, 1, 1, 1, 3, 101, 10, 0, 3, 1);
+INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (11, 11, 2, 1, 23, 1, 1, 1, 1, 1, 1, 1, 0, 0, 11, 1, 1);
+INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (12, 12, 2, 2, 23, 2, 2, 1, 1, 1, 1, 2, 0, 0, 12, 2, 1);
+INSERT INTO all_cards_info (id, card_id, card_type, name, description, suits, num, quality, level, grade, star, hero_id, army_id, army_num, card_soul_id, whole_card_id, available) VALUES (13, 13, 2, 3, 23, 3, 3, 1, 1, 1, 1, 3, 0, 0, 13, 3, 1);
 
 CREATE TABLE arena_config_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -133,6 +136,13 @@ CREATE TABLE army_num_info (
 INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (1, 1, 100);
 INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (2, 2, 200);
 INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (3, 3, 300);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (4, 4, 400);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (5, 5, 500);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (6, 6, 600);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (7, 7, 700);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (8, 8, 800);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (9, 9, 900);
+INSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (10, 10, 1000);
 
 CREATE TABLE bag_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -418,6 +428,7 @@ CREATE TABLE card_info (
 INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (1, 1, 1, 1, 23, 1, 10, 100, 10, 1000);
 INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (2, 2, 2, 2, 23, 1, 10, 100, 10, 1000);
 INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (3, 3, 3, 3, 23, 1, 10, 100, 10, 1000);
+UPDATE card_info SET rune_grade20 = 10, gold_grade20 = 1000, soul_star2 = 10, gold_star2 = 2000;
 
 CREATE TABLE card_level_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1021,6 +1032,12 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70103, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70104, 'NULL', 'Text 70104', 'Text 70104', 'Text 70104', 'Text 70104');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70105, 'NULL', 'Text 70105', 'Text 70105', 'Text 70105', 'Text 70105');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70111, 'NULL', 'Text 70111', 'Text 70111', 'Text 70111', 'Text 70111');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70112, 'NULL', 'Text 70112', 'Text 70112', 'Text 70112', 'Text 70112');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70142, 'NULL', 'Text 70142', 'Text 70142', 'Text 70142', 'Text 70142');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70143, 'NULL', 'Text 70143', 'Text 70143', 'Text 70143', 'Text 70143');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70144, 'NULL', 'Text 70144', 'Text 70144', 'Text 70144', 'Text 70144');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70145, 'NULL', 'Text 70145', 'Text 70145', 'Text 70145', 'Text 70145');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70150, 'NULL', 'Text 70150', 'Text 70150', 'Text 70150', 'Text 70150');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70118, 'NULL', 'Text 70118', 'Text 70118', 'Text 70118', 'Text 70118');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70122, 'NULL', 'Text 70122', 'Text 70122', 'Text 70122', 'Text 70122');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70123, 'NULL', 'Text 70123', 'Text 70123', 'Text 70123', 'Text 70123');
@@ -1740,6 +1757,10 @@ CREATE TABLE rune_info (
   icon TEXT NOT NULL DEFAULT 'NULL',
   des INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO rune_info (id, suits, name, icon, des) VALUES (4001, 1, 1, 'rune_1', 23);
+INSERT INTO rune_info (id, suits, name, icon, des) VALUES (4002, 2, 2, 'rune_2', 23);
+INSERT INTO rune_info (id, suits, name, icon, des) VALUES (4003, 3, 3, 'rune_3', 23);
+INSERT INTO rune_info (id, suits, name, icon, des) VALUES (4004, 4, 4, 'rune_4', 23);
 
 CREATE TABLE rune_list (
   id INTEGER NOT NULL DEFAULT 0,

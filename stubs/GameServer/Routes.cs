@@ -1041,16 +1041,18 @@ namespace GameServer
                 {
                     return Err(3403);
                 }
+                // The n-th soldier takes n soldier cards and n times raiseGold (the client's army_num_info rows).
+                int n = I(c["member_num"]) + 1;
                 JsonObject army = Find(A(s.Player, "army"), "id", I(c["army_id"]));
-                if (army == null || I(army["num"]) < 1)
+                if (army == null || I(army["num"]) < n)
                 {
                     return Err(3401);
                 }
-                if (!Pay(s, "gold", I(st.Data["prices"]["raiseGold"])))
+                if (!Pay(s, "gold", n * I(st.Data["prices"]["raiseGold"])))
                 {
                     return Err(NO_GOLD);
                 }
-                Add(army, "num", -1);
+                Add(army, "num", -n);
                 Add(c, "member_num", 1);
                 Add(c, "am_hp", 10);
                 PushCard(s, c);

@@ -346,8 +346,11 @@ namespace Welvavex.Logic.UData
         public static void GetAllCardListInfo(ref List<RoleData> list, bool asc = false)
         {
             list.Clear();
+            int page = 0;
             foreach (RoleData rd in LocalUserData.GetInstance().roleDatas)
             {
+                // A role's page is its place in the player's role list, as the hero frame reads it.
+                rd.page = page++;
                 if (1 == rd.cardListData.has_card)
                 {
                     list.Add(rd);
@@ -366,8 +369,11 @@ namespace Welvavex.Logic.UData
         public static void GetAllCardSoulListInfo(ref List<RoleData> list)
         {
             list.Clear();
+            int page = 0;
             foreach (RoleData rd in LocalUserData.GetInstance().roleDatas)
             {
+                // A role's page is its place in the player's role list, as the hero frame reads it.
+                rd.page = page++;
                 if (0 < rd.cardListData.soul_num)
                 {
                     list.Add(rd);

@@ -39,8 +39,8 @@ namespace Welvavex.Logic.UI.Frame
         private void Init()
         {
             Welvavex.Base.Util.Logger.Assert(false, "Init : page : " + page.ToString());
-            // page must be set to a key of roleDatasDic before showing, or the lookup throws.
-            rd = LocalUserData.GetInstance().roleDatasDic[page];
+            // page is the role's place in roleDatas (the soul item's page, as RoleListFrame's success refresh reads it).
+            rd = LocalUserData.GetInstance().roleDatas[page];
             int growStarGold = Formula_cs.GetGoldNeededForGrowStar(rd);
             // Text 100832 takes the hero name and the gold cost for the summon.
             GetRoot().transform.Find("Label_in")

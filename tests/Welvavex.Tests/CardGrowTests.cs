@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Welvavex.Tests
+{
+    /// <summary>A card grows on the hero frame's tabs (soldiers, evolve, star), a soul becomes a card, the passive skills show.</summary>
+    public class CardGrowTests
+    {
+        /// <summary>The server stand-in's starting data at player level 5 (the hero tabs unlocked), changed by the caller.</summary>
+        static string Data(Action<JsonObject> change = null)
+        {
+            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
+            data["player"]["meta"]["level"] = 5;
+            change?.Invoke(data["player"].AsObject());
+            return data.ToJsonString();
+        }
+
+        /// <summary>Opens the card list and clicks the item (Card 2 sorts before Card 1), then the hero frame's tab.</summary>
+        static string ToTab(GameRun run, int item, int tab)
+        {
+            run.Do("event eHome2Troops eStageHomeFrame", "run 60");
+            run.Do("click White_Prefab(Clone)#" + item, "run 60");
+            return run.Do("event eOperateCard_Tab eTabFrameBaseImple " + tab, "run 60");
+        }
+
+        [Fact]
+        public void SoldiersAreAddedForSoldierCardsAndGold()
+        {
+            using (GameRun run = GameRun.ToHome(Data(p => p["card"][0]["member_num"] = 2)))
+            {
+                string screen = ToTab(run, 1, 2);
+                Assert.Contains("AddSoldier(Clone)/Property/ArmyNum/value = \"2\"", screen);
+                Assert.Contains("AddSoldier(Clone)/PromotionInfo/UpdateExpend/gold_num = \"300\"", screen);
+
+                screen = run.Do("event eAddSoldier eAddSoldierFrame", "run 60");
+                Assert.Contains("AddSoldier(Clone)/Property/ArmyNum/value = \"3\"", screen);
+                Assert.Contains("AddSoldier(Clone)/PromotionInfo/Exp/text1 = \"17\"", screen);
+                Assert.Contains("AddSoldier(Clone)/PromotionInfo/UpdateExpend/gold_num = \"400\"", screen);
+            }
+        }
+    }
+}
