@@ -428,7 +428,7 @@ CREATE TABLE card_info (
 INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (1, 1, 1, 1, 23, 1, 10, 100, 10, 1000);
 INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (2, 2, 2, 2, 23, 1, 10, 100, 10, 1000);
 INSERT INTO card_info (id, suits, number, name, description, split_num, soul_value, soul_gold, soul_star1, gold_star1) VALUES (3, 3, 3, 3, 23, 1, 10, 100, 10, 1000);
-UPDATE card_info SET rune_grade20 = 10, gold_grade20 = 1000, soul_star2 = 10, gold_star2 = 2000;
+UPDATE card_info SET rune_grade20 = 10, gold_grade20 = 1000, rune_grade30 = 20, gold_grade30 = 2000, soul_star2 = 10, gold_star2 = 2000, soul_star3 = 20, gold_star3 = 4000;
 
 CREATE TABLE card_level_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1714,6 +1714,7 @@ INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg
 INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (2, 'hero2', 2, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 2, 2, 23, 'hero_2', 'hero_2', 2, 100, 100, 'hero');
 INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (3, 'hero3', 3, 0, 1, 100, 50, 40, 30, 1000, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 1, 3, 3, 23, 'hero_3', 'hero_3', 3, 100, 100, 'hero');
 INSERT INTO role_info (id, base_name, suits, restriction, brain_type, ph_atk, mg_atk, ph_def, mg_def, hp, common_atk_type, common_atk_ph_ratio, move_speed, attack_speed, max_attack_scope, min_attack_scope, damage_radius, search_scope, space, army_limit1, health_up, hit_rate, dodge, crit, role_type, role_name, nickname, role_describe, icon_name, avatar_name, skill_id, scale_factor_menu, scale_factor_battle, action_name) VALUES (101, 'soldier1', 1, 0, 1, 20, 50, 40, 30, 200, 1, 100, 300, 100, 200, 0, 50, 800, 100, 10, 50, 90, 5, 5, 2, 4, 4, 23, 'soldier_1', 'soldier_1', 0, 100, 100, 'soldier');
+UPDATE role_info SET army_limit2 = 10, army_limit3 = 10 WHERE id IN (1, 2, 3);
 
 CREATE TABLE role_level_info (
   level INTEGER NOT NULL DEFAULT 0,

@@ -989,17 +989,29 @@ namespace GameServer
                 {
                     return Err(FAILED);
                 }
-                if (I(c["quality"]) >= 5)
+                // The client's rank steps (Formula_cs.Evolve): quality 1 and 2 go up a quality, 3 and 4 up a grade
+                // (quality 3 grade 3 to quality 4), quality 4 grade 5 is the top; each step takes quality*10 runes of
+                // the card's suit (cardDefs rune_id) and quality*evolveGold gold.
+                int qu = I(c["quality"]), g = I(c["grade"]);
+                if (qu == 4 && g == 5)
                 {
                     return Err(3104);
                 }
-                if (!Pay(s, "gold", I(c["quality"]) * I(st.Data["prices"]["evolveGold"])))
+                JsonObject rune = Find(A(s.Player, "rune"), "id", I(st.Data["cardDefs"][S(c["card_id"])]["rune_id"]));
+                if (rune == null || I(rune["num"]) < qu * 10)
+                {
+                    return Err(FAILED);
+                }
+                if (!Pay(s, "gold", qu * I(st.Data["prices"]["evolveGold"])))
                 {
                     return Err(NO_GOLD);
                 }
-                Add(c, "quality", 1);
+                Add(rune, "num", -qu * 10);
+                c["quality"] = qu < 3 || g == 3 && qu == 3 ? qu + 1 : qu;
+                c["grade"] = qu < 3 || g == 3 && qu == 3 ? 0 : g + 1;
                 Add(c, "force", 50);
                 PushCard(s, c);
+                Push(s, "updateRune", "rune", new JsonArray(rune.DeepClone()));
                 PushMeta(s);
                 return Ok("meta", Meta(s));
             });

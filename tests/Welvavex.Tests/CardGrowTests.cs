@@ -40,5 +40,38 @@ namespace Welvavex.Tests
                 Assert.Contains("AddSoldier(Clone)/PromotionInfo/UpdateExpend/gold_num = \"400\"", screen);
             }
         }
+
+        [Fact]
+        public void EvolveTakesRunesAndGoldToTheNextQuality()
+        {
+            using (GameRun run = GameRun.ToHome(Data()))
+            {
+                string screen = ToTab(run, 1, 3);
+                Assert.Contains("Evolve(Clone)/Property/hero_grade = \"+1\"", screen);
+                Assert.Contains("Evolve(Clone)/PromotionInfo/Exp/text3 = \"10\"", screen);
+                Assert.Contains("Evolve(Clone)/PromotionInfo/UpdateExpend/gold_num = \"1000\"", screen);
+
+                screen = run.Do("event eEvolutionConfirm eEvolveFrame", "run 60");
+                Assert.Contains("Evolve(Clone)/Property/hero_grade = \"\"", screen);
+                Assert.Contains("Evolve(Clone)/PromotionInfo/Exp/text1 = \"10\"", screen);
+                Assert.Contains("Evolve(Clone)/PromotionInfo/UpdateExpend/gold_num = \"2000\"", screen);
+            }
+        }
+
+        [Fact]
+        public void AStarTakesTheCardsSouls()
+        {
+            using (GameRun run = GameRun.ToHome(Data(p => p["card"][0]["soul_num"] = 15)))
+            {
+                string screen = ToTab(run, 1, 4);
+                Assert.Contains("AddStar(Clone)/PromotionInfo/Exp/text1 = \"15\"", screen);
+                Assert.Contains("AddStar(Clone)/PromotionInfo/UpdateExpend/gold_num = \"2000\"", screen);
+
+                screen = run.Do("event eGrowStarConfirm eAddStarFrame", "run 60");
+                Assert.Contains("AddStar(Clone)/PromotionInfo/Exp/text1 = \"5\"", screen);
+                Assert.Contains("AddStar(Clone)/PromotionInfo/Exp/text3 = \"20\"", screen);
+                Assert.Contains("AddStar(Clone)/PromotionInfo/UpdateExpend/gold_num = \"4000\"", screen);
+            }
+        }
     }
 }
