@@ -73,5 +73,42 @@ namespace Welvavex.Tests
                 Assert.Contains("AddStar(Clone)/PromotionInfo/UpdateExpend/gold_num = \"4000\"", screen);
             }
         }
+
+        [Fact]
+        public void AStarWithoutTheSoulsShowsTheMessage()
+        {
+            using (GameRun run = GameRun.ToHome(Data()))
+            {
+                ToTab(run, 1, 4);
+                string screen = run.Do("event eGrowStarConfirm eAddStarFrame", "run 30");
+                Assert.Contains("ScreenTips(Clone)(Clone) = \"Text 70112\"", screen);
+                Assert.Contains("AddStar(Clone)/PromotionInfo/Exp/text1 = \"0\"", screen);
+            }
+        }
+
+        [Fact]
+        public void EnoughSoulsRecruitTheCard()
+        {
+            using (GameRun run = GameRun.ToHome(Data(p =>
+            {
+                JsonObject soul = p["card"][1].DeepClone().AsObject();
+                foreach (string key in new[] { "id", "card_id", "hero_id" })
+                {
+                    soul[key] = 3;
+                }
+                soul["has_card"] = 0;
+                soul["soul_num"] = 10;
+                p["card"].AsArray().Add(soul);
+            })))
+            {
+                string screen = run.Do("event eHome2Troops eStageHomeFrame", "run 60");
+                Assert.Contains("Soul_Prefab(Clone)/title/soul_num = \"10 / 10\"", screen);
+
+                run.Do("click Soul_Prefab(Clone)", "run 30");
+                screen = run.Do("event eCallHeroCardYes eCallHeroCardFrame", "run 60");
+                Assert.Contains("noviceTeachingCard02(Clone)/property/Left/root/Label_PlayerName = \"Card 3\"", screen);
+                Assert.Contains("White_Prefab(Clone)/army_name = \"Card 3 + 1\"", screen);
+            }
+        }
     }
 }
