@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, not the real ones: a plain program for local runs that answers
-// the HTTP gate (GET /entry -> {"add":"127.0.0.1:<port>","msg":""}) and the Pomelo game server over
+// the HTTP gate (GET /entry -> {"add":"127.0.0.1:<port>","msg":"<the data's gateMsg>"}) and the Pomelo game server over
 // TCP, both bound to 127.0.0.1 only. It ends on Ctrl-C, SIGTERM or the close of standard input,
 // kicking the connected clients.
 //   dotnet run --project stubs/GameServer -- [--gate-port 3014] [--port 3010] [--heartbeat 30]
@@ -54,7 +54,7 @@ namespace GameServer
             Console.WriteLine("game server stand-in: gate http://127.0.0.1:" + gatePort + "/entry, pomelo 127.0.0.1:" + port
                 + ", " + new List<string>(routes.Names).Count + " routes" + (opt["save-dir"] != "" ? ", saving to " + opt["save-dir"] : ""));
 
-            new Thread(() => Gate(gate, port)) { IsBackground = true }.Start();
+            new Thread(() => Gate(gate, port, (string)state.Data["gateMsg"] ?? "")) { IsBackground = true }.Start();
             new Thread(() => Accept(pomelo, heartbeat, routes)) { IsBackground = true }.Start();
 
             Console.CancelKeyPress += (o, e) => { e.Cancel = true; stop.Set(); };
@@ -94,7 +94,9 @@ namespace GameServer
             }
         }
 
-        static void Gate(HttpListener gate, int port)
+        /// <summary>The gate answers the game server's address and its message (the data's "gateMsg": a maintenance notice,
+        /// text then an optional "&lt;url&gt;" and a page; empty when none).</summary>
+        static void Gate(HttpListener gate, int port, string msg)
         {
             while (gate.IsListening)
             {
@@ -109,7 +111,7 @@ namespace GameServer
                 }
                 bool entry = ctx.Request.Url.AbsolutePath == "/entry";
                 Session.Log("gate " + ctx.Request.HttpMethod + " " + ctx.Request.Url.PathAndQuery + (entry ? "" : " -> 404"));
-                byte[] body = Encoding.UTF8.GetBytes(entry ? "{\"add\":\"127.0.0.1:" + port + "\",\"msg\":\"\"}" : "not found");
+                byte[] body = Encoding.UTF8.GetBytes(entry ? "{\"add\":\"127.0.0.1:" + port + "\",\"msg\":" + System.Text.Json.JsonSerializer.Serialize(msg) + "}" : "not found");
                 ctx.Response.StatusCode = entry ? 200 : 404;
                 ctx.Response.ContentType = entry ? "application/json" : "text/plain";
                 ctx.Response.ContentLength64 = body.Length;

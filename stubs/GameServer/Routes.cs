@@ -673,7 +673,7 @@ namespace GameServer
                     return Err(6011);
                 }
                 Session.Log("advise from " + S(Meta(s)["player_name"]) + ": " + msg);
-                s.Pending.Add(new KeyValuePair<string, JsonObject>("pushNotify", new JsonObject { ["messageType"] = 1, ["message"] = "Thank you, your advice was received." }));
+                s.Pending.Add(new KeyValuePair<string, JsonObject>("pushNotify", new JsonObject { ["messageType"] = 2, ["message"] = "Thank you, your advice was received." }));
                 return Ok();
             });
         }

@@ -126,8 +126,9 @@ namespace UnityEngine
                 if (next == null)
                 {
                     // A numbered child past MaxNumbered is not made: code that probes Name1, Name2... until one is
-                    // missing (the tab bars) ends on a placeholder as on a prefab.
-                    if (!t.gameObject.IsLenient || Numbered(part) > MaxNumbered) return null;
+                    // missing (the tab bars) ends on a placeholder as on a prefab. A "(Clone)" is never art: only
+                    // Instantiate names an object so.
+                    if (!t.gameObject.IsLenient || Numbered(part) > MaxNumbered || part.EndsWith("(Clone)")) return null;
                     next = EngineHost.NewChild(t, part);
                 }
                 t = next;

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Welvavex.Tests
+{
+    /// <summary>The notices, the feature unlock and the mine output of the home town.</summary>
+    public class HomeMoreTests
+    {
+        /// <summary>The server stand-in's starting data, changed.</summary>
+        static string Data(Action<JsonObject> change)
+        {
+            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
+            change(data);
+            return data.ToJsonString();
+        }
+
+        [Fact]
+        public void TheGatesMaintenanceNoticeShowsBeforeTheLogin()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.StartServer(Data(d => d["gateMsg"] = "Down for maintenance until 16:00."));
+                run.StartPlayer();
+                string screen = run.WaitFor("eServerFixAnnounFrame", 600);
+                Assert.Contains("SystemInfo(Clone)/main/textRoot/text = \"Down for maintenance until 16:00.\"", screen);
+                Assert.DoesNotContain("eStageLoginFrame", screen);
+
+                run.Do("event eOnClickSystemFixAnnounOk");
+                run.WaitFor("eStageLoginFrame", 300);
+            }
+        }
+
+        [Fact]
+        public void ThePushedNotifyShowsItsMessageBox()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                // The server answers the feedback with a notify of its own.
+                run.Do("event EPlayerInfo eStageHomeFrame", "run 30", "event ePlayerGM ePlayerInfoFrame", "run 30", "event eSendGM", "run 5");
+                string screen = run.Do("type Window_Up/Text/Text/Label Nice", "event eSendGM", "run 60");
+                Assert.Contains("MessageBox(Clone)/Label_in = \"Thank you, your advice was received.\"", screen);
+            }
+        }
+
+        [Fact]
+        public void ALiveMessageScrollsInTheHomesMarquee()
+        {
+            // The server tells everyone of a new card drawn; player1 lacks card 3, the only one in the pool.
+            using (GameRun run = GameRun.ToHome(Data(d => d["gachaPool"] = JsonNode.Parse("[{\"type\":1,\"item_id\":3,\"num\":1}]"))))
+            {
+                run.Do("event eOpenGachaDrawFrame eStageHomeFrame", "run 60", "event eGachaSelect eGachaFrame 1", "run 60");
+                run.Do("event eLuckyDraw eGachaFrame 2", "run 120");
+                run.WaitFor("eNoviceTeachingCardFrame", 60);
+                // The drawn card's frame takes a touch after three seconds; two backs leave the gacha.
+                run.Do("run 100", "event eSkipTeachingGetCard eNoviceTeachingCardFrame", "run 30", "event eFrame_Back eGachaFrame", "run 10");
+                string screen = run.Do("event eFrame_Back eGachaFrame", "run 30");
+                Assert.Contains("StageHomeUInew(Clone)/Anchor_CT/MarqueeParent/Marquee(Clone)/BroadCast = \"Player1 drew a new card!\"", screen);
+            }
+        }
+    }
+}
