@@ -219,6 +219,10 @@ namespace GameServer
                     Add(Meta(s), kind, num);
                     PushMeta(s);
                     break;
+                case "exp":
+                    GainExp(s, num);
+                    PushMeta(s);
+                    break;
                 case "card":
                     GiveCard(s, id);
                     break;
@@ -568,14 +572,17 @@ namespace GameServer
             };
             On("backend.homeHandler.buyEnergy", (s, q) => buy(s, "energy", 5301, 5302));
             On("backend.homeHandler.buyGold", (s, q) => buy(s, "gold", 5201, 5202));
+            // The features are the client's first-click flags, one a feature from id 1 (0: not opened yet; one the
+            // list lacks counts as opened, as LocalUserData reads it).
             On("backend.homeHandler.featureOpen", (s, q) =>
             {
                 JsonArray f = A(s.Player, "features");
-                if (f.Any(v => I(v) == I(q["id"])))
+                int id = I(q["id"]);
+                if (id < 1 || id > f.Count || I(f[id - 1]) != 0)
                 {
                     return Err(5601);
                 }
-                f.Add(I(q["id"]));
+                f[id - 1] = 1;
                 return Ok("features", f);
             });
             // A quest's done is its progress (the client compares it with the row's obj_num / obj_length); a quest whose

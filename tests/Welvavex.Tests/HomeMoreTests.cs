@@ -32,6 +32,38 @@ namespace Welvavex.Tests
             }
         }
 
+        /// <summary>
+        /// Level 2 with 150 exp, the quest's reward 100 exp: the claim raises the player to level 3, which unlocks
+        /// feature 6; features 4 (the tower) and 6 are not opened yet (0), the rest are.
+        /// </summary>
+        [Fact]
+        public void ALevelUpAnnouncesTheNewFeatureAndTheFirstVisitOpensOne()
+        {
+            string data = Data(d =>
+            {
+                d["player"]["meta"]["level"] = 2;
+                d["player"]["meta"]["exp"] = 150;
+                d["prices"]["questRewardId"] = 9004;
+                JsonArray f = new JsonArray();
+                for (int i = 1; i <= 65; i++) f.Add(i == 4 || i == 6 ? 0 : 1);
+                d["player"]["features"] = f;
+            });
+            using (GameRun run = GameRun.ToHome(data))
+            {
+                run.Do("event eHome2Quest eStageHomeFrame", "run 30");
+                string screen = run.Do("event eClickQuestDone eQuestFrame 1", "run 30");
+                Assert.Contains("PlayerLvUpFrame(Clone)/armygrp_lv_after = \"3\"", screen);
+                run.Do("event eClosePlayerLvUpFrame ePlayerLvUpFrame", "run 10", "event eCloseGetGift eGetOneGiftFrame", "run 10", "event eBackTopFrame eQuestFrame", "run 30");
+
+                run.Do("tap Home_LD/FaithTower", "run 60");
+                lock (run.Log) Assert.Contains("backend.homeHandler.featureOpen {\"id\":4} -> 200", run.Log.ToString());
+
+                // Home again: the feature the level unlocked is announced.
+                screen = run.Do("event eFrame_Back eTowerInfoFrame", "run 60");
+                Assert.Contains("FeatureUnlockFrame(Clone)/deblock/deblocking_details = \"Feature unlocked\"", screen);
+            }
+        }
+
         [Fact]
         public void ThePushedNotifyShowsItsMessageBox()
         {
