@@ -262,12 +262,14 @@ static class Program
             Console.WriteLine("no scene object, camera or UI page: " + path);
             return;
         }
+        Vector3 was = go.transform.position;
         if (go.GetComponents<Collider>().Length == 0)
         {
-            go.transform.position = cam.transform.position + cam.transform.forward * 10f;
+            was = cam.transform.position - cam.transform.forward * 10f;   // behind the camera after the tap
             go.AddComponent<BoxCollider>();
             go.layer = LayerMask.NameToLayer("selectable");
         }
+        go.transform.position = cam.transform.position + cam.transform.forward * 10f;
         Input.mousePosition = cam.WorldToScreenPoint(go.transform.position);
         page.SendMessage("OnPress", true);
         Frame(clock, ref due);
@@ -277,6 +279,7 @@ static class Program
         Input.SetMouseButton(0, false);
         Frame(clock, ref due);
         Input.SetMouseButton(0, false);
+        go.transform.position = was;
         Console.WriteLine("tapped " + EngineHost.PathOf(go));
     }
 
