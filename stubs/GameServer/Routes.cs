@@ -1817,14 +1817,21 @@ namespace GameServer
                 }
                 int award = win * I(st.Data["prices"]["arenaCoinWin"]);
                 Add(Meta(s), "arenaCoin", award);
-                Add(a, "mr", win);
+                // mr is the best rank reached (0: none yet); newMr 1 says this win beat it, by mrc places.
+                int best = I(a["mr"]) == 0 ? old : I(a["mr"]), high = win == 1 && I(a["rank"]) < best ? 1 : 0;
+                if (high == 1)
+                {
+                    a["mr"] = I(a["rank"]);
+                }
                 A(X(s), "arenaHistory").Insert(0, new JsonObject
                 {
                     ["targetID"] = S(o["player_id"]), ["type"] = 1, ["result"] = I(q["result"]), ["endTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
                     ["rankChange"] = old - I(a["rank"]), ["targetName"] = S(o["player_name"]), ["showCardID"] = S(o["show_card_id"])
                 });
                 PushMeta(s);
-                return Ok("newRank", I(a["rank"]), "newMr", I(a["mr"]), "awardNum", award, "mrc", win);
+                // The client takes its rank, best rank and tries only from this push (also sent when the arena opens).
+                Push(s, "joinArena", "arenaInfo", a);
+                return Ok("newRank", I(a["rank"]), "newMr", high, "awardNum", award, "mrc", high * (best - I(a["rank"])));
             });
             On("backend.arenaHandler.buyArenaTimes", (s, q) =>
             {

@@ -271,19 +271,32 @@ namespace UnityEngine
             return kinds.Length > 0 ? kinds[0] : null;
         }
 
-        /// <summary>A script with no code of its own, made on a placeholder, only holds the references its prefab sets:
-        /// each (a null public object field) is a part made on the placeholder, named after the field.</summary>
+        /// <summary>A game script made on a placeholder holds the references its prefab sets (so does a plug-in's script with
+        /// no code of its own; the plug-in replacements' own scripts keep their defaults): each (a null public object field)
+        /// is a part made on the placeholder, named after the field.</summary>
         internal static Component FillReferences(Component c)
         {
             Type type = c == null ? null : c.GetType();
             if (type == null || type.Assembly == typeof(Object).Assembly
-                || type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length > 0) return c;
+                || type.Assembly.GetName().Name == "Plugins" && type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length > 0) return c;
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (f.GetValue(c) != null || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 GameObject part = NewChild(c.transform, f.Name).gameObject;
                 if (f.FieldType == typeof(GameObject)) f.SetValue(c, part);
                 else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, part.GetComponent(f.FieldType));
+            }
+            return c;
+        }
+
+        /// <summary>A script made on a live placeholder stands for one its prefab always had, so it has started already.</summary>
+        internal static Component StartMade(Component c)
+        {
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null && !mb.started && mb.enableSent && mb.enabled && mb.gameObject.IsLive)
+            {
+                mb.started = true;
+                Call(mb, "Start");
             }
             return c;
         }

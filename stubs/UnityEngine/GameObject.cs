@@ -98,7 +98,7 @@ namespace UnityEngine
             if (IsLenient && type.IsAbstract) type = EngineHost.ConcreteKind(type) ?? type;
             if (!IsLenient || !EngineHost.CanCreate(type)) return null;
             if (removedTypes != null && removedTypes.Exists(t => type.IsAssignableFrom(t))) return null;
-            return EngineHost.FillReferences(AddComponent(type));
+            return EngineHost.StartMade(EngineHost.FillReferences(AddComponent(type)));
         }
 
         public Component GetComponent(Type type) { return Existing(type) ?? Lenient(type); }
