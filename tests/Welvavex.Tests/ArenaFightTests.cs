@@ -79,5 +79,25 @@ namespace Welvavex.Tests
                 Assert.Equal(got, screen.Contains("robfragtext/get/fragname = \"Equipment 1\""));
             }
         }
+
+        /// <summary>A raid costs 2 stamina: with 1 left, robTreasureChipStart answers 9162 and the code shows its tip.</summary>
+        [Fact]
+        public void ARaidWithTooLittleStaminaShowsTheCodesTip()
+        {
+            string data = Level10(p =>
+            {
+                p["meta"]["stamina"] = 1;
+                p["x"]["treasureChips"] = JsonNode.Parse("[{\"id\":3001,\"chips\":[{\"id\":30011,\"num\":1}]}]");
+            });
+            using (GameRun run = GameRun.ToHome(data))
+            {
+                run.Do("event eHome2Activity", "run 60", "event eActivityListItemClick eActivityFrame 2", "run 30", "event eJoinActivity eActivTackFrame");
+                run.WaitFor("eTreaSyntheticFrame", 60);
+                run.Do("event eRobTreaInfo eTreaSyntheticFrame 30012", "run 30", "event eRobFragTarget eRobFragInfo");
+                run.WaitFor("eRobArenaFrame", 60);
+                run.Do("event eFormAnchorChallenge eRobArenaFrame 0");
+                Assert.DoesNotContain("Battle_Scene", run.WaitFor("ScreenTips(Clone)(Clone) = \"Text 101228\"", 60));
+            }
+        }
     }
 }
