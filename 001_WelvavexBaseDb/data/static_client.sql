@@ -1073,6 +1073,14 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100036, 'NULL', 'Text 
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100038, 'NULL', 'Text 100038', 'Text 100038', 'Text 100038', 'Text 100038');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100148, 'NULL', 'Text 100148', 'Text 100148', 'Text 100148', 'Text 100148');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100149, 'NULL', 'Text 100149', 'Text 100149', 'Text 100149', 'Text 100149');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100305, 'NULL', 'Text 100305', 'Text 100305', 'Text 100305', 'Text 100305');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100306, 'NULL', 'Text 100306', 'Text 100306', 'Text 100306', 'Text 100306');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100307, 'NULL', 'Text 100307', 'Text 100307', 'Text 100307', 'Text 100307');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100308, 'NULL', 'Text 100308', 'Text 100308', 'Text 100308', 'Text 100308');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100309, 'NULL', 'Text 100309', 'Text 100309', 'Text 100309', 'Text 100309');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100310, 'NULL', 'Text 100310', 'Text 100310', 'Text 100310', 'Text 100310');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100311, 'NULL', 'Text 100311', 'Text 100311', 'Text 100311', 'Text 100311');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100312, 'NULL', 'Text 100312', 'Text 100312', 'Text 100312', 'Text 100312');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100828, 'NULL', 'Text 100828', 'Text 100828', 'Text 100828', 'Text 100828');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100832, 'NULL', 'Text 100832', 'Text 100832', 'Text 100832', 'Text 100832');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (101038, 'NULL', 'Text 101038', 'Text 101038', 'Text 101038', 'Text 101038');
@@ -2082,6 +2090,7 @@ INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type,
 INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1103, 1, 3, 1, 12, 12, 1, 3, 1102, 0, 0, 6, 3, 'battle_1', 'NULL', 'NULL', 3, 100, 101, 100, 50, 1, 1001, 1, 50, 1);
 INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1203, 1, 1, 2, 12, 12, 1, 3, 0, 1204, 1204, 12, 3, 'battle_1', 'NULL', 'NULL', 3, 200, 101, 200, 100, 1, 1001, 1, 50, 1);
 INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, reward_max, reward_item1, reward_num1, reward_ratio1, goal) VALUES (1204, 1, 2, 2, 12, 12, 1, 4, 1203, 0, 0, 12, 3, 'battle_1', 'NULL', 'NULL', 3, 200, 101, 200, 100, 0, 0, 0, 0, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, description, type, level, pre_stage, next_stage, unlock_stage, energy, limits, s_map_file, s_weather, s_fog_file, enemy_role_id, enemy_power, form_id, reward_gold, reward_exp, output_type, output_capacity, output_num, output_period, goal) VALUES (1301, 13, 1, 1, 12, 12, 3, 5, 0, 0, 0, 0, 3, 'battle_1', 'NULL', 'NULL', 3, 300, 101, 0, 0, 1, 500, 50, 10, 1);
 
 CREATE TABLE story_info (
   id INTEGER NOT NULL DEFAULT 0,

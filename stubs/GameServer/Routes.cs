@@ -872,6 +872,7 @@ namespace GameServer
                 {
                     stg["player_id"] = S(X(s)["player_id"]);
                     stg["s_player_name"] = S(Meta(s)["player_name"]);
+                    stg["status"] = 1;
                     stg["outcome"] = 1;
                     quantity = I(st.Data["prices"]["pvpGold"]);
                     Add(Meta(s), "gold", quantity);
