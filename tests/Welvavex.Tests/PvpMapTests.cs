@@ -69,5 +69,36 @@ namespace Welvavex.Tests
                 Assert.Contains("backend.mapHandler.pvpEnd {\"mapID\":13,\"stageID\":1301,\"result\":1} -> 200", Log(run));
             }
         }
+
+        [Fact]
+        public void ThePvpMapBuysATry()
+        {
+            using (GameRun run = GameRun.ToHome(Data()))
+            {
+                run.Do("tap Home_LD/coin");
+                Assert.Contains("Map_Info/RemainTime = \"10\"", run.WaitFor("eSelectPvpMapFrame", 150));
+                run.Do("event eHomeBuyPvpTime eSelectPvpMapFrame");
+                run.WaitFor("Label_in = \"Text 70198\"", 30);
+                run.Do("event eDetermineFrameYes");
+                run.WaitFor("Map_Info/RemainTime = \"11\"", 60);
+            }
+        }
+
+        [Fact]
+        public void ARaidWithNoTriesLeftOffersToBuyOneAndTheBoughtTryStartsIt()
+        {
+            using (GameRun run = GameRun.ToHome(Data(p => p["pvpCount"]["count"] = 0)))
+            {
+                ToIntelligence(run);
+                run.Do("event eClickIntelligenceRevenge eIntelligenceFrame 7");
+                run.WaitFor("Label_in = \"Text 70198\"", 150);
+                run.Do("event eDetermineFrameYes", "run 60");
+                run.Do("event eClickIntelligenceRevenge eIntelligenceFrame 7");
+                run.WaitFor("eStageBattleFrameEm", 600);
+                string log = Log(run);
+                Assert.Contains("backend.mapHandler.pvpStart {\"mapID\":13,\"stageID\":1301} -> 2015", log);
+                Assert.Contains("backend.mapHandler.buyPvpTimes {} -> 200", log);
+            }
+        }
     }
 }

@@ -95,6 +95,8 @@ namespace Welvavex.Logic.NetWork
                 stc.Parse(jd);
                 if (stc.code != ErrorCode.OK)
                 {
+                    // No tries left: the error's box offers to buy one (MAP_PVP_NO_PVP_COUNT reads this).
+                    ErrMgrFact.Inst().SetLastErrorCodeParam(new ErrorCodeOverTime(LocalUserData.GetInstance().pvpRemainCount.buyTimesCost, 0, 0, OnDetermineBuyPVPTimesYes));
                     EventSystem.Instance().DispatchEvent(GameEvent.Nethint, stc.code);
                     return;
                 }
