@@ -714,6 +714,10 @@ CREATE TABLE equipment_lv_info (
 INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (1, 2001, 1, 100, 10);
 INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (2, 2001, 2, 200, 10);
 INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (3, 2001, 3, 300, 10);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (4, 3001, 1, 0, 10);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (5, 3001, 2, 10, 10);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (6, 3001, 3, 20, 20);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost, exp_cost_add) VALUES (7, 3001, 4, 30, 30);
 
 CREATE TABLE feature_unlock_info (
   id INTEGER NOT NULL DEFAULT 0,
@@ -1131,6 +1135,9 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (911, 'invade_tips', 'I
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (912, 'msg_legion_is_strongest', 'Msg legion is strongest', 'Msg legion is strongest', 'Msg legion is strongest', 'Msg legion is strongest');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (913, 'no_target', 'No target', 'No target', 'No target', 'No target');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (914, 'stageLock', 'Stagelock', 'Stagelock', 'Stagelock', 'Stagelock');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (21008, 'NULL', 'Text 21008', 'Text 21008', 'Text 21008', 'Text 21008');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (21009, 'NULL', 'Text 21009', 'Text 21009', 'Text 21009', 'Text 21009');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (100835, 'NULL', 'Text 100835', 'Text 100835', 'Text 100835', 'Text 100835');
 
 CREATE TABLE mail_info (
   id INTEGER NOT NULL DEFAULT 0,
