@@ -409,10 +409,6 @@ public class SplineController : MonoBehaviour
     public void FollowSpline(bool _lookAtViewTarget = false,bool _followMove = false,bool useUnityTime = false)
     {
         running = true;
-        if (null == mSplineInterp)
-        {
-            mSplineInterp = GetComponent(typeof(SplineInterpolator)) as SplineInterpolator;
-        }
 
         // With no points nothing is set up and no end callback ever comes, yet running stays true,
         // so later temporary paths are queued and never start.
