@@ -85,6 +85,19 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void NoMoreBuysShowsTheCodesTip()
+        {
+            using (GameRun run = GameRun.ToHome(Data(p => p["pvpCount"]["buyTimesCost"] = -1)))
+            {
+                run.Do("tap Home_LD/coin");
+                run.WaitFor("eSelectPvpMapFrame", 150);
+                run.Do("event eHomeBuyPvpTime eSelectPvpMapFrame");
+                string screen = run.WaitFor("= \"Text 50040\"", 30);
+                Assert.DoesNotContain("eDetermineFrame", screen);
+            }
+        }
+
+        [Fact]
         public void ARaidWithNoTriesLeftOffersToBuyOneAndTheBoughtTryStartsIt()
         {
             using (GameRun run = GameRun.ToHome(Data(p => p["pvpCount"]["count"] = 0)))
