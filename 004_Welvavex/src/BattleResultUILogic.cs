@@ -62,11 +62,11 @@ public class BattleResultUILogic : MonoBehaviour
     /// </summary>
     public void SetStar(int x)
     {
-        starCount = x;
         if (x > stars.Length)
         {
             x = stars.Length;
         }
+        starCount = x;
 
         int len = stars.Length;
         for (int i = 0; i < len; ++i)
