@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Welvavex.Tests
 {
+    [Collection("InProcess")]
     public class BattleTests
     {
         /// <summary>

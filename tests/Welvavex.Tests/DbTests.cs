@@ -5,11 +5,14 @@ using Welvavex.Base.Db;
 using Welvavex.Base.Res;
 using Xunit;
 
-// The engine's data paths and the game's managers are process-wide, as in the engine: one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// The engine's data paths and the game's managers are process-wide, as in the engine: the tests that run them in this
+// process share one collection ("InProcess"), one test at a time; the runs of the program (GameRun), each its own
+// processes, go side by side with them.
+[assembly: CollectionBehavior(MaxParallelThreads = 4)]
 
 namespace Welvavex.Tests
 {
+    [Collection("InProcess")]
     public class DbTests
     {
         static bool started;

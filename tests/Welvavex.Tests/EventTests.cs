@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Welvavex.Tests
 {
+    [Collection("InProcess")]
     public class EventTests
     {
         [Fact]

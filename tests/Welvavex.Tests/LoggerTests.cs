@@ -5,6 +5,7 @@ using Logger = Welvavex.Base.Util.Logger;
 
 namespace Welvavex.Tests
 {
+    [Collection("InProcess")]
     public class LoggerTests
     {
         [Fact]

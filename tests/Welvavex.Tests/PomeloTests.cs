@@ -17,6 +17,7 @@ namespace Welvavex.Tests
     /// PomeloClient against a Pomelo server played by hand on 127.0.0.1: the bytes on the wire
     /// are checked on the server side, the callbacks on the client side.
     /// </summary>
+    [Collection("InProcess")]
     public class PomeloTests
     {
         static byte[] ReadPackage(NetworkStream s, out int type)

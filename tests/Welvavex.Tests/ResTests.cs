@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Welvavex.Tests
 {
+    [Collection("InProcess")]
     public class ResTests
     {
         [Fact]

@@ -11,6 +11,7 @@ namespace Welvavex.Tests
     /// <summary>
     /// The game's rules computed from the shipped database rows.
     /// </summary>
+    [Collection("InProcess")]
     public class RulesTests
     {
         [Fact]
