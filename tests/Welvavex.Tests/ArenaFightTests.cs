@@ -29,7 +29,7 @@ namespace Welvavex.Tests
                 run.WaitFor("eArenaFrame", 150);
                 run.Do("event eFormAnchorChallenge eArenaFrame 0");
                 run.WaitFor("eStageBattleFrameEm", 300);
-                run.Do("event eBattleFight");
+                run.Fight();
                 run.WaitFor("eBattleWinResultFrame", 1800);
                 lock (run.Log) Assert.Contains("backend.arenaHandler.arenaEnd {\"targetID\":\"20003\",\"result\":1} -> 200", run.Log.ToString());
                 run.Do("event eBattleClear eBattleWinResultFrame GoHome");
@@ -69,7 +69,7 @@ namespace Welvavex.Tests
                 run.WaitFor("eRobArenaFrame", 60);
                 run.Do("event eFormAnchorChallenge eRobArenaFrame 0");
                 run.WaitFor("eStageBattleFrameEm", 300);
-                run.Do("event eBattleFight");
+                run.Fight();
                 string screen = run.WaitFor("eRobWinAndLoseFrame", 1800);
                 Assert.Contains("background/box_upLab = gui_battle_result_victory", screen);
                 string log;

@@ -104,6 +104,23 @@ namespace Welvavex.Tests
             throw new TimeoutException("no screen from the Player:\n" + sb + "\n" + Log);
         }
 
+        /// <summary>The formation frame's fight button, pressed again while the battle says its teams are not ready yet
+        /// (they load while the frame already shows).</summary>
+        public void Fight(string frame = "eStageBattleFrameEm")
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                int refused = Count("There is no team to fight");
+                Do("event eBattleFight " + frame, "run 30");
+                if (Count("There is no team to fight") == refused) return;
+            }
+        }
+
+        int Count(string text)
+        {
+            lock (Log) return System.Text.RegularExpressions.Regex.Matches(Log.ToString(), System.Text.RegularExpressions.Regex.Escape(text)).Count;
+        }
+
         /// <summary>Runs frames, 30 at a time, until the screen holds the text; answers that screen.</summary>
         public string WaitFor(string text, int maxFrames = 300)
         {

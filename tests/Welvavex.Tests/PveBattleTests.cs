@@ -43,7 +43,7 @@ namespace Welvavex.Tests
 
                 run.Do("event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
                 run.WaitFor("eStageBattleFrameEm", 600);
-                run.Do("event eBattleFight eStageBattleFrameEm");
+                run.Fight();
                 run.WaitFor("eBattleWinResultFrame", 1800);
                 screen = run.WaitFor("ePlayerLvUpFrame", 120);
                 Assert.Contains("BattleResultWin(Clone)/Award/Level_num = \"2\"", screen);

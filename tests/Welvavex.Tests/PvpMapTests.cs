@@ -63,7 +63,7 @@ namespace Welvavex.Tests
                 run.Do("event eClickIntelligenceRevenge eIntelligenceFrame 7");
                 run.WaitFor("eStageBattleFrameEm", 600);
                 Assert.Contains("backend.mapHandler.pvpStart {\"mapID\":13,\"stageID\":1301} -> 200", Log(run));
-                run.Do("event eBattleFight eStageBattleFrameEm");
+                run.Fight();
                 string screen = run.WaitFor("ePvpBattleWinResultFrame", 2400);
                 Assert.Contains("PvpBattleWinResult(Clone)/Award/pipe1/attack_txt2 = \"1/500\"", screen);   // the stage's output, now ours
                 Assert.Contains("backend.mapHandler.pvpEnd {\"mapID\":13,\"stageID\":1301,\"result\":1} -> 200", Log(run));
