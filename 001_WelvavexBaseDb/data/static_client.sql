@@ -1053,8 +1053,12 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70198, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70200, 'NULL', 'Text 70200', 'Text 70200', 'Text 70200', 'Text 70200');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70219, 'NULL', 'Text 70219', 'Text 70219', 'Text 70219', 'Text 70219');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70227, 'NULL', 'Text 70227', 'Text 70227', 'Text 70227', 'Text 70227');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70228, 'NULL', 'Text 70228 #', 'Text 70228 #', 'Text 70228 #', 'Text 70228 #');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70229, 'NULL', 'Text 70229 #', 'Text 70229 #', 'Text 70229 #', 'Text 70229 #');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70230, 'NULL', 'Text 70230 #', 'Text 70230 #', 'Text 70230 #', 'Text 70230 #');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70231, 'NULL', 'Text 70231', 'Text 70231', 'Text 70231', 'Text 70231');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70232, 'NULL', 'Text 70232', 'Text 70232', 'Text 70232', 'Text 70232');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70241, 'NULL', 'Text 70241', 'Text 70241', 'Text 70241', 'Text 70241');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70233, 'NULL', 'Text 70233', 'Text 70233', 'Text 70233', 'Text 70233');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70234, 'NULL', 'Text 70234', 'Text 70234', 'Text 70234', 'Text 70234');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70238, 'NULL', 'Text 70238', 'Text 70238', 'Text 70238', 'Text 70238');
@@ -2132,6 +2136,7 @@ CREATE TABLE tve_form_info (
   show_type INTEGER NOT NULL DEFAULT 0,
   skill_order INTEGER NOT NULL DEFAULT 0
 );
+INSERT INTO tve_form_info (id, level_id, hero_id, hero_pos_x, hero_pos_y, hero_pos_z, army_id, team_shape, member_num, pos_x, pos_y, pos_z, team_type, card_id, suits, num, level, quality, grade, star, wave, show_type) VALUES (1, 1, 3, 0.0, 0.0, -2.0, 101, 1, 10, 0.0, 0.0, -4.0, 1, 3, 3, 3, 1, 1, 1, 1, 1, 2);
 
 CREATE TABLE tve_form_list (
   id INTEGER NOT NULL DEFAULT 0,
@@ -2206,6 +2211,8 @@ CREATE TABLE tve_stage_info (
 );
 INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (1, 1, 1, 1, 'Battle_Scene_02', 100, 1);
 INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (2, 2, 3, 0, 'NULL', 0, 0);
+INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (3, 3, 2, 0, 'NULL', 0, 0);
+INSERT INTO tve_stage_info (id, wave_id, type, goal, s_map_file, enemy_power, form_id) VALUES (4, 4, 1, 1, 'Battle_Scene_02', 100, 1);
 
 CREATE TABLE user_config (
   id INTEGER NOT NULL DEFAULT 0,

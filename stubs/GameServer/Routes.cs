@@ -2010,6 +2010,9 @@ namespace GameServer
                 JsonObject g = glory(s);
                 g["curStage"] = 1;
                 g["stageCard"] = new JsonArray();
+                Add(g, "cnt", 1);
+                g["energy"] = 0;
+                g["towerInfo"]["hp"] = 100;
                 Push(s, "updatePlayerGlory", "data", g);
                 return Ok("newStageID", 1);
             });

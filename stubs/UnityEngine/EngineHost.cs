@@ -271,21 +271,35 @@ namespace UnityEngine
             return kinds.Length > 0 ? kinds[0] : null;
         }
 
-        /// <summary>A script with no code of its own, made on a placeholder, only holds the references its prefab sets:
-        /// each (a null public object field) is a part made on the placeholder, named after the field.</summary>
+        /// <summary>A script made on a placeholder holds the references its prefab sets: each (a null public object field)
+        /// is a part made on the placeholder, named after the field; a null public array of objects or components holds
+        /// numbered parts (field1..field20, as many as the numbered children a placeholder makes), any other null public
+        /// array is empty, as the engine's serializer never leaves one null.</summary>
         internal static Component FillReferences(Component c)
         {
             Type type = c == null ? null : c.GetType();
-            if (type == null || type.Assembly == typeof(Object).Assembly
-                || type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length > 0) return c;
+            if (type == null || type.Assembly == typeof(Object).Assembly) return c;
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
+                if (f.FieldType.IsArray && f.GetValue(c) == null) f.SetValue(c, Parts(c.transform, f.Name, f.FieldType.GetElementType()));
                 if (f.GetValue(c) != null || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 GameObject part = NewChild(c.transform, f.Name).gameObject;
                 if (f.FieldType == typeof(GameObject)) f.SetValue(c, part);
                 else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, part.GetComponent(f.FieldType));
             }
             return c;
+        }
+
+        static Array Parts(Transform parent, string name, Type kind)
+        {
+            bool made = kind == typeof(GameObject) || (typeof(Component).IsAssignableFrom(kind) && CanCreate(kind));
+            Array parts = Array.CreateInstance(kind, made ? Transform.MaxNumbered : 0);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                GameObject part = NewChild(parent, name + (i + 1)).gameObject;
+                parts.SetValue(kind == typeof(GameObject) ? (object)part : part.GetComponent(kind), i);
+            }
+            return parts;
         }
 
         /// <summary>A new child made on a placeholder, because the code looked it up.</summary>
