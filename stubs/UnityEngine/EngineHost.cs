@@ -271,14 +271,16 @@ namespace UnityEngine
             return kinds.Length > 0 ? kinds[0] : null;
         }
 
-        /// <summary>A script made on a placeholder holds the references its prefab sets: each (a null public object field)
+        /// <summary>A game script made on a placeholder holds the references its prefab sets (the plug-in replacements find
+        /// their own, and one with no code of its own is all references): each (a null public object field)
         /// is a part made on the placeholder, named after the field; a null public array of objects or components holds
         /// numbered parts (field1..field20, as many as the numbered children a placeholder makes), any other null public
         /// array is empty, as the engine's serializer never leaves one null.</summary>
         internal static Component FillReferences(Component c)
         {
             Type type = c == null ? null : c.GetType();
-            if (type == null || type.Assembly == typeof(Object).Assembly) return c;
+            if (type == null || type.Assembly == typeof(Object).Assembly || (type.Assembly.GetName().Name == "Plugins"
+                && type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length > 0)) return c;
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (f.FieldType.IsArray && f.GetValue(c) == null) f.SetValue(c, Parts(c.transform, f.Name, f.FieldType.GetElementType()));

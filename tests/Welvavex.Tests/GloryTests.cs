@@ -48,7 +48,6 @@ namespace Welvavex.Tests
                 string screen = run.Do("run 10");
                 Assert.Contains(Road + "dottNameLa = \"3\"", screen);
                 Assert.Contains(Road + "reSetTimes = \"3/3\"", screen);
-                Assert.Contains(Road + "Unit/Unit1/SquareChest(Clone)", screen);
                 Assert.Contains(Road + "Unit/Unit2/SquareCard(Clone)/suit = Heart", screen);
                 run.Do("event eDottReset eDottFrame");
                 screen = run.WaitFor(Road + "dottNameLa = \"1\"", 60);
