@@ -219,6 +219,10 @@ namespace GameServer
                     Add(Meta(s), kind, num);
                     PushMeta(s);
                     break;
+                case "exp":
+                    GainExp(s, num);
+                    PushMeta(s);
+                    break;
                 case "card":
                     GiveCard(s, id);
                     break;
@@ -579,14 +583,17 @@ namespace GameServer
             };
             On("backend.homeHandler.buyEnergy", (s, q) => buy(s, "energy", 5301, 5302));
             On("backend.homeHandler.buyGold", (s, q) => buy(s, "gold", 5201, 5202));
+            // The features are the client's first-click flags, one a feature from id 1 (0: not opened yet; one the
+            // list lacks counts as opened, as LocalUserData reads it).
             On("backend.homeHandler.featureOpen", (s, q) =>
             {
                 JsonArray f = A(s.Player, "features");
-                if (f.Any(v => I(v) == I(q["id"])))
+                int id = I(q["id"]);
+                if (id < 1 || id > f.Count || I(f[id - 1]) != 0)
                 {
                     return Err(5601);
                 }
-                f.Add(I(q["id"]));
+                f[id - 1] = 1;
                 return Ok("features", f);
             });
             // A quest's done is its progress (the client compares it with the row's obj_num / obj_length); a quest whose
@@ -685,7 +692,7 @@ namespace GameServer
                     return Err(6011);
                 }
                 Session.Log("advise from " + S(Meta(s)["player_name"]) + ": " + msg);
-                s.Pending.Add(new KeyValuePair<string, JsonObject>("pushNotify", new JsonObject { ["messageType"] = 1, ["message"] = "Thank you, your advice was received." }));
+                s.Pending.Add(new KeyValuePair<string, JsonObject>("pushNotify", new JsonObject { ["messageType"] = 2, ["message"] = "Thank you, your advice was received." }));
                 return Ok();
             });
         }
@@ -711,7 +718,7 @@ namespace GameServer
                 {
                     return Err(9994);
                 }
-                JsonObject r = Ok("forms", new JsonArray());
+                JsonObject r = Ok("forms", st.Data["stageForms"]?[I(q["stageID"]).ToString()]?.DeepClone() ?? new JsonArray());
                 JsonObject o = st.Other(S(q["reinforceID"]) ?? "");
                 if (o != null && o["cards"].AsArray().Count > 0)
                 {
@@ -813,7 +820,7 @@ namespace GameServer
                 }
                 Add(stg, "times", times);
                 PushMeta(s);
-                return Ok("items", sweep, "pveStage", stg);
+                return Ok("wipeItems", sweep, "times", I(stg["times"]));
             });
             On("backend.mapHandler.resetElitePveStage", (s, q) =>
             {
@@ -884,6 +891,7 @@ namespace GameServer
                 {
                     stg["player_id"] = S(X(s)["player_id"]);
                     stg["s_player_name"] = S(Meta(s)["player_name"]);
+                    stg["status"] = 1;
                     stg["outcome"] = 1;
                     quantity = I(st.Data["prices"]["pvpGold"]);
                     Add(Meta(s), "gold", quantity);
@@ -1843,14 +1851,21 @@ namespace GameServer
                 }
                 int award = win * I(st.Data["prices"]["arenaCoinWin"]);
                 Add(Meta(s), "arenaCoin", award);
-                Add(a, "mr", win);
+                // mr is the best rank reached (0: none yet); newMr 1 says this win beat it, by mrc places.
+                int best = I(a["mr"]) == 0 ? old : I(a["mr"]), high = win == 1 && I(a["rank"]) < best ? 1 : 0;
+                if (high == 1)
+                {
+                    a["mr"] = I(a["rank"]);
+                }
                 A(X(s), "arenaHistory").Insert(0, new JsonObject
                 {
                     ["targetID"] = S(o["player_id"]), ["type"] = 1, ["result"] = I(q["result"]), ["endTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
                     ["rankChange"] = old - I(a["rank"]), ["targetName"] = S(o["player_name"]), ["showCardID"] = S(o["show_card_id"])
                 });
                 PushMeta(s);
-                return Ok("newRank", I(a["rank"]), "newMr", I(a["mr"]), "awardNum", award, "mrc", win);
+                // The client takes its rank, best rank and tries only from this push (also sent when the arena opens).
+                Push(s, "joinArena", "arenaInfo", a);
+                return Ok("newRank", I(a["rank"]), "newMr", high, "awardNum", award, "mrc", high * (best - I(a["rank"])));
             });
             On("backend.arenaHandler.buyArenaTimes", (s, q) =>
             {

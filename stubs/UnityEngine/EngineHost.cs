@@ -271,19 +271,21 @@ namespace UnityEngine
             return kinds.Length > 0 ? kinds[0] : null;
         }
 
-        /// <summary>A game script made on a placeholder holds the references its prefab sets (the plug-in replacements find
-        /// their own, and one with no code of its own is all references): each (a null public object field)
-        /// is a part made on the placeholder, named after the field; a null public array of objects or components holds
-        /// numbered parts (field1..field20, as many as the numbered children a placeholder makes), any other null public
-        /// array is empty, as the engine's serializer never leaves one null.</summary>
+        /// <summary>A game script made on a placeholder holds the references its prefab sets (so does a plug-in's script with
+        /// no code of its own; the plug-in replacements' own scripts keep their defaults): each (a null public object field)
+        /// is a part made on the placeholder, named after the field. Any script's null public array of objects is empty, as
+        /// the engine's serializer never leaves one null.</summary>
         internal static Component FillReferences(Component c)
         {
             Type type = c == null ? null : c.GetType();
-            if (type == null || type.Assembly == typeof(Object).Assembly || (type.Assembly.GetName().Name == "Plugins"
-                && type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length > 0)) return c;
+            if (type == null || type.Assembly == typeof(Object).Assembly) return c;
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (f.FieldType.IsArray && f.GetValue(c) == null) f.SetValue(c, Parts(c.transform, f.Name, f.FieldType.GetElementType()));
+                if (f.FieldType.IsArray && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()) && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+            }
+            if (type.Assembly.GetName().Name == "Plugins" && type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length > 0) return c;
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
                 if (f.GetValue(c) != null || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 GameObject part = NewChild(c.transform, f.Name).gameObject;
                 if (f.FieldType == typeof(GameObject)) f.SetValue(c, part);
@@ -292,16 +294,16 @@ namespace UnityEngine
             return c;
         }
 
-        static Array Parts(Transform parent, string name, Type kind)
+        /// <summary>A script made on a live placeholder stands for one its prefab always had, so it has started already.</summary>
+        internal static Component StartMade(Component c)
         {
-            bool made = kind == typeof(GameObject) || (typeof(Component).IsAssignableFrom(kind) && CanCreate(kind));
-            Array parts = Array.CreateInstance(kind, made ? Transform.MaxNumbered : 0);
-            for (int i = 0; i < parts.Length; i++)
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null && !mb.started && mb.enableSent && mb.enabled && mb.gameObject.IsLive)
             {
-                GameObject part = NewChild(parent, name + (i + 1)).gameObject;
-                parts.SetValue(kind == typeof(GameObject) ? (object)part : part.GetComponent(kind), i);
+                mb.started = true;
+                Call(mb, "Start");
             }
-            return parts;
+            return c;
         }
 
         /// <summary>A new child made on a placeholder, because the code looked it up.</summary>
