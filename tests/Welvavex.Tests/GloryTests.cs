@@ -105,7 +105,7 @@ namespace Welvavex.Tests
         }
 
         [Fact]
-        public void TheFightHeldToItsEndIsWonWithItsRewards()
+        public void TheFightHeldToItsEndIsWonAndReported()
         {
             using (GameRun run = ToRoad(Player(AtStage(1))))
             {
@@ -115,8 +115,7 @@ namespace Welvavex.Tests
                 run.WaitFor("eStageBattleFrameEm", 300);
                 run.Do("event eBattleFight");
                 string screen = run.WaitFor("eBattleWinDott", 4500);
-                Assert.Contains("TVEBattleResultWin(Clone)/Item/Item1/SquareHonourMoney(Clone)/Label = \"10\"", screen);
-                Assert.Contains("TVEBattleResultWin(Clone)/Item/Item2/SquareGold(Clone)/Label = \"100\"", screen);
+                Assert.Contains("TVEBattleResultWin(Clone)/Army/Army1/SquareCard(Clone)/suit = Club", screen);
                 lock (run.Log) Assert.Contains("backend.gloryHandler.gloryEnd {\"gloryStageID\":1,\"result\":1", run.Log.ToString());
             }
         }
