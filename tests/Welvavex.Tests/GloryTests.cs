@@ -113,7 +113,7 @@ namespace Welvavex.Tests
                 run.WaitFor("eDottFormFrame", 60);
                 run.Do("event eDottStartFight eDottFormFrame");
                 run.WaitFor("eStageBattleFrameEm", 300);
-                run.Do("event eBattleFight");
+                run.Fight();
                 string screen = run.WaitFor("eBattleWinDott", 4500);
                 Assert.Contains("TVEBattleResultWin(Clone)/Army/Army1/SquareCard(Clone)/suit = Club", screen);
                 lock (run.Log) Assert.Contains("backend.gloryHandler.gloryEnd {\"gloryStageID\":1,\"result\":1", run.Log.ToString());

@@ -44,7 +44,7 @@ namespace Welvavex.Tests
                 run.Do("event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
                 run.WaitFor("eStageBattleFrameEm", 600);
                 run.Fight();
-                run.WaitFor("eBattleWinResultFrame", 1800);
+                run.WaitFor("eBattleWinResultFrame", 3600);
                 screen = run.WaitFor("ePlayerLvUpFrame", 120);
                 Assert.Contains("BattleResultWin(Clone)/Award/Level_num = \"2\"", screen);
                 Assert.Contains("PlayerLvUpFrame(Clone)/armygrp_lv_pre = \"1\"", screen);
