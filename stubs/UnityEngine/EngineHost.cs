@@ -279,14 +279,13 @@ namespace UnityEngine
         {
             Type type = c == null ? null : c.GetType();
             if (type == null || type.Assembly == typeof(Object).Assembly) return c;
+            bool parts = type.Assembly.GetName().Name != "Plugins"
+                || type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length == 0;
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (f.FieldType.IsArray && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()) && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-            }
-            if (type.Assembly.GetName().Name == "Plugins" && type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Length > 0) return c;
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-            {
-                if (f.GetValue(c) != null || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                if (f.GetValue(c) != null) continue;
+                if (f.FieldType.IsArray && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType())) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                if (!parts || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 GameObject part = NewChild(c.transform, f.Name).gameObject;
                 if (f.FieldType == typeof(GameObject)) f.SetValue(c, part);
                 else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, part.GetComponent(f.FieldType));
