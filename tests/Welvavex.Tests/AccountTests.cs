@@ -9,9 +9,7 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting data with one value changed.</summary>
         static string Data(string key, string value)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            data[key] = value;
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data => data[key] = value);
         }
 
         [Fact]

@@ -11,10 +11,11 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting player at level 10 (the arena and the activities are open).</summary>
         static string Level10(Action<JsonNode> change = null)
         {
-            JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json")));
-            data["player"]["meta"]["level"] = 10;
-            change?.Invoke(data["player"]);
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data =>
+            {
+                data["player"]["meta"]["level"] = 10;
+                change?.Invoke(data["player"]);
+            });
         }
 
         /// <summary>The player (rank 100) challenges the first opponent (Cato, rank 20), starts the fight on the

@@ -11,10 +11,11 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting data at player level 5 (the hero tabs unlocked), changed by the caller.</summary>
         static string Data(Action<JsonObject> change = null)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            data["player"]["meta"]["level"] = 5;
-            change?.Invoke(data["player"].AsObject());
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data =>
+            {
+                data["player"]["meta"]["level"] = 5;
+                change?.Invoke(data["player"].AsObject());
+            });
         }
 
         /// <summary>Opens the card list and clicks the item (Card 2 sorts before Card 1), then the hero frame's tab.</summary>

@@ -9,18 +9,17 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting data: the gacha draws only card 3 (which player1 lacks), at the player level given.</summary>
         static string Data(int playerLevel = 1)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            data["gachaPool"] = JsonNode.Parse("[{\"type\":1,\"item_id\":3,\"num\":1}]");
-            data["player"]["meta"]["level"] = playerLevel;
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data =>
+            {
+                data["gachaPool"] = JsonNode.Parse("[{\"type\":1,\"item_id\":3,\"num\":1}]");
+                data["player"]["meta"]["level"] = playerLevel;
+            });
         }
 
         /// <summary>The server stand-in's starting data with one value of the starting player's meta changed.</summary>
         static string WithMeta(string key, int value)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            data["player"]["meta"][key] = value;
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data => data["player"]["meta"][key] = value);
         }
 
         [Fact]

@@ -11,9 +11,7 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting data with the starting player changed.</summary>
         static string Data(Action<JsonObject> change)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            change(data["player"].AsObject());
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data => change(data["player"].AsObject()));
         }
 
         static string WithChips(int max)

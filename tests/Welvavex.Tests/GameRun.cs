@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading;
 
 namespace Welvavex.Tests
@@ -46,6 +47,14 @@ namespace Welvavex.Tests
             run.Do("event eEntryGame");
             run.WaitFor("eStageHomeFrame", 600);
             return run;
+        }
+
+        /// <summary>The server stand-in's starting player file (stubs/GameServer/player.json), changed for a test.</summary>
+        public static string PlayerJson(Action<JsonObject> change)
+        {
+            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(Repo, "stubs/GameServer/player.json"))).AsObject();
+            change(data);
+            return data.ToJsonString();
         }
 
         public void StartServer(string playerJson = null)

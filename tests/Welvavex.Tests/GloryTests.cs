@@ -13,12 +13,11 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting player at level 10 (the road is open), with a change to its data.</summary>
         static string Player(Action<JsonNode> change)
         {
-            string d = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(d, "Welvavex.sln"))) d = Path.GetDirectoryName(d);
-            JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(d, "stubs/GameServer/player.json")));
-            data["player"]["meta"]["level"] = 10;
-            change(data["player"]);
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data =>
+            {
+                data["player"]["meta"]["level"] = 10;
+                change(data["player"]);
+            });
         }
 
         /// <summary>The road's glory data: the current stage and card 2 in the road's form.</summary>

@@ -15,9 +15,7 @@ namespace Welvavex.Tests
         [Fact]
         public void GuideThreeRunsToItsEndAndGuideFourLeadsToTheGacha()
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            data["player"]["meta"]["guide_id"] = 3;
-            using (GameRun run = GameRun.ToLogin(data.ToJsonString()))
+            using (GameRun run = GameRun.ToLogin(GameRun.PlayerJson(data => data["player"]["meta"]["guide_id"] = 3)))
             {
                 run.Do("event eLoginSwitching", "run 5");
                 run.Do("type account/LabelInput/Label player1", "type password/Label player1", "event eAccountEntryGame");

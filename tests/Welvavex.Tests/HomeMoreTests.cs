@@ -11,9 +11,7 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting data, changed.</summary>
         static string Data(Action<JsonObject> change)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            change(data);
-            return data.ToJsonString();
+            return GameRun.PlayerJson(change);
         }
 
         [Fact]

@@ -9,9 +9,7 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting data with one value of the starting player's meta changed.</summary>
         static string WithMeta(string key, int value)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            data["player"]["meta"][key] = value;
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data => data["player"]["meta"][key] = value);
         }
 
         [Fact]

@@ -14,10 +14,11 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting data with the stage quest (2) given and the player changed.</summary>
         static string Data(Action<JsonObject> change = null)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            data["player"]["mission"].AsArray().Add(JsonNode.Parse("{\"id\":2,\"done\":0}"));
-            if (change != null) change(data["player"].AsObject());
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data =>
+            {
+                data["player"]["mission"].AsArray().Add(JsonNode.Parse("{\"id\":2,\"done\":0}"));
+                if (change != null) change(data["player"].AsObject());
+            });
         }
 
         static string ToStage(GameRun run)

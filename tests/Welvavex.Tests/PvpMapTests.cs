@@ -14,15 +14,16 @@ namespace Welvavex.Tests
         /// <summary>The server stand-in's starting data at level 10, with mine 1301 held by Aldric and his report.</summary>
         static string Data(Action<JsonObject> change = null)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            JsonObject p = data["player"].AsObject();
-            p["meta"]["level"] = 10;
-            p["pvp_stage"] = JsonNode.Parse("[{\"id\":1301,\"status\":2,\"level\":5,\"s_player_name\":\"Aldric\",\"player_id\":\"20001\",\"outcome\":0,"
-                + "\"player_role_id\":2,\"player_force\":300,\"refill_duration\":0,\"revolt\":0,\"revolt_time\":0,\"protect_time\":0,\"refresh_times\":0}]");
-            p["pvp_history"] = JsonNode.Parse("[{\"id\":7,\"sid\":1301,\"type\":1,\"p_type\":0,\"result\":0,\"isread\":0,\"gapTime\":3600,"
-                + "\"opp_name\":\"Aldric\",\"force\":300,\"res\":150,\"card_id\":2}]");
-            if (change != null) change(p);
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data =>
+            {
+                JsonObject p = data["player"].AsObject();
+                p["meta"]["level"] = 10;
+                p["pvp_stage"] = JsonNode.Parse("[{\"id\":1301,\"status\":2,\"level\":5,\"s_player_name\":\"Aldric\",\"player_id\":\"20001\",\"outcome\":0,"
+                    + "\"player_role_id\":2,\"player_force\":300,\"refill_duration\":0,\"revolt\":0,\"revolt_time\":0,\"protect_time\":0,\"refresh_times\":0}]");
+                p["pvp_history"] = JsonNode.Parse("[{\"id\":7,\"sid\":1301,\"type\":1,\"p_type\":0,\"result\":0,\"isread\":0,\"gapTime\":3600,"
+                    + "\"opp_name\":\"Aldric\",\"force\":300,\"res\":150,\"card_id\":2}]");
+                if (change != null) change(p);
+            });
         }
 
         static string ToIntelligence(GameRun run)

@@ -12,12 +12,11 @@ namespace Welvavex.Tests
         /// unlock by level are open.</summary>
         static string PlayerAtLevel(int level, Action<JsonNode> change = null)
         {
-            string d = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(d, "Welvavex.sln"))) d = Path.GetDirectoryName(d);
-            JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(d, "stubs/GameServer/player.json")));
-            data["player"]["meta"]["level"] = level;
-            change?.Invoke(data["player"]);
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data =>
+            {
+                data["player"]["meta"]["level"] = level;
+                change?.Invoke(data["player"]);
+            });
         }
 
         [Fact]

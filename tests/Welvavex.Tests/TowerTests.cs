@@ -12,11 +12,12 @@ namespace Welvavex.Tests
         /// treasure strengthening unlock there) and changed as given.</summary>
         static string AtLevel10(Action<JsonObject> change = null)
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            JsonObject p = data["player"].AsObject();
-            p["meta"]["level"] = 10;
-            change?.Invoke(p);
-            return data.ToJsonString();
+            return GameRun.PlayerJson(data =>
+            {
+                JsonObject p = data["player"].AsObject();
+                p["meta"]["level"] = 10;
+                change?.Invoke(p);
+            });
         }
 
         static string WithChips(int second)

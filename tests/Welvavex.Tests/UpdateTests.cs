@@ -14,11 +14,9 @@ namespace Welvavex.Tests
         [Fact]
         public void ANewerResourceVersionIsDownloadedAndUnzippedBeforeLogin()
         {
-            JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Repo, "stubs/GameServer/player.json"))).AsObject();
-            data["resourceVer"] = "2";
             using (GameRun run = new GameRun())
             {
-                run.StartServer(data.ToJsonString());
+                run.StartServer(GameRun.PlayerJson(data => data["resourceVer"] = "2"));
                 run.StartPlayer();
                 run.WaitFor("eDetermineFrame", 600);
                 run.Do("event eDetermineFrameYes");
