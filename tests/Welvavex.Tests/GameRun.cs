@@ -40,12 +40,19 @@ namespace Welvavex.Tests
         /// on the account frame, enters the first server and waits for the home screen.</summary>
         public static GameRun ToHome(string playerJson = null)
         {
+            GameRun run = Enter(playerJson);
+            run.WaitFor("eStageHomeFrame", 600);
+            return run;
+        }
+
+        /// <summary>Boots to the login screen, logs in by account as player1/player1 and sends the enter.</summary>
+        public static GameRun Enter(string playerJson = null)
+        {
             GameRun run = ToLogin(playerJson);
             run.Do("event eLoginSwitching", "run 5");
             run.Do("type account/LabelInput/Label player1", "type password/Label player1", "event eAccountEntryGame");
             run.WaitFor("user_account = \"player1\"", 300);
             run.Do("event eEntryGame");
-            run.WaitFor("eStageHomeFrame", 600);
             return run;
         }
 

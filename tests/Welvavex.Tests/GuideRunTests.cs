@@ -15,12 +15,8 @@ namespace Welvavex.Tests
         [Fact]
         public void GuideThreeRunsToItsEndAndGuideFourLeadsToTheGacha()
         {
-            using (GameRun run = GameRun.ToLogin(GameRun.PlayerJson(data => data["player"]["meta"]["guide_id"] = 3)))
+            using (GameRun run = GameRun.Enter(GameRun.PlayerJson(data => data["player"]["meta"]["guide_id"] = 3)))
             {
-                run.Do("event eLoginSwitching", "run 5");
-                run.Do("type account/LabelInput/Label player1", "type password/Label player1", "event eAccountEntryGame");
-                run.WaitFor("user_account = \"player1\"", 300);
-                run.Do("event eEntryGame");
                 run.WaitFor("eNoviceTeachingCardFrame", 600);
                 run.Do("run 100", "event eSkipTeachingGetCard", "run 30");
                 Assert.Contains("MessageBox(Clone)/Label_in = \"Text 100835\"", run.WaitFor("eMessageBoxFrame", 60));
