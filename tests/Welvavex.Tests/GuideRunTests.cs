@@ -41,5 +41,16 @@ namespace Welvavex.Tests
                 lock (run.Log) Assert.Contains("guide_id : 4", run.Log.ToString());
             }
         }
+
+        /// <summary>Guide 7 has no guide class: its player goes on into guide 8, home with its assistant.</summary>
+        [Fact]
+        public void AGuideIdWithNoGuideGoesOnIntoTheNext()
+        {
+            using (GameRun run = GameRun.Enter(GameRun.PlayerJson(data => data["player"]["meta"]["guide_id"] = 7)))
+            {
+                Assert.Contains("eStageHomeFrame", run.WaitFor("eAssistantPopFrame", 600));
+                lock (run.Log) Assert.Contains("NewbieGuideStepMgr StartGuide 8", run.Log.ToString());
+            }
+        }
     }
 }

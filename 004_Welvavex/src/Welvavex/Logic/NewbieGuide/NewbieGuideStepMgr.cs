@@ -103,6 +103,11 @@ namespace Welvavex.Logic.NewbieGuide
             if (null == guide)
             {
                 Logger.LogError("NewbieGuideStepMgr: no guide " + guideId);
+                // An id with no guide (7, 10) goes on as a finished guide does: into the next one.
+                if (guideId < (int)ENewbieGuideTask.eMax)
+                {
+                    StartGuide(guideId + 1);
+                }
                 return;
             }
 
