@@ -199,8 +199,9 @@ static class Program
     }
 
     /// <summary>What a button's BtnMonoHandler does on a click: the button (a new child of the frame's root or of
-    /// the object at the path) carries a BtnMonoHandler with the event id and message, and is touched as
-    /// UICamera touches it, so GUIEventMgr.funcs[id] gets the button, its obj and the message.</summary>
+    /// the object at the path, or that object where it has a BtnMonoHandler, as a list's cell) carries a
+    /// BtnMonoHandler with the event id and message, and is touched as UICamera touches it, so
+    /// GUIEventMgr.funcs[id] gets the button, its obj and the message.</summary>
     static void SendEvent(string[] w)
     {
         GUIFrameEventID id;
@@ -232,20 +233,21 @@ static class Program
             Console.WriteLine("no such frame or object: " + w[2]);
             return;
         }
-        GameObject btn = new GameObject(lua ? w[1] : id.ToString());
-        if (parent != null) btn.transform.parent = parent.transform;
+        bool own = !lua && parent != null && parent.GetComponents<BtnMonoHandler>().Length > 0;
+        GameObject btn = own ? parent : new GameObject(lua ? w[1] : id.ToString());
+        if (parent != null && !own) btn.transform.parent = parent.transform;
         if (lua)
         {
             btn.AddComponent<LuaBtnMonoHandler>().EventMsg = w[1];
         }
         else
         {
-            BtnMonoHandler handler = btn.AddComponent<BtnMonoHandler>();
+            BtnMonoHandler handler = own ? btn.GetComponent<BtnMonoHandler>() : btn.AddComponent<BtnMonoHandler>();
             handler.eventID = id;
             if (w.Length > 3) handler.EventMsg = string.Join(" ", w, 3, w.Length - 3);
         }
         EngineHost.Click(btn);
-        UnityEngine.Object.Destroy(btn);
+        if (!own) UnityEngine.Object.Destroy(btn);
         Console.WriteLine("sent " + (lua ? w[1] + " (Lua)" : id + " (" + (int)id + ")") + " from " + EngineHost.PathOf(btn));
     }
 

@@ -162,6 +162,7 @@ namespace Welvavex.Tests
                 screen = run.Do("event eCheckIn ActivityDailyGiftListScroll(Clone)/Anchor/Offset/ActivityDailyGift(Clone) 0", "run 30");
                 Assert.Contains("CheckIn/num = \"1\"", screen);
                 Assert.Contains("gold/num = \"200100\"", screen);
+                Assert.Contains("DailyGetGift(Clone)/main/num = \"100\"", screen);
             }
         }
 
