@@ -132,7 +132,7 @@ namespace Welvavex.Tests
             }
         }
 
-        int Count(string text)
+        public int Count(string text)
         {
             lock (Log) return System.Text.RegularExpressions.Regex.Matches(Log.ToString(), System.Text.RegularExpressions.Regex.Escape(text)).Count;
         }

@@ -59,6 +59,25 @@ namespace Welvavex.Tests
                 }
             }
         }
+        /// <summary>The battle frame's replay, pressed as the enemy falls, plays the fight's recorded actions again.</summary>
+        [Fact]
+        public void TheReplayPlaysTheWonFightsRecordedActions()
+        {
+            using (GameRun run = GameRun.ToHome(Data()))
+            {
+                ToStage(run);
+                run.Do("event eSelectMapPlay eStageInfo", "run 60", "event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
+                run.WaitFor("eStageBattleFrameEm", 600);
+                run.Fight();
+                for (int i = 0; i < 600 && run.Count("OneGroupAllDie >> ePlayerB") == 0; i++) run.Do("run 6");
+                run.Do("event eBattleRePlay eStageBattleFrame", "run 10");
+                lock (run.Log)
+                {
+                    Assert.Matches("Actions List : [1-9]", run.Log.ToString());
+                    Assert.DoesNotContain("ActionRecord.StartAction", run.Log.ToString());   // each record finds its actor
+                }
+            }
+        }
         /// <summary>Stage 1101 cleared with three stars (the sweep's condition), with the sweep tickets (prop 7001) and VIP level given.</summary>
         static string ThreeStars(int tickets, int vip)
         {

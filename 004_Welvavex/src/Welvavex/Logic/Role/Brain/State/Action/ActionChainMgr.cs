@@ -115,8 +115,10 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             return ERoleAction.eNone;
         }
 
-        public void SaveAction()
+        public void SaveAction(ActionBase action)
         {
+            SaveBattle.GetInstance().SaveAction(roleCommonObj.thisActor.GetID(), (int)action.GetActionType(), UnityEngine.Time.time, roleCommonObj.thisActor.GetPosition(),
+                roleCommonObj.targetActor != null ? roleCommonObj.targetActor.GetID() : -1, roleCommonObj.targetFlag != null ? roleCommonObj.targetFlag.GetID() : -1);
         }
 
         // 由不同类型的Action编号创建不同的Action
@@ -390,7 +392,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                 // The action is saved only when it is switched on and only outside playback.
                 if (flag && SaveBattle.GetInstance().GetIsPlayBack() == false)
                 {
-                    SaveAction();
+                    SaveAction(action);
                 }
                 action.OnEnable(flag);
             }
