@@ -31,9 +31,7 @@ public class IncreaseNumber : MonoBehaviour {
 	void Update () {
 		if (increase)
 		{
-			// eNone is never set while counting, so this branch is reached only after Clear, which
-			// also stops the count.
-			if(EIncreaseState.eNone == increaseState)
+			if(EIncreaseState.eRunning == increaseState)
 			{
 				if (curNum < maxNum)
 				{

@@ -48,6 +48,8 @@ namespace Welvavex.Tests
                 run.WaitFor("eBattleWinResultFrame", 3600);
                 screen = run.WaitFor("ePlayerLvUpFrame", 120);
                 Assert.Contains("BattleResultWin(Clone)/Award/Level_num = \"2\"", screen);
+                Assert.Contains("BattleResultWin(Clone)/SourceGo/Gold_Num/numberLabel = \"100\"", screen);   // the counted rewards
+                Assert.Contains("BattleResultWin(Clone)/SourceGo/Exp_Num/numberLabel = \"50\"", screen);
                 Assert.Contains("PlayerLvUpFrame(Clone)/armygrp_lv_pre = \"1\"", screen);
                 Assert.Contains("PlayerLvUpFrame(Clone)/armygrp_lv_after = \"2\"", screen);
                 lock (run.Log)
