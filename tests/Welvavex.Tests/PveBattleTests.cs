@@ -48,6 +48,8 @@ namespace Welvavex.Tests
                 run.WaitFor("eBattleWinResultFrame", 3600);
                 screen = run.WaitFor("ePlayerLvUpFrame", 120);
                 Assert.Contains("BattleResultWin(Clone)/Award/Level_num = \"2\"", screen);
+                Assert.Contains("BattleResultWin(Clone)/SourceGo/Gold_Num/numberLabel = \"100\"", screen);   // the counted rewards
+                Assert.Contains("BattleResultWin(Clone)/SourceGo/Exp_Num/numberLabel = \"50\"", screen);
                 Assert.Contains("PlayerLvUpFrame(Clone)/armygrp_lv_pre = \"1\"", screen);
                 Assert.Contains("PlayerLvUpFrame(Clone)/armygrp_lv_after = \"2\"", screen);
                 lock (run.Log)
@@ -56,6 +58,25 @@ namespace Welvavex.Tests
                     Assert.Contains("backend.cardHandler.arrangeForm jo :{\"code\":200}", log);   // the fight saves the lineup
                     Assert.Contains("OneGroupAllDie >> ePlayerB", log);
                     Assert.Contains("backend.mapHandler.pveEnd jo :{\"code\":200,\"pveStage\":{\"id\":1101,\"stars\":3,\"times\":1", log);
+                }
+            }
+        }
+        /// <summary>The battle frame's replay, pressed as the enemy falls, plays the fight's recorded actions again.</summary>
+        [Fact]
+        public void TheReplayPlaysTheWonFightsRecordedActions()
+        {
+            using (GameRun run = GameRun.ToHome(Data()))
+            {
+                ToStage(run);
+                run.Do("event eSelectMapPlay eStageInfo", "run 60", "event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
+                run.WaitFor("eStageBattleFrameEm", 600);
+                run.Fight();
+                for (int i = 0; i < 600 && run.Count("OneGroupAllDie >> ePlayerB") == 0; i++) run.Do("run 6");
+                run.Do("event eBattleRePlay eStageBattleFrame", "run 10");
+                lock (run.Log)
+                {
+                    Assert.Matches("Actions List : [1-9]", run.Log.ToString());
+                    Assert.DoesNotContain("ActionRecord.StartAction", run.Log.ToString());   // each record finds its actor
                 }
             }
         }
