@@ -99,6 +99,21 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void TheMapsCollectButtonGathersAndSoDoesTheEmptyPanels()
+        {
+            using (GameRun run = GameRun.ToHome(Data(p => { p["pvp_stage"][0]["status"] = 1; p["pvp_stage"][0]["outcome"] = 500; })))
+            {
+                run.Do("tap Home_LD/coin");
+                run.WaitFor("eSelectPvpMapFrame", 150);
+                run.Do("event eHomeOneKeyGetGold eSelectPvpMapFrame", "run 30");   // no gems stored: their panel opens
+                run.Do("event eHomeResGather ehomeResInfoFrame", "run 30");
+                Assert.Contains("gold/num = \"200500\"", run.Do("event eFrame_Back ehomeResInfoFrame", "run 30"));
+                Assert.Contains("gatherAll {\"goldQuantity\":500,\"diamondQuantity\":0} -> 200", Log(run));
+                Assert.Contains("gatherAll {\"goldQuantity\":0,\"diamondQuantity\":0} -> 200", Log(run));
+            }
+        }
+
+        [Fact]
         public void ARaidWithNoTriesLeftOffersToBuyOneAndTheBoughtTryStartsIt()
         {
             using (GameRun run = GameRun.ToHome(Data(p => p["pvpCount"]["count"] = 0)))

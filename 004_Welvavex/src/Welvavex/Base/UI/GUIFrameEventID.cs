@@ -329,6 +329,7 @@ namespace Welvavex.Base.UI
         eCheckIn,
 
         eHomeOneKeyGetGold,
+        eHomeResGather,
 
         /// <summary>
         /// Pinned to 368. The run reaches eHome2Ring at 378.

@@ -313,5 +313,5 @@ public class EGUIEventFunc
     public const int ChangeHeadIcon = (int)GUIFrameEventID.ePlayerInfo_ChangeHeadIcon;
     public const int OnCloseFrame = (int)GUIFrameEventID.eCancel;
     public const int OnBack = (int)GUIFrameEventID.eFrame_Back;
-    public const int OnBtnSelect = (int)GUIFrameEventID.eHomeOneKeyGetGold;
+    public const int OnBtnSelect = (int)GUIFrameEventID.eHomeResGather;
 }

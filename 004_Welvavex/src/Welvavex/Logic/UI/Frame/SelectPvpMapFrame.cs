@@ -37,6 +37,7 @@ namespace Welvavex.Logic.UI.Frame
 
 			IEventFactory.GetInstance().RegisterEvent(EIGameEvents.GAME_EVT_PVPOUTCOMEPERIOD, OnPvpOutcomePeriod);
 			IEventFactory.GetInstance().RegisterEvent(EIGameEvents.GAME_EVT_STAGE_PVPDATA_CHANGED, OnPvpStageDataChanged);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeOneKeyGetGold] += OnOneKeyGetGold;
 
 			GUIEventMgr.EventRefreshUICB += RefreshUI;
             // The tutorial assistant shows only while the resource feature is still unclicked;
@@ -55,6 +56,7 @@ namespace Welvavex.Logic.UI.Frame
 
 			IEventFactory.GetInstance().UnregisterEvent(EIGameEvents.GAME_EVT_PVPOUTCOMEPERIOD, OnPvpOutcomePeriod);
 			IEventFactory.GetInstance().UnregisterEvent(EIGameEvents.GAME_EVT_STAGE_PVPDATA_CHANGED, OnPvpStageDataChanged);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeOneKeyGetGold] -= OnOneKeyGetGold;
 			GUIEventMgr.EventRefreshUICB -= RefreshUI;
             base.OnDeactive();
         }
@@ -86,15 +88,11 @@ namespace Welvavex.Logic.UI.Frame
             int moveValue = StageStorage.GetInstance().OutPutAll(EStageOutputType.eGold);
             if (moveValue > 0)
             {
-                // Frame id 2 is cast to HomeFrame with no null check, so this needs that frame to
-                // exist and be a HomeFrame.
-                HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame(2) as HomeFrame;
-                homeFrame.PlayGetGoldAnim();
+                PlayGetGoldAnim();
                 // The local gold total is raised by the amount OutPutAll returned, so the display
                 // matches without waiting on the server.
                 LocalUserData.GetInstance().userListData.gold += moveValue;
-                homeFrame.UpdateResUI();
-                homeFrame.RefreshHomeBuildingUI();
+                RefreshRes();
             }
             else
             {
@@ -103,11 +101,9 @@ namespace Welvavex.Logic.UI.Frame
             int moveValueDiamond = StageStorage.GetInstance().OutPutAll(EStageOutputType.eDiamond);
             if (moveValueDiamond > 0)
             {
-                HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame(2) as HomeFrame;
-                homeFrame.PlayGetGemAnim();
+                PlayGetGemAnim();
                 LocalUserData.GetInstance().userListData.diamond += moveValueDiamond;
-                homeFrame.UpdateResUI();
-                homeFrame.RefreshHomeBuildingUI();
+                RefreshRes();
             }
             else
             {
