@@ -285,5 +285,16 @@ namespace Welvavex.Tests
                 Assert.Contains("Text 100108", screen);
             }
         }
+
+        [Fact]
+        public void TheStoreListsItsGoodsAndABuyShowsTheTabsMessage()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                Assert.Contains("shopCell(Clone)/item_name = \"Shop item 1\"", run.Do("event eHome2Market eStageHomeFrame", "run 60"));
+                run.Do("click shopCell(Clone)/Button");
+                run.WaitFor("= \"Text 70158\"", 30);
+            }
+        }
     }
 }

@@ -222,7 +222,7 @@ namespace Welvavex.Logic.UI.Frame {
 
         protected virtual void UpdateOneListItem(GameObject cell, object data)
         {
-            Product_None product = (Product_None)data;
+            Welvavex.Base.Plat.Product product = (Welvavex.Base.Plat.Product)data;
             UILabel lab = cell.transform.FindChild("num").GetComponent<UILabel>();
             lab.text = product.data.num + "";
             lab = cell.transform.FindChild("description").GetComponent<UILabel>();
