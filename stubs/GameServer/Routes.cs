@@ -142,6 +142,7 @@ namespace GameServer
         static void PushCard(Session s, JsonObject c) { Push(s, "updateCard", "card", new JsonArray(c.DeepClone())); }
 
         int Price(string key) { return I(st.Data["prices"][key]); }
+        JsonObject Row(string table, int id) { return st.Rows(table).FirstOrDefault(r => I(r["id"]) == id); }
         int NextId(Session s) { Add(X(s), "nextId", 1); return I(X(s)["nextId"]); }
         static string Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(); }
 
@@ -1513,7 +1514,7 @@ namespace GameServer
                 {
                     return Err(9152);
                 }
-                if (chip == null || A(chip, "chips").Any(c => I(c["num"]) < 1))
+                if (chip == null || A(chip, "chips").Count(c => I(c["num"]) > 0) < I(Row("equipment_info", id)?["synthetic"]))
                 {
                     return Err(9171);
                 }
@@ -1595,7 +1596,7 @@ namespace GameServer
                 if (I(q["result"]) == 1 && st.Rand(100) < 50)
                 {
                     got = 1;
-                    JsonObject chip = A(X(s), "treasureChips").Select(v => v.AsObject()).FirstOrDefault(c => A(c, "chips").Any(v => I(v["id"]) == chipId));
+                    JsonObject chip = Find(A(X(s), "treasureChips"), "id", chipId / 10);
                     if (chip == null)
                     {
                         chip = new JsonObject { ["id"] = chipId / 10, ["chips"] = new JsonArray() };

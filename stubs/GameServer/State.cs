@@ -1,6 +1,7 @@
 // Stand-in for the game's servers, not the real ones: the accounts and players it keeps in memory.
 // The starting data (servers, names, the starting account and player, the other players) is
 // player.json beside this file; with a save folder set, the accounts are written to state.json there.
+// The static tables are the client's static_client.sql, copied beside this program.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +26,7 @@ namespace GameServer
         readonly string savePath;
         int nextId = 10001;
         readonly Random rnd = new Random();
+        readonly string[] sql = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "static_client.sql"));
 
         public State(string dataFile, string saveDir)
         {
@@ -111,6 +113,13 @@ namespace GameServer
         public JsonObject Other(string id)
         {
             return Others().FirstOrDefault(o => (string)o["player_id"] == id);
+        }
+
+        /// <summary>A static table's rows as static_client.sql inserts them (column to value, the columns left out are 0).</summary>
+        public IEnumerable<JsonObject> Rows(string table)
+        {
+            return sql.Where(l => l.StartsWith("INSERT INTO " + table + " (")).Select(l => l.Split(new[] { " (", ") VALUES (", ");" }, StringSplitOptions.None))
+                .Select(p => new JsonObject(p[1].Split(", ").Zip(p[2].Split(", "), (k, v) => KeyValuePair.Create(k, (JsonNode)v.Trim('\'')))));
         }
 
         public int Rand(int max)

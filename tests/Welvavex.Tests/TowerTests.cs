@@ -70,7 +70,7 @@ namespace Welvavex.Tests
         [Fact]
         public void CombiningWithAFragmentMissingShowsTheMessage()
         {
-            using (GameRun run = GameRun.ToHome(WithChips(0)))
+            using (GameRun run = GameRun.ToHome(AtLevel10(p => p["x"]["treasureChips"] = JsonNode.Parse("[{\"id\":3001,\"chips\":[{\"id\":30011,\"num\":1}]}]"))))
             {
                 ToSynthetic(run);
                 string screen = run.Do("event eRobsynthetic eTreaSyntheticFrame 3001", "run 30");
