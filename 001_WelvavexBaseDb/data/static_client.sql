@@ -1955,6 +1955,12 @@ CREATE TABLE skill_passive_info (
   hp_enhance INTEGER NOT NULL DEFAULT 0
 );
 INSERT INTO skill_passive_info (id, skill_name, skill_description, ph_atk_enhance) VALUES (1, 24, 24, 5);
+INSERT INTO skill_passive_info (id, ph_atk_enhance, mg_atk_enhance, mg_def_enhance, ph_def_enhance, hp_enhance) VALUES (10201, 2, 2, 2, 2, 2);
+INSERT INTO skill_passive_info (id, ph_atk_enhance, mg_atk_enhance, mg_def_enhance, ph_def_enhance, hp_enhance) VALUES (10202, 4, 4, 4, 4, 4);
+INSERT INTO skill_passive_info (id, ph_atk_enhance, mg_atk_enhance, mg_def_enhance, ph_def_enhance, hp_enhance) VALUES (10203, 6, 6, 6, 6, 6);
+INSERT INTO skill_passive_info (id, ph_atk_enhance, mg_atk_enhance, mg_def_enhance, ph_def_enhance, hp_enhance) VALUES (10204, 8, 8, 8, 8, 8);
+INSERT INTO skill_passive_info (id, ph_atk_enhance, mg_atk_enhance, mg_def_enhance, ph_def_enhance, hp_enhance) VALUES (10210, 12, 12, 12, 12, 12);
+INSERT INTO skill_passive_info (id, ph_atk_enhance, mg_atk_enhance, mg_def_enhance, ph_def_enhance, hp_enhance) VALUES (10211, 15, 15, 15, 15, 15);
 
 CREATE TABLE skill_passive_level_info (
   id INTEGER NOT NULL DEFAULT 0,

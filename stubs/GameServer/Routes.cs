@@ -2110,6 +2110,7 @@ namespace GameServer
                     return Err(3611);
                 }
                 cards[pos] = id;
+                Ring(s);
                 return Ok("towerForm", s.Player["towerForm"]);
             });
             On("backend.towerHandler.towerLevelUp", (s, q) =>
@@ -2141,6 +2142,31 @@ namespace GameServer
                 PushMeta(s);
                 return Ok("towerForm", s.Player["towerForm"]);
             });
+        }
+
+        /// <summary>The ring's hand (the client's EShowHand, an ace high) from its cards' card_info suits and numbers; the
+        /// hand's bonuses (suitBuffer) are skill_passive_info 10200 + hand, as the tower's SkillTreeFrame reads them (an
+        /// empty ring has none); each slot's value as RingSkillFrame shows it (forceBuffer) is the best skill_up of the
+        /// skill_passive_level_info rows whose card_power the slot's card reaches.</summary>
+        void Ring(Session s)
+        {
+            JsonObject t = s.Player["towerForm"].AsObject();
+            string[] keys = { "ph_atk_enhance", "ph_def_enhance", "mg_atk_enhance", "mg_def_enhance", "hp_enhance" };
+            List<JsonObject> cs = A(t, "cards").Where(c => I(c) != 0).Select(c => Row("card_info", I(Card(s, c)["card_id"]))).ToList();
+            int[] n = cs.Select(c => I(c["number"]) == 1 ? 14 : I(c["number"])).OrderBy(v => v).ToArray();
+            int[] same = n.GroupBy(v => v).Select(g => g.Count()).OrderByDescending(v => v).Concat(new[] { 0, 0 }).ToArray();
+            int suit = n.Length == 5 && cs.All(c => I(c["suits"]) == I(cs[0]["suits"])) ? I(cs[0]["suits"]) : 0;
+            bool straight = n.Length == 5 && same[0] == 1 && (n[4] - n[0] == 4 || n[3] == 5 && n[4] == 14);
+            int hand = straight && suit > 0 ? (n[0] == 10 ? 15 : 11) + suit : same[0] == 4 ? 11 : same[0] == 3 && same[1] == 2 ? 10
+                : suit > 0 ? 5 + suit : straight ? 5 : same[0] == 3 ? 4 : same[0] == 2 ? (same[1] == 2 ? 3 : 2) : 1;
+            JsonObject skill = n.Length == 0 ? null : Row("skill_passive_info", 10200 + hand);
+            t["formula"] = hand;
+            for (int i = 0; i < keys.Length; i++)
+            {
+                JsonObject c = Card(s, A(t, "cards")[i]);
+                t["suitBuffer"][keys[i]] = I(skill?[keys[i]]);
+                t["forceBuffer"][keys[i]] = c == null ? 0 : st.Rows("skill_passive_level_info").Where(r => I(r["card_power"]) <= I(c["force"])).Select(r => I(r["skill_up"])).DefaultIfEmpty(0).Max();
+            }
         }
 
         // ---- backend.orderHandler: no charge is ever paid ----

@@ -48,6 +48,8 @@ namespace Welvavex.Tests
                 run.Do("event eCardListCardSelect CardListScroll(Clone)/ItemNode#0 0", "run 30");
                 screen = run.Do("event eOperateCard_Tab eTowerInfoFrame 2", "run 30");
                 Assert.Contains("RingFrame(Clone)/Grid/Grid1/CardBack/background/cardPos/White_Prefab(Clone)/title/army_name = \"Card 2\"", screen);
+                // The hand (no pair: skill_passive_info 10201's 2%) and the slot's card (5%), as setTowerForm computes them.
+                Assert.Contains("RingFrame(Clone)/Skill_Explain/skill_result1 = \"+7%\"", screen);
             }
         }
 
