@@ -34,7 +34,7 @@ namespace Welvavex.Tests
             using (GameRun run = GameRun.ToHome())
             {
                 string screen = run.Do("event eBuyGold eStageHomeFrame", "run 30");
-                Assert.Contains("eConfirmPurchaseFrame", screen);
+                Assert.Contains("Label_in = \"Text 101114 10 10000 ", screen);
                 screen = run.Do("event eConfirmPurchaseFrameOK", "run 30");
                 Assert.Contains("gold/num = \"210000\"", screen);
                 Assert.Contains("gem/test = \"9990\"", screen);

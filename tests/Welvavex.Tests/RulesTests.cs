@@ -19,8 +19,8 @@ namespace Welvavex.Tests
         {
             DbTests.StartDb();
             Assert.Equal("Text 70165", Formula_cs.GetErrorStringByErrorCode(ELogicErrorCode.ePlayerLevelNotEnough));
-            // No lang_info row for 70106: the text lookup answers its four blanks, which are not empty.
-            Assert.Equal("    ", Formula_cs.GetErrorStringByErrorCode(ELogicErrorCode.eNotEnoughGold));
+            // No lang_info row for code 4242: the text lookup answers its four blanks, which are not empty.
+            Assert.Equal("    ", Formula_cs.GetErrorStringByErrorCode((ELogicErrorCode)4242));
         }
 
         [Fact]
