@@ -1003,6 +1003,8 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (21, 'NULL', 'Shop item
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (22, 'NULL', 'Shop item 3', 'Shop item 3', 'Shop item 3', 'Shop item 3');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (23, 'NULL', 'Card description', 'Card description', 'Card description', 'Card description');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (24, 'NULL', 'Passive skill 1', 'Passive skill 1', 'Passive skill 1', 'Passive skill 1');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (25, 'NULL', '6', '6', '6', '6');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (26, 'NULL', ' CNY', ' CNY', ' CNY', ' CNY');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9001, 'NULL', 'Text 9001', 'Text 9001', 'Text 9001', 'Text 9001');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9002, 'NULL', 'Text 9002', 'Text 9002', 'Text 9002', 'Text 9002');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (9004, 'NULL', 'Text 9004', 'Text 9004', 'Text 9004', 'Text 9004');
@@ -2102,7 +2104,7 @@ CREATE TABLE shop_info_ios (
   app_id INTEGER NOT NULL DEFAULT 0,
   app_goods_version TEXT NOT NULL DEFAULT 'NULL'
 );
-INSERT INTO shop_info_ios (id, tab, type, name, s_icon, description, num, money, currency, diamond, product_id, first_num, first_description, goods_id, app_id, app_goods_version) VALUES (1, 0, 1, 20, 'diamond_1', 20, 60, 6, 1, 60, 'diamond_60', '0', 'NULL', 1, 1, '1');
+INSERT INTO shop_info_ios (id, tab, type, name, s_icon, description, num, money, currency, diamond, product_id, first_num, first_description, goods_id, app_id, app_goods_version) VALUES (1, 0, 1, 20, 'diamond_1', 20, 60, 25, 26, 60, 'diamond_60', '0', 'NULL', 1, 1, '1');
 
 CREATE TABLE skill_active_info (
   id INTEGER NOT NULL DEFAULT 0,

@@ -54,7 +54,9 @@ namespace Welvavex.Tests
             using (GameRun run = GameRun.ToHome(WithMeta("diamond", 5)))
             {
                 run.Do("event eBuyGold eStageHomeFrame", "run 30", "event eConfirmPurchaseFrameOK", "run 30", "event eDetermineFrameYes");
-                Assert.Contains("Pay_Item(Clone)/fight/goods = \"Shop item 1\"", run.WaitFor("ePayFrame", 60));
+                string screen = run.WaitFor("ePayFrame", 60);
+                Assert.Contains("Pay_Item(Clone)/fight/goods = \"Shop item 1\"", screen);
+                Assert.Contains("fight/money = \"6 CNY\"", screen);
 
                 // The order is made, the billing answers unpaid: nothing is credited.
                 Assert.Contains("gem/test = \"5\"", run.Do("event eBuyProduct ePayFrame 1", "run 60"));
