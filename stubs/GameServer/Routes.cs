@@ -244,7 +244,12 @@ namespace GameServer
                     Push(s, "updateRune", "rune", new JsonArray(AddCell(A(s.Player, "rune"), id, num).DeepClone()));
                     break;
                 default:
-                    Push(s, "updateProp", "prop", new JsonArray(AddCell(A(Pkg(s), "props"), id, num).DeepClone()));
+                    // The client takes the pushed props as its whole prop list.
+                    if (I(AddCell(A(Pkg(s), "props"), id, num)["num"]) <= 0)
+                    {
+                        A(Pkg(s), "props").Remove(Find(A(Pkg(s), "props"), "id", id));
+                    }
+                    Push(s, "updateProp", "prop", A(Pkg(s), "props"));
                     break;
             }
         }
@@ -1476,11 +1481,11 @@ namespace GameServer
                 }
                 Add(c, "num", -n);
                 Add(Meta(s), "gold", n * I(st.Data["prices"]["propSellGold"]));
-                Push(s, route, key, new JsonArray(c.DeepClone()));
                 if (I(c["num"]) == 0)
                 {
                     list.Remove(c);
                 }
+                Push(s, route, key, key == "prop" ? list : new JsonArray(c.DeepClone()));
                 PushMeta(s);
                 return Ok();
             };

@@ -96,7 +96,7 @@ namespace Welvavex.Tests
         [Fact]
         public void PropsSell()
         {
-            using (GameRun run = GameRun.ToHome())
+            using (GameRun run = GameRun.ToHome(Data(p => p["player_pkg"]["props"].AsArray().Add(JsonNode.Parse("{\"id\":1002,\"num\":4}")))))
             {
                 run.Do(Package, "run 30", "event eCommonTabSelected eEquipListFrame 1", "run 10");
                 string screen = run.Do("event eSuit1 eEquipListFrame 1001", "run 20");
@@ -104,6 +104,7 @@ namespace Welvavex.Tests
                 run.Do("event ePropConl ePropInfoFrame", "run 20", "event eBatchUsePlusAndMinus ePropFrame 1", "run 3");
                 screen = run.Do("event eBatchUseSell ePropFrame", "run 20");
                 Assert.DoesNotContain("ePropInfoConl", screen);
+                Assert.Contains("ItemCard_Green(Clone)/name = \"Item 2\"", screen);   // the other props stay listed
                 screen = run.Do("event eSuit1 eEquipListFrame 1001", "run 20");
                 Assert.Contains("SquareItem(Clone)/Label = \"3\"", screen);
             }
