@@ -811,10 +811,18 @@ namespace GameServer
                 {
                     return Err(2008);
                 }
-                if (I(q["cost"]) > 0 && !Pay(s, "diamond", I(q["cost"])))
+                // The sweep tickets (prop 7001) pay first; cost 1 pays the runs they don't cover with a diamond each.
+                JsonObject ticket = Find(A(Pkg(s), "props"), "id", 7001);
+                int tickets = Math.Min(times, ticket == null ? 0 : I(ticket["num"]));
+                if (I(q["cost"]) == 0 && tickets < times)
+                {
+                    return Err(2006);
+                }
+                if (I(q["cost"]) > 0 && !Pay(s, "diamond", times - tickets))
                 {
                     return Err(2060);
                 }
+                Give(s, 7001, -tickets);
                 JsonArray sweep = new JsonArray();
                 for (int i = 0; i < times; i++)
                 {

@@ -77,6 +77,7 @@ namespace Welvavex.Tests
             {
                 Assert.Contains("PvE_GameLevelInfo(Clone)/Award/QuickFight_Num = \"5\"", ToStage(run));
                 string screen = run.Do("event eQuickFight eStageInfo 2", "run 60");
+                Assert.Contains("PvE_GameLevelInfo(Clone)/Award/QuickFight_Num = \"3\"", screen);
                 Assert.Contains("QuickFightResultScroll(Clone)/Fight/QuickFight(Clone)/Gold_Num = \"100\"", screen);
                 Assert.Contains("QuickFightResultScroll(Clone)/Fight/QuickFight(Clone)/Exp_Num = \"50\"", screen);
                 Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"1 / 3\"", screen);
