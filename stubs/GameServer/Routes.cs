@@ -1171,7 +1171,6 @@ namespace GameServer
                     // both forms of the reply.
                     f = A(s.Player, "form")[0].DeepClone().AsObject();
                     f["idx"] = I(q["formPos"]);
-                    f["team_type"] = I(q["formPos"]);
                     f["card_id"] = 0;
                     A(s.Player, "form").Add(f);
                 }

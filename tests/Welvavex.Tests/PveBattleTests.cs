@@ -30,8 +30,16 @@ namespace Welvavex.Tests
         [Fact]
         public void AStageIsFoughtFromItsInfoToTheWinFrameAndTheLevelUp()
         {
-            // 60 experience: the stage's 50 raise the player to level 2.
-            using (GameRun run = GameRun.ToHome(Data(p => p["meta"]["exp"] = 60)))
+            // 60 experience: the stage's 50 raise the player to level 2. Card 3 joins the form in a new place.
+            using (GameRun run = GameRun.ToHome(Data(p =>
+            {
+                p["meta"]["exp"] = 60;
+                JsonObject c = p["card"][1].DeepClone().AsObject();
+                c["id"] = 3;
+                c["card_id"] = 3;
+                c["used_by"] = 0;
+                p["card"].AsArray().Add(c);
+            })))
             {
                 string screen = ToStage(run);
                 Assert.Contains("PvE_GameLevelInfo(Clone)/background/Tittle_Name = \"Stage 1\"", screen);
@@ -42,6 +50,7 @@ namespace Welvavex.Tests
                 screen = run.Do("event eSelectMapPlay eStageInfo", "run 60");
                 Assert.Contains("ReinforceFrame(Clone)/Grid/Grid1/CardBack/background/cardPos/White_Prefab(Clone)/title/army_name = \"Card 1\"", screen);
 
+                run.Do("event eFormFrameChangeTeam eRinforceFrame 3", "run 30", "event eCardListCardSelect CardListScroll(Clone)/ItemNode#0 0", "run 30");
                 run.Do("event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
                 run.WaitFor("eStageBattleFrameEm", 600);
                 run.Fight();
@@ -53,7 +62,7 @@ namespace Welvavex.Tests
                 lock (run.Log)
                 {
                     string log = run.Log.ToString();
-                    Assert.Contains("backend.cardHandler.arrangeForm jo :{\"code\":200}", log);   // the fight saves the lineup
+                    Assert.Contains("\"idx\":3}]} -> 200", log);   // the fight saves the whole lineup (arrangeForm), place 3 too
                     Assert.Contains("OneGroupAllDie >> ePlayerB", log);
                     Assert.Contains("backend.mapHandler.pveEnd jo :{\"code\":200,\"pveStage\":{\"id\":1101,\"stars\":3,\"times\":1", log);
                 }
