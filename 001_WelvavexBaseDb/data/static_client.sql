@@ -1983,8 +1983,8 @@ CREATE TABLE spend_info (
   item_type INTEGER NOT NULL DEFAULT 0,
   item_num INTEGER NOT NULL DEFAULT 0
 );
-INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (1, 1, 1, 2, 10);
-INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (2, 1, 2, 2, 20);
+INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (1, 1, 1, 9002, 10);
+INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (2, 1, 2, 9002, 20);
 INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (3, 2, 3, 2, 30);
 INSERT INTO spend_info (id, type, obj, item_type, item_num) VALUES (4, 2, 4, 2, 40);
 

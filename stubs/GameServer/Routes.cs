@@ -958,9 +958,15 @@ namespace GameServer
                 {
                     return Err(2011);
                 }
-                if (!Pay(s, "gold", I(st.Data["prices"]["pvpRefreshGold"])))
+                // The price of the stage's next refresh, as the client's spend_info rows (type 1) name it.
+                JsonArray price = A(st.Data["prices"], "pvpRefreshDiamond");
+                if (I(stg["refresh_times"]) >= price.Count)
                 {
-                    return Err(NO_GOLD);
+                    return Err(2041);
+                }
+                if (!Pay(s, "diamond", I(price[I(stg["refresh_times"])])))
+                {
+                    return Err(NO_DIAMOND);
                 }
                 JsonObject o = st.Others().ElementAt(st.Rand(st.Others().Count()));
                 stg["player_id"] = S(o["player_id"]);
