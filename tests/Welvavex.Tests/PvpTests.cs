@@ -81,7 +81,7 @@ namespace Welvavex.Tests
                 run.Do("tap Home_LD/Arena");
                 run.WaitFor("eArenaFrame", 150);
                 run.Do("event eShowArenaShop eArenaFrame");
-                Assert.Contains("ArenaShop(Clone)/token/num = \"1000\"", run.WaitFor("eArenaShop", 60));
+                Assert.Contains("ArenaShopCell(Clone)/item_name = \"Equipment 1\"", run.WaitFor("ArenaShop(Clone)/token/num = \"1000\"", 60));
                 run.Do("event eBugArenaShop eArenaShop 1", "run 10", "event eDetermineFrameYes");
                 run.WaitFor("ArenaShop(Clone)/token/num = \"900\"", 60);
                 run.Do("event eArenaRecord eArenaFrame");
