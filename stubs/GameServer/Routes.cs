@@ -245,7 +245,12 @@ namespace GameServer
                     Push(s, "updateRune", "rune", new JsonArray(AddCell(A(s.Player, "rune"), id, num).DeepClone()));
                     break;
                 default:
-                    Push(s, "updateProp", "prop", new JsonArray(AddCell(A(Pkg(s), "props"), id, num).DeepClone()));
+                    // The client takes the pushed props as its whole prop list.
+                    if (I(AddCell(A(Pkg(s), "props"), id, num)["num"]) <= 0)
+                    {
+                        A(Pkg(s), "props").Remove(Find(A(Pkg(s), "props"), "id", id));
+                    }
+                    Push(s, "updateProp", "prop", A(Pkg(s), "props"));
                     break;
             }
         }
@@ -807,10 +812,18 @@ namespace GameServer
                 {
                     return Err(2008);
                 }
-                if (I(q["cost"]) > 0 && !Pay(s, "diamond", I(q["cost"])))
+                // The sweep tickets (prop 7001) pay first; cost 1 pays the runs they don't cover with a diamond each.
+                JsonObject ticket = Find(A(Pkg(s), "props"), "id", 7001);
+                int tickets = Math.Min(times, ticket == null ? 0 : I(ticket["num"]));
+                if (I(q["cost"]) == 0 && tickets < times)
+                {
+                    return Err(2006);
+                }
+                if (I(q["cost"]) > 0 && !Pay(s, "diamond", times - tickets))
                 {
                     return Err(2060);
                 }
+                Give(s, 7001, -tickets);
                 JsonArray sweep = new JsonArray();
                 for (int i = 0; i < times; i++)
                 {
@@ -946,9 +959,15 @@ namespace GameServer
                 {
                     return Err(2011);
                 }
-                if (!Pay(s, "gold", I(st.Data["prices"]["pvpRefreshGold"])))
+                // The price of the stage's next refresh, as the client's spend_info rows (type 1) name it.
+                JsonArray price = A(st.Data["prices"], "pvpRefreshDiamond");
+                if (I(stg["refresh_times"]) >= price.Count)
                 {
-                    return Err(NO_GOLD);
+                    return Err(2041);
+                }
+                if (!Pay(s, "diamond", I(price[I(stg["refresh_times"])])))
+                {
+                    return Err(NO_DIAMOND);
                 }
                 JsonObject o = st.Others().ElementAt(st.Rand(st.Others().Count()));
                 stg["player_id"] = S(o["player_id"]);
@@ -1159,7 +1178,6 @@ namespace GameServer
                     // both forms of the reply.
                     f = A(s.Player, "form")[0].DeepClone().AsObject();
                     f["idx"] = I(q["formPos"]);
-                    f["team_type"] = I(q["formPos"]);
                     f["card_id"] = 0;
                     A(s.Player, "form").Add(f);
                 }
@@ -1477,11 +1495,11 @@ namespace GameServer
                 }
                 Add(c, "num", -n);
                 Add(Meta(s), "gold", n * I(st.Data["prices"]["propSellGold"]));
-                Push(s, route, key, new JsonArray(c.DeepClone()));
                 if (I(c["num"]) == 0)
                 {
                     list.Remove(c);
                 }
+                Push(s, route, key, key == "prop" ? list : new JsonArray(c.DeepClone()));
                 PushMeta(s);
                 return Ok();
             };
