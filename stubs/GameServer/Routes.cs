@@ -959,15 +959,15 @@ namespace GameServer
                 {
                     return Err(2011);
                 }
-                // The price of the stage's next refresh, as the client's spend_info rows (type 1) name it.
-                JsonArray price = A(st.Data["prices"], "pvpRefreshDiamond");
-                if (I(stg["refresh_times"]) >= price.Count)
+                // The price of the stage's next refresh: the spend_info row (type 1, obj the refresh's number) the client shows.
+                JsonObject price = st.Rows("spend_info").FirstOrDefault(r => I(r["type"]) == 1 && I(r["obj"]) == I(stg["refresh_times"]) + 1);
+                if (price == null)
                 {
                     return Err(2041);
                 }
-                if (!Pay(s, "diamond", I(price[I(stg["refresh_times"])])))
+                if (!Pay(s, I(price["item_type"]) == 9001 ? "gold" : "diamond", I(price["item_num"])))
                 {
-                    return Err(NO_DIAMOND);
+                    return Err(I(price["item_type"]) == 9001 ? NO_GOLD : NO_DIAMOND);
                 }
                 JsonObject o = st.Others().ElementAt(st.Rand(st.Others().Count()));
                 stg["player_id"] = S(o["player_id"]);
