@@ -1075,7 +1075,7 @@ INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70189, 'NULL', 'Text 7
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70198, 'NULL', 'Text 70198', 'Text 70198', 'Text 70198', 'Text 70198');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70200, 'NULL', 'Text 70200', 'Text 70200', 'Text 70200', 'Text 70200');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70219, 'NULL', 'Text 70219', 'Text 70219', 'Text 70219', 'Text 70219');
-INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70227, 'NULL', 'Text 70227', 'Text 70227', 'Text 70227', 'Text 70227');
+INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70227, 'NULL', 'Text 70227 # #', 'Text 70227 # #', 'Text 70227 # #', 'Text 70227 # #');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70228, 'NULL', 'Text 70228 #', 'Text 70228 #', 'Text 70228 #', 'Text 70228 #');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70229, 'NULL', 'Text 70229 #', 'Text 70229 #', 'Text 70229 #', 'Text 70229 #');
 INSERT INTO lang_info (id, alias, cn, en, jp, tn) VALUES (70230, 'NULL', 'Text 70230 #', 'Text 70230 #', 'Text 70230 #', 'Text 70230 #');

@@ -115,7 +115,7 @@ namespace Welvavex.Tests
         }
 
         /// <summary>Without tickets a sweep costs diamonds, a right of the VIP levels with quick_gem (VIP 2 here):
-        /// below it the tip names the level (101160); at it the price is asked (70227) and the sweep is paid.</summary>
+        /// below it the tip names the level (101160); at it the price is asked (70227: 1 diamond for the 1 run) and the sweep is paid.</summary>
         [Fact]
         public void TheDiamondSweepWaitsForItsVipLevel()
         {
@@ -127,7 +127,7 @@ namespace Welvavex.Tests
             using (GameRun run = GameRun.ToHome(ThreeStars(0, 2)))
             {
                 ToStage(run);
-                Assert.Contains("Determine(Clone)/Label_in = \"Text 70227\"", run.Do("event eQuickFight eStageInfo 1", "run 30"));
+                Assert.Contains("Determine(Clone)/Label_in = \"Text 70227 1 1\"", run.Do("event eQuickFight eStageInfo 1", "run 30"));
                 string screen = run.Do("event eDetermineFrameYes eDetermineFrame", "run 60");
                 Assert.Contains("QuickFightResultScroll(Clone)/Fight/QuickFight(Clone)/Gold_Num = \"100\"", screen);
                 Assert.Contains("PvE_GameLevelInfo(Clone)/Award/FightTimeNum = \"2 / 3\"", screen);
