@@ -965,9 +965,10 @@ namespace GameServer
                 {
                     return Err(2041);
                 }
-                if (!Pay(s, I(price["item_type"]) == 9001 ? "gold" : "diamond", I(price["item_num"])))
+                bool gold = I(price["item_type"]) == 9001;
+                if (!Pay(s, gold ? "gold" : "diamond", I(price["item_num"])))
                 {
-                    return Err(I(price["item_type"]) == 9001 ? NO_GOLD : NO_DIAMOND);
+                    return Err(gold ? NO_GOLD : NO_DIAMOND);
                 }
                 JsonObject o = st.Others().ElementAt(st.Rand(st.Others().Count()));
                 stg["player_id"] = S(o["player_id"]);
