@@ -27,6 +27,15 @@ namespace Welvavex.Tests
             return run.Do("event eClickQuestGoTo eQuestFrame 2", "run 60");
         }
 
+        /// <summary>The stage from the quest, its start with the first reinforcement, and the fight begun.</summary>
+        static void ToFight(GameRun run)
+        {
+            ToStage(run);
+            run.Do("event eSelectMapPlay eStageInfo", "run 60", "event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
+            run.WaitFor("eStageBattleFrameEm", 600);
+            run.Fight();
+        }
+
         [Fact]
         public void AStageIsFoughtFromItsInfoToTheWinFrameAndTheLevelUp()
         {
@@ -76,10 +85,7 @@ namespace Welvavex.Tests
         {
             using (GameRun run = GameRun.ToHome(Data()))
             {
-                ToStage(run);
-                run.Do("event eSelectMapPlay eStageInfo", "run 60", "event eSelectedReinforceItem eRinforceFrame 0", "run 10", "event eConfirmReinforceItem eRinforceFrame");
-                run.WaitFor("eStageBattleFrameEm", 600);
-                run.Fight();
+                ToFight(run);
                 for (int i = 0; i < 600 && run.Count("OneGroupAllDie >> ePlayerB") == 0; i++) run.Do("run 6");
                 run.Do("event eBattleRePlay eStageBattleFrame", "run 10");
                 lock (run.Log)
@@ -87,6 +93,27 @@ namespace Welvavex.Tests
                     Assert.Matches("Actions List : [1-9]", run.Log.ToString());
                     Assert.DoesNotContain("ActionRecord.StartAction", run.Log.ToString());   // each record finds its actor
                 }
+            }
+        }
+        /// <summary>With 28 enemy soldiers (the server's stage form) the first clash does not decide the fight, so the
+        /// enemy hero's skill plays at its first energy point; after it the battle frame shows again and its
+        /// all-teams attack ends the fight in the win frame with pveEnd.</summary>
+        [Fact]
+        public void AfterTheEnemyHerosSkillTheBattleFrameReturnsAndTheFightEnds()
+        {
+            using (GameRun run = GameRun.ToHome(GameRun.PlayerJson(d =>
+            {
+                d["player"]["mission"].AsArray().Add(JsonNode.Parse("{\"id\":2,\"done\":0}"));
+                d["stageForms"]["1101"][0]["member_num"] = 28;
+            })))
+            {
+                ToFight(run);
+                for (int i = 0; i < 100 && run.Count("ePlayerB------hero skill_id") == 0; i++) run.Do("run 6");
+                Assert.Equal(1, run.Count("ePlayerB------hero skill_id"));
+                run.WaitFor("eStageBattleFrame (", 300);
+                run.Do("event eBattleAllTeamCmd eStageBattleFrame Offense");
+                run.WaitFor("eBattleWinResultFrame", 1800);
+                Assert.Equal(1, run.Count("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":1101,\"stars\":3} -> 200"));
             }
         }
         /// <summary>Stage 1101 cleared with three stars (the sweep's condition), with the sweep tickets (prop 7001) and VIP level given.</summary>

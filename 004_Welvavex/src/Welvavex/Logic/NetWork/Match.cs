@@ -901,7 +901,7 @@ namespace Welvavex.Logic.Skill
         eRunning = 1,
         eNoSkillTarget = 2,
         eOverHeating = 3,
-        eFinished = 4,
+        eFinished = eNone,      // the end SkillGroup waits for: SkillBase sends eNone at its end
         eIdle = eNone,
         eEffectOver = eNone,    // the skill's show is over: SkillBase sends eNone at its end
     }
