@@ -246,11 +246,13 @@ namespace GameServer
                     break;
                 default:
                     // The client takes the pushed props as its whole prop list.
-                    if (I(AddCell(A(Pkg(s), "props"), id, num)["num"]) <= 0)
+                    JsonArray props = A(Pkg(s), "props");
+                    JsonObject prop = AddCell(props, id, num);
+                    if (I(prop["num"]) <= 0)
                     {
-                        A(Pkg(s), "props").Remove(Find(A(Pkg(s), "props"), "id", id));
+                        props.Remove(prop);
                     }
-                    Push(s, "updateProp", "prop", A(Pkg(s), "props"));
+                    Push(s, "updateProp", "prop", props);
                     break;
             }
         }
@@ -2180,11 +2182,12 @@ namespace GameServer
                 : suit > 0 ? 5 + suit : straight ? 5 : same[0] == 3 ? 4 : same[0] == 2 ? (same[1] == 2 ? 3 : 2) : 1;
             JsonObject skill = n.Length == 0 ? null : Row("skill_passive_info", 10200 + hand);
             t["formula"] = hand;
+            List<JsonObject> levels = st.Rows("skill_passive_level_info").ToList();
             for (int i = 0; i < keys.Length; i++)
             {
                 JsonObject c = Card(s, A(t, "cards")[i]);
                 t["suitBuffer"][keys[i]] = I(skill?[keys[i]]);
-                t["forceBuffer"][keys[i]] = c == null ? 0 : st.Rows("skill_passive_level_info").Where(r => I(r["card_power"]) <= I(c["force"])).Select(r => I(r["skill_up"])).DefaultIfEmpty(0).Max();
+                t["forceBuffer"][keys[i]] = c == null ? 0 : levels.Where(r => I(r["card_power"]) <= I(c["force"])).Select(r => I(r["skill_up"])).DefaultIfEmpty(0).Max();
             }
         }
 
