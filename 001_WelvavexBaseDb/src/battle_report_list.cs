@@ -83,8 +83,8 @@ namespace Welvavex.Base.Db
 		}
 
 		/// <summary>
-		/// Cached objects win over freshly read rows. The returned list may hold objects different
-		/// from those in dataMap, and only dataMap objects are written by SaveData.
+		/// Cached objects win over freshly read rows. The returned list holds the same objects
+		/// as dataMap, which are the ones written by SaveData.
 		/// </summary>
 		private static List<battle_report_list_data> readData(SqliteDataReader reader)
 		{
@@ -112,7 +112,7 @@ namespace Welvavex.Base.Db
 				{
 					dataMap.Add(id, tempData);
 				}
-				list.Add(tempData);
+				list.Add(dataMap[id]);
 			}
 			DataBaseMgr.GetInstance().dynamicDBA.Close();
 			return list;
