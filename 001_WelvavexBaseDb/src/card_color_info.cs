@@ -46,10 +46,10 @@ namespace Welvavex.Base.Db
 		{
 			string id = Convert.ToString(idParm);
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{id});
-			// On the no-row path the method returns before the Close call below, so only the found
-			// path reaches it.
+			// On the no-row path the method closes here before returning, so both paths close.
 			if(!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			int idTmp = reader.GetInt32(reader.GetOrdinal("id"));
