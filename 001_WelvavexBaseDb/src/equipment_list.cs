@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Collections.Generic;
 using Welvavex.Base.Db;
 using Mono.Data.Sqlite;
@@ -40,9 +41,10 @@ namespace Welvavex.Base.Db
 			string id = Convert.ToString(idParm);		
 			SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName , new string[]{"*"} , new string[]{"id"},new string[]{"="},new string[]{id} ); 
 					
-			// With no matching row this returns false and the reader is not closed.
+			// With no matching row this closes the connection and returns false.
 			if (!reader.Read())
 			{	
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 			
@@ -229,14 +231,14 @@ namespace Welvavex.Base.Db
 			string ph_def = Convert.ToString(data.ph_def);
 			string mg_def = Convert.ToString(data.mg_def);
 			string hp = Convert.ToString(data.hp);
-			// Floats go through Convert.ToString, which formats with the current culture; a comma
-			// decimal separator gives text such as "1,5" instead of "1.5".
-			string ph_atk_enhance = Convert.ToString(data.ph_atk_enhance);
-			string mg_atk_enhance = Convert.ToString(data.mg_atk_enhance);
-			string ph_def_enhance = Convert.ToString(data.ph_def_enhance);
-			string mg_def_enhance = Convert.ToString(data.mg_def_enhance);
-			string hp_enhance = Convert.ToString(data.hp_enhance);
-			string skill_enhance = Convert.ToString(data.skill_enhance);
+			// Floats go through Convert.ToString with the invariant culture, so the decimal
+			// separator is always a point, giving text such as "1.5".
+			string ph_atk_enhance = Convert.ToString(data.ph_atk_enhance, CultureInfo.InvariantCulture);
+			string mg_atk_enhance = Convert.ToString(data.mg_atk_enhance, CultureInfo.InvariantCulture);
+			string ph_def_enhance = Convert.ToString(data.ph_def_enhance, CultureInfo.InvariantCulture);
+			string mg_def_enhance = Convert.ToString(data.mg_def_enhance, CultureInfo.InvariantCulture);
+			string hp_enhance = Convert.ToString(data.hp_enhance, CultureInfo.InvariantCulture);
+			string skill_enhance = Convert.ToString(data.skill_enhance, CultureInfo.InvariantCulture);
 			string level = Convert.ToString(data.level);
 
 			
