@@ -321,12 +321,12 @@ namespace Welvavex.Base.Db
          string ids4 = Convert.ToString(data.team_shape); 
          // Float positions are turned into text with Convert.ToString before being passed to
          // UpdateInto.
-         string ids5 = Convert.ToString(data.pos_x); 
-         string ids6 = Convert.ToString(data.pos_y); 
-         string ids7 = Convert.ToString(data.pos_z); 
-         string ids8 = Convert.ToString(data.hero_pos_x); 
-         string ids9 = Convert.ToString(data.hero_pos_y); 
-         string ids10 = Convert.ToString(data.hero_pos_z); 
+         string ids5 = Convert.ToString(data.pos_x, System.Globalization.CultureInfo.InvariantCulture); 
+         string ids6 = Convert.ToString(data.pos_y, System.Globalization.CultureInfo.InvariantCulture); 
+         string ids7 = Convert.ToString(data.pos_z, System.Globalization.CultureInfo.InvariantCulture); 
+         string ids8 = Convert.ToString(data.hero_pos_x, System.Globalization.CultureInfo.InvariantCulture); 
+         string ids9 = Convert.ToString(data.hero_pos_y, System.Globalization.CultureInfo.InvariantCulture); 
+         string ids10 = Convert.ToString(data.hero_pos_z, System.Globalization.CultureInfo.InvariantCulture); 
          string ids11 = Convert.ToString(data.status); 
          string ids12 = Convert.ToString(data.idx);
 
