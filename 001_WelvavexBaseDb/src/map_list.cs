@@ -64,7 +64,7 @@ namespace Welvavex.Base.Db
         private static bool AddData(int idParm)
         {
             string strIdParm = Convert.ToString(idParm);
-    	    Mono.Data.Sqlite.SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName,new string[]{"*"} , new string[]{"id"}, new string[]{"="}, new string[]{strIdParm});
+    	    Mono.Data.Sqlite.SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName,new string[]{"*"} , new string[]{"map_id"}, new string[]{"="}, new string[]{strIdParm});
             if (!reader.Read())
     		    return false;
     		int map_id = reader.GetInt32(reader.GetOrdinal("map_id"));
@@ -154,7 +154,7 @@ namespace Welvavex.Base.Db
             if (!dataMap.ContainsKey(idParm))
             {
                 string strIdParm = Convert.ToString(idParm);
-                DataBaseMgr.GetInstance().dynamicDBA.InsertIntoSpecific(tableName,new string[]{"id"} , new string[]{strIdParm});
+                DataBaseMgr.GetInstance().dynamicDBA.InsertIntoSpecific(tableName,new string[]{"map_id"} , new string[]{strIdParm});
                 AddData(idParm);
             }
             DataBaseMgr.GetInstance().dynamicDBA.Close();
@@ -182,9 +182,9 @@ namespace Welvavex.Base.Db
             string strIdkey = Convert.ToString( id );
             string map_id_value = Convert.ToString(data.map_id);        
             string star_num_value = Convert.ToString(data.star_num);        
-            // Only map_id and star_num are written, and rows are matched on the id column.
+            // Only map_id and star_num are written, and rows are matched on the map_id column.
             DataBaseMgr.GetInstance().dynamicDBA.UpdateInto(tableName, new string[]{"map_id","star_num"}, 
-        		                                                              new string[]{map_id_value,star_num_value},"id" ,strIdkey);
+        		                                                              new string[]{map_id_value,star_num_value},"map_id" ,strIdkey);
             DataBaseMgr.GetInstance().dynamicDBA.Close();
         }
 
