@@ -170,10 +170,12 @@ namespace Welvavex.Base.Db
             // example, idParm 105 becomes "105".
             string where = Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] { "*" }, new string[] { "id" }, new string[] { "=" }, new string[] { where });
-            // On the empty-result path this returns before Close is reached, so the connection is
-            // closed only when a row was found.
+            // On the empty-result path the connection is closed before returning false.
             if (!reader.Read())
+            {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
+            }
             // GetInt32 expects an integer in every column. A NULL cell or a missing column name
             // throws here, and the row is not cached.
             int id = reader.GetInt32(reader.GetOrdinal("id"));
