@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Mono.Data.Sqlite;
 
@@ -322,15 +323,15 @@ namespace Welvavex.Base.Db
 			string _id = Convert.ToString(data.id);
 			string _level_id = Convert.ToString(data.level_id);
 			string _hero_id = Convert.ToString(data.hero_id);
-			string _hero_pos_x = Convert.ToString(data.hero_pos_x);
-			string _hero_pos_y = Convert.ToString(data.hero_pos_y);
-			string _hero_pos_z = Convert.ToString(data.hero_pos_z);
+			string _hero_pos_x = Convert.ToString(data.hero_pos_x, CultureInfo.InvariantCulture);
+			string _hero_pos_y = Convert.ToString(data.hero_pos_y, CultureInfo.InvariantCulture);
+			string _hero_pos_z = Convert.ToString(data.hero_pos_z, CultureInfo.InvariantCulture);
 			string _army_id = Convert.ToString(data.army_id);
 			string _team_shape = Convert.ToString(data.team_shape);
 			string _member_num = Convert.ToString(data.member_num);
-			string _pos_x = Convert.ToString(data.pos_x);
-			string _pos_y = Convert.ToString(data.pos_y);
-			string _pos_z = Convert.ToString(data.pos_z);
+			string _pos_x = Convert.ToString(data.pos_x, CultureInfo.InvariantCulture);
+			string _pos_y = Convert.ToString(data.pos_y, CultureInfo.InvariantCulture);
+			string _pos_z = Convert.ToString(data.pos_z, CultureInfo.InvariantCulture);
 			string _team_type = Convert.ToString(data.team_type);
 			string _card_id = Convert.ToString(data.card_id);
 			string _suits = Convert.ToString(data.suits);
