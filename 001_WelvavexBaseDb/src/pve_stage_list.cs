@@ -11,9 +11,8 @@ using Mono.Data.Sqlite;
 namespace Welvavex.Base.Db
 {
 	/// <summary>
-	/// Static cache over "pve_stage_list". Its dictionary key is stage_id, but every lookup,
-	/// insert, delete and update filters on the "id" column. The two only match when id equals
-	/// stage_id in each row.
+	/// Static cache over "pve_stage_list". Its dictionary key is stage_id, and every lookup,
+	/// insert, delete and update filters on the "stage_id" column.
 	/// </summary>
 	public class pve_stage_list
 	{
@@ -33,14 +32,13 @@ namespace Welvavex.Base.Db
 		}
 
 		/// <summary>
-		/// Filters on the "id" column but caches under the stage_id read from the row. If they
-		/// differ, the later dataMap[id] lookup in GetDataById throws. It also throws from Add if
-		/// that stage_id is already cached.
+		/// Filters on the "stage_id" column and caches under the stage_id read from the row. It
+		/// throws from Add if that stage_id is already cached.
 		/// </summary>
 		private static bool AddData(int idParm)
 		{
 			string id = Convert.ToString(idParm);
-			SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[] {"*" }, new string[] {"id" }, new string[] {"=" }, new string[] {id });
+			SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[] {"*" }, new string[] {"stage_id" }, new string[] {"=" }, new string[] {id });
 			if (!reader.Read())
 			{
 				return false;
@@ -158,15 +156,14 @@ namespace Welvavex.Base.Db
 		}
 
 		/// <summary>
-		/// Only "id" is written. Reading back stage_id and the other columns needs them to have
-		/// non-NULL values, and that value must equal idParm for the final lookup to succeed.
+		/// Only "stage_id" is written; the other columns take their defaults.
 		/// </summary>
 		public static pve_stage_list_data InsertData(int idParm)
 		{
 			if (!dataMap.ContainsKey(idParm))
 			{
 				string id = Convert.ToString(idParm);
-				DataBaseMgr.GetInstance().dynamicDBA.InsertIntoSpecific(tableName, new string[] {"id" }, new string[] {id });
+				DataBaseMgr.GetInstance().dynamicDBA.InsertIntoSpecific(tableName, new string[] {"stage_id" }, new string[] {id });
 				AddData(idParm);
 			}
 			DataBaseMgr.GetInstance().dynamicDBA.Close();
@@ -174,7 +171,7 @@ namespace Welvavex.Base.Db
 		}
 
 		/// <summary>
-		/// Deletes by the "id" column, but the cache is checked and pruned by the argument as a
+		/// Deletes by the "stage_id" column, and the cache is checked and pruned by the argument as a
 		/// stage_id.
 		/// </summary>
 		public static void DeleteData(int idParm)
@@ -182,15 +179,15 @@ namespace Welvavex.Base.Db
 			if (dataMap.ContainsKey(idParm))
 			{
 				string id = Convert.ToString(idParm);
-				DataBaseMgr.GetInstance().dynamicDBA.Delete(tableName, new string[] {"id" }, new string[] {id });
+				DataBaseMgr.GetInstance().dynamicDBA.Delete(tableName, new string[] {"stage_id" }, new string[] {id });
 				dataMap.Remove(idParm);
 			}
 			DataBaseMgr.GetInstance().dynamicDBA.Close();
 		}
 
 		/// <summary>
-		/// The SET list does not include "id". The row is found by the argument id while its
-		/// stage_id column is overwritten from the cache.
+		/// The SET list does not include "id". The row is found by the argument as a stage_id while
+		/// its stage_id column is written from the cache.
 		/// </summary>
 		public static void SaveData(int id)
 		{
@@ -206,7 +203,7 @@ namespace Welvavex.Base.Db
 			string _end3 = Convert.ToString(data.end3);
 			string _reset = Convert.ToString(data.reset);
 			string _resetcost = Convert.ToString(data.resetcost);
-			DataBaseMgr.GetInstance().dynamicDBA.UpdateInto(tableName, new string[] {"stage_id", "map_id", "difficulty", "star", "times", "end1", "end2", "end3", "reset", "resetcost" }, new string[] {_stage_id, _map_id, _difficulty, _star, _times, _end1, _end2, _end3, _reset, _resetcost }, "id", key);
+			DataBaseMgr.GetInstance().dynamicDBA.UpdateInto(tableName, new string[] {"stage_id", "map_id", "difficulty", "star", "times", "end1", "end2", "end3", "reset", "resetcost" }, new string[] {_stage_id, _map_id, _difficulty, _star, _times, _end1, _end2, _end3, _reset, _resetcost }, "stage_id", key);
 			DataBaseMgr.GetInstance().dynamicDBA.Close();
 		}
 
