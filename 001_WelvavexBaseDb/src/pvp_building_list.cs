@@ -88,8 +88,8 @@ namespace Welvavex.Base.Db
 
 		/// <summary>
 		/// Each returned entry that is already cached keeps its cached instance in dataMap. The
-		/// list, though, holds the freshly read object, so the list entry and the cached entry can
-		/// be different objects for the same id.
+		/// list holds that cached instance too, so the list entry and the cached entry are the
+		/// same object for each id.
 		/// </summary>
 		private static List<pvp_building_list_data> readData(SqliteDataReader reader)
 		{
@@ -116,7 +116,7 @@ namespace Welvavex.Base.Db
 				if (!dataMap.ContainsKey (_id)) {
 					dataMap.Add (_id, temp);
 				}
-				retList.Add (temp);
+				retList.Add (dataMap [_id]);
 			}
 
 			DataBaseMgr.GetInstance ().dynamicDBA.Close ();
