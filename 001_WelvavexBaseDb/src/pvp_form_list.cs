@@ -259,13 +259,13 @@ namespace Welvavex.Base.Db
                     string colteam_type = Convert.ToString(data.team_type);
                     string colcard_id = Convert.ToString(data.card_id);
                     string colteam_shape = Convert.ToString(data.team_shape);
-                    // Floats are turned into text with the current culture's number format.
-                    string colpos_x = Convert.ToString(data.pos_x);
-                    string colpos_y = Convert.ToString(data.pos_y);
-                    string colpos_z = Convert.ToString(data.pos_z);
-                    string colhero_pos_x = Convert.ToString(data.hero_pos_x);
-                    string colhero_pos_y = Convert.ToString(data.hero_pos_y);
-                    string colhero_pos_z = Convert.ToString(data.hero_pos_z);
+                    // Floats are turned into text with the invariant culture's number format.
+                    string colpos_x = Convert.ToString(data.pos_x, System.Globalization.CultureInfo.InvariantCulture);
+                    string colpos_y = Convert.ToString(data.pos_y, System.Globalization.CultureInfo.InvariantCulture);
+                    string colpos_z = Convert.ToString(data.pos_z, System.Globalization.CultureInfo.InvariantCulture);
+                    string colhero_pos_x = Convert.ToString(data.hero_pos_x, System.Globalization.CultureInfo.InvariantCulture);
+                    string colhero_pos_y = Convert.ToString(data.hero_pos_y, System.Globalization.CultureInfo.InvariantCulture);
+                    string colhero_pos_z = Convert.ToString(data.hero_pos_z, System.Globalization.CultureInfo.InvariantCulture);
                     string colstatus = Convert.ToString(data.status);
                     string colwave = Convert.ToString(data.wave);
                     string colskill_order = Convert.ToString(data.skill_order);
