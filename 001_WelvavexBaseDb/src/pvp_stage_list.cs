@@ -6,7 +6,7 @@ namespace Welvavex.Base.Db
 {   
    /// <summary>
    /// Static cache and data-access helpers for the pvp_stage_list table. The cache is keyed by
-   /// stage_id. Lookups, inserts, deletes and saves match rows on the id column.
+   /// stage_id. Lookups, inserts, deletes and saves match rows on the stage_id column.
    /// </summary>
    public class pvp_stage_list   
    { 
@@ -99,7 +99,7 @@ namespace Welvavex.Base.Db
       } 
        
       /// <summary>
-      /// Selects on the id column but caches under the row's stage_id. Returns false and caches
+      /// Selects on the stage_id column and caches under it. Returns false and caches
       /// nothing when no row matches. Callers reach it only on a miss, because Add throws on a key
       /// already present.
       /// </summary>
@@ -107,7 +107,7 @@ namespace Welvavex.Base.Db
       { 
           int id = idParm; 
           string sId = Convert.ToString(id);
-         SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{sId});
+         SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"stage_id"}, new string[]{"="}, new string[]{sId});
          if(!reader.Read()) 
          { 
             return false; 
@@ -305,7 +305,7 @@ namespace Welvavex.Base.Db
          {
              string sId = Convert.ToString(idParm); 
             //写入数据库
-                DataBaseMgr.GetInstance().dynamicDBA.InsertIntoSpecific(tableName, new string[]{"id"}, new string[]{sId});
+                DataBaseMgr.GetInstance().dynamicDBA.InsertIntoSpecific(tableName, new string[]{"stage_id"}, new string[]{sId});
              //写入数据字典 
             AddData(idParm); 
          } 
@@ -318,11 +318,11 @@ namespace Welvavex.Base.Db
                 // 2) 调用数据字典的Delete方法 
       public static void DeleteData(int idParm)  
       {         
-         // Only removes rows whose id is a cache key. The delete itself matches on the id column.
+         // Only removes rows whose stage_id is a cache key. The delete matches on stage_id too.
          if (dataMap.ContainsKey(idParm)) 
          {
                  string sId = Convert.ToString(idParm);            
-                DataBaseMgr.GetInstance().dynamicDBA.Delete(tableName, new string[]{"id"}, new string[]{sId});                  
+                DataBaseMgr.GetInstance().dynamicDBA.Delete(tableName, new string[]{"stage_id"}, new string[]{sId});                  
 				dataMap.Remove(idParm); 
          } 
          DataBaseMgr.GetInstance().dynamicDBA.Close(); 
@@ -351,7 +351,7 @@ namespace Welvavex.Base.Db
          string ids13 = Convert.ToString(data.protect_time); 
          string ids14 = Convert.ToString(data.refresh_times);
 
-        DataBaseMgr.GetInstance().dynamicDBA.UpdateInto(tableName, new string[]{"stage_id", "map_id", "status", "level", "s_player_name", "player_id", "outcome", "player_role_id", "player_force", "player_form_id", "revolt", "revolt_time", "refill_duration", "protect_time", "refresh_times"}, new string[]{ids0, ids1, ids2, ids3, ids4, ids5, ids6, ids7, ids8, ids9, ids10, ids11, ids12, ids13, ids14}, "id" , sId);
+        DataBaseMgr.GetInstance().dynamicDBA.UpdateInto(tableName, new string[]{"stage_id", "map_id", "status", "level", "s_player_name", "player_id", "outcome", "player_role_id", "player_force", "player_form_id", "revolt", "revolt_time", "refill_duration", "protect_time", "refresh_times"}, new string[]{ids0, ids1, ids2, ids3, ids4, ids5, ids6, ids7, ids8, ids9, ids10, ids11, ids12, ids13, ids14}, "stage_id" , sId);
       
       DataBaseMgr.GetInstance().dynamicDBA.Close(); 
       } 
