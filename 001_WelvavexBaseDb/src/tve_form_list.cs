@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Welvavex.Base.Db;
 using Welvavex.Base.Util;
 
@@ -324,17 +325,17 @@ public class tve_form_list
 			string idStr101 = Convert.ToString(tve_form_listInst.id);
 			string idStr102 = Convert.ToString(tve_form_listInst.level_id);
 			string idStr103 = Convert.ToString(tve_form_listInst.hero_id);
-			// Convert.ToString on a float follows the current culture, so the decimal separator it
-			// produces depends on the locale the game runs under.
-			string idStr104 = Convert.ToString(tve_form_listInst.hero_pos_x);
-			string idStr105 = Convert.ToString(tve_form_listInst.hero_pos_y);
-			string idStr106 = Convert.ToString(tve_form_listInst.hero_pos_z);
+			// Floats are formatted with the invariant culture, so the decimal separator does not
+			// depend on the locale the game runs under.
+			string idStr104 = Convert.ToString(tve_form_listInst.hero_pos_x, CultureInfo.InvariantCulture);
+			string idStr105 = Convert.ToString(tve_form_listInst.hero_pos_y, CultureInfo.InvariantCulture);
+			string idStr106 = Convert.ToString(tve_form_listInst.hero_pos_z, CultureInfo.InvariantCulture);
 			string idStr107 = Convert.ToString(tve_form_listInst.army_id);
 			string idStr108 = Convert.ToString(tve_form_listInst.team_shape);
 			string idStr109 = Convert.ToString(tve_form_listInst.member_num);
-			string idStr110 = Convert.ToString(tve_form_listInst.pos_x);
-			string idStr111 = Convert.ToString(tve_form_listInst.pos_y);
-			string idStr112 = Convert.ToString(tve_form_listInst.pos_z);
+			string idStr110 = Convert.ToString(tve_form_listInst.pos_x, CultureInfo.InvariantCulture);
+			string idStr111 = Convert.ToString(tve_form_listInst.pos_y, CultureInfo.InvariantCulture);
+			string idStr112 = Convert.ToString(tve_form_listInst.pos_z, CultureInfo.InvariantCulture);
 			string idStr113 = Convert.ToString(tve_form_listInst.team_type);
 			string idStr114 = Convert.ToString(tve_form_listInst.card_id);
 			string idStr115 = Convert.ToString(tve_form_listInst.suits);
