@@ -33,8 +33,8 @@ namespace Welvavex.Base.Db
 		}
 
 		/// <summary>
-		/// Fetches one row by id and adds it to dataMap. If no row matches, it returns false before
-		/// Close runs, so the reader is left open. Dictionary.Add throws if the id is already
+		/// Fetches one row by id and adds it to dataMap. If no row matches, it closes the reader and
+		/// returns false. Dictionary.Add throws if the id is already
 		/// cached, so callers must check the cache first.
 		/// </summary>
 		private static bool AddData(int idParm)
@@ -43,6 +43,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[] {"*" }, new string[] {"id" }, new string[] {"=" }, new string[] {id });
 			if (!reader.Read())
 			{
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 			int _id = reader.GetInt32(reader.GetOrdinal("id"));
@@ -71,8 +72,8 @@ namespace Welvavex.Base.Db
 		}
 
 		/// <summary>
-		/// A row that is already cached keeps its existing object, but the list gets a fresh one.
-		/// Edits made to list items are therefore not seen by SaveData for ids cached earlier.
+		/// A row that is already cached keeps its existing object, and the list gets that same object.
+		/// Edits made to list items are therefore seen by SaveData.
 		/// </summary>
 		private static List<user_config_data> readData(SqliteDataReader reader)
 		{
@@ -86,6 +87,10 @@ namespace Welvavex.Base.Db
 				if (!dataMap.ContainsKey(id))
 				{
 					dataMap.Add(id, tempData);
+				}
+				else
+				{
+					tempData = dataMap[id];
 				}
 				list.Add(tempData);
 			}
@@ -157,11 +162,11 @@ namespace Welvavex.Base.Db
 		}
 
 		/// <summary>
-		/// An id that is not cached is not deleted from the table, even if the row exists there.
+		/// An id that is not cached is loaded first, so a row that exists in the table is deleted too.
 		/// </summary>
 		public static void DeleteData(int idParm)
 		{
-			if (dataMap.ContainsKey(idParm))
+			if (dataMap.ContainsKey(idParm) || GetDataById(idParm) != null)
 			{
 				string id = Convert.ToString(idParm);
 				DataBaseMgr.GetInstance().dynamicDBA.Delete(tableName, new string[] {"id" }, new string[] {id });
