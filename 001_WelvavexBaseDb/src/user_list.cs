@@ -92,8 +92,8 @@ namespace Welvavex.Base.Db
 		
 		/// <summary>
 		/// Shared by every GetDataByQuery overload. Rows already cached are not replaced: the
-		/// returned list holds new objects, while dataMap keeps the earlier ones, so edits to list
-		/// items are not seen by SaveData.
+		/// returned list holds the cached objects for those ids, so edits to list
+		/// items are seen by SaveData.
 		/// </summary>
 		static private List<user_list_data> readData(SqliteDataReader reader)
 		{
@@ -124,6 +124,10 @@ namespace Welvavex.Base.Db
 				if (!dataMap.ContainsKey(id))
 				{
 					dataMap.Add(id,data);
+				}
+				else
+				{
+					data = dataMap[id];
 				}
 				dataList.Add(data);
 			}
