@@ -274,11 +274,11 @@ namespace Welvavex.Base.Res.Imple
                             string path = folderPath + "/" + name + ".md5";
                             string md5Value = File.ReadAllText(path);
                             md5Value = md5Value.Trim(new char[] { '\r', ' ', '\n' });
-                            if (!data.MD5Hash.Equals(md5Value))
+                            if (data.isNeedMD5Hash && !data.MD5Hash.Equals(md5Value))
                             {
                                 Logger.LogError("MD5 is not same!!md5Value:"+md5Value+"--data.MD5Hash:"+data.MD5Hash);
                                 md5Error = true;
-                                decompressFileCount++;
+                                Interlocked.Increment(ref decompressFileCount);
                                 continue;
                             }
                             try
@@ -323,7 +323,7 @@ namespace Welvavex.Base.Res.Imple
                     }
                 }
 
-                decompressFileCount++;
+                Interlocked.Increment(ref decompressFileCount);
             }
         }
 
