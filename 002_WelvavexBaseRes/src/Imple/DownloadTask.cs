@@ -113,6 +113,7 @@ namespace Welvavex.Base.Res.Imple
 			{
 				this.ReqWWW();
 				timer = 0;
+				progress = 0f;
 				Logger.LogWarning( string.Concat(new object[]
 				           			{
 				"dead link: ", 
