@@ -95,10 +95,7 @@ public class ResImpl : IRes
             }
         }
      
-        if (!alreadyInit)
-        {
-            resMgrImpl.Update();
-        }
+        resMgrImpl.Update();
     }
     
     public void GC()
@@ -163,8 +160,7 @@ public class ResImpl : IRes
                 }
                 else
                 {
-                    File.Copy(srcPath, desPath);
-                    currentCopyNum++;
+                    IResFact.Inst().LoadWWWFile(Path.GetFileName(srcPath), this, "Copy", false);
                 }
                 return true;
             }
