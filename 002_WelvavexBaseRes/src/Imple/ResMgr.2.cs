@@ -124,12 +124,14 @@ namespace Welvavex.Base.Res.Imple
 			assetMap.Clear();
 
 			foreach (AssetBundleInfo ai in assetBundleMap.Values) {
+				if (ai.bundle == null) continue;
 				ai.bundle.Unload(true);
 				GameObject.DestroyImmediate(ai.bundle, true);
 			}
 			assetBundleMap.Clear();
 
 			foreach (BaseBundleInfo ai in baseBundleMap.Values) {
+				if (ai.bundle == null) continue;
 				ai.bundle.Unload(true);
 				GameObject.DestroyImmediate(ai.bundle, true);
 			}
@@ -546,8 +548,10 @@ namespace Welvavex.Base.Res.Imple
 				//debug
 				Logger.LogMsg("unload base assetbundle: " + key);
 
-				abi.bundle.Unload(true);
-				GameObject.DestroyImmediate(abi.bundle, true);
+				if (abi.bundle != null) {
+					abi.bundle.Unload(true);
+					GameObject.DestroyImmediate(abi.bundle, true);
+				}
 				abi.bundle = null;
 				removeList.Add(key);
 			}
