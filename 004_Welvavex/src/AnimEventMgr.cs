@@ -61,10 +61,10 @@ public class AnimEventItem : MonoBehaviour
 
 
 	/// <summary>
-	/// Starts as true, so Update can fire before ShowTime runs while playEvent is still null and an
-	/// unset delay counts as zero.
+	/// Starts as false, so Update does nothing until ShowTime begins the wait.
 	/// </summary>
-	private bool waiting = true;
+	private bool waiting = false;
+	private bool ended;
 	private float startTime;
 	private Void_Void playEvent;
 
@@ -103,6 +103,7 @@ public class AnimEventItem : MonoBehaviour
 		}
 		else
 		{
+			ended = false;
 			waiting = true;
 			startTime = Time.time;
 		}
@@ -128,6 +129,7 @@ public class AnimEventItem : MonoBehaviour
 	private void End()
 	{
 		waiting = false;
+		ended = true;
 		startTime = 0;
 		playEvent = null;
 
@@ -138,8 +140,9 @@ public class AnimEventItem : MonoBehaviour
 	}
 	private void OnDestroy()
 	{
-		// Destroying the item still raises onEndCb, and End may run more than once.
-		End();
+		// Destroying an unfinished item still raises onEndCb.
+		if (!ended)
+			End();
 	}
 
 	private void PlayEffect()
