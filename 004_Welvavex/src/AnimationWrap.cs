@@ -242,8 +242,12 @@ public  AnimationWrap(Animation animComp)
         {
             return;
         }
-        // Saves the speed so that Resume can restore it. Pausing twice overwrites the saved speed
-        // with zero.
+        // Saves the speed so that Resume can restore it. A second Pause keeps the speed saved by
+        // the first.
+        if (state.speed == 0)
+        {
+            return;
+        }
         mLastPauseSpeed = state.speed;
         state.speed = 0;
     }
