@@ -21,6 +21,10 @@ public class BuffDebuffEffect : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
     {
+        if (!Application.isPlaying)
+        {
+            return;
+        }
         // On mismatch isVaild stays false, so Update destroys this component next frame without
         // spawning anything.
         if(buffDebuffEfs.Count != buffDebuffDelayTimes.Count)
@@ -44,6 +48,10 @@ public class BuffDebuffEffect : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
+        if (!Application.isPlaying)
+        {
+            return;
+        }
         if (!isVaild)
         {
             Destroy(this);
