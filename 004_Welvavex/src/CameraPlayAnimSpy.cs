@@ -18,6 +18,6 @@ public class CameraPlayAnimSpy : CameraAnimTrigger
 			_state.normalizedTime = 1.0f;
 			_state.speed = -1.0f;
 		}
-		animation.Play();
+		animation.Play(animName);
 	}
 }
