@@ -171,9 +171,11 @@ public class ChangePropertyMono : MonoBehaviour {
 
 	void End(){
 		this.isShowTime = false;
-		// propertyName is set to null, so SetDataSrc must run again before the eManual list can be
-		// used.
-		this.propertyName = null;
+		// propertyName is set to null for preset types; the inspector-set eManual list is kept for
+		// later shows.
+		if( EPropertyType.eManual != this.ePType ){
+			this.propertyName = null;
+		}
 		this.loopIndex = 0;
 		this.propertyValue.Clear();
 		this.loopList.Clear ();
