@@ -70,6 +70,7 @@ public class DottEnemyDetailMono : MonoBehaviour {
 				enemys[i].SetActive(false);
 			}
 		}
+		showIndex = 0;
 	}
 	#endregion
 	#region private
