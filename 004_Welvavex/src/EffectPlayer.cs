@@ -187,10 +187,10 @@ public class EffectPlayer : MonoBehaviour
 
       if (offsetScale.Count > j)
       {
-        // Searches this object's children, which includes the newly parented effect. A zero
+        // Searches the newly spawned effect and its children. A zero
         // offsetScale keeps each scaler's current scale; otherwise only x is used, e.g. x 2 with
         // effectScale 0.5 gives 1.
-        Component[] comps = GetComponentsInChildren(typeof(ParticleScaler));
+        Component[] comps = eff.GetComponentsInChildren(typeof(ParticleScaler));
         for (int i = 0; i != comps.Length; ++i)
         {
           ParticleScaler pscaler = comps[i] as ParticleScaler;
