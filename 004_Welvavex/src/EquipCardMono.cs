@@ -232,6 +232,7 @@ public class EquipCardMono : MonoBehaviour {
 			if( cardName == -1 ){
 				this.userName.gameObject.SetActiveRecursively( false );
 			}else{
+				this.userName.gameObject.SetActiveRecursively( true );
 				UILabel lbl = this.userName.GetComponentInChildren( typeof( UILabel ) ) as UILabel;
 				if( null != lbl ){
 					lbl.text = MLangMgr.Inst().GetTextById( 70151 , new string[]{MLangMgr.Inst().GetText( cardName )});
