@@ -119,6 +119,8 @@ public class EquipLevelUpMono : MonoBehaviour {
 		// counted as played.
 		if( 1000 < eLevelUpQueue[ i ] ){
 			ErrorMessageBox.GetInstance().MsgBox( ELogicErrorCode.eNotEnoughGold, null );
+			if( m_CallLeveUp != null && i == lastList )
+				m_CallLeveUp(0, true);
 			this.iteration++;
 			return;
 		}
