@@ -223,13 +223,14 @@ public class FragCardMono : MonoBehaviour
 
     }
     /// <summary>
-    /// The drop list is fetched once and cached for the life of this component. A later card id
-    /// served by the same component still sees the first list.
+    /// The drop list is fetched once per card id and cached on this component. A different card id
+    /// served by the same component fetches its own list.
     /// </summary>
     private bool DropEnable(int cardId)
     {
-        if (null == cardDropList)
+        if (null == cardDropList || cardName != cardId)
         {
+            cardName = cardId;
             cardDropList = (Formula_cs.GetStageDropItemInfo(cardId));
         }
 
