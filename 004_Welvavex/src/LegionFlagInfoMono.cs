@@ -72,14 +72,15 @@ public class LegionFlagInfoMono : MonoBehaviour
 				if(null != showingRec[i] && null != mCacheTran.FindChild (showingRec[i] ) )
 				 Destroy(mCacheTran.FindChild(showingRec[i]).gameObject);
 			}
+			showingRec.Clear();
 		}
 		
 		
 		if(null == buffSignGos || 0 >= buffSignGos.Length)
 			return;
 		
-		// Only the sign icons are hidden; showingRec keeps its names, so ShowEffect still treats
-		// those effects as showing until it removes them.
+		// The sign icons are hidden too; showingRec has been emptied, so ShowEffect spawns
+		// those effects again when they are next shown.
 		foreach(BufferAnim buff in buffSignGos)
 		{
 			buff.Show(false);	
