@@ -45,8 +45,8 @@ public class OnDeadMono : MonoBehaviour
             return;
         }
 
-        // startTime is reset to zero and never set to the current time, so the delay is measured
-        // from zero rather than from the StartShow call.
+        // startTime is set when StartShow arms the delay, so the delay is measured from the
+        // StartShow call.
         if (startTime + startDelay > Time.time)
         {
             return;
@@ -73,6 +73,7 @@ public class OnDeadMono : MonoBehaviour
     {
         if (0.0f < startDelay)
         {
+            startTime = Time.time;
             delayStart = true;
         }
         else
