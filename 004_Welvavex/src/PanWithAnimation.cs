@@ -163,12 +163,12 @@ public class PanWithAnimation : PanCamera
     }
 
     AnimNode node = null;
-    // Without loop, the end positions have no entry in one of the tables and these lookups throw.
-    if (animDic[curPosIdx].ContainsKey(wantedPosIdx))
+    // Without loop, the end positions have no entry in one of the tables, so each table is checked first.
+    if (animDic.ContainsKey(curPosIdx) && animDic[curPosIdx].ContainsKey(wantedPosIdx))
     {
       node = animDic[curPosIdx][wantedPosIdx];
     }
-    else if (animDicRev[curPosIdx].ContainsKey(wantedPosIdx))
+    else if (animDicRev.ContainsKey(curPosIdx) && animDicRev[curPosIdx].ContainsKey(wantedPosIdx))
     {
       node = animDicRev[curPosIdx][wantedPosIdx];
     }
