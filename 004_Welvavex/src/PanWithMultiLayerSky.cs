@@ -235,11 +235,12 @@ public class PanWithMultiLayerSky : PanCamera
     // 设置初始点，部署相关的的镜头位置
     initTransform = initTrans[pageIndex];
 
-    // A near-zero duration restarts the pan at once; this path does not null-check followCam.
+    // A near-zero duration restarts the pan at once.
     if (centerCameraDuration <= float.Epsilon)
     {
       ReStart();
-      followCam.LookAtOtherAndMoveGO(initTransform.gameObject, null, false, true, true, centerCameraDuration);
+      if (null != followCam)
+        followCam.LookAtOtherAndMoveGO(initTransform.gameObject, null, false, true, true, centerCameraDuration);
     }
     else if (null != followCam)
     {
