@@ -57,11 +57,11 @@ public class QuickCallAnim : MonoBehaviour
 
 	public void TweenBegin(float tweenHigt, float delayTime = 0f)
 	{
-		// Fetched before Begin, so the object must already carry a TweenPosition.
+		// Fetched before Begin; Begin's result replaces it, adding a TweenPosition if missing.
 		this.tweenpos = base.gameObject.transform.GetComponent<TweenPosition>();
 		// x and z go to zero and y rises by tweenHigt: y 10 with tweenHigt 5 tweens to (0, 15, 0).
 		Vector3 to = new Vector3(0f, base.gameObject.transform.localPosition.y + tweenHigt, 0f);
-		TweenPosition.Begin(base.gameObject, delayTime, to);
+		this.tweenpos = TweenPosition.Begin(base.gameObject, delayTime, to);
 		this.tweenpos.eventReceiver = base.gameObject;
 		// NGUI sends this message to eventReceiver when the tween ends, invoking pQuickTweenEvent.
 		this.tweenpos.callWhenFinished = "CallTweenEvent";
