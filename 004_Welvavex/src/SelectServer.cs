@@ -106,9 +106,8 @@ public class SelectServer : GUIFrameDefaultImpl
 			
 			for(int i = 1 ; i < 9; i++)
 			{
-				// Pages step by 10 but show only 8 cells: page 1 shows entries 11 to 18, so list
-				// entries 9 and 10 of each ten are never shown.
-				int index = i+page*10;
+				// Pages step by 8 to match the 8 cells: page 1 shows entries 9 to 16.
+				int index = i+page*8;
 				GameObject cell = serverBtn[i-1];
 
 				if(serverList.Count > index -1)
@@ -170,9 +169,9 @@ public class SelectServer : GUIFrameDefaultImpl
 				{
 					page = 0;
 				}
-				// With 25 servers maxPage is (25-1)/10 = 2; with none it is 0 after the clamp,
-				// since -1/10 truncates to 0.
-				int maxPage = (ServerData.GetInstance().GetServerCount()-1) / 10 ;
+				// With 25 servers maxPage is (25-1)/8 = 3; with none it is 0 after the clamp,
+				// since -1/8 truncates to 0.
+				int maxPage = (ServerData.GetInstance().GetServerCount()-1) / 8 ;
 				if(page > maxPage)
 				{
 					page = maxPage;
