@@ -285,7 +285,7 @@ public class SplineController : MonoBehaviour
             }
 
             returnTrans[0] = _beginGo.transform;
-            for (int i = 1; i < count; i++)
+            for (int i = 1; i <= temp.Length; i++)
             {
                 returnTrans[i] = temp[i - 1];
             }
@@ -526,14 +526,12 @@ public class SplineController : MonoBehaviour
     {
         TempLocusData nextRotateData = null;
 
-        // The first value found is taken; this relies on the Dictionary giving back its entries in
-        // the order they were added.
+        // The value with the lowest id, which is the earliest queued request, is taken.
         foreach (KeyValuePair<int, TempLocusData> pair in rotateAndMoveDataDic)
         {
-            if (pair.Value != null)
+            if (pair.Value != null && (nextRotateData == null || pair.Key < nextRotateData.id))
             {
                 nextRotateData = pair.Value;
-                break;
             }
         }
         rotateAndMoveDataDic.Remove(nextRotateData.id);
