@@ -121,11 +121,12 @@ public partial class UIButtonWantBeClicked : MonoBehaviour {
         }
 
 
-        // Release runs on every reset while AddRef runs once per load, so repeated resets without
-        // a reload release more than was added.
+        // Release runs once per load; the reference is cleared so later resets without a reload
+        // release nothing.
         if(null != asset)
         {
         	asset.Release();	
+        	asset = null;
         }
     }
 }
