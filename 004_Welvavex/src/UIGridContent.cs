@@ -57,6 +57,8 @@ public class UIGridContent : MonoBehaviour
     /// </summary>
     void OnLoadFinished(string name, Welvavex.Base.Res.AssetRef ar)
     {
+        if (name != (display ? realPrefabFile : dummyPrefabFile))
+            return;
         GameObject go = GameObject.Instantiate(ar.Asset, transform.position, transform.rotation) as GameObject;
         go.transform.parent = transform;
         go.transform.localScale = Vector3.one;
