@@ -34,17 +34,20 @@ public static  class UtilForLua
         string goname = lua.L_CheckString( 1);
         int active = lua.L_CheckInteger(2);
         GameObject go;
-        if (!ht_gameobjects.ContainsKey(goname))
+        if (!ht_gameobjects.ContainsKey(goname) || (GameObject)ht_gameobjects[goname] == null)
         {
-            // When GameObject.Find returns null, the null is cached as well and the
-            // SetActiveRecursively call below throws, and it keeps throwing for that name on every
-            // later call.
+            // When GameObject.Find returns null, the call does nothing and the name is looked up
+            // again on the next call; a destroyed cached object is looked up again as well.
             go = GameObject.Find(goname);
-            ht_gameobjects.Add(goname, go);
+            ht_gameobjects[goname] = go;
         }
         else
         {
             go = (GameObject)ht_gameobjects[goname.ToString()];
+        }
+        if (go == null)
+        {
+            return 0;
         }
         if (active == 0)
         {
@@ -106,9 +109,9 @@ public static  class UtilForLua
         UILabel[] labels = go.GetComponentsInChildren<UILabel>();
         foreach (UILabel uiLabel in labels)
         {
-            // Labels are keyed by object name, so two child labels with the same name make Add
-            // throw.
-            ht_labels.Add(uiLabel.name, uiLabel);
+            // Labels are keyed by object name, so of two child labels with the same name the
+            // later one is kept.
+            ht_labels[uiLabel.name] = uiLabel;
         }
         Debug.Log(ht_labels.Count);
         return 0;
