@@ -224,11 +224,14 @@ namespace Welvavex.Base.NetWork.Impl
 
             // A second request on a route whose reply hasn't been handled is dropped, as is a
             // request with a null handler. The first handler stays in place.
-            if (registedCallbacks.ContainsKey(cts.route) || cb == null)
+            lock (objForLock)
             {
-                Welvavex.Base.Util.Logger.LogError("Repeat SendMsg " + cts.route);
+                if (registedCallbacks.ContainsKey(cts.route) || cb == null)
+                {
+                    Welvavex.Base.Util.Logger.LogError("Repeat SendMsg " + cts.route);
 
-                return;
+                    return;
+                }
             }
 
             Welvavex.Base.Util.Logger.LogWarning("SendMsg = " + cts.route);
@@ -243,7 +246,10 @@ namespace Welvavex.Base.NetWork.Impl
             IEventFactory.GetInstance().SendEvent(eSend);
 
             // Register before pc.request so a fast reply finds its handler.
-            registedCallbacks.Add(cts.route, cb);
+            lock (objForLock)
+            {
+                registedCallbacks.Add(cts.route, cb);
+            }
 
             try
             {
@@ -257,10 +263,13 @@ namespace Welvavex.Base.NetWork.Impl
 
                     // A reply whose handler was already cleared, for example by ClearTimeOutMsg,
                     // is dropped.
-                    if (registedCallbacks.ContainsKey(rote))
+                    lock (objForLock)
                     {
-                        SyncDicOperate(lEvents, null, rote, jo, EDicOperateType.eAdd);
-                        Welvavex.Base.Util.Logger.LogMsg("Receive Msg route : " + rote + " jo :" + jo.ToString());
+                        if (registedCallbacks.ContainsKey(rote))
+                        {
+                            SyncDicOperate(lEvents, null, rote, jo, EDicOperateType.eAdd);
+                            Welvavex.Base.Util.Logger.LogMsg("Receive Msg route : " + rote + " jo :" + jo.ToString());
+                        }
                     }
                 });
             }
@@ -524,6 +533,8 @@ namespace Welvavex.Base.NetWork.Impl
         //超时移除
         public void ClearTimeOutMsg()
         {
+            lock (objForLock)
+            {
             if (registedCallbacks != null)
             {
                 // Keys are collected first, because removing during foreach would throw.
@@ -570,6 +581,7 @@ namespace Welvavex.Base.NetWork.Impl
                         broadCastRegistedCb.Remove(rm);
                     }
                 }
+            }
             }
         }
 
