@@ -46,11 +46,11 @@ namespace Welvavex.Base.NetWork
                     if (jo.ContainsKey("levelUp"))
                     {
                         List<object> llevelUp = jo["levelUp"] as List<object>;
-                        // Each element is unboxed straight to int. Any element of another boxed
-                        // type throws InvalidCastException, and only the items before it are kept.
-                        foreach (int jlevelUp in llevelUp)
+                        // Each element is converted to int. An element that cannot be converted
+                        // throws, and only the items before it are kept.
+                        foreach (object jlevelUp in llevelUp)
                         {
-                            levelUp.Add(jlevelUp);
+                            levelUp.Add(Convert.ToInt32(jlevelUp));
                         }
                     }
                 }
