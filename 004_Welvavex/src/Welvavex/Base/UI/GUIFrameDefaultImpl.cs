@@ -230,9 +230,9 @@ namespace Welvavex.Base.UI
 
             if (null == subFrameData.go)
             {
-                // FindChild returns null for a missing path, so .gameObject throws here before the
-                // null check is reached.
-                subFrameData.go = root.transform.FindChild(subFrameData.path).gameObject;
+                // FindChild returns null for a missing path, which the null check below reports.
+                Transform subTransform = root.transform.FindChild(subFrameData.path);
+                subFrameData.go = null != subTransform ? subTransform.gameObject : null;
 
                 if (null == subFrameData.go)
                 {
