@@ -135,9 +135,12 @@ namespace Welvavex.Base.UI.Impl
             // up once, at the end of activeList.
             DoDeActive();
             DoActive();
-            foreach (int id in activeList)
+            foreach (int id in new List<int>(activeList))
             {
-                frameDic[id].OnUpdate();
+                if (activeList.Contains(id))
+                {
+                    frameDic[id].OnUpdate();
+                }
             }
         }
         #region Frame 构建/销毁 方法
@@ -1029,6 +1032,10 @@ namespace Welvavex.Base.UI.Impl
                 }
 
                 gameobjectHandleID++;
+                while (gameobjectsDicForLua.ContainsKey(gameobjectHandleID))
+                {
+                    gameobjectHandleID++;
+                }
                 gameobjectsDicForLua.Add(gameobjectHandleID, go);
                  return gameobjectHandleID;
                
