@@ -105,7 +105,7 @@ namespace Welvavex.EffectNumber
 			indexList.AddFirst( x );
 			int n = numList.Count;
 			// Beyond MaxNum objects, free ones above index LeftNum are destroyed, walking down
-			// from the end.
+			// from the end until the first one still in use.
 			if( n > MaxNum )
 			{
 				for( int i = n - 1; i > LeftNum; --i )
@@ -117,6 +117,10 @@ namespace Welvavex.EffectNumber
 						indexList.Remove( i );
 						MonoBehaviour.Destroy( go );
 						maxTemp--;
+					}
+					else
+					{
+						break;
 					}
 				}
 			}
