@@ -47,6 +47,7 @@ namespace Welvavex.GameLib
             // requested.
             if(null != weatherRef)
             {
+                Release();
                 ReleaseRef();
             }
             // E.g. "Rain" loads "Effect/Rain.prefab"; the callback is named by string, so renaming
@@ -109,7 +110,19 @@ namespace Welvavex.GameLib
             }
             // Hooked here so that any destruction of the object, not just Release, drops the
             // reference.
-            moDesCb.onDestroyCb = OnWeatherDestroy;
+            GameObject spawnedGo = weatherGo;
+            AssetRef spawnedRef = weatherRef;
+            moDesCb.onDestroyCb = () =>
+            {
+                if (ReferenceEquals(spawnedGo, weatherGo))
+                {
+                    OnWeatherDestroy();
+                }
+                else
+                {
+                    spawnedRef.Release();
+                }
+            };
         }
 
         private void OnWeatherDestroy()
