@@ -50,7 +50,7 @@ namespace Welvavex.Logic.Audio.Mgr
             {
                 sndObj = new GameObject();
                 sndObj.name = "MusicObj";
-                sndObj.AddComponent<AudioSource>();
+                sndObj.AddComponent<AudioSource>().mute = !enable;
                 GameObject.DontDestroyOnLoad(sndObj);
             }
 
@@ -109,7 +109,10 @@ namespace Welvavex.Logic.Audio.Mgr
                     return;
                 }
                 enable = value;
-                Source.mute = !enable;
+                if (Source != null)
+                {
+                    Source.mute = !enable;
+                }
             }
         }
 
