@@ -142,7 +142,7 @@ namespace Welvavex.Logic.Audio.Mgr
             }
             Stop(name);
             clipAssetDic[name].Release();
-
+            clipAssetDic.Remove(name);
         }
 
         public void Play(string name, float volume = 1, bool loop = false)
