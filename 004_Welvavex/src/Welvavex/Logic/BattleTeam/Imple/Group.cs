@@ -441,7 +441,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 }
                 for (int j = 0; j < max; j++)
                 {
-                    if (tTemp.Contains(legionList[j]))
+                    if (tTemp.Contains(legionList[j]) || legionList[j].mKind == ETeamType.eBuilding || !legionList[j].IsAlive())
                     {
                         continue;
                     }
