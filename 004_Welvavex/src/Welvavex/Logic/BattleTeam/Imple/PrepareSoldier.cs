@@ -101,11 +101,11 @@ namespace Welvavex.Logic.BattleTeam.Imple
 				firstS.SpeedUp(3, true);
 				firstS.Enter();
 				BattleResult.totalA++;
-                // The counter only advances for non-building kinds. A building team therefore
-                // keeps spawning at index 0 and never reaches roleNum.
+                // The counter advances after each spawn for every kind.
                 if ((int)teamToGenerate.GetKind() == (int)ERoleKind.eBuilding)
                 {
                     teamToGenerate.SetRadius();
+                    prepareSoliderCounter++;
                 }
                 else
                 {
@@ -114,9 +114,8 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 }
 			}
 
-			// If roleNum is larger than the table size, the counter stops at the table size, this
-			// never matches, and the timer keeps running.
-			if (prepareSoliderCounter == roleNum)
+			// If roleNum is larger than the table size, spawning ends once the table is used up.
+			if (prepareSoliderCounter >= roleNum || prepareSoliderCounter >= posTable.Count)
 			{
 				if (timer != null && timer.IsRunning(timerID))
 				{
