@@ -1248,7 +1248,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         {
             if (centerFlag != null)
             {
-                centerFlag.Move2Pos(targetDirection);
+                centerFlag.LookForward(targetDirection);
             }
         }
 
