@@ -592,7 +592,7 @@ namespace Welvavex.Logic.BattleTeam
             {
                 // Keys come back as objects and are turned back into floats to read the legion for
                 // each distance.
-                float keyDis = key == null ? 9999f : float.Parse(key.ToString());
+                float keyDis = key == null ? 9999f : (float)key;
                 Legion targetLegion = legionList[keyDis] as Legion;
                 if (keyDis >= scope2 ||
                     null == targetLegion ||
@@ -611,7 +611,7 @@ namespace Welvavex.Logic.BattleTeam
                 {
                     if (null == team || !team.IsAlive())
                     {
-                        return list;
+                        continue;
                     }
                     List<Soldier> memberList = team.GetMemberList();
                     if (null != memberList &&
@@ -621,7 +621,7 @@ namespace Welvavex.Logic.BattleTeam
                         {
                             if (null == soldier || !soldier.IsAlive())
                             {
-                                return list;
+                                continue;
                             }
                             Vector3 localPos = soldier.GetPosition();
                             float localScope = (localPos - centerPos).sqrMagnitude;
@@ -775,7 +775,7 @@ namespace Welvavex.Logic.BattleTeam
             team.RelaInLegion = new Vector3(0f, 0f, 0f);
 
             TeamIds[1] = team.GetTeamId();
-            if (mKind != ETeamType.eNone)
+            if (mKind == ETeamType.eNone)
             {
                 mKind = (ETeamType) team.GetKind();
             }
@@ -1135,6 +1135,10 @@ namespace Welvavex.Logic.BattleTeam
                     //士兵慢慢加速
                     foreach (Team t in Teams)
                     {
+                        if (null == t)
+                        {
+                            continue;
+                        }
                         foreach(TeamMember mem in t.GetMemberList())
                         {
                             if(null != mem && mem.IsAlive())
@@ -1658,9 +1662,9 @@ namespace Welvavex.Logic.BattleTeam
             }
             else if (1 == aliveCount)
             {
-                // The single live team is chosen by null slot, not by aliveness, so with two teams
-                // present it is always slot 0.
-                Team aliveTeam = (null == Teams[0]) ? Teams[1] : Teams[0];
+                // The single live team is chosen by aliveness, so with two teams present it is
+                // whichever slot still lives.
+                Team aliveTeam = (null != Teams[0] && Teams[0].IsAlive()) ? Teams[0] : Teams[1];
                 aliveTeam.RelaInLegion = Vector3.zero;
                 if (null != aliveTeam.GetCenterFlag())
                 {
