@@ -116,7 +116,7 @@ namespace Welvavex.Logic.BattleTeam
                 infoIndex.Update();
 
                 // Stops after one full cycle, or once the end of the list is reached.
-                if (assertIdex == infoIndex.CurIndex || infoIndex.CurIndex >= skillQueue.Count)
+                if (assertIdex == infoIndex.CurIndex || infoIndex.CurIndex > skillQueue.Count)
                 {
                     OnGroupEnd();
                     return false;
@@ -129,10 +129,11 @@ namespace Welvavex.Logic.BattleTeam
             ClearEnableSkillInfo();
 
             UseSkill(curInfo);
+            bool lastFired = infoIndex.CurIndex >= skillQueue.Count;
             infoIndex.Update();
-            // Reaching Count ends the group, e.g. with 3 skills the group ends once the index
-            // reaches 3.
-            if (infoIndex.CurIndex >= skillQueue.Count)
+            // Firing the skill at Count ends the group, e.g. with 3 skills the group ends once
+            // the third skill fires.
+            if (lastFired)
             {
                 OnGroupEnd();
             }
