@@ -81,7 +81,7 @@ namespace Welvavex.Logic.BattleTeam
         }
 
         /// <summary>
-        /// Never returns 0, including when a skill is compared with itself; equal orders return -1.
+        /// Sorts by ascending skill_order; equal orders return 0.
         /// </summary>
         public static int SortByOrder(SkillInfo so1, SkillInfo so2)
         {
@@ -89,7 +89,11 @@ namespace Welvavex.Logic.BattleTeam
             {
                 return 1;
             }
-            return -1;
+            if (so1.skill_order < so2.skill_order)
+            {
+                return -1;
+            }
+            return 0;
         }
 
         /// <summary>
