@@ -148,12 +148,13 @@ namespace Welvavex.Logic
 		public EffectPlayCenter() 
 		{
 			// Registered in the constructor, so the first GetInstance call wires effect event 522.
-			// ShutDown only clears the static field and does not unregister this handler.
+			// ShutDown unregisters this handler and clears the static field.
 			IEventFactory.GetInstance().RegisterEvent( 522, OnReceiveEffectEvnt );
 		}
 		
 		public void ShutDown() 
 		{
+			IEventFactory.GetInstance().UnregisterEvent( 522, OnReceiveEffectEvnt );
 			instance = null;
 		}
 
