@@ -609,6 +609,8 @@ namespace Welvavex.Logic.Formation.Mgr
                 if (item.Key == form_id) { continue; }
                 curTransForm = item.Key;
                 tempFdic = item.Value;
+                outList.Clear();
+                otherRoleId.Clear();
                 foreach (FormListData fd in tempFdic.Values)
                 {
                     if (fd == null) { continue; }
