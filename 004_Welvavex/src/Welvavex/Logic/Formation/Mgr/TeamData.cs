@@ -108,6 +108,7 @@ namespace Welvavex.Logic.Formation.Mgr
 			this.teamRoleColor = teamRoleColor;
 			this.card_id = card_id;
 			this.Team_id = team_id;
+			this.team_id = team_id;
 			this.team_shape = team_shape;
 			this.quality = quality;
 			this.grade = grade;
