@@ -15,8 +15,7 @@ namespace Welvavex.Logic.Lua
         public static Dictionary<string, string> eventsDic = new Dictionary<string, string>();
         public static Dictionary<string, int> eventsIdDic = new Dictionary<string, int>();
         /// <summary>
-        /// Unlike eventsDic, this dictionary has no key check, so registering the same event name
-        /// twice throws from Add.
+        /// Unlike eventsDic, this dictionary keeps the latest id registered for an event name.
         /// </summary>
         public static Dictionary<string, string> eventsTempDic = new Dictionary<string, string>();
 
@@ -44,7 +43,7 @@ namespace Welvavex.Logic.Lua
                 eventsDic.Add(evArgName, evArgId);
             }
 
-            eventsTempDic.Add(evArgName, evArgId);
+            eventsTempDic[evArgName] = evArgId;
 
             return 0;
         }
