@@ -523,6 +523,11 @@ namespace Welvavex.Logic.NewbieGuide
                 // The failure branches return without calling Exit, so the step is left running.
                 return;
             }
+            if (frame.GetRoot() == null)
+            {
+                Logger.Assert(false, "error! frameid=" + _frame.ToString() + " frame.GetRoot == null");
+                return;
+            }
 
             Transform go = frame.GetRoot().transform;
             if (null == go)
@@ -674,7 +679,7 @@ namespace Welvavex.Logic.NewbieGuide
         public int duration = 200;
         public Bool_Void conditionCheckCB;
 
-        int timeId;
+        int timeId = -1;
 
         public override void Enter()
         {
@@ -686,6 +691,16 @@ namespace Welvavex.Logic.NewbieGuide
             }
 
             TimerFactory.GetInstance().CreateAndStart(duration, OnTimeCB, out timeId, true, true, false);
+        }
+
+        public override void Exit()
+        {
+            if (timeId != -1)
+            {
+                TimerFactory.GetInstance().Remove(timeId);
+                timeId = -1;
+            }
+            base.Exit();
         }
 
         void OnTimeCB()
