@@ -312,7 +312,12 @@ namespace Welvavex.Logic.NewbieGuide
         }
         public static Boolean WaitReinforceListLoaded()
         {
-            NewbiePlaceholder[] newbiePlaceholder = GameObject.Find("ReinforceRootScroll(Clone)/Anchor/Offset").GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
+            GameObject offsetGo = GameObject.Find("ReinforceRootScroll(Clone)/Anchor/Offset");
+            if (offsetGo == null)
+            {
+                return false;
+            }
+            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
             if (newbiePlaceholder.Length > 0)
             {
                 return true;
@@ -321,7 +326,12 @@ namespace Welvavex.Logic.NewbieGuide
         }
         public static Boolean WaitQuestListLoaded()
         {
-            NewbiePlaceholder[] newbiePlaceholder = GameObject.Find("QuestListScroll(Clone)/Anchor/Offset").GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
+            GameObject offsetGo = GameObject.Find("QuestListScroll(Clone)/Anchor/Offset");
+            if (offsetGo == null)
+            {
+                return false;
+            }
+            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
             if (newbiePlaceholder.Length > 0)
             {
                 return true;
