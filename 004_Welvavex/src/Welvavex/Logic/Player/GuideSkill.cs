@@ -59,6 +59,7 @@ namespace Welvavex.Logic.Player
         {
             // Store the point first; the receiver step places its effect there.
             desPoint = aDesPos;
+            StageBattleFactory.GetCurStageBattle().onClickGround -= this.OnTriggerGuideSkill;
             ProcessSkillForSkillUser();
             ProcessSkillForSkillReceiver();
             SoundMgr.GetInstance().Play(skillData.se_res_name, 1.0f, false);
@@ -132,7 +133,10 @@ namespace Welvavex.Logic.Player
         private int oldTimeScale = -1;
         public void ResetTimeScale()
         {
-            GameClock.GetInstance().SetCSharpTimeScale(EScaleTimeType.eSkill, oldTimeScale);
+            if (oldTimeScale != -1)
+            {
+                GameClock.GetInstance().SetCSharpTimeScale(EScaleTimeType.eSkill, oldTimeScale);
+            }
             StageBattleFactory.GetCurStageBattle().ChangeAllSoldierSpeed();
             oldTimeScale = -1; 
             if (null != ftc)
@@ -168,7 +172,10 @@ namespace Welvavex.Logic.Player
         /// </summary>
         public void Pause()
         {
-            oldTimeScale = GameClock.GetInstance().GetCSharpTimeScale();
+            if (oldTimeScale == -1)
+            {
+                oldTimeScale = GameClock.GetInstance().GetCSharpTimeScale();
+            }
             GameClock.GetInstance().SetCSharpTimeScale(EScaleTimeType.eSkill, 0);
             StageBattleFactory.GetCurStageBattle().ChangeAllSoldierSpeed();
         }
