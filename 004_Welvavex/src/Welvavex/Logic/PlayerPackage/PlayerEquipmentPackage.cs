@@ -42,7 +42,7 @@ namespace Welvavex.Logic.PlayerPackage
         }
         /// <summary>
         /// Known ids are updated in place. A new item worn by a team (team_index not 0) replaces
-        /// the first item already in that same slot, so one slot holds one worn item.
+        /// the first item that team already wears in that same slot, so one slot holds one worn item.
         /// </summary>
         public override void UpdateItem(IPackageItem item)
         {
@@ -66,9 +66,9 @@ namespace Welvavex.Logic.PlayerPackage
                 {
                     Int32 pos = updateItemData.equip_Info.pos;
                     List<IPackageItem> items = GetSamePosEquip((EequipType)pos);
-                    if (items != null && items.Count > 0)
+                    IPackageItem item1 = items == null ? null : items.Find(x => ((EquipData)x.GetData()).equipNet.team_index == updateItemData.equipNet.team_index);
+                    if (item1 != null)
                     {
-                        IPackageItem item1 = items[0];
                         // Only the first match is removed; any further items in that slot remain.
                         RemoveItem(item1);
                         AddItem(equipItem);
