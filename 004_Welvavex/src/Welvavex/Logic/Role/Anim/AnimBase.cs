@@ -321,17 +321,17 @@ namespace Welvavex.Logic.Role.Anim
                 graveGOList = null;
                 // Each ref is released only once and then set to null, which balances the AddRef
                 // made in the load callbacks.
-                graveAssetRef.Release();
+                if (null != graveAssetRef) graveAssetRef.Release();
                 graveAssetRef=null;
-                graveAssetRef_enemy.Release();
+                if (null != graveAssetRef_enemy) graveAssetRef_enemy.Release();
                 graveAssetRef_enemy = null;
-                graveAssetRef_Hero.Release();
+                if (null != graveAssetRef_Hero) graveAssetRef_Hero.Release();
                 graveAssetRef_Hero = null;
-                graveAssetRef_Hero_enemy.Release();
+                if (null != graveAssetRef_Hero_enemy) graveAssetRef_Hero_enemy.Release();
                 graveAssetRef_Hero_enemy = null;
-                effectAssetRef_Hero.Release();
+                if (null != effectAssetRef_Hero) effectAssetRef_Hero.Release();
                 effectAssetRef_Hero = null;
-                effectAssetRef.Release();
+                if (null != effectAssetRef) effectAssetRef.Release();
                 effectAssetRef = null;
             }
         }
@@ -601,9 +601,8 @@ namespace Welvavex.Logic.Role.Anim
                     tanOnDe.otherGoType = otherGoType;
                     tanOnDe.StartShow();
 
-                    // The int cast applies before the multiply, so an endDelay of 1.7 gives 1000
-                    // ms, not 1700.
-                    delayInMilli = (int)tanOnDe.endDelay * 1000;
+                    // The delay is converted from seconds to milliseconds, keeping the fraction.
+                    delayInMilli = (int)(tanOnDe.endDelay * 1000);
                 }
 
                 int timerId = -1;
@@ -647,12 +646,13 @@ namespace Welvavex.Logic.Role.Anim
         public void OnTimeCb()
         {
             int rotation = UnityEngine.Random.Range(0, 90);
-            // If the gravestone asset has not finished loading, it returns before InvokeAnimDead,
-            // so death does not complete on that path.
+            // If the gravestone asset has not finished loading, no gravestone is placed, but
+            // death still completes.
             if (roleCommonParam.isOffense)
             {
                 if(null==graveAssetRef_Hero)
                 {
+                    InvokeAnimDead(null);
                     return;
                 }
                 // A random Y rotation from 0 to 89 degrees keeps gravestones from lining up.
@@ -662,6 +662,7 @@ namespace Welvavex.Logic.Role.Anim
             {
                 if(null==graveAssetRef_Hero_enemy)
                 {
+                    InvokeAnimDead(null);
                     return;
                 }
                 graveGOList.Add(GameObject.Instantiate(graveAssetRef_Hero_enemy.Asset, deathPos, Quaternion.Euler(0, rotation, 0)) as GameObject);
