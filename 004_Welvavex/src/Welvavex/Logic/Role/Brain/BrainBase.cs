@@ -1616,7 +1616,7 @@ namespace Welvavex.Logic.Role.Brain
                 knockRadius = 0;
 
                 CheckKnock(ref otherPosOffset, aOurRadius, ourPos, ourList, aOurLegion, out otherRadius, targetPos, false);
-                CheckKnock(ref enemyOffset, aOurRadius, ourPos, enemyList, null, out enemyRadius, targetPos, false);
+                CheckKnock(ref enemyOffset, aOurRadius, ourPos, enemyList, aOurLegion, out enemyRadius, targetPos, false);
 
                 resultV3 = enemyOffset;
                 knockRadius = enemyRadius;
