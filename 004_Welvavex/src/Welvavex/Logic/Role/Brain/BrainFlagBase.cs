@@ -329,7 +329,7 @@ namespace Welvavex.Logic.Role.Brain
 			Team[] teams = targetLegion.Teams;
 			foreach (Team team3 in teams)
 			{
-				if (team3.IsAlive())
+				if (team3 != null && team3.IsAlive())
 				{
 					float num3 = roleCommonParam.radius;
 					float num4 = num3;
@@ -681,7 +681,7 @@ namespace Welvavex.Logic.Role.Brain
 		public ITargetFlag GetAssistTargetTeam(ITargetFlag flag)
 		{
 			ITargetFlag targetFlag = flag.GetTargetFlag();
-			if (targetFlag != null && !targetFlag.IsAlive())
+			if (targetFlag != null && targetFlag.IsAlive())
 			{
 				SetTargetTeam(flag.GetTargetTeam());
 				return targetFlag;
