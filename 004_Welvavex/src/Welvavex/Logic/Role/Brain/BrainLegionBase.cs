@@ -554,7 +554,7 @@ namespace Welvavex.Logic.Role.Brain
                 // list is returned.
                 foreach (Legion legion in TargetLegionlist)
                 {
-                    if (legion.mKind == ETeamType.eBuilding)
+                    if (legion != null && legion.mKind == ETeamType.eBuilding && legion.CanBeTarget())
                     {
                         aTargetLegionFlag = legion.GetCenterFlag();
                         bResult = true;
@@ -584,7 +584,7 @@ namespace Welvavex.Logic.Role.Brain
                 // Unlike RequireTargetBuilding, this takes the first building in the list.
                 foreach (Legion legion in TargetLegionlist)
                 {
-                    if (legion.mKind == ETeamType.eBuilding)
+                    if (legion != null && legion.mKind == ETeamType.eBuilding && legion.CanBeTarget())
                     {
                         result = legion;
                         break;
@@ -930,10 +930,10 @@ namespace Welvavex.Logic.Role.Brain
                 Vector3 realDist = Vector3.Dot(distance, distStepDir) * distStepDir;
 
                 // Our offset is projected onto the target's path and clamped to this frame's step.
-                // The check below uses the magnitude of that world position.
+                // The check below uses the distance from our actor to that point.
                 Vector3 nearestPos = realDist.magnitude > distStepLen ? distStep + _target.GetPosition() : realDist + _target.GetPosition();
                 float maxAttackScope = roleCommonParam.property.max_attack_scope;
-                if (nearestPos.magnitude <= maxAttackScope)
+                if ((nearestPos - roleCommonObj.thisActor.GetPosition()).magnitude <= maxAttackScope)
                 {
                     return true;
                 }
