@@ -314,16 +314,17 @@ namespace Welvavex.Logic.Role.Brain
                 float factorHp = 1f;
                 float factorDamage = 1f;
                 float factorDefense = 1f;
-                // This value is computed, but unlike the team-level brain, it is not applied
-                // below. A tower legion always starts at full table health.
+                // This value is computed and, like the team-level brain, applied to the starting
+                // health below.
                 GroupBattleStatus ourTeamBattleStatus = IFormationFactory.GetFormationInstance().GetCardBattleStatus(0, base.roleCommonParam.playerSide);
                 if (ourTeamBattleStatus != null)
                 {
                     factorHp = ((float) ourTeamBattleStatus.towerStatus.hp) * 0.01f;
                 }
-                // maxHp copies the starting health, so the legion starts at full health.
-                base.roleCommonParam.property.mHealth = towerResultData.health * Property.factorHealth;
-                base.roleCommonParam.property.maxHp = base.roleCommonParam.property.mHealth;
+                // Only the current health is scaled; maxHp stays the table health, so the tower can
+                // start damaged.
+                base.roleCommonParam.property.mHealth = towerResultData.health * Property.factorHealth * factorHp;
+                base.roleCommonParam.property.maxHp = towerResultData.health * Property.factorHealth;
                 base.roleCommonParam.property.attack = towerResultData.attack * Property.factorAttack;
                 base.roleCommonParam.property.damage_radius = towerInfo.damage_radius * Property.factorDamageRadius;
                 base.roleCommonParam.property.defense = towerResultData.defense * Property.factorDefense;
