@@ -115,7 +115,8 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                                 // The slot moves by the target's movement since the last check.
                                 // Example: slot (10,0,5), target recorded at (12,0,5) and now at
                                 // (13,0,6), so the new destination is (11,0,6).
-                                SetTargetPos(this.onAttackPosTargetPos + (atkerPos - targetPosRec));
+                                this.onAttackPosTargetPos += (atkerPos - targetPosRec);
+                                SetTargetPos(this.onAttackPosTargetPos);
                                 targetPosRec = atkerPos;
                             }
                             
