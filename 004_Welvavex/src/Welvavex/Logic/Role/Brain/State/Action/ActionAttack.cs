@@ -113,7 +113,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                         else
                         {
                             isMoving = false;
-                            isAttacking = true;
+                            isAttacking = false;
                             roleCommonParam.targetPos = targetActor.GetPosition();
                             catchupRadiusMin += targetActor.GetRadius();
                             catchupRadiusMax += targetActor.GetRadius();
