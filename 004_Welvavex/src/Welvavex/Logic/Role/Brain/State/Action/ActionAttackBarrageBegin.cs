@@ -59,9 +59,9 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     SetUpdateFreq(5);
                     break;
                 case EActionState.eRunning:
-                    // Arrival needs a remaining distance of exactly 0, and only then does the unit
-                    // face the target. A partial path ends without turning.
-                    if (roleCommonObj.navAgent.pathStatus == NavMeshPathStatus.PathComplete && roleCommonObj.navAgent.remainingDistance == 0)
+                    // Arrival needs the remaining distance to be within 0.1 of the stopping distance,
+                    // and only then does the unit face the target. A partial path ends without turning.
+                    if (roleCommonObj.navAgent.pathStatus == NavMeshPathStatus.PathComplete && roleCommonObj.navAgent.remainingDistance <= roleCommonObj.navAgent.stoppingDistance + 0.1f)
                     {
                         roleCommonObj.thisActor.GetGameObject().transform.LookAt(targetPos);
                         state = EActionState.eDone;
