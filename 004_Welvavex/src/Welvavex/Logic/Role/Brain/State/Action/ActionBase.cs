@@ -256,9 +256,9 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     {
                         if (deltaTimeSec <= 0)
                         {
-                            // When the animation outlasts the cycle, the ratio is the cycle time
-                            // divided by the animation frame fps; otherwise it stays 1.
-                            animFpsRatio = totalTimeSec / roleCommonObj.animMgr.GetAnimFrameFps(animName);
+                            // When the animation outlasts the cycle, the ratio is the animation
+                            // time divided by the cycle time; otherwise it stays 1.
+                            animFpsRatio = animTime / totalTimeSec;
                             animParam.animFpsRatio = animFpsRatio;
                         }
                         totalTimeMS = (int)(totalTimeSec * 1000);
