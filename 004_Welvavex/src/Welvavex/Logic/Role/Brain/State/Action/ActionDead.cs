@@ -63,7 +63,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                 case EActionState.eDone:
                 case EActionState.eFail:
                 case EActionState.eStop:
-                    // In replay mode thisActor is used again after Destroy, without the null check
+                    // In replay mode thisActor is used again after Destroy, with the same null check
                     // made above.
                     if(roleCommonObj.thisActor!=null)
                     {
@@ -77,7 +77,10 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     // instead.
                     if (is_replay)
                     {
-                        roleCommonObj.thisActor.Die();
+                        if (roleCommonObj.thisActor != null)
+                        {
+                            roleCommonObj.thisActor.Die();
+                        }
                         roleCommonObj.roleMonoHandler.DetachUpdate(Update);
                     }
                     else
