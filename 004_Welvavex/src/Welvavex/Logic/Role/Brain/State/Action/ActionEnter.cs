@@ -78,6 +78,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     lastTargetPos = firstPos;
                     // The path order is entry point, then zero to two corner points, then the
                     // final slot. Running pops the head on each arrival.
+                    movePath.Clear();
                     movePath.Add(firstPos);
                     SetTargetPos(firstPos);
                     RoundAndRound(finalTargetPos);
