@@ -236,13 +236,16 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         /// <param name="minDis">minDis == -1 ,默认使用catchupRadiusMin</param>
         private void SetTargetPos(Vector3 targetPos, float minDis = -1)
         {
-            if (param.moveType == ActionFlagMoveParam.EType.eMoveAndUnite)
+            if (null != roleCommonObj.navAgent)
             {
-                roleCommonObj.navAgent.speed = roleCommonParam.property.moveSpeed / 2f;
-            }
-            else
-            {
-                roleCommonObj.navAgent.speed = roleCommonParam.property.moveSpeed;
+                if (param.moveType == ActionFlagMoveParam.EType.eMoveAndUnite)
+                {
+                    roleCommonObj.navAgent.speed = roleCommonParam.property.moveSpeed / 2f;
+                }
+                else
+                {
+                    roleCommonObj.navAgent.speed = roleCommonParam.property.moveSpeed;
+                }
             }
 
             //这样来统一目标高度?
@@ -259,7 +262,10 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             }
             // stoppingDistance is zero, so the agent walks right up to the point, and arrival is
             // judged by this action's own radius check.
-            roleCommonObj.navAgent.stoppingDistance = 0;
+            if (null != roleCommonObj.navAgent)
+            {
+                roleCommonObj.navAgent.stoppingDistance = 0;
+            }
 
             // The move-start animation fires once per run of moves, not on every replan.
             if (!isMoving)
