@@ -89,9 +89,10 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                         {
                             if (isMoving)
                             {
-                                // isMoving is cleared without sending idle, so the move-start
+                                // isMoving is cleared and idle is sent, so the move-start
                                 // animation fires again when the unit resumes.
                                 isMoving = false;
+                                SendMessage(EPlayAnimType.eIdle);
                             }
                             roleCommonObj.navAgent.Stop();
                             SetUpdateFreq(20);
@@ -100,6 +101,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                         {
                             SetUpdateFreq(5);
                             roleCommonObj.navAgent.Resume();
+                            if (!isMoving)
+                            {
+                                isMoving = true;
+                                SendMessage(EPlayAnimType.eMoveStart);
+                            }
                            
                             endPos = roleCommonParam.targetPos;
                             // The path is reset only when the target actually moved, so resuming
