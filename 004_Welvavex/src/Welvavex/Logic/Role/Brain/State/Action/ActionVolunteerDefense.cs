@@ -59,9 +59,9 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 		            {
                         roleCommonObj.targetActor = targetActor;
                         roleCommonObj.targetFlag = tagetFlag;
-                        // tagetFlag is read without a null check, so reaching this line with only
-                        // an actor set and no flag would throw.
-                        if (tagetFlag.GetTargetTeam() != roleCommonObj.thisActor.GetCenterFlag().GetTargetTeam())
+                        // tagetFlag may be null when only an actor is set, so the team is compared
+                        // only when a flag is present.
+                        if (tagetFlag != null && tagetFlag.GetTargetTeam() != roleCommonObj.thisActor.GetCenterFlag().GetTargetTeam())
                         {
                             // 队友是敌方
                             BrainCmdParameter param = new BrainCmdParameter();
