@@ -18,7 +18,7 @@ namespace Welvavex.Logic.Role.CoDef
         static public int archer_soldier_slot = 1;
         static public int sniper_soldier_slot = 1;
 
-        static public int warriors_each_team = 100;
+        static public int warriors_each_team = 10;
         static public int knights_each_team = 5;
         static public int giants_each_team = 5;
         static public int doctors_each_team = 10;
