@@ -1212,9 +1212,9 @@ namespace Welvavex.Logic.Role.Imple
             {
                 if (IsAlive() == false)
                 {
-                    if (GetOurTeam() != null)
+                    if (GetOurTeamEvenDead() != null)
                     {
-                        GetOurTeam().OnDivertAttack( atkActor , type , team , damage ,aAttackType  );
+                        GetOurTeamEvenDead().OnDivertAttack( atkActor , type , team , damage ,aAttackType  );
                     }
                     return -1;
                 }
@@ -1733,9 +1733,8 @@ namespace Welvavex.Logic.Role.Imple
 
         public void OnDeBuff()
         {
-            // The dead branch still calls animMgr. If roleCommonObj or animMgr is null, this
-            // throws.
-            if ((IsAlive() == false) || (roleCommonObj != null && roleCommonObj.animMgr != null))
+            // Only a living unit with an animation manager stops its animation.
+            if ((IsAlive() == true) && (roleCommonObj != null && roleCommonObj.animMgr != null))
             {
                 roleCommonObj.animMgr.Stop();
             }
@@ -1743,7 +1742,7 @@ namespace Welvavex.Logic.Role.Imple
 
         public void BeHitAnim()
         {
-            if ((IsAlive() == false) || (roleCommonObj != null && roleCommonObj.animMgr != null))
+            if ((IsAlive() == true) && (roleCommonObj != null && roleCommonObj.animMgr != null))
             {
                 roleCommonObj.animMgr.Exec_msg(EPlayAnimType.eBeHit, -1, null);
             }
@@ -1751,7 +1750,7 @@ namespace Welvavex.Logic.Role.Imple
 
         public void IdleAnim()
         {
-            if ((IsAlive() == false) || (roleCommonObj != null && roleCommonObj.animMgr != null))
+            if ((IsAlive() == true) && (roleCommonObj != null && roleCommonObj.animMgr != null))
             {
                 roleCommonObj.animMgr.Exec_msg(EPlayAnimType.eIdle, -1, null);
             }
@@ -1791,7 +1790,8 @@ namespace Welvavex.Logic.Role.Imple
         }
 
         /// <summary>
-        /// The stats are rebuilt only when the id is known. Unknown or repeated ids are ignored.
+        /// The stats are rebuilt only when the id is known and the unit is alive. Unknown or
+        /// repeated ids are ignored.
         /// </summary>
         public void RemoveBuff(int buffId)
         {
@@ -1802,7 +1802,10 @@ namespace Welvavex.Logic.Role.Imple
                     return;
                 }
                 buffDic.Remove(buffId);
-                UpdateProperty();
+                if (IsAlive() == true)
+                {
+                    UpdateProperty();
+                }
 			}
         }
 
