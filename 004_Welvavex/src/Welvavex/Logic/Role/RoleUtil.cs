@@ -323,8 +323,7 @@ namespace Welvavex.Logic.Role
         {
 
             /// <summary>
-            /// Null items or properties sort first. Equal health returns -1 in both directions,
-            /// which is inconsistent, and List.Sort may then throw or order items unpredictably.
+            /// Null items or properties sort first. Equal health returns 0.
             /// Despite the header, the order is ascending by health. An item that is not an IActor
             /// throws on the cast.
             /// </summary>
@@ -342,9 +341,13 @@ namespace Welvavex.Logic.Role
 
                 float aX = a.mHealth;
                 float aY = b.mHealth;
-                if (aX <= aY)
+                if (aX < aY)
                 {
                     return -1;
+                }
+                if (aX == aY)
+                {
+                    return 0;
                 }
                 return 1;
             }
