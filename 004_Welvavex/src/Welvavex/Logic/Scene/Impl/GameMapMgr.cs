@@ -301,6 +301,7 @@ namespace Welvavex.Logic.Scene.Impl
 
             foreach (var numKey in LocalUserData.GetInstance().myPveStages.Values)
             {
+                if (numKey.stageInfoData == null) { continue; }
                 // Stages of PvP type are excluded from the PvE search.
                 const int soul_type = (int)ELevelType.ePvpLevel;
                 if (numKey.stageInfoData.type == soul_type) { continue; }
@@ -397,8 +398,8 @@ namespace Welvavex.Logic.Scene.Impl
                 return false;
             }
             StageListData levelData = LocalUserData.GetInstance().myPveStages[stage_id];
-            // Assumes every stored record carries pveStageListData.
-            return levelData.pveStageListData.star > 0;
+            // A record without pveStageListData counts as not cleared.
+            return levelData.pveStageListData != null && levelData.pveStageListData.star > 0;
         }
         public bool IsPvpStageActived(int stage_id)
         {
