@@ -186,6 +186,7 @@ namespace Welvavex.Logic.Skill.Impl
             float dam = PropertyUtil.GetCurSkillDamage_Solder(prop, null, data, data.army_ratio, baseType);
 
             float curTotalDamage = dam;
+            Dictionary<ITargetFlag, float> legionDamageLeft = new Dictionary<ITargetFlag, float>();
 
             for (int i = 0, n = receiverList.Count; i < n; i++)
             {
@@ -222,7 +223,8 @@ namespace Welvavex.Logic.Skill.Impl
                     // Each later unit in that legion only gets what the earlier ones left.
                     // Example: with 500 damage and two units of 300 health each, the first takes
                     // 300 and the second takes 200.
-                    if (!HasRecordThisGo(receiver.GetLegionCenterFlag()))
+                    ITargetFlag legionFlag = receiver.GetLegionCenterFlag();
+                    if (!HasRecordThisGo(legionFlag) || !legionDamageLeft.TryGetValue(legionFlag, out dam))
                     {
                         dam = curTotalDamage;
                     }
@@ -241,6 +243,10 @@ namespace Welvavex.Logic.Skill.Impl
                     // Once a legion's pool reaches zero, the rest of its units take 0 damage but
                     // still get the skill move and a zero entry in the floating numbers.
                     dam -= curDamage;
+                    if (null != legionFlag)
+                    {
+                        legionDamageLeft[legionFlag] = dam;
+                    }
 
                     receiver.OnSkillAttack(heroActor, curDamage);
                 }
@@ -437,6 +443,10 @@ namespace Welvavex.Logic.Skill.Impl
             // These fields hold one over-time effect per instance. Starting a new one overwrites
             // the previous caster, data and receiver list, and takes over the timer id.
             receiverListDamage.Clear();
+            if (TimerFactory.GetInstance().IsRunning(damageOverTime_TempTimerId))
+            {
+                TimerFactory.GetInstance().Remove(damageOverTime_TempTimerId);
+            }
             TimerFactory.GetInstance()
                 .Create(1000, PorcessDamageOverTime, out damageOverTime_TempTimerId, true, false, true);
             TimerFactory.GetInstance().Start(damageOverTime_TempTimerId);
@@ -472,6 +482,11 @@ namespace Welvavex.Logic.Skill.Impl
                 // Each row holds six buff ids in a fixed order: physical attack, magic attack,
                 // magic defence, physical defence, attack speed, move speed. ClearBuff removes
                 // them by this same row index.
+                if (TimerFactory.GetInstance().IsRunning(myBuffTimerId))
+                {
+                    TimerFactory.GetInstance().Remove(myBuffTimerId);
+                    ClearBuff();
+                }
                 myBuffAttProRec = new int[receiverList.Count, 6];
                 ITargetFlag curTargetFlag = null;
 
@@ -486,8 +501,8 @@ namespace Welvavex.Logic.Skill.Impl
                     {
                         continue;
                     }
-                    // The flag list is never cleared in the code shown, so a flag that was buffed
-                    // once by this instance is skipped on every later call. Its row index in the
+                    // The flag list is cleared when the buffs are removed, so a flag already
+                    // buffed by the running effect is skipped. Its row index in the
                     // array is also the position it was added to the list.
                     if (null == receiver.GetCenterFlag() || myBuffReceiverflagList.Contains(receiver.GetCenterFlag()))
                     {
@@ -611,6 +626,7 @@ namespace Welvavex.Logic.Skill.Impl
                 // After the buffs are removed, the speed of every soldier in the battle is worked
                 // out again, so the speed changes no longer hold.
                 StageBattleFactory.GetCurStageBattle().ChangeAllSoldierSpeed();
+                myBuffReceiverflagList.Clear();
             }
         }
 
@@ -633,6 +649,11 @@ namespace Welvavex.Logic.Skill.Impl
 
             // This replaces the array that any earlier MyBuff or EnemyDeBuff call filled in. Both
             // methods share it, and they also share the flag list and the timer field.
+            if (TimerFactory.GetInstance().IsRunning(myBuffTimerId))
+            {
+                TimerFactory.GetInstance().Remove(myBuffTimerId);
+                ClearBuff();
+            }
             myBuffAttProRec = new int[receiverList.Count, 6];
 
             int arrayLength = 0;
@@ -813,6 +834,7 @@ namespace Welvavex.Logic.Skill.Impl
             // per tick. Army heals are not scaled and land in full on every tick. A Duration of 0
             // makes this reciprocal infinite.
             treamMentOverTimeDuration_Reciprocal = 1f / data_TreatmentOverTime.Duration;
+            ClearTreamentOverTime();
           
             TimerFactory.GetInstance()
                 .Create(1000, ProcessTreatMentOverTime, out treatmentOverTime_TempTimerId, true, false, true);
