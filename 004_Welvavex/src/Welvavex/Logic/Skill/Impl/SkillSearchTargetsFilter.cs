@@ -320,10 +320,10 @@ namespace Welvavex.Logic.Skill.Impl
                 {
                     #region 选取目标队
                     // Code 5. Only each legion's hero actor is a target. GetGameObject is called
-                    // on the returned hero without a null check, unlike the target check just
+                    // only when a hero is returned, like the target check just
                     // below.
-                    GameObject go = legion2.GetHeroGameObject().GetGameObject();
                     ITargetActor target = legion2.GetHeroGameObject();
+                    GameObject go = target != null ? target.GetGameObject() : null;
                     if (go != null)
                         le.go_effect_list.Add(go);
 
@@ -450,6 +450,8 @@ namespace Welvavex.Logic.Skill.Impl
             // Code 8. Draws from every target legion, buildings included, using the same exclusive
             // upper bound as code 7.
             int num = legion.GetTargetLegionList().Count;
+            if (0 >= num)
+                return;
             int rad = UnityEngine.Random.Range(0, num);
             legion = legion.GetTargetLegionList()[rad];
 
@@ -579,9 +581,11 @@ namespace Welvavex.Logic.Skill.Impl
                     legions.Add(legion2);
             }
 
-            // Code 10. The upper bound passed to Random.Range is Count - 1 and is exclusive. With
-            // 3 candidates the drawn index is 0 or 1.
-            int num = legions.Count - 1;
+            // Code 10. The upper bound passed to Random.Range is Count and is exclusive. With
+            // 3 candidates the drawn index is 0, 1 or 2.
+            if (0 >= legions.Count)
+                return;
+            int num = legions.Count;
             int rad = UnityEngine.Random.Range(0, num);
             legion = legions[rad];
 
@@ -781,7 +785,7 @@ namespace Welvavex.Logic.Skill.Impl
             for (int i = 0, count = legions.Count; i < count; ++i)
             {
                 legion2 = legions[i];
-                if (legion2 != null && legion2.IsAlive())
+                if (legion2 != null && legion2.IsAlive() && ETeamType.eBuilding != legion2.GetLegionKind())
                 {
                     GameObject go = legion2.GetFlagGameObject();
                     //技能效果结束后要的 effect list
@@ -789,7 +793,7 @@ namespace Welvavex.Logic.Skill.Impl
                         le.go_effect_list.Add(go);
 
                     #region 选取目标队
-                    // Code 13. Member teams of every living enemy legion; hero teams are excluded.
+                    // Code 13. Member teams of every living non-building enemy legion; hero teams are excluded.
                     Team memberTeam = (Team)legion2.GetMemberTeam();
                     if (TargetIsOk(skillData, memberTeam))
                     {
@@ -813,7 +817,7 @@ namespace Welvavex.Logic.Skill.Impl
             if (le.Legion == null)
                 return;
 
-            // Codes 14, 15 and 20 read entry 0 of GetMaxProperty. Codes 16, 17 and 19 read entry
+            // Codes 14 and 15 read entry 0 of GetMaxProperty. Codes 16, 17, 19 and 20 read entry
             // 1. The dictionary indexer throws KeyNotFoundException if the requested property key
             // is absent.
             Dictionary<LegionProperty, ILegion> propertys = le.Legion.GetMaxProperty()[0];
@@ -1161,9 +1165,9 @@ namespace Welvavex.Logic.Skill.Impl
             if (le.Legion == null)
                 return;
 
-            // Code 20 uses entry 0 with eAttack, the same lookup as code 14, but collects only the
+            // Code 20 uses entry 1 with eAttack, the same lookup as code 16, but collects only the
             // hero team.
-            Dictionary<LegionProperty, ILegion> propertys = le.Legion.GetMaxProperty()[0];
+            Dictionary<LegionProperty, ILegion> propertys = le.Legion.GetMaxProperty()[1];
             ILegion legion = propertys[LegionProperty.eAttack];
             if (legion == null)
                 return;
