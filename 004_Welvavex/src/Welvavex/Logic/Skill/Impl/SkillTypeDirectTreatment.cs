@@ -49,7 +49,7 @@ namespace Welvavex.Logic.Skill.Impl
                 }
                 if (skillData.eff_res_hit.Length != 0 && skillData.eff_res_hit != null && !skillData.eff_res_hit.Equals("NULL"))
                 {
-                    GameObject go_effect_hurt = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_execute, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
+                    GameObject go_effect_hurt = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_hit, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
                     NcAutoDestruct nc = go_effect_hurt.GetComponent<NcAutoDestruct>();
                     AddNCAnimation(nc);
                     nc.ncEffectCB = ClearNCAnimation;
