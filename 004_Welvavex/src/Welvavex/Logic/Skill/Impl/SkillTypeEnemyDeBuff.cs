@@ -48,6 +48,8 @@ namespace Welvavex.Logic.Skill.Impl
             go_hit_list.Clear();
             foreach (GameObject go in heroSkill.go_effect_list)
             {
+                vGoCenter += go.transform.position;
+                idx++;
                 if (skillData.eff_res_execute.Length != 0 && skillData.eff_res_execute != null && !skillData.eff_res_execute.Equals("NULL"))
                 {
                     GameObject go_flyeffect_single = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_execute, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
@@ -77,7 +79,7 @@ namespace Welvavex.Logic.Skill.Impl
             }
             //关闭技能施放
             EffectTimer(nctime);
-            vGoCenter = vGoCenter / idx;
+            if (idx > 0) vGoCenter = vGoCenter / idx;
 
             //场景上各种combo数字现实
             Util.Event_Combo data = new Util.Event_Combo();
