@@ -513,13 +513,13 @@ namespace Welvavex.Logic.Skill
                 curTime = float.Parse(shakeList.GetByIndex(i).ToString());
                 // preTime starts at -1, not 0, so the first delay is never skipped; a later delay
                 // is skipped when it is under 500 after the last one that started a timer.
-                if((0.0f != preTime) && ((curTime - preTime) < bufferTime))
+                if((0.0f <= preTime) && ((curTime - preTime) < bufferTime))
                 {
                     continue;
                 }
 
                 //启动协调定时器
-                TimerFactory.GetInstance().CreateAndStart((int)( curTime + preTime ), this.ProcessSkillAttackAnim, out tId, false, true, true);
+                TimerFactory.GetInstance().CreateAndStart((int)( curTime ), this.ProcessSkillAttackAnim, out tId, false, true, true);
 
                 preTime = curTime;
             }
