@@ -6,22 +6,22 @@ namespace Welvavex.Logic.Skill
     public class SkillTools
     {
         /// <summary>
-        /// Averages the positions of the non-null objects but divides by the full list count, so
-        /// nulls pull the centre toward the origin; an empty list divides by zero.
+        /// Averages the positions of the non-null objects; returns the origin when there are none.
         /// </summary>
         public static Vector3 GetCenterByGameObjectList(List<GameObject> goList)
         {
-            float count = 1.0f / goList.Count;
+            int count = 0;
             Vector3 center = Vector3.zero;
             foreach (GameObject go in goList)
             {
                 if (null != go)
                 {
                     center += go.transform.position;
+                    count++;
                 }
             }
 
-            center = new Vector3(center.x, center.y, center.z) * count;
+            center = count > 0 ? new Vector3(center.x, center.y, center.z) / count : Vector3.zero;
             return center;
         }
     }
