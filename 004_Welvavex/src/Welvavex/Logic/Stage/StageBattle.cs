@@ -182,7 +182,8 @@ namespace Welvavex.Logic.Stage
                 // that still has zero stars here plays the victory story at the end.
                 if (UData.BattleData.GetInstance().IsPveLevel())
                 {
-                    stageStar = LocalUserData.GetInstance().GetPveStageDataById(UData.BattleData.GetInstance().StageID).pveStageListData.star;
+                    var pveStageData = LocalUserData.GetInstance().GetPveStageDataById(UData.BattleData.GetInstance().StageID);
+                    stageStar = pveStageData != null ? pveStageData.pveStageListData.star : 0;
                 }
                 ShowStroy_Prepare();
             }
@@ -671,6 +672,12 @@ namespace Welvavex.Logic.Stage
             GameClock.GetInstance().ReSetUnityTimeScale(EScaleTimeType.eSkill);
             GameClock.GetInstance().ReSetCSharpTimeScale(EScaleTimeType.eSkill);
 
+            IEventFactory.GetInstance().UnregisterEvent(560, SkillBegin);
+            IEventFactory.GetInstance().UnregisterEvent(561, SkillEnd);
+            EventSystem.Instance().UnregistEventListener("updataAfterBattle", ChangeState2End);
+            UnregisterBattleEffectEvent();
+            UData.BattleData.GetInstance().onTimerChangeCb -= OnBattleDataTimeChange;
+
             Start(null);
         }
         
@@ -798,6 +805,7 @@ namespace Welvavex.Logic.Stage
             UI.Frame.CardFightFrame tmpFrame = GUIFrameMgrFactory.GetInstance().GetFrame(53) as UI.Frame.CardFightFrame;
             if (tmpFrame != null)
             {
+                IEventFactory.GetInstance().RegisterEvent(592, OnCardFightEnd);
                 tmpFrame.onFrameDeactive = OnCardFightOver;
                 GUIFrameMgrFactory.GetInstance().Active(53);
             }
