@@ -754,6 +754,7 @@ namespace Welvavex.Logic.Stage
             // camera behind the clouds. The home frame is forwarded only when the cloud frame
             // deactivates.
             IGameMapFactory.GetInstance().SetCurMap( 0 );
+            this.showMapIDWhenEnter = 0;
 
         }
 
