@@ -429,6 +429,7 @@ namespace Welvavex.Logic.Stage
             Logger.LogMsg("===========OnPlatformLoginCB");
             if (null == data)
             {
+                platformRespData = null;
                 SwitchState(EState.LS_ANNONCE);
             }
             else
@@ -473,7 +474,7 @@ namespace Welvavex.Logic.Stage
                     ServerData.GetInstance().AddServerInfo(sloginAccount.Servers);
                     LocalUserData.GetInstance().SaveToken(sloginAccount.Userid, sloginAccount.Token, sloginAccount.Username);
                     curEnterType = EEnterType.eEntryWithPlatform;
-                    SwitchState(EState.LS_GET_SERVERLIST);
+                    OnLoginSucceed();
                 }
                 else
                 {
