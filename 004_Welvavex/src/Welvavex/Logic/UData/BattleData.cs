@@ -500,9 +500,14 @@ namespace Welvavex.Logic.UData{
 				{
 					continue;
 				}
-				ExecuteEvent(pendingBattleEvent[batchQueue[i]]);
+				EventDataBase pendingData = pendingBattleEvent[batchQueue[i]];
+				pendingBattleEvent.Remove(batchQueue[i]);
+				ExecuteEvent(pendingData);
 			}
-			ClearPendingEvent();
+			if(pendingQueue.Count <= 0)
+			{
+				ClearPendingEvent();
+			}
 		}
 		/// <summary>
 		/// 清除待处理的事件
@@ -2118,7 +2123,7 @@ namespace Welvavex.Logic.UData{
                         td[i].skillOrder = -1;//第一个就是自己
                         td[i].TeamRoleType = roleData.roleHeroInfo.id;
                         td[i].soldierCarceer = (ESoldierCarceer)roleData.roleHeroInfo.soldiers_career;
-						AddSkillOrder(EPlayerSide.ePlayerA, td[i].skillOrder, td[i].LegionId, roleData.roleHeroInfo.skill_id, td[i].Star);
+						AddSkillOrder(EPlayerSide.ePlayerA, td[i].skillOrder, legionId, roleData.roleHeroInfo.skill_id, td[i].Star);
                     }
                     else
                     {
