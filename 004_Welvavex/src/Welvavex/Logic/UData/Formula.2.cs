@@ -1216,7 +1216,7 @@ namespace Welvavex.Logic.UData
             {
                 // This assert always fires with the runtime type of each entry, so it logs once
                 // per form on every call.
-                Logger.Assert(false, fdicForGlory.GetByIndex(i).GetType().ToString());
+                Logger.Assert(false, null == fdicForGlory.GetByIndex(i) ? "null" : fdicForGlory.GetByIndex(i).GetType().ToString());
                 fData = (FormListData)fdicForGlory.GetByIndex(i);
                 if (null == fData)
                 {
