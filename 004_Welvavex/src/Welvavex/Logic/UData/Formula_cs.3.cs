@@ -764,6 +764,8 @@ namespace Welvavex.Logic.UData
 
             // The card is first removed from its old slot, so the same card never sits in two
             // slots.
+            if (fld != null && fld == sameRoleData)
+                return;
             if (fld != null)
             {
                 fld = null;
