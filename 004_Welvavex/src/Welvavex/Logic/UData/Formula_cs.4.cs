@@ -188,11 +188,11 @@ namespace Welvavex.Logic.UData
 		public static void GetNewRoleDataWithEquip(RoleData rd, EquipData eData)
 		{
 			float scale = 0.01f;
-			rd.cardListData.hp *= (int)(eData.equip_List.hp_enhance * scale + 1f);
-			rd.cardListData.mg_def *= (int)(eData.equip_List.mg_def_enhance * scale + 1f);
-			rd.cardListData.mg_atk *= (int)(eData.equip_List.mg_atk_enhance * scale + 1f);
-			rd.cardListData.ph_atk *= (int)(eData.equip_List.ph_atk_enhance * scale + 1f);
-			rd.cardListData.ph_def *= (int)(eData.equip_List.ph_def_enhance * scale + 1f);
+			rd.cardListData.hp = (int)(rd.cardListData.hp * (eData.equip_List.hp_enhance * scale + 1f));
+			rd.cardListData.mg_def = (int)(rd.cardListData.mg_def * (eData.equip_List.mg_def_enhance * scale + 1f));
+			rd.cardListData.mg_atk = (int)(rd.cardListData.mg_atk * (eData.equip_List.mg_atk_enhance * scale + 1f));
+			rd.cardListData.ph_atk = (int)(rd.cardListData.ph_atk * (eData.equip_List.ph_atk_enhance * scale + 1f));
+			rd.cardListData.ph_def = (int)(rd.cardListData.ph_def * (eData.equip_List.ph_def_enhance * scale + 1f));
 			rd.cardListData.hp += eData.equip_List.hp;
 			rd.cardListData.mg_def += eData.equip_List.mg_def;
 			rd.cardListData.mg_atk += eData.equip_List.mg_atk;
@@ -849,7 +849,7 @@ namespace Welvavex.Logic.UData
             if (infos == null || infos.Count <= 0)
                 return -1;
 
-            return infos[0].unlock_type;
+            return infos[0].unlock_level;
         }
 
         //-------- 解锁时弹出框的id ----------
