@@ -1092,10 +1092,9 @@ using Logger = Welvavex.Base.Util.Logger;
 
             if (S == 0)
             {
-                float tempColor = Mathf.Round((255 * V / 100));
-                V = tempColor;
-                S = tempColor;
-                H = tempColor;
+                r = V;
+                g = V;
+                b = V;
             }
             else
             {
