@@ -91,8 +91,7 @@ namespace Welvavex.Logic.UData.GActData
         /// </summary>
         private SortedList allCards;            //保存 我方卷轴 实时 攻击力、生命值 信息
         /// <summary>
-        /// Keyed by slot index. Values are FormListData, except where UpdateDottForm(int, RoleData)
-        /// stores a RoleData under an existing key.
+        /// Keyed by slot index. Values are FormListData.
         /// </summary>
         private SortedList dottForms;           //保存 我方方阵
 
@@ -263,7 +262,8 @@ namespace Welvavex.Logic.UData.GActData
         public bool EnableFightDott()
         {
             //  该stageId 的 EnemyType 必须为EDottEnemyType.eEnemy
-            bool bBool = GetDottEnemy(GetCurDottStageId()).GetEnemyType() == EDottEnemyType.eEnemy &&
+            DottEnemyData curEnemy = GetDottEnemy(GetCurDottStageId());
+            bool bBool = curEnemy != null && curEnemy.GetEnemyType() == EDottEnemyType.eEnemy &&
                 EnableOpenDott() && !AllClear() && !Failed();
 
             
@@ -625,7 +625,9 @@ namespace Welvavex.Logic.UData.GActData
                 }
                 else
                 {
-                    dottForms[index] = rd;
+                    FormListData exist = (FormListData)dottForms[index];
+                    exist.cardListData = rd.cardListData;
+                    exist.formListData.card_id = rd.cardListData.id;
                 }
             }
             else
@@ -640,8 +642,8 @@ namespace Welvavex.Logic.UData.GActData
                 f.cardListData = rd.cardListData;
                 f.formListData = new form_list.form_list_data();
 
-                // A new slot gets a fixed default layout. idx is always 1, and the card comes from
-                // rd.
+                // A new slot gets a fixed default layout. idx is the slot index, and the card comes
+                // from rd.
                 f.formListData.id = 1;
                 f.formListData.form_id = 1;
                 f.formListData.team_type = 1;
@@ -654,7 +656,7 @@ namespace Welvavex.Logic.UData.GActData
                 f.formListData.hero_pos_y = 0;
                 f.formListData.hero_pos_z = 10;
                 f.formListData.status = 1;
-                f.formListData.idx = 1;
+                f.formListData.idx = index;
 
                 dottForms.Add(index, f);
             }
