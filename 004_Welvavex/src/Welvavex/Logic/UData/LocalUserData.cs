@@ -1098,6 +1098,7 @@ namespace Welvavex.Logic.UData
                 sdata.active = ps.active;
                 sdata.skill_type = ps.skill_type;
                 sdata.skill_id = ps.skill_id;
+                sdata.id = ps.skill_type;
                 sdata.pos = ps.pos;
                 sdata.card1 = ps.card1;
                 sdata.card2 = ps.card2;
