@@ -577,8 +577,8 @@ namespace Welvavex.Logic.UData
 			return true;
 		}
 		/// <summary>
-		/// The Choose* helpers pass their result back through iCurInfo. An exact tie returns 1, so
-		/// equal entries never compare as 0.
+		/// The Choose* helpers pass their result back through iCurInfo. An exact tie returns 0, so
+		/// equal entries compare as equal.
 		/// </summary>
 		private int SortSamePosEquipListInfo(FragData e1, FragData e2)
 		{
@@ -598,7 +598,7 @@ namespace Welvavex.Logic.UData
 			{
 				return iCurInfo;
 			}
-			return 1;
+			return 0;
 		}
 
 		int iCurInfo = 1;
