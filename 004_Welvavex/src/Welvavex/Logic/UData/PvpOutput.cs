@@ -29,11 +29,18 @@ namespace Welvavex.Logic.UData
         public void Start()
         {
             // refill_duration appears to be in seconds and output_period in minutes; with period 5
-            // and duration 1000, 1000/300 gives 3 outputs. This credit is not clamped to capacity.
+            // and duration 1000, 1000/300 gives 3 outputs. This credit is clamped to capacity.
             int outputtimes = stage.pvpStageListData.refill_duration / (stage.stageInfoData.output_period * 60);
-			stage.pvpStageListData.outcome += outputtimes * stage.stageInfoData.output_num;
+            if (stage.pvpStageListData.status == 1 && stage.pvpStageListData.outcome < stage.stageInfoData.output_capacity)
+            {
+                stage.pvpStageListData.outcome += outputtimes * stage.stageInfoData.output_num;
+                if (stage.pvpStageListData.outcome > stage.stageInfoData.output_capacity)
+                {
+                    stage.pvpStageListData.outcome = stage.stageInfoData.output_capacity;
+                }
+            }
 			//开计时器
-            int time = (int)((stage.stageInfoData.output_period - stage.pvpStageListData.refill_duration % 60f / 60f) * 60000);
+            int time = (stage.stageInfoData.output_period * 60 - stage.pvpStageListData.refill_duration % (stage.stageInfoData.output_period * 60)) * 1000;
             TimerFactory.GetInstance().Create(time, new Void_Void(OnFirstCb), out tiemrId, false, false, false);
             TimerFactory.GetInstance().Start(tiemrId);
         }
