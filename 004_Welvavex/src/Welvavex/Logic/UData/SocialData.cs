@@ -210,6 +210,9 @@ namespace Welvavex.Logic.UData
 		{
 			CTSacceptFriendRequest cs = new CTSacceptFriendRequest();
 			cs.PlayerId = id;
+			// The caller has set carAddFriend for this id and drops it from applyingFriend before
+			// the reply, so the reply adds the player held now.
+			playerFriend accepted = carAddFriend;
 
 			SocketClient.ShareInstance ().SendMsg (cs, (JsonObject jd) => 
 			{
@@ -219,6 +222,7 @@ namespace Welvavex.Logic.UData
 				// from the friend list, not from the request list.
 				if (sc.code == ErrorCode.OK)
 				{
+                    carAddFriend = accepted;
                     AddNewFriend(id);
 				} 
                 else
