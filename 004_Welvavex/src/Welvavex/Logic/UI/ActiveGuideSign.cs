@@ -18,6 +18,7 @@ namespace Welvavex.Logic.UI
 
         static ActiveGuideSign instance = null;
         private int tempTimerId = -1;
+        private int signSerial = 0;
 
         private ActiveGuideSign()
         {
@@ -34,11 +35,13 @@ namespace Welvavex.Logic.UI
                 Logger.Assert(false, " ActiveSign Root is Null! ");
                 return;
             }
+            signSerial++;
             if (time != -1)
             {
-                // Each timed call overwrites tempTimerId without removing the earlier timer, so an
-                // earlier timer can still hide a later sign.
-                TimerFactory.GetInstance().CreateAndStart(time, this.DeavtiveSign, out tempTimerId, false);
+                // Each timed call overwrites tempTimerId; an earlier timer only hides the sign if no
+                // later call has shown it since.
+                int serial = signSerial;
+                TimerFactory.GetInstance().CreateAndStart(time, () => { if (serial == signSerial) { this.DeavtiveSign(); } }, out tempTimerId, false);
             }
 
             ShowSign(signRootGo);
