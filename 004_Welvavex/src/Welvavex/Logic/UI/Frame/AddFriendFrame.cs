@@ -32,6 +32,7 @@ namespace Welvavex.Logic.UI.Frame
 				/// a successful request removes that player from it.
 				/// </summary>
 				private List<playerFriend> recommendFriend = new List<playerFriend> ();
+				private bool isFrameActive = false;
 				public AddFriendFrame (int id)
 						: base(id)
 				{
@@ -39,6 +40,7 @@ namespace Welvavex.Logic.UI.Frame
 
 				public override void OnRelease ()
 				{
+						isFrameActive = false;
 						base.OnRelease ();
 						if (assetRef != null) {
 								assetRef.Release ();
@@ -49,6 +51,7 @@ namespace Welvavex.Logic.UI.Frame
 				public override void OnActive ()
 				{
 						base.OnActive ();
+						isFrameActive = true;
 						// Each activation asks the server for new suggestions, so the list is
 						// never left over from the previous visit.
 						ReFresh ();
@@ -56,6 +59,7 @@ namespace Welvavex.Logic.UI.Frame
 
                         public override void OnDeactive()
 				{
+						isFrameActive = false;
 
 						// The scroll list is destroyed and its asset dropped when the frame is
 						// hidden; ReFreshFriend builds them again on the next refresh.
@@ -312,7 +316,7 @@ namespace Welvavex.Logic.UI.Frame
 				{
 						CTSrecommendFriends cts = new CTSrecommendFriends ();
 						SocialData.Get ().recommendFriends (cts, (stc) => {
-								if (stc.code == ErrorCode.OK) {
+								if (isFrameActive && stc.code == ErrorCode.OK) {
 										// Takes the reply's list as it stands; later additions and
 										// removals change that list.
 										recommendFriend = stc.Friends;
