@@ -93,6 +93,7 @@ namespace Welvavex.Logic.UI.Frame
             // the price of a step that cannot be taken.
             if (now_num < SOLDIER_MAX)
             {
+                root.transform.Find("soldier_num_next").gameObject.GetComponent<UILabel>().text = (now_num + 1).ToString();
                 root.transform.Find("UpdateExpend/gold_num").gameObject.GetComponent<UILabel>().text = Formula_cs.GetNeedArmyCardMoney(now_num + 1).ToString();
                 root.transform.Find("ProgressBar/text1").gameObject.GetComponent<UILabel>().text = soldier_card_num.ToString();
                 root.transform.Find("ProgressBar/text3").gameObject.GetComponent<UILabel>().text = need_num.ToString();
