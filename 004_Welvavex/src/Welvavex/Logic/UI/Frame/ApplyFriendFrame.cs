@@ -177,10 +177,10 @@ namespace Welvavex.Logic.UI.Frame
 
 			// Hides stars from the top down. For example, star 3 hides star5 and star4. A star of
 			// 5 or more hides nothing.
-			for (int i = 0; i < 5 - role_star; i++)
+			for (int i = 0; i < 5; i++)
 			{
 				index = (5 - i).ToString();
-				root.transform.FindChild("left/Stars/star" + index).gameObject.SetActiveRecursively(false);
+				root.transform.FindChild("left/Stars/star" + index).gameObject.SetActiveRecursively(5 - i <= role_star);
 			}
 
 			root.transform.FindChild("left/Stars/level_Num").gameObject.GetComponent<UILabel>().text = this_playerFriend.level.ToString();
