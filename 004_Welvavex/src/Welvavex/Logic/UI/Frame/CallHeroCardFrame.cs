@@ -103,6 +103,7 @@ namespace Welvavex.Logic.UI.Frame
             // Shards are spent and the card is marked owned before the server replies, so a second
             // press returns early at the ownership check. With 30 shards held and 20 needed, 10
             // remain. Gold is not deducted here.
+            int prevHasCard = rd.cardListData.has_card;
             rd.cardListData.soul_num -= needSoulNumLevelUp;
             rd.cardListData.has_card = (int)ECardConstData.eHas_Card;
 
@@ -135,6 +136,11 @@ namespace Welvavex.Logic.UI.Frame
                         SucceedCb = null;
                     }
 
+                }
+                else
+                {
+                    rd.cardListData.soul_num += needSoulNumLevelUp;
+                    rd.cardListData.has_card = prevHasCard;
                 }
             });
         }
