@@ -247,9 +247,9 @@ namespace Welvavex.Logic.UI.Frame
                 // The name label path is shared with runes and soldiers (hero_name).
                 UILabel component = goRoot.transform.FindChild(this.runeName).GetComponent<UILabel>();
                 component.text = MLangMgr.Inst().GetText(equipInfoById.name);
-                UITextureWrap wrap = goRoot.transform.FindChild("SquareEquipment/Icon").GetComponent<UITextureWrap>();
+                UITextureWrap wrap = goRoot.transform.FindChild("IconRoot/SquareEquipment/Icon").GetComponent<UITextureWrap>();
                 wrap.textureFileName = equipInfoById.skill_icon;
-                UISprite sprite = goRoot.transform.FindChild("SquareEquipment/suit").GetComponent<UISprite>();
+                UISprite sprite = goRoot.transform.FindChild("IconRoot/SquareEquipment/suit").GetComponent<UISprite>();
                 // pos is one-based here, so pos 1 uses signSpNames[0]. A pos of 0 would index out
                 // of range.
                 string str = Formula_cs.signSpNames[equipInfoById.pos - 1];
@@ -306,7 +306,7 @@ namespace Welvavex.Logic.UI.Frame
                 UILabel label2 = goRoot.transform.FindChild(this.heroName).GetComponent(typeof(UILabel)) as UILabel;
                 if (null != label2)
                 {
-                    label2.text = MLangMgr.Inst().GetText(aAllCardInfo.hero_id);
+                    label2.text = MLangMgr.Inst().GetText(roleInfo.role_name);
                 }
                 UITextureWrap wrap = goRoot.transform.FindChild(this.army_Icon).GetComponent(typeof(UITextureWrap)) as UITextureWrap;
                 if (null != wrap)
