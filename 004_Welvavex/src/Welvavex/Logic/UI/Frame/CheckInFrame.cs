@@ -211,6 +211,10 @@ namespace Welvavex.Logic.UI.Frame
         private void UpdateDailyGiftList()
         {
             AssetRef t = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Layer_Background/ActivityReward/CheckIn/ActivityDailyGiftListScroll.prefab", true);
+            if (this.scroll != null)
+            {
+                UnityEngine.Object.Destroy(this.scroll);
+            }
             this.scroll = UnityEngine.Object.Instantiate(t.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             GameObject root = this.scroll.transform.FindChild("Anchor").gameObject;
             UIAnchor anchor = root.GetComponent<UIAnchor>();
