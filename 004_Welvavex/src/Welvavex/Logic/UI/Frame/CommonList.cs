@@ -192,6 +192,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
             this.listScrollAssetRef = asset;
+            this.listScrollAssetRef.AddRef();
             listScrollGo = GameObject.Instantiate(listScrollAssetRef.Asset) as GameObject;
             if(null != loadCB)
                 loadCB.Invoke(listScrollGo);
