@@ -260,6 +260,16 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
             Logger.LogMsg("UpdateBtnGroup!");
+            Transform listGroup = GetRoot().transform.FindChild(btnFromList);
+            Transform attrGroup = GetRoot().transform.FindChild(btnFromAttr);
+            if (null != listGroup)
+            {
+                listGroup.gameObject.SetActiveRecursively(true);
+            }
+            if (null != attrGroup)
+            {
+                attrGroup.gameObject.SetActiveRecursively(true);
+            }
             Transform target = null;
             switch (aControlType)
             {
