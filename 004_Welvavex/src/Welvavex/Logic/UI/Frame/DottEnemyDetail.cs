@@ -148,9 +148,9 @@ namespace Welvavex.Logic.UI.Frame
 					Logger.Assert(false," InitAllBlood:"+armList.Count +" i:" +i.ToString());
 					// Assumes the server status list has at least as many entries as the shown
 					// units; the check above only tests that it is not empty. The values are
-					// scaled by member_num, so 3 members at am_num 50 give 1.5.
-					sloPer =armList [i].member_num*LocalUserData.GetInstance ().GameActInstance.GetEnemyFormStatus()[i].gForm.am_num*0.01f;
-					heroPer =armList [i].member_num*LocalUserData.GetInstance ().GameActInstance.GetEnemyFormStatus()[i].gForm.hero_hp*0.01f;
+					// read as percentages, so am_num 50 gives 0.5.
+					sloPer =LocalUserData.GetInstance ().GameActInstance.GetEnemyFormStatus()[i].gForm.am_num*0.01f;
+					heroPer =LocalUserData.GetInstance ().GameActInstance.GetEnemyFormStatus()[i].gForm.hero_hp*0.01f;
 				}
 				if(Logger.Assert(null != frameMono,"DottEnemyDetail frameMono is Null! "))
 				{
