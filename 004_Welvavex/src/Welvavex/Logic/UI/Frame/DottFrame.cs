@@ -484,9 +484,9 @@ namespace Welvavex.Logic.UI.Frame
             UICheckbox checkBox = go.GetComponent(typeof(UICheckbox)) as UICheckbox;
             if (null != checkBox)
             {
-                // The slot at index 1 is the only one marked checked; the checkbox is then
+                // The slot at index 0 is the only one marked checked; the checkbox is then
                 // disabled so clicks cannot change it.
-                if (index == 1)
+                if (index == 0)
                 {
                     checkBox.isChecked = true;
                 }
