@@ -810,6 +810,7 @@ namespace Welvavex.Logic.UI.Frame
             equipListData.Clear();
 
             List<IPackageItem> equips = new List<IPackageItem>();
+            List<IPackageItem> shownEquips = new List<IPackageItem>();
 
 			// The select state comes from a formation, so the gatherer is told to apply formation
 			// rules.
@@ -826,6 +827,7 @@ namespace Welvavex.Logic.UI.Frame
 	            }
 			
 	            equipListData.Add((Welvavex.Logic.UData.EquipData)ipI.GetData() );
+	            shownEquips.Add(ipI);
 	        }
 
 
@@ -847,7 +849,7 @@ namespace Welvavex.Logic.UI.Frame
             for (int i = 0, len = equipListData.Count; i < len; ++i)
             {
                 item = new EquipCardData();
-                item.item = equips[i];
+                item.item = shownEquips[i];
                 item.page = i;
                 item.selected = false;
 
