@@ -210,6 +210,7 @@ public class EquipStrengthen :GUIFrameDefaultImpl,IFrameNeedLazyFresh {
 		// Dropped so a later EquipLastLeveResults cannot reuse stale start data from a previous
 		// visit.
 		eCurData = null;
+		lLevelUpQueue = new List<int>();
 	}
 		
 	public override void OnLoadAsset()
