@@ -85,6 +85,11 @@ namespace Welvavex.Logic.UI.Frame {
                
                 GUIEventMgr.EventRefreshUICB -= this.ReFresh;
                 Debug.Log("friendlist DeActive ");
+                if (null != scroll)
+                {
+                    GameObject.Destroy(scroll);
+                    scroll = null;
+                }
 
                 
                 base.OnDeactive();
@@ -206,8 +211,12 @@ namespace Welvavex.Logic.UI.Frame {
             int starNum = selectFriend.star;
             string starname = string.Empty;
             // Stars above starNum are hidden from the top down. For example, star = 3 hides star5
-            // and star4. Hidden stars are never turned back on here, so a later friend with more
-            // stars still shows the earlier friend's cut.
+            // and star4. All stars are turned back on first, so an earlier friend's cut does not
+            // carry over.
+            for (int i = 1; i <= 5; i++)
+            {
+                root.transform.FindChild("left/Stars/star" + i.ToString()).gameObject.SetActiveRecursively(true);
+            }
             for (int i = 0; i < (5 - starNum); i++)
             {
                 starname = (5 - i).ToString();
