@@ -110,8 +110,8 @@ namespace Welvavex.Logic.UI.Frame
 			drawState = true;
 			Formula_cs.ReFreshLocalData_Gacha(frame.curGachaType, EProcessType.eFromNative);
 			frame.EnableCardClick(false);
-			// Buttons stay hidden until ShowGachaResultAnimation re-enables them at 3000 ms, so no
-			// second draw can start mid-request.
+			// Buttons stay hidden until ShowGachaResultAnimation re-enables them at 3000 ms, or an
+			// error reply shows them, so no second draw can start mid-request.
 			ShowBtn(false);
 			SendReqMsg(frame.clickCardIdx);
 			frame.PlayAnimation("gachaCard_down", "SubFrame2/GachaCard" + frame.clickCardIdx + "/GachaCard", false);
@@ -331,7 +331,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		private void SendReqMsg(Int32 clickIdx)
 		{
-			// The screen stays blocked on error, because only the OK branch lifts the block.
+			// The screen stays blocked until the reply arrives.
 			UIUtil.BlockScreenForWaiting(true);
 			CTSgacha req = new CTSgacha();
 			req.ClickIndex = clickIdx;
@@ -354,8 +354,10 @@ namespace Welvavex.Logic.UI.Frame
 				}
 				else
 				{
-					// On error the buttons stay hidden and card clicks stay off; only retry or
-					// back paths restore them.
+					// On error card clicks stay off; the buttons are shown so the retry or back
+					// paths can restore them.
+					UIUtil.BlockScreenForWaiting(false);
+					ShowBtn(true);
 					EventSystem.Instance().DispatchEvent("nethint", rd.code);
 				}
 			});
