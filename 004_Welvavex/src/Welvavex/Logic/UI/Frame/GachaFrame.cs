@@ -188,14 +188,17 @@ namespace Welvavex.Logic.UI.Frame
 
         /// <summary>
         /// With no current state, the new one starts without showing the mask. Passing eMax in that
-        /// case would start a null state.
+        /// case leaves no state.
         /// </summary>
         public void ChangeState(EGachaFrameState aState)
         {
             if (stateObj == null)
             {
                 stateObj = GetState(aState);
-                stateObj.Start();
+                if (stateObj != null)
+                {
+                    stateObj.Start();
+                }
                 return;
             }
             else
@@ -369,7 +372,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // While cards are on the table, back returns to type selection inside this frame and
             // re-enables the card backs. Everywhere else it leaves the frame.
-            if (stateObj.state == EGachaFrameState.eDrawCardFrame)
+            if (stateObj != null && stateObj.state == EGachaFrameState.eDrawCardFrame)
             {
                 ChangeState(EGachaFrameState.eSelectTypeFrame);
                 AllowCardBackCollider(true);
