@@ -166,6 +166,8 @@ namespace Welvavex.Logic.UI.Frame
                     else
                     {
                         EventSystem.Instance().DispatchEvent("nethint", gacha.code);
+                        ShowBtn(true);
+                        this.frame.EnableCardClick(true);
                     }
                 });
             }
