@@ -257,7 +257,11 @@ namespace Welvavex.Logic.UI.Frame
             
             GameObject listItemGo = null;
             // Each row is parented under the grid at scale 1 and then placed by Reposition; rows
-            // from an earlier activation are never removed.
+            // from an earlier activation are removed first.
+            for (int k = tableTran.childCount - 1; k >= 0; k--)
+            {
+                GameObject.DestroyImmediate(tableTran.GetChild(k).gameObject);
+            }
             for (int i = 0, j = listData.Count; i < j; i++)
             {
                 listItemGo = GameObject.Instantiate(listItemRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
