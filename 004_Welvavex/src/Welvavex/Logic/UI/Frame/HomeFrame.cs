@@ -1059,7 +1059,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // Clicks are ignored while the bubble animation is still playing, so the text
                 // cannot skip mid-animation.
-                if (anim.isPlaying)
+                if (anim != null && anim.isPlaying)
                 {
                     return;
                 }
