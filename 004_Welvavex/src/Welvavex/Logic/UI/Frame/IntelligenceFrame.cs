@@ -94,10 +94,14 @@ namespace Welvavex.Logic.UI.Frame
 
         /// <summary>
         /// Builds a fresh scroll view with one row per report and writes the "unread/total"
-        /// counter. Each call instantiates a new scroll; OnRelease destroys only the one held last.
+        /// counter. Each call destroys the previous scroll and instantiates a new one; OnRelease destroys the one held last.
         /// </summary>
         public void updateIntelligenceList()
         {
+            if (scroll != null)
+            {
+                UnityEngine.Object.Destroy(scroll);
+            }
             AssetRef textRes = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Layer_Background/Intelligence/IntelligenceScroll.prefab", true);
             scroll = UnityEngine.Object.Instantiate(textRes.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             GameObject anchor = scroll.transform.FindChild("Anchor").gameObject;
