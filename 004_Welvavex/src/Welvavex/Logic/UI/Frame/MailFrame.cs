@@ -126,6 +126,12 @@ namespace Welvavex.Logic.UI.Frame
 		/// </summary>
 		public void updataMailList ()
 		{
+			if (null != scroll)
+			{
+				UnityEngine.Object.Destroy (scroll);
+				scroll = null;
+			}
+			
 			List<Mail> mails = LocalUserData.GetInstance().mails;
 			if(mails.Count < 1)
 				return;
