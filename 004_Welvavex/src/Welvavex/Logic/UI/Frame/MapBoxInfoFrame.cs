@@ -313,6 +313,7 @@ namespace Welvavex.Logic.UI.Frame
 
             string goPath = string.Format(giftGift, index);
             Transform tran = root.transform.FindChild(goPath);
+            tran.gameObject.SetActiveRecursively(true);
             
 
              EIDType type = Formula_cs.GetIdType(itemId);
