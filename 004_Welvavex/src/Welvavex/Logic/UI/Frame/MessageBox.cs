@@ -113,9 +113,9 @@ namespace Welvavex.Logic.UI.Frame
         public static void ShowCustomBtn(string msg, EMsgBoxType type = EMsgBoxType.eOkBtn, MessageBox.OnClickMsgBtnCB okCb = null,
             MessageBox.OnClickMsgBtnCB noCb = null, string noStr = "", string okStr = "")
         {
-            // Show runs first with the given type; the yes/no frame is then fetched or built and
-            // set up whatever type was passed.
-            Show(msg, type, okCb, noCb);
+            // Show always opens the yes/no frame, whatever type was passed; the frame is then
+            // fetched again and set up.
+            Show(msg, EMsgBoxType.eOkAndCancelBtn, okCb, noCb);
 
             int msgBoxID = 0;
 
