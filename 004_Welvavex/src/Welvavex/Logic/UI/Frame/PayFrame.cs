@@ -47,6 +47,7 @@ namespace Welvavex.Logic.UI.Frame
         private UILabel cur_gem;
         private UILabel next_gem;
         private UILabel next;
+        private string nextTemplate;
         private UISlider slider;
 
         private int vip;
@@ -247,6 +248,10 @@ namespace Welvavex.Logic.UI.Frame
         {
             // vip is clamped to MaxVip, but tmp is taken before the clamp. At the maximum level
             // the next level looked up is MaxVip+1.
+            if (nextTemplate == null)
+            {
+                nextTemplate = next.text;
+            }
             vip = LocalUserData.GetInstance().userListData.vip;
             cur_vip.text = vip.ToString();
             cur_gem.text = LocalUserData.GetInstance().gem_top_up.ToString();
@@ -267,7 +272,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // Each "#" in the label is filled with the gems still needed and then the next
                 // level number. For example, needing 700 more for VIP 3 gives "700" and "3".
-                next.text = MLangMgr.StringReplace(next.text, "#", new string[]{ (data.gem_num - LocalUserData.GetInstance().gem_top_up).ToString(), tmp.ToString()});
+                next.text = MLangMgr.StringReplace(nextTemplate, "#", new string[]{ (data.gem_num - LocalUserData.GetInstance().gem_top_up).ToString(), tmp.ToString()});
             }
         }
 #endregion
@@ -278,8 +283,12 @@ namespace Welvavex.Logic.UI.Frame
         //UI factory
         private void updataScroll()
         {
-            // A new list is built on every activation. The previous instance is destroyed only by
-            // OnClosePayFrame.
+            // A new list is built on every activation. Any previous instance still present is
+            // destroyed first.
+            if (this.scroll != null)
+            {
+                GameObject.Destroy(this.scroll);
+            }
             AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Layer_Background/PayListScroll.prefab",true);
 
             GameObject scroll = GameObject.Instantiate(assetRef.Asset,Vector3.zero,Quaternion.identity) as GameObject;
