@@ -42,9 +42,8 @@ namespace Welvavex.Logic.UI.Frame
         public int ctsMapID;
         public int ctsStageID;
         /// <summary>
-        /// Index into reinforceList of the picked candidate; -1 means none. It is kept across
-        /// InitMecenaryData, so a reply that rebuilds the list checks the old index again through
-        /// UpdateMecenary.
+        /// Index into reinforceList of the picked candidate; -1 means none. A reply that rebuilds
+        /// the list sets it back to -1 before calling UpdateMecenary.
         /// </summary>
         public int mecenaryIndex = -1;
         public List<ReinforceData> reinforceList = new List<ReinforceData>();
@@ -365,7 +364,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         private void UpdateMecenary(int friendIndex)
         {
-            // The -1 from the first list load reaches this check and asserts, so mecenaryIndex
+            // The -1 set by each list load reaches this check and asserts, so mecenaryIndex
             // stays -1 and no candidate is shown.
             if( 0 > friendIndex 
                 || friendIndex >= this.reinforceList.Count)
@@ -427,6 +426,8 @@ namespace Welvavex.Logic.UI.Frame
                         // ActiveMercenaryAsset sorts reinforceList first, so each item's index
                         // refers to the sorted order.
                         ActiveMercenaryAsset();
+                        this.mecenaryIndex = -1;
+                        this.curFriendPlayerID = "0";
                         UpdateMecenary(this.mecenaryIndex);
                     }
                 }
@@ -750,8 +751,8 @@ namespace Welvavex.Logic.UI.Frame
             
 
 
-            // The picked id and the list are reset, but mecenaryIndex is not, so its old value is
-            // checked again on the next list load.
+            // The picked id and the list are reset here; mecenaryIndex is reset when the next
+            // list load replies.
             curFriendPlayerID = "0";
             reinforceList.Clear();
         }
