@@ -577,14 +577,13 @@ namespace Welvavex.Logic.UI.Frame
                 return 0;
             }
             Dictionary<int, RoleData> dic = LocalUserData.GetInstance().roleDatasDic;
-            // Only the first non-null role decides the result: 1 if CardEnableAddSoldier returns 0
-            // for it, otherwise 0. Later roles are never checked.
+            // Returns 1 if CardEnableAddSoldier returns 0 for any non-null role, otherwise 0.
             foreach (RoleData item in dic.Values)
             {
                 if (item == null) continue;
                 if (Formula_cs.CardEnableAddSoldier(item) != 0)
                 {
-                    return 0;
+                    continue;
                 }
                 return 1;
             }            
