@@ -70,6 +70,9 @@ namespace Welvavex.Logic.UI.Frame
         //当前点击上一位置
         int index;
 
+        bool towerFormEventRegistered;
+        bool towerFormFrameActive;
+
         public RingSkillFrame(int id)
             : base(id)
         {
@@ -89,9 +92,14 @@ namespace Welvavex.Logic.UI.Frame
             D.funcs[(int)GUIFrameEventID.eChangCardForTowerSkill] += OnChangCardForTowerSkill;
             D.funcs[(int)GUIFrameEventID.eClickTowerSkillHelp] += ClickTowerSkillHelp;
 
-            // The form-update event is registered on every activation, but OnDeactive does not
-            // unregister it.
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(Welvavex.Base.Event.EventType.ET_UpdateTowerForm_Notice, OnUpdateTowerFormNotice);
+            // The form-update event is registered once only, and it redraws only while this frame
+            // is active.
+            if (!towerFormEventRegistered)
+            {
+                Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(Welvavex.Base.Event.EventType.ET_UpdateTowerForm_Notice, OnUpdateTowerFormNotice);
+                towerFormEventRegistered = true;
+            }
+            towerFormFrameActive = true;
             // InitGo must run before DisableUILabel and Show because both use the label and slot
             // fields it fills.
             InitGo();
@@ -147,7 +155,8 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnUpdateTowerFormNotice(Welvavex.Base.Event.EventDataBase data)
         {
-            Show();
+            if (towerFormFrameActive)
+                Show();
         }
 
         public override void OnDeactive()
@@ -158,6 +167,7 @@ namespace Welvavex.Logic.UI.Frame
             D.funcs[(int)GUIFrameEventID.eClose] -= OnClose;
             D.funcs[(int)GUIFrameEventID.eChangCardForTowerSkill] -= OnChangCardForTowerSkill;
             D.funcs[(int)GUIFrameEventID.eClickTowerSkillHelp] -= ClickTowerSkillHelp;
+            towerFormFrameActive = false;
             base.OnDeactive();
         }
         public override void OnLoadAsset()
