@@ -139,14 +139,15 @@ namespace Welvavex.Logic.UI.Frame
         }
 
         /// <summary>
-        /// When the remaining time reaches zero, one stamina point is added and the cooldown
-        /// restarts.
+        /// When the remaining time reaches zero, one stamina point is added below the level cap
+        /// and the cooldown restarts.
         /// </summary>
         public void TimeCb()
         {
             if (0 >= LocalUserData.GetInstance().Roblist.timeLength)
             {
-                LocalUserData.GetInstance().userListData.stamina++;
+                if (LocalUserData.GetInstance().userListData.stamina < Formula_cs.GetCurStaMina(LocalUserData.GetInstance().userListData.level))
+                    LocalUserData.GetInstance().userListData.stamina++;
                 LocalUserData.GetInstance().Roblist.timeLength = Formula_cs.GetSiaCool();
                 PushRefStamina();
             }
