@@ -218,8 +218,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		private void GetPassiveSkill()
 		{
-			// The screen stays blocked until a reply with code OK arrives; any other code leaves
-			// it blocked.
+			// The screen stays blocked until a reply arrives, whatever its code.
 			UIUtil.BlockScreenForWaiting(true);
 
 			var cts = new CTSgetPassiveSkill();
@@ -227,8 +226,8 @@ namespace Welvavex.Logic.UI.Frame
 			{
 				var stc = new STCgetPassiveSkill();
 				stc.Parse(jd);
+				UIUtil.BlockScreenForWaiting(false);
 				if(stc.code == ErrorCode.OK) {
-					UIUtil.BlockScreenForWaiting(false);
 					// The reply is stored in the shared user data first because InitAll reads only
 					// from there.
 					UpdatePassive(stc);
@@ -415,10 +414,9 @@ namespace Welvavex.Logic.UI.Frame
 				{
 					var stc = new STCsetTowerForm();
 					stc.Parse(jd);
+					// As in GetPassiveSkill, the screen is unblocked whatever the reply code.
+					UIUtil.BlockScreenForWaiting(false);
 					if(stc.code == ErrorCode.OK) {
-						// As in GetPassiveSkill, the screen is unblocked only when the reply is
-						// OK.
-						UIUtil.BlockScreenForWaiting(false);
 					}
 				}
 			);
