@@ -87,7 +87,7 @@ namespace Welvavex.Logic.UI.Frame
 			
 			// Content types count from 1 while the list counts from 0. A ContentType outside 1 to
 			// 4 throws here.
-			ChangeBtnSelected(btns[ContentType-1],"1");
+			ChangeBtnSelected(btns[ContentType-1],ContentType.ToString());
 		}
 		
 		public override void OnDeactive ()
