@@ -39,6 +39,8 @@ namespace Welvavex.Logic.UI.Frame
             // with one deactivate, or a click would fire the handler twice.
             GUIEventMgr.funcs[(int)GUIEventID.START_SRVER_REWARD_GET_GIFT] += OnGetStartServerQuestGift;
             GUIEventMgr.funcs[(int)GUIEventID.START_SRVER_REWARD_UNDONE] += OnClickUndone;
+            if (scroll != null)
+                GameObject.Destroy(scroll);
             RefreshRewards();
         }
 
