@@ -116,12 +116,13 @@ namespace Welvavex.Logic.UI.Frame
 		}
 		
 		/// <summary>
-		/// curTabId is set before the callback, so it changes even when the callback refuses the
+		/// curTabId is set before the callback and restored when the callback refuses the
 		/// switch. _id must be present in tagGoDic, or the lookup throws before the assert.
 		/// </summary>
 		public void ChangeTab(int _lastId, int _id)
 		{
 			//interface 回调变化方法
+			int prevTabId = curTabId;
 			curTabId = _id;
 			if(itabChange != null)
 			{
@@ -133,6 +134,7 @@ namespace Welvavex.Logic.UI.Frame
 				}
 				if(canChange == false)
 				{
+					curTabId = prevTabId;
 					return;
 				}
 			}
