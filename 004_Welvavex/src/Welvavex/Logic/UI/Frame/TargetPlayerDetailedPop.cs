@@ -118,6 +118,15 @@ namespace Welvavex.Logic.UI.Frame
             Welvavex.Base.Res.AssetRef outAssetRef = Welvavex.Base.Res.IResFact.Inst().
                 LoadAssetImmediately("UI/Prefab/Icon/SquareCard.prefab", true);
 
+            foreach (GameObject oldCard in lCards)
+            {
+                if (oldCard != null)
+                {
+                    GameObject.Destroy(oldCard);
+                }
+            }
+            lCards.Clear();
+
             //NPC
             bool isNpc = false;
             int squareCount = 0;
@@ -178,8 +187,8 @@ namespace Welvavex.Logic.UI.Frame
 
                 var cardStaticInfo = Formula_cs.GetAllCardsInfoById(cardId);
 
-                // Created cards are collected in lCards, but nothing in this file destroys them,
-                // so each activation adds new cards to the slots.
+                // Created cards are collected in lCards so they are destroyed before the next
+                // activation adds new cards to the slots.
                 lCards.Add(squareCard);
                 squareCard.transform.FindChild("suit_num").GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(cardStaticInfo.num);
                 squareCard.transform.FindChild("suit").GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(cardStaticInfo.suits);
