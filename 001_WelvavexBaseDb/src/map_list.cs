@@ -168,7 +168,7 @@ namespace Welvavex.Base.Db
             if (dataMap.ContainsKey(idParm))
             {
                 string strIdParm = Convert.ToString(idParm);
-                DataBaseMgr.GetInstance().dynamicDBA.Delete(tableName,new string[]{"id"} , new string[]{strIdParm});
+                DataBaseMgr.GetInstance().dynamicDBA.Delete(tableName,new string[]{"map_id"} , new string[]{strIdParm});
                 dataMap.Remove(idParm);
             }
             DataBaseMgr.GetInstance().dynamicDBA.Close();
