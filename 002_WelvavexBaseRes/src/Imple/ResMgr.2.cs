@@ -500,8 +500,10 @@ namespace Welvavex.Base.Res.Imple
 
 				// Unload(true) also destroys every object loaded from this bundle, including
 				// assets still listed in assetMap under a count of 0.
-				abi.bundle.Unload(true);
-				GameObject.DestroyImmediate(abi.bundle, true);
+				if (abi.bundle != null) {
+					abi.bundle.Unload(true);
+					GameObject.DestroyImmediate(abi.bundle, true);
+				}
 				abi.bundle = null;
 				removeList.Add(key);
 
