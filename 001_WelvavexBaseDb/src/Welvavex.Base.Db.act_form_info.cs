@@ -106,6 +106,7 @@ namespace Welvavex.Base.Db {
 			
 			if(!returnReader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			
