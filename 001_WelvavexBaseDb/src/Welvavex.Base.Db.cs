@@ -53,7 +53,10 @@ namespace Welvavex.Base.Db
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new[] { "*" }, new[] { "id" }, new[] { "=" }, new[] { str_id });
 
             if (!reader.Read())
+            {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
+            }
 
             // Columns are located by name through GetOrdinal, so their order in the table does not
             // matter but renaming a column does. GetInt32 and GetString expect a non-null value of
@@ -667,7 +670,10 @@ namespace Welvavex.Base.Db
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new[] { "*" }, new[] { "id" }, new[] { "=" }, new[] { str_id });
 
             if (!reader.Read())
+            {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
+            }
 
             // Columns are found by name, so table column order is irrelevant but names must match
             // exactly. Every column read here must hold a non-null integer.
@@ -926,7 +932,10 @@ namespace Welvavex.Base.Db
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new[] { "*" }, new[] { "id" }, new[] { "=" }, new[] { str_id });
 
             if (!reader.Read())
+            {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
+            }
 
             // Columns are found by name, so table column order is irrelevant but names must match
             // exactly. Every column read here must hold a non-null integer.
