@@ -55,8 +55,9 @@ namespace Welvavex.Base.Db
                                                                new string[]{id});
 		
             // Returns false when no row has this id. Nothing is added to dataMap, and the
-            // connection is not closed on this path.
+            // reader is closed on this path too.
             if(!reader.Read()){
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             // Every column is looked up by name, so the order of columns in the table does not
