@@ -92,6 +92,7 @@ namespace Welvavex.Base.Db
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[1] { "*" }, new String[1] { "id" }, new String[1] { "=" }, new String[1] { id });
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             // The key stored in the map is the id read from the row, not the one passed in.
