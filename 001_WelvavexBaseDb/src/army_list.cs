@@ -39,9 +39,10 @@ namespace Welvavex.Base.Db
 			string id = Convert.ToString(idParm);		
 			SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName , new string[]{"*"} , new string[]{"id"},new string[]{"="},new string[]{id} ); 
 					
-			// A missing row returns false without calling Close.
+			// A missing row closes the reader and returns false.
 			if (!reader.Read())
 			{	
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 			
