@@ -53,8 +53,9 @@ public class army_num_info
 		string idStr = Convert.ToString(idParm);
 		// Looks up by army_num, so the id parameter of GetDataById means an army_num value.
 		SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{ "*"}, new string[]{"army_num"}, new string[]{"="}, new string[]{idStr});
-		// No row means false, and Close is skipped on this path.
+		// No row means false, and Close runs on this path too.
 		if (!reader.Read ()) {
+			DataBaseMgr.GetInstance().staticDBA.Close();
 			return false;
 		}
 		int _army_num = reader.GetInt32(reader.GetOrdinal("army_num")); 
