@@ -35,7 +35,7 @@ namespace Welvavex.Base.Db
 		/// <summary>
 		/// Reads sixteen columns by name. GetInt32 and GetString throw on NULL, so every column
 		/// must be set. An inserted row that holds only an id will fail here unless the schema
-		/// gives defaults. The no-match path returns without calling Close.
+		/// gives defaults. The no-match path calls Close before returning.
 		/// </summary>
 		private static bool AddData(int idParm)
 		{
@@ -43,6 +43,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[] {"*" }, new string[] {"id" }, new string[] {"=" }, new string[] {id });
 			if (!reader.Read())
 			{
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 			int _id = reader.GetInt32(reader.GetOrdinal("id"));
