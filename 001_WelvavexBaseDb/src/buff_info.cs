@@ -58,6 +58,7 @@ public class buff_info
         });
 		// No matching row means the caller gets false and dataMap is left unchanged.
 		if(reader.Read() == false){
+			DataBaseMgr.GetInstance().staticDBA.Close();
 			return false;
 		}
 
