@@ -61,6 +61,7 @@ namespace Welvavex.Base.Db
             // No matching row means the caller gets false and dataMap is left unchanged.
             if (reader.Read() == false)
             {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
 
