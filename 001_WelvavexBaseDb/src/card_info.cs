@@ -240,6 +240,7 @@ namespace Welvavex.Base.Db
 	           // touching the cache, and GetDataById turns that into null.
 	           if (!reader.Read())
 				{
+					DataBaseMgr.GetInstance().staticDBA.Close();
 					return false;
 				}
 
