@@ -62,8 +62,9 @@ namespace Welvavex.Base.Db
             // passed in.
             string sql = System.Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] { "*" }, new string[] { "id" }, new string[] { "=" }, new string[] { sql });
-            // The false path skips Close. Only a found row closes staticDBA here.
+            // Both the false path and a found row close staticDBA.
             if (!reader.Read()) {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             int id = reader.GetInt32(reader.GetOrdinal("id"));
