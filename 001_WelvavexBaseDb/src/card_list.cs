@@ -134,6 +134,7 @@ namespace Welvavex.Base.Db{
             // false.
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().dynamicDBA.Close();
                 return false;
             }	
 
