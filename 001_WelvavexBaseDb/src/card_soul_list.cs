@@ -64,9 +64,12 @@ namespace Welvavex.Base.Db {
         static bool AddData(int idParm){
             string strId = Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName,new string[]{"*"},new string[]{"id"},new string[]{"="},new string[]{strId});
-            // When no row matches, the method returns here, before the Close call below.
+            // When no row matches, the method closes the reader and returns here.
             if(!reader.Read())
+            {
+                DataBaseMgr.GetInstance().dynamicDBA.Close();
                 return false;
+            }
         	int _id 	= reader.GetInt32(reader.GetOrdinal("id"));
         	int _card_id 	= reader.GetInt32(reader.GetOrdinal("card_id"));
         	int _quality 	= reader.GetInt32(reader.GetOrdinal("quality"));
