@@ -81,6 +81,7 @@ public class checkin_info
                                                       new string[] { "id" }, new string[] { "=" }, new string[] { id });
         if ( !reader.Read())
         {
+           DataBaseMgr.GetInstance().staticDBA.Close();
            return false;
         }
 		// The key is the id read from the row rather than idParm. Dictionary.Add throws if that id
