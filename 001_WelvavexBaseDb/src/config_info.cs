@@ -72,9 +72,10 @@ namespace Welvavex.Base.Db
             // string values.
             string sql = System.Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] { "*" }, new string[] { "id" }, new string[] { "=" }, new string[] { sql });
-            // If no row has this id, the method returns false without caching anything and without
+            // If no row has this id, the method returns false without caching anything, after
             // calling Close.
             if (!reader.Read()) {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             int id = reader.GetInt32(reader.GetOrdinal("id"));
