@@ -110,6 +110,7 @@ namespace Welvavex.Base.Db
 			// No matching row means nothing is cached and the caller gets false.
 			if (!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			
