@@ -38,8 +38,9 @@ namespace Welvavex.Base.Db
 		{
 			string idStr  = Convert.ToString(idParm);		
 			SqliteDataReader reader = DataBaseMgr.GetInstance ().dynamicDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{ "id" },new string[]{ "=" }, new string[]{ idStr } );
-			// On a miss this returns before Close(), so the connection is left open.
+			// On a miss this calls Close() before returning.
 			if (! reader.Read ()) {
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 
