@@ -72,6 +72,7 @@ namespace Welvavex.Base.Db
 				SqliteDataReader dbReader = DataBaseMgr.GetInstance ().staticDBA.SelectWhere (tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{id});
 				
 				if (!dbReader.Read()) {
+						DataBaseMgr.GetInstance ().staticDBA.Close ();
 						return false;
 				}				
 				int loadId = dbReader.GetInt32(dbReader.GetOrdinal("id"));
