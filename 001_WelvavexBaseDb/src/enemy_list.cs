@@ -101,7 +101,10 @@ namespace Welvavex.Base.Db
             // Only the first matching row is read. Since id is the cache key, a second row with
             // the same id would not be loaded.
             if (!reader.Read())
+            {
+    		    DataBaseMgr.GetInstance().dynamicDBA.Close();
     		    return false;
+            }
     		int id = reader.GetInt32(reader.GetOrdinal("id"));
     		string player_id = reader.GetString(reader.GetOrdinal("player_id"));
     		string user_name = reader.GetString(reader.GetOrdinal("user_name"));
