@@ -38,10 +38,11 @@ namespace Welvavex.Base.Db{
 			// condition.
 			string sqlQuery = System.Convert.ToString(idParm);
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{sqlQuery});
-			// No matching row returns false with nothing cached. This path returns before the
-			// Close call further down.
+			// No matching row returns false with nothing cached. This path also calls
+			// Close.
 			if(!reader.Read()) 
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			// Each column is looked up by name, so a renamed column throws at read time. GetInt32,
