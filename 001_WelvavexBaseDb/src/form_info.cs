@@ -82,9 +82,10 @@ namespace Welvavex.Base.Db
 			string where_ = System.Convert.ToString(idParm);
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{where_});
 			
-			// A miss returns false before the connection is closed.
+			// A miss closes the reader and returns false.
 			if(reader.Read() == false)
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 
