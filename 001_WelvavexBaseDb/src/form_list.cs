@@ -105,6 +105,7 @@ namespace Welvavex.Base.Db
          SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{sId});
          if(!reader.Read()) 
          { 
+            DataBaseMgr.GetInstance().dynamicDBA.Close();
             return false; 
          } 
          int f_id = reader.GetInt32(reader.GetOrdinal("id")); 
