@@ -74,10 +74,11 @@ namespace Welvavex.Base.Db
 			string where_ = System.Convert.ToString(idParm);
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{where_});
 			
-			// When no row is found, this returns before the Close call further down, so the
-			// connection is left as it is on that path.
+			// When no row is found, this calls Close and returns, so the
+			// reader is closed on that path too.
 			if(reader.Read() == false)
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 
