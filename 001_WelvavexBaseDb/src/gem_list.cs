@@ -48,7 +48,7 @@ public class gem_list
 		
 		/// <summary>
 		/// Loads one row by id into dataMap. Returns false when no row matches, and in that case it
-		/// returns before Close is called.
+		/// calls Close before returning.
 		/// </summary>
 		private static bool AddData(int idParm)
 		{
@@ -59,6 +59,7 @@ public class gem_list
 			
 			if (!reader.Read())
 			{
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 			int id = reader.GetInt32(reader.GetOrdinal("id"));
