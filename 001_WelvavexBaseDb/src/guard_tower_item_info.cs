@@ -76,6 +76,7 @@ namespace Welvavex.Base.Db
 			
 			if (!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			
