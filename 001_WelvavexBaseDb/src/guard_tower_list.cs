@@ -79,7 +79,10 @@ namespace Welvavex.Base.Db
             string strIdParm = Convert.ToString(idParm);
     	    Mono.Data.Sqlite.SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName,new string[]{"*"} , new string[]{"id"}, new string[]{"="}, new string[]{strIdParm});
             if (!reader.Read())
+            {
+    		    DataBaseMgr.GetInstance().dynamicDBA.Close();
     		    return false;
+            }
     		int id = reader.GetInt32(reader.GetOrdinal("id"));
     		int BattleNum = reader.GetInt32(reader.GetOrdinal("BattleNum"));
     		int GiveNumTime = reader.GetInt32(reader.GetOrdinal("GiveNumTime"));
