@@ -98,6 +98,7 @@ namespace Welvavex.Base.Db
             // Only the first matching row is taken.
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
 
