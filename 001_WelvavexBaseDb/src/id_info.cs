@@ -45,7 +45,7 @@ namespace Welvavex.Base.Db
 		}
 		/// <summary>
 		/// Loads the row whose id_start equals idParm into the cache. It returns false when no row
-		/// matches, and in that case the connection is not closed here.
+		/// matches, and it closes the reader on that path too.
 		/// </summary>
 		private static bool AddData(int idParm)
 		{
@@ -53,6 +53,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id_start"}, new string[]{"="}, new string[]{id});
 			if(!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			
