@@ -118,9 +118,10 @@ namespace Welvavex.Base.Db
 			string where_ = System.Convert.ToString(idParm);
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{where_});
 			
-			// An id with no matching row returns false here without reaching the Close call below.
+			// An id with no matching row closes the reader and returns false here.
 			if(reader.Read() == false)
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 
