@@ -76,14 +76,17 @@ namespace Welvavex.Base.Db
 
         /// <summary>
         /// Loads a single row by id into the cache. Returns false without touching dataMap when the
-        /// id is absent, and on that path Close is not called.
+        /// id is absent, and on that path Close is called too.
         /// </summary>
         private static bool AddData(int idParm)
         {
             string where = Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] { "*" }, new string[] { "id" }, new string[] { "=" }, new string[] { where });
             if (!reader.Read())
+            {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
+            }
             int id = reader.GetInt32(reader.GetOrdinal("id"));
             // GetString on a NULL cell throws, so every language column needs a value in each row
             // that is loaded.
