@@ -122,6 +122,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere (tableName,new string[]{"*"},new string[]{"id"},new string[]{"="},new string[]{id});
 			// No row for this id: nothing is cached, and GetDataById reports the miss as null.
 			if(!reader.Read()){
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 
