@@ -49,6 +49,7 @@ namespace Welvavex.Base.Db
             });
             if (!sqliteDataReader.Read())
             {
+                DataBaseMgr.GetInstance().dynamicDBA.Close();
                 return false;
             }
             int id = sqliteDataReader.GetInt32(sqliteDataReader.GetOrdinal("id"));
