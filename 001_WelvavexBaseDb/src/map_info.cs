@@ -69,6 +69,7 @@ namespace Welvavex.Base.Db
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[1] { "*" }, new String[1] { "id" }, new String[1] { "=" }, new String[1] { id });
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             // id2 avoids a clash with the string id above. The cache key comes from the row
