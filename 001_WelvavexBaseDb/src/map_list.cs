@@ -66,7 +66,10 @@ namespace Welvavex.Base.Db
             string strIdParm = Convert.ToString(idParm);
     	    Mono.Data.Sqlite.SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName,new string[]{"*"} , new string[]{"map_id"}, new string[]{"="}, new string[]{strIdParm});
             if (!reader.Read())
+            {
+    		    DataBaseMgr.GetInstance().dynamicDBA.Close();
     		    return false;
+            }
     		int map_id = reader.GetInt32(reader.GetOrdinal("map_id"));
     		int star_num = reader.GetInt32(reader.GetOrdinal("star_num"));
     		map_list_data tmpData = new map_list_data(map_id, star_num);
