@@ -112,6 +112,7 @@ public class pve_card_info
                                                       new string[] { "id" }, new string[] { "=" }, new string[] { id });
         if ( !reader.Read())
         {
+           DataBaseMgr.GetInstance().staticDBA.Close();
            return false;
         }
 		// The cache key is the id read back from the row. Dictionary.Add throws if that key is
