@@ -104,9 +104,9 @@ public class pve_form_info
 		// The id is passed as text in the value array; the comparison column and the "=" operator
 		// are fixed here.
 		SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{ "*"}, new string[]{"id"}, new string[]{"="}, new string[]{idStr});
-		// No matching row means false, and Close is not reached on this path, so the connection is
-		// left as SelectWhere opened it.
+		// No matching row means false, and Close runs on this path too.
 		if (!reader.Read ()) {
+			DataBaseMgr.GetInstance().staticDBA.Close();
 			return false;
 		}
 		// Each column is fetched by name, so a renamed or retyped column throws here instead of
