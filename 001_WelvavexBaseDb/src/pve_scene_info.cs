@@ -54,6 +54,7 @@ namespace Welvavex.Base.Db
 			// No row has this id, so nothing is cached and GetDataById returns null.
 			if (!sqlReader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}	
 
