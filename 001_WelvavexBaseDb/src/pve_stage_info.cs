@@ -62,9 +62,10 @@ namespace Welvavex.Base.Db{
 
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName,new string[]{"*"},new string[] { "id"}, new string[]{"=" }, new string[] { idStr });
             
-            // No row means the id does not exist. The method returns at this point, before the
-            // Close call further down.
+            // No row means the id does not exist. The method closes the reader and returns
+            // at this point.
             if(!reader.Read()){
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
                 // Columns are read by name through GetOrdinal, so their order in the table does
