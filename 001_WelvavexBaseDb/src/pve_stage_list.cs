@@ -41,6 +41,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[] {"*" }, new string[] {"stage_id" }, new string[] {"=" }, new string[] {id });
 			if (!reader.Read())
 			{
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 			int _stage_id = reader.GetInt32(reader.GetOrdinal("stage_id"));
