@@ -39,9 +39,10 @@ namespace Welvavex.Base.Db
 		{
 			string idStr  = Convert.ToString(idParm);		
 			SqliteDataReader reader = DataBaseMgr.GetInstance ().dynamicDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{ "id" },new string[]{ "=" }, new string[]{ idStr } );
-			// This early return skips the Close() call below, so the connection stays open after a
+			// This early return calls Close() first, so the reader is closed after a
 			// miss.
 			if (! reader.Read ()) {
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 
