@@ -119,6 +119,7 @@ namespace Welvavex.Base.Db{
             // false.
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().dynamicDBA.Close();
                 return false;
             }	
 
