@@ -49,6 +49,7 @@ namespace Welvavex.Base.Db
             });
             if (!sqliteDataReader.Read())
             {
+                DataBaseMgr.GetInstance().dynamicDBA.Close();
                 return false;
             }
             // All nine columns are read with GetInt32 and must hold integer values.
