@@ -110,6 +110,7 @@ namespace Welvavex.Base.Db
          SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"stage_id"}, new string[]{"="}, new string[]{sId});
          if(!reader.Read()) 
          { 
+            DataBaseMgr.GetInstance().dynamicDBA.Close();
             return false; 
          } 
          int stage_id = reader.GetInt32(reader.GetOrdinal("stage_id")); 
