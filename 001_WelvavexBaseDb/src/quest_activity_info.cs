@@ -111,9 +111,9 @@ namespace Welvavex.Base.Db
             string id = Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] { "*" }, new string[] { "id" },
             new string[] { "=" }, new string[] { id });
-            // Only the first matching row is used. With no row, the method returns before Close is
-            // reached.
-            if(!reader.Read()) return false;
+            // Only the first matching row is used. With no row, the method calls Close and returns
+            // false.
+            if(!reader.Read()) { DataBaseMgr.GetInstance().staticDBA.Close(); return false; }
                    int tmpid = reader.GetInt32(reader.GetOrdinal("id"));
                    int sort_id = reader.GetInt32(reader.GetOrdinal("sort_id"));
                    int task_name = reader.GetInt32(reader.GetOrdinal("task_name"));
