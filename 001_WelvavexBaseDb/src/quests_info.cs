@@ -54,9 +54,10 @@ namespace Welvavex.Base.Db{
 
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName,new string[]{"*"},new string[] { "id"}, new string[]{"=" }, new string[] { idStr });
             
-            // An absent id returns false, which GetDataById turns into null, and this happens
-            // before the Close call below.
+            // An absent id returns false, which GetDataById turns into null, after
+            // the Close call.
             if(!reader.Read()){
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
                 int id = reader.GetInt32(reader.GetOrdinal("id"));
