@@ -98,6 +98,7 @@ namespace Welvavex.Base.Db
             // No matching row means nothing is cached and the caller gets null.
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
 
