@@ -51,7 +51,7 @@ namespace Welvavex.Base.Db
             string id = Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] { "*" }, new string[] { "id" },
             new string[] { "=" }, new string[] { id });
-            if(!reader.Read()) return false;
+            if(!reader.Read()) { DataBaseMgr.GetInstance().staticDBA.Close(); return false; }
                    int tmpid = reader.GetInt32(reader.GetOrdinal("id"));
                    string icon = reader.GetString(reader.GetOrdinal("icon"));
                    int name = reader.GetInt32(reader.GetOrdinal("name"));
