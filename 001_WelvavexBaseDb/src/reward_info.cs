@@ -105,6 +105,7 @@ namespace Welvavex.Base.Db
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[1] { "*" }, new String[1] { "id" }, new String[1] { "=" }, new String[1] { id });
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             // id2 is the key as stored in the row. It is named apart from the string id built
