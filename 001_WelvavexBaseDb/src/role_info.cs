@@ -194,6 +194,7 @@ namespace Welvavex.Base.Db
 			// Only the first matching row is used. id is the lookup key, so the table is expected
 			// to hold at most one row per id.
 			if(!reader.Read()){
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 		
