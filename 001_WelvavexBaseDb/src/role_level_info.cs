@@ -41,6 +41,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"level"}, new string[]{"="}, new string[]{id});
 			if(!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			int level = reader.GetInt32(reader.GetOrdinal("level"));
