@@ -94,6 +94,7 @@ namespace Welvavex.Base.Db
          SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{sId});
          if(!reader.Read()) 
          { 
+            DataBaseMgr.GetInstance().dynamicDBA.Close();
             return false; 
          } 
          // The key comes from the row that was read, which matched the requested id through the
