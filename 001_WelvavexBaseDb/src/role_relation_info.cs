@@ -55,9 +55,10 @@ namespace Welvavex.Base.Db
             // The id is passed as a string because SelectWhere takes its values as text arrays.
             string sql = System.Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] { "*" }, new string[] { "id" }, new string[] { "=" }, new string[] { sql });
-            // A missing row returns false before Close is called. Nothing is cached, so a later
+            // A missing row calls Close and returns false. Nothing is cached, so a later
             // lookup of this id queries again.
             if (!reader.Read()) {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             int id = reader.GetInt32(reader.GetOrdinal("id"));
