@@ -60,6 +60,7 @@ public class rune_info
                                                       new string[] { "id" }, new string[] { "=" }, new string[] { id });
         if ( !reader.Read())
         {
+           DataBaseMgr.GetInstance().staticDBA.Close();
            return false;
         }
 		// The key comes from the row read back, not from idParm.
