@@ -48,7 +48,10 @@ namespace Welvavex.Base.Db {
             string strId = Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName,new string[]{"*"},new string[]{"id"},new string[]{"="},new string[]{strId});
             if(!reader.Read())
+            {
+                DataBaseMgr.GetInstance().dynamicDBA.Close();
                 return false;
+            }
         	int _id 	= reader.GetInt32(reader.GetOrdinal("id"));
         	int _num 	= reader.GetInt32(reader.GetOrdinal("num"));
             rune_list_data data = new rune_list_data(_id,_num);
