@@ -55,8 +55,9 @@ namespace Welvavex.Base.Db{
 			// id column.
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName,new string[]{"*"},new string[] { "id"}, new string[]{"=" }, new string[] { idStr });
             
-            // A missing id returns false before the Close call below.
+            // A missing id calls Close and returns false.
             if(!reader.Read()){
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
                 int id = reader.GetInt32(reader.GetOrdinal("id"));
