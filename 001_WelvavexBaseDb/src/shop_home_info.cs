@@ -58,9 +58,9 @@ namespace Welvavex.Base.Db
             // arrays.
             string sql = System.Convert.ToString(idParm);
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] { "*" }, new string[] { "id" }, new string[] { "=" }, new string[] { sql });
-            // With no matching row the method returns before Close, so the reader is left to
-            // whatever cleanup staticDBA does on its next use.
+            // With no matching row the method calls Close before returning.
             if (!reader.Read()) {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             int id = reader.GetInt32(reader.GetOrdinal("id"));
