@@ -66,8 +66,9 @@ public class shop_info
 		string idStr = Convert.ToString(idParm);
 		// Single-row lookup on the id column; the value goes in as its decimal string form.
 		SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{ "*"}, new string[]{"id"}, new string[]{"="}, new string[]{idStr});
-		// A missing id returns false without calling Close.
+		// A missing id calls Close and returns false.
 		if (!reader.Read ()) {
+			DataBaseMgr.GetInstance().staticDBA.Close();
 			return false;
 		}
 		int _id = reader.GetInt32(reader.GetOrdinal("id")); 
