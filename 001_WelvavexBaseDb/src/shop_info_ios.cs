@@ -104,6 +104,7 @@ namespace Welvavex.Base.Db{
 			// No row means nothing is cached and false is returned.
 			if(!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			int idTemp = reader.GetInt32(reader.GetOrdinal("id"));
