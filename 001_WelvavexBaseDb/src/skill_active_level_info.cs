@@ -31,10 +31,10 @@ namespace Welvavex.Base.Db{
 		{
 			string sqlQuery = System.Convert.ToString(idParm);
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{sqlQuery});
-			// A missing id returns false without caching anything and without reaching the Close
-			// call below.
+			// A missing id calls Close and returns false without caching anything.
 			if(!reader.Read()) 
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			// Columns are read by name and must not be NULL, or the Get calls throw.
