@@ -71,6 +71,7 @@ namespace Welvavex.Base.Db
 			
 			if (!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			
