@@ -56,6 +56,7 @@ namespace Welvavex.Base.Db
             // unchanged.
             if (!sqliteDataReader.Read())
             {
+                DataBaseMgr.GetInstance().dynamicDBA.Close();
                 return false;
             }
             // Every column is read with GetInt32, so each one must hold an integer value for this
