@@ -59,7 +59,7 @@ namespace Welvavex.Base.Db
 			return count;
 		}
 		/// <summary>
-		/// Loads one skill by id. Returns false when no row matches, and on that path there is no
+		/// Loads one skill by id. Returns false when no row matches, and on that path there is a
 		/// Close call.
 		/// </summary>
 		private static bool AddData(int idParm)
@@ -68,6 +68,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{id});
 			if(!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			
