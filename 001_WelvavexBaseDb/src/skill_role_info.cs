@@ -66,6 +66,7 @@ namespace Welvavex.Base.Db {
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{id});
 			
 			if(!reader.Read()) {
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			
