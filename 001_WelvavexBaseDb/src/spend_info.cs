@@ -111,6 +111,7 @@ namespace Welvavex.Base.Db
             // Only the first matching row is used, and an id with no row leaves dataMap untouched.
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
 
