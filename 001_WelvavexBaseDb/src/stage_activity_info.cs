@@ -49,9 +49,10 @@ namespace Welvavex.Base.Db
                                                                new string[]{"="}, 
                                                                new string[]{id});
 		
-            // Returns false when no row matches. Nothing is cached, and the connection is left
-            // open on this path.
+            // Returns false when no row matches. Nothing is cached, and the reader is closed
+            // on this path too.
             if(!reader.Read()){
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             // Every value is looked up by column name. A missing column, or a NULL read through
