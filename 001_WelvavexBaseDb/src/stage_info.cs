@@ -285,6 +285,7 @@ namespace Welvavex.Base.Db
 				// An empty result means the id is absent. Because nothing is cached for it, each
 				// later GetDataById for that id queries the database again.
 				if (!dbReader.Read()) {
+						DataBaseMgr.GetInstance ().staticDBA.Close ();
 						return false;
 				}				
 				// Only the first row is read. The record is stored under the id from the row, not
