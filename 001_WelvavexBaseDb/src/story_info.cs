@@ -50,7 +50,7 @@ namespace Welvavex.Base.Db
 		}
 		/// <summary>
 		/// Queries the row with a matching id and caches it. It returns false when the table has no
-		/// such row; that early return leaves the connection without the Close call made on
+		/// such row; that early return makes the same Close call as
 		/// success.
 		/// </summary>
 		private static bool AddData(int idParm)
@@ -59,6 +59,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{id});
 			if(!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			
