@@ -75,6 +75,7 @@ namespace Welvavex.Base.Db
             SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[1] { "*" }, new String[1] { "suits" }, new String[1] { "=" }, new String[1] { id });
             if (!reader.Read())
             {
+                DataBaseMgr.GetInstance().staticDBA.Close();
                 return false;
             }
             // The key is read back from the row instead of taken from idParm, so the cache key is
