@@ -56,6 +56,7 @@ namespace Welvavex.Base.Db
 			// No row has this id, so nothing is added to dataMap and GetDataById returns null.
 			if (!sqlReader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}	
 
