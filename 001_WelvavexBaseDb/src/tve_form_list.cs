@@ -91,7 +91,7 @@ public class tve_form_list
 		
 		/// <summary>
 		/// Loads one row by id into dataMap. Returns false when no row matches, and in that case it
-		/// returns before Close is called.
+		/// calls Close before returning.
 		/// </summary>
 		private static bool AddData(int idParm)
 		{
@@ -102,6 +102,7 @@ public class tve_form_list
 			
 			if (!reader.Read())
 			{
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 			// Column names must match the table schema exactly, because GetOrdinal throws for an
