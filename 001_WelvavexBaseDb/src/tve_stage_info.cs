@@ -151,6 +151,7 @@ namespace Welvavex.Base.Db
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere (tableName,new string[]{"*"},new string[]{"id"},new string[]{"="},new string[]{id});
 			// A missing id caches nothing and becomes null in GetDataById.
 			if(!reader.Read()){
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 
