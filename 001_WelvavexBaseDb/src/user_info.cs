@@ -79,6 +79,7 @@ namespace Welvavex.Base.Db
                 SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName, new string[]{"*"}, new string[]{"id"}, new string[]{"="}, new string[]{id});
                 if (!reader.Read())
                 {
+                    DataBaseMgr.GetInstance().dynamicDBA.Close();
                     return false;
                 }
                 int colId = reader.GetInt32(reader.GetOrdinal("id"));
