@@ -69,6 +69,7 @@ public class user_level_info
                                                       new string[] { "lv" }, new string[] { "=" }, new string[] { id });
         if ( !reader.Read())
         {
+           DataBaseMgr.GetInstance().staticDBA.Close();
            return false;
         }
 		// The cache key is the lv value read from the row.
