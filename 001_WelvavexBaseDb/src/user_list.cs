@@ -41,10 +41,11 @@ namespace Welvavex.Base.Db
 			string id = Convert.ToString(idParm);		
 			SqliteDataReader reader = DataBaseMgr.GetInstance().dynamicDBA.SelectWhere(tableName , new string[]{"*"} , new string[]{"id"},new string[]{"="},new string[]{id} ); 
 					
-			// A missing row returns false before Close is reached, so the reader from this call is
-			// left open here.
+			// A missing row calls Close before returning false, so the reader from this call is
+			// not left open here.
 			if (!reader.Read())
 			{	
+				DataBaseMgr.GetInstance().dynamicDBA.Close();
 				return false;
 			}
 			
