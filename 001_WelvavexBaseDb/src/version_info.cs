@@ -54,6 +54,7 @@ namespace Welvavex.Base.Db
 			// No row with this version, so nothing is cached and null is returned.
 			if (!sqlReader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}	
 
