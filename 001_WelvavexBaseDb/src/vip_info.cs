@@ -105,6 +105,7 @@ namespace Welvavex.Base.Db{
 			// No matching row means nothing is cached and false is returned.
 			if(!reader.Read())
 			{
+				DataBaseMgr.GetInstance().staticDBA.Close();
 				return false;
 			}
 			// The key is the id read back from the row, not idParm.
