@@ -68,5 +68,19 @@ namespace Welvavex.Tests
             Assert.Equal(new[] { 1, 2 }, new List<int>(card_list.dataMap.Keys).ToArray());
             Assert.Equal("Player 1", user_list.GetDataById(1).user_name);
         }
+
+        [Fact]
+        public void StageAndMapTablesMatchRowsOnTheirKeyColumns()
+        {
+            StartDb();
+            // These player tables have no id column: their rows go by stage_id and map_id.
+            pve_stage_list.UnLoadAllData();
+            Assert.Equal(1, pve_stage_list.GetDataById(1101).map_id);
+            map_list.UnLoadAllData();
+            Assert.Equal(0, map_list.GetDataById(1).star_num);
+            Assert.Equal(9901, pvp_stage_list.InsertData(9901).stage_id);
+            pvp_stage_list.DeleteData(9901);
+            Assert.Equal(0, pvp_stage_list.GetDataCount());
+        }
     }
 }
