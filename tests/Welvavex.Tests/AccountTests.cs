@@ -65,6 +65,26 @@ namespace Welvavex.Tests
             }
         }
 
+        /// <summary>Ten servers: the list's second page shows the ninth and the tenth in its first cells.</summary>
+        [Fact]
+        public void TheServerListPagesByItsEightCells()
+        {
+            string data = GameRun.PlayerJson(d =>
+            {
+                for (int i = 3; i <= 10; i++) d["servers"].AsArray().Add(JsonNode.Parse("{\"server_id\":" + i + ",\"server_name\":\"Server " + i + "\",\"status\":0}"));
+            });
+            using (GameRun run = GameRun.ToLogin(data))
+            {
+                run.Do("event eLoginSwitching", "run 5");
+                run.Do("type account/LabelInput/Label newbie1", "type password/Label secret", "event eLoginRegister");
+                run.WaitFor("user_account = \"newbie1\"");
+                run.Do("event eLoginSelectServer", "run 5");
+                string screen = run.Do("click Btn_next", "run 5");
+                Assert.Contains("Btn_serverCell1/Label = \"Server 9\"", screen);
+                Assert.Contains("Btn_serverCell2/Label = \"Server 10\"", screen);
+            }
+        }
+
         [Fact]
         public void AnEmptyOrTakenAccountShowsTheCodesMessage()
         {
