@@ -306,22 +306,28 @@ namespace Welvavex.Base.NetWork.Impl
         {
             // Re-registering a route replaces the handler. pc.on still gets another listener each
             // call, but each one queues at most one entry per message.
-            if (broadCastRegistedCb.ContainsKey(aroute))
+            lock (objForLock)
             {
-                broadCastRegistedCb.Remove(aroute);
-            }
+                if (broadCastRegistedCb.ContainsKey(aroute))
+                {
+                    broadCastRegistedCb.Remove(aroute);
+                }
 
-            broadCastRegistedCb.Add(aroute, cb);
+                broadCastRegistedCb.Add(aroute, cb);
+            }
             // Runs on the network thread and only queues the message. Requires pc to be created,
             // so register after connecting.
             pc.on(aroute, delegate (SimpleJson.JsonObject jo)
             {
                 Debug.Log("BroadCase Event! route : " + aroute + "  jo : " + jo.ToString());
 
-                if (broadCastRegistedCb.ContainsKey(aroute))
+                lock (objForLock)
                 {
-                    SyncDicOperate(broadCastEvents, null, aroute, jo, EDicOperateType.eAdd);
-                    Debug.Log("Get BroadCase Event! route : " + aroute + "  jo : " + jo.ToString());
+                    if (broadCastRegistedCb.ContainsKey(aroute))
+                    {
+                        SyncDicOperate(broadCastEvents, null, aroute, jo, EDicOperateType.eAdd);
+                        Debug.Log("Get BroadCase Event! route : " + aroute + "  jo : " + jo.ToString());
+                    }
                 }
             });
         }
