@@ -439,6 +439,10 @@ namespace Welvavex.Logic.BattleTeam.Imple
                     tBuildingLegion = legionList[i];
                     continue;
                 }
+                if (!legionList[i].IsAlive())
+                {
+                    continue;
+                }
                 for (int j = 0; j < max; j++)
                 {
                     if (tTemp.Contains(legionList[j]) || legionList[j].mKind == ETeamType.eBuilding || !legionList[j].IsAlive())
