@@ -695,15 +695,16 @@ namespace Welvavex.Logic.Role.Anim
                 tanScaler.particleScale = 2;
             }
 
-            // Gravestones use the role's side, while hero graves use isOffense.
+            // Gravestones use the role's side, while hero graves use isOffense. If the gravestone
+            // asset has not finished loading, no gravestone is placed, but death still completes.
             int rotation = UnityEngine.Random.Range(0, 90);
             if (Welvavex.Logic.CoDef.EPlayerSide.ePlayerSideSelf == roleCommonParam.playerSide)
             {
-                graveGOList.Add(GameObject.Instantiate(graveAssetRef.Asset, pos, Quaternion.Euler(0, rotation, 0)) as GameObject);
+                if (null != graveAssetRef) graveGOList.Add(GameObject.Instantiate(graveAssetRef.Asset, pos, Quaternion.Euler(0, rotation, 0)) as GameObject);
             }
             else
             {
-                graveGOList.Add(GameObject.Instantiate(graveAssetRef_enemy.Asset, pos, Quaternion.Euler(0, rotation, 0)) as GameObject);
+                if (null != graveAssetRef_enemy) graveGOList.Add(GameObject.Instantiate(graveAssetRef_enemy.Asset, pos, Quaternion.Euler(0, rotation, 0)) as GameObject);
             }
 
             InvokeAnimDead(null);
