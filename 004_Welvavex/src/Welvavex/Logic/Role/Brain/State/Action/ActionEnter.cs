@@ -87,9 +87,9 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     SetUpdateFreq(5);
                     break;
                 case EActionState.eRunning:
-                    // Arrival means a complete path with zero remaining distance. Since
-                    // stoppingDistance is 0, the agent has to reach each point exactly.
-                    if (roleCommonObj.navAgent.pathStatus == NavMeshPathStatus.PathComplete && roleCommonObj.navAgent.remainingDistance <= 0f)
+                    // Arrival means a complete path within 0.1 of the point. stoppingDistance is 0,
+                    // but the agent may stop with a small float remainder.
+                    if (roleCommonObj.navAgent.pathStatus == NavMeshPathStatus.PathComplete && roleCommonObj.navAgent.remainingDistance <= 0.1f)
                     {
                         if (movePath.Count > 0)
                         {
