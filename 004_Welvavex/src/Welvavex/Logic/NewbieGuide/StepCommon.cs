@@ -298,12 +298,17 @@ namespace Welvavex.Logic.NewbieGuide
             return false;
         }
         /// <summary>
-        /// GameObject.Find returns null when the scroll view is not open yet, and this line then
-        /// throws; callers must only poll after the view is created.
+        /// GameObject.Find returns null when the scroll view is not open yet; the poll then
+        /// returns false.
         /// </summary>
         public static Boolean WaitCardListLoaded()
         {
-            NewbiePlaceholder[] newbiePlaceholder = GameObject.Find("CardListScroll(Clone)/Anchor/Offset").GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
+            GameObject offsetGo = GameObject.Find("CardListScroll(Clone)/Anchor/Offset");
+            if (offsetGo == null)
+            {
+                return false;
+            }
+            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
             if (newbiePlaceholder.Length > 0)
             {
                 return true;
