@@ -347,6 +347,7 @@ namespace Welvavex.Logic.Skill.Impl
                 baseType);
 
             float curTotalDamage = dam;
+            Dictionary<ITargetFlag, float> legionDamageLeft = new Dictionary<ITargetFlag, float>();
 
             for (int i = 0, n = receiverList.Count; i < n; i++)
             {
@@ -380,7 +381,8 @@ namespace Welvavex.Logic.Skill.Impl
                     // This uses the same per-legion pool as the direct hit. The floating-number
                     // record is cleared at the end of every tick, so each tick starts every legion
                     // again from the full damage.
-                    if (!HasRecordThisGo(receiver.GetLegionCenterFlag()))
+                    ITargetFlag legionFlag = receiver.GetLegionCenterFlag();
+                    if (!HasRecordThisGo(legionFlag) || !legionDamageLeft.TryGetValue(legionFlag, out dam))
                     {
                         dam = curTotalDamage;
                     }
@@ -396,6 +398,10 @@ namespace Welvavex.Logic.Skill.Impl
                     RecordFlyNumParam(receiver.GetLegionCenterFlag(), -1f * curDamage);
 
                     dam = dam - curDamage;
+                    if (null != legionFlag)
+                    {
+                        legionDamageLeft[legionFlag] = dam;
+                    }
 
                     receiver.OnSkillAttack(heroActor, curDamage);
                 }
