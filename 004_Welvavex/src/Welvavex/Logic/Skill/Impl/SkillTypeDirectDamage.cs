@@ -45,7 +45,7 @@ namespace Welvavex.Logic.Skill.Impl
             float nctime = -1;
             foreach (GameObject go in heroSkill.go_effect_list)
             {
-                if (skillData.eff_res_execute.Length != 0 && skillData.eff_res_execute != null && !skillData.eff_res_execute.Equals("NULL"))
+                if (skillData.eff_res_execute != null && skillData.eff_res_execute.Length != 0 && !skillData.eff_res_execute.Equals("NULL"))
                 {
                     GameObject go_flyeffect_single = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_execute, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
                     ScaleEffect(go_flyeffect_single);
