@@ -42,7 +42,7 @@ namespace Welvavex.Logic.Skill.Impl
             GameObject go_flyeffect = null;
             foreach (GameObject go in heroSkill.go_effect_list)
             {
-                if (skillData.eff_res_execute.Length != 0 && skillData.eff_res_execute != null && !skillData.eff_res_execute.Equals("NULL"))
+                if (skillData.eff_res_execute != null && skillData.eff_res_execute.Length != 0 && !skillData.eff_res_execute.Equals("NULL"))
                 {
                     GameObject go_flyeffect_single = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_execute, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
                     ScaleEffect(go_flyeffect_single);
@@ -54,7 +54,7 @@ namespace Welvavex.Logic.Skill.Impl
                     nctime = nc.m_PerformLifeTime;
                     go_flyeffect = go_flyeffect_single;
                 }
-                if (skillData.eff_res_hit.Length != 0 && skillData.eff_res_hit != null && !skillData.eff_res_hit.Equals("NULL"))
+                if (skillData.eff_res_hit != null && skillData.eff_res_hit.Length != 0 && !skillData.eff_res_hit.Equals("NULL"))
                 {
                     GameObject go_effect_hurt = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_hit, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
                     ScaleEffect(go_effect_hurt);
