@@ -38,7 +38,7 @@ namespace Welvavex.Logic.Skill.Impl
             if (targetActorList == null || targetActorList.Count == 0) return;
             foreach (GameObject go in heroSkill.go_effect_list)
             {
-                if (skillData.eff_res_execute.Length != 0 && skillData.eff_res_execute != null && !skillData.eff_res_execute.Equals("NULL"))
+                if (skillData.eff_res_execute != null && skillData.eff_res_execute.Length != 0 && !skillData.eff_res_execute.Equals("NULL"))
                 {
                     GameObject go_flyeffect_single = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_execute, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
                     NcAutoDestruct nc = go_flyeffect_single.GetComponent<NcAutoDestruct>();
@@ -47,7 +47,7 @@ namespace Welvavex.Logic.Skill.Impl
                     // EffectTimer gets the life time of the last effect.
                     nctime = nc.m_PerformLifeTime;
                 }
-                if (skillData.eff_res_hit.Length != 0 && skillData.eff_res_hit != null && !skillData.eff_res_hit.Equals("NULL"))
+                if (skillData.eff_res_hit != null && skillData.eff_res_hit.Length != 0 && !skillData.eff_res_hit.Equals("NULL"))
                 {
                     GameObject go_effect_hurt = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_hit, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
                     NcAutoDestruct nc = go_effect_hurt.GetComponent<NcAutoDestruct>();
