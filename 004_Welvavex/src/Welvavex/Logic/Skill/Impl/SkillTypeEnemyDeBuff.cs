@@ -50,7 +50,7 @@ namespace Welvavex.Logic.Skill.Impl
             {
                 vGoCenter += go.transform.position;
                 idx++;
-                if (skillData.eff_res_execute.Length != 0 && skillData.eff_res_execute != null && !skillData.eff_res_execute.Equals("NULL"))
+                if (skillData.eff_res_execute != null && skillData.eff_res_execute.Length != 0 && !skillData.eff_res_execute.Equals("NULL"))
                 {
                     GameObject go_flyeffect_single = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_execute, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
                     ScaleEffect(go_flyeffect_single);
@@ -60,7 +60,7 @@ namespace Welvavex.Logic.Skill.Impl
                     nc.ncEffectCB = ClearNCAnimation;
                     nctime = nc.m_PerformLifeTime;
                 }
-                if (skillData.eff_res_hit.Length != 0 && skillData.eff_res_hit != null && !skillData.eff_res_hit.Equals("NULL"))
+                if (skillData.eff_res_hit != null && skillData.eff_res_hit.Length != 0 && !skillData.eff_res_hit.Equals("NULL"))
                 {
                     GameObject go_effect_hurt = EffectPlayCenter.GetInstance().PlaySceneEffect("Effect/" + skillData.eff_res_hit, go.transform.position, SkillCommonDef.SKILL_EFFECT_SCALE_RATIO);
                     ScaleEffect(go_effect_hurt);
