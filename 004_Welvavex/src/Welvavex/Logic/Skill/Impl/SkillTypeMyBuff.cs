@@ -38,7 +38,7 @@ namespace Welvavex.Logic.Skill.Impl
             if (targetActorList == null || targetActorList.Count == 0) return;
             foreach (GameObject go in heroSkill.go_effect_list)
             {
-                if (skillData.eff_res_execute.Length != 0 && skillData.eff_res_execute != null && !skillData.eff_res_execute.Equals("NULL"))
+                if (skillData.eff_res_execute != null && skillData.eff_res_execute.Length != 0 && !skillData.eff_res_execute.Equals("NULL"))
                 {
                     // Null anchors are skipped here, unlike in the other skill kinds.
                     if (null != go)
