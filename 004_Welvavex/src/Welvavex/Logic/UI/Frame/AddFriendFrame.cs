@@ -257,6 +257,7 @@ namespace Welvavex.Logic.UI.Frame
 											// reads the frame's state as it is at that time.
 											stc.Parse(jd);
 						                                    
+											if (!isFrameActive) return;
 											if (stc.code == ErrorCode.OK) {
 							                                         Debug.LogError("OnFindFrendID3");
 												// A successful reply can carry no player. The list
@@ -290,6 +291,7 @@ namespace Welvavex.Logic.UI.Frame
 						Logger.LogWarning (" AddFriend OnFindFriendByNickName nickName : " + nickName);
 						if (nickName.Length > 0) {
 								SocialData.Get ().getFriendByNickname (nickName, (stc) => {			
+										if (!isFrameActive) return;
 										if (stc.code == ErrorCode.OK) {
 												recommendFriend.Clear ();
                                                                                                 if (null != stc.Friend)
