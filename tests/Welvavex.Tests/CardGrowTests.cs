@@ -60,6 +60,21 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void ARefusedEvolveLeavesTheCardAtItsRank()
+        {
+            // The server asks more gold than the player has (its price, not the client's), so it refuses.
+            string json = GameRun.PlayerJson(data => { data["player"]["meta"]["level"] = 5; data["prices"]["evolveGold"] = 300000; });
+            using (GameRun run = GameRun.ToHome(json))
+            {
+                ToTab(run, 1, 3);
+                run.Do("event eEvolutionConfirm eEvolveFrame", "run 60");
+                string screen = run.Do("event eOperateCard_Tab eTabFrameBaseImple 2", "run 30", "event eOperateCard_Tab eTabFrameBaseImple 3", "run 30");
+                Assert.Contains("Evolve(Clone)/Property/hero_grade = \"+1\"", screen);
+                Assert.Contains("Evolve(Clone)/PromotionInfo/UpdateExpend/gold_num = \"1000\"", screen);
+            }
+        }
+
+        [Fact]
         public void AStarTakesTheCardsSouls()
         {
             using (GameRun run = GameRun.ToHome(Data(p => p["card"][0]["soul_num"] = 15)))
