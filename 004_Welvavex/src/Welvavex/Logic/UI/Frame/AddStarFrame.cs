@@ -257,6 +257,7 @@ namespace Welvavex.Logic.UI.Frame
             }
 
             card_list_data preCardListData = null;
+            int oldGold = LocalUserData.GetInstance().userListData.gold;
             // ProcessStar fills preCardListData with the card state from before the upgrade;
             // SetDataSrc keeps it, so it has to come before the request.
             Formula_cs.ProcessStar(currentRoleData, ref preCardListData);
@@ -265,7 +266,20 @@ namespace Welvavex.Logic.UI.Frame
             //2.notice the server.
             CTSgrowStar notice = new CTSgrowStar();
             notice.Target_id = currentRoleData.cardListData.id;
-            SocketClient.ShareInstance().SendMsg(notice, Response_growStar);
+            SocketClient.ShareInstance().SendMsg(notice, (SimpleJson.JsonObject jd) =>
+            {
+                Response_growStar(jd);
+                if (SocketClient.ShareInstance().ParseNetMsg<STCgrowStar>(jd).code != ErrorCode.OK)
+                {
+                    // A refused star gives back the star, souls, values and gold ProcessStar took.
+                    card_list_data cd = currentRoleData.cardListData, pre = preCardListData;
+                    cd.star = pre.star; cd.soul_num = pre.soul_num;
+                    cd.hp = pre.hp; cd.ph_atk = pre.ph_atk; cd.ph_def = pre.ph_def; cd.mg_atk = pre.mg_atk; cd.mg_def = pre.mg_def;
+                    cd.am_hp = pre.am_hp; cd.am_ph_atk = pre.am_ph_atk; cd.am_ph_def = pre.am_ph_def; cd.am_mg_atk = pre.am_mg_atk; cd.am_mg_def = pre.am_mg_def;
+                    LocalUserData.GetInstance().userListData.gold = oldGold;
+                    ReFresh();
+                }
+            });
         }
 
         void Response_growStar(object jd)
