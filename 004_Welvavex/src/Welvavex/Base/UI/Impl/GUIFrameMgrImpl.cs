@@ -1128,8 +1128,8 @@ namespace Welvavex.Base.UI.Impl
             foreach (KeyValuePair<string, string> kvp in eventsTempDic)
             {
                 int _baseFunctionRefID = StoreMethod(kvp.Value);
-                // Add throws if two scripts register the same event name.
-                eventsIdDic.Add(kvp.Key, _baseFunctionRefID);
+                // A name registered again keeps the latest script's method.
+                eventsIdDic[kvp.Key] = _baseFunctionRefID;
             }
             eventsTempDic.Clear();
         }
