@@ -715,7 +715,7 @@ namespace Welvavex.Logic.UData
         /// <summary>
         /// A copy of the card record as it is now.
         /// </summary>
-        private static card_list.card_list_data CopyCardList(RoleData rd)
+        public static card_list.card_list_data CopyCardList(RoleData rd)
         {
             card_list.card_list_data copy = null;
             GetRoleDataCardListValue(rd, ref copy);
@@ -734,6 +734,18 @@ namespace Welvavex.Logic.UData
             copy.soul_num = cd.soul_num;
             copy.has_card = cd.has_card;
             return copy;
+        }
+
+        /// <summary>
+        /// Puts the rank, star, souls and values of a copy back on the card: a refused request gives
+        /// back what was taken before it was sent.
+        /// </summary>
+        public static void RestoreCardList(RoleData rd, card_list.card_list_data copy)
+        {
+            card_list.card_list_data cd = rd.cardListData;
+            cd.quality = copy.quality; cd.grade = copy.grade; cd.star = copy.star; cd.soul_num = copy.soul_num;
+            cd.hp = copy.hp; cd.ph_atk = copy.ph_atk; cd.ph_def = copy.ph_def; cd.mg_atk = copy.mg_atk; cd.mg_def = copy.mg_def;
+            cd.am_hp = copy.am_hp; cd.am_ph_atk = copy.am_ph_atk; cd.am_ph_def = copy.am_ph_def; cd.am_mg_atk = copy.am_mg_atk; cd.am_mg_def = copy.am_mg_def;
         }
 
         /// <summary>

@@ -272,10 +272,7 @@ namespace Welvavex.Logic.UI.Frame
                 if (SocketClient.ShareInstance().ParseNetMsg<STCgrowStar>(jd).code != ErrorCode.OK)
                 {
                     // A refused star gives back the star, souls, values and gold ProcessStar took.
-                    card_list_data cd = currentRoleData.cardListData, pre = preCardListData;
-                    cd.star = pre.star; cd.soul_num = pre.soul_num;
-                    cd.hp = pre.hp; cd.ph_atk = pre.ph_atk; cd.ph_def = pre.ph_def; cd.mg_atk = pre.mg_atk; cd.mg_def = pre.mg_def;
-                    cd.am_hp = pre.am_hp; cd.am_ph_atk = pre.am_ph_atk; cd.am_ph_def = pre.am_ph_def; cd.am_mg_atk = pre.am_mg_atk; cd.am_mg_def = pre.am_mg_def;
+                    Formula_cs.RestoreCardList(currentRoleData, preCardListData);
                     LocalUserData.GetInstance().userListData.gold = oldGold;
                     ReFresh();
                 }

@@ -360,12 +360,8 @@ namespace Welvavex.Logic.UI.Frame
             //是否发送进阶请求
             growStar = false;
             RoleData roleData = GetRoleListRoleData(Page);
-            int oldQuality = roleData.cardListData.quality;
-            int oldGrade = roleData.cardListData.grade;
+            card_list.card_list_data oldCard = Formula_cs.CopyCardList(roleData);
             var oldGold = LocalUserData.GetInstance().userListData.gold;
-            int oldSoulNum = roleData.cardListData.soul_num;
-            card_list.card_list_data oldStats = null;
-            Formula_cs.GetRoleDataCardListValue(roleData, ref oldStats);
             // CanEvolve with its default evolve true, so on success local data is already updated
             // when the request goes out.
             if (!CanEvolve(roleData))
@@ -387,12 +383,7 @@ namespace Welvavex.Logic.UI.Frame
                {
                    // Failures are reported through the "nethint" event. The rank, soul count, values
                    // and gold changed locally in CanEvolve are restored here.
-                   card_list.card_list_data cd = roleData.cardListData;
-                   cd.quality = oldQuality;
-                   cd.grade = oldGrade;
-                   cd.soul_num = oldSoulNum;
-                   cd.hp = oldStats.hp; cd.ph_atk = oldStats.ph_atk; cd.ph_def = oldStats.ph_def; cd.mg_atk = oldStats.mg_atk; cd.mg_def = oldStats.mg_def;
-                   cd.am_hp = oldStats.am_hp; cd.am_ph_atk = oldStats.am_ph_atk; cd.am_ph_def = oldStats.am_ph_def; cd.am_mg_atk = oldStats.am_mg_atk; cd.am_mg_def = oldStats.am_mg_def;
+                   Formula_cs.RestoreCardList(roleData, oldCard);
                    LocalUserData.GetInstance().userListData.gold = oldGold;
                    ReFresh();
                    EventSystem.Instance().DispatchEvent("nethint", stc.code);
