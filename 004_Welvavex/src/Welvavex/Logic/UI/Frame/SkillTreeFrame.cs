@@ -416,8 +416,6 @@ namespace Welvavex.Logic.UI.Frame
 					stc.Parse(jd);
 					// As in GetPassiveSkill, the screen is unblocked whatever the reply code.
 					UIUtil.BlockScreenForWaiting(false);
-					if(stc.code == ErrorCode.OK) {
-					}
 				}
 			);
 		}
