@@ -87,12 +87,15 @@ namespace Welvavex.Logic.UI.Frame
                 go_left.SetActive(false);
             }
             go_right = GetRoot().transform.Find(RIGHT).gameObject;
+            closeRightHalo = false;
+            SetHaloActive(HALO_CLOSE, false);
             if (index >= end)
             {
                 go_right.SetActive(false);
             }
             else
             {
+                go_right.SetActive(true);
                 SetHaloActive(HALO_RIGHT, true);
             }
             // A single-page tutorial has no right arrow, so the close button is highlighted
