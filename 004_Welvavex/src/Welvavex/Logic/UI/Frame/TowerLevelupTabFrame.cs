@@ -43,6 +43,11 @@ namespace Welvavex.Logic.UI.Frame
                 last3DroleAssetRef.Release();
                 last3DroleAssetRef = null;
             }
+            if(null != assetRef)
+            {
+                assetRef.Release();
+                assetRef = null;
+            }
         }
 
         public override void OnActive()
@@ -179,9 +184,12 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            // Adds a reference on every call, including each rebuild from ShowAttriButes, while
-            // OnRelease releases it once.
-            this.last3DroleAssetRef.AddRef();
+            // Adds a reference when the first model is placed; rebuilds from ShowAttriButes reuse
+            // it, and OnRelease releases it once.
+            if (this.last3DroleObject == null)
+            {
+                this.last3DroleAssetRef.AddRef();
+            }
             // Destroys the previous model so that repeated refreshes keep only one under
             // heroShow/mode.
             if (this.last3DroleObject != null)
