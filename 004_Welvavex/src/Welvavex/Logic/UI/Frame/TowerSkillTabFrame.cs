@@ -15,6 +15,7 @@ namespace Welvavex.Logic.UI.Frame
     {
         protected AssetRef assetRef;
         protected GameObject last3DroleObject;
+        private AssetRef roleAssetRef;
         protected TabWidgets tabWidget;
 
         public int skill_type;
@@ -22,6 +23,16 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnRelease()
         {
+            if (roleAssetRef != null)
+            {
+                roleAssetRef.Release();
+                roleAssetRef = null;
+            }
+            if (assetRef != null)
+            {
+                assetRef.Release();
+                assetRef = null;
+            }
             base.OnRelease();
         }
 
@@ -204,8 +215,10 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public virtual void OnLoad3DRoleFinished(string name, AssetRef asset)
         {
-            // Adds a reference on every load, including repeat refreshes.
+            // Adds a reference on every load and drops the one held from the previous load.
             asset.AddRef();
+            if (roleAssetRef != null) roleAssetRef.Release();
+            roleAssetRef = asset;
 
             if (last3DroleObject != null) GameObject.Destroy(last3DroleObject);
 
