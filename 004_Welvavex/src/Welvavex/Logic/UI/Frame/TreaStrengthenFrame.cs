@@ -686,7 +686,7 @@ public class TreaStrengthenFrame : GUIFrameDefaultImpl
         ShowLv();
 
         lvShow = 1;
-        curExp = 0;
+        curExp = mEData.equipNet.exp;
         recordStr.Clear();
         strengId.Clear();
         equipDataId.Clear();
@@ -764,6 +764,10 @@ public class TreaStrengthenFrame : GUIFrameDefaultImpl
             indexNum[i] = 0;
         }
         //战列表清空
+        for (int i = 0; i < treaList.Count; i++)
+        {
+            GameObject.Destroy(treaList[i]);
+        }
         treaList.Clear();
         equipListData.Clear();
         
