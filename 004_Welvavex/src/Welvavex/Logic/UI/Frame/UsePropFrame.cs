@@ -118,7 +118,7 @@ namespace Welvavex.Logic.UI.Frame
         public void Sellful(EventDataBase data)
         {
             Event_EquipDataChanged Event_outData = (Event_EquipDataChanged)data;
-            IEventFactory.GetInstance().RegisterEvent(545, Sellful);
+            IEventFactory.GetInstance().UnregisterEvent(545, Sellful);
             // The dialog and its parent frame (118 for items, 121 for fragments) close only when
             // the sale reports gold above zero. Otherwise everything stays open.
             if (0 < Event_outData.gold)
