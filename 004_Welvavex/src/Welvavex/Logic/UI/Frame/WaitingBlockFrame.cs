@@ -16,6 +16,8 @@ namespace Welvavex.Logic.UI.Frame
     public class WaitingBlockFrame : GUIFrameDefaultImpl
     {
 
+        private int m_blockSeq = 0;
+
         public WaitingBlockFrame(  int id ) : base(id)
         {
         }
@@ -60,6 +62,14 @@ namespace Welvavex.Logic.UI.Frame
             }
         }
 
+        private void hideBlock()
+        {
+            if (null != GetRoot())
+            {
+                GetRoot().transform.FindChild("background/card/card").GetComponent<UITexture>().enabled = false;
+            }
+        }
+
          /// <summary>
          /// Enabling shows frame 45 at once, but the card texture only appears after 2000 ms, so
          /// short waits show no visible card.
@@ -70,14 +80,19 @@ namespace Welvavex.Logic.UI.Frame
              if (eventData.enable == true)
              {
                  //Block active & show 2s
+                 m_blockSeq++;
+                 hideBlock();
                  GUIFrameMgrFactory.GetInstance().ShowModal(45, true);
                  int time_2s = 0;
-                 Void_Void c = new Void_Void(showBlock);
+                 int seq = m_blockSeq;
+                 Void_Void c = new Void_Void(() => { if (seq == m_blockSeq) showBlock(); });
                  TimerFactory.GetInstance().CreateAndStart(2000, c, out time_2s, false, false, true);
              }
              else
              {
                  //Block deactive
+                 m_blockSeq++;
+                 hideBlock();
                  GUIFrameMgrFactory.GetInstance().Deactive(45, true);
              }                    
         }
