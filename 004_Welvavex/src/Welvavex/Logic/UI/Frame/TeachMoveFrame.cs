@@ -86,6 +86,10 @@ namespace Welvavex.Logic.UI.Frame
             {
                 go_left.SetActive(false);
             }
+            else
+            {
+                go_left.SetActive(true);
+            }
             go_right = GetRoot().transform.Find(RIGHT).gameObject;
             closeRightHalo = false;
             SetHaloActive(HALO_CLOSE, false);
