@@ -62,6 +62,11 @@ namespace Welvavex.Logic.UI.Frame
 			}
 
 			base.OnRelease();
+			if (assetRef != null)
+			{
+				assetRef.Release();
+				assetRef = null;
+			}
 		}
 
 		public override void OnActive()

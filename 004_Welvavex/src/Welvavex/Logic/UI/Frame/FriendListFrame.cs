@@ -50,6 +50,11 @@ namespace Welvavex.Logic.UI.Frame {
                 GameObject.Destroy(scroll);
             }
             base.OnRelease();
+            if (assetRef != null)
+            {
+                assetRef.Release();
+                assetRef = null;
+            }
 
         }
 

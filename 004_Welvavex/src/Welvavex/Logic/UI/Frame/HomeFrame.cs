@@ -364,6 +364,11 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnRelease()
         {
             base.OnRelease();
+            if (asset_ref != null)
+            {
+                asset_ref.Release();
+                asset_ref = null;
+            }
         }
 
         public override void OnDestroy()

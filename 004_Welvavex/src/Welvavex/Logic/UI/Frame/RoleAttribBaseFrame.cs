@@ -47,6 +47,11 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnRelease()
 		{
 			base.OnRelease();
+			if (assetRef != null)
+			{
+				assetRef.Release();
+				assetRef = null;
+			}
 		}
 		public override void OnActive()
 		{
