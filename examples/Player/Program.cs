@@ -84,7 +84,7 @@ static class Program
     static void Install(string root)
     {
         EngineHost.SetDataRoot(root);
-        // The build ships the streaming assets as the folders under data/ beside the program: res/ (002's
+        // The build ships the streaming assets as the folders under data/ beside the program: res/ (the
         // resource index files and curSrcVersion) and LuaRoot/ (the Lua scripts).
         foreach (string dir in Directory.GetDirectories(Path.Combine(AppContext.BaseDirectory, "data")))
             CopyTree(dir, Path.Combine(Application.streamingAssetsPath, Path.GetFileName(dir)));

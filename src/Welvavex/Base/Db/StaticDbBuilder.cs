@@ -6,7 +6,7 @@ namespace Welvavex.Base.Db
 {
 	/// <summary>
 	/// Makes the database file that DataBaseMgr opens (static_client.bytes under the resource path
-	/// kResPath_DataProj) from the SQL text shipped beside the code, 001_WelvavexBaseDb/data/
+	/// kResPath_DataProj) from the SQL text shipped beside the code, data/
 	/// static_client.sql, which the build copies to data/ beside the assembly. The host's install
 	/// step calls Build before DataBaseMgr.Start.
 	/// </summary>
