@@ -752,7 +752,7 @@ namespace UnityEngine
             if (position.HasValue) clone.transform.position = position.Value;
             if (rotation.HasValue) clone.transform.rotation = rotation.Value;
             ChangeHierarchy(clone, () => Register(clone));
-            return go != null ? (Object)clone : map[comp];
+            return go != null ? clone : map[comp];
         }
 
         static GameObject CloneTree(Transform src, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)

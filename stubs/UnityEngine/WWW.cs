@@ -52,7 +52,7 @@ namespace UnityEngine
         public string text { get { byte[] b = bytes; return b == null ? "" : System.Text.Encoding.UTF8.GetString(b); } }
         public int size { get { byte[] b = bytes; return b == null ? 0 : b.Length; } }
 
-        public WWW(string url) : this(url, (WWWForm)null) { }
+        public WWW(string url) : this(url, null) { }
 
         public WWW(string url, WWWForm form)
         {
