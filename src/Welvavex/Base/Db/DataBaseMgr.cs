@@ -90,20 +90,17 @@ namespace Welvavex.Base.Db
 		
 		private string GetLocalBundlePath() {
 			string rt_path = IResFact.Inst().GetResPath(EResPathType.kResPath_DataProj);
-			string path = rt_path + "/" + STATIC_DB_BUNDLE;
-			return path;
+			return rt_path + "/" + STATIC_DB_BUNDLE;
 		}
 		
 		private string GetLocalDbPath() {
 			string rt_path = IResFact.Inst().GetResPath(EResPathType.kResPath_DataProj);
-			string path = rt_path + "/" + STATIC_DB_LOCAL;
-			return path;
+			return rt_path + "/" + STATIC_DB_LOCAL;
 		}
 		
 		private string GetOrigBundlePath() {
 			string rt_path = IResFact.Inst().GetResPath(EResPathType.kResPath_Origin);
-			string path = rt_path + "/" + STATIC_DB_BUNDLE;
-			return path;
+			return rt_path + "/" + STATIC_DB_BUNDLE;
 		}
 		
 		private void ExtractBundleToDb() {

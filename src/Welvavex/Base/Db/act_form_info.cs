@@ -76,16 +76,14 @@ namespace Welvavex.Base.Db {
 		/// Counts the rows in the table itself, not the entries in dataMap.
 		/// </summary>
 		public static int GetDataCount () {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		/// <summary>
 		/// Counts only the rows matching the filter. col, op and value line up by index, for
 		/// example col {"level_id"}, op {"="}, value {"3"}.
 		/// </summary>
 		public static int GetDataCount (string[] col, string[] op, string[] value) {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 
 		/// <summary>

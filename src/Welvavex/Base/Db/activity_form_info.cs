@@ -86,8 +86,7 @@ namespace Welvavex.Base.Db
 		{
 			// Reads the count from the database on every call, so the number of rows in dataMap
 			// has no effect on it.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		/// <summary>
 		/// 	基于条件查询的数据条数
@@ -109,8 +108,7 @@ namespace Welvavex.Base.Db
 			// The three arrays are aligned by index into col, op and value conditions. For
 			// example, col {"level_id","wave"}, op {"=","="}, value {"5","2"} counts rows where
 			// level_id is 5 and wave is 2.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		/// <summary>
 		/// Loads one row by id into dataMap. It returns false when the table has no such id, and
@@ -235,8 +233,7 @@ namespace Welvavex.Base.Db
 		public static List<activity_form_info_data> GetDataByQuery(String[] col, String[] op, String[] value)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value);
-			List<activity_form_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 条件排序查询
@@ -262,8 +259,7 @@ namespace Welvavex.Base.Db
 		public static List<activity_form_info_data> GetDataByQuery(String[] col, String[] op, String[] value, String[] orderItem, String[] orderOp)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value, orderItem, orderOp);
-			List<activity_form_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 分页条件查询
@@ -292,8 +288,7 @@ namespace Welvavex.Base.Db
 			// are cached like any other query result.
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, 
 				col, op, value, start, count);
-			List<activity_form_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 分页条件排序查询
@@ -328,8 +323,7 @@ namespace Welvavex.Base.Db
 			// are aligned by index, just as col, op and value are.
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"},
 				col, op, value, orderItem, orderOp, start, count);
-			List<activity_form_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		
 		/// <summary>

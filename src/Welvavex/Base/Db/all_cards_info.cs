@@ -27,8 +27,7 @@ namespace Welvavex.Base.Db
         public static int GetDataCount(){
             // Counts rows in the table directly and leaves dataMap alone, so the count can differ
             // from the number of cached records.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 
         }
 
@@ -36,8 +35,7 @@ namespace Welvavex.Base.Db
         public static int GetDataCount(string[] col, string[] op, string[] value){
             // col, op and value are read as parallel arrays. Entry i of each forms one condition,
             // for example col {"star"}, op {">"}, value {"3"}.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 
         }
 

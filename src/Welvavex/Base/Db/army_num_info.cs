@@ -37,14 +37,12 @@ public class army_num_info
 	//----------统计方法----------
 	public static int GetDataCount()
 	{
-		int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-		return result;
+		return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 	}
 
 	public static int GetDataCount(string[] col, string[] op, string[] value)
 	{
-		int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-		return result;
+		return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 	}
 
 	//----------单条查询----------

@@ -44,12 +44,10 @@ namespace Welvavex.Base.Db
         /// cached.
         /// </summary>
         public static int GetDataCount(){
-             int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+             return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
         public static int GetDataCount(string[] col, string[] op, string[] value){
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName,col,op,value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName,col,op,value);
         }
         /// <summary>
         /// Caches the row whose id equals idParm and returns true. Returns false without caching

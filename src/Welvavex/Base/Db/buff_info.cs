@@ -28,8 +28,7 @@ public class buff_info
 	public static int GetDataCount() {
 		// The count comes from the database, not from dataMap, so it also counts rows that have
 		// never been cached.
-		int num = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-		return num;
+		return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 	}
 
 	// returns the numbers of data resulting from the supplied query
@@ -37,8 +36,7 @@ public class buff_info
     {
         // The col, op and value arrays are passed through unchanged, so they are expected to line
         // up index by index: col[i] op[i] value[i].
-        int num = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-        return num;
+        return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
     }
 	
 	// gets the data matching the supplied ID and adds it to the dictionary

@@ -46,8 +46,7 @@ namespace Welvavex.Base.Db
 		public static int GetDataCount()
 		{
 			// Counts the rows in the table, not the rows held in dataMap.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		/// <summary>
 		/// 	基于条件查询的数据条数
@@ -68,8 +67,7 @@ namespace Welvavex.Base.Db
 		{
 			// Conditions are matched by array position. For example, col {"kind","level"}, op
 			// {"=","<"}, value {"2","10"} counts rows of kind 2 with a level below 10.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		/// <summary>
 		/// Fetches one row by id and caches it. It returns false and leaves the cache unchanged
@@ -155,8 +153,7 @@ namespace Welvavex.Base.Db
 		public static List<building_level_info_data> GetDataByQuery(String[] col, String[] op, String[] value)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value);
-			List<building_level_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 条件排序查询
@@ -182,8 +179,7 @@ namespace Welvavex.Base.Db
 		public static List<building_level_info_data> GetDataByQuery(String[] col, String[] op, String[] value, String[] orderItem, String[] orderOp)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value, orderItem, orderOp);
-			List<building_level_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 分页条件查询
@@ -210,8 +206,7 @@ namespace Welvavex.Base.Db
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, 
 				col, op, value, start, count);
-			List<building_level_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 分页条件排序查询
@@ -244,8 +239,7 @@ namespace Welvavex.Base.Db
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"},
 				col, op, value, orderItem, orderOp, start, count);
-			List<building_level_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		
 		/// <summary>

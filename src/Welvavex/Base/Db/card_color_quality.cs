@@ -47,8 +47,7 @@ namespace Welvavex.Base.Db
 		{
 			// Counts rows in the database, not in dataMap, so the result does not depend on what
 			// has been cached.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		/// <summary>
 		/// 	基于条件查询的数据条数
@@ -67,8 +66,7 @@ namespace Welvavex.Base.Db
 		/// </param>
 		public static int GetDataCount(String[] col, String[] op, String[] value)
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		/// <summary>
 		/// Loads the single row whose id equals idParm into dataMap. It returns false when no row
@@ -156,8 +154,7 @@ namespace Welvavex.Base.Db
 		public static List<card_color_quality_data> GetDataByQuery(String[] col, String[] op, String[] value)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value);
-			List<card_color_quality_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 条件排序查询
@@ -183,8 +180,7 @@ namespace Welvavex.Base.Db
 		public static List<card_color_quality_data> GetDataByQuery(String[] col, String[] op, String[] value, String[] orderItem, String[] orderOp)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value, orderItem, orderOp);
-			List<card_color_quality_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 分页条件查询
@@ -211,8 +207,7 @@ namespace Welvavex.Base.Db
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, 
 				col, op, value, start, count);
-			List<card_color_quality_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 分页条件排序查询
@@ -245,8 +240,7 @@ namespace Welvavex.Base.Db
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"},
 				col, op, value, orderItem, orderOp, start, count);
-			List<card_color_quality_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		
 		/// <summary>

@@ -29,8 +29,7 @@ namespace Welvavex.Base.Db
         {
             // The count comes from the database, not from dataMap, so it also counts rows that
             // have never been cached.
-            int num = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return num;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
 
         // returns the numbers of data resulting from the supplied query
@@ -38,8 +37,7 @@ namespace Welvavex.Base.Db
         {
             // The col, op and value arrays are passed through unchanged, so they are expected to
             // line up index by index: col[i] op[i] value[i].
-            int num = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return num;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
         }
 
         // gets the data matching the supplied ID and adds it to the dictionary

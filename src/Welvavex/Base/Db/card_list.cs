@@ -102,8 +102,7 @@ namespace Welvavex.Base.Db{
 		{
 			// Counts rows in the database, not in dataMap, so the result can differ from
 			// dataMap.Count when only part of the table is cached.
-			int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(card_list.tableName);
-			return count;
+			return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(card_list.tableName);
 		}	
 		
 		
@@ -113,8 +112,7 @@ namespace Welvavex.Base.Db{
 		/// </summary>
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(card_list.tableName, col, op, value);
-			return count;	
+			return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(card_list.tableName, col, op, value);
 		}
 			
 		

@@ -59,13 +59,11 @@ public class checkin_info
     
     public static int GetDataCount()
     {
-        int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-        return count;
+        return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
     }
     public static int GetDataCount(string[] col, string[] op, string[] value)
     {
-        int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-        return count;
+        return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
     }
     /// <summary>
     /// Loads one row by id into the cache. Returns false when no row matches, and the cache is left

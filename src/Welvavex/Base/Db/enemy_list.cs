@@ -77,8 +77,7 @@ namespace Welvavex.Base.Db
         /// <returns>The data count.</returns>
         public static int GetDataCount()
         {
-            int  count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
         }
         /// <summary>
         /// col, op and value are passed through together as one condition per index, so the three
@@ -86,8 +85,7 @@ namespace Welvavex.Base.Db
         /// </summary>
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
-            int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName,col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName,col, op, value);
         }
 
         /// <summary>

@@ -30,8 +30,7 @@ namespace Welvavex.Base.Db {
 		public static Dictionary<int, equipment_bag_info.equipment_bag_info_data> dataMap = new Dictionary<int, equipment_bag_info.equipment_bag_info_data>();
 		
 		public static int GetDataCount () {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		/// <summary>
@@ -39,8 +38,7 @@ namespace Welvavex.Base.Db {
 		/// reflects the database only.
 		/// </summary>
 		public static int GetDataCount (string[] col, string[] op, string[] value) {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		/// <summary>

@@ -18,8 +18,7 @@ namespace Welvavex.Base.Db{
 		{
 			// Counts rows in the database table, not entries in dataMap, so the number can differ
 			// from dataMap.Count while only part of the table is cached.
-			int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return result;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		//返回按条件查询的结果条数
@@ -27,8 +26,7 @@ namespace Welvavex.Base.Db{
 		{
 			// The three arrays are read in step, one condition per index, so col, op and value
 			// should have the same length.
-			int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return result;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		//单条数据查询

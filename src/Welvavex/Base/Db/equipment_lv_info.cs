@@ -42,8 +42,7 @@ namespace Welvavex.Base.Db
 		/// </summary>
 		public static int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		/// <summary>
@@ -51,8 +50,7 @@ namespace Welvavex.Base.Db
 		/// </summary>
 		public static int GetDataCount( string [] col, string [] op,string [] value )
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op , value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op , value);
 		}
 		
 		/// <summary>

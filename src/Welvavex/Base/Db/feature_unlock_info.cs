@@ -46,8 +46,7 @@ namespace Welvavex.Base.Db
 		public static Dictionary<int, feature_unlock_info_data> dataMap = new Dictionary<int, feature_unlock_info_data>();
 		public static int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		/// <summary>
 		/// Fetches one row by id and caches it. It returns false and leaves the cache unchanged
@@ -132,8 +131,7 @@ namespace Welvavex.Base.Db
 		public static List<feature_unlock_info_data> GetDataByQuery(String[] col, String[] op, String[] value)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value);
-			List<feature_unlock_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 	}
 }

@@ -63,14 +63,12 @@ namespace Welvavex.Base.Db
  
 		public static int GetDataCount()
 		{
-			int cnt = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return cnt;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int cnt = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return cnt;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 
 		/// <summary>

@@ -55,8 +55,7 @@ namespace Welvavex.Base.Db
             /// </summary>
             public static int GetDataCount()
             {
-                int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-                return count;
+                return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
             }
             /// <summary>
             /// col, op and value are parallel arrays. For example, {"accept"}, {"="}, {"1"} counts
@@ -64,8 +63,7 @@ namespace Welvavex.Base.Db
             /// </summary>
             public static int GetDataCount(string[] col, string[] op, string[] value)
             {
-                int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
-                return count;
+                return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
             }
             /// <summary>
             /// Loads one row into the cache and returns false if no row has this id. The caller

@@ -52,14 +52,12 @@ namespace Welvavex.Base.Db
 		{
 			// Counts rows in the database itself, not in dataMap, so the result does not depend on
 			// what has been cached.
-			int cnt = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return cnt;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int cnt = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return cnt;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 
 		/// <summary>

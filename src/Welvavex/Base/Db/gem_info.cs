@@ -38,12 +38,10 @@ namespace Welvavex.Base.Db {
 		public static Dictionary<int, gem_info.gem_info_data> dataMap = new Dictionary<int, gem_info.gem_info_data>();
 		
 		public static int GetDataCount () {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		public static int GetDataCount (string[] col, string[] op, string[] value) {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 
 		/// <summary>

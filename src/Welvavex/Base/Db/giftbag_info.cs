@@ -72,16 +72,14 @@ namespace Welvavex.Base.Db{
 		public static int GetDataCount()
 		{
 			// Counts database rows, whatever dataMap holds.
-			int res = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return res;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		/// <summary>
 		/// Filtered count. col, op and value are matched by position.
 		/// </summary>
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int res = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return res;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 
 		/// <summary>

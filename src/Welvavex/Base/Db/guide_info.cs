@@ -29,16 +29,14 @@ namespace Welvavex.Base.Db {
 		public static Dictionary<int, guide_info.guide_info_data> dataMap = new Dictionary<int, guide_info.guide_info_data>();
 		
 		public static int GetDataCount () {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		/// <summary>
 		/// Counts matching rows in the database. col, op and value are parallel arrays.
 		/// </summary>
 		public static int GetDataCount (string[] col, string[] op, string[] value) {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		/// <summary>

@@ -35,13 +35,11 @@ namespace Welvavex.Base.Db
 		public static Dictionary<int,id_info.id_info_data> dataMap = new Dictionary<int,id_info.id_info_data>();
 		public static int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		/// <summary>
 		/// Loads the row whose id_start equals idParm into the cache. It returns false when no row

@@ -97,9 +97,7 @@ namespace Welvavex.Base.Db
 		{
 			// Counts every row in the table and ignores the cache, so the result can differ from
 			// dataMap.Count.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		//通过指定查询条件获取数据
@@ -107,9 +105,7 @@ namespace Welvavex.Base.Db
 		{
 			// col, op and value are parallel arrays: the condition at index i is col[i] op[i]
 			// value[i]. They are passed through unchanged, so their lengths must agree.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName,col,op,value);
-			
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName,col,op,value);
 		}
 		
 		//根据id添加一个数据到map并在sqlite中查询，找不到返回false

@@ -17,15 +17,13 @@ namespace Welvavex.Base.Db
         public static int GetDataCount()
         {
             // Row count of the table itself, independent of what is cached.
-            int num = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-            return num;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
         }
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
             // Conditions are built from col, op and value by position, so the three arrays need
             // the same length.
-            int num = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
-            return num;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
         }
         /// <summary>
         /// Loads one row by id into the cache and returns false when absent. The caller ensures the

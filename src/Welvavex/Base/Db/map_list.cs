@@ -45,16 +45,14 @@ namespace Welvavex.Base.Db
         /// <returns>The data count.</returns>
         public static int GetDataCount()
         {
-            int  count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
         }
         /// <summary>
         /// col, op and value give one condition per index and must be the same length.
         /// </summary>
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
-            int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName,col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName,col, op, value);
         }
 
         /// <summary>

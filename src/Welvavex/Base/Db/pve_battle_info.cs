@@ -59,8 +59,7 @@ namespace Welvavex.Base.Db
 		public static int GetDataCount()
 		{
 			// Counts rows in the table itself; rows sitting in dataMap play no part in the result.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		/// <summary>
 		/// 	基于条件查询的数据条数
@@ -81,8 +80,7 @@ namespace Welvavex.Base.Db
 		{
 			// The col, op and value arrays are matched by position. For example, col {"level_id"},
 			// op {"="}, value {"3"} counts rows whose level_id equals 3.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		/// <summary>
 		/// Fetches the row whose id equals idParm and caches it. It returns false with the cache
@@ -180,8 +178,7 @@ namespace Welvavex.Base.Db
 		public static List<pve_battle_info_data> GetDataByQuery(String[] col, String[] op, String[] value)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value);
-			List<pve_battle_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 条件排序查询
@@ -207,8 +204,7 @@ namespace Welvavex.Base.Db
 		public static List<pve_battle_info_data> GetDataByQuery(String[] col, String[] op, String[] value, String[] orderItem, String[] orderOp)
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, col, op, value, orderItem, orderOp);
-			List<pve_battle_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 分页条件查询
@@ -237,8 +233,7 @@ namespace Welvavex.Base.Db
 			// added to the shared cache just as rows from an unpaged query are.
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"}, 
 				col, op, value, start, count);
-			List<pve_battle_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		/// <summary>
 		/// 分页条件排序查询
@@ -271,8 +266,7 @@ namespace Welvavex.Base.Db
 		{
 			SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new String[]{"*"},
 				col, op, value, orderItem, orderOp, start, count);
-			List<pve_battle_info_data> list = readData(reader);
-			return list;
+			return readData(reader);
 		}
 		
 		/// <summary>

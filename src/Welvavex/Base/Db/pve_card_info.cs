@@ -88,16 +88,14 @@ public class pve_card_info
     
     public static int GetDataCount()
     {
-        int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-        return count;
+        return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
     }
     /// <summary>
     /// Counts rows that match the filter without loading them or touching the cache.
     /// </summary>
     public static int GetDataCount(string[] col, string[] op, string[] value)
     {
-        int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-        return count;
+        return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
     }
     /// <summary>
     /// Loads one row by id into the cache. Returns false when no row matches, and nothing is cached

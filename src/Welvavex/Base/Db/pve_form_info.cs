@@ -83,8 +83,7 @@ public class pve_form_info
 	{
 		// Counts rows in the database directly, not in dataMap, so the result does not depend on
 		// what has been cached.
-		int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-		return result;
+		return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 	}
 
 	/// <summary>
@@ -93,8 +92,7 @@ public class pve_form_info
 	/// </summary>
 	public static int GetDataCount(string[] col, string[] op, string[] value)
 	{
-		int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-		return result;
+		return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 	}
 
 	//----------单条查询----------

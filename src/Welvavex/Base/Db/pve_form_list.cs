@@ -105,13 +105,11 @@ namespace Welvavex.Base.Db
 		public static Dictionary<int, pve_form_list_data> dataMap = new Dictionary<int, pve_form_list_data>();
 		
 		public static int GetDataCount() {
-			int result = DataBaseMgr.GetInstance ().dynamicDBA.GetRowCount (tableName);
-			return result;
+			return DataBaseMgr.GetInstance ().dynamicDBA.GetRowCount (tableName);
 		}
 		
 		public static int GetDataCount(string[] col, string[] op, string[] value) {
-			int result = DataBaseMgr.GetInstance ().dynamicDBA.GetRowCount (tableName, col, op, value);
-			return result;
+			return DataBaseMgr.GetInstance ().dynamicDBA.GetRowCount (tableName, col, op, value);
 		}
 		
 		/// <summary>

@@ -48,16 +48,14 @@ namespace Welvavex.Base.Db {
 		public static Dictionary<int, pve_role_info.pve_role_info_data> dataMap = new Dictionary<int, pve_role_info.pve_role_info_data>();
 		
 		public static int GetDataCount () {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		/// <summary>
 		/// col, op and value are parallel filter arrays, and the count comes from the database.
 		/// </summary>
 		public static int GetDataCount (string[] col, string[] op, string[] value) {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		/// <summary>

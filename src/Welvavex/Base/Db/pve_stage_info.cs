@@ -30,8 +30,7 @@ namespace Welvavex.Base.Db{
         {
             // Counts rows in the database on every call. It does not look at dataMap, so the
             // result does not depend on how much has been cached.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
 
         /// <summary>
@@ -46,8 +45,7 @@ namespace Welvavex.Base.Db{
             // The col, op and value arrays are passed straight through as one condition per index.
             // For example col {"level"}, op {">"}, value {"10"} counts rows whose level is above
             // 10.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
         }
 
         /// <summary>

@@ -21,14 +21,12 @@ namespace Welvavex.Base.Db
 
 		public static int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
 		}
 
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
 		}
 
 		/// <summary>

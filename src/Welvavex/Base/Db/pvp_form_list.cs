@@ -63,8 +63,7 @@ namespace Welvavex.Base.Db
             /// </summary>
             public static int GetDataCount()
             {
-                int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-                return count;
+                return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
             }
             /// <summary>
             /// col, op and value are parallel arrays. For example, {"wave"}, {"&gt;"}, {"2"} counts
@@ -72,8 +71,7 @@ namespace Welvavex.Base.Db
             /// </summary>
             public static int GetDataCount(string[] col, string[] op, string[] value)
             {
-                int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
-                return count;
+                return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
             }
             /// <summary>
             /// Reads the row with this id into dataMap and returns false when the database has

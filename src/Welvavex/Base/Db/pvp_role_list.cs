@@ -18,14 +18,12 @@ namespace Welvavex.Base.Db
         public static int GetDataCount()
         {
             // Counts rows in the table itself, which can differ from dataMap.Count.
-            int num = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-            return num;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
         }
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
             // Condition arrays are matched by position: col[i] op[i] value[i].
-            int num = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
-            return num;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
         }
         /// <summary>
         /// Loads one row by id into dataMap and returns false when no row matches. The id must not

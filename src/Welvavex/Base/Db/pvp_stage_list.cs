@@ -84,8 +84,7 @@ namespace Welvavex.Base.Db
       /// </summary>
       public static int GetDataCount() 
       { 
-         int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName); 
-         return count;
+         return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
       } 
        
       /// <summary>
@@ -94,8 +93,7 @@ namespace Welvavex.Base.Db
       /// </summary>
       public static int GetDataCount(string[] col, string[] op, string[] value) 
       { 
-         int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value); 
-         return count;
+         return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
       } 
        
       /// <summary>

@@ -86,13 +86,11 @@ namespace Welvavex.Base.Db
 		public static Dictionary<int,quest_info.quest_info_data> dataMap = new Dictionary<int,quest_info.quest_info_data>();
 		public static int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		/// <summary>
 		/// Fetches a single quest by id into the cache. Returns false when the row is missing.

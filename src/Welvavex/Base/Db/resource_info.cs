@@ -36,12 +36,10 @@ namespace Welvavex.Base.Db
         /// </summary>
         public static Dictionary<int, resource_info_data> dataMap = new Dictionary<int, resource_info_data>();
         public static int GetDataCount(){
-             int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+             return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
         public static int GetDataCount(string[] col, string[] op, string[] value){
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName,col,op,value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName,col,op,value);
         }
         /// <summary>
         /// Caches the row whose id equals idParm. Returns false and adds nothing when no row

@@ -167,8 +167,7 @@ namespace Welvavex.Base.Db
 		/// changed.
 		/// </summary>
 		public static int GetDataCount(){
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		/// <summary>
@@ -176,8 +175,7 @@ namespace Welvavex.Base.Db
 		/// cache is not read or changed.
 		/// </summary>
 		public static int GetDataCount(string[] col, string[] op, string[] value){
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		/// <summary>

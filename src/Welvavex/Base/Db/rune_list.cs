@@ -33,12 +33,10 @@ namespace Welvavex.Base.Db {
         /// </summary>
         public static Dictionary<int, rune_list_data> dataMap = new Dictionary<int, rune_list_data>();
         public static int GetDataCount(){
-            int res =  DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-            return res;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
         }
         public static int GetDataCount(string[] col,string[] op,string[] value){
-            int res =  DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName,col,op,value);
-            return res;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName,col,op,value);
         }
         /// <summary>
         /// Loads one row by id into dataMap and returns false when none is found. Callers must

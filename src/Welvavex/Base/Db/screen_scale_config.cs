@@ -25,8 +25,7 @@ namespace Welvavex.Base.Db{
         /// <returns>数据条数</returns>
         public static int GetDataCount()
         {
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
 
         /// <summary>
@@ -38,8 +37,7 @@ namespace Welvavex.Base.Db{
         /// <returns>数据条数</returns>
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
         }
 
         /// <summary>

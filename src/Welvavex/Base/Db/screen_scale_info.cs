@@ -24,14 +24,12 @@ namespace Welvavex.Base.Db
 		
 		public static int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		/// <summary>

@@ -25,8 +25,7 @@ namespace Welvavex.Base.Db
         {
             // This counts rows in the table itself, not cached entries, so it can differ from
             // dataMap.Count.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
 
         /// <summary>
@@ -40,8 +39,7 @@ namespace Welvavex.Base.Db
         {
             // The filter uses the same index-matched col, op and value arrays as GetDataByQuery.
             // The count reads the table directly and is not affected by the contents of dataMap.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
         }
 
         private static bool AddData(int idParm)
@@ -644,8 +642,7 @@ namespace Welvavex.Base.Db
         {
             // This counts rows in the table itself, not cached entries, so it can differ from
             // dataMap.Count.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
 
         /// <summary>
@@ -657,8 +654,7 @@ namespace Welvavex.Base.Db
         /// <returns></returns>
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
         }
 
         private static bool AddData(int idParm)
@@ -906,8 +902,7 @@ namespace Welvavex.Base.Db
         {
             // This counts rows in the table itself, not cached entries, so it can differ from
             // dataMap.Count.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
 
         /// <summary>
@@ -919,8 +914,7 @@ namespace Welvavex.Base.Db
         /// <returns></returns>
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
         }
 
         private static bool AddData(int idParm)

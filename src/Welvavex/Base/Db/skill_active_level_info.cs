@@ -15,15 +15,13 @@ namespace Welvavex.Base.Db{
 		public static int GetDataCount() //获取数据总数
 		{
 			// Counts database rows, not cached ones.
-			int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return result;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		//返回按条件查询的结果条数
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return result;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		//单条数据查询

@@ -21,15 +21,13 @@ namespace Welvavex.Base.Db
         {
             // Counts rows in the table itself, not in dataMap, so the result can differ from
             // dataMap.Count.
-            int num = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-            return num;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
         }
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
             // The col, op and value arrays are matched by position: col[i] op[i] value[i] forms
             // one condition.
-            int num = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
-            return num;
+            return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
         }
         /// <summary>
         /// Loads one row by id into dataMap and returns whether a row was found. The caller must

@@ -50,13 +50,11 @@ namespace Welvavex.Base.Db
 		public static Dictionary<int,skill_passive_info.skill_passive_info_data> dataMap = new Dictionary<int,skill_passive_info.skill_passive_info_data>();
 		public static int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		/// <summary>
 		/// Loads one skill by id. Returns false when no row matches, and on that path there is a

@@ -43,16 +43,14 @@ namespace Welvavex.Base.Db {
 		public static int GetDataCount () {
 			// Counts rows in the database, not in dataMap, so the result does not depend on what
 			// has been cached.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		/// <summary>
 		/// col, op and value are parallel arrays: entry i of each forms one filter condition.
 		/// </summary>
 		public static int GetDataCount (string[] col, string[] op, string[] value) {
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		/// <summary>

@@ -83,15 +83,13 @@ namespace Welvavex.Base.Db
 
             // Counts rows in the database, not in dataMap, so the result does not depend on what
             // is cached.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
         }
 
         public static int GetDataCount(string[] col, string[] op, string[] value)
         {
 
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
         }
 
         /// <summary>

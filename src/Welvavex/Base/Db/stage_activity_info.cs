@@ -24,16 +24,14 @@ namespace Welvavex.Base.Db
         //get data count
         public static int GetDataCount(){
             // Counts rows in the table directly, whether or not they are cached.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 
         }
 
         //with condition to get data count
         public static int GetDataCount(string[] col, string[] op, string[] value){
             // col, op and value are parallel arrays that hold one condition per index.
-            int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-            return count;
+            return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 
         }
 

@@ -23,8 +23,7 @@ namespace Welvavex.Base.Db
 		public static int GetDataCount()
 		{
 			// Counts every row in the table, whether or not it is cached in dataMap.
-			int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return result;			
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 
 		/// <summary>
@@ -34,8 +33,7 @@ namespace Welvavex.Base.Db
 		{
 			// Counts only rows matching the conditions. col, op and value are read as parallel
 			// arrays, so element i of each forms one condition.
-			int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return result;			
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 	
 		/// <summary>

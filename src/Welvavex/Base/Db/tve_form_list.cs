@@ -79,14 +79,12 @@ public class tve_form_list
 
 		public static int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
 		}
 	
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
 		}
 		
 		/// <summary>

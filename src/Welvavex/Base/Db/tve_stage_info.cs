@@ -128,9 +128,7 @@ namespace Welvavex.Base.Db
 		public static int GetDataCount()
 		{
 			// Counts all rows in the table, whatever is cached.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		
 		//通过指定查询条件获取数据
@@ -138,9 +136,7 @@ namespace Welvavex.Base.Db
 		{
 			// col, op and value are parallel condition arrays with one entry per condition, and
 			// their lengths must agree.
-			int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName,col,op,value);
-			
-			return count;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName,col,op,value);
 		}
 		
 		//根据id添加一个数据到map并在sqlite中查询，找不到返回false

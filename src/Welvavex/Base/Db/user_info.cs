@@ -58,16 +58,14 @@ namespace Welvavex.Base.Db
             /// </summary>
             public static int GetDataCount()
             {
-                int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-                return count;
+                return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
             }
             /// <summary>
             /// col, op and value are parallel arrays, one condition per index.
             /// </summary>
             public static int GetDataCount(string[] col, string[] op, string[] value)
             {
-                int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
-                return count;
+                return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName, col, op, value);
             }
             /// <summary>
             /// Loads one row by id into the cache. dataMap.Add throws if the id is already cached,

@@ -50,13 +50,11 @@ public class user_level_info
     
     public static int GetDataCount()
     {
-        int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-        return count;
+        return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
     }
     public static int GetDataCount(string[] col, string[] op, string[] value)
     {
-        int count = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-        return count;
+        return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
     }
     /// <summary>
     /// idParm is matched against the lv column. Returns false when no row has that level.

@@ -24,14 +24,12 @@ namespace Welvavex.Base.Db
 		
 		static public int GetDataCount()
 		{
-			int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
-			return count;
+			return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName);
 		}
 		
 		static public int GetDataCount(string[] col , string[] op , string[] value)
 		{
-			int count = DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName ,col, op, value);
-			return count;
+			return DataBaseMgr.GetInstance().dynamicDBA.GetRowCount(tableName ,col, op, value);
 		}
 		
 		// add one data from DB to game, called by GetData

@@ -23,8 +23,7 @@ namespace Welvavex.Base.Db
 		/// <summary>
 		public static int GetDataCount()
 		{
-			int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return result;			
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 
 		/// <summary>
@@ -32,8 +31,7 @@ namespace Welvavex.Base.Db
 		/// <summary>
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int result = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return result;			
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 	
 		/// <summary>

@@ -78,8 +78,7 @@ namespace Welvavex.Base.Db{
 		{
 			// Counts rows in the database, not in dataMap, so the result does not depend on what
 			// has been cached.
-			int res = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
-			return res;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName);
 		}
 		/// <summary>
 		/// Filtered count. The col, op and value arrays are passed straight to GetRowCount and are
@@ -87,8 +86,7 @@ namespace Welvavex.Base.Db{
 		/// </summary>
 		public static int GetDataCount(string[] col, string[] op, string[] value)
 		{
-			int res = DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
-			return res;
+			return DataBaseMgr.GetInstance().staticDBA.GetRowCount(tableName, col, op, value);
 		}
 
 		/// <summary>
