@@ -294,7 +294,7 @@ namespace Welvavex.Base.Db
 			return ExecuteQuery(query, values, 0);
 		}
 		
-		public SqliteDataReader SelectWhere(string tableName, string[] items, string[] col, string[] operation, string[] values, string[] orderItems, string[] orderOp, int start, int end)
+		public SqliteDataReader SelectWhere(string tableName, string[] items, string[] col, string[] operation, string[] values, string[] orderItems, string[] orderOp, int start, int count)
 		{
 			if(col.Length != operation.Length ||
 			   operation.Length != values.Length || orderItems.Length != orderOp.Length)
@@ -316,13 +316,12 @@ namespace Welvavex.Base.Db
 			{
 				query += ", " + orderItems[i] + " " + orderOp[i];
 			}
-			// SQLite reads "LIMIT a,b" as offset a and count b. The parameter named end is
-			// therefore a row count, not an end index.
-			query += " LIMIT " + start.ToString() + "," + end.ToString();
+			// SQLite reads "LIMIT a,b" as offset a and count b.
+			query += " LIMIT " + start.ToString() + "," + count.ToString();
 			return ExecuteQuery(query, values, 0);
 		}
 		
-		public SqliteDataReader SelectWhere(string tableName, string[] items, string[] col, string[] operation, string[] values, int start, int end)
+		public SqliteDataReader SelectWhere(string tableName, string[] items, string[] col, string[] operation, string[] values, int start, int count)
 		{
 			if(col.Length != operation.Length ||
 			   operation.Length != values.Length)
@@ -338,7 +337,7 @@ namespace Welvavex.Base.Db
 			{
 				query += " AND " + col[i] + operation[i] + "@p" + i + " ";
 			}
-			query += " LIMIT " + start.ToString() + "," + end.ToString();
+			query += " LIMIT " + start.ToString() + "," + count.ToString();
 			return ExecuteQuery(query, values, 0);
 		}
 
