@@ -41,8 +41,8 @@ namespace Welvavex.Base.Db
 			{  
 				string message = e.ToString();
 				Debug.Log(message);
-				string message2 = e.StackTrace;
-				Logger.LogMsg("))))***)))OpenException" + message2 + "###");
+				string stackTrace = e.StackTrace;
+				Logger.LogMsg("))))***)))OpenException" + stackTrace + "###");
 			}
 		}
 		
