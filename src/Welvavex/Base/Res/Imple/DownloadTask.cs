@@ -107,9 +107,9 @@ namespace Welvavex.Base.Res.Imple
 				progress = Progress;		
 			}
 			
-			// SysDeltaTime is taken as milliseconds here: 600000 is ten minutes without progress,
-			// after which the request is restarted.
-			if(timer >= 600000L)	//10分钟
+			// SysDeltaTime is taken as milliseconds here: DEADTH_LINK_TIME is ten minutes without
+			// progress, after which the request is restarted.
+			if(timer >= ResDefine.GetInstance().DEADTH_LINK_TIME)	//10分钟
 			{
 				this.ReqWWW();
 				timer = 0;
