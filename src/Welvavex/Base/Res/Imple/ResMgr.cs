@@ -285,8 +285,7 @@ namespace Welvavex.Base.Res.Imple
             }
 
 
-            AssetRef ar = (AssetRef)new AssetRefForNoneBundle(loaded_asset, name);
-			return ar;
+            return new AssetRefForNoneBundle(loaded_asset, name);
 		}
 
 		private bool CheckFileExistWithCaseSensitive(string name)
