@@ -144,7 +144,7 @@ namespace Welvavex.Base.Res.Imple
             }
             // Keys are collected first and removed after the loop, because a Dictionary cannot be
             // changed while it is enumerated.
-            List<string> list = new List<string>();
+            List<string> movedNames = new List<string>();
             foreach (KeyValuePair<string, DownloadTask> current in this.waitMap)
             {
                 if (this.downloadMap.Count >= ResDefine.GetInstance().MAX_WWW_COUNT)
@@ -152,11 +152,11 @@ namespace Welvavex.Base.Res.Imple
                     break;
                 }
                 this.AddDownloadTask(current.Key, current.Value);
-                list.Add(current.Key);
+                movedNames.Add(current.Key);
             }
-            foreach (string current2 in list)
+            foreach (string movedName in movedNames)
             {
-                this.waitMap.Remove(current2);
+                this.waitMap.Remove(movedName);
             }
         }
         /// <summary>
@@ -169,16 +169,16 @@ namespace Welvavex.Base.Res.Imple
             {
                 return;
             }
-            List<string> list = new List<string>();
-            List<DownloadTask> list2 = new List<DownloadTask>();
+            List<string> doneNames = new List<string>();
+            List<DownloadTask> doneTasks = new List<DownloadTask>();
             foreach (KeyValuePair<string, DownloadTask> current in this.downloadMap)
             {
                 // A task with an error also counts as finished, so it is finished and released
                 // rather than retried here.
                 if (current.Value.Error != null || current.Value.IsDone)
                 {
-                    list2.Add(current.Value);
-                    list.Add(current.Key);
+                    doneTasks.Add(current.Value);
+                    doneNames.Add(current.Key);
                     if (current.Value.Error != null)
                     {
                         Welvavex.Base.Util.Logger.LogError(string.Concat(new string[]
@@ -197,19 +197,19 @@ namespace Welvavex.Base.Res.Imple
             }
             // Every finished task runs FinishTask before any is released, since Release clears the
             // WWW that FinishTask and its listeners read.
-            foreach (DownloadTask current2 in list2)
+            foreach (DownloadTask doneTask in doneTasks)
             {
-                current2.FinishTask();
+                doneTask.FinishTask();
             }
-            foreach (string current3 in list)
+            foreach (string doneName in doneNames)
             {
-                this.downloadMap[current3].Release();
-                this.downloadMap.Remove(current3);
+                this.downloadMap[doneName].Release();
+                this.downloadMap.Remove(doneName);
             }
             // Only tasks still running get Update, which drives the stall timer.
-            foreach (DownloadTask current4 in this.downloadMap.Values)
+            foreach (DownloadTask runningTask in this.downloadMap.Values)
             {
-                current4.Update();
+                runningTask.Update();
             }
         }
         /// <summary>
