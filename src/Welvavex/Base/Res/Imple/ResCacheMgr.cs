@@ -47,11 +47,11 @@ namespace Welvavex.Base.Res.Imple
         public string[] RemoteBundles()
         {
             List<string> lstBundle = new List<string>();
-            foreach (var j in remoteChecksum.Keys)
+            foreach (var fileName in remoteChecksum.Keys)
             {
-                if (j.EndsWith(".bundle") || j.EndsWith(".unity3d"))
+                if (fileName.EndsWith(".bundle") || fileName.EndsWith(".unity3d"))
                 {
-                    lstBundle.Add(j);
+                    lstBundle.Add(fileName);
                 }
             }
             return lstBundle.ToArray();

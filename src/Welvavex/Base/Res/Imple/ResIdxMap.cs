@@ -55,9 +55,9 @@ namespace Welvavex.Base.Res.Imple
         {
             string[] lstAssets = new string[bundleMap.Count];
             int i = 0;
-            foreach (string j in bundleMap.Keys)
+            foreach (string res in bundleMap.Keys)
             {
-                lstAssets[i++] = j;
+                lstAssets[i++] = res;
             }
             return lstAssets;
         }
@@ -65,11 +65,11 @@ namespace Welvavex.Base.Res.Imple
         public string[] GetBundles()
         {
             List<string> lstBundles = new List<string>();
-            foreach (string j in bundleMap.Values)
+            foreach (string bundle in bundleMap.Values)
             {
-                if (!lstBundles.Contains(j))
+                if (!lstBundles.Contains(bundle))
                 {
-                    lstBundles.Add(j);
+                    lstBundles.Add(bundle);
                 }
             }
             return lstBundles.ToArray();
