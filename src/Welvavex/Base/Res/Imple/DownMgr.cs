@@ -177,8 +177,8 @@ namespace Welvavex.Base.Res.Imple
                             isDownloadCompleted = true;
                             downloadCompletedTime = System.DateTime.Now;
                             float downloadTime = (downloadCompletedTime.Ticks - startDownloadTime.Ticks) / 10000000f;
-                            float ss = (float)downloadTotalSize / downloadTime;
-							float mb = ss / (1024f * 1024f);
+                            float bytesPerSec = (float)downloadTotalSize / downloadTime;
+							float mb = bytesPerSec / (1024f * 1024f);
                             Debug.Log("DownLoader fileNum:" + finishDownloadCount + " costTime:" + downloadTime + "S  " + mb + "MB/S");
                         }
                     }
@@ -300,9 +300,9 @@ namespace Welvavex.Base.Res.Imple
                                 var enumerator = zip.EntryFileNames.GetEnumerator();
                                 while (enumerator.MoveNext()) 
                                 {
-                                    var name1 = enumerator.Current;
-                                    string loadFileName = name1.Substring(name1.LastIndexOf("/")+1);
-                                    Logger.LogMsg("UPDATE! unzip file [" + name1 + "]");
+                                    var entryName = enumerator.Current;
+                                    string loadFileName = entryName.Substring(entryName.LastIndexOf("/")+1);
+                                    Logger.LogMsg("UPDATE! unzip file [" + entryName + "]");
                                 }
                                 //创建finish标识文件
                                 {
