@@ -151,8 +151,8 @@ public class ResImpl : IRes
                     if (ResMgr.GetInstance().ResIdxMap.HasRes(srcPath))
                     {
                         AssetRef asset = IResFact.Inst().LoadAssetImmediately(srcPath, false);
-                        TextAsset wwwReader = asset.Asset as TextAsset;
-                        File.WriteAllBytes(desPath, wwwReader.bytes);
+                        TextAsset textAsset = asset.Asset as TextAsset;
+                        File.WriteAllBytes(desPath, textAsset.bytes);
                         currentCopyNum++; 
                     }
                     else
