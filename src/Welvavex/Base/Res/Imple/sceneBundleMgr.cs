@@ -203,13 +203,13 @@ namespace Welvavex.Base.Res.Imple
 		//加载场景
 		private AssetBundle GetBundle(string bdName)
 		{
-			string deviceName = CacheMgr.LocalFilePath(bdName);
-			if(string.IsNullOrEmpty(deviceName))
+			string localPath = CacheMgr.LocalFilePath(bdName);
+			if(string.IsNullOrEmpty(localPath))
 			{
 				Logger.LogError("bundle is not in local file system: " + bdName);
 				return null;
 			}
-			string path = CacheMgr.GetFilePath(deviceName, bdName);
+			string path = CacheMgr.GetFilePath(localPath, bdName);
 			AssetBundle bundle = AssetBundle.CreateFromFile(path);
 			// Kept across level loads, since this bundle must outlive the scene change it starts.
 			GameObject.DontDestroyOnLoad(bundle);
