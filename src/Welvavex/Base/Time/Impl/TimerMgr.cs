@@ -90,10 +90,10 @@ namespace Welvavex.Base.Time.Impl
         /// <summary>
         /// Counting begins on the Update after the one that moves the timer out of the cache.
         /// </summary>
-        public void CreateAndStart(int aInterval, Void_Void playGoalAnim, out int tempTimerId, bool abNeedLoop = false, bool useUnityTime = false, bool autoDestruct = true)
+        public void CreateAndStart(int aInterval, Void_Void aCbfunc, out int tempTimerId, bool abNeedLoop = false, bool useUnityTime = false, bool autoDestruct = true)
         {
             tempTimerId = -1;
-            Create(aInterval, playGoalAnim, out tempTimerId, abNeedLoop, useUnityTime, autoDestruct);
+            Create(aInterval, aCbfunc, out tempTimerId, abNeedLoop, useUnityTime, autoDestruct);
             Start(tempTimerId);
         }
 
