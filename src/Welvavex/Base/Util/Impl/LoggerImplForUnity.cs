@@ -14,12 +14,11 @@ namespace Welvavex.Base.Util.Impl
     class LoggerImplForUnity : ILogger
     {
         /// <summary>
-        /// Bit masks tested with AND by CanLogOutLevel and CanLogOutMedia; 15 sets the low four
-        /// bits, 7 the low three.
+        /// Bit masks tested with AND by CanLogOutLevel and CanLogOutMedia; all set at the start.
         /// </summary>
-        private int curLogLevel = 15;
-        private int curLogMedia = 7;
-        private int curLogContent = 3;
+        private int curLogLevel = (int)ELogLevel.eAll;
+        private int curLogMedia = (int)ELogMedia.eAll;
+        private int curLogContent = (int)ELogContent.eAll;
 
         /// <summary>
         /// Counts entries the report handler has written; dropped repeats are not counted.
