@@ -297,10 +297,10 @@ namespace Welvavex.Base.Util.Impl
         private void CreateLogFile()
         {
             DateTime now = DateTime.Now;
-            string tmpFile = "report" + now.Year + "-" + now.Month + "-" + now.Day + "-"
+            string fileName = "report" + now.Year + "-" + now.Month + "-" + now.Day + "-"
                 + now.Hour + "-" + now.Minute + "-" + now.Second + ".log";
 
-            string path = Application.persistentDataPath + "/" + tmpFile;
+            string path = Application.persistentDataPath + "/" + fileName;
 
             // FileMode.Create overwrites a file with the same name, for example from two starts
             // within the same second.
