@@ -108,7 +108,7 @@ namespace Welvavex.Logic.NetWork
             for (int i = 0, imax = cacheListCpy.Count; i < imax; ++i)
             {
                 CachedMsgData cCache = (CachedMsgData)cacheListCpy[i];
-                CTSObject cts = (CTSObject)cCache.msgObj;
+                CTSObject cts = cCache.msgObj;
                 Action<JsonObject> cb = (Action<JsonObject>)cCache.cb;
                 Base.Util.Logger.LogWarning( "ZZZZZ SendCachedMsg " + cts.route );
                 SocketClient.ShareInstance().SendMsg(cts, cb);

@@ -308,7 +308,7 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 return false;
             }
-            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
+            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>();
             if (newbiePlaceholder.Length > 0)
             {
                 return true;
@@ -322,7 +322,7 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 return false;
             }
-            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
+            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>();
             if (newbiePlaceholder.Length > 0)
             {
                 return true;
@@ -336,7 +336,7 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 return false;
             }
-            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>() as NewbiePlaceholder[];
+            NewbiePlaceholder[] newbiePlaceholder = offsetGo.GetComponentsInChildren<NewbiePlaceholder>();
             if (newbiePlaceholder.Length > 0)
             {
                 return true;

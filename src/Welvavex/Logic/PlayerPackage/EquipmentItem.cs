@@ -41,7 +41,7 @@ namespace Welvavex.Logic.PlayerPackage
             {
                 return;
             }
-            item = equip as EquipData;
+            item = equip;
         }
 
         public override int Id()

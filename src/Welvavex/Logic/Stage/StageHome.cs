@@ -665,7 +665,7 @@ namespace Welvavex.Logic.Stage
             asset.AddRef();
             Quaternion qua = Quaternion.identity;
             qua.eulerAngles = new Vector3( 0, 180, 0 );
-            GameObject go = ( GameObject )GameObject.Instantiate( asset.Asset, new Vector3( 0, 22, 0 ), Quaternion.identity ) as GameObject;
+            GameObject go = ( GameObject )GameObject.Instantiate( asset.Asset, new Vector3( 0, 22, 0 ), Quaternion.identity );
             //关闭寻路
             GameObject.Destroy( go.GetComponent<NavMeshAgent>() );
             go.transform.localPosition = new Vector3( this.hero_z, 22, 0 );

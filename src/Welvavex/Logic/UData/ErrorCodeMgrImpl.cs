@@ -38,7 +38,7 @@ namespace Welvavex.Logic.UData
                 // A second registration for the same code is chained onto the existing delegate,
                 // so every handler for that code runs, in registration order, on each Process
                 // call.
-                this.codeCBs[errorCode] += (ErrorCodeCB)cbfunc;
+                this.codeCBs[errorCode] += cbfunc;
             }
             else
             {
@@ -53,7 +53,7 @@ namespace Welvavex.Logic.UData
                 // Removing the last handler leaves a null delegate under the key. ContainsKey then
                 // still succeeds, and invoking the null entry in Process throws instead of taking
                 // the unknown-code path.
-                this.codeCBs[errorCode] -= (ErrorCodeCB)cbfunc;
+                this.codeCBs[errorCode] -= cbfunc;
             }
         }
 

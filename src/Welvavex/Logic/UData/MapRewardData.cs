@@ -13,7 +13,7 @@ namespace Welvavex.Logic.UData
             {
                 return 0;
             }
-            return GenMapBoxKey((int)reward.mapID, (int)reward.difficult, (int)reward.boxIndex );
+            return GenMapBoxKey(reward.mapID, reward.difficult, reward.boxIndex );
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Welvavex.Logic.Util
         public UnityEngine.GameObject Root;
 
         public Event_ShowMarquee()
-            : base((int)Event_ShowMarquee.EVENT_ID)
+            : base(Event_ShowMarquee.EVENT_ID)
         {
         }
     }
