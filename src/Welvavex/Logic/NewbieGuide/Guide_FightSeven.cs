@@ -122,11 +122,10 @@ namespace Welvavex.Logic.NewbieGuide
 
 
             shh = new Step_ShowHandBtnClickEventListener();
-            var ss = shh as Step_ShowHandBtnClickEventListener;
-            ss.frameEventId = GUIFrameEventID.eReinforceOk;
-            ss._frameID = GUIFrameID.eRinforceFrame;
-            ss.hand_root = StepCommon.REINFORCE_FIGHT_NEW;
-            stepMgr.AppendStep(ss);
+            shh.frameEventId = GUIFrameEventID.eReinforceOk;
+            shh._frameID = GUIFrameID.eRinforceFrame;
+            shh.hand_root = StepCommon.REINFORCE_FIGHT_NEW;
+            stepMgr.AppendStep(shh);
             //GotoBattle
             s = new Step_FrameOpenListener();
             // GUIDE_ID (27) is used here as a frame id, in place of a GUIFrameID member.
@@ -139,11 +138,10 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(eb);
 
             shh = new Step_ShowHandBtnClickEventListener();
-            var s11 = (shh as Step_ShowHandBtnClickEventListener);
-            s11.frameEventId = GUIFrameEventID.eBattleFight;
-            s11._frameID = GUIFrameID.eStageBattleFrameEm;
-            s11.hand_root = StepCommon.EMBATTLE_FIGHT;
-            stepMgr.AppendStep(s11);
+            shh.frameEventId = GUIFrameEventID.eBattleFight;
+            shh._frameID = GUIFrameID.eStageBattleFrameEm;
+            shh.hand_root = StepCommon.EMBATTLE_FIGHT;
+            stepMgr.AppendStep(shh);
 
             // All colliders are opened for the battle itself, which has no guided placement here.
             stepMgr.AppendStep(new Step_EnableColliders(EColliderState.eAllOpen, ENewbieColliderID.eNone));

@@ -780,9 +780,7 @@ namespace Welvavex.Logic.Stage
 
             // The path is built from the current map id. For example, map 3 gives
             // "Init_Group/map3/InitCamera3".
-            GameObject res = this.rootGo.transform.Find( "Init_Group/map" + curMap + "/InitCamera" + curMap ).gameObject;
-
-            return res;
+            return this.rootGo.transform.Find( "Init_Group/map" + curMap + "/InitCamera" + curMap ).gameObject;
         }
 
         public void MoveCameraToTargetPos( GameObject targetGo, float duration = 0.1f )

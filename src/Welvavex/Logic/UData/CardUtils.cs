@@ -55,8 +55,7 @@ namespace Welvavex.Logic.UData
 	public static int ConvertStageLevel4fullLevel(int srcLevel)
 	{
 		int baseValue = 6;
-		int result = srcLevel % baseValue;
-		return result;
+		return srcLevel % baseValue;
 	}
 	
 	/// <summary>
@@ -93,8 +92,7 @@ namespace Welvavex.Logic.UData
 	/// </summary>
 	public static int ComplexATK(int health, int attack ,int defense)
 	{
-		int complexATK = health + attack + defense;
-		return complexATK ;
+		return health + attack + defense;
 	}
     }
 	

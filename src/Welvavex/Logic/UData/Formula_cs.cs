@@ -814,8 +814,7 @@ using Logger = Welvavex.Base.Util.Logger;
         /// </summary>
         public static List<Db.act_form_info.act_form_info_data> GetActFormInfoByActId(int level_id)
         {
-            List<Db.act_form_info.act_form_info_data> list = Db.act_form_info.GetDataByQuery(new string[] { "level_id" }, new string[] { "="}, new string[] { level_id.ToString() });
-            return list;
+            return Db.act_form_info.GetDataByQuery(new string[] { "level_id" }, new string[] { "="}, new string[] { level_id.ToString() });
         }
 
         /// <summary>
@@ -823,8 +822,7 @@ using Logger = Welvavex.Base.Util.Logger;
         /// </summary>
         public static List<Db.pve_form_info.pve_form_info_data> GetPveFormInfo(int level_id)
         {
-            List<Db.pve_form_info.pve_form_info_data> list = Db.pve_form_info.GetDataByQuery(new string[] { "level_id" }, new string[] { "=" }, new string[] { level_id.ToString() });
-            return list;
+            return Db.pve_form_info.GetDataByQuery(new string[] { "level_id" }, new string[] { "=" }, new string[] { level_id.ToString() });
         }
 
         /// <summary>

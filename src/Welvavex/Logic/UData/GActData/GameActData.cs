@@ -677,8 +677,7 @@ namespace Welvavex.Logic.UData.GActData
                 Logger.LogWarning("tve_stage_info.tve_stage_info_data not found data by stageId:" + stageId);
                 return null;
             }
-            DottEnemyData enemy = new DottEnemyData(stageInfo);
-            return enemy;
+            return new DottEnemyData(stageInfo);
         }
 
         /// <summary>
