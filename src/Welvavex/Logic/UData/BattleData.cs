@@ -835,7 +835,7 @@ namespace Welvavex.Logic.UData{
 				AutoUseSkill(EPlayerSide.ePlayerB, false);
 			}
 			//可以自动释放角色技能的 增加点数 就释放回调
-			if(EnablePlayerAutoUseSkill() && (int)side == 0 && deltaCount >= 1)
+			if(EnablePlayerAutoUseSkill() && EPlayerSide.ePlayerA == side && deltaCount >= 1)
 			{
 				AutoUseSkill(EPlayerSide.ePlayerA, false);
 			}

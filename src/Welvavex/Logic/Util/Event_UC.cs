@@ -459,7 +459,7 @@ namespace Welvavex.Logic.Util
             }
             isShow = true;
             // Side 0 uses SurpriseLabel002; any other side uses the enemy label.
-            string prefabPath = (int)playerSide== 0? labelPrefabPath : labelPrefabPath_Enemy;
+            string prefabPath = playerSide == CoDef.EPlayerSide.ePlayerA ? labelPrefabPath : labelPrefabPath_Enemy;
             Base.Res.IResFact.Inst().LoadAssetAsync(prefabPath, this, "OnLoadFinish", true);
         }
 
