@@ -354,7 +354,7 @@ namespace Welvavex.Logic
 		//播放界面特效(无音效)
 		public GameObject PlayUIEffect( string prefabName ) 
 		{
-			int effectFrameID = 128;
+			int effectFrameID = (int)GUIFrameID.eUIEffectFrame;
 			UIEffectFrame effectFrame = GUIFrameMgrFactory.GetInstance().GetFrame( effectFrameID ) as UIEffectFrame;
 			
 			if ( null == effectFrame ) 
@@ -418,11 +418,11 @@ namespace Welvavex.Logic
 		
 		public void PlayScreenEffect(  ) 
 		{
-			BloodFrame bf = GUIFrameMgrFactory.GetInstance().GetFrame( 32 ) as BloodFrame;
+			BloodFrame bf = GUIFrameMgrFactory.GetInstance().GetFrame( (int)GUIFrameID.eBloodFrame ) as BloodFrame;
 
 			if ( !bf.IsActive() )
 			{
-				GUIFrameMgrFactory.GetInstance().Active( 32 );
+				GUIFrameMgrFactory.GetInstance().Active( (int)GUIFrameID.eBloodFrame );
 			}
 			else
 			{

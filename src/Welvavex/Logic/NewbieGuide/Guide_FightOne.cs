@@ -378,7 +378,7 @@ namespace Welvavex.Logic.NewbieGuide
             Step_FrameOpenListener lvUp = new Step_FrameOpenListener();
             // Frame id 58 is a raw number and not a GUIFrameID member; it is the level-up frame
             // that the following close event belongs to.
-            lvUp.destFrameId = 58;
+            lvUp.destFrameId = GUIFrameID.ePlayerLevelUpFrame;
             lvUp.onDestFrameAfterActived = null;
             stepMgr.AppendStep(lvUp);
             Step_BtnClickEventListener lvUpClose = new Step_BtnClickEventListener();

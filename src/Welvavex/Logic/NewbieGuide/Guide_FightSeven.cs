@@ -128,8 +128,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(shh);
             //GotoBattle
             s = new Step_FrameOpenListener();
-            // GUIDE_ID (27) is used here as a frame id, in place of a GUIFrameID member.
-            s.destFrameId = GUIDE_ID;
+            s.destFrameId = GUIFrameID.eStageBattleFrameEm;
             s.onDestFrameAfterActived = null;
             stepMgr.AppendStep(s);
 

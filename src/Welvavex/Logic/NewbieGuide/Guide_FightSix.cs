@@ -31,7 +31,7 @@ namespace Welvavex.Logic.NewbieGuide
 			SetIgnoreGroupIdx(ignore_group_index);
 			
 			Step_FrameOpenListener sfo1 = new Step_FrameOpenListener();
-			sfo1.destFrameId = 2;
+			sfo1.destFrameId = Welvavex.Base.UI.GUIFrameID.eStageHomeFrame;
 			sfo1.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo1);
 			
@@ -49,7 +49,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(sa1);
 			
 			Step_FrameOpenListener sfo3 = new Step_FrameOpenListener();
-			sfo3.destFrameId = 15;
+			sfo3.destFrameId = Welvavex.Base.UI.GUIFrameID.eSelectMapFrame;
 			sfo3.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo3);
 			
@@ -71,7 +71,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(sa2);			
 			
 			Step_FrameOpenListener sfo4 = new Step_FrameOpenListener();
-			sfo4.destFrameId = 19;
+			sfo4.destFrameId = Welvavex.Base.UI.GUIFrameID.ePveStageInfoFrame;
 			sfo4.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo4);
 			
@@ -86,7 +86,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(sha1);
 
 			Step_FrameOpenListener sfo5 = new Step_FrameOpenListener();
-			sfo5.destFrameId = 64;
+			sfo5.destFrameId = Welvavex.Base.UI.GUIFrameID.eRinforceFrame;
 			sfo5.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo5);
 			
@@ -115,7 +115,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(sha3);
 
 			Step_FrameOpenListener sfo6 = new Step_FrameOpenListener();
-			sfo6.destFrameId = 27;
+			sfo6.destFrameId = Welvavex.Base.UI.GUIFrameID.eStageBattleFrameEm;
 			sfo6.onDestFrameAfterActived = null;			
 			// The index of this step is registered via SetIgnoreStepIdx.
 			int boss_end_idx = stepMgr.AppendStep(sfo6);

@@ -30,7 +30,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(ssgid2);
 		
 			Step_FrameOpenListener sfo4 = new Step_FrameOpenListener();
-			sfo4.destFrameId = 15;
+			sfo4.destFrameId = GUIFrameID.eSelectMapFrame;
 			sfo4.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo4);
 			

@@ -20,7 +20,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendGroup();
 			// 2、等待首页界面先出来，打开3Dbuilding
 			Step_FrameOpenListener sfo1 = new Step_FrameOpenListener();
-			sfo1.destFrameId = 2;
+			sfo1.destFrameId = GUIFrameID.eStageHomeFrame;
 			sfo1.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo1);			
 			
@@ -41,7 +41,7 @@ namespace Welvavex.Logic.NewbieGuide
 			
 			stepMgr.AppendGroup();
 			Step_FrameOpenListener sfo3 = new Step_FrameOpenListener();
-			sfo3.destFrameId = 39;
+			sfo3.destFrameId = GUIFrameID.eGachaFrame;
 			sfo3.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo3);
 				
@@ -121,7 +121,7 @@ namespace Welvavex.Logic.NewbieGuide
 			// Waits for the home frame to reopen before showing the message box, so the box is
 			// shown on the home screen.
 			Step_FrameOpenListener sfo4 = new Step_FrameOpenListener();
-			sfo4.destFrameId = 2;
+			sfo4.destFrameId = GUIFrameID.eStageHomeFrame;
 			sfo4.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo4);	
 

@@ -20,7 +20,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendGroup();
 				
 			Step_FrameOpenListener sfo1 = new Step_FrameOpenListener();
-			sfo1.destFrameId = 2;
+			sfo1.destFrameId = GUIFrameID.eStageHomeFrame;
 			sfo1.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo1);
 
@@ -29,7 +29,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(af1);
 			
 			Step_FrameOpenListener sfo2 = new Step_FrameOpenListener();
-			sfo2.destFrameId = 2;
+			sfo2.destFrameId = GUIFrameID.eStageHomeFrame;
 			sfo2.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo2);
 			

@@ -27,7 +27,7 @@ namespace Welvavex.Logic.NewbieGuide
 		public void Guide_PrepareBattle()
 		{				
 			Step_FrameOpenListener sfo1 = new Step_FrameOpenListener();
-			sfo1.destFrameId = 2;
+			sfo1.destFrameId = GUIFrameID.eStageHomeFrame;
 			sfo1.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo1);
 			
@@ -46,7 +46,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendGroup();
 
 			Step_FrameOpenListener sfo2 = new Step_FrameOpenListener();
-			sfo2.destFrameId = 72;
+			sfo2.destFrameId = GUIFrameID.eChangeFormArmy;
 			sfo2.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo2);
 
@@ -74,7 +74,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(sah3);
 
 			Step_FrameOpenListener f_list = new Step_FrameOpenListener();
-			f_list.destFrameId = 61;
+			f_list.destFrameId = GUIFrameID.eRoleListForBattle;
 			f_list.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(f_list);
 
@@ -123,7 +123,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(se3);
 
 			Step_FrameOpenListener sfo3 = new Step_FrameOpenListener();
-			sfo3.destFrameId = 72;
+			sfo3.destFrameId = GUIFrameID.eChangeFormArmy;
 			sfo3.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo3);
 

@@ -25,7 +25,7 @@ namespace Welvavex.Logic.NewbieGuide
 		public void Guide_PrepareBattle()
 		{
 			Step_FrameOpenListener sfo1 = new Step_FrameOpenListener();
-			sfo1.destFrameId = 2;
+			sfo1.destFrameId = GUIFrameID.eStageHomeFrame;
 			sfo1.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo1);
 			
@@ -43,7 +43,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendGroup();
 			
 			Step_FrameOpenListener sfo2 = new Step_FrameOpenListener();
-			sfo2.destFrameId = 72;
+			sfo2.destFrameId = GUIFrameID.eChangeFormArmy;
 			sfo2.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo2);
 
@@ -72,7 +72,7 @@ namespace Welvavex.Logic.NewbieGuide
 			stepMgr.AppendStep(sah3);
 
 			Step_FrameOpenListener f_list = new Step_FrameOpenListener();
-			f_list.destFrameId = 61;
+			f_list.destFrameId = GUIFrameID.eRoleListForBattle;
 			f_list.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(f_list);
 
@@ -112,7 +112,7 @@ namespace Welvavex.Logic.NewbieGuide
 			Guide_FightCommon.AppendStepsForEnableBtn(stepMgr, lockBtns2, false, GUIFrameID.eChangeFormArmy);
 
 			Step_FrameOpenListener sfo3 = new Step_FrameOpenListener();
-			sfo3.destFrameId = 72;
+			sfo3.destFrameId = GUIFrameID.eChangeFormArmy;
 			sfo3.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(sfo3);
 

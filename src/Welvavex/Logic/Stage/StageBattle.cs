@@ -215,10 +215,10 @@ namespace Welvavex.Logic.Stage
                     {
                         storyShowed = true;
                         UData.BattleData.GetInstance().PauseTime();
-                        StoryBoardFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(1) as StoryBoardFrame;
+                        StoryBoardFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStoryBoardFrame) as StoryBoardFrame;
                         frame.SetSessionId(story2);
                         frame.onFrameDeactive = OnPrePareDialogEnd;
-                        GUIFrameMgrFactory.GetInstance().ShowModal(1, true);
+                        GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eStoryBoardFrame, true);
                     }
                 }
             }
@@ -226,7 +226,7 @@ namespace Welvavex.Logic.Stage
             // story frame closes (OnPrePareDialogEnd).
             if (!storyShowed)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(27, true);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageBattleFrameEm, true);
             }
         }
         
@@ -236,7 +236,7 @@ namespace Welvavex.Logic.Stage
         private void OnPrePareDialogEnd()
         {
             UData.BattleData.GetInstance().ResumeTime();
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(27, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageBattleFrameEm, true);
         }
         
         private void ShowStroy_BattleEnd()
@@ -269,16 +269,16 @@ namespace Welvavex.Logic.Stage
         
         private void ShowCurStroyBoard(int sessionId)
         {
-            StoryBoardFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(1) as StoryBoardFrame;
+            StoryBoardFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStoryBoardFrame) as StoryBoardFrame;
             frame.SetSessionId(sessionId);
-            GUIFrameMgrFactory.GetInstance().ShowModal(1, true);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eStoryBoardFrame, true);
         }
         
         protected virtual void OnStoryEnd()
         {
-            StoryBoardFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(1) as StoryBoardFrame;
+            StoryBoardFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStoryBoardFrame) as StoryBoardFrame;
             frame.SetSessionId(story3);
-            GUIFrameMgrFactory.GetInstance().ShowModal(1, true);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eStoryBoardFrame, true);
             // Uses += to add the hook. BattleEndDialogueEnd sets it back to null.
             DialogueSystem.Def.DialogueSystemEventMgr.onBattleEndDialogueCB += BattleEndDialogueEnd;
         }
@@ -744,7 +744,7 @@ namespace Welvavex.Logic.Stage
         
         public virtual void EnableUIInput(bool enable)
         {
-            StageBattleFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0) as StageBattleFrame;
+            StageBattleFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageBattleFrame) as StageBattleFrame;
             frame.EnableBattleInput(enable);
         }
         
@@ -775,11 +775,11 @@ namespace Welvavex.Logic.Stage
                     // Listens for the card-fight result, which gives stat bonuses to the winner.
                     // OnCardFightEnd unregisters after the first event.
                     IEventFactory.GetInstance().RegisterEvent(592, OnCardFightEnd);
-                    UI.Frame.CardFightFrame cardFightFrame = GUIFrameMgrFactory.GetInstance().GetFrame(53) as UI.Frame.CardFightFrame;
+                    UI.Frame.CardFightFrame cardFightFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardFightFrame) as UI.Frame.CardFightFrame;
                     if (cardFightFrame != null)
                     {
                         cardFightFrame.onFrameDeactive = OnCardFightOver;
-                        GUIFrameMgrFactory.GetInstance().Active(53);
+                        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCardFightFrame);
                         bShowCardFight = true;
                     }
                     else
@@ -802,12 +802,12 @@ namespace Welvavex.Logic.Stage
             DialogueSystem.Def.DialogueSystemEventMgr.onAssistantDialogueEndCB = null;
             UI.Frame.UICommonUtil.NoticeServerFirstClickNewFeature(UData.EHomeFeature.eBattleCardFight);
 
-            UI.Frame.CardFightFrame tmpFrame = GUIFrameMgrFactory.GetInstance().GetFrame(53) as UI.Frame.CardFightFrame;
+            UI.Frame.CardFightFrame tmpFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardFightFrame) as UI.Frame.CardFightFrame;
             if (tmpFrame != null)
             {
                 IEventFactory.GetInstance().RegisterEvent(592, OnCardFightEnd);
                 tmpFrame.onFrameDeactive = OnCardFightOver;
-                GUIFrameMgrFactory.GetInstance().Active(53);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCardFightFrame);
             }
             else
             {
@@ -817,7 +817,7 @@ namespace Welvavex.Logic.Stage
         
         private void OnCardFightOver()
         {
-            GUIFrameMgrFactory.GetInstance().Active(0);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eStageBattleFrame);
 
             SetOperableClampOffsetType(EClampOffsetType.eNone);
 

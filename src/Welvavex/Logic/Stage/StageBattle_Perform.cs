@@ -74,7 +74,7 @@ namespace Welvavex.Logic.Stage
         {
              isBlackBGStoryEnabled = true;
             Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().BuildFrame<Welvavex.Logic.UI.Frame.CreatePlayerFrame>
-                (24, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+                ((int)Welvavex.Base.UI.GUIFrameID.eCreatePlayerFrame, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             //注册新手开始进入
             Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(548, OnNewEntryGame);
 
@@ -98,7 +98,7 @@ namespace Welvavex.Logic.Stage
             // Hands the current-battle slot back to the regular battle stage so later lookups stop
             // returning this tutorial stage.
             Welvavex.Logic.Stage.StageBattleFactory.SetStageBattle((Welvavex.Logic.Stage.StageBattle)StageMgr.GetInstance().GetStageInstanceByType(EStageType.eStageBattle));
-            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().DestroyFrame(24);
+            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().DestroyFrame((int)Welvavex.Base.UI.GUIFrameID.eCreatePlayerFrame);
 
             Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(548, OnNewEntryGame);
             base.Destroy();
@@ -120,7 +120,7 @@ namespace Welvavex.Logic.Stage
         private void CreatePlayerName()
         {
             Welvavex.Logic.UI.UIUtil.EnableUIInput(true);
-            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame(24, true);
+            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame((int)Welvavex.Base.UI.GUIFrameID.eCreatePlayerFrame, true);
 
         }
 
@@ -166,7 +166,7 @@ namespace Welvavex.Logic.Stage
         protected override void ShowDialogWithBlackBG()
         {
             Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().BuildFrame<Welvavex.Logic.UI.Frame.StoryBoardFrame>
-                (1, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+                ((int)Welvavex.Base.UI.GUIFrameID.eStoryBoardFrame, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             Welvavex.Logic.Util.Event_ShowStoryBoard data = new Welvavex.Logic.Util.Event_ShowStoryBoard();
             Welvavex.Base.Event.IEventFactory.GetInstance().SendEvent(data);
 
@@ -382,7 +382,7 @@ namespace Welvavex.Logic.Stage
         public override void PreparePlay()
         {
 
-            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame(0, true);
+            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame((int)Welvavex.Base.UI.GUIFrameID.eStageBattleFrame, true);
 
             SetOperableClampOffsetType(EClampOffsetType.eNone);
             DestroySelectedEffect();

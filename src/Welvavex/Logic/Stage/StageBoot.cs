@@ -253,7 +253,7 @@ namespace Welvavex.Logic.Stage
 
         public void OnDetermineFrameYes()
         {
-            GUIFrame StageBootFrame = GUIFrameMgrFactory.GetInstance().GetFrame(103);
+            GUIFrame StageBootFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGUIFrameBootLoading);
             GameObject obj = StageBootFrame.GetRoot().transform.FindChild("Slider").gameObject;
             obj.SetActive(true);
 
@@ -269,7 +269,7 @@ namespace Welvavex.Logic.Stage
             downingNum++;
             Logger.LogError("downing:  cur = " + downingNum + "max = " + max);
 
-            GUIFrame StageBootFrame = GUIFrameMgrFactory.GetInstance().GetFrame(103);
+            GUIFrame StageBootFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGUIFrameBootLoading);
             UISlider slider = StageBootFrame.GetRoot().transform.FindChild("Slider").gameObject.GetComponent<UISlider>();
             slider.sliderValue = (float)downingNum / (float)max;
 
