@@ -149,12 +149,12 @@ namespace Welvavex.Logic
 		{
 			// Registered in the constructor, so the first GetInstance call wires effect event 522.
 			// ShutDown unregisters this handler and clears the static field.
-			IEventFactory.GetInstance().RegisterEvent( 522, OnReceiveEffectEvnt );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eEffectEvent, OnReceiveEffectEvnt );
 		}
 		
 		public void ShutDown() 
 		{
-			IEventFactory.GetInstance().UnregisterEvent( 522, OnReceiveEffectEvnt );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eEffectEvent, OnReceiveEffectEvnt );
 			instance = null;
 		}
 
@@ -443,53 +443,53 @@ namespace Welvavex.Logic
 		public void RegisterForBattle() 
 		{
 			//遍历所有事件并监听
-			IEventFactory.GetInstance().RegisterEvent( 502, OnEvent_Combo );
-			IEventFactory.GetInstance().RegisterEvent( 504, OnEvent_LegionAttackStart );
-			IEventFactory.GetInstance().RegisterEvent( 505, OnEvent_LegionAttacked );
-			IEventFactory.GetInstance().RegisterEvent( 503, OnEvent_LegionMoveStart );
-			IEventFactory.GetInstance().RegisterEvent( 506, OnEvent_BasecampBroken );
-			IEventFactory.GetInstance().RegisterEvent( 507, OnEvent_BasecampAttacked );
-			IEventFactory.GetInstance().RegisterEvent( 501, OnEvent_RoleBeHit );
-			IEventFactory.GetInstance().RegisterEvent( 514, OnEvent_LegionBeHit );
-			IEventFactory.GetInstance().RegisterEvent( 500, OnEvent_RoleBeHeal );
-			IEventFactory.GetInstance().RegisterEvent( 510, OnEvent_TowerOrRoleLevelupOrEvolve );
-			IEventFactory.GetInstance().RegisterEvent( 512 , OnEvent_BattleStart );
-			IEventFactory.GetInstance().RegisterEvent( 516 , OnBuildingDown);
-			IEventFactory.GetInstance().RegisterEvent( 517 , OnEventBattEndClear);
-			IEventFactory.GetInstance().RegisterEvent( 519 , OnEventFlyNum);
-			IEventFactory.GetInstance().RegisterEvent( 521 , OnLegionRealFight);
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eCombo, OnEvent_Combo );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eLegionAttackStart, OnEvent_LegionAttackStart );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eLegionAttacked, OnEvent_LegionAttacked );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eLegionMoveStart, OnEvent_LegionMoveStart );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eBasecampBroken, OnEvent_BasecampBroken );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eBasecampAttacked, OnEvent_BasecampAttacked );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eRoleBeHit, OnEvent_RoleBeHit );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eLegionBeHit, OnEvent_LegionBeHit );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eRoleBeHeal, OnEvent_RoleBeHeal );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eLevelupNEvolve, OnEvent_TowerOrRoleLevelupOrEvolve );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eBattleStart , OnEvent_BattleStart );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eBuildingDown , OnBuildingDown);
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eBattleEndClear , OnEventBattEndClear);
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eSkillDamageFlyNum , OnEventFlyNum);
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eEvent_TeamRealFight , OnLegionRealFight);
 		}
 
 		//注销战室监听消息
 		public void UnregisterForBattle() 
 		{
-			IEventFactory.GetInstance().UnregisterEvent( 502, OnEvent_Combo );
-			IEventFactory.GetInstance().UnregisterEvent( 504, OnEvent_LegionAttackStart );
-			IEventFactory.GetInstance().UnregisterEvent( 505, OnEvent_LegionAttacked );
-			IEventFactory.GetInstance().UnregisterEvent( 503, OnEvent_LegionMoveStart );
-			IEventFactory.GetInstance().UnregisterEvent( 506, OnEvent_BasecampBroken );
-			IEventFactory.GetInstance().UnregisterEvent( 507, OnEvent_BasecampAttacked );
-			IEventFactory.GetInstance().UnregisterEvent( 501, OnEvent_RoleBeHit );
-			IEventFactory.GetInstance().UnregisterEvent( 514, OnEvent_LegionBeHit );
-			IEventFactory.GetInstance().UnregisterEvent( 500, OnEvent_RoleBeHeal );
-			IEventFactory.GetInstance().UnregisterEvent( 510, OnEvent_TowerOrRoleLevelupOrEvolve );
-			IEventFactory.GetInstance().UnregisterEvent( 512 , OnEvent_BattleStart );
-			IEventFactory.GetInstance().UnregisterEvent( 516 , OnBuildingDown);
-			IEventFactory.GetInstance().UnregisterEvent( 519 , OnEventFlyNum);
-			IEventFactory.GetInstance().UnregisterEvent( 517, OnEventBattEndClear );
-			IEventFactory.GetInstance().UnregisterEvent( 521 , OnLegionRealFight);
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eCombo, OnEvent_Combo );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eLegionAttackStart, OnEvent_LegionAttackStart );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eLegionAttacked, OnEvent_LegionAttacked );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eLegionMoveStart, OnEvent_LegionMoveStart );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eBasecampBroken, OnEvent_BasecampBroken );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eBasecampAttacked, OnEvent_BasecampAttacked );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eRoleBeHit, OnEvent_RoleBeHit );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eLegionBeHit, OnEvent_LegionBeHit );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eRoleBeHeal, OnEvent_RoleBeHeal );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eLevelupNEvolve, OnEvent_TowerOrRoleLevelupOrEvolve );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eBattleStart , OnEvent_BattleStart );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eBuildingDown , OnBuildingDown);
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eSkillDamageFlyNum , OnEventFlyNum);
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eBattleEndClear, OnEventBattEndClear );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eEvent_TeamRealFight , OnLegionRealFight);
 		}
 		
 		//注册基地监听消息
 		public void RegisterForHome() 
 		{
-			IEventFactory.GetInstance().RegisterEvent( 510, OnEvent_TowerOrRoleLevelupOrEvolve );
+			IEventFactory.GetInstance().RegisterEvent( (int)EEventID.eLevelupNEvolve, OnEvent_TowerOrRoleLevelupOrEvolve );
 		}
 		
 		//注销基地监听消息
 		public void UnregisterForHome() 
 		{
-			IEventFactory.GetInstance().UnregisterEvent( 510, OnEvent_TowerOrRoleLevelupOrEvolve );
+			IEventFactory.GetInstance().UnregisterEvent( (int)EEventID.eLevelupNEvolve, OnEvent_TowerOrRoleLevelupOrEvolve );
 		}
 
 		//播放3D对象动画
@@ -926,7 +926,7 @@ namespace Welvavex.Logic
 		{
 			// The handler is registered for 522 only, so this check guards against other ids
 			// reaching it.
-			if (evt.Id != 522)
+			if (evt.Id != (int)EEventID.eEffectEvent)
 			{
 				return;
 			}

@@ -292,8 +292,8 @@ namespace Welvavex.Logic.Stage
             Logger.Assert(false, string.Empty);
             PreCreate();
 
-            IEventFactory.GetInstance().RegisterEvent(560, SkillBegin);
-            IEventFactory.GetInstance().RegisterEvent(561, SkillEnd);
+            IEventFactory.GetInstance().RegisterEvent((int)Util.EEventID.eSkillBegin, SkillBegin);
+            IEventFactory.GetInstance().RegisterEvent((int)Util.EEventID.eSkillEnd, SkillEnd);
             EventSystem.Instance().RegistEventListener("updataAfterBattle", ChangeState2End);
 
             Skill.SkillFactory.GetInstance().Init();
@@ -606,8 +606,8 @@ namespace Welvavex.Logic.Stage
             DragCameraSign.GetInstance().ReleaseAsset();
             DestroyForm();
 
-            IEventFactory.GetInstance().UnregisterEvent(560, SkillBegin);
-            IEventFactory.GetInstance().UnregisterEvent(561, SkillEnd);
+            IEventFactory.GetInstance().UnregisterEvent((int)Util.EEventID.eSkillBegin, SkillBegin);
+            IEventFactory.GetInstance().UnregisterEvent((int)Util.EEventID.eSkillEnd, SkillEnd);
             
             UIWeather.GetInstance().Release();
 
@@ -672,8 +672,8 @@ namespace Welvavex.Logic.Stage
             GameClock.GetInstance().ReSetUnityTimeScale(EScaleTimeType.eSkill);
             GameClock.GetInstance().ReSetCSharpTimeScale(EScaleTimeType.eSkill);
 
-            IEventFactory.GetInstance().UnregisterEvent(560, SkillBegin);
-            IEventFactory.GetInstance().UnregisterEvent(561, SkillEnd);
+            IEventFactory.GetInstance().UnregisterEvent((int)Util.EEventID.eSkillBegin, SkillBegin);
+            IEventFactory.GetInstance().UnregisterEvent((int)Util.EEventID.eSkillEnd, SkillEnd);
             EventSystem.Instance().UnregistEventListener("updataAfterBattle", ChangeState2End);
             UnregisterBattleEffectEvent();
             UData.BattleData.GetInstance().onTimerChangeCb -= OnBattleDataTimeChange;
@@ -774,7 +774,7 @@ namespace Welvavex.Logic.Stage
                 {
                     // Listens for the card-fight result, which gives stat bonuses to the winner.
                     // OnCardFightEnd unregisters after the first event.
-                    IEventFactory.GetInstance().RegisterEvent(592, OnCardFightEnd);
+                    IEventFactory.GetInstance().RegisterEvent((int)Util.EEventID.eCardFightEnd, OnCardFightEnd);
                     UI.Frame.CardFightFrame cardFightFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardFightFrame) as UI.Frame.CardFightFrame;
                     if (cardFightFrame != null)
                     {
@@ -805,7 +805,7 @@ namespace Welvavex.Logic.Stage
             UI.Frame.CardFightFrame tmpFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardFightFrame) as UI.Frame.CardFightFrame;
             if (tmpFrame != null)
             {
-                IEventFactory.GetInstance().RegisterEvent(592, OnCardFightEnd);
+                IEventFactory.GetInstance().RegisterEvent((int)Util.EEventID.eCardFightEnd, OnCardFightEnd);
                 tmpFrame.onFrameDeactive = OnCardFightOver;
                 GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCardFightFrame);
             }
@@ -854,7 +854,7 @@ namespace Welvavex.Logic.Stage
         
         private void OnCardFightEnd(EventDataBase eData)
         {
-            IEventFactory.GetInstance().UnregisterEvent(592, OnCardFightEnd);
+            IEventFactory.GetInstance().UnregisterEvent((int)Util.EEventID.eCardFightEnd, OnCardFightEnd);
             if (null == eData)
             {
                 Logger.LogError(" OnCardFightEnd  EventDataBase is Null! ");
@@ -924,12 +924,12 @@ namespace Welvavex.Logic.Stage
 
         private void RegisterBattleEffectEvent()
         {
-            IEventFactory.GetInstance().RegisterEvent(593, OnShowCounterIndicator);
+            IEventFactory.GetInstance().RegisterEvent((int)Util.EEventID.eEventShowCounter, OnShowCounterIndicator);
         }
 
         private void UnregisterBattleEffectEvent()
         {
-            IEventFactory.GetInstance().UnregisterEvent(593, OnShowCounterIndicator);
+            IEventFactory.GetInstance().UnregisterEvent((int)Util.EEventID.eEventShowCounter, OnShowCounterIndicator);
         }
         
         public Component GetCameraParentComp(Type compType)

@@ -76,13 +76,13 @@ namespace Welvavex.Logic.Stage
             Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().BuildFrame<Welvavex.Logic.UI.Frame.CreatePlayerFrame>
                 ((int)Welvavex.Base.UI.GUIFrameID.eCreatePlayerFrame, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             //注册新手开始进入
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(548, OnNewEntryGame);
+            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.eEntryGame, OnNewEntryGame);
 
             // Each of these handlers unregisters itself after its first call, so each story dialog
             // shows at most once per run.
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(570, StageBattlePerformEnd);
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(568, AppearanceEnemy);
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(569, AppearenceFriends);
+            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.eStageBattlePerformEnd, StageBattlePerformEnd);
+            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceEnemy, AppearanceEnemy);
+            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceFriend, AppearenceFriends);
             
             base.Start(param);
         }
@@ -91,16 +91,16 @@ namespace Welvavex.Logic.Stage
         /// </summary>
         public override void Destroy()
         {
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(570, StageBattlePerformEnd);
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(568, AppearanceEnemy);
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(569, AppearenceFriends);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eStageBattlePerformEnd, StageBattlePerformEnd);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceEnemy, AppearanceEnemy);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceFriend, AppearenceFriends);
 
             // Hands the current-battle slot back to the regular battle stage so later lookups stop
             // returning this tutorial stage.
             Welvavex.Logic.Stage.StageBattleFactory.SetStageBattle((Welvavex.Logic.Stage.StageBattle)StageMgr.GetInstance().GetStageInstanceByType(EStageType.eStageBattle));
             Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().DestroyFrame((int)Welvavex.Base.UI.GUIFrameID.eCreatePlayerFrame);
 
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(548, OnNewEntryGame);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eEntryGame, OnNewEntryGame);
             base.Destroy();
         }
 
@@ -111,7 +111,7 @@ namespace Welvavex.Logic.Stage
         private void StageBattlePerformEnd(Welvavex.Base.Event.EventDataBase data)
         {
             new Welvavex.Logic.NewbieGuide.Step_ShowStoryboard() { frameTransparent = true, sessionId = Welvavex.Logic.CoDef.NewbieGuideCsv.IDCode.SESSION_993, onEvent = CreatePlayerName }.Enter();
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(570, StageBattlePerformEnd);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eStageBattlePerformEnd, StageBattlePerformEnd);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace Welvavex.Logic.Stage
         {
             new Welvavex.Logic.NewbieGuide.Step_PauseTime() { timePauseOrRun = true }.Enter();
             new Welvavex.Logic.NewbieGuide.Step_ShowStoryboard() { frameTransparent = true, sessionId = Welvavex.Logic.CoDef.NewbieGuideCsv.IDCode.SESSION_991, onEvent = ResetTime }.Enter();
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(568, AppearanceEnemy);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceEnemy, AppearanceEnemy);
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace Welvavex.Logic.Stage
         {
             new Welvavex.Logic.NewbieGuide.Step_PauseTime() { timePauseOrRun = true }.Enter();
             new Welvavex.Logic.NewbieGuide.Step_ShowStoryboard() { frameTransparent = true, sessionId = Welvavex.Logic.CoDef.NewbieGuideCsv.IDCode.SESSION_992 }.Enter();
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(569, AppearenceFriends);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceFriend, AppearenceFriends);
         }
 
         private void OnAppearenceFriends()

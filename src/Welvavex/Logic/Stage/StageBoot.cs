@@ -64,7 +64,7 @@ namespace Welvavex.Logic.Stage
             base.Start(param);
 
             //这一步数据准备是必须的
-            IEventFactory.GetInstance().RegisterEvent(528, OnSocketConnected);
+            IEventFactory.GetInstance().RegisterEvent((int)EEventID.eSocketConnected, OnSocketConnected);
             EventSystem.Instance().RegistEventListener("ResLoadFinish", OnResLoadFinish);
 
             GUIFrameFact.Build_StageBootUI();
@@ -76,7 +76,7 @@ namespace Welvavex.Logic.Stage
         /// </summary>
         public override void Destroy()
         {
-            IEventFactory.GetInstance().UnregisterEvent(528, OnSocketConnected);
+            IEventFactory.GetInstance().UnregisterEvent((int)EEventID.eSocketConnected, OnSocketConnected);
             EventSystem.Instance().UnregistEventListener("ResLoadFinish", OnResLoadFinish);
 
             GUIFrameFact.Destroy_StageBootUI();
@@ -86,7 +86,7 @@ namespace Welvavex.Logic.Stage
         {
             this.state = EBootState.BS_NONE;
 
-            IEventFactory.GetInstance().UnregisterEvent(528, OnSocketConnected);
+            IEventFactory.GetInstance().UnregisterEvent((int)EEventID.eSocketConnected, OnSocketConnected);
             EventSystem.Instance().UnregistEventListener("ResLoadFinish", OnResLoadFinish);
 
             base.Shutdown();

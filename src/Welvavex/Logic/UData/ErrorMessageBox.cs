@@ -163,7 +163,7 @@ namespace Welvavex.Logic.UData
         public void SwitchToLogin()
         {
             // Event id 540 is the one this box sends to return to login.
-            EventDataBase ev = new EventDataBase(540);
+            EventDataBase ev = new EventDataBase((int)EEventID.eGameReentry);
             Logger.LogMsg(" SwitchToLogin!!! ");
             IEventFactory.GetInstance().SendEvent(ev);
         }

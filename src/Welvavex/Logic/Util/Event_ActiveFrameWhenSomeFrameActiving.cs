@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_ActiveFrameWhenSomeFrameActiving : EventDataBase
     {
-        public const int EVENT_ID = 583;
+        public const int EVENT_ID = (int)EEventID.eActiveFrameWhenSomeFrameActiving;
         public Event_ActiveFrameWhenSomeFrameActiving() : base(EVENT_ID)
         {
         }

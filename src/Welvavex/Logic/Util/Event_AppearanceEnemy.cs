@@ -11,7 +11,7 @@ namespace Welvavex.Logic.Util
     public class Event_AppearanceEnemy : EventDataBase
     {
         #region Constants
-        public const int EVENT_ID = 568;
+        public const int EVENT_ID = (int)EEventID.eAppearanceEnemy;
 
         #endregion
 

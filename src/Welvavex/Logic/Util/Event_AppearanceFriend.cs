@@ -12,7 +12,7 @@ namespace Welvavex.Logic.Util
     {
 
         #region Constants
-        public const int EVENT_ID = 569;
+        public const int EVENT_ID = (int)EEventID.eAppearanceFriend;
 
         #endregion
 

@@ -6,7 +6,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_ArenaDataChanged:EventDataBase
     {
-        public const int EVENT_ID = 546;
+        public const int EVENT_ID = (int)EEventID.ArenaDataChanged;
         
         public int refType;
         /// <summary>

@@ -4,7 +4,7 @@ namespace Welvavex.Logic.Util
 {
 	public class Event_BattleEndClear : EventDataBase
 	{
-		public const int EVENT_ID = 517;
+		public const int EVENT_ID = (int)EEventID.eBattleEndClear;
 		/// <summary>
 		/// Static, so the value is shared by every instance and stays between events.
 		/// </summary>

@@ -9,7 +9,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_BattleStart : EventDataBase
 	{
-		public const int EVENT_ID = 512;
+		public const int EVENT_ID = (int)EEventID.eBattleStart;
 
 		public delegate void OnBacktToNormalEndCb();				//回到正常比例端时候的回调
 		public OnBacktToNormalEndCb onBacktToNormalEndCb;

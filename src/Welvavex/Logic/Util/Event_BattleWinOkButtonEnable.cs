@@ -13,7 +13,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_BattleWinOkButtonEnable : EventDataBase
     {
-        public const int EVENT_ID = 565;
+        public const int EVENT_ID = (int)EEventID.eBattleWinOkButtonEnable;
 
         public Event_BattleWinOkButtonEnable() : base(EVENT_ID)
         {

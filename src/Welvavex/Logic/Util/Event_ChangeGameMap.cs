@@ -10,7 +10,7 @@ namespace Welvavex.Logic.Util
 	{
 		#region Constants
 
-		public const int EVENT_ID = 572;
+		public const int EVENT_ID = (int)EEventID.eChangeGameMap;
 
 		#endregion
 

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_CheckVersionFailed : EventDataBase
 	{
-		public const int EVENT_ID = 539;
+		public const int EVENT_ID = (int)EEventID.eCheckVersionFailed;
 
 		public Event_CheckVersionFailed()
 			: base(EVENT_ID)

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_Click3DBuilding : EventDataBase
 	{
-		public const int EVENT_ID = 543;
+		public const int EVENT_ID = (int)EEventID.eClick3DBuilding;
 		public string build_name = string.Empty;
 
 		public Event_Click3DBuilding()

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_CloseNewFeatureUI : EventDataBase
     {
-        public const int EVENT_ID = 589;
+        public const int EVENT_ID = (int)EEventID.eCloseNewFeatureUI;
 
         public Event_CloseNewFeatureUI() : base(EVENT_ID)
 		{

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_CloseRestraintFrame : EventDataBase
     {
-        public const int EVENT_ID = 594;
+        public const int EVENT_ID = (int)EEventID.eCloseRestraintFrame;
 
         public Event_CloseRestraintFrame() : base(EVENT_ID)
 		{

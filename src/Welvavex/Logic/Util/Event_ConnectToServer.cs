@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_ConnectToServer : EventDataBase
 	{
-		public const int EVENT_ID = 525;
+		public const int EVENT_ID = (int)EEventID.eConnectToServer;
 
 		public Event_ConnectToServer()
 			: base(EVENT_ID)

@@ -14,7 +14,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_CounterAttack : EventDataBase
 	{
-		public const int EVENT_ID = 593;
+		public const int EVENT_ID = (int)EEventID.eEventShowCounter;
 		public ITargetFlag legionFlag;
 		public ILegion legion;
 

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_CutScenesCloudFade : EventDataBase
     {
-        public const int EVENT_ID = 580;
+        public const int EVENT_ID = (int)EEventID.eCutScenesCloudFade;
 
         private ECloudFadeType _fadeType;
 

@@ -8,7 +8,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_DefendTower : EventDataBase
     {
-        public const int EVENT_ID = 595;
+        public const int EVENT_ID = (int)EEventID.eDefendTower;
 
         public Event_DefendTower() : base(EVENT_ID)
         {

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_DoNewbieByPlayerLevel : EventDataBase 
     {
-        public const int EVENT_ID = 549;
+        public const int EVENT_ID = (int)EEventID.eDoNewbieByPlayerLevel;
         public string unlock_level = string.Empty;
         public Event_DoNewbieByPlayerLevel() : base(EVENT_ID)
 		{

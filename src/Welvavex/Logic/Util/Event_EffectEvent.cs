@@ -8,7 +8,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_EffectEvent : EventDataBase
 	{
-		public const int EVENT_ID = 522;
+		public const int EVENT_ID = (int)EEventID.eEffectEvent;
 		public EEffectEventID effect_event_id;
 		public int intParam = 0;
 		public float floatParam = 0f;

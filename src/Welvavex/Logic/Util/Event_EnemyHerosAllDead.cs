@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_EnemyHerosAllDead : EventDataBase
     {
-        public const int EVENT_ID = 596;
+        public const int EVENT_ID = (int)EEventID.eEnemyHerosAllDead;
 
         public Event_EnemyHerosAllDead() : base(EVENT_ID)
         {

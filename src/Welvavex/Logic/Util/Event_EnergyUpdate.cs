@@ -9,7 +9,7 @@ namespace Welvavex.Logic.Util
     {
         #region Constants
 
-        public const int EVENT_ID = 567;
+        public const int EVENT_ID = (int)EEventID.eEnergyUpdate;
 
         #endregion
 

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_EntryGame : EventDataBase
 	{
-		public const int EVENT_ID = 548;
+		public const int EVENT_ID = (int)EEventID.eEntryGame;
 
 		bool _serverFirstLogin = false;
 		public bool serverFirstLogin

@@ -6,7 +6,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_EquipDataChanged:EventDataBase
     {
-        public const int EVENT_ID = 545;
+        public const int EVENT_ID = (int)EEventID.eEquipDataChanged;
         
         public int gold;
         

@@ -10,7 +10,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_FlyNum : EventDataBase
 	{
-		public const int EVENT_ID = 519;
+		public const int EVENT_ID = (int)EEventID.eSkillDamageFlyNum;
 		public int num;
 		public GameObject locGo = null;
 		public EPlayerSide heroPlayerSide;

@@ -6,7 +6,7 @@ namespace Welvavex.Logic.Util
 {
 	public class Event_GuiNotice : EventDataBase
 	{
-		public const int EVENT_ID = 523;
+		public const int EVENT_ID = (int)EEventID.eGuiNotice;
 		/// <summary>
 		/// eMax is the default until the sender sets a notice type.
 		/// </summary>

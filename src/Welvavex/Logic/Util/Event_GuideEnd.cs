@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_GuideEnd : EventDataBase
     {
-        public const int EVENT_ID = 576;
+        public const int EVENT_ID = (int)EEventID.eGuideEnd;
         public int guidId;
         public Event_GuideEnd(int aGuidId) : base(EVENT_ID)
         {

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_HeartBeatTimeOut : EventDataBase
 	{
-		public const int EVENT_ID = 526;
+		public const int EVENT_ID = (int)EEventID.eHeartBeatTimeOut;
 
 		public Event_HeartBeatTimeOut()
 			: base(EVENT_ID)

@@ -9,7 +9,7 @@ namespace Welvavex.Logic.Util
     public class Event_HeroArrivedTarget : EventDataBase
     {
         public ESuit _suit;
-        public const int EVENT_ID = 558;
+        public const int EVENT_ID = (int)EEventID.eHeroArrivedTarget;
         public Event_HeroArrivedTarget() : base(EVENT_ID)
 		{
 		}

@@ -15,7 +15,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_HeroSkill : EventDataBase
 	{
-		public const int EVENT_ID = 508;
+		public const int EVENT_ID = (int)EEventID.eHeroSkill;
 		public int skill_id;
 		public ILegion Legion;
 		public EffectParas ep;

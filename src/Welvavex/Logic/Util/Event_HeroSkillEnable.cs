@@ -6,7 +6,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_HeroSkillEnable : Event_HeroSkill
 	{
-		public const int EVENT_ID = 509;
+		public const int EVENT_ID = (int)EEventID.eJudgeHeroSkillEnable;
 		public Event_HeroSkillEnable()
 			: base(EVENT_ID)
 		{

@@ -4,7 +4,7 @@ namespace Welvavex.Logic.Util
 {
 	public class Event_LegionRealFight : EventDataBase
 	{
-		public const int EVENT_ID = 521;
+		public const int EVENT_ID = (int)EEventID.eEvent_TeamRealFight;
 
 		/// <summary>
 		/// Static counter shared across all instances; it starts at zero and is never reset here.

@@ -9,7 +9,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_LevelClear : EventDataBase
     {
-        public const int EVENT_ID = 566;
+        public const int EVENT_ID = (int)EEventID.eLevelClear;
         public int stageId = 0;
 
         public Event_LevelClear() : base(EVENT_ID)

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_ManualReConnect : EventDataBase
 	{
-		public const int EVENT_ID = 536;
+		public const int EVENT_ID = (int)EEventID.eManualReConnect;
 
 		public Event_ManualReConnect()
 			: base(EVENT_ID)

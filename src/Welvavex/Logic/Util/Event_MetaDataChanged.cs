@@ -6,7 +6,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_MetaDataChanged:EventDataBase
     {
-        public const int EVENT_ID = 575;
+        public const int EVENT_ID = (int)EEventID.eDataChange_Meta;
         
         public Event_MetaDataChanged():base(EVENT_ID)
         {

@@ -15,7 +15,7 @@ namespace Welvavex.Logic.Util
 	{
 		public Event_NewEnemyAppear() : base(EVENT_ID)
 		{ }
-		public const int EVENT_ID = 520;
+		public const int EVENT_ID = (int)EEventID.eNewEnemyAppear;
 		public Void_Object EndCb;
 		public object dataHolder;
 		public List<EnemyAppearParam> showTypeList = new List<EnemyAppearParam>();

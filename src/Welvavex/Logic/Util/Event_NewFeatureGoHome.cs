@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewFeatureGoHome : EventDataBase 
     {
-        public const int EVENT_ID = 587;
+        public const int EVENT_ID = (int)EEventID.eNewFeatureGoHome;
         public Event_NewFeatureGoHome() : base(EVENT_ID)
 		{
 		}

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewHeroShowEnd : EventDataBase
     {
-        public const int EVENT_ID = 597;
+        public const int EVENT_ID = (int)EEventID.eNewHeroShowEnd;
 
         public Event_NewHeroShowEnd() : base(EVENT_ID)
         {

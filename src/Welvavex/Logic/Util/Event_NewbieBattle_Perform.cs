@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_NewbieBattle_Perform : EventDataBase
 	{
-		public const int EVENT_ID = 562;
+		public const int EVENT_ID = (int)EEventID.eNewbieBattle_Perform;
 
 		public Event_NewbieBattle_Perform()
 			: base(EVENT_ID)

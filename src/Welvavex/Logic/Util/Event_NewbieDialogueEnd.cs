@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewbieDialogueEnd : EventDataBase 
     {
-        public const int EVENT_ID = 554;
+        public const int EVENT_ID = (int)EEventID.eNewbieDialogueEnd;
         public Event_NewbieDialogueEnd() : base(EVENT_ID)
 		{
 		}

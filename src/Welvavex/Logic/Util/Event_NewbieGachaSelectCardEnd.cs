@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewbieGachaSelectCardEnd : EventDataBase 
     {
-        public const int EVENT_ID = 552;
+        public const int EVENT_ID = (int)EEventID.eNewbieGachaSelectCardEnd;
         public Event_NewbieGachaSelectCardEnd() : base(EVENT_ID)
 		{
 		}

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewbieGoOn : EventDataBase
     {
-        public const int EVENT_ID = 557;
+        public const int EVENT_ID = (int)EEventID.eNewbieGoOn;
 
         public Event_NewbieGoOn() : base(EVENT_ID)
 		{

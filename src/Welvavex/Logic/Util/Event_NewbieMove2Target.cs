@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewbieMove2Target : EventDataBase 
     {
-        public const int EVENT_ID = 555;
+        public const int EVENT_ID = (int)EEventID.eNewbieMove2Target;
         public float x = 0f;
         public float z = 0f;
         public Event_NewbieMove2Target() : base(EVENT_ID)

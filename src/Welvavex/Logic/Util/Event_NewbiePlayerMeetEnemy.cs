@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewbiePlayerMeetEnemy : EventDataBase 
     {
-        public const int EVENT_ID = 556;
+        public const int EVENT_ID = (int)EEventID.eNewbiePlayerMeetEnemy;
         public Event_NewbiePlayerMeetEnemy() : base(EVENT_ID)
 		{
 		}

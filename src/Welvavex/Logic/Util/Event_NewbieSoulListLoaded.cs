@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewbieSoulListLoaded : EventDataBase 
     {
-        public const int EVENT_ID = 553;
+        public const int EVENT_ID = (int)EEventID.eNewbieSoulListLoaded;
         public Event_NewbieSoulListLoaded() : base(EVENT_ID)
 		{
 		}

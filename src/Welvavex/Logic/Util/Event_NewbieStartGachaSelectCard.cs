@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewbieStartGachaSelectCard : EventDataBase 
     {
-        public const int EVENT_ID = 550;
+        public const int EVENT_ID = (int)EEventID.eNewbieStartGachaSelectCard;
         public Event_NewbieStartGachaSelectCard() : base(EVENT_ID)
 		{
 		}

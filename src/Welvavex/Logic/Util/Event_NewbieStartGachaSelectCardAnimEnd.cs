@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_NewbieStartGachaSelectCardAnimEnd : EventDataBase 
     {
-        public const int EVENT_ID = 551;
+        public const int EVENT_ID = (int)EEventID.eNewbieStartGachaSelectCardAnimEnd;
         public Event_NewbieStartGachaSelectCardAnimEnd() : base(EVENT_ID)
 		{
 		}

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_NoResponse : EventDataBase
 	{
-		public const int EVENT_ID = 531;
+		public const int EVENT_ID = (int)EEventID.eNoResponse;
 
 		public Event_NoResponse()
 			: base(EVENT_ID)

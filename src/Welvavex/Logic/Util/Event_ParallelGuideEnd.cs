@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_ParallelGuideEnd : EventDataBase
     {
-        public const int EVENT_ID = 577;
+        public const int EVENT_ID = (int)EEventID.eParallelGuideEnd;
         public int guidId;
         public Event_ParallelGuideEnd(int aGuidId) : base(EVENT_ID)
         {

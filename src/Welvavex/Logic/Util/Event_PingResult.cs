@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_PingResult : EventDataBase
 	{
-		public const int EVENT_ID = 537;
+		public const int EVENT_ID = (int)EEventID.ePingEnd;
 		public int resultType;
 		public bool result;
 

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_PlayerLevelUp : EventDataBase
 	{
-		public const int EVENT_ID = 563;
+		public const int EVENT_ID = (int)EEventID.ePlayerLevelUp;
 
         public int level;
 

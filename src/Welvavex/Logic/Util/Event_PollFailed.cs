@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_PollFailed : EventDataBase
 	{
-		public const int EVENT_ID = 527;
+		public const int EVENT_ID = (int)EEventID.ePollFailed;
 
 		public Event_PollFailed()
 			: base(EVENT_ID)

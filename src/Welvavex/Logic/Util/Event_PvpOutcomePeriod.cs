@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_PvpOutcomePeriod : EventDataBase
     {
-        public const int EVENT_ID = 574;
+        public const int EVENT_ID = (int)EEventID.ePvpOutcomePeriod;
 
         public Event_PvpOutcomePeriod()
             : base(EVENT_ID)

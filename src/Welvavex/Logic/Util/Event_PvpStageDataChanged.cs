@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_PvpStageDataChanged : EventDataBase
 	{
-		public const int EVENT_ID = 544;
+		public const int EVENT_ID = (int)EEventID.ePvpStageDataChanged;
 
 		public Event_PvpStageDataChanged()
 			: base(EVENT_ID)

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_RePrepareOk : EventDataBase
 	{
-		public const int EVENT_ID = 541;
+		public const int EVENT_ID = (int)EEventID.eRePrepareOk;
 
 		public Event_RePrepareOk() : base(EVENT_ID)
 		{

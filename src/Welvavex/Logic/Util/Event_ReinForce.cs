@@ -10,7 +10,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_ReinForce : EventDataBase
 	{
-		public const int EVENT_ID = 518;
+		public const int EVENT_ID = (int)EEventID.eReinForce;
 		public Void_Void OnReinforceOverCb;
 		public GameObject newLegionUIGo = null;
 		public GameObject newLegionGo = null;

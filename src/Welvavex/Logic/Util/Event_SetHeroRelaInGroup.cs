@@ -8,7 +8,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_SetHeroRelaInGroup:EventDataBase
     {
-        public const int EVENT_ID = 578;
+        public const int EVENT_ID = (int)EEventID.eSetHeroRelaInGroup;
 
         public int legionIndex;
         public Vector3 relaInGroupPos = Vector3.up;

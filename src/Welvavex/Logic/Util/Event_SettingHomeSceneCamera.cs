@@ -8,7 +8,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_SettingHomeSceneCamera : EventDataBase
     {
-        public const int EVENT_ID = 579;
+        public const int EVENT_ID = (int)EEventID.eSettingHomeSceneCamera;
         private EMapType _mapType;
 
         public Event_SettingHomeSceneCamera(EMapType aMapType) : base(EVENT_ID)

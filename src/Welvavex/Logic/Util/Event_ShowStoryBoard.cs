@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_ShowStoryBoard : EventDataBase
     {
-        public const int EVENT_ID = 559;
+        public const int EVENT_ID = (int)EEventID.eShowStoryBoard;
         public Event_ShowStoryBoard() : base(EVENT_ID)
 		{
 		}

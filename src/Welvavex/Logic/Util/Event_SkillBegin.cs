@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_SkillBegin : EventDataBase
     {
-        public const int EVENT_ID = 560;
+        public const int EVENT_ID = (int)EEventID.eSkillBegin;
         public Event_SkillBegin() : base(EVENT_ID)
 		{
 		}

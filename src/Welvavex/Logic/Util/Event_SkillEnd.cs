@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_SkillEnd : EventDataBase
     {
-        public const int EVENT_ID = 561;
+        public const int EVENT_ID = (int)EEventID.eSkillEnd;
         public Event_SkillEnd() : base(EVENT_ID)
 		{
 		}

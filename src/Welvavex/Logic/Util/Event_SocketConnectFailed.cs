@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_SocketConnectFailed : EventDataBase
 	{
-		public const int EVENT_ID = 529;
+		public const int EVENT_ID = (int)EEventID.eSocketConnectFailed;
 
 		public Event_SocketConnectFailed()
 			: base(EVENT_ID)

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_SocketConnected : EventDataBase
 	{
-		public const int EVENT_ID = 528;
+		public const int EVENT_ID = (int)EEventID.eSocketConnected;
 
 		public Event_SocketConnected()
 			: base(EVENT_ID)

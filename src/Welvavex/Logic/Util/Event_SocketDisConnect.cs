@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_SocketDisConnect : EventDataBase
 	{
-		public const int EVENT_ID = 535;
+		public const int EVENT_ID = (int)EEventID.eSocketDisConnect;
 
 		public Event_SocketDisConnect()
 			: base(EVENT_ID)

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_SocketResponseMsg : EventDataBase
 	{
-		public const int EVENT_ID = 533;
+		public const int EVENT_ID = (int)EEventID.eSocketResponseMsg;
 		public string sendRoute = string.Empty;
 
 		public Event_SocketResponseMsg()

@@ -9,7 +9,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_SocketSendMsg : EventDataBase
 	{
-		public const int EVENT_ID = 530;
+		public const int EVENT_ID = (int)EEventID.eSocketSendMsg;
 		public CTSObject cts;
 		public Action<JsonObject> cb;
 

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_SocketWriteWrong : EventDataBase
 	{
-		public const int EVENT_ID = 534;
+		public const int EVENT_ID = (int)EEventID.eSocketWriteWrong;
 
 		public Event_SocketWriteWrong()
 			: base(EVENT_ID)

@@ -9,7 +9,7 @@ namespace Welvavex.Logic.Util
     {
         #region Constants
 
-        public const int EVENT_ID = 570;
+        public const int EVENT_ID = (int)EEventID.eStageBattlePerformEnd;
 
         #endregion
 

@@ -6,7 +6,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_SweepSettlenebtDataChanged:EventDataBase
     {
-        public const int EVENT_ID = 547;
+        public const int EVENT_ID = (int)EEventID.SweepSettlenebtDataChanged;
         public bool isError = true;
 
         public Event_SweepSettlenebtDataChanged(bool isError) :

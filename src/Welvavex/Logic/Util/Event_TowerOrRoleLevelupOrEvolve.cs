@@ -12,7 +12,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_TowerOrRoleLevelupOrEvolve : EventDataBase
 	{
-		public const int EVENT_ID = 510;
+		public const int EVENT_ID = (int)EEventID.eLevelupNEvolve;
 		public UnityEngine.Transform root_transform; //放在哪个节点下
 		public string effect_name = string.Empty; //特效名字
 		public Vector3 pos = Vector3.zero;

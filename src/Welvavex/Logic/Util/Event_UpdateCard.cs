@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
     /// </summary>
     public class Event_UpdateCard : EventDataBase
     {
-        public const int EVENT_ID = 588;
+        public const int EVENT_ID = (int)EEventID.eUpdateCard;
         public int hero_id;
         public Event_UpdateCard()
             : base(EVENT_ID)

@@ -4,7 +4,7 @@ namespace Welvavex.Logic.Util
 {
 	public class Event_UpdateVer : EventDataBase
 	{
-		public const int EVENT_ID = 524;
+		public const int EVENT_ID = (int)EEventID.eUpdataVer;
 		public int evType;
 
 		public Event_UpdateVer()

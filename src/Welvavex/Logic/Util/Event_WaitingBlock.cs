@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class Event_WaitingBlock : EventDataBase
 	{
-		public const int EVENT_ID = 511;
+		public const int EVENT_ID = (int)EEventID.eWaitingBlock;
 		public bool enable;
 
 		public Event_WaitingBlock(bool aEnable)

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.Util
 	/// </summary>
 	public class SetPlayerReLogin : EventDataBase
 	{
-		public const int EVENT_ID = 538;
+		public const int EVENT_ID = (int)EEventID.eSetPlayerReLogin;
 
 		public SetPlayerReLogin()
 			: base(EVENT_ID)
