@@ -20,7 +20,7 @@ namespace Welvavex.Logic.NewbieGuide
         /// </summary>
         public const int GUIDE_ID = 34;
         public Guide_FightOne( )
-            : base( 34 )
+            : base( GUIDE_ID )
         {
             #region 零散提示引导
             // Each AppendGroup starts a new group, and later steps join the most recent group

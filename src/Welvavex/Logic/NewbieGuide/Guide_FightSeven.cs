@@ -22,7 +22,7 @@ namespace Welvavex.Logic.NewbieGuide
 
         public List<string> lockBtns = new List<string>();
         public Guide_FightSeven()
-            : base( 27 )
+            : base( GUIDE_ID )
         {
             // lockBtns must be filled before the constructor passes it to the steps that disable
             // buttons and to the failure flow.

@@ -9,7 +9,7 @@ namespace Welvavex.Logic.NewbieGuide
 	/// </summary>
 	public class Guide_FightThree : Guide_FightCommon
 	{		
-		public Guide_FightThree() : base(20)
+		public Guide_FightThree() : base((int)ENewbieGuideTask.eFight3)
 		{
 			textid1 = 21032;
 			textid2 = 21033;

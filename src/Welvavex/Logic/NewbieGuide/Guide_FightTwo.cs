@@ -8,7 +8,7 @@ namespace Welvavex.Logic.NewbieGuide
 	/// </summary>
 	public class Guide_FightTwo : Guide_FightCommon
 	{		
-		public Guide_FightTwo() : base(17)
+		public Guide_FightTwo() : base((int)ENewbieGuideTask.eFight2)
 		{
 			textid1 = 21027;
 			textid2 = 21028;

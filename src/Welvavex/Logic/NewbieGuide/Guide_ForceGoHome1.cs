@@ -10,7 +10,7 @@ namespace Welvavex.Logic.NewbieGuide
 	public class Guide_ForceGoHome1 : GuideBase
 	{
 		public const int GUIDE_ID = 6;
-		public Guide_ForceGoHome1() : base(6)
+		public Guide_ForceGoHome1() : base(GUIDE_ID)
 		{
 			// Unlock level is read once, when this guide is constructed, so later table changes do
 			// not affect this instance.
@@ -26,7 +26,7 @@ namespace Welvavex.Logic.NewbieGuide
 			
 			// Guide is recorded before the forced navigation, so it counts as done even if the
 			// rest of the flow is interrupted.
-			Step_SyncGuideID ssgid2 = new Step_SyncGuideID(6);
+			Step_SyncGuideID ssgid2 = new Step_SyncGuideID(GUIDE_ID);
 			stepMgr.AppendStep(ssgid2);
 		
 			Step_FrameOpenListener sfo4 = new Step_FrameOpenListener();

@@ -10,7 +10,7 @@ namespace Welvavex.Logic.NewbieGuide
 	public class Guide_ForceGoHome2 : GuideBase
 	{	
 		public const int GUIDE_ID = 9;
-		public Guide_ForceGoHome2() : base(9)
+		public Guide_ForceGoHome2() : base(GUIDE_ID)
 		{
 			int unlock_level = feature_unlock_info.GetDataById(11).unlock_level;
 			stepMgr.AppendGroup();
@@ -24,7 +24,7 @@ namespace Welvavex.Logic.NewbieGuide
 			
 			// Recorded right after the level clear, before the popup steps, so an interrupted
 			// popup does not replay the guide.
-			Step_SyncGuideID ssgid2 = new Step_SyncGuideID(9);
+			Step_SyncGuideID ssgid2 = new Step_SyncGuideID(GUIDE_ID);
 			stepMgr.AppendStep(ssgid2);
 			
 			Step_FrameOpenListener sfo4 = new Step_FrameOpenListener();

@@ -12,7 +12,7 @@ namespace Welvavex.Logic.NewbieGuide
         public const int GUIDE_ID = 18;
 
         public Guide_HeroLevelup()
-            : base(18)
+            : base(GUIDE_ID)
         {
             stepMgr.AppendGroup();
             Step_Login2Home login2Home = new Step_Login2Home();
