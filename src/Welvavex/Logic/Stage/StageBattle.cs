@@ -90,7 +90,7 @@ namespace Welvavex.Logic.Stage
         {
             if (null == instance)
             {
-                instance = new StageBattle(3);
+                instance = new StageBattle((int)EStageType.eStageBattle);
                 StageBattleFactory.SetStageBattle(instance);
             }
             return instance;

@@ -39,7 +39,7 @@ namespace Welvavex.Logic.Stage
         {
 			if (instance == null)
             {
-                instance = new StageBattle_Perform(6);
+                instance = new StageBattle_Perform((int)EStageType.eStageBattle_Perform);
             }
 			return instance;
 		}
