@@ -1649,8 +1649,7 @@ namespace Welvavex.Logic.UData{
 				}
 				else
 				{
-					int temp = time_second - 60;
-					time_second = temp;
+					time_second = time_second - 60;
 					++ time_minute;
 				}
 			}
@@ -1696,8 +1695,7 @@ namespace Welvavex.Logic.UData{
 					}
 					else
 					{
-						int temp = time_second - 60;
-						time_second = temp;
+						time_second = time_second - 60;
 						++ time_minute;
 					}
 				}
