@@ -672,10 +672,10 @@ namespace Welvavex.Logic
 				
 				PlaySceneEffect( "Effect/region_behit.prefab", pos1 );
 				
-				int tempInt = 0;
+				int timerId = 0;
 				Void_Void timeCB = OnRegionBehitTimerCB;
-				TimerFactory.GetInstance().Create( 500, timeCB, out tempInt, false, false, true ); 
-				TimerFactory.GetInstance().Start( tempInt );
+				TimerFactory.GetInstance().Create( 500, timeCB, out timerId, false, false, true ); 
+				TimerFactory.GetInstance().Start( timerId );
 			}
 		}
 		
@@ -847,10 +847,10 @@ namespace Welvavex.Logic
 			// The timer matches the splash's own lifetime in milliseconds; for example 1.5 s
 			// becomes 1500. The splash prefab must carry NcAutoDestruct.
 			int lifeTime =  (int)(nad.m_PerformLifeTime * 1000);
-			int tempInt = -1;
+			int timerId = -1;
 			Void_Void timeCB = OnSplashCb;
-			TimerFactory.GetInstance().Create( lifeTime, timeCB, out tempInt, false, true, true ); //注: 不可重复
-			TimerFactory.GetInstance().Start( tempInt );
+			TimerFactory.GetInstance().Create( lifeTime, timeCB, out timerId, false, true, true ); //注: 不可重复
+			TimerFactory.GetInstance().Start( timerId );
 		}
 		
 		public GameObject ShowSplash( string splashPrefabName, Welvavex.Base.Db.role_info.role_info_data roleInfo )

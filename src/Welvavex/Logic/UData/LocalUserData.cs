@@ -214,7 +214,7 @@ namespace Welvavex.Logic.UData
         //原来去掉pvp类型 如果已存在就
         public int AddPveStage(int id, int map_id, int star, int times, int story_end1, int story_end2, int story_end3, int reset, int resetCost)
         {
-            int id2 = 0;
+            int addedId = 0;
             if (!myPveStages.ContainsKey(id))
             {
                 StageListData stageListData = new StageListData();
@@ -225,7 +225,7 @@ namespace Welvavex.Logic.UData
 
                 AddStageByTotalContainer(stageListData);
                 myPveStages.Add(stageListData.stageInfoData.id, stageListData);
-                id2 = stageListData.stageInfoData.id;
+                addedId = stageListData.stageInfoData.id;
 
                 // Records which stage this stage depends on, so that AddPvpStage can later attach
                 // that stage's PvP data. Only the first stage registered for a given unlock stage
@@ -247,7 +247,7 @@ namespace Welvavex.Logic.UData
                 stageListData.pveStageListData.reset = reset;
                 stageListData.pveStageListData.resetcost = resetCost;
             }
-            return id2;
+            return addedId;
         }
 
         public void NetUpdataPveStageStart(int id, int star)

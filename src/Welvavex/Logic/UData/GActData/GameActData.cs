@@ -296,14 +296,14 @@ namespace Welvavex.Logic.UData.GActData
             // Walks consecutive stage ids upward from the current stage. It stops at the first id
             // that is missing, is not an enemy stage, or has no data. Example: if 10001 and 10002
             // are enemies and 10003 is not, two entries come back.
-            int temp = curDottStageId;
+            int stageId = curDottStageId;
             while (true)
             {
-                enemy = GetDottEnemy(temp);
+                enemy = GetDottEnemy(stageId);
                 if (enemy == null)
                 {
-                    temp++;
-                    Logger.Assert(false, " not found DottEnemyData for stageId:" + temp);
+                    stageId++;
+                    Logger.Assert(false, " not found DottEnemyData for stageId:" + stageId);
                     break;
                 }
                 if (enemy.GetEnemyType() != EDottEnemyType.eEnemy)
@@ -313,12 +313,12 @@ namespace Welvavex.Logic.UData.GActData
                 data = (tve_stage_info.tve_stage_info_data)enemy.GetData();
                 if (data == null)
                 {
-                    temp++;
-                    Logger.Assert(false, " not found tve_stage_info.tve_stage_info.data for stageId:" + temp);
+                    stageId++;
+                    Logger.Assert(false, " not found tve_stage_info.tve_stage_info.data for stageId:" + stageId);
                     break;
                 }
                 datas.Add(data);
-                temp++;
+                stageId++;
             }
             return datas;
         }
