@@ -20,7 +20,7 @@ namespace Welvavex.Logic.NewbieGuide
         /// </summary>
         public const int GUIDE_ID = 34;
         public Guide_FightOne( )
-            : base( 34 )
+            : base( GUIDE_ID )
         {
             #region 零散提示引导
             // Each AppendGroup starts a new group, and later steps join the most recent group
@@ -378,7 +378,7 @@ namespace Welvavex.Logic.NewbieGuide
             Step_FrameOpenListener lvUp = new Step_FrameOpenListener();
             // Frame id 58 is a raw number and not a GUIFrameID member; it is the level-up frame
             // that the following close event belongs to.
-            lvUp.destFrameId = 58;
+            lvUp.destFrameId = GUIFrameID.ePlayerLevelUpFrame;
             lvUp.onDestFrameAfterActived = null;
             stepMgr.AppendStep(lvUp);
             Step_BtnClickEventListener lvUpClose = new Step_BtnClickEventListener();

@@ -39,7 +39,7 @@ namespace Welvavex.Logic.Stage
         {
 			if (instance == null)
             {
-                instance = new StageBattle_Perform(6);
+                instance = new StageBattle_Perform((int)EStageType.eStageBattle_Perform);
             }
 			return instance;
 		}
@@ -74,15 +74,15 @@ namespace Welvavex.Logic.Stage
         {
              isBlackBGStoryEnabled = true;
             Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().BuildFrame<Welvavex.Logic.UI.Frame.CreatePlayerFrame>
-                (24, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+                ((int)Welvavex.Base.UI.GUIFrameID.eCreatePlayerFrame, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             //注册新手开始进入
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(548, OnNewEntryGame);
+            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.eEntryGame, OnNewEntryGame);
 
             // Each of these handlers unregisters itself after its first call, so each story dialog
             // shows at most once per run.
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(570, StageBattlePerformEnd);
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(568, AppearanceEnemy);
-            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent(569, AppearenceFriends);
+            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.eStageBattlePerformEnd, StageBattlePerformEnd);
+            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceEnemy, AppearanceEnemy);
+            Welvavex.Base.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceFriend, AppearenceFriends);
             
             base.Start(param);
         }
@@ -91,16 +91,16 @@ namespace Welvavex.Logic.Stage
         /// </summary>
         public override void Destroy()
         {
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(570, StageBattlePerformEnd);
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(568, AppearanceEnemy);
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(569, AppearenceFriends);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eStageBattlePerformEnd, StageBattlePerformEnd);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceEnemy, AppearanceEnemy);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceFriend, AppearenceFriends);
 
             // Hands the current-battle slot back to the regular battle stage so later lookups stop
             // returning this tutorial stage.
             Welvavex.Logic.Stage.StageBattleFactory.SetStageBattle((Welvavex.Logic.Stage.StageBattle)StageMgr.GetInstance().GetStageInstanceByType(EStageType.eStageBattle));
-            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().DestroyFrame(24);
+            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().DestroyFrame((int)Welvavex.Base.UI.GUIFrameID.eCreatePlayerFrame);
 
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(548, OnNewEntryGame);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eEntryGame, OnNewEntryGame);
             base.Destroy();
         }
 
@@ -111,7 +111,7 @@ namespace Welvavex.Logic.Stage
         private void StageBattlePerformEnd(Welvavex.Base.Event.EventDataBase data)
         {
             new Welvavex.Logic.NewbieGuide.Step_ShowStoryboard() { frameTransparent = true, sessionId = Welvavex.Logic.CoDef.NewbieGuideCsv.IDCode.SESSION_993, onEvent = CreatePlayerName }.Enter();
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(570, StageBattlePerformEnd);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eStageBattlePerformEnd, StageBattlePerformEnd);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Welvavex.Logic.Stage
         private void CreatePlayerName()
         {
             Welvavex.Logic.UI.UIUtil.EnableUIInput(true);
-            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame(24, true);
+            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame((int)Welvavex.Base.UI.GUIFrameID.eCreatePlayerFrame, true);
 
         }
 
@@ -132,7 +132,7 @@ namespace Welvavex.Logic.Stage
         {
             new Welvavex.Logic.NewbieGuide.Step_PauseTime() { timePauseOrRun = true }.Enter();
             new Welvavex.Logic.NewbieGuide.Step_ShowStoryboard() { frameTransparent = true, sessionId = Welvavex.Logic.CoDef.NewbieGuideCsv.IDCode.SESSION_991, onEvent = ResetTime }.Enter();
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(568, AppearanceEnemy);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceEnemy, AppearanceEnemy);
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace Welvavex.Logic.Stage
         {
             new Welvavex.Logic.NewbieGuide.Step_PauseTime() { timePauseOrRun = true }.Enter();
             new Welvavex.Logic.NewbieGuide.Step_ShowStoryboard() { frameTransparent = true, sessionId = Welvavex.Logic.CoDef.NewbieGuideCsv.IDCode.SESSION_992 }.Enter();
-            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent(569, AppearenceFriends);
+            Welvavex.Base.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.eAppearanceFriend, AppearenceFriends);
         }
 
         private void OnAppearenceFriends()
@@ -166,7 +166,7 @@ namespace Welvavex.Logic.Stage
         protected override void ShowDialogWithBlackBG()
         {
             Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().BuildFrame<Welvavex.Logic.UI.Frame.StoryBoardFrame>
-                (1, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+                ((int)Welvavex.Base.UI.GUIFrameID.eStoryBoardFrame, Welvavex.Base.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             Welvavex.Logic.Util.Event_ShowStoryBoard data = new Welvavex.Logic.Util.Event_ShowStoryBoard();
             Welvavex.Base.Event.IEventFactory.GetInstance().SendEvent(data);
 
@@ -382,7 +382,7 @@ namespace Welvavex.Logic.Stage
         public override void PreparePlay()
         {
 
-            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame(0, true);
+            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame((int)Welvavex.Base.UI.GUIFrameID.eStageBattleFrame, true);
 
             SetOperableClampOffsetType(EClampOffsetType.eNone);
             DestroySelectedEffect();

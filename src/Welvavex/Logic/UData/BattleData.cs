@@ -835,7 +835,7 @@ namespace Welvavex.Logic.UData{
 				AutoUseSkill(EPlayerSide.ePlayerB, false);
 			}
 			//可以自动释放角色技能的 增加点数 就释放回调
-			if(EnablePlayerAutoUseSkill() && (int)side == 0 && deltaCount >= 1)
+			if(EnablePlayerAutoUseSkill() && EPlayerSide.ePlayerA == side && deltaCount >= 1)
 			{
 				AutoUseSkill(EPlayerSide.ePlayerA, false);
 			}
@@ -1649,8 +1649,7 @@ namespace Welvavex.Logic.UData{
 				}
 				else
 				{
-					int temp = time_second - 60;
-					time_second = temp;
+					time_second = time_second - 60;
 					++ time_minute;
 				}
 			}
@@ -1696,8 +1695,7 @@ namespace Welvavex.Logic.UData{
 					}
 					else
 					{
-						int temp = time_second - 60;
-						time_second = temp;
+						time_second = time_second - 60;
 						++ time_minute;
 					}
 				}
