@@ -407,8 +407,7 @@ public class BattleResultUILogic : MonoBehaviour
         {
             incScript = aLabel.gameObject.AddComponent(typeof(IncreaseNumber)) as IncreaseNumber;
         }
-        float waitTime = incScript.SetNumberInfo(award);
-        return waitTime;
+        return incScript.SetNumberInfo(award);
     }
 
     private void EnableBtn(bool b)

@@ -169,8 +169,7 @@ public class CenterOfLegionMono : MonoBehaviour {
             return vec;
         }
         //使用拟合函数计算后映射
-        Vector3 v =vec.normalized * (vec.magnitude * a + b);
-        return v;
+        return vec.normalized * (vec.magnitude * a + b);
     }
     public GameObject GetCurCenter() {
         return CurCamPos;

@@ -98,8 +98,7 @@ public class ClampOffset
         float nowD = Vector3.Dot(srcPos, normal);
         if (!Equals(nowD, dx)) {
             //这是转换为点与面在射线上的交点
-            float k = (dx - nowD) / Vector3.Dot(forward, normal);
-            return k;
+            return (dx - nowD) / Vector3.Dot(forward, normal);
         }
 
         //平行

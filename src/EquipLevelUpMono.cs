@@ -216,9 +216,7 @@ public class EquipLevelUpMono : MonoBehaviour {
 		GameObject go = GameObject.Instantiate( assetR.Asset ) as GameObject;
 		
 		UtilForFrame.AddParent( go , mTran );
-		NcAutoDestruct autoDe = go.GetComponent( typeof(NcAutoDestruct)) as NcAutoDestruct ;
-
-		return autoDe;
+		return go.GetComponent( typeof(NcAutoDestruct)) as NcAutoDestruct ;
 	}
 	
 	/// <summary>

@@ -180,9 +180,7 @@ public class ScaleCamera : OperableCamera
         // 偏移向量应该乘以一个因子。
         Vector3 adjustCenterFac = offsetCameraAndTouchCenter * touchChangeRate;
 
-        Vector3 offset = offsetTouchCenter - adjustCenterFac;
-
-        return offset;
+        return offsetTouchCenter - adjustCenterFac;
     }
 
     protected override void InputCallBack(Welvavex.InputAction inAct)

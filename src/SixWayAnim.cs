@@ -442,8 +442,7 @@ public class SixWayAnim : MonoBehaviour, IAnimator
 
             string realAnimName = MakeAnimName(charName, actName, targetIdx);
 
-            tk2dSpriteAnimationClip clip = animator.GetClipByName(realAnimName);
-            return clip;
+            return animator.GetClipByName(realAnimName);
         }
 
         return null;
