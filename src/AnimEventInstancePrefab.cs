@@ -16,11 +16,11 @@ public class AnimEventInstancePrefab : MonoBehaviour {
 		
 		// The cast yields null for an asset that is not a GameObject, and the following transform
 		// calls would then throw.
-		Object obj = GameObject.Instantiate( ar.Asset, Vector3.zero, Quaternion.identity ) as GameObject;
+		GameObject obj = GameObject.Instantiate( ar.Asset, Vector3.zero, Quaternion.identity ) as GameObject;
 		
-		((GameObject)obj).transform.parent = this.transform;
-		((GameObject)obj).transform.localPosition = Vector3.zero;
-		((GameObject)obj).transform.localScale = Vector3.one;
+		obj.transform.parent = this.transform;
+		obj.transform.localPosition = Vector3.zero;
+		obj.transform.localScale = Vector3.one;
 	}
 
 }

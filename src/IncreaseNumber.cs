@@ -83,7 +83,7 @@ public class IncreaseNumber : MonoBehaviour {
 		if(aNum.ToString().Length > stepCoe.ToString().Length)
 		{
 			stepCoe *= 11;
-			int temp = (int)(aNum/stepCoe) * stepCoe;
+			int temp = (aNum/stepCoe) * stepCoe;
 			aNum = temp + finalNum % stepCoe;
 			return true;
 		}

@@ -136,7 +136,7 @@ public class SplineInterpolator : MonoBehaviour
         }
 
         float dt = mUseUnityTime ? Welvavex.Base.Time.Clock.GetInstance().GetUnityDeltaTime()
-                                 : (float)Welvavex.Base.Time.Clock.GetInstance().SysDeltaTimeSec;
+                                 : Welvavex.Base.Time.Clock.GetInstance().SysDeltaTimeSec;
         mCurrentTime += dt;
 
         float endTime = mNodes[mNodes.Count - 1].Time;

@@ -24,7 +24,7 @@ public class UIDragMomentumNotify : MonoBehaviour
     {
         if (null == dragCam)
         {
-            dragCam = this.GetComponent<UIDraggableCamera>() as UIDraggableCamera;
+            dragCam = this.GetComponent<UIDraggableCamera>();
             Logger.Assert(null != dragCam,
                 "error! UIDragMomentumNotify need UIDraggableCamera,but none!");
             return;

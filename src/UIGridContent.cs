@@ -64,7 +64,7 @@ public class UIGridContent : MonoBehaviour
         go.transform.localScale = Vector3.one;
 		go.transform.localPosition = Vector3.zero;
         UIDragCamera tempdragCamComp = go.transform.GetComponent("UIDragCamera") as UIDragCamera;
-        if (null == (Object)tempdragCamComp)
+        if (null == tempdragCamComp)
         {
             tempdragCamComp = go.AddComponent("UIDragCamera") as UIDragCamera;
         }

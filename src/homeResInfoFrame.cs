@@ -78,12 +78,12 @@ public class homeResInfoFrame:GUIFrameDefaultImpl
 		GUIEventMgr.funcs[EGUIEventFunc.OnBtnSelect] += OnBtnSelect;
 		if (type == EStageOutputType.eGold)
 		{
-			UISprite analog = ((Transform)GetRoot().transform.Find("Award/Item1")).gameObject.GetComponent<UISprite>();
+			UISprite analog = GetRoot().transform.Find("Award/Item1").gameObject.GetComponent<UISprite>();
 			analog.spriteName = "gold";
 		}
 		else if (type == EStageOutputType.eDiamond)
 		{
-			UISprite analog = ((Transform)GetRoot().transform.Find("Award/Item1")).gameObject.GetComponent<UISprite>();
+			UISprite analog = GetRoot().transform.Find("Award/Item1").gameObject.GetComponent<UISprite>();
 			analog.spriteName = "GEM";
 		}
 		else
@@ -108,21 +108,21 @@ public class homeResInfoFrame:GUIFrameDefaultImpl
 		// hidden.
 		if (isTake)
 		{
-			((Transform)GetRoot().transform.FindChild("Precondition/defense_group")).gameObject.SetActiveRecursively(false);
-			((Transform)GetRoot().transform.FindChild("Button/Defense_button")).gameObject.SetActiveRecursively(false);
+			GetRoot().transform.FindChild("Precondition/defense_group").gameObject.SetActiveRecursively(false);
+			GetRoot().transform.FindChild("Button/Defense_button").gameObject.SetActiveRecursively(false);
 		}
 		else
 		{
-			((Transform)GetRoot().transform.FindChild("Precondition/battle_occupy_desc")).gameObject.active = false;
-			((Transform)GetRoot().transform.FindChild("Button/Award_button")).gameObject.SetActiveRecursively(false);
+			GetRoot().transform.FindChild("Precondition/battle_occupy_desc").gameObject.active = false;
+			GetRoot().transform.FindChild("Button/Award_button").gameObject.SetActiveRecursively(false);
 		}
 
-		UILabel numberToCollect = (UILabel)((Transform)GetRoot().transform.Find("Award/pipe1/attack_txt2")).GetComponent("UILabel");
+		UILabel numberToCollect = (UILabel)GetRoot().transform.Find("Award/pipe1/attack_txt2").GetComponent("UILabel");
         float outPut = StageStorage.GetInstance().CalcAllOutcome(type);
         float cur = 0.3f;
         numberToCollect.text = string.Format("{0}/{1}", cur, outPut);
 		//奖励Slider
-		UISlider mizousuo = ((Transform)GetRoot().transform.FindChild("Award/pipe1/Progress Bar")).gameObject.GetComponent<UISlider>();
+		UISlider mizousuo = GetRoot().transform.FindChild("Award/pipe1/Progress Bar").gameObject.GetComponent<UISlider>();
         // Ratio is clamped to 0..1 for the slider; with the value 0.3 and an output of 3 it gives
         // 0.1.
         float sliderValue = cur / outPut;
