@@ -260,7 +260,7 @@ public class MarqueeData
         }
         catch (Exception ex)
         {
-            Logger.Assert(false, "Marquee ex.Message type2=：" + ex.Message.ToString());
+            Logger.Assert(false, "Marquee ex.Message type2=：" + ex.Message);
 
         }
 	}
@@ -284,7 +284,7 @@ public class MarqueeData
         }
         catch (Exception ex)
         {
-            Logger.Assert(false, "Marquee ex.Message type3=：" + ex.Message.ToString());
+            Logger.Assert(false, "Marquee ex.Message type3=：" + ex.Message);
 
         }
     }

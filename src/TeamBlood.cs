@@ -42,7 +42,7 @@ public class TeamBlood
 				{
 					return;
 				}
-				Logger.Assert(null != teamBlood , "TeamBloodA ::)):  can not found teamid" + teamId.ToString());
+				Logger.Assert(null != teamBlood , "TeamBloodA ::)):  can not found teamid" + teamId);
 				if(null != teamBlood)
 				{
 					Transform teamBloodTran = teamBlood.transform;
@@ -63,7 +63,7 @@ public class TeamBlood
 				{
 					return;
 				}
-				Logger.Assert(null != teamBlood , "TeamBloodB ::)):  can not found teamid" + teamId.ToString());
+				Logger.Assert(null != teamBlood , "TeamBloodB ::)):  can not found teamid" + teamId);
 				if(null != teamBlood)
 				{
 					Transform teamBloodTran = teamBlood.transform;

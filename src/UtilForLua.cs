@@ -43,7 +43,7 @@ public static  class UtilForLua
         }
         else
         {
-            go = (GameObject)ht_gameobjects[goname.ToString()];
+            go = (GameObject)ht_gameobjects[goname];
         }
         if (go == null)
         {
@@ -74,7 +74,7 @@ public static  class UtilForLua
         }
         else
         {
-            go = (GameObject)ht_gameobjects[goname.ToString()];
+            go = (GameObject)ht_gameobjects[goname];
         }
         if (animetion == 0)
         {
@@ -104,7 +104,7 @@ public static  class UtilForLua
         }
         else
         {
-            go = (GameObject)ht_gameobjects[goname.ToString()];
+            go = (GameObject)ht_gameobjects[goname];
         }
         UILabel[] labels = go.GetComponentsInChildren<UILabel>();
         foreach (UILabel uiLabel in labels)
@@ -128,8 +128,8 @@ public static  class UtilForLua
         string goname = lua.L_CheckString(1);
         // ht_texts is never filled in this file, so the text comes only from entries added
         // elsewhere. An unknown label name makes the label null and the assignment throws.
-        UILabel label = (UILabel)ht_labels[goname.ToString()];
-        label.text = (string)ht_texts[goname.ToString()];
+        UILabel label = (UILabel)ht_labels[goname];
+        label.text = (string)ht_texts[goname];
         return 0;
     }
 }
