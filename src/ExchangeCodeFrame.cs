@@ -28,13 +28,13 @@ public class ExchangeCodeFrame : GUIFrameDefaultImpl
     public override void OnActive()
     {
         base.OnActive();
-        GUIEventMgr.funcs[533] += OnSendExchangeCode;
+        GUIEventMgr.funcs[GUIFrameEventID.eSendExchangeCode] += OnSendExchangeCode;
     }
 
     public override void OnDeactive()
     {
         // The handler is removed before the base deactivation, in reverse of OnActive.
-        GUIEventMgr.funcs[533] -= OnSendExchangeCode;
+        GUIEventMgr.funcs[GUIFrameEventID.eSendExchangeCode] -= OnSendExchangeCode;
         base.OnDeactive();
     }
 
@@ -80,10 +80,10 @@ public class ExchangeCodeFrame : GUIFrameDefaultImpl
                     }
                     else
                     {
-                        GetFourGiftsFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(85) as GetFourGiftsFrame;
+                        GetFourGiftsFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetFourGiftsFrame) as GetFourGiftsFrame;
                         // Frame 85 is opened before actAward is assigned. It depends on that value
                         // being set by the end of this callback.
-                        GUIFrameMgrFactory.GetInstance().ForwardFrame(85);
+                        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGetFourGiftsFrame);
                         LocalUserData.GetInstance().actAward = stc.AwardInfo;
                     }
                 }

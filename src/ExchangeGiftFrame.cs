@@ -76,8 +76,8 @@ public class ExchangeGiftFrame : GUIFrameDefaultImpl
                 // and actAward becomes null.
                 if (stc.code == ErrorCode.OK)
                 {
-                    GetFourGiftsFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(85) as GetFourGiftsFrame;
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame(85);
+                    GetFourGiftsFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetFourGiftsFrame) as GetFourGiftsFrame;
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGetFourGiftsFrame);
                     LocalUserData.GetInstance().actAward = stc.AwardInfo;
                 }
                 else if (stc.code == ErrorCode.ACTIVATION_CODE_TYPE_ERR)

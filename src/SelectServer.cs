@@ -29,13 +29,13 @@ public class SelectServer : GUIFrameDefaultImpl
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[119] += OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eLoginSelectServerClose] += OnClose;
 		}
 		
 		public override void OnDeactive()
 		{
 			base.OnDeactive();
-			GUIEventMgr.funcs[119] -= OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eLoginSelectServerClose] -= OnClose;
 			EventSystem.Instance().UnregistEventListener("updataSelectServer",updataServer);
 		}
 		
