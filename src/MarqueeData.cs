@@ -310,7 +310,7 @@ public class MarqueeData
     {
         switch (trigger)
         { 
-            case "3":
+            case MARQUEETYPETHREE:
                 // Type 3 messages are allowed only after the player has entered the game.
                 return ELoginState.eEntryAlready == LocalUserData.GetInstance().eUserLoginState;        
             default:

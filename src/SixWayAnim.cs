@@ -355,19 +355,19 @@ public class SixWayAnim : MonoBehaviour, IAnimator
         // The bands are 45 degrees wide and centred on multiples of 45. Exactly +/-22.5, 67.5,
         // 112.5 or 157.5 match no band and return eNone, as does a zero deg, which falls to
         // eLeftUp here.
-        if ((deg < UpAngle) && (deg > -22.5f))
+        if ((deg < UpAngle) && (deg > -UpAngle))
         {
             retDir = deg > 0 ? E8Dir.eUpRight : E8Dir.eLeftUp; 
         }
-        else if ((deg < -22.5f) && (deg > -67.5f))
+        else if ((deg < -UpAngle) && (deg > -LeftUpAngle))
         {
             retDir = E8Dir.eLeftUp;
         }
-        else if ((deg < -67.5f) && (deg > -112.5f))
+        else if ((deg < -LeftUpAngle) && (deg > -LeftAngle))
         {
             retDir = E8Dir.eLeft;
         }
-        else if ((deg < -112.5f) && (deg > -157.5f))
+        else if ((deg < -LeftAngle) && (deg > -LeftDownAngle))
         {
             retDir = E8Dir.eLeftDown;
         }
@@ -383,7 +383,7 @@ public class SixWayAnim : MonoBehaviour, IAnimator
         {
             retDir = E8Dir.eRightDown;
         }
-        else if ((deg < -157.5f) || (deg > LeftDownAngle))
+        else if ((deg < -LeftDownAngle) || (deg > LeftDownAngle))
         {
             retDir = deg > 0 ? E8Dir.eRightDown : E8Dir.eLeftDown;
         }

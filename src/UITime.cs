@@ -11,12 +11,11 @@ public class UITime : MonoBehaviour
     public delegate void OnTimeOver();
     public const int INIT_MINUTE = 3;
     public const int INIT_SECOND = 0;
-    private static int int_second = 0;
+    private static int int_second = INIT_SECOND;
     /// <summary>
-    /// Starts equal to INIT_MINUTE and INIT_SECOND; Destroy resets to 3 and 0 with literals, so
-    /// those must be changed together.
+    /// Starts at INIT_MINUTE and INIT_SECOND; Destroy resets to them.
     /// </summary>
-    private static int int_minute = 3;
+    private static int int_minute = INIT_MINUTE;
 
     public const int MAX_INT = 59;
 
@@ -96,8 +95,8 @@ public class UITime : MonoBehaviour
         timeOver = false;
         TimeOverCb = null;
 
-        int_minute = 3;
-        int_second = 0;
+        int_minute = INIT_MINUTE;
+        int_second = INIT_SECOND;
 
         reFreshMinute();
         reFreshSecond();
