@@ -28,10 +28,10 @@ public class DottEnemyDetailMono : MonoBehaviour {
 	#endregion
 	#region public
 	/// <summary>
-	/// Despite their names, heroId and armyId are passed straight to the sliders as fill values.
+	/// heroBlood and armyBlood are passed straight to the sliders as fill values.
 	/// The highest index set is remembered so Fresh knows which slots to keep.
 	/// </summary>
-	public void SetOneEnemyBlood(int index, float heroId, float armyId)
+	public void SetOneEnemyBlood(int index, float heroBlood, float armyBlood)
 	{
 		if(index >= enemys.Length)
 		{
@@ -42,9 +42,9 @@ public class DottEnemyDetailMono : MonoBehaviour {
 		go.SetActive(true);
 		UISlider bloodSlider;
 		bloodSlider = go.transform.FindChild(heroBloodStr).GetComponent(typeof(UISlider)) as UISlider;
-		Welvavex.Logic.UI.Frame.UICommonUtil.SetSliderValue(bloodSlider, heroId);
+		Welvavex.Logic.UI.Frame.UICommonUtil.SetSliderValue(bloodSlider, heroBlood);
 		bloodSlider = go.transform.FindChild(armyBloodStr).GetComponent(typeof(UISlider)) as UISlider;
-		Welvavex.Logic.UI.Frame.UICommonUtil.SetSliderValue(bloodSlider, armyId);
+		Welvavex.Logic.UI.Frame.UICommonUtil.SetSliderValue(bloodSlider, armyBlood);
 		if(index > showIndex)
 		{
 			showIndex = index;
