@@ -20,7 +20,7 @@ public class EquipLevelUpMono : MonoBehaviour {
 	
 	List< int > eLevelUpQueue;
 
-	bool bIsLast = false;
+	bool isPlaying = false;
 	int lastList = 0;
 	
 	int iteration = 0;
@@ -76,15 +76,14 @@ public class EquipLevelUpMono : MonoBehaviour {
 
 		lastList = this.eLevelUpQueue.Count - 1;
 
-		// Despite its name, bIsLast means that playback is running.
-		bIsLast = true;
+		isPlaying = true;
 	}
 
 	void Update(){
 		if( CheckEnd () ){
 			return;
 		}
-		if( bIsLast ){
+		if( isPlaying ){
 			PlayEff (iteration);
 		}
 	}
@@ -159,7 +158,7 @@ public class EquipLevelUpMono : MonoBehaviour {
 			this.iteration = 0;
 			this.lastList = 0;
 
-			bIsLast = false;
+			isPlaying = false;
 			return true;
 		}
 
