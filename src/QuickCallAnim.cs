@@ -17,7 +17,7 @@ public class QuickCallAnim : MonoBehaviour
 
 	private TweenPosition tweenpos;
 
-	private int i;
+	private int timerId;
 
 	private void Start()
 	{
@@ -33,8 +33,8 @@ public class QuickCallAnim : MonoBehaviour
 
 	public void CallAnimEvent()
 	{
-		// The timer's id is kept in i so CallAnim can remove it after the callback.
-		Welvavex.Base.Time.TimerFactory.GetInstance().CreateAndStart(50, new Welvavex.Base.Util.Void_Void(this.CallAnim), out this.i, false, true, true);
+		// The timer's id is kept in timerId so CallAnim can remove it after the callback.
+		Welvavex.Base.Time.TimerFactory.GetInstance().CreateAndStart(50, new Welvavex.Base.Util.Void_Void(this.CallAnim), out this.timerId, false, true, true);
 	}
 
 	public void CallAnim()
@@ -43,7 +43,7 @@ public class QuickCallAnim : MonoBehaviour
 		{
 			this.pQuickCallEvent();
 			// Removal happens only when a callback ran; with none set, the timer stays registered.
-			Welvavex.Base.Time.TimerFactory.GetInstance().Remove(this.i);
+			Welvavex.Base.Time.TimerFactory.GetInstance().Remove(this.timerId);
 		}
 	}
 
