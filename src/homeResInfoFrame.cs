@@ -122,7 +122,7 @@ public class homeResInfoFrame:GUIFrameDefaultImpl
         float cur = 0.3f;
         numberToCollect.text = string.Format("{0}/{1}", cur, outPut);
 		//奖励Slider
-		UISlider mizousuo = GetRoot().transform.FindChild("Award/pipe1/Progress Bar").gameObject.GetComponent<UISlider>();
+		UISlider awardSlider = GetRoot().transform.FindChild("Award/pipe1/Progress Bar").gameObject.GetComponent<UISlider>();
         // Ratio is clamped to 0..1 for the slider; with the value 0.3 and an output of 3 it gives
         // 0.1.
         float sliderValue = cur / outPut;
@@ -134,7 +134,7 @@ public class homeResInfoFrame:GUIFrameDefaultImpl
         {
             sliderValue = 0;
         }
-        mizousuo.sliderValue = sliderValue;
+        awardSlider.sliderValue = sliderValue;
 	}
 
 	public override void OnDeactive()
