@@ -126,15 +126,15 @@ public class MoveArrow : MonoBehaviour
 
 		//计算起点到终点的杯函数
 		//生成所有管道使用的数据
-		Vector3 shaoQuDis = targetPos - srcPos;
-		float desLen = shaoQuDis.magnitude;
+		Vector3 srcToDes = targetPos - srcPos;
+		float desLen = srcToDes.magnitude;
 
 		float allProgress = 1;
 		perProgress = 0.04f;
 
 		// Control point sits halfway along and is raised by 30% of that half length, bending the
 		// path upward.
-		Vector3 mid = shaoQuDis * 0.5f;
+		Vector3 mid = srcToDes * 0.5f;
 		mid.y += mid.magnitude * 0.3f;
 		mid += srcPos;
 		float c = 0.5f;//加前半段长度系数

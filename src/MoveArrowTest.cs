@@ -76,8 +76,8 @@ public class MoveArrowTest : MonoBehaviour
 
 			//计算起点到终点的杯函数
 			//生成所有管道使用的数据
-			Vector3 shaoQuDis = desPos - srcPos;
-			float desLen = shaoQuDis.magnitude;
+			Vector3 srcToDes = desPos - srcPos;
+			float desLen = srcToDes.magnitude;
 
 			// One division per 10 units of distance, plus one; at distance 35 that gives 4.
 			maxDiv = (int)(desLen*0.1f) + 1;
@@ -88,7 +88,7 @@ public class MoveArrowTest : MonoBehaviour
 			float allProgress = 100f/maxDiv;
 
 			perProgress = 0.01f;
-			Vector3 mid = shaoQuDis * 0.5f;
+			Vector3 mid = srcToDes * 0.5f;
 			// Control point is lifted by 120% of the half length, a much higher arc than
 			// MoveArrow.
 			mid.y += mid.magnitude * 1.2f;
