@@ -139,7 +139,7 @@ public class MoveArrow : MonoBehaviour
 		mid += srcPos;
 		float c = 0.5f;//加前半段长度系数
 		float d = 1;//加后半段长度系数
-		List<Vector3> someList = new List<Vector3>();
+		List<Vector3> curvePoints = new List<Vector3>();
 
 		progress = perProgress * allProgress;
 
@@ -152,7 +152,7 @@ public class MoveArrow : MonoBehaviour
 			float p2 = progress * progress;
 
 			Vector3 tmpPos = p1 * srcPos + ( 2*progress*inverseProgress ) * mid + p2 * targetPos;
-			someList.Add(tmpPos);
+			curvePoints.Add(tmpPos);
 
 			progress += perProgress * allProgress;
 		}
@@ -175,14 +175,14 @@ public class MoveArrow : MonoBehaviour
 				lastIndex = 0;
 				break;
 			}
-			arrowBeginPos = someList[lastIndex];
+			arrowBeginPos = curvePoints[lastIndex];
 			arrowSqrLen = (arrowEndPos - arrowBeginPos).sqrMagnitude;
 		}
 		arrowComp.SetBlockInfo( arrowBeginPos, arrowEndPos, srcPos, targetPos, 1f, 1f, 0.1f );
 
 		for( int i = 0; i < lastIndex; i++ )
 		{
-			Vector3 endPos = someList[i];
+			Vector3 endPos = curvePoints[i];
 			middleGos[cc].SetActiveRecursively(true);
 
 			float sqrMagEnd = (endPos - lastPos).sqrMagnitude;
@@ -204,7 +204,7 @@ public class MoveArrow : MonoBehaviour
 					}
 					break;
 				}
-				endPos = someList[i];
+				endPos = curvePoints[i];
 				sqrMagEnd = (endPos - lastPos).sqrMagnitude;
 			}
 
