@@ -82,16 +82,16 @@ public class EffectArrow : EffectBase
         }
 
         // 刷新帧率
-        float normalizedTime = 0.0f;
+        float deltaTime = 0.0f;
         if (!useUnityTime)
         {
-            normalizedTime = Welvavex.Base.Time.Clock.GetInstance().SysDeltaTimeSec;
+            deltaTime = Welvavex.Base.Time.Clock.GetInstance().SysDeltaTimeSec;
         }
         else
         {
-            normalizedTime = Welvavex.Base.Time.Clock.GetInstance().GetUnityDeltaTime();
+            deltaTime = Welvavex.Base.Time.Clock.GetInstance().GetUnityDeltaTime();
         }
-        calculator.Step(normalizedTime, ref newProgress, ref newPos);
+        calculator.Step(deltaTime, ref newProgress, ref newPos);
         if (null != sprite)
         {
             this.sprite.transform.rotation =
