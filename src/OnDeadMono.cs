@@ -165,7 +165,7 @@ public class OnDeadMono : MonoBehaviour
         }
 
         #region 重新创建物体
-        AnimEventItem jd = null; 
+        AnimEventItem eventItem = null; 
         foreach( Component item in coms)
         {
             // 如果没有获得组件对象
@@ -174,20 +174,20 @@ public class OnDeadMono : MonoBehaviour
                 continue;
             }
 
-            jd = (AnimEventItem)item;
-            if (null == jd)
+            eventItem = (AnimEventItem)item;
+            if (null == eventItem)
             {
                 continue;
             }
 
             // A duplicate index keeps the last component found.
-            if (!animItemDic.ContainsKey(jd.index))
+            if (!animItemDic.ContainsKey(eventItem.index))
             {
-                animItemDic.Add(jd.index, jd);
+                animItemDic.Add(eventItem.index, eventItem);
             }
             else
             {
-                animItemDic[jd.index] = jd;
+                animItemDic[eventItem.index] = eventItem;
             }
         }
         #endregion
