@@ -79,7 +79,7 @@ public class FragCardMono : MonoBehaviour
         "Show/way4"
     };
 
-    int cardName = -1;
+    int dropListCardId = -1;
     #endregion
     #region private
 
@@ -228,9 +228,9 @@ public class FragCardMono : MonoBehaviour
     /// </summary>
     private bool DropEnable(int cardId)
     {
-        if (null == cardDropList || cardName != cardId)
+        if (null == cardDropList || dropListCardId != cardId)
         {
-            cardName = cardId;
+            dropListCardId = cardId;
             cardDropList = (Formula_cs.GetStageDropItemInfo(cardId));
         }
 
