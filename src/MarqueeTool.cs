@@ -178,15 +178,15 @@ public class MarqueeTool {
 			{
 				CurrIsCool = false;
 				AssetRef res = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Marquee.prefab", true);
-				GameObject bullet = (GameObject)UnityEngine.Object.Instantiate(res.Asset);
+				GameObject marqueeGo = (GameObject)UnityEngine.Object.Instantiate(res.Asset);
 				
-				GameObject lbl = bullet.transform.FindChild("BroadCast").gameObject;
+				GameObject lbl = marqueeGo.transform.FindChild("BroadCast").gameObject;
 				lbl.GetComponent<UILabel>().text = data.Message;
 				GameObject parent = gui.transform.FindChild("Anchor_CT/MarqueeParent").gameObject;
 				
-				UtilForFrame.AddParent(bullet, parent.transform);
+				UtilForFrame.AddParent(marqueeGo, parent.transform);
 				
-				GameObject game = bullet.transform.FindChild("Background").gameObject;
+				GameObject game = marqueeGo.transform.FindChild("Background").gameObject;
 				
 				UIPanel p = lbl.transform.parent.GetComponent(typeof(UIPanel)) as UIPanel;
 				
