@@ -208,19 +208,19 @@ public class SplineController : MonoBehaviour
         {
             if (null != moveTargetGo)
             {
-                Transform tempViewTargetGoTransform = moveTargetGo.transform;
+                Transform moveTargetTransform = moveTargetGo.transform;
 
-                if (null != tempViewTargetGoTransform)
+                if (null != moveTargetTransform)
                 {
                     if (null != SplineRoot)
                     {
                         // The root moves onto the move target first, so the waypoints below it are
                         // placed relative to that target.
-                        SplineRoot.transform.position = tempViewTargetGoTransform.position;
+                        SplineRoot.transform.position = moveTargetTransform.position;
                     }
                     if (lookAtViewTarget && null != viewTargetGo)
                     {
-                        tempViewTargetGoTransform.LookAt(viewTargetGo.transform);
+                        moveTargetTransform.LookAt(viewTargetGo.transform);
                     }
                 }
             }
