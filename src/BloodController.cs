@@ -47,10 +47,10 @@ public class BloodController : MonoBehaviour {
 
         }
 
-        UITextureWrap tmp = gameObject.GetComponent<UITextureWrap>();
-        Color k = tmp.uiTexComp.color;
-        k.a = current;
-        tmp.uiTexComp.color = k;
+        UITextureWrap textureWrap = gameObject.GetComponent<UITextureWrap>();
+        Color color = textureWrap.uiTexComp.color;
+        color.a = current;
+        textureWrap.uiTexComp.color = color;
 
     }
 }
