@@ -114,11 +114,11 @@ public class ChangePropertyMono : MonoBehaviour {
         FieldInfo info = null;
 		FieldInfo tinfo = null;
 		
-		int cc = -1;
+		int nameIndex = -1;
 		foreach (string pName in this.propertyName) {
-			// cc tracks the position in propertyName so that propertyNameId[cc] gives the matching
+			// nameIndex tracks the position in propertyName so that propertyNameId[nameIndex] gives the matching
 			// id even when fields are skipped.
-			cc++;
+			nameIndex++;
 			
 			info = type.GetField( pName );
 			if( null == info ){
@@ -144,7 +144,7 @@ public class ChangePropertyMono : MonoBehaviour {
 			string str = fValue.ToString();
 			// A repeated field name in the list is shown only once.
 			if( !loopList.Contains( pName )){
-                int id = this.propertyNameId[cc];
+                int id = this.propertyNameId[nameIndex];
 
                 this.propertyValue.Add(pName, new FlyStrParam(id, str, fValue > 0 ? EFlyStrType.eAppend : EFlyStrType.eReduce));
 				this.loopList.Add( pName );
