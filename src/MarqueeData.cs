@@ -96,21 +96,21 @@ public class MarqueeData
 
 			if (argsList != null && argsList.Count > 0)
             { 
-				string[] tn = argsList.ToArray();
-                string tmpN;
-                int nMax = tn.Length;
+				string[] args = argsList.ToArray();
+                string arg;
+                int nMax = args.Length;
                 for (int i = 0; i < nMax; i++)
                 {
-                    tmpN = tn[i];
+                    arg = args[i];
                     // Arguments starting with "$" are language-name ids and are swapped for their
                     // localized text; int.Parse throws on a non-numeric tail.
-                    if (tmpN.StartsWith("$"))
+                    if (arg.StartsWith("$"))
                     {
-                        tmpN = MLangMgr.Inst().GetText(Formula_cs.GetLangNameByID(int.Parse((tmpN.TrimStart('$')))));
+                        arg = MLangMgr.Inst().GetText(Formula_cs.GetLangNameByID(int.Parse((arg.TrimStart('$')))));
                     }
-                    tn[i] = tmpN;
+                    args[i] = arg;
                 }
-				dat.Message = MLangMgr.Inst().GetTextById(data.messag_id, tn);
+				dat.Message = MLangMgr.Inst().GetTextById(data.messag_id, args);
 				
 			}
 			else {
