@@ -118,7 +118,7 @@ public class MoveArrow : MonoBehaviour
 		thisGo.transform.LookAt( targetPos );
 		
 		float progress = 0;
-		int cc = 0;
+		int shownSegments = 0;
 		 
 		lastPos = srcPos;
 
@@ -183,7 +183,7 @@ public class MoveArrow : MonoBehaviour
 		for( int i = 0; i < lastIndex; i++ )
 		{
 			Vector3 endPos = curvePoints[i];
-			middleGos[cc].SetActiveRecursively(true);
+			middleGos[shownSegments].SetActiveRecursively(true);
 
 			float sqrMagEnd = (endPos - lastPos).sqrMagnitude;
 			float segLen = defWidth;
@@ -208,17 +208,17 @@ public class MoveArrow : MonoBehaviour
 				sqrMagEnd = (endPos - lastPos).sqrMagnitude;
 			}
 
-			middlesComp[cc].SetBlockInfo( lastPos, endPos, srcPos, targetPos, segWidth, c, 0.1f );
+			middlesComp[shownSegments].SetBlockInfo( lastPos, endPos, srcPos, targetPos, segWidth, c, 0.1f );
 
 			lastPos = endPos;
-			cc++;
+			shownSegments++;
 		}
 
 
 		// Segments not used this rebuild are hidden so an earlier, longer path does not remain.
-		if( cc < realLen )
+		if( shownSegments < realLen )
 		{
-			for( int i = cc; i < realLen; i++ )
+			for( int i = shownSegments; i < realLen; i++ )
 			{
 				middleGos[i].SetActiveRecursively(false);
 			}

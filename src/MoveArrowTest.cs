@@ -70,7 +70,7 @@ public class MoveArrowTest : MonoBehaviour
 			thisGo.transform.LookAt( desPos );
 
 			float progress = 0;
-			int cc = 0;
+			int shownSegments = 0;
 			 
 			lastPos = srcPos;
 
@@ -119,17 +119,17 @@ public class MoveArrowTest : MonoBehaviour
 				}
 				else
 				{
-					if( cc < realLen )
+					if( shownSegments < realLen )
 					{
-						middleGos[cc].SetActiveRecursively(true);
-						middlesComp[cc].SetBlockInfo(lastPos, tmpPos, srcPos, desPos, 1 + i*0.05f , c, d);//把坐标传进去
+						middleGos[shownSegments].SetActiveRecursively(true);
+						middlesComp[shownSegments].SetBlockInfo(lastPos, tmpPos, srcPos, desPos, 1 + i*0.05f , c, d);//把坐标传进去
 						// Squaring shrinks the factor for each later segment, e.g. 0.9999 then
 						// 0.9998.
 						c = c * c;
 						
 						lastPos = tmpPos;
 
-						cc++;
+						shownSegments++;
 					}
 					else
 					{
@@ -142,9 +142,9 @@ public class MoveArrowTest : MonoBehaviour
 				progress += perProgress * allProgress;
 			}
 			
-			if( cc < realLen )
+			if( shownSegments < realLen )
 			{
-				for( int i = cc; i < realLen; i++ )
+				for( int i = shownSegments; i < realLen; i++ )
 				{
 					middleGos[i].SetActiveRecursively(false);
 				}
