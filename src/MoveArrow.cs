@@ -118,7 +118,7 @@ public class MoveArrow : MonoBehaviour
 		thisGo.transform.LookAt( targetPos );
 		
 		float progress = 0;
-		int cc = 0;
+		int shownSegments = 0;
 		 
 		lastPos = srcPos;
 
@@ -126,20 +126,20 @@ public class MoveArrow : MonoBehaviour
 
 		//计算起点到终点的杯函数
 		//生成所有管道使用的数据
-		Vector3 shaoQuDis = targetPos - srcPos;
-		float desLen = shaoQuDis.magnitude;
+		Vector3 srcToDes = targetPos - srcPos;
+		float desLen = srcToDes.magnitude;
 
 		float allProgress = 1;
 		perProgress = 0.04f;
 
 		// Control point sits halfway along and is raised by 30% of that half length, bending the
 		// path upward.
-		Vector3 mid = shaoQuDis * 0.5f;
+		Vector3 mid = srcToDes * 0.5f;
 		mid.y += mid.magnitude * 0.3f;
 		mid += srcPos;
 		float c = 0.5f;//加前半段长度系数
 		float d = 1;//加后半段长度系数
-		List<Vector3> someList = new List<Vector3>();
+		List<Vector3> curvePoints = new List<Vector3>();
 
 		progress = perProgress * allProgress;
 
@@ -152,7 +152,7 @@ public class MoveArrow : MonoBehaviour
 			float p2 = progress * progress;
 
 			Vector3 tmpPos = p1 * srcPos + ( 2*progress*inverseProgress ) * mid + p2 * targetPos;
-			someList.Add(tmpPos);
+			curvePoints.Add(tmpPos);
 
 			progress += perProgress * allProgress;
 		}
@@ -175,15 +175,15 @@ public class MoveArrow : MonoBehaviour
 				lastIndex = 0;
 				break;
 			}
-			arrowBeginPos = someList[lastIndex];
+			arrowBeginPos = curvePoints[lastIndex];
 			arrowSqrLen = (arrowEndPos - arrowBeginPos).sqrMagnitude;
 		}
 		arrowComp.SetBlockInfo( arrowBeginPos, arrowEndPos, srcPos, targetPos, 1f, 1f, 0.1f );
 
 		for( int i = 0; i < lastIndex; i++ )
 		{
-			Vector3 endPos = someList[i];
-			middleGos[cc].SetActiveRecursively(true);
+			Vector3 endPos = curvePoints[i];
+			middleGos[shownSegments].SetActiveRecursively(true);
 
 			float sqrMagEnd = (endPos - lastPos).sqrMagnitude;
 			float segLen = defWidth;
@@ -204,21 +204,21 @@ public class MoveArrow : MonoBehaviour
 					}
 					break;
 				}
-				endPos = someList[i];
+				endPos = curvePoints[i];
 				sqrMagEnd = (endPos - lastPos).sqrMagnitude;
 			}
 
-			middlesComp[cc].SetBlockInfo( lastPos, endPos, srcPos, targetPos, segWidth, c, 0.1f );
+			middlesComp[shownSegments].SetBlockInfo( lastPos, endPos, srcPos, targetPos, segWidth, c, 0.1f );
 
 			lastPos = endPos;
-			cc++;
+			shownSegments++;
 		}
 
 
 		// Segments not used this rebuild are hidden so an earlier, longer path does not remain.
-		if( cc < realLen )
+		if( shownSegments < realLen )
 		{
-			for( int i = cc; i < realLen; i++ )
+			for( int i = shownSegments; i < realLen; i++ )
 			{
 				middleGos[i].SetActiveRecursively(false);
 			}

@@ -70,14 +70,14 @@ public class MoveArrowTest : MonoBehaviour
 			thisGo.transform.LookAt( desPos );
 
 			float progress = 0;
-			int cc = 0;
+			int shownSegments = 0;
 			 
 			lastPos = srcPos;
 
 			//计算起点到终点的杯函数
 			//生成所有管道使用的数据
-			Vector3 shaoQuDis = desPos - srcPos;
-			float desLen = shaoQuDis.magnitude;
+			Vector3 srcToDes = desPos - srcPos;
+			float desLen = srcToDes.magnitude;
 
 			// One division per 10 units of distance, plus one; at distance 35 that gives 4.
 			maxDiv = (int)(desLen*0.1f) + 1;
@@ -88,7 +88,7 @@ public class MoveArrowTest : MonoBehaviour
 			float allProgress = 100f/maxDiv;
 
 			perProgress = 0.01f;
-			Vector3 mid = shaoQuDis * 0.5f;
+			Vector3 mid = srcToDes * 0.5f;
 			// Control point is lifted by 120% of the half length, a much higher arc than
 			// MoveArrow.
 			mid.y += mid.magnitude * 1.2f;
@@ -119,17 +119,17 @@ public class MoveArrowTest : MonoBehaviour
 				}
 				else
 				{
-					if( cc < realLen )
+					if( shownSegments < realLen )
 					{
-						middleGos[cc].SetActiveRecursively(true);
-						middlesComp[cc].SetBlockInfo(lastPos, tmpPos, srcPos, desPos, 1 + i*0.05f , c, d);//把坐标传进去
+						middleGos[shownSegments].SetActiveRecursively(true);
+						middlesComp[shownSegments].SetBlockInfo(lastPos, tmpPos, srcPos, desPos, 1 + i*0.05f , c, d);//把坐标传进去
 						// Squaring shrinks the factor for each later segment, e.g. 0.9999 then
 						// 0.9998.
 						c = c * c;
 						
 						lastPos = tmpPos;
 
-						cc++;
+						shownSegments++;
 					}
 					else
 					{
@@ -142,9 +142,9 @@ public class MoveArrowTest : MonoBehaviour
 				progress += perProgress * allProgress;
 			}
 			
-			if( cc < realLen )
+			if( shownSegments < realLen )
 			{
-				for( int i = cc; i < realLen; i++ )
+				for( int i = shownSegments; i < realLen; i++ )
 				{
 					middleGos[i].SetActiveRecursively(false);
 				}
