@@ -34,7 +34,7 @@ namespace Welvavex.Logic.UI.Frame
             // redraw still uses the previous shop type.
             if (0 == vrData.refType)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(99, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eArenaShop, false);
             }
             else{
                 RefShopInfo();

@@ -240,7 +240,7 @@ namespace Welvavex.Logic.UI.Frame
 				Logger.Assert(false, "BattleWinResultFrame Root is Null!");
 				return;
 			}
-			PlayerLevelUpFrame playerLevelUpFrame = GUIFrameMgrFactory.GetInstance().GetFrame(58) as PlayerLevelUpFrame;
+			PlayerLevelUpFrame playerLevelUpFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePlayerLevelUpFrame) as PlayerLevelUpFrame;
 			if (playerLevelUpFrame == null)
 			{
 				return;
@@ -249,7 +249,7 @@ namespace Welvavex.Logic.UI.Frame
 			playerLevelUpFrame.nextUserLv = LocalUserData.GetInstance().userListData.level;
 			// The OK button is shown before frame 58 is opened over this one.
 			base.GetRoot().transform.FindChild("Button/OK_button").gameObject.SetActiveRecursively(true);
-			GUIFrameMgrFactory.GetInstance().ForwardFrame(58, false);
+			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePlayerLevelUpFrame, false);
 		}
 	}
 }

@@ -68,7 +68,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         private void GoToGetCard(GameObject go, object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(60, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCardDropInfoFrame, true);
             GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(false);
             GUIFrameMgrFactory.GetInstance().ReleaseAllModal();
             DropInfoUtil.GetInstance().GoToDropStageBattle(command);
@@ -164,7 +164,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void CloseDropInfo(GameObject go, object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(60, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCardDropInfoFrame, true);
         }
 
         public override void OnDeactive()

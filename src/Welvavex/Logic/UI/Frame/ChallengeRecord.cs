@@ -69,7 +69,7 @@ namespace Welvavex.Logic.UI.Frame
                     LocalUserData.GetInstance().SetRankInfo(targetInfo.Info);
                     // The opponent info is stored before the modal opens, so the modal can read
                     // it.
-                    GUIFrameMgrFactory.GetInstance().ShowModal(97,true);
+                    GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eArenaDetailed,true);
                 }
                 else
                 {

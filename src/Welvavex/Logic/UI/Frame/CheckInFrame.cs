@@ -89,8 +89,8 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         private void GoToGetGiftFrame(int id, int num)
         {
-            GUIFrameMgrFactory.GetInstance().ShowModal(0x43, true);
-            GetGiftFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x43) as GetGiftFrame;
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetGiftFrame, true);
+            GetGiftFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetGiftFrame) as GetGiftFrame;
             frame.MakeGift(id, num, 1);
         }
 
@@ -106,14 +106,14 @@ namespace Welvavex.Logic.UI.Frame
             // to daily_gift_count) is tapped, only the detail window opens and no request is sent.
             if (LocalUserData.GetInstance().sign.today == 1)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x4f, true);
-                GiftFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x4f) as GiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGiftFrame, true);
+                GiftFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGiftFrame) as GiftFrame;
                 frame.MakeGift(dg);
             }
             else if (num != LocalUserData.GetInstance().sign.daily_gift_count)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x4f, true);
-                GiftFrame frame2 = GUIFrameMgrFactory.GetInstance().GetFrame(0x4f) as GiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGiftFrame, true);
+                GiftFrame frame2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGiftFrame) as GiftFrame;
                 frame2.MakeGift(dg);
             }
             else
@@ -156,7 +156,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnClickCheckInHelp(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ShowModal(0x42, true);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eCheckInHelpFrame, true);
         }
 
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
@@ -292,7 +292,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public void updataUIMeta(EventBase eb)
         {
-            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x2) as HomeFrame;
+            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
             frame.UpdateBaseMeta();
             frame.ChangeCheckInBtnStatus();
         }

@@ -109,13 +109,13 @@ namespace Welvavex.Logic.UI.Frame
         /// <param name="command"></param>
         public void OnShowDropInfo(GameObject go, object obj, string command)
         {
-            CardDropInfoFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(60) as CardDropInfoFrame;
+            CardDropInfoFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardDropInfoFrame) as CardDropInfoFrame;
             // The rune shown is picked from the card's suit, the same mapping CanEvolve uses to
             // count owned runes.
             int rune_id = Formula_cs.GetRuneId((Role.CoDef.ESuit)GetRoleListRoleData(Page).cardInfoData.suits);
             Logger.LogError("runeId" + rune_id.ToString());
             frame.SetDropInfo(rune_id);
-            GUIFrameMgrFactory.GetInstance().Active(60);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCardDropInfoFrame);
         }
 
         public override void ChangePage()
@@ -234,7 +234,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void PlayStarAnim(int starNum)
         {
-            TabFrameBaseImpl tab = GUIFrameMgrFactory.GetInstance().GetFrame(18) as TabFrameBaseImpl;
+            TabFrameBaseImpl tab = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTabFrameBaseImple) as TabFrameBaseImpl;
             tab.PlayStarAnim(starNum);
         }
         /// <summary>
@@ -321,7 +321,7 @@ namespace Welvavex.Logic.UI.Frame
             ReFresh();
 
             // Falls back to frame 18 when no tab reference is held.
-            TabFrameBaseImpl tab = (tabBaseImpl == null) ? GUIFrameMgrFactory.GetInstance().GetFrame(18) as TabFrameBaseImpl : tabBaseImpl;
+            TabFrameBaseImpl tab = (tabBaseImpl == null) ? GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTabFrameBaseImple) as TabFrameBaseImpl : tabBaseImpl;
             //更新Hero属性
             tab.updataUI_Hero();
             //更新底部按钮

@@ -50,7 +50,7 @@ namespace Welvavex.Logic.UI.Frame
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
             UICommonUtil.UpdateMainInfo();
-            GUIFrameMgrFactory.GetInstance().Deactive(0x5c, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGetFourGiftFrame, true);
         }
 
         public void MakeGift(quest_activity_info.quest_activity_info_data _data)

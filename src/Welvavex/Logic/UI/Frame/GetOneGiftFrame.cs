@@ -102,7 +102,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			UICommonUtil.UpdateMainInfo();
 			// Closes frame 89, the id this panel is registered under.
-			GUIFrameMgrFactory.GetInstance().Deactive(89, true);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGetOneGiftFrame, true);
 		}
 	}
 }

@@ -118,7 +118,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			UICommonUtil.UpdateMainInfo();
 			// Closes frame 91, this three-item panel.
-			GUIFrameMgrFactory.GetInstance().Deactive(91, true);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGetThreeGiftFrame, true);
 		}
 	}
 }

@@ -104,7 +104,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			UICommonUtil.UpdateMainInfo();
 			// Closes frame 90, the two-item panel.
-			GUIFrameMgrFactory.GetInstance().Deactive(90, true);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGetTwoGiftFrame, true);
 		}
 	}
 }

@@ -139,7 +139,7 @@ namespace Welvavex.Logic.UI.Frame
 					// The rank info must be stored before ShowModal(97), because TeamDetailedPop
 					// reads it when it becomes active.
 					LocalUserData.GetInstance().SetRankInfo(sTCgetTargetInfo.Info);
-					GUIFrameMgrFactory.GetInstance().ShowModal(97, true);
+					GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eArenaDetailed, true);
 				}
 				else
 				{

@@ -130,7 +130,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			if (tabBaseImpl == null || null == tabBaseImpl.GetRoot())
 			{
-				return (GUIFrameMgrFactory.GetInstance().GetFrame(18) as TabFrameBaseImpl);
+				return (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTabFrameBaseImple) as TabFrameBaseImpl);
 			}
 			return tabBaseImpl;
 		}

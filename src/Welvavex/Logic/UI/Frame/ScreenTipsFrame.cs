@@ -102,7 +102,7 @@ namespace Welvavex.Logic.UI.Frame
 		void OnFreshOver()
 		{
 			// Closes frame id 44 and so ends the whole tip sequence.
-			GUIFrameMgrFactory.GetInstance ().Deactive (44, true);
+			GUIFrameMgrFactory.GetInstance ().Deactive ((int)GUIFrameID.eScreenTipsFrame, true);
 		}
 
 		public override void OnActive ()

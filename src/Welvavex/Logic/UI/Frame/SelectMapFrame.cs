@@ -309,7 +309,7 @@ namespace Welvavex.Logic.UI.Frame
 
             int mapId = IGameMapFactory.GetInstance().GetCurMap();
             EStageDifficulty diff = IGameMapFactory.GetInstance().GetCurMapDifficulty();
-            MapBoxInfoFrame frame = (GUIFrameMgrFactory.GetInstance().GetFrame(105)) as MapBoxInfoFrame;
+            MapBoxInfoFrame frame = (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eMapBoxFrame)) as MapBoxInfoFrame;
             if (null == frame)
             {
                 Logger.Assert(false, " MapBoxInfoFrame is Null!! ");
@@ -318,7 +318,7 @@ namespace Welvavex.Logic.UI.Frame
             // The box data has to be set before the frame is forwarded so that it opens with the
             // right map, difficulty and box.
             frame.SetActiveNecessaryData(mapId, diff, (EBoxType)idx);
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(105, false);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMapBoxFrame, false);
         }
 
         bool CanShowNextBtn()

@@ -84,7 +84,7 @@ namespace Welvavex.Logic.UI.Frame {
         {
             int task = (int)eb.eventValue;
             // Opens frame id 119.
-            GUIFrameMgrFactory.GetInstance().Active(119);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame);
         }
 
         protected virtual void On2Home(GameObject go, UnityEngine.Object obj, string command)

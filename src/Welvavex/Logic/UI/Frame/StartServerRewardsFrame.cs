@@ -83,7 +83,7 @@ namespace Welvavex.Logic.UI.Frame
                     GameObject.Destroy(scroll);
                     RefreshRewards();
                     
-                    HomeFrame hFrame = GUIFrameMgrFactory.GetInstance().GetFrame(2) as HomeFrame;
+                    HomeFrame hFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
                     hFrame.OnEventRefreshSignUICB();
                     
                     UICommonUtil.UpdateHomeInfo();
@@ -106,26 +106,26 @@ namespace Welvavex.Logic.UI.Frame
             int i = Formula_cs.MissionHowManyGifts(data);
             if (i == 1)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(89, true);
-                GetOneGiftFrame of1 = GUIFrameMgrFactory.GetInstance().GetFrame(89) as GetOneGiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetOneGiftFrame, true);
+                GetOneGiftFrame of1 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetOneGiftFrame) as GetOneGiftFrame;
                 of1.MakeGift(data);
             }
             else if (i == 2)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(90, true);
-                GetTwoGiftFrame ft2 = GUIFrameMgrFactory.GetInstance().GetFrame(90) as GetTwoGiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetTwoGiftFrame, true);
+                GetTwoGiftFrame ft2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetTwoGiftFrame) as GetTwoGiftFrame;
                 ft2.MakeGift(data);
             }
             else if (i == 3)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(91, true);
-                GetThreeGiftFrame of3 = GUIFrameMgrFactory.GetInstance().GetFrame(91) as GetThreeGiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetThreeGiftFrame, true);
+                GetThreeGiftFrame of3 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetThreeGiftFrame) as GetThreeGiftFrame;
                 of3.MakeGift(data);
             }
             else if (i == 4)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(92, true);
-                GetFourGiftFrame ft4 = GUIFrameMgrFactory.GetInstance().GetFrame(92) as GetFourGiftFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetFourGiftFrame, true);
+                GetFourGiftFrame ft4 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetFourGiftFrame) as GetFourGiftFrame;
                 ft4.MakeGift(data);
             }
         }

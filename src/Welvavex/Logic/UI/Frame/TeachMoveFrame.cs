@@ -235,7 +235,7 @@ namespace Welvavex.Logic.UI.Frame
             if (close_type == 1)
                 GUIFrameMgrFactory.GetInstance().BackFrame();
             else
-                GUIFrameMgrFactory.GetInstance().Deactive(114, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eTeachMoveFrame, true);
         }
     }
 }

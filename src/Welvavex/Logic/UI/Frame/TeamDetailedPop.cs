@@ -35,7 +35,7 @@ namespace Welvavex.Logic.UI.Frame
 		/// </summary>
 		public void FormBack(GameObject go, Object obj, string command)
 		{
-			GUIFrameMgrFactory.GetInstance().Deactive(97, true);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eArenaDetailed, true);
 		}
 
 		public override void OnLoadAsset()

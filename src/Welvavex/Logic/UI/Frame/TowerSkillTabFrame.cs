@@ -45,7 +45,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[311] += this.OnTowerSkill2SkillTree;
             // The cast assumes frame 34 is always a TowerInfoTabFrame; any other frame type throws
             // InvalidCastException here.
-            TowerInfoTabFrame towerInfoTabFrame = (TowerInfoTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame(34);
+            TowerInfoTabFrame towerInfoTabFrame = (TowerInfoTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTowerInfoFrame);
             towerInfoTabFrame.ContentType = 2;
             UICommonUtil.ResetSelected();
             ReFresh();
@@ -290,7 +290,7 @@ namespace Welvavex.Logic.UI.Frame
         private void OnTowerSkill2SkillTree(GameObject go, UnityEngine.Object obj, string command)
         {
             this.skill_type = int.Parse(command);
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(5, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSkillsTree, true);
         }
     }
 }

@@ -154,7 +154,7 @@ namespace Welvavex.Logic.UI.Frame
             Util.Event_UpdateCard card = data as Util.Event_UpdateCard;
             Debug.LogError("Update Card ID : " + card.hero_id.ToString());
             // Frame 0x48 is the formation frame.
-            ChangeFormFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x48) as ChangeFormFrame;
+            ChangeFormFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
             if (frame != null)
             {
                 // -1 means no empty slot.
@@ -186,7 +186,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public static void CloseAssistant()
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(0x3e, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eAssistantPopUpFrame, true);
         }
 
         /// <summary>
@@ -497,23 +497,23 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // ShowModal comes first so the frame exists and is active before MakeGift fills
                 // it. The same order holds for each gift count.
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x59, true);
-                (GUIFrameMgrFactory.GetInstance().GetFrame(0x59) as GetOneGiftFrame).MakeGift(itemIds, itemNums);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetOneGiftFrame, true);
+                (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetOneGiftFrame) as GetOneGiftFrame).MakeGift(itemIds, itemNums);
             }
             else if (2 == count)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(90, true);
-                (GUIFrameMgrFactory.GetInstance().GetFrame(90) as GetTwoGiftFrame).MakeGift(itemIds, itemNums);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetTwoGiftFrame, true);
+                (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetTwoGiftFrame) as GetTwoGiftFrame).MakeGift(itemIds, itemNums);
             }
             else if (3 == count)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x5b, true);
-                (GUIFrameMgrFactory.GetInstance().GetFrame(0x5b) as GetThreeGiftFrame).MakeGift(itemIds, itemNums);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetThreeGiftFrame, true);
+                (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetThreeGiftFrame) as GetThreeGiftFrame).MakeGift(itemIds, itemNums);
             }
             else if (4 == count)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x5c, true);
-                (GUIFrameMgrFactory.GetInstance().GetFrame(0x5c) as GetFourGiftFrame).MakeGift(itemIds, itemNums);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetFourGiftFrame, true);
+                (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetFourGiftFrame) as GetFourGiftFrame).MakeGift(itemIds, itemNums);
             }
         }
 
@@ -822,9 +822,9 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void GoToAdvanceHero()
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(4, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardListFrame, true);
             // The same frame 4.
-            RoleListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(4) as RoleListFrame;
+            RoleListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame) as RoleListFrame;
             frame.showTabAloneIdx = RoleListFrame.ETabIDx.eMax;
             frame.ResetTab(1);
         }
@@ -834,9 +834,9 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void GoToGacha(GachaFrame.EWhereToGo whereToGo)
         {
-            GachaFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x27) as GachaFrame;
+            GachaFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGachaFrame) as GachaFrame;
             frame.whereToGo = whereToGo;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(0x27, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaFrame, true);
         }
 
         public static void GoToMap(int mapid = 0, EStageDifficulty mapDiff = EStageDifficulty.eNormal)
@@ -2361,8 +2361,8 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(0x49, false);
-                ConfirmPurchaseFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x49) as ConfirmPurchaseFrame;
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eConfirmPurchaseFrame, false);
+                ConfirmPurchaseFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eConfirmPurchaseFrame) as ConfirmPurchaseFrame;
                 GoodData data2 = LocalUserData.GetInstance().good;
                 // The remaining count passed to the window is sum minus current. For example, 10
                 // total with 3 used leaves 7.
@@ -2380,8 +2380,8 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x49, false);
-                ConfirmPurchaseFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x49) as ConfirmPurchaseFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eConfirmPurchaseFrame, false);
+                ConfirmPurchaseFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eConfirmPurchaseFrame) as ConfirmPurchaseFrame;
                 GoodData good = LocalUserData.GetInstance().good;
                 frame.UpdateUI(EHomeGoodType.eBuyGold, good.gold_price, good.gold_quantity, good.gold_sum_times - good.gold_current_times, good.gold_sum_times);
                 // This is set after UpdateUI, so the flag is what remains after the UI refresh.
@@ -2415,8 +2415,8 @@ namespace Welvavex.Logic.UI.Frame
             else
             {
                 // Purchases remain, so the confirm window opens.
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x49, false);
-                ConfirmPurchaseFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x49) as ConfirmPurchaseFrame;
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eConfirmPurchaseFrame, false);
+                ConfirmPurchaseFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eConfirmPurchaseFrame) as ConfirmPurchaseFrame;
                 GoodData data2 = LocalUserData.GetInstance().good;
                 frame.UpdateUI(EHomeGoodType.eBuyPower, data2.energy_price, data2.energy_quantity, data2.energy_sum_times - data2.energy_current_times, data2.energy_sum_times);
                 frame.is_show_mode = true;
@@ -2426,7 +2426,7 @@ namespace Welvavex.Logic.UI.Frame
         public static void OnHome2PlayerInfo(GameObject go, UnityEngine.Object obj, string command)
         {
             // Frame 20 is opened with Active, without being pushed onto the frame stack.
-            GUIFrameMgrFactory.GetInstance().Active(20);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePlayerInfoFrame);
         }
 
         /// <summary>
@@ -2461,7 +2461,7 @@ namespace Welvavex.Logic.UI.Frame
         public static void ResetSelected()
         {
             // Frame 4 is the role list.
-            RoleListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(4) as RoleListFrame;
+            RoleListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame) as RoleListFrame;
             frame.ClearSelected();
             frame.ResetNumSelected(0);
             frame.DisenableShowAlone();
@@ -2570,20 +2570,20 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            AssistantPopUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x3e) as AssistantPopUpFrame;
+            AssistantPopUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eAssistantPopUpFrame) as AssistantPopUpFrame;
             // The text is set before the frame is shown, so it opens with the new content.
             frame.SetText(langTextId);
             if (show_mode)
             {
                 frame.mClickToDeactive = true;
                 // This frame is shown modal over the current frame instead of being pushed.
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x3e, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eAssistantPopUpFrame, true);
             }
             else
             {
                 frame.mClickToDeactive = false;
-                GUIFrameMgrFactory.GetInstance().Active(0x3e);
-                GUIFrameMgrFactory.GetInstance().BringToFront(0x3e, true);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eAssistantPopUpFrame);
+                GUIFrameMgrFactory.GetInstance().BringToFront((int)GUIFrameID.eAssistantPopUpFrame, true);
             }
         }
 
@@ -2597,18 +2597,18 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            AssistantPopUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x3e) as AssistantPopUpFrame;
+            AssistantPopUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eAssistantPopUpFrame) as AssistantPopUpFrame;
             frame.SetText(ref text_list);
             if (show_mode)
             {
                 frame.mClickToDeactive = true;
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x3e, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eAssistantPopUpFrame, true);
             }
             else
             {
                 frame.mClickToDeactive = false;
-                GUIFrameMgrFactory.GetInstance().Active(0x3e);
-                GUIFrameMgrFactory.GetInstance().BringToFront(0x3e, true);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eAssistantPopUpFrame);
+                GUIFrameMgrFactory.GetInstance().BringToFront((int)GUIFrameID.eAssistantPopUpFrame, true);
             }
         }
 
@@ -2649,16 +2649,16 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void ShowItemInfo(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpSimpleWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x8c) as PopUpSimpleWinFrame;
+            PopUpSimpleWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpSimpleWinFrame) as PopUpSimpleWinFrame;
             frame.para = para;
             // Check-in uses the modal form.
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(0x8c, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpSimpleWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(0x8c, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpSimpleWinFrame, true);
             }
         }
 
@@ -2667,15 +2667,15 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void ShowItemInfoFragSoulCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(86) as PopUpWinFrame;
+            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpWinFrame) as PopUpWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(86, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(86, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpWinFrame, true);
             }
         }
 
@@ -2684,127 +2684,127 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void ShowItemInfoWinEnergyCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpTextWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(87) as PopUpTextWinFrame;
+            PopUpTextWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpTextWinFrame) as PopUpTextWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(87, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpTextWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(87, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpTextWinFrame, true);
             }
         }
 
         public static void ShowItemInfoWinEquipCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(86) as PopUpWinFrame;
+            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpWinFrame) as PopUpWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(86, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(86, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpWinFrame, true);
             }
         }
 
         public static void ShowItemInfoWinExpCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpTextWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(87) as PopUpTextWinFrame;
+            PopUpTextWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpTextWinFrame) as PopUpTextWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(87, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpTextWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(87, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpTextWinFrame, true);
             }
         }
 
         public static void ShowItemInfoWinGemCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpTextWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(87) as PopUpTextWinFrame;
+            PopUpTextWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpTextWinFrame) as PopUpTextWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(87, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpTextWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(87, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpTextWinFrame, true);
             }
         }
 
         public static void ShowItemInfoWinGoldCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpTextWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(87) as PopUpTextWinFrame;
+            PopUpTextWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpTextWinFrame) as PopUpTextWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(87, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpTextWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(87, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpTextWinFrame, true);
             }
         }
 
         public static void ShowItemInfoWinHeroCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(86) as PopUpWinFrame;
+            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpWinFrame) as PopUpWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(86, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(86, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpWinFrame, true);
             }
         }
 
         public static void ShowItemInfoWinHeroSoulCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(86) as PopUpWinFrame;
+            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpWinFrame) as PopUpWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(86, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(86, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpWinFrame, true);
             }
         }
 
         public static void ShowItemInfoWinRuneCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(86) as PopUpWinFrame;
+            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpWinFrame) as PopUpWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(86, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(86, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpWinFrame, true);
             }
         }
 
         public static void ShowItemInfoWinSoldierCard(Welvavex.Logic.UI.MonoHandler.PressParaBase para)
         {
-            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(86) as PopUpWinFrame;
+            PopUpWinFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpWinFrame) as PopUpWinFrame;
             frame.para = para;
             if (para.frame_type != EFrameType.eCheckIn)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(86, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePopUpWinFrame, false);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal(86, true);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpWinFrame, true);
             }
         }
 
@@ -2817,9 +2817,9 @@ namespace Welvavex.Logic.UI.Frame
             // Count is read before the null test, so the list must exist.
             if ((LocalUserData.GetInstance().NEW_FEATURE_LIST.Count > 0) && (LocalUserData.GetInstance().NEW_FEATURE_LIST != null))
             {
-                NewFeatureUnlockFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(104) as NewFeatureUnlockFrame;
+                NewFeatureUnlockFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eNewFeatureUnlockFrame) as NewFeatureUnlockFrame;
                 frame.in_where = in_where;
-                GUIFrameMgrFactory.GetInstance().Active(104);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eNewFeatureUnlockFrame);
                 return true;
             }
             return false;
@@ -3020,7 +3020,7 @@ namespace Welvavex.Logic.UI.Frame
         public static void UpdateHomeInfo()
         {
             // Frame 2 is home.
-            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(2) as HomeFrame;
+            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
             if (frame.GetRoot() != null)
             {
                 UpdateQuestBtn(frame.GetRoot());
@@ -3034,7 +3034,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void UpdateMainInfo()
         {
-            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(2) as HomeFrame;
+            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
             if (frame.GetRoot() != null)
             {
                 UpdateQuestBtn(frame.GetRoot());
@@ -3042,7 +3042,7 @@ namespace Welvavex.Logic.UI.Frame
                 frame.ShowNewFeatureHalo();
             }
             // Frame 15 is map selection.
-            SelectMapFrame frame2 = GUIFrameMgrFactory.GetInstance().GetFrame(15) as SelectMapFrame;
+            SelectMapFrame frame2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame) as SelectMapFrame;
             if (frame2.GetRoot() != null)
             {
                 frame2.RefreshUI();
@@ -3050,7 +3050,7 @@ namespace Welvavex.Logic.UI.Frame
                 UpdateQuestBtn(frame2.GetRoot());
             }
             // Frame 0x16 is PVP map selection.
-            SelectPvpMapFrame frame3 = GUIFrameMgrFactory.GetInstance().GetFrame(0x16) as SelectPvpMapFrame;
+            SelectPvpMapFrame frame3 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectPvpMapFrame) as SelectPvpMapFrame;
             if (frame3.GetRoot() != null)
             {
                 frame3.RefreshUI();

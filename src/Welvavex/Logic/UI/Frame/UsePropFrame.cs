@@ -50,7 +50,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public void BackFrame(GameObject btnGo, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(117);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePropFrame);
         }
 
         // 加载资源
@@ -127,11 +127,11 @@ namespace Welvavex.Logic.UI.Frame
                 BackFrame(null, null, string.Empty);
                 if (pdata != null)
                 {
-                    GUIFrameMgrFactory.GetInstance().Deactive(118);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePropInfoConl);
                 }
                 else
                 {
-                    GUIFrameMgrFactory.GetInstance().Deactive(121);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eFragConl);
                 }
                 // 刷新背包
                 EquipTools.GetInstance().RefPack();

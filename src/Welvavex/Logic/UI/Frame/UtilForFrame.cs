@@ -871,14 +871,14 @@ namespace Welvavex.Logic.UI.Frame
         #region 倒计时界面
         public static void ActiveCountDownFrame(int second)
         {
-            GUIFrame f = GUIFrameMgrFactory.GetInstance().GetFrame(52);
+            GUIFrame f = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCountDown);
             CountDownFrame dFrame = (CountDownFrame)f;
             // A closed countdown is opened, brought to front and given its time. An open one only
             // has its time reset and is refreshed, so repeated calls restart it without reopening.
             if (!f.IsActive())
             {
-                GUIFrameMgrFactory.GetInstance().Active(52);
-                GUIFrameMgrFactory.GetInstance().BringToFront(52, true);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCountDown);
+                GUIFrameMgrFactory.GetInstance().BringToFront((int)GUIFrameID.eCountDown, true);
 
                 dFrame.SetTime(second);
             }
@@ -891,10 +891,10 @@ namespace Welvavex.Logic.UI.Frame
 
         public static void DeactiveCountDownFrame()
         {
-            GUIFrame f = GUIFrameMgrFactory.GetInstance().GetFrame(52);
+            GUIFrame f = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCountDown);
             if (f.IsActive())
             {
-                GUIFrameMgrFactory.GetInstance().Deactive(52, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCountDown, true);
             }
         }
         #endregion
@@ -1300,7 +1300,7 @@ namespace Welvavex.Logic.UI.Frame
             // The popup is shown only while hasLevelUp is set. The event alone does not open it.
             if (LocalUserData.GetInstance().hasLevelUp)
             {
-                PlayerLevelUpFrame aFrame = GUIFrameMgrFactory.GetInstance().GetFrame(58) as PlayerLevelUpFrame;
+                PlayerLevelUpFrame aFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePlayerLevelUpFrame) as PlayerLevelUpFrame;
                 if (null != aFrame)
                 {
                     aFrame.back = false;
@@ -1308,7 +1308,7 @@ namespace Welvavex.Logic.UI.Frame
                     // This equals userListData.level. The popup shows the jump from the old level
                     // straight to the new one, even across several levels.
                     aFrame.nextUserLv = LocalUserData.GetInstance().cur_level + levelUps;
-                    GUIFrameMgrFactory.GetInstance().ShowModal(58, true);
+                    GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePlayerLevelUpFrame, true);
                 }
             }
         }

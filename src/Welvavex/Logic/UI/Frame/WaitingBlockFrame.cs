@@ -82,7 +82,7 @@ namespace Welvavex.Logic.UI.Frame
                  //Block active & show 2s
                  m_blockSeq++;
                  hideBlock();
-                 GUIFrameMgrFactory.GetInstance().ShowModal(45, true);
+                 GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eWaitingBlockFrame, true);
                  int time_2s = 0;
                  int seq = m_blockSeq;
                  Void_Void c = new Void_Void(() => { if (seq == m_blockSeq) showBlock(); });
@@ -93,7 +93,7 @@ namespace Welvavex.Logic.UI.Frame
                  //Block deactive
                  m_blockSeq++;
                  hideBlock();
-                 GUIFrameMgrFactory.GetInstance().Deactive(45, true);
+                 GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eWaitingBlockFrame, true);
              }                    
         }
 
