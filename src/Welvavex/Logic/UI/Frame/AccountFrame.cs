@@ -29,9 +29,9 @@ namespace  Welvavex.Logic.UI.Frame
 		{
 			base.OnActive();
 			
-			GUIEventMgr.funcs[133] += OnEntryGame;
-			GUIEventMgr.funcs[128] += OnLoginfirst;
-			GUIEventMgr.funcs[131] += OnRegisterAccount;
+			GUIEventMgr.funcs[GUIFrameEventID.eAccountEntryGame] += OnEntryGame;
+			GUIEventMgr.funcs[GUIFrameEventID.eLoginfirst] += OnLoginfirst;
+			GUIEventMgr.funcs[GUIFrameEventID.eLoginRegister] += OnRegisterAccount;
 		}
 		
 		public override void OnDeactive()
@@ -39,9 +39,9 @@ namespace  Welvavex.Logic.UI.Frame
 			base.OnDeactive();
 			
 			
-			GUIEventMgr.funcs[133] -= OnEntryGame;
-			GUIEventMgr.funcs[128] -= OnLoginfirst;
-			GUIEventMgr.funcs[131] -= OnRegisterAccount;
+			GUIEventMgr.funcs[GUIFrameEventID.eAccountEntryGame] -= OnEntryGame;
+			GUIEventMgr.funcs[GUIFrameEventID.eLoginfirst] -= OnLoginfirst;
+			GUIEventMgr.funcs[GUIFrameEventID.eLoginRegister] -= OnRegisterAccount;
 		}
 		
 		public override void OnLoadAsset()

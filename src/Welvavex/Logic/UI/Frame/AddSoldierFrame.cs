@@ -39,8 +39,8 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Every handler added here is taken off in OnDeactive; keeping the two lists paired
             // stops a repeat activation from firing a handler twice.
-            GUIEventMgr.funcs[337] += OnAddSoldier;
-            GUIEventMgr.funcs[353] += ShowSoldierDropInfo;
+            GUIEventMgr.funcs[GUIFrameEventID.eAddSoldier] += OnAddSoldier;
+            GUIEventMgr.funcs[GUIFrameEventID.eShowSoldierCardDropInfo] += ShowSoldierDropInfo;
             EventSystem.Instance().RegistEventListener("updataUI", updataUIbySucceed);
 
             // A refresh from the UI manager comes back round through the "updataUI" event and so
@@ -51,8 +51,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[337] -= OnAddSoldier;
-            GUIEventMgr.funcs[353] -= ShowSoldierDropInfo;
+            GUIEventMgr.funcs[GUIFrameEventID.eAddSoldier] -= OnAddSoldier;
+            GUIEventMgr.funcs[GUIFrameEventID.eShowSoldierCardDropInfo] -= ShowSoldierDropInfo;
             EventSystem.Instance().UnregistEventListener("updataUI", updataUIbySucceed);
             GUIEventMgr.EventRefreshUICB -= OnEventRefreshUICB;
         }

@@ -28,8 +28,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[337] += OnAddSoldier;
-            GUIEventMgr.funcs[353] += ShowSoldierDropInfo;
+            GUIEventMgr.funcs[GUIFrameEventID.eAddSoldier] += OnAddSoldier;
+            GUIEventMgr.funcs[GUIFrameEventID.eShowSoldierCardDropInfo] += ShowSoldierDropInfo;
 
             GUIEventMgr.EventRefreshUICB += OnEventRefreshUICB;
 
@@ -63,8 +63,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[337] -= OnAddSoldier;
-            GUIEventMgr.funcs[353] -= ShowSoldierDropInfo;
+            GUIEventMgr.funcs[GUIFrameEventID.eAddSoldier] -= OnAddSoldier;
+            GUIEventMgr.funcs[GUIFrameEventID.eShowSoldierCardDropInfo] -= ShowSoldierDropInfo;
             GUIEventMgr.EventRefreshUICB -= OnEventRefreshUICB;
 
             // Keeps the hint from staying on screen after the frame closes, while the tutorial is

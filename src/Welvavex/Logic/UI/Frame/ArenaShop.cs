@@ -66,9 +66,9 @@ namespace Welvavex.Logic.UI.Frame
 
             // These handlers are added on every activation and removed in OnDeactive; the two must
             // stay paired, or repeat activations would stack handlers.
-            GUIEventMgr.funcs[640] += CloseRankFrame;
-            GUIEventMgr.funcs[644] += ShowBuyBox;
-            GUIEventMgr.funcs[647] += ShowRefBox;
+            GUIEventMgr.funcs[GUIFrameEventID.eArenaShopClose] += CloseRankFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eBugArenaShop] += ShowBuyBox;
+            GUIEventMgr.funcs[GUIFrameEventID.eRefArenaShop] += ShowRefBox;
             GUIEventMgr.EventRefreshUICB += RefAll;
 
 
@@ -99,9 +99,9 @@ namespace Welvavex.Logic.UI.Frame
             }
             
 
-            GUIEventMgr.funcs[640] -= CloseRankFrame;
-            GUIEventMgr.funcs[644] -= ShowBuyBox;
-            GUIEventMgr.funcs[647] -= ShowRefBox;
+            GUIEventMgr.funcs[GUIFrameEventID.eArenaShopClose] -= CloseRankFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eBugArenaShop] -= ShowBuyBox;
+            GUIEventMgr.funcs[GUIFrameEventID.eRefArenaShop] -= ShowRefBox;
 
             // Cells are dropped on deactivation because the grid rebuilds them with
             // ReFreshShopList(0) on the next activation.

@@ -111,7 +111,7 @@ namespace Welvavex.Logic.UI.Frame
 			// Only z is reset to 0; x and y keep their values.
 			base.GetRoot().transform.localPosition = new Vector3(base.GetRoot().transform.localPosition.x, base.GetRoot().transform.localPosition.y, 0f);
 			this.FreshText();
-			GUIEventMgr.funcs[540] += new GUIEventMgr.EventFunction(this.OnCloseAssistant);
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseAssistant] += new GUIEventMgr.EventFunction(this.OnCloseAssistant);
 			this.ShowClickCollider();
 		}
 
@@ -124,7 +124,7 @@ namespace Welvavex.Logic.UI.Frame
 				DialogueSystemEventMgr.onAssistantDialogueEndCB();
 			}
 			base.OnDeactive();
-			GUIEventMgr.funcs[540] -= new GUIEventMgr.EventFunction(this.OnCloseAssistant);
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseAssistant] -= new GUIEventMgr.EventFunction(this.OnCloseAssistant);
 			// Click-to-close is reset, so each showing must set mClickToDeactive again before
 			// activation.
 			this.clickToDeactive = false;

@@ -61,7 +61,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnActive();
 			this.FreshText();
-			GUIEventMgr.funcs[540] += new GUIEventMgr.EventFunction(this.OnCloseAssistant);
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseAssistant] += new GUIEventMgr.EventFunction(this.OnCloseAssistant);
 			this.ShowClickCollider();
 		}
 
@@ -69,7 +69,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnDeactive();
 			// Resetting here means mClickToDeactive has to be set before every activation.
-			GUIEventMgr.funcs[540] -= new GUIEventMgr.EventFunction(this.OnCloseAssistant);
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseAssistant] -= new GUIEventMgr.EventFunction(this.OnCloseAssistant);
 			this.clickToDeactive = false;
 		}
 

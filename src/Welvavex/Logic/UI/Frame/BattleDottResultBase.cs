@@ -48,7 +48,7 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[328] += new GUIEventMgr.EventFunction(this.BackToHome);
+			GUIEventMgr.funcs[GUIFrameEventID.eGoOnGame] += new GUIEventMgr.EventFunction(this.BackToHome);
 			// Background music stops only when a subclass sets a sound; the base win frame stays
 			// silent.
 			if (!string.IsNullOrEmpty(this.activeSoundName))
@@ -67,7 +67,7 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnDeactive()
 		{
 			base.OnDeactive();
-			GUIEventMgr.funcs[328] -= new GUIEventMgr.EventFunction(this.BackToHome);
+			GUIEventMgr.funcs[GUIFrameEventID.eGoOnGame] -= new GUIEventMgr.EventFunction(this.BackToHome);
 			if (this.go_victory_effect != null)
 			{
 				UnityEngine.Object.Destroy(this.go_victory_effect);

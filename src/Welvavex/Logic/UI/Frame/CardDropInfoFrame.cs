@@ -154,9 +154,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[0x157] += new GUIEventMgr.EventFunction(this.GoToGetCard);
-            GUIEventMgr.funcs[0x217] += new GUIEventMgr.EventFunction(this.DropInfoStageLockTips);
-            GUIEventMgr.funcs[0x158] += new GUIEventMgr.EventFunction(this.CloseDropInfo);
+            GUIEventMgr.funcs[GUIFrameEventID.eGoToGetCard] += new GUIEventMgr.EventFunction(this.GoToGetCard);
+            GUIEventMgr.funcs[GUIFrameEventID.eDropInfoStageLock] += new GUIEventMgr.EventFunction(this.DropInfoStageLockTips);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseDropInfo] += new GUIEventMgr.EventFunction(this.CloseDropInfo);
             // Uses the drop state worked out in SetDropInfo, so the item set before activation
             // decides what is shown.
             this.InitDropInfo(this.dropEnable);
@@ -170,9 +170,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[0x157] -= new GUIEventMgr.EventFunction(this.GoToGetCard);
-            GUIEventMgr.funcs[0x217] -= new GUIEventMgr.EventFunction(this.DropInfoStageLockTips);
-            GUIEventMgr.funcs[0x158] -= new GUIEventMgr.EventFunction(this.CloseDropInfo);
+            GUIEventMgr.funcs[GUIFrameEventID.eGoToGetCard] -= new GUIEventMgr.EventFunction(this.GoToGetCard);
+            GUIEventMgr.funcs[GUIFrameEventID.eDropInfoStageLock] -= new GUIEventMgr.EventFunction(this.DropInfoStageLockTips);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseDropInfo] -= new GUIEventMgr.EventFunction(this.CloseDropInfo);
         }
 
         private void OnLoadFinished(string name, AssetRef asset)

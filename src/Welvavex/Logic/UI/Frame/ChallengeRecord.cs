@@ -30,8 +30,8 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[648] += FormBack;
-            GUIEventMgr.funcs[643] += RankShowPopFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eArenaRecordClose] += FormBack;
+            GUIEventMgr.funcs[GUIFrameEventID.eRankShowPop] += RankShowPopFrame;
             // Rows are added on every activation, and nothing in this class clears them.
             RefreshTeam();
         }
@@ -40,8 +40,8 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnDeactive();
 
-            GUIEventMgr.funcs[648] -= FormBack;
-            GUIEventMgr.funcs[643] -= RankShowPopFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eArenaRecordClose] -= FormBack;
+            GUIEventMgr.funcs[GUIFrameEventID.eRankShowPop] -= RankShowPopFrame;
 
         }
 

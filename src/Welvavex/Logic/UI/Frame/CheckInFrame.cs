@@ -31,9 +31,9 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Each handler added here is removed in OnDeactive with an equal delegate; adding
             // without removing would fire OnCheckIn twice after the next activation.
-            GUIEventMgr.funcs[0x169] += new GUIEventMgr.EventFunction(this.OnCheckIn);
-            GUIEventMgr.funcs[360] += new GUIEventMgr.EventFunction(this.OnClose);
-            GUIEventMgr.funcs[0x167] += new GUIEventMgr.EventFunction(this.OnClickCheckInHelp);
+            GUIEventMgr.funcs[GUIFrameEventID.eCheckIn] += new GUIEventMgr.EventFunction(this.OnCheckIn);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseCheckIn] += new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eClickCheckInHelp] += new GUIEventMgr.EventFunction(this.OnClickCheckInHelp);
             EventSystem.Instance().RegistEventListener("updataMeta", new EventSystem.EventCallback(this.updataUIMeta));
             // GetDatas must run before UpdateDailyGiftList, which reads dailyGiftList to build one
             // cell per day.
@@ -167,9 +167,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[0x169] -= new GUIEventMgr.EventFunction(this.OnCheckIn);
-            GUIEventMgr.funcs[360] -= new GUIEventMgr.EventFunction(this.OnClose);
-            GUIEventMgr.funcs[0x167] -= new GUIEventMgr.EventFunction(this.OnClickCheckInHelp);
+            GUIEventMgr.funcs[GUIFrameEventID.eCheckIn] -= new GUIEventMgr.EventFunction(this.OnCheckIn);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseCheckIn] -= new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eClickCheckInHelp] -= new GUIEventMgr.EventFunction(this.OnClickCheckInHelp);
             EventSystem.Instance().UnregistEventListener("updataMeta", new EventSystem.EventCallback(this.updataUIMeta));
         }
 

@@ -19,13 +19,13 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             // The handler is removed in OnDeactive so a later activation registers it only once.
-            GUIEventMgr.funcs[0x166] += new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseCheckInHelp] += new GUIEventMgr.EventFunction(this.OnClose);
         }
 
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[0x166] -= new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseCheckInHelp] -= new GUIEventMgr.EventFunction(this.OnClose);
         }
 
         private void OnLoadFinished(string name, AssetRef asset)

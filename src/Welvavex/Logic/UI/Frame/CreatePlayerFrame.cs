@@ -37,19 +37,19 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive();
 			// GUI handlers and the name event are added on activate and removed on deactivate, so
 			// reactivating never adds them twice.
-			GUIEventMgr.funcs[135] += OnEntryGame;
-			GUIEventMgr.funcs[136] += OnPlayerGuy;
-			GUIEventMgr.funcs[137] += OnPlayerlady;
-			GUIEventMgr.funcs[144] += OnNextName;
+			GUIEventMgr.funcs[GUIFrameEventID.eCreatePlayerEntry] += OnEntryGame;
+			GUIEventMgr.funcs[GUIFrameEventID.eCreatePlayerGuy] += OnPlayerGuy;
+			GUIEventMgr.funcs[GUIFrameEventID.eCreatePlayerlady] += OnPlayerlady;
+			GUIEventMgr.funcs[GUIFrameEventID.eCreatePlayerNextName] += OnNextName;
 			EventSystem.Instance().RegistEventListener("OUTOName",AUTOName);
 		}
 		
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[135] -= OnEntryGame;
-			GUIEventMgr.funcs[136] -= OnPlayerGuy;
-			GUIEventMgr.funcs[137] -= OnPlayerlady;
-			GUIEventMgr.funcs[144] -= OnNextName;
+			GUIEventMgr.funcs[GUIFrameEventID.eCreatePlayerEntry] -= OnEntryGame;
+			GUIEventMgr.funcs[GUIFrameEventID.eCreatePlayerGuy] -= OnPlayerGuy;
+			GUIEventMgr.funcs[GUIFrameEventID.eCreatePlayerlady] -= OnPlayerlady;
+			GUIEventMgr.funcs[GUIFrameEventID.eCreatePlayerNextName] -= OnNextName;
 			EventSystem.Instance().UnregistEventListener("OUTOName",AUTOName);
 			base.OnDeactive();
 		}

@@ -41,8 +41,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[122] += new GUIEventMgr.EventFunction(OnClickOk_evolve);
-            GUIEventMgr.funcs[345] += new GUIEventMgr.EventFunction(OnShowDropInfo);
+            GUIEventMgr.funcs[GUIFrameEventID.eEvolutionConfirm] += new GUIEventMgr.EventFunction(OnClickOk_evolve);
+            GUIEventMgr.funcs[GUIFrameEventID.eShowDropCardInfo] += new GUIEventMgr.EventFunction(OnShowDropInfo);
             GUIEventMgr.EventRefreshUICB += OnEventRefreshUICB;
             /*** 添加新手引导Feature ***/
             if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHeroEvolve))
@@ -73,8 +73,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[122] -= new GUIEventMgr.EventFunction(OnClickOk_evolve);
-            GUIEventMgr.funcs[345] -= new GUIEventMgr.EventFunction(OnShowDropInfo);
+            GUIEventMgr.funcs[GUIFrameEventID.eEvolutionConfirm] -= new GUIEventMgr.EventFunction(OnClickOk_evolve);
+            GUIEventMgr.funcs[GUIFrameEventID.eShowDropCardInfo] -= new GUIEventMgr.EventFunction(OnShowDropInfo);
             GUIEventMgr.EventRefreshUICB -= OnEventRefreshUICB;
             /*** 添加新手引导Feature ***/
             if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHeroEvolve))

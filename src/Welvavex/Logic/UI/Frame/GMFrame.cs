@@ -32,14 +32,14 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers are added here and removed in OnDeactive, so each activation must pair with
             // one deactivation or the message would be sent twice per click.
-            GUIEventMgr.funcs[534] += OnSendGM;
-            GUIEventMgr.funcs[543] += OnCloseFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eSendGM] += OnSendGM;
+            GUIEventMgr.funcs[GUIFrameEventID.eFormBackGM] += OnCloseFrame;
         }
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[534] -= OnSendGM;
-            GUIEventMgr.funcs[543] -= OnCloseFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eSendGM] -= OnSendGM;
+            GUIEventMgr.funcs[GUIFrameEventID.eFormBackGM] -= OnCloseFrame;
         }
         private void OnCloseFrame(GameObject go, UnityEngine.Object obj, string command)
         {

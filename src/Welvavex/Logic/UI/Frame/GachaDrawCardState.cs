@@ -36,10 +36,10 @@ namespace Welvavex.Logic.UI.Frame
 			drawState = false;
             // Handlers are assigned with "=", replacing whatever another state put in these slots,
             // so no removal is needed in End.
-            GUIEventMgr.funcs[49] = OnClkPeepBtn;
-			GUIEventMgr.funcs[77] = OnClickBack;
-			GUIEventMgr.funcs[41] = OnClickLuckyDraw;
-		    GUIEventMgr.funcs[78] = OnClickTry;
+            GUIEventMgr.funcs[GUIFrameEventID.ePeepBtn] = OnClkPeepBtn;
+			GUIEventMgr.funcs[GUIFrameEventID.eGachaBackToSelect] = OnClickBack;
+			GUIEventMgr.funcs[GUIFrameEventID.eLuckyDraw] = OnClickLuckyDraw;
+		    GUIEventMgr.funcs[GUIFrameEventID.eGachaTry] = OnClickTry;
 			frame.EnableCardClick(true);
 
 			frame.HideAllBtn4Subframe2();

@@ -177,9 +177,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Takes over the draw, back and change event slots. End does not clear these slots;
             // the next state's Start overwrites some of them.
-            GUIEventMgr.funcs[0x29] = new GUIEventMgr.EventFunction(this.OnClkDraw);
-            GUIEventMgr.funcs[0x2f] = new GUIEventMgr.EventFunction(this.OnClkBack);
-            GUIEventMgr.funcs[0x30] = new GUIEventMgr.EventFunction(this.OnClkChange);
+            GUIEventMgr.funcs[GUIFrameEventID.eLuckyDraw] = new GUIEventMgr.EventFunction(this.OnClkDraw);
+            GUIEventMgr.funcs[GUIFrameEventID.eBackContiDrawBtn] = new GUIEventMgr.EventFunction(this.OnClkBack);
+            GUIEventMgr.funcs[GUIFrameEventID.eChangeContiCardBtn] = new GUIEventMgr.EventFunction(this.OnClkChange);
             this.frame.ClearHeroModal();
             int num = 0;
             TimerFactory.GetInstance().CreateAndStart(100, delegate {

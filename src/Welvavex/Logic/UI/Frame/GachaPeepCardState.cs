@@ -27,8 +27,8 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Clears only the start and back slots. Slot 0x29, the draw slot, is cleared in Start
             // instead.
-            GUIEventMgr.funcs[0x2e] = null;
-            GUIEventMgr.funcs[0x2f] = null;
+            GUIEventMgr.funcs[GUIFrameEventID.eStartContiDrawBtn] = null;
+            GUIEventMgr.funcs[GUIFrameEventID.eBackContiDrawBtn] = null;
             ShowBtn(false);
         }
 
@@ -76,9 +76,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void Start()
         {
             // Clears the draw handler so that clicking a card does nothing during the peek.
-            GUIEventMgr.funcs[0x29] = null;
-            GUIEventMgr.funcs[0x2f] = new GUIEventMgr.EventFunction(this.OnClkBack);
-            GUIEventMgr.funcs[0x2e] = new GUIEventMgr.EventFunction(this.OnClkStartContiDraw);
+            GUIEventMgr.funcs[GUIFrameEventID.eLuckyDraw] = null;
+            GUIEventMgr.funcs[GUIFrameEventID.eBackContiDrawBtn] = new GUIEventMgr.EventFunction(this.OnClkBack);
+            GUIEventMgr.funcs[GUIFrameEventID.eStartContiDrawBtn] = new GUIEventMgr.EventFunction(this.OnClkStartContiDraw);
             this.frame.HideAllBtn4Subframe2();
             ShowBtn(false);
             this.frame.EnableCardClick(false);

@@ -23,12 +23,12 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // The handler is added here and removed in OnDeactive, so every activation must be
             // paired with a deactivation or clicks will call OnClose more than once.
-            GUIEventMgr.funcs[0x170] += new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] += new GUIEventMgr.EventFunction(this.OnClose);
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[0x170] -= new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] -= new GUIEventMgr.EventFunction(this.OnClose);
             // Restores normal clicking when the pop-up closes.
             UICommonUtil.PREVENT_ONCLICK = false;
             base.OnDeactive();

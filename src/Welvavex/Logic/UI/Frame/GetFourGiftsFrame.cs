@@ -47,7 +47,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[0x170] += new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] += new GUIEventMgr.EventFunction(this.OnClose);
             // Show runs on every activation and reads the award as it stands at that moment. The
             // root must already be loaded, or Find will throw.
             this.Show();
@@ -56,7 +56,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[0x170] -= new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] -= new GUIEventMgr.EventFunction(this.OnClose);
         }
 
         public override void OnLoadAsset()

@@ -30,13 +30,13 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[0x170] += new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] += new GUIEventMgr.EventFunction(this.OnClose);
         }
 
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[0x170] -= new GUIEventMgr.EventFunction(this.OnClose);
+            GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] -= new GUIEventMgr.EventFunction(this.OnClose);
         }
 
         public override void OnLoadAsset()

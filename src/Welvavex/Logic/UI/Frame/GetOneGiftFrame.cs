@@ -24,12 +24,12 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive();
 			// Handler is added on activation and removed on deactivation, so it stays attached
 			// only while the frame is active.
-			GUIEventMgr.funcs[368] += OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] += OnClose;
 		}
 		
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[368] -= OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] -= OnClose;
 			// Clears the global click block on the way out, so other UI accepts clicks again after
 			// this panel closes.
 			UICommonUtil.PREVENT_ONCLICK = false;

@@ -24,12 +24,12 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive();
 			// Attached only while active; OnDeactive removes it so a closed panel no longer reacts
 			// to event 368.
-			GUIEventMgr.funcs[368] += OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] += OnClose;
 		}
 		
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[368] -= OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] -= OnClose;
 			// Resets the global click block when the panel goes away.
 			UICommonUtil.PREVENT_ONCLICK = false;
 			base.OnDeactive();

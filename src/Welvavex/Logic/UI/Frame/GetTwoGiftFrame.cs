@@ -22,12 +22,12 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnActive();
 			// Handler lives only while the frame is active and is removed in OnDeactive.
-			GUIEventMgr.funcs[368] += OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] += OnClose;
 		}
 		
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[368] -= OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] -= OnClose;
 			// Unblocks clicks for the rest of the UI once this panel closes.
 			UICommonUtil.PREVENT_ONCLICK = false;
 			base.OnDeactive();

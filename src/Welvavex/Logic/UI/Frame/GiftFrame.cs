@@ -21,7 +21,7 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[406] += OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseGiftFrame] += OnClose;
 		}
 		
 		public override void OnDeactive()
@@ -29,7 +29,7 @@ namespace Welvavex.Logic.UI.Frame
 			// Unlike the numbered gift frames, this one leaves the global click block alone on
 			// close.
 			base.OnDeactive();
-			GUIEventMgr.funcs[406] -= OnClose;
+			GUIEventMgr.funcs[GUIFrameEventID.eCloseGiftFrame] -= OnClose;
 		}
 		
 		public override void OnLoadAsset()

@@ -21,7 +21,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[663] += CloseHistoryFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eArenaHighestClose] += CloseHistoryFrame;
             ReFreshHistory();
         }
 
@@ -29,7 +29,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnDeactive();
 
-            GUIEventMgr.funcs[663] -= CloseHistoryFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eArenaHighestClose] -= CloseHistoryFrame;
         }
 
         public override void OnLoadAsset()

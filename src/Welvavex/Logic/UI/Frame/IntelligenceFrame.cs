@@ -42,8 +42,8 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers are attached on every activation and detached in OnDeactive; both must stay
             // paired, or each reopen adds another copy and one click fires several times.
-            GUIEventMgr.funcs[326] += OnClickIntelligenceItem;
-            GUIEventMgr.funcs[327] += OnClickIntelligenceRevenge;
+            GUIEventMgr.funcs[GUIFrameEventID.eClickIntelligenceItem] += OnClickIntelligenceItem;
+            GUIEventMgr.funcs[GUIFrameEventID.eClickIntelligenceRevenge] += OnClickIntelligenceRevenge;
             // The list is built before the content is cleared, so the right panel always starts
             // hidden with its button off, whatever was shown last time.
             updateIntelligenceList();
@@ -53,8 +53,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[326] -= new GUIEventMgr.EventFunction(OnClickIntelligenceItem);
-            GUIEventMgr.funcs[327] -= new GUIEventMgr.EventFunction(OnClickIntelligenceRevenge);
+            GUIEventMgr.funcs[GUIFrameEventID.eClickIntelligenceItem] -= new GUIEventMgr.EventFunction(OnClickIntelligenceItem);
+            GUIEventMgr.funcs[GUIFrameEventID.eClickIntelligenceRevenge] -= new GUIEventMgr.EventFunction(OnClickIntelligenceRevenge);
         }
 
         private void OnClickIntelligenceItem(GameObject go, UnityEngine.Object obj, string command)

@@ -26,7 +26,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[85] += OnClickOk_levelUp;
+            GUIEventMgr.funcs[GUIFrameEventID.eLevelUpConfirm] += OnClickOk_levelUp;
             GUIEventMgr.EventRefreshUICB += OnEventRefreshUICB;
 			// The lock sprite is only switched on here and is not switched off again in this
 			// method.
@@ -68,7 +68,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[85] -= new GUIEventMgr.EventFunction(OnClickOk_levelUp);
+            GUIEventMgr.funcs[GUIFrameEventID.eLevelUpConfirm] -= new GUIEventMgr.EventFunction(OnClickOk_levelUp);
             GUIEventMgr.EventRefreshUICB -= OnEventRefreshUICB;
 
 			// The tutorial assistant is closed only while the first-click tutorial is still

@@ -29,9 +29,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             //添加事件
-            GUIEventMgr.funcs[787] += ShowSell;
-            GUIEventMgr.funcs[788] += PropConlUse;
-            GUIEventMgr.funcs[23] += BackFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.ePropConl] += ShowSell;
+            GUIEventMgr.funcs[GUIFrameEventID.ePropConlUse] += PropConlUse;
+            GUIEventMgr.funcs[GUIFrameEventID.eFormBack] += BackFrame;
             // Runs after the handlers are attached. It needs the root from OnLoadFinished, since
             // every label is found under GetRoot().
             RefpropFrame();
@@ -42,9 +42,9 @@ namespace Welvavex.Logic.UI.Frame
             base.OnDeactive();
             // These removals mirror OnActive exactly, so repeated activations never stack
             // duplicate handlers on the same event ids.
-            GUIEventMgr.funcs[787] -= ShowSell;
-            GUIEventMgr.funcs[788] -= PropConlUse;
-            GUIEventMgr.funcs[23] -= BackFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.ePropConl] -= ShowSell;
+            GUIEventMgr.funcs[GUIFrameEventID.ePropConlUse] -= PropConlUse;
+            GUIEventMgr.funcs[GUIFrameEventID.eFormBack] -= BackFrame;
         }
 
         public void BackFrame(GameObject btnGo, UnityEngine.Object obj, string command)

@@ -39,16 +39,16 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[551] += new GUIEventMgr.EventFunction(this.CloseRankFrame);
-			GUIEventMgr.funcs[643] += new GUIEventMgr.EventFunction(this.RankShowPopFrame);
+			GUIEventMgr.funcs[GUIFrameEventID.eFormRankClose] += new GUIEventMgr.EventFunction(this.CloseRankFrame);
+			GUIEventMgr.funcs[GUIFrameEventID.eRankShowPop] += new GUIEventMgr.EventFunction(this.RankShowPopFrame);
 			this.ReFreshRankList();
 		}
 
 		public override void OnDeactive()
 		{
 			base.OnDeactive();
-			GUIEventMgr.funcs[551] -= new GUIEventMgr.EventFunction(this.CloseRankFrame);
-			GUIEventMgr.funcs[643] -= new GUIEventMgr.EventFunction(this.RankShowPopFrame);
+			GUIEventMgr.funcs[GUIFrameEventID.eFormRankClose] -= new GUIEventMgr.EventFunction(this.CloseRankFrame);
+			GUIEventMgr.funcs[GUIFrameEventID.eRankShowPop] -= new GUIEventMgr.EventFunction(this.RankShowPopFrame);
 		}
 
 		protected ArenaListRe GetDataPath(int itme)

@@ -17,14 +17,14 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[548] += new GUIEventMgr.EventFunction(this.CloseHelpFrame);
+			GUIEventMgr.funcs[GUIFrameEventID.eFormHelpClose] += new GUIEventMgr.EventFunction(this.CloseHelpFrame);
 			this.RefHelpReward();
 		}
 
 		public override void OnDeactive()
 		{
 			base.OnDeactive();
-			GUIEventMgr.funcs[548] -= new GUIEventMgr.EventFunction(this.CloseHelpFrame);
+			GUIEventMgr.funcs[GUIFrameEventID.eFormHelpClose] -= new GUIEventMgr.EventFunction(this.CloseHelpFrame);
 		}
 
 		public void CloseHelpFrame(GameObject btnGo, UnityEngine.Object obj, string command)

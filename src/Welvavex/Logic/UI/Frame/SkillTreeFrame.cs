@@ -31,7 +31,7 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive();
 			// Event 148 is the grid click; OnDeactive removes the same handler, so the two must
 			// stay paired or clicks fire twice.
-			GUIEventMgr.funcs[148] += OnClickGrid;
+			GUIEventMgr.funcs[GUIFrameEventID.eClickGird] += OnClickGrid;
 
 			var tabBaseFrame = (TowerInfoTabFrame) GUIFrameMgrFactory.GetInstance().GetFrame((int)EUiID.eUI_ID_TowerInfoTabFrame);
 			// The tab frame is told this content is the skill tab so its tab state matches what is
@@ -44,7 +44,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[148] -= OnClickGrid;
+			GUIEventMgr.funcs[GUIFrameEventID.eClickGird] -= OnClickGrid;
 			base.OnDeactive();
 		}
 

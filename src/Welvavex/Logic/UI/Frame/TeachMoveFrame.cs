@@ -74,9 +74,9 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers added here are removed in OnDeactive; each activation must be paired with a
             // deactivation or they fire twice.
-            GUIEventMgr.funcs[801] += OnCloseFrame;
-            GUIEventMgr.funcs[803] += OnLeft;
-            GUIEventMgr.funcs[802] += OnRight;
+            GUIEventMgr.funcs[GUIFrameEventID.eIKown] += OnCloseFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eNewbieTeachLeft] += OnLeft;
+            GUIEventMgr.funcs[GUIFrameEventID.eNewbieTeachRight] += OnRight;
             title = GetRoot().transform.Find(TITLE).gameObject.GetComponent<UILabel>();
             content = GetRoot().transform.Find(CONTENT).gameObject.GetComponent<UILabel>();
             go_left = GetRoot().transform.Find(LEFT).gameObject;
@@ -113,9 +113,9 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[801] -= OnCloseFrame;
-            GUIEventMgr.funcs[803] -= OnLeft;
-            GUIEventMgr.funcs[802] -= OnRight;
+            GUIEventMgr.funcs[GUIFrameEventID.eIKown] -= OnCloseFrame;
+            GUIEventMgr.funcs[GUIFrameEventID.eNewbieTeachLeft] -= OnLeft;
+            GUIEventMgr.funcs[GUIFrameEventID.eNewbieTeachRight] -= OnRight;
             DestoryTeachContent();
             base.OnDeactive();
         }

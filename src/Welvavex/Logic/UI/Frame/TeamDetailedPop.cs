@@ -20,14 +20,14 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[633] += new GUIEventMgr.EventFunction(this.FormBack);
+			GUIEventMgr.funcs[GUIFrameEventID.eArenaDetailedClose] += new GUIEventMgr.EventFunction(this.FormBack);
 			this.RefreshTeam();
 		}
 
 		public override void OnDeactive()
 		{
 			base.OnDeactive();
-			GUIEventMgr.funcs[633] -= new GUIEventMgr.EventFunction(this.FormBack);
+			GUIEventMgr.funcs[GUIFrameEventID.eArenaDetailedClose] -= new GUIEventMgr.EventFunction(this.FormBack);
 		}
 
 		/// <summary>

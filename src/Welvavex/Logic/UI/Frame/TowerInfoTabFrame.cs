@@ -40,8 +40,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive() 
         {
             base.OnActive();
-            GUIEventMgr.funcs[87] += OnBack;
-            GUIEventMgr.funcs[88] += OnClose;
+            GUIEventMgr.funcs[GUIFrameEventID.eFrame_Back] += OnBack;
+            GUIEventMgr.funcs[GUIFrameEventID.eFrame_Close] += OnClose;
 
             // Switches tab on every activation, so ContentType must be set before the frame is
             // shown to open on the second tab.
@@ -52,8 +52,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive() 
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[87] -= OnBack;
-            GUIEventMgr.funcs[88] -= OnClose;
+            GUIEventMgr.funcs[GUIFrameEventID.eFrame_Back] -= OnBack;
+            GUIEventMgr.funcs[GUIFrameEventID.eFrame_Close] -= OnClose;
      }
         public override void OnRelease()
         {

@@ -42,7 +42,7 @@ namespace Welvavex.Logic.UI.Frame
             // Subscribed here and removed in OnDeactive so the handler only fires while this tab
             // is shown; every OnActive must be paired with OnDeactive or the handler is added
             // twice.
-            GUIEventMgr.funcs[311] += this.OnTowerSkill2SkillTree;
+            GUIEventMgr.funcs[GUIFrameEventID.eTowerSkill2SkillTree] += this.OnTowerSkill2SkillTree;
             // The cast assumes frame 34 is always a TowerInfoTabFrame; any other frame type throws
             // InvalidCastException here.
             TowerInfoTabFrame towerInfoTabFrame = (TowerInfoTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTowerInfoFrame);
@@ -53,7 +53,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[311] -= this.OnTowerSkill2SkillTree;
+            GUIEventMgr.funcs[GUIFrameEventID.eTowerSkill2SkillTree] -= this.OnTowerSkill2SkillTree;
             base.OnDeactive();
         }
 

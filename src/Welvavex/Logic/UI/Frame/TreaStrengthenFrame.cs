@@ -740,7 +740,7 @@ public class TreaStrengthenFrame : GUIFrameDefaultImpl
         anim.SetInteger("isPlay", 1);
         callAnim = GetRoot().transform.FindChild("cimelia_frag").GetComponent<QuickCallAnim>();
 
-        GUIEventMgr.funcs[542] += FormBack;
+        GUIEventMgr.funcs[GUIFrameEventID.eFormBackLast] += FormBack;
         GUIEventMgr.funcs[GUIFrameEventID.eCimeliaSelectIndex] += SeleTrea;
         GUIEventMgr.funcs[GUIFrameEventID.eStrengthClickList] += OneTreaAdd;
         GUIEventMgr.funcs[GUIFrameEventID.eStrengthOnce] += StrengthenOnce;
@@ -754,7 +754,7 @@ public class TreaStrengthenFrame : GUIFrameDefaultImpl
         // Reset happens while the list objects still exist, because RefList destroys them.
         ShutDown();
 
-        GUIEventMgr.funcs[542] -= FormBack;
+        GUIEventMgr.funcs[GUIFrameEventID.eFormBackLast] -= FormBack;
         GUIEventMgr.funcs[GUIFrameEventID.eCimeliaSelectIndex] -= SeleTrea;
         GUIEventMgr.funcs[GUIFrameEventID.eStrengthClickList] -= OneTreaAdd;
         GUIEventMgr.funcs[GUIFrameEventID.eStrengthOnce] -= StrengthenOnce;

@@ -29,10 +29,10 @@ namespace Welvavex.Logic.UI.Frame
             // Each opening starts from one unit, whatever amount was chosen last time.
             curItemNum = 1;
             // 绑定事件
-            GUIEventMgr.funcs[777] += new GUIEventMgr.EventFunction(BatchUseSell);
-            GUIEventMgr.funcs[784] += new GUIEventMgr.EventFunction(BatchUseMinAndMax);
-            GUIEventMgr.funcs[785] += new GUIEventMgr.EventFunction(BatchUsePlusAndMinus);
-            GUIEventMgr.funcs[87] += new GUIEventMgr.EventFunction(BackFrame);
+            GUIEventMgr.funcs[GUIFrameEventID.eBatchUseSell] += new GUIEventMgr.EventFunction(BatchUseSell);
+            GUIEventMgr.funcs[GUIFrameEventID.eBatchUseMinAndMax] += new GUIEventMgr.EventFunction(BatchUseMinAndMax);
+            GUIEventMgr.funcs[GUIFrameEventID.eBatchUsePlusAndMinus] += new GUIEventMgr.EventFunction(BatchUsePlusAndMinus);
+            GUIEventMgr.funcs[GUIFrameEventID.eFrame_Back] += new GUIEventMgr.EventFunction(BackFrame);
             // RefpropFrame calls RefLableNum again, so the amount label is written twice on
             // activation.
             RefLableNum();
@@ -42,10 +42,10 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[777] -= new GUIEventMgr.EventFunction(BatchUseSell);
-            GUIEventMgr.funcs[784] -= new GUIEventMgr.EventFunction(BatchUseMinAndMax);
-            GUIEventMgr.funcs[785] -= new GUIEventMgr.EventFunction(BatchUsePlusAndMinus);
-            GUIEventMgr.funcs[87] -= new GUIEventMgr.EventFunction(BackFrame);
+            GUIEventMgr.funcs[GUIFrameEventID.eBatchUseSell] -= new GUIEventMgr.EventFunction(BatchUseSell);
+            GUIEventMgr.funcs[GUIFrameEventID.eBatchUseMinAndMax] -= new GUIEventMgr.EventFunction(BatchUseMinAndMax);
+            GUIEventMgr.funcs[GUIFrameEventID.eBatchUsePlusAndMinus] -= new GUIEventMgr.EventFunction(BatchUsePlusAndMinus);
+            GUIEventMgr.funcs[GUIFrameEventID.eFrame_Back] -= new GUIEventMgr.EventFunction(BackFrame);
         }
 
         public void BackFrame(GameObject btnGo, UnityEngine.Object obj, string command)
