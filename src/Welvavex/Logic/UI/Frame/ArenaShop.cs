@@ -46,7 +46,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnInitOnce()
         {
-            IEventFactory.GetInstance().RegisterEvent(546, OpenShop);//商店信息
+            IEventFactory.GetInstance().RegisterEvent((int)EEventID.ArenaDataChanged, OpenShop);//商店信息
             framePrefabFile = "UI/Prefab/Layer_Background/ArenaShop/ArenaShop.prefab";
             listerPrefabFile = "UI/Prefab/Layer_Background/ArenaShop/ArenaShopScroll.prefab";
             topLeftGoPath = "content/TopLeft";
@@ -56,7 +56,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDestroy()
         {
-            IEventFactory.GetInstance().UnregisterEvent(546, OpenShop);
+            IEventFactory.GetInstance().UnregisterEvent((int)EEventID.ArenaDataChanged, OpenShop);
             base.OnDestroy();
         }
 

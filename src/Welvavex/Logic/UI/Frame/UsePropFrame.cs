@@ -111,14 +111,14 @@ namespace Welvavex.Logic.UI.Frame
                 EquipmentHandler.FragSell(fdata.fragNet.id, curItemNum);
             }
             // The sell result arrives later through event 545, and Sellful handles it.
-            IEventFactory.GetInstance().RegisterEvent(545, Sellful);
+            IEventFactory.GetInstance().RegisterEvent((int)EEventID.eEquipDataChanged, Sellful);
         }
 
 
         public void Sellful(EventDataBase data)
         {
             Event_EquipDataChanged Event_outData = (Event_EquipDataChanged)data;
-            IEventFactory.GetInstance().UnregisterEvent(545, Sellful);
+            IEventFactory.GetInstance().UnregisterEvent((int)EEventID.eEquipDataChanged, Sellful);
             // The dialog and its parent frame (118 for items, 121 for fragments) close only when
             // the sale reports gold above zero. Otherwise everything stays open.
             if (0 < Event_outData.gold)

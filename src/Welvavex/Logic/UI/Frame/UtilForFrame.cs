@@ -1283,12 +1283,12 @@ namespace Welvavex.Logic.UI.Frame
             // Registration and removal use the same static method, so UnregisterLevelUp removes
             // exactly this handler. A duplicate registration would need its own matching
             // unregister call.
-            IEventFactory.GetInstance().RegisterEvent(563, PlayerLvUp);
+            IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.Util.EEventID.ePlayerLevelUp, PlayerLvUp);
         }
 
         public static void UnregisterLevelUp()
         {
-            IEventFactory.GetInstance().UnregisterEvent(563, PlayerLvUp);
+            IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.Util.EEventID.ePlayerLevelUp, PlayerLvUp);
         }
 
         public static void PlayerLvUp(EventDataBase data)
