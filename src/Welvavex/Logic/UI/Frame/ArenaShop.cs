@@ -130,7 +130,7 @@ namespace Welvavex.Logic.UI.Frame
         public void OnRefShop()
         {
             // The refresh is requested with mode 1 for the current shop type; the frame is redrawn
-            // when the shop event (546) comes back.
+            // when the shop event (ArenaDataChanged) comes back.
             arenaHandler.ShowRankList(1, shopType);
         }
 

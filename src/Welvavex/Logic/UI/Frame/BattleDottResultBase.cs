@@ -247,7 +247,7 @@ namespace Welvavex.Logic.UI.Frame
 			}
 			playerLevelUpFrame.curUserLv = BattleData.GetInstance().curLevel;
 			playerLevelUpFrame.nextUserLv = LocalUserData.GetInstance().userListData.level;
-			// The OK button is shown before frame 58 is opened over this one.
+			// The OK button is shown before ePlayerLevelUpFrame is opened over this one.
 			base.GetRoot().transform.FindChild("Button/OK_button").gameObject.SetActiveRecursively(true);
 			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePlayerLevelUpFrame, false);
 		}

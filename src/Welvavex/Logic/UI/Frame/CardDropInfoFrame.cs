@@ -63,7 +63,7 @@ namespace Welvavex.Logic.UI.Frame
         }
 
         /// <summary>
-        /// The frame (id 60) is closed, the frame stack and modals are cleared, and then the battle
+        /// The frame is closed, the frame stack and modals are cleared, and then the battle
         /// is started. command carries the stage passed on to GoToDropStageBattle.
         /// </summary>
         private void GoToGetCard(GameObject go, object obj, string command)

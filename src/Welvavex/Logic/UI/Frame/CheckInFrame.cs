@@ -287,7 +287,7 @@ namespace Welvavex.Logic.UI.Frame
         }
 
         /// <summary>
-        /// Runs on "updataMeta" and reaches into the home frame (id 2) to refresh its counters and
+        /// Runs on "updataMeta" and reaches into the home frame to refresh its counters and
         /// the check-in button.
         /// </summary>
         public void updataUIMeta(EventBase eb)

@@ -320,7 +320,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             ReFresh();
 
-            // Falls back to frame 18 when no tab reference is held.
+            // Falls back to eTabFrameBaseImple when no tab reference is held.
             TabFrameBaseImpl tab = (tabBaseImpl == null) ? GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTabFrameBaseImple) as TabFrameBaseImpl : tabBaseImpl;
             //更新Hero属性
             tab.updataUI_Hero();

@@ -79,7 +79,7 @@ namespace Welvavex.Logic.UI.Frame
         Control_BackBottom = GUIFrameEventID.eFrameBottom,
         Control_EquipStrengthen_Btn = GUIFrameEventID.eEquipStrengthenOnce,
         Control_EquipStrengthen_Track_Btn = GUIFrameEventID.eEquipStrengthenTop,
-        Control_Equip_Frag_Goto = GUIFrameEventID.eGoToGetCard,             // FragConl: DropInfoUtil's stage items; back and use as PropInfoConl (23, 787)
+        Control_Equip_Frag_Goto = GUIFrameEventID.eGoToGetCard,             // FragConl: DropInfoUtil's stage items; back and use as PropInfoConl (eFormBack, ePropConl)
         Control_Equip_FragConl_Back = GUIFrameEventID.eFormBack,
         Control_Equip_FragConl_Show = GUIFrameEventID.ePropConl,
         Control_Equip_FragConl_Sythus = GUIFrameEventID.eFragSynthetic,
@@ -149,7 +149,7 @@ namespace Welvavex.Logic.UI.Frame
         INT_DottFrameOpenDottRank = GUIFrameEventID.eOpenDottRank,
         INT_DottFrameOpenGloryShop = GUIFrameEventID.eOpenGloryShop,
         INT_DottFrameReSetDott = GUIFrameEventID.eDottReset,
-        INT_ArenaCloseDetailInfoPop = GUIFrameEventID.eArenaDetailedClose,  // TargetPlayerDetailedPop (TeamDetailedPop uses 633 too)
+        INT_ArenaCloseDetailInfoPop = GUIFrameEventID.eArenaDetailedClose,  // TargetPlayerDetailedPop (TeamDetailedPop uses eArenaDetailedClose too)
     }
 
     /// <summary>

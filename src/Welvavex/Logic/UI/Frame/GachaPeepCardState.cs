@@ -25,7 +25,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void End()
         {
-            // Clears only the start and back slots. Slot 0x29, the draw slot, is cleared in Start
+            // Clears only the start and back slots. The draw slot, eLuckyDraw, is cleared in Start
             // instead.
             GUIEventMgr.funcs[GUIFrameEventID.eStartContiDrawBtn] = null;
             GUIEventMgr.funcs[GUIFrameEventID.eBackContiDrawBtn] = null;

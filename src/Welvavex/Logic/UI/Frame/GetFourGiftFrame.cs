@@ -10,7 +10,7 @@ namespace Welvavex.Logic.UI.Frame
 
     /// <summary>
     /// Pop-up that shows up to four rewards. Closing it refreshes the main info and deactivates
-    /// frame 0x5c.
+    /// the frame.
     /// </summary>
     public class GetFourGiftFrame : GUIFrameDefaultImpl
     {

@@ -101,7 +101,7 @@ namespace Welvavex.Logic.UI.Frame
 		void OnClose(GameObject go, UnityEngine.Object obj, string command)
 		{
 			UICommonUtil.UpdateMainInfo();
-			// Closes frame 89, the id this panel is registered under.
+			// Closes this panel.
 			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGetOneGiftFrame, true);
 		}
 	}

@@ -23,7 +23,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnActive();
 			// Attached only while active; OnDeactive removes it so a closed panel no longer reacts
-			// to event 368.
+			// to eCloseGetGift.
 			GUIEventMgr.funcs[GUIFrameEventID.eCloseGetGift] += OnClose;
 		}
 		
@@ -117,7 +117,7 @@ namespace Welvavex.Logic.UI.Frame
 		void OnClose(GameObject go, UnityEngine.Object obj, string command)
 		{
 			UICommonUtil.UpdateMainInfo();
-			// Closes frame 91, this three-item panel.
+			// Closes this three-item panel.
 			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGetThreeGiftFrame, true);
 		}
 	}

@@ -103,7 +103,7 @@ namespace Welvavex.Logic.UI.Frame
 		void OnClose(GameObject go, UnityEngine.Object obj, string command)
 		{
 			UICommonUtil.UpdateMainInfo();
-			// Closes frame 90, the two-item panel.
+			// Closes this two-item panel.
 			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGetTwoGiftFrame, true);
 		}
 	}

@@ -136,7 +136,7 @@ namespace Welvavex.Logic.UI.Frame
 				sTCgetTargetInfo.Parse(jd);
 				if (sTCgetTargetInfo.code == ErrorCode.OK)
 				{
-					// The rank info must be stored before ShowModal(97), because TeamDetailedPop
+					// The rank info must be stored before ShowModal(eArenaDetailed), because TeamDetailedPop
 					// reads it when it becomes active.
 					LocalUserData.GetInstance().SetRankInfo(sTCgetTargetInfo.Info);
 					GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eArenaDetailed, true);

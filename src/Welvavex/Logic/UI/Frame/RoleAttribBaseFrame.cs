@@ -124,7 +124,7 @@ namespace Welvavex.Logic.UI.Frame
 			updataUI_property();
 		}
 		/// <summary>
-		/// Uses frame 18 from the frame manager when no tab frame is set or its root is gone.
+		/// Uses eTabFrameBaseImple from the frame manager when no tab frame is set or its root is gone.
 		/// </summary>
 		public  TabFrameBaseImpl GetTabBaseFrame()
 		{

@@ -101,7 +101,7 @@ namespace Welvavex.Logic.UI.Frame
 		// 定时器取消刷新,关闭一些OnActive了多余内容
 		void OnFreshOver()
 		{
-			// Closes frame id 44 and so ends the whole tip sequence.
+			// Closes this frame and so ends the whole tip sequence.
 			GUIFrameMgrFactory.GetInstance ().Deactive ((int)GUIFrameID.eScreenTipsFrame, true);
 		}
 

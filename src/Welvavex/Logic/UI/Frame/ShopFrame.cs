@@ -83,7 +83,7 @@ namespace Welvavex.Logic.UI.Frame {
         public void OpenShop(EventBase eb)
         {
             int task = (int)eb.eventValue;
-            // Opens frame id 119.
+            // Opens ePayFrame.
             GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame);
         }
 

@@ -29,7 +29,7 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			// Event 148 is the grid click; OnDeactive removes the same handler, so the two must
+			// eClickGird is the grid click; OnDeactive removes the same handler, so the two must
 			// stay paired or clicks fire twice.
 			GUIEventMgr.funcs[GUIFrameEventID.eClickGird] += OnClickGrid;
 

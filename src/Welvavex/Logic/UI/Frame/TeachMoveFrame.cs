@@ -231,7 +231,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             Event_IKown kendata = new Event_IKown();
             Welvavex.Base.Event.IEventFactory.GetInstance().SendEvent(kendata);
-            // close_type 1 goes back one frame; any other value deactivates frame 114 directly.
+            // close_type 1 goes back one frame; any other value deactivates eTeachMoveFrame directly.
             if (close_type == 1)
                 GUIFrameMgrFactory.GetInstance().BackFrame();
             else

@@ -31,7 +31,7 @@ namespace Welvavex.Logic.UI.Frame
 		}
 
 		/// <summary>
-		/// This closes frame 97, the same id RankFrame opens as a modal.
+		/// This closes eArenaDetailed, the same frame RankFrame opens as a modal.
 		/// </summary>
 		public void FormBack(GameObject go, Object obj, string command)
 		{

@@ -43,7 +43,7 @@ namespace Welvavex.Logic.UI.Frame
             // is shown; every OnActive must be paired with OnDeactive or the handler is added
             // twice.
             GUIEventMgr.funcs[GUIFrameEventID.eTowerSkill2SkillTree] += this.OnTowerSkill2SkillTree;
-            // The cast assumes frame 34 is always a TowerInfoTabFrame; any other frame type throws
+            // The cast assumes eTowerInfoFrame is always a TowerInfoTabFrame; any other frame type throws
             // InvalidCastException here.
             TowerInfoTabFrame towerInfoTabFrame = (TowerInfoTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTowerInfoFrame);
             towerInfoTabFrame.ContentType = 2;
@@ -284,7 +284,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         /// <summary>
         /// The command string must be an integer skill type; int.Parse throws FormatException
-        /// otherwise. The value is stored before forwarding to frame 5 so it can be read from this
+        /// otherwise. The value is stored before forwarding to eSkillsTree so it can be read from this
         /// frame.
         /// </summary>
         private void OnTowerSkill2SkillTree(GameObject go, UnityEngine.Object obj, string command)

@@ -153,7 +153,6 @@ namespace Welvavex.Logic.UI.Frame
         {
             Util.Event_UpdateCard card = data as Util.Event_UpdateCard;
             Debug.LogError("Update Card ID : " + card.hero_id.ToString());
-            // Frame 0x48 is the formation frame.
             ChangeFormFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
             if (frame != null)
             {
@@ -823,7 +822,6 @@ namespace Welvavex.Logic.UI.Frame
         public static void GoToAdvanceHero()
         {
             GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardListFrame, true);
-            // The same frame 4.
             RoleListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame) as RoleListFrame;
             frame.showTabAloneIdx = RoleListFrame.ETabIDx.eMax;
             frame.ResetTab(1);
@@ -2425,7 +2423,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public static void OnHome2PlayerInfo(GameObject go, UnityEngine.Object obj, string command)
         {
-            // Frame 20 is opened with Active, without being pushed onto the frame stack.
+            // ePlayerInfoFrame is opened with Active, without being pushed onto the frame stack.
             GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePlayerInfoFrame);
         }
 
@@ -2460,7 +2458,6 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void ResetSelected()
         {
-            // Frame 4 is the role list.
             RoleListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame) as RoleListFrame;
             frame.ClearSelected();
             frame.ResetNumSelected(0);
@@ -3019,7 +3016,6 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void UpdateHomeInfo()
         {
-            // Frame 2 is home.
             HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
             if (frame.GetRoot() != null)
             {
@@ -3041,7 +3037,6 @@ namespace Welvavex.Logic.UI.Frame
                 frame.updataUserInfo4UI();
                 frame.ShowNewFeatureHalo();
             }
-            // Frame 15 is map selection.
             SelectMapFrame frame2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame) as SelectMapFrame;
             if (frame2.GetRoot() != null)
             {
@@ -3049,7 +3044,6 @@ namespace Welvavex.Logic.UI.Frame
                 frame2.OnEventRefreshQuestUICB();
                 UpdateQuestBtn(frame2.GetRoot());
             }
-            // Frame 0x16 is PVP map selection.
             SelectPvpMapFrame frame3 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectPvpMapFrame) as SelectPvpMapFrame;
             if (frame3.GetRoot() != null)
             {

@@ -110,7 +110,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 EquipmentHandler.FragSell(fdata.fragNet.id, curItemNum);
             }
-            // The sell result arrives later through event 545, and Sellful handles it.
+            // The sell result arrives later through eEquipDataChanged, and Sellful handles it.
             IEventFactory.GetInstance().RegisterEvent((int)EEventID.eEquipDataChanged, Sellful);
         }
 
@@ -119,7 +119,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             Event_EquipDataChanged Event_outData = (Event_EquipDataChanged)data;
             IEventFactory.GetInstance().UnregisterEvent((int)EEventID.eEquipDataChanged, Sellful);
-            // The dialog and its parent frame (118 for items, 121 for fragments) close only when
+            // The dialog and its parent frame (ePropInfoConl for items, eFragConl for fragments) close only when
             // the sale reports gold above zero. Otherwise everything stays open.
             if (0 < Event_outData.gold)
             {

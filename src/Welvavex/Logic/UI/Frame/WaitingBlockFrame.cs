@@ -71,7 +71,7 @@ namespace Welvavex.Logic.UI.Frame
         }
 
          /// <summary>
-         /// Enabling shows frame 45 at once, but the card texture only appears after 2000 ms, so
+         /// Enabling shows this frame at once, but the card texture only appears after 2000 ms, so
          /// short waits show no visible card.
          /// </summary>
          private void OnWaitingBlockEvent(EventDataBase data )
