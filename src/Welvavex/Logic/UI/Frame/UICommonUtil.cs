@@ -203,13 +203,13 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject CreateGo(string sType, Transform root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(sType, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root;
-            obj2.transform.localPosition = new Vector3(0f, 40f, -4000f);
-            obj2.transform.localScale = new Vector3(HAND_SCALE_X, HAND_SCALE_Y, 1f);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(sType, true);
+            assetRef.AddRef();
+            GameObject hand = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            hand.transform.parent = root;
+            hand.transform.localPosition = new Vector3(0f, 40f, -4000f);
+            hand.transform.localScale = new Vector3(HAND_SCALE_X, HAND_SCALE_Y, 1f);
+            return hand;
         }
 
         /// <summary>
@@ -876,16 +876,16 @@ namespace Welvavex.Logic.UI.Frame
             // Must exist under _tran_3D.
             Vector3 position = _tran_3D.Find(_name).position;
             position = _camera.WorldToScreenPoint(position);
-            GameObject obj2 = UnityEngine.Object.Instantiate(IResFact.Inst().LoadAssetImmediately("Effect/FX_UI_guide.prefab", true).Asset) as GameObject;
+            GameObject hand = UnityEngine.Object.Instantiate(IResFact.Inst().LoadAssetImmediately("Effect/FX_UI_guide.prefab", true).Asset) as GameObject;
             // The depth is dropped so the point lands on the UI plane.
             position = new Vector3(position.x, position.y, 0f);
             position = UICamera.mainCamera.ScreenToWorldPoint(position);
-            obj2.transform.position = position;
+            hand.transform.position = position;
             // Parenting after setting the world position keeps the hand at the projected spot,
             // because Unity keeps world position when the parent is assigned.
-            obj2.transform.parent = _tran_ui.parent.parent;
-            obj2.transform.localScale = Vector3.one;
-            return obj2;
+            hand.transform.parent = _tran_ui.parent.parent;
+            hand.transform.localScale = Vector3.one;
+            return hand;
         }
 
         /// <summary>
@@ -893,14 +893,14 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeArenaCoin(int num, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(ARENAICON, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(ARENAICON, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
+            return icon;
         }
 
         /// <summary>
@@ -911,7 +911,7 @@ namespace Welvavex.Logic.UI.Frame
         public static GameObject ManageList(int _index, string name, float w, float h, float z, string sRoot = "")
         {
             NewbiePlaceholder[] componentsInChildren = GameObject.Find(name).GetComponentsInChildren<NewbiePlaceholder>();
-            GameObject obj2 = null;
+            GameObject hand = null;
             GameObject go = null;
             for (int index = 0; index < componentsInChildren.Length; index++)
             {
@@ -933,7 +933,7 @@ namespace Welvavex.Logic.UI.Frame
                     }
                     // The w and h arguments are not passed on here. The hand is always made at
                     // scale 1.
-                    obj2 = ShowHandOnListItem(go, 1f, 1f, z);
+                    hand = ShowHandOnListItem(go, 1f, 1f, z);
                     UIDragCamera component = go.GetComponent<UIDragCamera>();
                     if (component != null)
                     {
@@ -941,7 +941,7 @@ namespace Welvavex.Logic.UI.Frame
                     }
                 }
             }
-            return obj2;
+            return hand;
         }
 
         /// <summary>
@@ -969,35 +969,35 @@ namespace Welvavex.Logic.UI.Frame
             {
                 str = prefab_PupleCardPath;
             }
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(str, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = go.transform;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(str, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = go.transform;
             // The z of -7 places the card in front of siblings at z 0 in this UI's depth order.
             // Most icon builders here use the same offset.
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-            obj2.transform.localScale = new Vector3(0.75f, 0.75f, 1f);
-            obj2.transform.FindChild("Evolve_text").gameObject.GetComponent<UILabel>().text = string.Empty;
-            obj2.transform.FindChild("title/army_name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(rd.roleHeroInfo.role_name);
-            EquipUnderHandler component = (EquipUnderHandler) obj2.GetComponent(typeof(EquipUnderHandler));
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+            icon.transform.localScale = new Vector3(0.75f, 0.75f, 1f);
+            icon.transform.FindChild("Evolve_text").gameObject.GetComponent<UILabel>().text = string.Empty;
+            icon.transform.FindChild("title/army_name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(rd.roleHeroInfo.role_name);
+            EquipUnderHandler component = (EquipUnderHandler) icon.GetComponent(typeof(EquipUnderHandler));
             if (null != component)
             {
                 component.SetState(rd.roleHeroInfo.soldiers_career);
             }
-            obj2.transform.FindChild("suitnum/suit_icon_Up").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(suits);
-            obj2.transform.FindChild("suitnum/level_Num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(rd.cardInfoData.number);
-            obj2.transform.FindChild("Card/Portrait").gameObject.GetComponent<UITextureWrap>().textureFileName = "UI/Textures/Potrait/" + rd.roleHeroInfo.icon_name + "_L";
+            icon.transform.FindChild("suitnum/suit_icon_Up").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(suits);
+            icon.transform.FindChild("suitnum/level_Num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(rd.cardInfoData.number);
+            icon.transform.FindChild("Card/Portrait").gameObject.GetComponent<UITextureWrap>().textureFileName = "UI/Textures/Potrait/" + rd.roleHeroInfo.icon_name + "_L";
             if (show_force)
             {
-                obj2.transform.FindChild("title/fight_text").gameObject.GetComponent<UILabel>().text = Formula_cs.GetCombatPower(rd, ETeamType.eHero).ToString();
+                icon.transform.FindChild("title/fight_text").gameObject.GetComponent<UILabel>().text = Formula_cs.GetCombatPower(rd, ETeamType.eHero).ToString();
             }
             else
             {
-                obj2.transform.FindChild("title/fight_text").gameObject.GetComponent<UILabel>().text = string.Empty;
+                icon.transform.FindChild("title/fight_text").gameObject.GetComponent<UILabel>().text = string.Empty;
             }
             Logger.LogMsg("ShowCard: cardLevel:" + rd.cardListData.level.ToString());
-            obj2.transform.FindChild("title/level_Num").gameObject.GetComponent<UILabel>().text = rd.cardListData.level.ToString();
-            obj2.transform.FindChild("title/status").gameObject.GetComponent<UILabel>().text = string.Empty;
+            icon.transform.FindChild("title/level_Num").gameObject.GetComponent<UILabel>().text = rd.cardListData.level.ToString();
+            icon.transform.FindChild("title/status").gameObject.GetComponent<UILabel>().text = string.Empty;
             string str2 = string.Empty;
             string str3 = string.Empty;
             if (1 == suits)
@@ -1029,15 +1029,15 @@ namespace Welvavex.Logic.UI.Frame
                 // This reuses str, which held the prefab path, to hold the star index. The path is
                 // no longer needed after the load above.
                 str = (5 - num).ToString();
-                Transform transform = obj2.transform.FindChild("Card/star" + str);
+                Transform transform = icon.transform.FindChild("Card/star" + str);
                 if (null != transform)
                 {
                     transform.gameObject.SetActiveRecursively(false);
                 }
             }
-            GameObject gameObject = obj2.transform.FindChild("SelectMask").gameObject;
+            GameObject gameObject = icon.transform.FindChild("SelectMask").gameObject;
             gameObject.SetActiveRecursively(false);
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1049,19 +1049,19 @@ namespace Welvavex.Logic.UI.Frame
             string str = string.Empty;
             int quality = rd.cardListData.quality;
             str = prefab_SoulCardPath;
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(str, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = go.transform;
-            BtnMonoHandler component = (BtnMonoHandler) obj2.GetComponent("BtnMonoHandler");
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(str, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = go.transform;
+            BtnMonoHandler component = (BtnMonoHandler) icon.GetComponent("BtnMonoHandler");
             // The click event is cleared so the card does not fire the prefab's default button
             // event.
             component.eventID = GUIFrameEventID.eNone;
-            obj2.transform.FindChild("title/army_name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(rd.roleHeroInfo.role_name);
+            icon.transform.FindChild("title/army_name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(rd.roleHeroInfo.role_name);
             int suits = rd.cardInfoData.suits;
-            obj2.transform.FindChild("suitnum/suit_icon_Up").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(suits);
-            obj2.transform.FindChild("suitnum/level_Num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(rd.cardInfoData.number);
-            obj2.transform.FindChild("Card/Portrait").gameObject.GetComponent<UITextureWrap>().textureFileName = "UI/Textures/Potrait/" + rd.roleHeroInfo.icon_name + "_L";
+            icon.transform.FindChild("suitnum/suit_icon_Up").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(suits);
+            icon.transform.FindChild("suitnum/level_Num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(rd.cardInfoData.number);
+            icon.transform.FindChild("Card/Portrait").gameObject.GetComponent<UITextureWrap>().textureFileName = "UI/Textures/Potrait/" + rd.roleHeroInfo.icon_name + "_L";
             string str2 = string.Empty;
             if (1 == suits)
             {
@@ -1082,32 +1082,32 @@ namespace Welvavex.Logic.UI.Frame
             // The value 1 in has_card means the hero is already owned.
             if (rd.cardListData.has_card == 1)
             {
-                obj2.transform.FindChild("SelectMask").gameObject.SetActiveRecursively(true);
-                obj2.transform.FindChild("SelectMask/select_text").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetTextByAlias("card_has_card");
+                icon.transform.FindChild("SelectMask").gameObject.SetActiveRecursively(true);
+                icon.transform.FindChild("SelectMask/select_text").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetTextByAlias("card_has_card");
                 int num2 = rd.cardListData.soul_num;
-                obj2.transform.FindChild("title/soul_num").gameObject.GetComponent<UILabel>().text = num2.ToString();
+                icon.transform.FindChild("title/soul_num").gameObject.GetComponent<UILabel>().text = num2.ToString();
             }
             else
             {
                 // Summonable heroes get the mask and the flag.
                 if (Formula_cs.CardCoundBeCalled(rd))
                 {
-                    obj2.transform.FindChild("SelectMask").gameObject.SetActiveRecursively(true);
-                    obj2.transform.FindChild("SelectMask/select_text").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetTextByAlias("card_can_summon");
-                    obj2.transform.FindChild("title/flag").gameObject.SetActive(true);
+                    icon.transform.FindChild("SelectMask").gameObject.SetActiveRecursively(true);
+                    icon.transform.FindChild("SelectMask/select_text").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetTextByAlias("card_can_summon");
+                    icon.transform.FindChild("title/flag").gameObject.SetActive(true);
                 }
                 else
                 {
-                    obj2.transform.FindChild("SelectMask").gameObject.SetActiveRecursively(false);
-                    obj2.transform.FindChild("title/flag").gameObject.SetActive(false);
+                    icon.transform.FindChild("SelectMask").gameObject.SetActiveRecursively(false);
+                    icon.transform.FindChild("title/flag").gameObject.SetActive(false);
                 }
                 int num3 = rd.cardListData.soul_num;
                 // The fill is owned souls over the souls needed at this star level. For example,
                 // 30 of 60 gives 0.5. A required count of 0 would make the division undefined.
                 int num4 = Formula_cs.SoulNeedForCall(rd.cardListData.card_id, rd.cardListData.star);
-                UILabel label = obj2.transform.FindChild("title/soul_num").gameObject.GetComponent<UILabel>();
+                UILabel label = icon.transform.FindChild("title/soul_num").gameObject.GetComponent<UILabel>();
                 label.text = num3.ToString() + " / " + num4.ToString();
-                UISlider slider = obj2.transform.FindChild("progress_bar").gameObject.GetComponent<UISlider>();
+                UISlider slider = icon.transform.FindChild("progress_bar").gameObject.GetComponent<UISlider>();
                 slider.sliderValue = ((float) num3) / ((float) num4);
                 // When bl is true, the label keeps only the owned count and drops the " / needed"
                 // part, while the bar still shows progress.
@@ -1117,11 +1117,11 @@ namespace Welvavex.Logic.UI.Frame
                 }
             }
             // Controls that belong to the selection screen are hidden on this icon.
-            obj2.transform.FindChild("ButtonMinus").gameObject.SetActiveRecursively(false);
-            obj2.transform.FindChild("ButtonPlus").gameObject.SetActiveRecursively(false);
-            obj2.transform.FindChild("title/select_num").gameObject.GetComponent<UILabel>().enabled = false;
-            obj2.transform.FindChild("card_under").gameObject.SetActiveRecursively(false);
-            return obj2;
+            icon.transform.FindChild("ButtonMinus").gameObject.SetActiveRecursively(false);
+            icon.transform.FindChild("ButtonPlus").gameObject.SetActiveRecursively(false);
+            icon.transform.FindChild("title/select_num").gameObject.GetComponent<UILabel>().enabled = false;
+            icon.transform.FindChild("card_under").gameObject.SetActiveRecursively(false);
+            return icon;
         }
 
         /// <summary>
@@ -1184,17 +1184,17 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeDailyQuestItemSquareCard(int id, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareItem.prefab", true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 7f);
-            obj2.transform.localScale = new Vector3(0.25f, 0.25f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareItem.prefab", true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 7f);
+            icon.transform.localScale = new Vector3(0.25f, 0.25f, 1f);
             item_info.item_info_data dataById = item_info.GetDataById(id);
             // Item icons are taken from the item table row.
-            obj2.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/ItemIcon/" + dataById.icon;
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = string.Empty;
-            return obj2;
+            icon.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/ItemIcon/" + dataById.icon;
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = string.Empty;
+            return icon;
         }
 
         /// <summary>
@@ -1204,14 +1204,14 @@ namespace Welvavex.Logic.UI.Frame
         public static GameObject MakeDottBox(DottEnemyData data, GameObject root)
         {
             // Loaded without AddRef, unlike the square icon builders.
-            GameObject obj2 = UnityEngine.Object.Instantiate(IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareChest.prefab", true).Asset) as GameObject;
+            GameObject icon = UnityEngine.Object.Instantiate(IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareChest.prefab", true).Asset) as GameObject;
             if (null != root)
             {
-                obj2.transform.parent = root.transform;
-                obj2.transform.localPosition = Vector3.zero;
-                obj2.transform.localScale = Vector3.one;
+                icon.transform.parent = root.transform;
+                icon.transform.localPosition = Vector3.zero;
+                icon.transform.localScale = Vector3.one;
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1223,20 +1223,20 @@ namespace Welvavex.Logic.UI.Frame
         {
             // The shown form comes from the stage data.
             pve_form_info.pve_form_info_data formInfo = Formula_cs.GetPveFormInfoByTveForm(Formula_cs.GetTveFormShowIconByTveStage((tve_stage_info.tve_stage_info_data) data.GetData()));
-            GameObject obj2 = null;
+            GameObject icon = null;
             // The form has soldiers only.
             if ((formInfo.hero_id == 0) && (formInfo.army_id != 0))
             {
-                obj2 = MakeSoldierSquareIcon(formInfo, root, true, null);
+                icon = MakeSoldierSquareIcon(formInfo, root, true, null);
             }
             else if (formInfo.hero_id != 0)
             {
-                obj2 = MakeHeroCard(formInfo, root, null);
+                icon = MakeHeroCard(formInfo, root, null);
                 // The hero card is built at scale 1 inside MakeHeroCard. It is reset here so this
                 // caller's scale does not depend on that default.
-                obj2.transform.localScale = Vector3.one;
+                icon.transform.localScale = Vector3.one;
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1244,14 +1244,14 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeDottPro(DottEnemyData data, GameObject root)
         {
-            GameObject obj2 = UnityEngine.Object.Instantiate(IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareGrocer.prefab", true).Asset) as GameObject;
+            GameObject icon = UnityEngine.Object.Instantiate(IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareGrocer.prefab", true).Asset) as GameObject;
             if (null != root)
             {
-                obj2.transform.parent = root.transform;
-                obj2.transform.localPosition = Vector3.zero;
-                obj2.transform.localScale = Vector3.one;
+                icon.transform.parent = root.transform;
+                icon.transform.localPosition = Vector3.zero;
+                icon.transform.localScale = Vector3.one;
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1284,13 +1284,13 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeEnergy(int num, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(ENERGY, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(ENERGY, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
             // Press handlers are attached to root, not to the new icon. Pressing down opens the
             // info window, and releasing it closes that window through a frame back step. Root
             // must carry the BtnPressMonoHandler to get this behavior.
@@ -1306,7 +1306,7 @@ namespace Welvavex.Logic.UI.Frame
                 // Releasing closes the window by going back.
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1350,20 +1350,20 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeEquipCardSquare(itemInfo item, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareEquipment.prefab", true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareEquipment.prefab", true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
             equipment_info.equipment_info_data dataById = equipment_info.GetDataById(item.item_id);
-            obj2.transform.Find("around").gameObject.GetComponent<EquipUnderHandler>().SetState(dataById.quality);
-            obj2.transform.Find("under").gameObject.GetComponent<EquipUnderHandler>().SetState(dataById.quality);
+            icon.transform.Find("around").gameObject.GetComponent<EquipUnderHandler>().SetState(dataById.quality);
+            icon.transform.Find("under").gameObject.GetComponent<EquipUnderHandler>().SetState(dataById.quality);
             // The slot icon comes from GetEquipType. Positions outside 1 to 6 give an empty sprite
             // name.
-            obj2.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = GetEquipType(dataById.pos);
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x" + item.num.ToString();
-            obj2.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/EquipmentIcon/" + dataById.skill_icon;
+            icon.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = GetEquipType(dataById.pos);
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x" + item.num.ToString();
+            icon.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/EquipmentIcon/" + dataById.skill_icon;
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
@@ -1376,7 +1376,7 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinHeroSoulCard));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1415,27 +1415,27 @@ namespace Welvavex.Logic.UI.Frame
         {
             equipment_info.equipment_info_data dataById = equipment_info.GetDataById(item.item_id);
             equipment_info.equipment_info_data data2 = equipment_info.GetDataById(dataById.whole);
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(FRAG_ITEM, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(FRAG_ITEM, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
             // The frame colors follow the fragment's own quality, while the icon comes from the
             // whole item.
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.Find("around").gameObject.GetComponent<EquipUnderHandler>().SetState(dataById.quality);
-            obj2.transform.Find("under").gameObject.GetComponent<EquipUnderHandler>().SetState(dataById.quality);
-            obj2.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = GetEquipType(dataById.pos);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.Find("around").gameObject.GetComponent<EquipUnderHandler>().SetState(dataById.quality);
+            icon.transform.Find("under").gameObject.GetComponent<EquipUnderHandler>().SetState(dataById.quality);
+            icon.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = GetEquipType(dataById.pos);
             if (7 == dataById.type)
             {
-                obj2.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/EquipmentIcon/" + data2.skill_icon;
+                icon.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/EquipmentIcon/" + data2.skill_icon;
             }
             else
             {
-                obj2.transform.FindChild(dataById.skill_icon).gameObject.SetActive(true);
-                obj2.transform.FindChild(dataById.skill_icon).GetComponent<UITextureWrap>().textureFileName = "UI/Textures/EquipmentIcon/" + data2.skill_icon;
+                icon.transform.FindChild(dataById.skill_icon).gameObject.SetActive(true);
+                icon.transform.FindChild(dataById.skill_icon).GetComponent<UITextureWrap>().textureFileName = "UI/Textures/EquipmentIcon/" + data2.skill_icon;
             }
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x" + item.num.ToString();
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x" + item.num.ToString();
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
@@ -1448,18 +1448,18 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinHeroSoulCard));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         public static GameObject MakeExp(int num, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(EXP, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(EXP, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
@@ -1471,7 +1471,7 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinGoldCard));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1479,13 +1479,13 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeGem(int num, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(DIAMOND, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(DIAMOND, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
@@ -1497,30 +1497,30 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinGoldCard));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         public static GameObject MakeGloryCoin(int num, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GLORYICON, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GLORYICON, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
+            return icon;
         }
 
         public static GameObject MakeGold(int num, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GOLD, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GOLD, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = (num == 0) ? string.Empty : num.ToString();
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
@@ -1532,7 +1532,7 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinGoldCard));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1541,26 +1541,26 @@ namespace Welvavex.Logic.UI.Frame
         public static GameObject MakeHeroCard(RoleData rd, GameObject root)
         {
             string imageName = "UI/Prefab/Icon/SquareCard.prefab";
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(imageName, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-            obj2.transform.localScale = new Vector3(1.4f, 1.4f, 1f);
-            obj2.transform.FindChild("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(rd.cardInfoData.suits);
-            obj2.transform.FindChild("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(rd.cardInfoData.number);
-            ((UITextureWrap) obj2.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/Potrait/" + rd.roleHeroInfo.icon_name + "_L";
-            obj2.transform.FindChild("LV_num").gameObject.GetComponent<UILabel>().text = rd.cardListData.level.ToString();
-            CardAttrAttachPicMono component = (CardAttrAttachPicMono) obj2.gameObject.GetComponent(typeof(CardAttrAttachPicMono));
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(imageName, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+            icon.transform.localScale = new Vector3(1.4f, 1.4f, 1f);
+            icon.transform.FindChild("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(rd.cardInfoData.suits);
+            icon.transform.FindChild("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(rd.cardInfoData.number);
+            ((UITextureWrap) icon.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/Potrait/" + rd.roleHeroInfo.icon_name + "_L";
+            icon.transform.FindChild("LV_num").gameObject.GetComponent<UILabel>().text = rd.cardListData.level.ToString();
+            CardAttrAttachPicMono component = (CardAttrAttachPicMono) icon.gameObject.GetComponent(typeof(CardAttrAttachPicMono));
             component.SetInfo(rd.cardListData.level, rd.cardListData.star, rd.cardListData.quality, rd.cardListData.member_num, rd.cardListData.grade);
             // This uses the same five-star rule as in MakeCard. The star children sit directly
             // under the square card root, and each FindChild must succeed for every index hidden.
             int num = 5 - rd.cardListData.star;
             for (int index = 0; index < num; index++)
             {
-                obj2.transform.FindChild("star" + (5 - index).ToString()).gameObject.SetActiveRecursively(false);
+                icon.transform.FindChild("star" + (5 - index).ToString()).gameObject.SetActiveRecursively(false);
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1569,22 +1569,22 @@ namespace Welvavex.Logic.UI.Frame
         public static GameObject MakeHeroCard(all_cards_info.all_cards_info_data data, GameObject root)
         {
             string imageName = "UI/Prefab/Icon/SquareCard.prefab";
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(imageName, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.FindChild("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(data.suits);
-            obj2.transform.FindChild("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(data.num);
-            ((UITextureWrap) obj2.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/Potrait/" + Formula_cs.GetRoleInfo(data.hero_id).icon_name + "_L";
-            obj2.transform.FindChild("LV_num").gameObject.GetComponent<UILabel>().text = data.level.ToString();
-            CardAttrAttachPicMono component = (CardAttrAttachPicMono) obj2.gameObject.GetComponent(typeof(CardAttrAttachPicMono));
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(imageName, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.FindChild("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(data.suits);
+            icon.transform.FindChild("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(data.num);
+            ((UITextureWrap) icon.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/Potrait/" + Formula_cs.GetRoleInfo(data.hero_id).icon_name + "_L";
+            icon.transform.FindChild("LV_num").gameObject.GetComponent<UILabel>().text = data.level.ToString();
+            CardAttrAttachPicMono component = (CardAttrAttachPicMono) icon.gameObject.GetComponent(typeof(CardAttrAttachPicMono));
             component.SetInfo(data.level, data.star, data.quality, 0, data.grade);
             int num = 5 - data.star;
             for (int index = 0; index < num; index++)
             {
-                obj2.transform.FindChild("star" + (5 - index).ToString()).gameObject.SetActiveRecursively(false);
+                icon.transform.FindChild("star" + (5 - index).ToString()).gameObject.SetActiveRecursively(false);
             }
             BtnPressMonoHandler component2 = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component2)
@@ -1597,7 +1597,7 @@ namespace Welvavex.Logic.UI.Frame
                 component2.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinHeroCard));
                 component2.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1609,9 +1609,9 @@ namespace Welvavex.Logic.UI.Frame
             // Only a null card causes a new load.
             if (null == card)
             {
-                AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareCard.prefab", true);
-                ref2.AddRef();
-                card = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+                AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareCard.prefab", true);
+                assetRef.AddRef();
+                card = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             }
             card.transform.parent = root.transform;
             CardAttrAttachPicMono component = (CardAttrAttachPicMono) card.GetComponent(typeof(CardAttrAttachPicMono));
@@ -1656,15 +1656,15 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeItemSquare(itemInfo item, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareItem.prefab", true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareItem.prefab", true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
             item_info.item_info_data dataById = item_info.GetDataById(item.item_id);
-            obj2.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/ItemIcon/" + dataById.icon;
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = item.num.ToString();
+            icon.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/ItemIcon/" + dataById.icon;
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = item.num.ToString();
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
@@ -1678,7 +1678,7 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfo));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1686,21 +1686,21 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeItemSquareCard(int id, int num, GameObject root, EIconSizeType size = EIconSizeType.big)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareItem.prefab", true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareItem.prefab", true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
             item_info.item_info_data dataById = item_info.GetDataById(id);
-            obj2.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/ItemIcon/" + dataById.icon;
+            icon.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = "UI/Textures/ItemIcon/" + dataById.icon;
             if (num != 0)
             {
-                obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = num.ToString();
+                icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = num.ToString();
             }
             else
             {
-                obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = string.Empty;
+                icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = string.Empty;
             }
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             itemInfo info = new itemInfo {
@@ -1719,7 +1719,7 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfo));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1728,12 +1728,12 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakePeopCard(int id, GameObject root, int num = 0, bool isItem = false)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareItem.prefab", true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareItem.prefab", true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
             item_info.item_info_data dataById = null;
             equipment_info.equipment_info_data data2 = null;
             string str = string.Empty;
@@ -1748,12 +1748,12 @@ namespace Welvavex.Logic.UI.Frame
                 data2 = equipment_info.GetDataById(id);
             }
             // Chooses the item icon or the whole equipment's icon according to isItem.
-            obj2.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = str + (isItem ? dataById.icon : Formula_cs.GetEquipInfoById(data2.whole).skill_icon);
+            icon.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = str + (isItem ? dataById.icon : Formula_cs.GetEquipInfoById(data2.whole).skill_icon);
             if (num > 0)
             {
-                obj2.transform.FindChild("Label").GetComponent<UILabel>().text = num.ToString();
+                icon.transform.FindChild("Label").GetComponent<UILabel>().text = num.ToString();
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -1818,16 +1818,16 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeQuestItemSquareCard(int id, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(PROP_ITEM, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 7f);
-            obj2.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(PROP_ITEM, true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 7f);
+            icon.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
             item_info.item_info_data dataById = item_info.GetDataById(id);
-            ((UITextureWrap) obj2.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/ItemIcon/" + dataById.icon;
-            obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = string.Empty;
-            return obj2;
+            ((UITextureWrap) icon.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/ItemIcon/" + dataById.icon;
+            icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = string.Empty;
+            return icon;
         }
 
         /// <summary>
@@ -1836,18 +1836,18 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeRuneCard(int runeId, int runeNum, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/Rune_Card.prefab", true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/Rune_Card.prefab", true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
             string str = "UI/Textures/ItemIcon/Rune_";
             rune_info.rune_info_data runeInfo = Formula_cs.GetRuneInfo(runeId);
             string suitsResName = UtilForFrame.GetSuitsResName((ESuit) runeInfo.suits);
             str = str + suitsResName + ".png";
-            obj2.transform.FindChild("Portrait").gameObject.GetComponent<UITextureWrap>().textureFileName = str;
-            obj2.transform.FindChild("fight_text").gameObject.GetComponent<UILabel>().text = runeNum.ToString();
-            obj2.transform.FindChild("name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(runeInfo.name);
-            return obj2;
+            icon.transform.FindChild("Portrait").gameObject.GetComponent<UITextureWrap>().textureFileName = str;
+            icon.transform.FindChild("fight_text").gameObject.GetComponent<UILabel>().text = runeNum.ToString();
+            icon.transform.FindChild("name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(runeInfo.name);
+            return icon;
         }
 
         /// <summary>
@@ -1857,30 +1857,30 @@ namespace Welvavex.Logic.UI.Frame
         public static GameObject MakeRuneSquareCard(int runeId, int num, GameObject root, bool createNewOne = true)
         {
             // root is the default target when no new icon is made.
-            GameObject obj2 = null;
-            obj2 = root;
+            GameObject icon = null;
+            icon = root;
             if (createNewOne)
             {
-                AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareSuit.prefab", true);
-                ref2.AddRef();
-                obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+                AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareSuit.prefab", true);
+                assetRef.AddRef();
+                icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
                 // The new icon is parented to root, while the press handler still lives on root.
-                obj2.transform.parent = root.transform;
-                obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-                obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-                obj2.transform.FindChild("Label").gameObject.GetComponent<UILabel>().text = "x" + num.ToString();
+                icon.transform.parent = root.transform;
+                icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+                icon.transform.localScale = new Vector3(1f, 1f, 1f);
+                icon.transform.FindChild("Label").gameObject.GetComponent<UILabel>().text = "x" + num.ToString();
             }
             string str = "UI/Textures/ItemIcon/Rune_";
             rune_info.rune_info_data runeInfo = Formula_cs.GetRuneInfo(runeId);
             string suitsResName = UtilForFrame.GetSuitsResName((ESuit) runeInfo.suits);
             str = str + suitsResName + ".png";
-            if (null != obj2.transform.FindChild("Icon"))
+            if (null != icon.transform.FindChild("Icon"))
             {
-                obj2.transform.FindChild("Icon").gameObject.GetComponent<UITextureWrap>().textureFileName = str;
+                icon.transform.FindChild("Icon").gameObject.GetComponent<UITextureWrap>().textureFileName = str;
             }
-            if (null != obj2.transform.FindChild("head"))
+            if (null != icon.transform.FindChild("head"))
             {
-                obj2.transform.FindChild("head").gameObject.GetComponent<UITextureWrap>().textureFileName = str;
+                icon.transform.FindChild("head").gameObject.GetComponent<UITextureWrap>().textureFileName = str;
             }
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
@@ -1895,7 +1895,7 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinRuneCard));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         public static void MakeSmallTexCard(all_cards_info.all_cards_info_data data, UITextureWrap tex, EIconSizeType size = EIconSizeType.small)
@@ -1954,73 +1954,73 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeSmallWidgetCard(all_cards_info.all_cards_info_data data, GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Card.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(data.suits);
-            obj2.transform.Find("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(data.num);
-            ((UITextureWrap) obj2.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/Potrait/" + Formula_cs.GetRoleInfo(data.hero_id).icon_name + "_L";
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Card.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            icon.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(data.suits);
+            icon.transform.Find("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(data.num);
+            ((UITextureWrap) icon.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/Potrait/" + Formula_cs.GetRoleInfo(data.hero_id).icon_name + "_L";
+            return icon;
         }
 
         public static GameObject MakeSmallWidgetDiamond(GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Diamond.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Diamond.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            return icon;
         }
 
         public static GameObject MakeSmallWidgetEquipment(itemInfo item, GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Equipment.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Equipment.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
             equipment_info.equipment_info_data dataById = equipment_info.GetDataById(item.item_id);
-            ((UITextureWrap) obj2.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/EquipmentIcon/" + dataById.skill_icon;
-            return obj2;
+            ((UITextureWrap) icon.transform.FindChild("Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/EquipmentIcon/" + dataById.skill_icon;
+            return icon;
         }
 
         public static GameObject MakeSmallWidgetExp(GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Exp.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Exp.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            return icon;
         }
 
         public static GameObject MakeSmallWidgetGold(GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Gold.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Gold.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            return icon;
         }
 
         public static GameObject MakeSmallWidgetPower(GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Power.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Power.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            return icon;
         }
 
         /// <summary>
@@ -2028,14 +2028,14 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeSmallWidgetSoldier(all_cards_info.all_cards_info_data data, GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Soldier.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            (obj2.transform.FindChild("Icon").gameObject.GetComponent("UITextureWrap") as UITextureWrap).textureFileName = UtilForFrame.GetSoldierHeadIconByIconName(Formula_cs.GetRoleInfo(data.army_id).icon_name);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Soldier.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            (icon.transform.FindChild("Icon").gameObject.GetComponent("UITextureWrap") as UITextureWrap).textureFileName = UtilForFrame.GetSoldierHeadIconByIconName(Formula_cs.GetRoleInfo(data.army_id).icon_name);
+            return icon;
         }
 
         /// <summary>
@@ -2043,32 +2043,32 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeSmallWidgetSoul(all_cards_info.all_cards_info_data data, GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Soul.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            ((UITextureWrap) obj2.transform.FindChild("head").GetComponent(typeof(UITextureWrap))).textureFileName = UtilForFrame.GetRoleHeadIconByBasicAvatar(Formula_cs.GetRoleInfo(data.hero_id).icon_name, UtilForFrame.EHeadIconSize.eLarge);
-            obj2.transform.Find("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(data.num);
-            obj2.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(data.suits);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Soul.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            ((UITextureWrap) icon.transform.FindChild("head").GetComponent(typeof(UITextureWrap))).textureFileName = UtilForFrame.GetRoleHeadIconByBasicAvatar(Formula_cs.GetRoleInfo(data.hero_id).icon_name, UtilForFrame.EHeadIconSize.eLarge);
+            icon.transform.Find("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(data.num);
+            icon.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(data.suits);
+            return icon;
         }
 
         public static GameObject MakeSmallWidgetSuit(int id, GameObject root, EIconSizeType size = EIconSizeType.small)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Suit.prefab", size), true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GetIconNameBySize("Suit.prefab", size), true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
             string str = "UI/Textures/ItemIcon/Rune_";
             rune_info.rune_info_data runeInfo = Formula_cs.GetRuneInfo(id);
             string suitsResName = UtilForFrame.GetSuitsResName((ESuit) runeInfo.suits);
             str = str + suitsResName + ".png";
-            obj2.transform.FindChild("Icon").gameObject.GetComponent<UITextureWrap>().textureFileName = str;
-            return obj2;
+            icon.transform.FindChild("Icon").gameObject.GetComponent<UITextureWrap>().textureFileName = str;
+            return icon;
         }
 
         /// <summary>
@@ -2076,15 +2076,15 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeSoldierCard(SoldierCardData data, GameObject root)
         {
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/Soldier_Card.prefab", true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.FindChild("army_name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(Formula_cs.GetRoleInfo(data.id).role_name);
-            obj2.transform.FindChild("fight_text").gameObject.GetComponent<UILabel>().text = data.num.ToString();
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/Soldier_Card.prefab", true);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.FindChild("army_name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(Formula_cs.GetRoleInfo(data.id).role_name);
+            icon.transform.FindChild("fight_text").gameObject.GetComponent<UILabel>().text = data.num.ToString();
             Debug.Log("Soldier ID : " + data.id.ToString());
-            (obj2.transform.FindChild("Portrait").gameObject.GetComponent("UITextureWrap") as UITextureWrap).textureFileName = UtilForFrame.GetSoldierHeadIconByIconName(Formula_cs.GetRoleInfo(data.id).icon_name);
-            return obj2;
+            (icon.transform.FindChild("Portrait").gameObject.GetComponent("UITextureWrap") as UITextureWrap).textureFileName = UtilForFrame.GetSoldierHeadIconByIconName(Formula_cs.GetRoleInfo(data.id).icon_name);
+            return icon;
         }
 
         /// <summary>
@@ -2093,30 +2093,30 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeSoldierCard(all_cards_info.all_cards_info_data data, int num, GameObject root, bool isEnemy = false, bool createNewOne = true)
         {
-            GameObject obj2 = null;
-            obj2 = root;
+            GameObject icon = null;
+            icon = root;
             if (createNewOne)
             {
-                AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(SOLDIER_CARD, true);
-                ref2.AddRef();
-                obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-                obj2.transform.parent = root.transform;
-                obj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-                obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+                AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(SOLDIER_CARD, true);
+                assetRef.AddRef();
+                icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+                icon.transform.parent = root.transform;
+                icon.transform.localPosition = new Vector3(0f, 0f, 0f);
+                icon.transform.localScale = new Vector3(1f, 1f, 1f);
             }
             // Only children present in this prefab are filled.
-            if (null != obj2.transform.FindChild("Label"))
+            if (null != icon.transform.FindChild("Label"))
             {
-                obj2.transform.FindChild("Label").gameObject.GetComponent<UILabel>().text = "x" + num.ToString();
+                icon.transform.FindChild("Label").gameObject.GetComponent<UILabel>().text = "x" + num.ToString();
             }
-            if (null != obj2.transform.FindChild("Icon"))
+            if (null != icon.transform.FindChild("Icon"))
             {
-                (obj2.transform.FindChild("Icon").gameObject.GetComponent("UITextureWrap") as UITextureWrap).textureFileName = isEnemy ? UtilForFrame.GetEnemySoldierIconBySuit(Formula_cs.GetRoleInfo(data.army_id).suits) : UtilForFrame.GetSoldierHeadIconByIconName(Formula_cs.GetRoleInfo(data.army_id).icon_name);
+                (icon.transform.FindChild("Icon").gameObject.GetComponent("UITextureWrap") as UITextureWrap).textureFileName = isEnemy ? UtilForFrame.GetEnemySoldierIconBySuit(Formula_cs.GetRoleInfo(data.army_id).suits) : UtilForFrame.GetSoldierHeadIconByIconName(Formula_cs.GetRoleInfo(data.army_id).icon_name);
             }
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
-            if (null != obj2.transform.FindChild("under"))
+            if (null != icon.transform.FindChild("under"))
             {
-                CardAttrAttachPicMono underMono = obj2.transform.FindChild("under").GetComponent(typeof(CardAttrAttachPicMono)) as CardAttrAttachPicMono;
+                CardAttrAttachPicMono underMono = icon.transform.FindChild("under").GetComponent(typeof(CardAttrAttachPicMono)) as CardAttrAttachPicMono;
                 if (null != underMono)
                 {
                     underMono.SetInfo(data.level, data.star, data.quality, data.army_num, data.grade);
@@ -2124,9 +2124,9 @@ namespace Welvavex.Logic.UI.Frame
             }
             // The square child's presence only decides whether to apply the attributes. The
             // component is read from the icon root, not from the square child.
-            if (null != obj2.transform.FindChild("square"))
+            if (null != icon.transform.FindChild("square"))
             {
-                CardAttrAttachPicMono squareMono = obj2.GetComponent(typeof(CardAttrAttachPicMono)) as CardAttrAttachPicMono;
+                CardAttrAttachPicMono squareMono = icon.GetComponent(typeof(CardAttrAttachPicMono)) as CardAttrAttachPicMono;
                 if (null != squareMono)
                 {
                     squareMono.SetInfo(data.level, data.star, data.quality, data.army_num, data.grade);
@@ -2143,7 +2143,7 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinSoldierCard));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -2160,9 +2160,9 @@ namespace Welvavex.Logic.UI.Frame
             // A missing itemGo triggers a fresh instantiate.
             if (null == itemGo)
             {
-                AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareSoldierCommon.prefab", true);
-                ref2.AddRef();
-                itemGo = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+                AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareSoldierCommon.prefab", true);
+                assetRef.AddRef();
+                itemGo = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             }
             // Position and scale are reset even when the object is reused.
             itemGo.transform.parent = root.transform;
@@ -2208,33 +2208,33 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static GameObject MakeSoulCard(all_cards_info.all_cards_info_data data, int num, GameObject root, bool createNewOne = true)
         {
-            GameObject obj2 = null;
-            obj2 = root;
+            GameObject icon = null;
+            icon = root;
             if (createNewOne)
             {
-                AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(SOUL_CARD, true);
-                ref2.AddRef();
-                obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-                obj2.transform.parent = root.transform;
-                obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-                obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+                AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(SOUL_CARD, true);
+                assetRef.AddRef();
+                icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+                icon.transform.parent = root.transform;
+                icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+                icon.transform.localScale = new Vector3(1f, 1f, 1f);
             }
             // The head texture must be found for the remaining fields to fill.
-            if (null != (obj2.transform.FindChild("head").GetComponent(typeof(UITextureWrap)) as UITextureWrap))
+            if (null != (icon.transform.FindChild("head").GetComponent(typeof(UITextureWrap)) as UITextureWrap))
             {
-                (obj2.transform.FindChild("head").GetComponent(typeof(UITextureWrap)) as UITextureWrap).textureFileName = "UI/Textures/Potrait/" + Formula_cs.GetRoleInfo(data.hero_id).icon_name + "_L";
+                (icon.transform.FindChild("head").GetComponent(typeof(UITextureWrap)) as UITextureWrap).textureFileName = "UI/Textures/Potrait/" + Formula_cs.GetRoleInfo(data.hero_id).icon_name + "_L";
             }
-            if (null != obj2.transform.Find("Label"))
+            if (null != icon.transform.Find("Label"))
             {
-                obj2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x" + num.ToString();
+                icon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x" + num.ToString();
             }
-            if (null != obj2.transform.Find("suit"))
+            if (null != icon.transform.Find("suit"))
             {
-                obj2.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(data.suits);
+                icon.transform.Find("suit").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(data.suits);
             }
-            if (null != obj2.transform.Find("suit_num"))
+            if (null != icon.transform.Find("suit_num"))
             {
-                obj2.transform.Find("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(data.num);
+                icon.transform.Find("suit_num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(data.num);
             }
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
@@ -2248,7 +2248,7 @@ namespace Welvavex.Logic.UI.Frame
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinHeroSoulCard));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
-            return obj2;
+            return icon;
         }
 
         /// <summary>
@@ -2440,17 +2440,17 @@ namespace Welvavex.Logic.UI.Frame
         {
             // The second argument depends on the size, while every other loader in this class
             // passes true.
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/Small_QuickFight.prefab", size == EIconSizeType.small);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -7f);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/Small_QuickFight.prefab", size == EIconSizeType.small);
+            assetRef.AddRef();
+            GameObject icon = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            icon.transform.parent = root.transform;
+            icon.transform.localPosition = new Vector3(0f, 0f, -7f);
+            icon.transform.localScale = new Vector3(1f, 1f, 1f);
             string str = "UI/Textures/ItemIcon/";
             // The icon comes from the item table, like the other item icons.
             item_info.item_info_data dataById = item_info.GetDataById(id);
-            obj2.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = str + dataById.icon;
-            return obj2;
+            icon.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = str + dataById.icon;
+            return icon;
         }
 
         /// <summary>
@@ -2545,15 +2545,15 @@ namespace Welvavex.Logic.UI.Frame
             // Must exist under _tran_3D.
             Vector3 position = _tran_3D.Find(_name).position;
             position = _camera.WorldToScreenPoint(position);
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(GUIDE_HALO, true);
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset) as GameObject;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(GUIDE_HALO, true);
+            GameObject halo = UnityEngine.Object.Instantiate(assetRef.Asset) as GameObject;
             // The same depth drop as above.
             position = new Vector3(position.x, position.y, 0f);
             position = UICamera.mainCamera.ScreenToWorldPoint(position);
-            obj2.transform.position = position;
-            obj2.transform.parent = _tran_ui.parent.parent;
-            obj2.transform.localScale = Vector3.one;
-            return obj2;
+            halo.transform.position = position;
+            halo.transform.parent = _tran_ui.parent.parent;
+            halo.transform.localScale = Vector3.one;
+            return halo;
         }
 
         /// <summary>
@@ -2617,13 +2617,13 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Uses the standard guide hand prefab.
             string imageName = "Effect/FX_UI_guide.prefab";
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(imageName, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = _tran;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -2000f);
-            obj2.transform.localScale = new Vector3(HAND_SCALE_X, HAND_SCALE_Y, 1f);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(imageName, true);
+            assetRef.AddRef();
+            GameObject hand = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            hand.transform.parent = _tran;
+            hand.transform.localPosition = new Vector3(0f, 0f, -2000f);
+            hand.transform.localScale = new Vector3(HAND_SCALE_X, HAND_SCALE_Y, 1f);
+            return hand;
         }
 
         /// <summary>
@@ -2632,12 +2632,12 @@ namespace Welvavex.Logic.UI.Frame
         public static GameObject ShowHandOnListItem(GameObject root, float w, float h, float z)
         {
             // Uses the same hand prefab.
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately("Effect/FX_UI_guide.prefab", true);
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root.transform;
-            obj2.transform.localPosition = new Vector3(0f, 0f, z);
-            obj2.transform.localScale = new Vector3(w, h, 1f);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("Effect/FX_UI_guide.prefab", true);
+            GameObject hand = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            hand.transform.parent = root.transform;
+            hand.transform.localPosition = new Vector3(0f, 0f, z);
+            hand.transform.localScale = new Vector3(w, h, 1f);
+            return hand;
         }
 
         /// <summary>
@@ -2829,13 +2829,13 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Uses the halo prefab.
             string imageName = "UI/Prefab/Icon/Indicator003.prefab";
-            AssetRef ref2 = IResFact.Inst().LoadAssetImmediately(imageName, true);
-            ref2.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(ref2.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            obj2.transform.parent = root;
-            obj2.transform.localPosition = new Vector3(0f, 0f, -10f);
-            obj2.transform.localScale = new Vector3(HAND_SCALE_X, HAND_SCALE_Y, 1f);
-            return obj2;
+            AssetRef assetRef = IResFact.Inst().LoadAssetImmediately(imageName, true);
+            assetRef.AddRef();
+            GameObject halo = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            halo.transform.parent = root;
+            halo.transform.localPosition = new Vector3(0f, 0f, -10f);
+            halo.transform.localScale = new Vector3(HAND_SCALE_X, HAND_SCALE_Y, 1f);
+            return halo;
         }
 
         /// <summary>
