@@ -28,8 +28,7 @@ namespace Welvavex.Logic.UI
             if (null != aType && !string.IsNullOrEmpty(aType.Trim()))
             {
                 AssetRef ar = Welvavex.Base.Res.IResFact.Inst().LoadAssetImmediately(UIUtil.IconPrefabPath + aType + size, true);
-                GameObject go = GameObject.Instantiate(ar.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-                return go;
+                return GameObject.Instantiate(ar.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             }
             return null;
         }

@@ -367,8 +367,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             UtilForFrame.AddCards(tmp);
             this.texasPoker = Formula.CalculateShowHand(tmp, null);
-            int showHand = Formula.CalculateShowHand(this.texasPoker);
-            return showHand;
+            return Formula.CalculateShowHand(this.texasPoker);
         }
 
         /// <summary>
@@ -383,8 +382,7 @@ namespace Welvavex.Logic.UI.Frame
                 tmp.Add(++index, item.Value);
             }
             UtilForFrame.AddCards(tmp);
-            EShowHand txID = Formula.CalculateShowHand(tmp, null);
-            return txID;
+            return Formula.CalculateShowHand(tmp, null);
         }
 
         /// <summary>
@@ -395,8 +393,7 @@ namespace Welvavex.Logic.UI.Frame
             card_list.card_list_data cardlistData = null;
             int memPos = rd.page;
             Formula_cs.ReFreshRoleDataWithEquip(rd, ref cardlistData, memPos);
-            int force = Formula_cs.GetCombatPower(cardlistData, rd);
-            return force;
+            return Formula_cs.GetCombatPower(cardlistData, rd);
         }
 
         protected virtual void ReFreshCard(GameObject leGoRoot, RoleData rd)

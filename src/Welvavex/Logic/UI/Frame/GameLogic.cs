@@ -128,8 +128,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Returns null when the path is missing. Callers below dereference the result without
             // checking, except RefTimes.
-            Transform trans = GetRoot().transform.FindChild(path);
-            return trans;
+            return GetRoot().transform.FindChild(path);
         }
 
         public void OnShowRecord(UnityEngine.GameObject btnGo, UnityEngine.Object obj, System.String command)

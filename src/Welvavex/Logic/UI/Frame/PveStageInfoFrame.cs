@@ -126,8 +126,7 @@ namespace Welvavex.Logic.UI.Frame {
 					{
 						string prestige = MLangMgr.Inst ().GetText (101164);
 						string s = MLangMgr.Inst ().GetTextById (101159, new string[] {prestige,LocalUserData.GetInstance().myPveStages[req.StageID].pveStageListData.reset.ToString(),prestige});
-						string title = MLangMgr.Inst ().GetText (101158);
-						string btn = title;
+						string btn = MLangMgr.Inst ().GetText (101158);
 
 						MessageBox.ShowCustomBtn (s, EMsgBoxType.eOkAndCancelBtn, PayFrame.ClickOK, null, string.Empty, btn);
 					}

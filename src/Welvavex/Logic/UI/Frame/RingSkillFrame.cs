@@ -265,8 +265,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 head = "+";
             }
-            string mainTitle = head + str + "%";
-            return mainTitle;
+            return head + str + "%";
         }
 
         private void Show()

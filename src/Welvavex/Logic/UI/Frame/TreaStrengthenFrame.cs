@@ -216,8 +216,7 @@ public class TreaStrengthenFrame : GUIFrameDefaultImpl
             Logger.Assert(false,"error! invalid param lv=" + lv); 
             return null;
         }
-        equipment_lv_info_data Exp = Formula_cs.GetEquipLvInfo(lv, id);
-        return Exp;
+        return Formula_cs.GetEquipLvInfo(lv, id);
     }
     //获取消耗幻晶战所获得的经验=当前等级的累计经验+所吃幻晶战的经验
     public float GetEatTreaExp(int eid)

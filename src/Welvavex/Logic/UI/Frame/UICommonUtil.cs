@@ -2351,8 +2351,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     string text = MLangMgr.Inst().GetText(91099);
                     string str2 = MLangMgr.Inst().GetTextById(101159, new string[] { text, good.gold_current_times.ToString(), text });
-                    string str3 = MLangMgr.Inst().GetText(101158);
-                    string textLinkBtnNo = str3;
+                    string textLinkBtnNo = MLangMgr.Inst().GetText(101158);
                     // The pay frame callback runs on OK. No cancel handler is attached.
                     MessageBox.ShowCustomBtn(str2, EMsgBoxType.eOkAndCancelBtn, new MessageBox.OnClickMsgBtnCB(PayFrame.ClickOK), null, string.Empty, textLinkBtnNo);
                 }
@@ -2405,8 +2404,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     string text = MLangMgr.Inst().GetText(91100);
                     string str2 = MLangMgr.Inst().GetTextById(101159, new string[] { text, good.energy_current_times.ToString(), text });
-                    string str3 = MLangMgr.Inst().GetText(101158);
-                    string textLinkBtnNo = str3;
+                    string textLinkBtnNo = MLangMgr.Inst().GetText(101158);
                     MessageBox.ShowCustomBtn(str2, EMsgBoxType.eOkAndCancelBtn, new MessageBox.OnClickMsgBtnCB(PayFrame.ClickOK), null, string.Empty, textLinkBtnNo);
                 }
             }
