@@ -19,7 +19,7 @@ namespace Welvavex.Logic.UI.Frame
                 Logger.Assert(false, " Not found data for activityId:" + activityId);
                 return;
             }
-            ActivityInfo info = (ActivityInfo)LocalUserData.GetInstance().GameActInstance.ActivityDataDic[activityId];
+            ActivityInfo info = LocalUserData.GetInstance().GameActInstance.ActivityDataDic[activityId];
             // The dictionary may hold a null entry for an id, which is rejected here.
             if(null == info)
             {

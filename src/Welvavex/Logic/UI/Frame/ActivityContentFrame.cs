@@ -28,7 +28,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                return (ActivityInfo)LocalUserData.GetInstance().GameActInstance.ActivityDataDic[activityId];
+                return LocalUserData.GetInstance().GameActInstance.ActivityDataDic[activityId];
             }
         }
     }

@@ -193,7 +193,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // If the role frame is not open or is of another type, the cast gives null, and
             // RefreshSoldierInfo then throws.
-            TabFrameBaseImpl tabFrame = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)Welvavex.Logic.UI.EUIID.eRole) as TabFrameBaseImpl;
+            TabFrameBaseImpl tabFrame = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(Welvavex.Logic.UI.EUIID.eRole) as TabFrameBaseImpl;
             Refresh();
             tabFrame.RefreshSoldierInfo();
             TabWidgetFact.GetInstance().Widgets.ReFreshSomething();
@@ -203,9 +203,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Uses the army info id, not cardListData.army_id, as the key for the drop source.
             int army_id = LocalUserData.GetInstance().roleDatasDic[page].roleArmyInfo.id;
-            CardDropInfoFrame info = (CardDropInfoFrame)Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)EUIID.eCardDropInfo);
+            CardDropInfoFrame info = (CardDropInfoFrame)Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(EUIID.eCardDropInfo);
             info.SetDropInfo(army_id);
-            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)EUIID.eCardDropInfo, true);
+            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ShowModal(EUIID.eCardDropInfo, true);
         }
 
         public override void OnEventRefreshUICB()

@@ -399,21 +399,21 @@ namespace Welvavex.Logic.UI.Frame
 
         private void ShowSoldierDropInfo(UnityEngine.GameObject go, UnityEngine.Object obj, string command)
         {
-            CardDropInfoFrame info = (CardDropInfoFrame)Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)EUIID.eCardDropInfo);
+            CardDropInfoFrame info = (CardDropInfoFrame)Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(EUIID.eCardDropInfo);
 
             int army_id = GetRoleListRoleData(this.Page).roleArmyInfo.id;
             // Turns the army id into its card id, because the drop screen looks up sources by
             // card.
             army_id = Formula_cs.GetSoldierAllCardId(army_id);
             info.SetDropInfo(army_id);
-            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)EUIID.eCardDropInfo, true);
+            Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().ShowModal(EUIID.eCardDropInfo, true);
         }
 
         public void updataUIbySucceed()
         {
             // Falls back to the global role frame when no tab is attached or its root is gone.
             TabFrameBaseImpl tabFrame = this.tabBaseImpl == null || null == tabBaseImpl.GetRoot() ? 
-                Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)Welvavex.Logic.UI.EUIID.eRole) as TabFrameBaseImpl : tabBaseImpl;
+                Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(Welvavex.Logic.UI.EUIID.eRole) as TabFrameBaseImpl : tabBaseImpl;
 
             ReFresh();
 

@@ -51,7 +51,7 @@ namespace Welvavex.Logic.UI.Frame {
 		/// </summary>
 		public void InitDropInfo(GameObject goRoot, int cardId) {
 			//first hide no tip
-			((goRoot.transform.FindChild("NoneText")) as Transform).gameObject.SetActiveRecursively(false);
+			goRoot.transform.FindChild("NoneText").gameObject.SetActiveRecursively(false);
 			
 			//get stage data
 			System.Collections.Generic.List<stage_info.stage_info_data> dropDataList
@@ -62,16 +62,16 @@ namespace Welvavex.Logic.UI.Frame {
 			int indexNoDataWay = 0;
 			for(; wayCount > 0 && indexNoDataWay < wayCount; ++indexNoDataWay) {
 				//wayCount must less than UI way count
-				InitOneDropWay(((goRoot.transform.FindChild(ways[indexNoDataWay])) as Transform).gameObject,
+				InitOneDropWay(goRoot.transform.FindChild(ways[indexNoDataWay]).gameObject,
 				               dropDataList[indexNoDataWay]);
 			}
 			//hide other do not used
 			for(; indexNoDataWay < MAX_DROP_WAY_COUNT; ++indexNoDataWay) {
-				((goRoot.transform.FindChild(ways[indexNoDataWay])) as Transform).gameObject.SetActiveRecursively(false);
+				goRoot.transform.FindChild(ways[indexNoDataWay]).gameObject.SetActiveRecursively(false);
 			}
 		}
 		private void InitOneDropWay(GameObject wayGo, stage_info.stage_info_data data) {
-			UILabel lb = (wayGo.transform.FindChild(way_text1) as Transform).GetComponent(
+			UILabel lb = wayGo.transform.FindChild(way_text1).GetComponent(
 				typeof(UILabel)) as UILabel;
 			map_info.map_info_data mapData = Base.Db.map_info.GetDataById(data.map_id);
 			lb.text = MLangMgr.Inst().GetText(mapData.map_name);
@@ -81,11 +81,11 @@ namespace Welvavex.Logic.UI.Frame {
 				tran.gameObject.SetActive(data.difficulty == (int)EStageDifficulty.Elite);
 			}
 			// stage name
-			lb = (wayGo.transform.FindChild(way_text) as Transform).GetComponent(
+			lb = wayGo.transform.FindChild(way_text).GetComponent(
 				typeof(UILabel)) as UILabel;
 			lb.text = MLangMgr.Inst().GetText(data.name);
 			//change event data
-			BtnMonoHandler btnHanler = (wayGo.transform.FindChild(go_Btn) as Transform).
+			BtnMonoHandler btnHanler = wayGo.transform.FindChild(go_Btn).
 				GetComponent(typeof(BtnMonoHandler)) as BtnMonoHandler;
 			// For a locked stage, the button is greyed and raises the lock event; EventMsg is left
 			// unchanged. For an active stage, the message carries the stage id and map id for

@@ -257,7 +257,7 @@ public class EquipTools
 	void OnQuickSellOk(){
 		EquipmentHandler.QuickSell();
 		// The result arrives as an event; ShowQuick unregisters itself so it fires once per sell.
-		IEventFactory.GetInstance().RegisterEvent((int)EventID.PlayerEquipmentChanged, ShowQuick);
+		IEventFactory.GetInstance().RegisterEvent(EventID.PlayerEquipmentChanged, ShowQuick);
 	}
 	public void ShowQuickSellOkTips(){
 		MessageBox.Show(MLangMgr.Inst().GetTextById(70189, new string[]{money_by_quicksell.ToString()}),EMsgBoxType.eTips );
@@ -269,7 +269,7 @@ public class EquipTools
 		IFrameNeedLazyFresh equipList = GUIFrameMgrFactory.GetInstance().GetFrame((int)FrameID.EquipList) as IFrameNeedLazyFresh;
 		equipList.LazyFresh(null);
 		ShowQuickSellOkTips();
-		IEventFactory.GetInstance().UnregisterEvent((int)EventID.PlayerEquipmentChanged, ShowQuick);
+		IEventFactory.GetInstance().UnregisterEvent(EventID.PlayerEquipmentChanged, ShowQuick);
 	}
 	public void OnEquipPackageExpand(EPackType packType,Void_Void endCb = null){
 		getListTabNumber = GUIFrameMgrFactory.GetInstance().GetFrame((int)FrameID.EquipList) as IFrameWithEquipInfo;

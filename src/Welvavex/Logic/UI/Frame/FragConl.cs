@@ -49,7 +49,7 @@ public class FragConl : GUIFrameDefaultImpl
 	public void FragSynth(GameObject btnGo , Object obj , string command){
 		// Registered before the request so a reply that fires the event at once is not missed;
 		// FragChip unregisters it.
-		IEventFactory.GetInstance().RegisterEvent((int)EventID.PlayerEquipmentChanged, FragChip);
+		IEventFactory.GetInstance().RegisterEvent(EventID.PlayerEquipmentChanged, FragChip);
 		// The button's command carries the fragment id written into EventMsg by SetActive.
 		EquipmentHandler.FragChip(int.Parse(command));
 	}
@@ -57,7 +57,7 @@ public class FragConl : GUIFrameDefaultImpl
 	public void FragChip(EventDataBase data){
 		
 		EquipTools.GetInstance().RefPack();
-		IEventFactory.GetInstance().UnregisterEvent((int)EventID.PlayerEquipmentChanged, FragChip);
+		IEventFactory.GetInstance().UnregisterEvent(EventID.PlayerEquipmentChanged, FragChip);
 		GUIFrameMgrFactory.GetInstance().Deactive((int)FrameID.EquipFragControl);
 	}
 	

@@ -339,7 +339,7 @@ namespace Welvavex.Logic.UI.Frame {
 			text = (UILabel)frameRootGo.transform.Find("Game_Info/Fight_Num2").GetComponent("UILabel");	
 			text.text = MathUtil.RoundUp(ref stageListData.stageInfoData.enemy_power, 2).ToString();//recommend fight val
 
-			text = (UILabel)frameRootGo.transform.FindChild("Vitality/Vitality_Num").GetComponent(typeof(UILabel)) as UILabel;
+			text = (UILabel)frameRootGo.transform.FindChild("Vitality/Vitality_Num").GetComponent(typeof(UILabel));
 			text.text = stageListData.stageInfoData.energy.ToString();
 			//battle count
 			UILabel tf = frameRootGo.transform.FindChild("Award/FightTimeNum").GetComponent(typeof(UILabel)) as UILabel;
@@ -393,7 +393,7 @@ namespace Welvavex.Logic.UI.Frame {
 				if (enemyInfo.show_type == 2) {
 					bossGo.SetActiveRecursively(true);
 				}
-				GameObject formationIcon = (GameObject)frameRootGo.transform.FindChild("Enemy/enemy_army/army"+cur_index).gameObject;
+				GameObject formationIcon = frameRootGo.transform.FindChild("Enemy/enemy_army/army"+cur_index).gameObject;
 				// A soldier icon is made only when there is no hero but an army id is set.
 				if (enemyInfo.hero_id == 0 && enemyInfo.army_id != 0) {
 					//soldier icon
@@ -463,7 +463,7 @@ namespace Welvavex.Logic.UI.Frame {
 				Debug.LogError("itemId : " + itemId);
 				// Slot numbering (count) advances only after an icon request is made, so skipped
 				// entries do not leave gaps in the drop1..dropN slots.
-				GameObject iconRootGo =  (GameObject)rootGo.transform.FindChild("Award/drop/drop"+count).gameObject;
+				GameObject iconRootGo =  rootGo.transform.FindChild("Award/drop/drop"+count).gameObject;
 				EItemType eitem = Formula_cs.GetItemType(itemId);
 				if(eitem == EItemType.None){continue;}
 				// One callback per item kind: card, equipment, rune, equipment fragment and plain

@@ -67,7 +67,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[(int)GUIEventID.BTN_RefreshPvpStage] += OnClickBtn_RefreshPvpStage;
             GUIEventMgr.funcs[(int)GUIEventID.FRAME_Close] += OnFrame_Close;
 
-            IEventFactory.GetInstance().RegisterEvent((int)EventID.UI_PVP_STAGE_DATA, OnPvpStageDataChanged);
+            IEventFactory.GetInstance().RegisterEvent(EventID.UI_PVP_STAGE_DATA, OnPvpStageDataChanged);
             // The handlers are registered before OnShow runs, so a stage data event that arrives
             // after activation redraws the frame.
             OnShow();
@@ -85,7 +85,7 @@ namespace Welvavex.Logic.UI.Frame
             // hidden frame.
             TimerFactory.GetInstance().Remove(tiemrId);
             TimerFactory.GetInstance().Remove(tiemrIdRes);
-            IEventFactory.GetInstance().UnregisterEvent((int)EventID.UI_PVP_STAGE_DATA, OnPvpStageDataChanged);
+            IEventFactory.GetInstance().UnregisterEvent(EventID.UI_PVP_STAGE_DATA, OnPvpStageDataChanged);
         }
 
         void OnSelectMapPlay(GameObject go, UnityEngine.Object obj, string command)

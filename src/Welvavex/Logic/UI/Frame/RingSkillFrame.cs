@@ -114,24 +114,24 @@ namespace Welvavex.Logic.UI.Frame
                 int secondaryTitleId = Formula_cs.GetFeatureUnlockTutorialMsg(EHomeFeature.eHaloPos1);
                 UICommonUtil.ShowAssistant(secondaryTitleId, true);
 
-                ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_REMIND1).gameObject).SetActive(true);
+                GetRoot().transform.FindChild(CARD_REMIND1).gameObject.SetActive(true);
 
             }
             if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHaloPos2))
             {
-                ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_REMIND2).gameObject).SetActive(true);
+                GetRoot().transform.FindChild(CARD_REMIND2).gameObject.SetActive(true);
             }
             if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHaloPos3))
             {
-                ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_REMIND3).gameObject).SetActive(true);
+                GetRoot().transform.FindChild(CARD_REMIND3).gameObject.SetActive(true);
             }
             if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHaloPos4))
             {
-                ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_REMIND4).gameObject).SetActive(true);
+                GetRoot().transform.FindChild(CARD_REMIND4).gameObject.SetActive(true);
             }
             if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHaloPos5))
             {
-                ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_REMIND5).gameObject).SetActive(true);
+                GetRoot().transform.FindChild(CARD_REMIND5).gameObject.SetActive(true);
             }
 
         }
@@ -191,31 +191,31 @@ namespace Welvavex.Logic.UI.Frame
 
         private void InitGo()
         {
-            go_card_pos1 = (UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_POS1).gameObject;
-            go_card_pos2 = (UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_POS2).gameObject;
-            go_card_pos3 = (UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_POS3).gameObject;
-            go_card_pos4 = (UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_POS4).gameObject;
-            go_card_pos5 = (UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_POS5).gameObject;
+            go_card_pos1 = GetRoot().transform.FindChild(CARD_POS1).gameObject;
+            go_card_pos2 = GetRoot().transform.FindChild(CARD_POS2).gameObject;
+            go_card_pos3 = GetRoot().transform.FindChild(CARD_POS3).gameObject;
+            go_card_pos4 = GetRoot().transform.FindChild(CARD_POS4).gameObject;
+            go_card_pos5 = GetRoot().transform.FindChild(CARD_POS5).gameObject;
 
-            label_phy_attack = ((UnityEngine.GameObject)GetRoot().transform.FindChild(PHY_ATTACK).gameObject).GetComponent<UILabel>();
-            label_phy_def = ((UnityEngine.GameObject)GetRoot().transform.FindChild(PHY_DEF).gameObject).GetComponent<UILabel>();
-            label_magic_attack = ((UnityEngine.GameObject)GetRoot().transform.FindChild(MAGIC_ATTACK).gameObject).GetComponent<UILabel>();
-            label_magic_def = ((UnityEngine.GameObject)GetRoot().transform.FindChild(MAGIC_DEF).gameObject).GetComponent<UILabel>();
-            label_hp_enhance = ((UnityEngine.GameObject)GetRoot().transform.FindChild(HP_ENHANCE).gameObject).GetComponent<UILabel>();
+            label_phy_attack = GetRoot().transform.FindChild(PHY_ATTACK).gameObject.GetComponent<UILabel>();
+            label_phy_def = GetRoot().transform.FindChild(PHY_DEF).gameObject.GetComponent<UILabel>();
+            label_magic_attack = GetRoot().transform.FindChild(MAGIC_ATTACK).gameObject.GetComponent<UILabel>();
+            label_magic_def = GetRoot().transform.FindChild(MAGIC_DEF).gameObject.GetComponent<UILabel>();
+            label_hp_enhance = GetRoot().transform.FindChild(HP_ENHANCE).gameObject.GetComponent<UILabel>();
 
-            label_card_phy_attack = ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_PHY_ATTACK).gameObject).GetComponent<UILabel>();
-            label_card_phy_def = ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_PHY_DEF).gameObject).GetComponent<UILabel>();
-            label_card_magic_attack = ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_MAGIC_ATTACK).gameObject).GetComponent<UILabel>();
-            label_card_magic_def = ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_MAGIC_DEF).gameObject).GetComponent<UILabel>();
-            label_card_hp_enhance = ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_HP_ENHANCE).gameObject).GetComponent<UILabel>();
+            label_card_phy_attack = GetRoot().transform.FindChild(CARD_PHY_ATTACK).gameObject.GetComponent<UILabel>();
+            label_card_phy_def = GetRoot().transform.FindChild(CARD_PHY_DEF).gameObject.GetComponent<UILabel>();
+            label_card_magic_attack = GetRoot().transform.FindChild(CARD_MAGIC_ATTACK).gameObject.GetComponent<UILabel>();
+            label_card_magic_def = GetRoot().transform.FindChild(CARD_MAGIC_DEF).gameObject.GetComponent<UILabel>();
+            label_card_hp_enhance = GetRoot().transform.FindChild(CARD_HP_ENHANCE).gameObject.GetComponent<UILabel>();
 
-            label_force_phy_attack = ((UnityEngine.GameObject)GetRoot().transform.FindChild(FORCE_PHY_ATTACK).gameObject).GetComponent<UILabel>();
-            label_force_phy_def = ((UnityEngine.GameObject)GetRoot().transform.FindChild(FORCE_PHY_DEF).gameObject).GetComponent<UILabel>();
-            label_force_magic_attack = ((UnityEngine.GameObject)GetRoot().transform.FindChild(FORCE_MAGIC_ATTACK).gameObject).GetComponent<UILabel>();
-            label_force_magic_def = ((UnityEngine.GameObject)GetRoot().transform.FindChild(FORCE_MAGIC_DEF).gameObject).GetComponent<UILabel>();
-            label_force_hp_enhance = ((UnityEngine.GameObject)GetRoot().transform.FindChild(FORCE_HP_ENHANCE).gameObject).GetComponent<UILabel>();
+            label_force_phy_attack = GetRoot().transform.FindChild(FORCE_PHY_ATTACK).gameObject.GetComponent<UILabel>();
+            label_force_phy_def = GetRoot().transform.FindChild(FORCE_PHY_DEF).gameObject.GetComponent<UILabel>();
+            label_force_magic_attack = GetRoot().transform.FindChild(FORCE_MAGIC_ATTACK).gameObject.GetComponent<UILabel>();
+            label_force_magic_def = GetRoot().transform.FindChild(FORCE_MAGIC_DEF).gameObject.GetComponent<UILabel>();
+            label_force_hp_enhance = GetRoot().transform.FindChild(FORCE_HP_ENHANCE).gameObject.GetComponent<UILabel>();
 
-            label_patterns = ((UnityEngine.GameObject)GetRoot().transform.FindChild(CARD_FORM).gameObject).GetComponent<UILabel>();
+            label_patterns = GetRoot().transform.FindChild(CARD_FORM).gameObject.GetComponent<UILabel>();
         }
         private void DisableUILabel()
         {
@@ -340,7 +340,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     // The path is the same as the CARD_POS constants, built from the loop counter
                     // plus one to match Grid1 through Grid5.
-                    UnityEngine.GameObject leGoPos = (UnityEngine.GameObject)GetRoot().transform.FindChild(String.Format("Grid/Grid{0}/CardBack/background/cardPos", i + 1)).gameObject;
+                    UnityEngine.GameObject leGoPos = GetRoot().transform.FindChild(String.Format("Grid/Grid{0}/CardBack/background/cardPos", i + 1)).gameObject;
                     ClearChild(leGoPos);
                 }
             }
@@ -370,7 +370,7 @@ namespace Welvavex.Logic.UI.Frame
                     continue;
                 }
 
-                UnityEngine.GameObject leGoPos = (UnityEngine.GameObject)GetRoot().transform.FindChild(strName).gameObject;
+                UnityEngine.GameObject leGoPos = GetRoot().transform.FindChild(strName).gameObject;
                 // The page passed on is zero-based (iIndex - 1), matching the slot index that
                 // OnChangCardForTowerSkill reads back.
                 ReFreshCard(leGoPos, LocalUserData.GetInstance().roleDatasDic[iItem], iIndex - 1);

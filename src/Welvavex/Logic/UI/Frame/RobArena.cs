@@ -249,7 +249,7 @@ namespace Welvavex.Logic.UI.Frame
                 go.transform.FindChild("suit_num").GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(info.num);
                 go.transform.FindChild("suit").GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(info.suits);
                 go.transform.FindChild("Icon").GetComponent<UITextureWrap>().textureFileName = UtilForFrame.GetRoleHeadIconByBasicAvatar(Formula_cs.GetRoleInfo(info.hero_id).icon_name, UtilForFrame.EHeadIconSize.eLarge);
-                UtilForFrame.ShowCardStart(go, (int)pArena.cards[i].star);
+                UtilForFrame.ShowCardStart(go, pArena.cards[i].star);
                 // Card slots are named Icon1.., so card i goes to Icon(i+1); the prefab must have
                 // a slot per card.
                 int k = i + 1;

@@ -732,7 +732,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         void MultiSelect(int idxInList, GameObject go)
         {
-            UIGridContent data = (UIGridContent)((UIGridContent)go.transform.parent.GetComponent("UIGridContent"));
+            UIGridContent data = (UIGridContent)go.transform.parent.GetComponent("UIGridContent");
             // Selecting is blocked once selecting one more would reach the maximum. Because the
             // check uses >=, at most max - 1 items can be selected; for example, with max 5 the
             // fifth pick is refused. Deselecting is always allowed, and a maximum of 0 means no
@@ -1610,7 +1610,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         void OnShowAddSubBtn(GameObject go, UnityEngine.Object obj, string command)
         {
-            UIGridContent content = (UIGridContent)((UIGridContent)go.transform.parent.GetComponent("UIGridContent"));
+            UIGridContent content = (UIGridContent)go.transform.parent.GetComponent("UIGridContent");
 
             if (content == null || (CardSoulUserData)content.userData == null || 0 >= ((CardSoulUserData)content.userData).cardSoulData.cardListData.soul_num)
             {
@@ -1667,11 +1667,11 @@ namespace Welvavex.Logic.UI.Frame
             UIGridContent content;
             if (go.name.Equals(soulPath))
             {
-                content = (UIGridContent)((UIGridContent)go.transform.parent.GetComponent("UIGridContent"));
+                content = (UIGridContent)go.transform.parent.GetComponent("UIGridContent");
             }
             else
             {
-                content = (UIGridContent)((UIGridContent)go.transform.parent.parent.GetComponent("UIGridContent"));
+                content = (UIGridContent)go.transform.parent.parent.GetComponent("UIGridContent");
             }
             CardSoulUserData data = (CardSoulUserData)content.userData;
 
@@ -1727,7 +1727,7 @@ namespace Welvavex.Logic.UI.Frame
 
         void OnSubSoulNum(GameObject go, UnityEngine.Object obj, string command)
         {
-            UIGridContent content = (UIGridContent)((UIGridContent)go.transform.parent.parent.GetComponent("UIGridContent"));
+            UIGridContent content = (UIGridContent)go.transform.parent.parent.GetComponent("UIGridContent");
             CardSoulUserData data = (CardSoulUserData)content.userData;
             // A decrement that goes below zero deselects the item. So - at 0 clears the selection,
             // while at 1 it only lowers the count to 0 and the item stays selected.

@@ -209,7 +209,7 @@ namespace Welvavex.Logic.UI.Frame
 
 			GameObject root = GetRoot();
 
-			UILabel lbl = ((Transform)root.transform.FindChild("Anchor_RB/Map_Info/RemainTime")).GetComponent<UILabel>();
+			UILabel lbl = root.transform.FindChild("Anchor_RB/Map_Info/RemainTime").GetComponent<UILabel>();
 
 			// RemainTime shows the count of PvP tries left, not a time value.
 			lbl.text = LocalUserData.GetInstance().pvpRemainCount.count.ToString();
@@ -217,10 +217,10 @@ namespace Welvavex.Logic.UI.Frame
 			int goldOutPut, diamondOutPut;
 			Formula_cs.GetPvpStageAllOutcome(out goldOutPut, out diamondOutPut);
 
-			lbl = ((Transform)root.transform.FindChild("Anchor_RB/Map_Info/GetGold")).GetComponent<UILabel>();
+			lbl = root.transform.FindChild("Anchor_RB/Map_Info/GetGold").GetComponent<UILabel>();
 			lbl.text = goldOutPut.ToString();
 
-			lbl = ((Transform)root.transform.FindChild("Anchor_RB/Map_Info/GetDiamond")).GetComponent<UILabel>();
+			lbl = root.transform.FindChild("Anchor_RB/Map_Info/GetDiamond").GetComponent<UILabel>();
 			lbl.text = diamondOutPut.ToString();
 
 		}
@@ -238,7 +238,7 @@ namespace Welvavex.Logic.UI.Frame
 			userDataForLevel.stageListData = levelData;
 
 			// 隐藏岛的锁
-			((Transform)HomeIsland.FindChild("Island_lock")).gameObject.SetActiveRecursively(false);
+			HomeIsland.FindChild("Island_lock").gameObject.SetActiveRecursively(false);
 
 			// 打开碰撞体
 			BoxCollider collider = (BoxCollider)HomeIsland.GetComponent(typeof(BoxCollider));
@@ -252,7 +252,7 @@ namespace Welvavex.Logic.UI.Frame
 		/// </summary>
 		private void ShowPvpOut(StageListData data,bool isShow, GameObject go,EStageOutputType type)
 		{
-			UISprite sprite = ((Transform)go.transform.FindChild("outcome")).GetComponent<UISprite>();
+			UISprite sprite = go.transform.FindChild("outcome").GetComponent<UISprite>();
 			if (type == EStageOutputType.eGold)
 			{
 				sprite.spriteName = "gold";
@@ -263,12 +263,12 @@ namespace Welvavex.Logic.UI.Frame
 			}
 			sprite.enabled = isShow;
 
-			UILabel lbl = ((Transform)go.transform.FindChild("flag_occupy_cd")).GetComponent<UILabel>();
+			UILabel lbl = go.transform.FindChild("flag_occupy_cd").GetComponent<UILabel>();
 			lbl.enabled = !isShow;
-			lbl = ((Transform)go.transform.FindChild("text_cd")).GetComponent<UILabel>();
+			lbl = go.transform.FindChild("text_cd").GetComponent<UILabel>();
 			lbl.enabled = !isShow;
 
-			TimeCountDown timeCountDown = ((Transform)go.transform.FindChild("text_cd")).GetComponent<TimeCountDown>();
+			TimeCountDown timeCountDown = go.transform.FindChild("text_cd").GetComponent<TimeCountDown>();
 			// This is an assignment: the timer is enabled exactly when the icon is hidden, and
 			// gets a duration only then.
 			if (timeCountDown.enabled = !isShow)
@@ -331,7 +331,7 @@ namespace Welvavex.Logic.UI.Frame
 				return;
 			}
 			// Only islands that have PvP data are enabled.
-			EnableIsland(posDict[pvpData.stageInfoData.id], (bool)true);
+			EnableIsland(posDict[pvpData.stageInfoData.id], true);
 			switch ((EPvpOccupyStatus)pvpData.pvpStageListData.status)
 			{
 				case EPvpOccupyStatus.eOurOccupied:	// 我方已占领

@@ -142,7 +142,7 @@ namespace Welvavex.Logic.UI.Frame
                 // set content of each child
                 friend.transform.FindChild("level").gameObject.GetComponent<UILabel>().text = "Lv." + pf.level.ToString();
                 friend.transform.FindChild("name").gameObject.GetComponent<UILabel>().text = pf.player_name;
-                friend.transform.FindChild("content").gameObject.GetComponent<UILabel>().text = (string)pf.self_status;
+                friend.transform.FindChild("content").gameObject.GetComponent<UILabel>().text = pf.self_status;
                 UITextureWrap uiTexture = (UITextureWrap)friend.transform.Find("Friend_Icon/Army_Icon").GetComponent("UITextureWrap");
                 uiTexture.textureFileName = UtilForFrame.GetRoleHeadIconByBasicAvatar(UData.Formula_cs.GetRoleInfo(pf.show_hero_id).icon_name, UtilForFrame.EHeadIconSize.eLarge);
 

@@ -244,7 +244,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 else
                 {
-                     UITime ut = (UITime)go.GetComponent<UITime>();
+                     UITime ut = go.GetComponent<UITime>();
                      ut.SetTime(minute,second);
                 }
             }
@@ -482,17 +482,17 @@ namespace Welvavex.Logic.UI.Frame
             {
                 if (curEmState == EBattleEmFrameState.eSpy)
                 {                    
-                    ( (Transform)tran.FindChild(layer1BottomLeft) ).gameObject.SetActiveRecursively(false);
-                    ( (Transform)tran.FindChild(layer1BottomRight)).gameObject.SetActiveRecursively(false);
-                    ( (Transform)tran.FindChild(btnSpy)).gameObject.SetActiveRecursively(false);
-                    ( (Transform)tran.FindChild(layer2Bottom) ).gameObject.SetActiveRecursively(false);
+                    tran.FindChild(layer1BottomLeft).gameObject.SetActiveRecursively(false);
+                    tran.FindChild(layer1BottomRight).gameObject.SetActiveRecursively(false);
+                    tran.FindChild(btnSpy).gameObject.SetActiveRecursively(false);
+                    tran.FindChild(layer2Bottom).gameObject.SetActiveRecursively(false);
                 }
                 else if (curEmState == EBattleEmFrameState.eEm)
                 {
-                    ( (Transform)tran.FindChild(layer1BottomLeft) ).gameObject.SetActiveRecursively(true);
-                    ( (Transform)tran.FindChild(layer1BottomRight)).gameObject.SetActiveRecursively(true);
-                    ( (Transform)tran.FindChild(btnSpy)).gameObject.SetActiveRecursively(false);
-                    ( (Transform)tran.FindChild(layer2Bottom) ).gameObject.SetActiveRecursively(true);
+                    tran.FindChild(layer1BottomLeft).gameObject.SetActiveRecursively(true);
+                    tran.FindChild(layer1BottomRight).gameObject.SetActiveRecursively(true);
+                    tran.FindChild(btnSpy).gameObject.SetActiveRecursively(false);
+                    tran.FindChild(layer2Bottom).gameObject.SetActiveRecursively(true);
                     GameObject obj = null;
                     if (BattleData.GetInstance().goalType == EGoal.eDefense)
                     {
@@ -502,11 +502,11 @@ namespace Welvavex.Logic.UI.Frame
                         {
                             obj.SetActiveRecursively(false);
                         }
-                        SetTextColor((UILabel)((Transform)tran.FindChild(battleAdvance)).GetComponent(typeof(UILabel)), true);
+                        SetTextColor((UILabel)tran.FindChild(battleAdvance).GetComponent(typeof(UILabel)), true);
                     }
                     else
                     {
-                        SetTextColor((UILabel)((Transform)tran.FindChild(battleAdvance)).GetComponent(typeof(UILabel)), false);
+                        SetTextColor((UILabel)tran.FindChild(battleAdvance).GetComponent(typeof(UILabel)), false);
                         if (null != (obj = tran.FindChild(defenseIcon).gameObject))
                         {
                             obj.SetActiveRecursively(false);
@@ -538,16 +538,16 @@ namespace Welvavex.Logic.UI.Frame
             {
                 case EGoal.eAttack:
                     label.text = (MLangMgr.Inst().GetText(101039));
-                    label.color = ((TimeDelay)((Transform)root.transform.FindChild(layer3Top)).GetComponent(typeof(TimeDelay))).offenseColor;
+                    label.color = ((TimeDelay)root.transform.FindChild(layer3Top).GetComponent(typeof(TimeDelay))).offenseColor;
                     break;
                 case EGoal.eDefense:
                 case EGoal.eDott:
                     label.text = (MLangMgr.Inst().GetText(101040));
-                    label.color = ((TimeDelay)((Transform)root.transform.FindChild(layer3Top)).GetComponent(typeof(TimeDelay))).defenseColor;
+                    label.color = ((TimeDelay)root.transform.FindChild(layer3Top).GetComponent(typeof(TimeDelay))).defenseColor;
                     break;
                 case EGoal.eKillBoss:
                     label.text = (MLangMgr.Inst().GetText(101045));
-                    label.color = ((TimeDelay)((Transform)root.transform.FindChild(layer3Top)).GetComponent(typeof(TimeDelay))).offenseColor;
+                    label.color = ((TimeDelay)root.transform.FindChild(layer3Top).GetComponent(typeof(TimeDelay))).offenseColor;
                     break;
                 default:
                     break;
@@ -570,7 +570,7 @@ namespace Welvavex.Logic.UI.Frame
             }
 
             Transform rootTran = root.transform.FindChild(layer3Top);
-            TimeDelay td = (TimeDelay)((Transform)rootTran).GetComponent(typeof(TimeDelay));
+            TimeDelay td = (TimeDelay)rootTran.GetComponent(typeof(TimeDelay));
             if (null == td)
             {
                 PlayAnimReal();

@@ -232,7 +232,7 @@ namespace Welvavex.Logic.UI.Frame {
         {
             string curMsg = MLangMgr.Inst().GetText(70245);
             MessageBox.Show(curMsg, EMsgBoxType.eOkAndCancelBtn, 
-                (MessageBox.OnClickMsgBtnCB)LogoutOK, (MessageBox.OnClickMsgBtnCB)LogoutCancel);
+                LogoutOK, LogoutCancel);
         }
         /// <summary>
         /// Logout(false) runs only after the player confirms. Cancel does nothing.

@@ -203,7 +203,7 @@ namespace Welvavex.Logic.UI.Frame
 				tureCmp=(leftAnchor.FindChild("leftBoard/ManSprite/Sprite").GetComponent<UITextureWrap>());
 				tureCmp.textureFileName=avatar;
 				// The flipped scale is computed but never assigned back to the transform.
-				Vector3 scale=(tureCmp as UITextureWrap).gameObject.transform.localScale;
+				Vector3 scale=tureCmp.gameObject.transform.localScale;
 				scale.x=-scale.x;
  				
 				UILabel lbuilabel=(leftAnchor.FindChild("leftBoard/NameRoot/name").gameObject.GetComponent(typeof(UILabel))) as UILabel;

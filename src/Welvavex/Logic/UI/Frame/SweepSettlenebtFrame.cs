@@ -255,7 +255,7 @@ namespace Welvavex.Logic.UI.Frame
                 (obj) =>
                 {
                     Base.Db.all_cards_info.all_cards_info_data hdata = (Base.Db.all_cards_info.all_cards_info_data)obj;
-                    switch ((int)(hdata.card_type))
+                    switch (hdata.card_type)
                     {
                         case 1:
                             {

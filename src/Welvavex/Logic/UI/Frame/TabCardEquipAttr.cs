@@ -179,7 +179,7 @@ public class TabCardEquipAttr : TabFrameBaseImpl, IFrameNeedLazyFresh, IFrameWit
             {
                 continue;
             }
-            itemData = item as IPackageItem;
+            itemData = item;
             if (itemData == null)
             {
                 continue;

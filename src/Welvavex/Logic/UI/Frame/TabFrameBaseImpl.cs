@@ -815,7 +815,7 @@ namespace Welvavex.Logic.UI.Frame
             //兵团名称
             var roleArmyNameTxt = root.transform.FindChild("army1_info/background_Army/text4");
             roleArmyNameTxt.gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(rd.roleArmyInfo.role_name);
-            roleArmyNameTxt.gameObject.GetComponent<UILabel>().color = Formula_cs.GetRoleNameColor((int)rd.cardListData.quality);
+            roleArmyNameTxt.gameObject.GetComponent<UILabel>().color = Formula_cs.GetRoleNameColor(rd.cardListData.quality);
             //兵团图标
             var roleArmyIcon = (root.transform.Find("army1_info/Army_Icon").GetComponent("UITextureWrap")) as UITextureWrap;
             roleArmyIcon.textureFileName = UtilForFrame.GetSoldierHeadIconByIconName(rd.roleArmyInfo.icon_name);

@@ -107,7 +107,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void InitVIP()
         {
-            vip = (int)LocalUserData.GetInstance().userListData.vip;
+            vip = LocalUserData.GetInstance().userListData.vip;
             // Level 0 has no page of its own, so a player without VIP is shown level 1.
             if( vip == 0 )
             {
