@@ -54,9 +54,9 @@ namespace Welvavex.Logic.UI.Frame
             GameObject gameObject = root.transform.Find("taken").gameObject;
             UISprite component = gameObject.GetComponent<UISprite>();
             component.enabled = b;
-            GameObject obj3 = root.transform.Find("top").gameObject;
-            UISprite sprite2 = obj3.GetComponent<UISprite>();
-            sprite2.enabled = b;
+            GameObject top = root.transform.Find("top").gameObject;
+            UISprite topSprite = top.GetComponent<UISprite>();
+            topSprite.enabled = b;
         }
 
         /// <summary>
@@ -113,8 +113,8 @@ namespace Welvavex.Logic.UI.Frame
             else if (num != LocalUserData.GetInstance().sign.daily_gift_count)
             {
                 GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGiftFrame, true);
-                GiftFrame frame2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGiftFrame) as GiftFrame;
-                frame2.MakeGift(dg);
+                GiftFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGiftFrame) as GiftFrame;
+                frame.MakeGift(dg);
             }
             else
             {
@@ -136,11 +136,11 @@ namespace Welvavex.Logic.UI.Frame
                         this.UpdateCount();
                         this.DisenableToken(go, true);
                         BtnMonoHandler component = go.GetComponent<BtnMonoHandler>();
-                        BtnPressMonoHandler handler2 = go.GetComponent<BtnPressMonoHandler>();
+                        BtnPressMonoHandler pressHandler = go.GetComponent<BtnPressMonoHandler>();
                         // Clearing the event id disables further claim taps on this cell, the same
                         // state UpdateDailyGiftList gives to claimed days.
                         component.eventID = GUIFrameEventID.eNone;
-                        handler2.open = true;
+                        pressHandler.open = true;
                         this.GoToGetGiftFrame(dg.data.item, dg.data.num);
                         // Tells listeners such as updataUIMeta to refresh the home frame's
                         // counters and check-in button.
@@ -223,35 +223,35 @@ namespace Welvavex.Logic.UI.Frame
             // the TopLeft and BottomRight markers under "main".
             anchor.uiCamera = defaultUICamera;
             GameObject go = root.transform.FindChild("Offset").gameObject;
-            GameObject obj3 = this.scroll.transform.FindChild("Anchor/View Camera").gameObject;
-            UIViewport viewport = obj3.GetComponent<UIViewport>();
+            GameObject viewCamera = this.scroll.transform.FindChild("Anchor/View Camera").gameObject;
+            UIViewport viewport = viewCamera.GetComponent<UIViewport>();
             viewport.sourceCamera = defaultUICamera;
-            GameObject obj4 = base.GetRoot().transform.FindChild("main").gameObject;
-            UIDragCamera dragCamera = obj4.GetComponent<UIDragCamera>();
-            UIDraggableCamera camera3 = obj3.GetComponent<UIDraggableCamera>();
-            dragCamera.draggableCamera = camera3;
-            viewport.topLeft = obj4.transform.FindChild("TopLeft");
-            viewport.bottomRight = obj4.transform.FindChild("BottomRight");
+            GameObject main = base.GetRoot().transform.FindChild("main").gameObject;
+            UIDragCamera dragCamera = main.GetComponent<UIDragCamera>();
+            UIDraggableCamera draggableCamera = viewCamera.GetComponent<UIDraggableCamera>();
+            dragCamera.draggableCamera = draggableCamera;
+            viewport.topLeft = main.transform.FindChild("TopLeft");
+            viewport.bottomRight = main.transform.FindChild("BottomRight");
             List<DailyGift> dailyGiftList = LocalUserData.GetInstance().dailyGiftList;
             base.GetRoot().transform.Find("CheckIn/num").gameObject.GetComponent<UILabel>().text = LocalUserData.GetInstance().sign.daily_gift_count.ToString();
             base.GetRoot().transform.Find("CheckIn/month").gameObject.GetComponent<UILabel>().text = LocalUserData.GetInstance().sign.daily_gift_month.ToString();
             int num = 0;
             foreach (DailyGift gift in dailyGiftList)
             {
-                AssetRef ref3 = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Layer_Background/ActivityReward/CheckIn/ActivityDailyGift.prefab", true);
-                GameObject gameObject = UnityEngine.Object.Instantiate(ref3.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+                AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Layer_Background/ActivityReward/CheckIn/ActivityDailyGift.prefab", true);
+                GameObject gameObject = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
                 if (!gift.gotit)
                 {
                     this.DisenableToken(gameObject, false);
                 }
                 int id = gift.data.item;
-                int num2 = gift.data.num;
+                int itemNum = gift.data.num;
                 BtnMonoHandler handler = gameObject.GetComponent<BtnMonoHandler>();
-                BtnPressMonoHandler handler2 = gameObject.GetComponent<BtnPressMonoHandler>();
+                BtnPressMonoHandler pressHandler = gameObject.GetComponent<BtnPressMonoHandler>();
                 // EventMsg holds the zero-based index that OnCheckIn reads back; check_index is
                 // one-based.
                 handler.EventMsg = num.ToString();
-                handler2.check_index = num + 1;
+                pressHandler.check_index = num + 1;
                 // Only the cell whose index equals daily_gift_count stays tappable, and only while
                 // today is not 1. Every other cell is set to eNone.
                 if (LocalUserData.GetInstance().sign.today != 1)
@@ -259,26 +259,26 @@ namespace Welvavex.Logic.UI.Frame
                     if (num != LocalUserData.GetInstance().sign.daily_gift_count)
                     {
                         handler.eventID = GUIFrameEventID.eNone;
-                        handler2.open = true;
+                        pressHandler.open = true;
                     }
                 }
                 else
                 {
                     handler.eventID = GUIFrameEventID.eNone;
-                    handler2.open = true;
+                    pressHandler.open = true;
                 }
                 // The index goes up before the next cell is built, so EventMsg and check_index are
                 // already fixed for this cell.
                 num++;
                 EIDType type = Formula_cs.GetIdType(id);
                 this.DisenableGiftBackground(gameObject);
-                UICommonUtil.DrawGiftByType(type, id, num2, gameObject);
+                UICommonUtil.DrawGiftByType(type, id, itemNum, gameObject);
                 // Parenting under Offset puts the cell in the UIGrid, which Reposition lays out
                 // after the loop.
                 gameObject.transform.parent = go.transform;
                 gameObject.transform.localScale = Vector3.one;
-                UIDragCamera camera4 = gameObject.GetComponent<UIDragCamera>();
-                camera4.draggableCamera = camera3;
+                UIDragCamera cellDragCamera = gameObject.GetComponent<UIDragCamera>();
+                cellDragCamera.draggableCamera = draggableCamera;
             }
             UIGrid grid = go.GetComponent<UIGrid>();
             grid.Reposition();
