@@ -182,37 +182,37 @@ namespace Welvavex.Logic.UI.Frame
 			string format = "Item/Item{0}";
 			// There are four item slots, but at most three kinds of reward: glory gold, then gold,
 			// then exp, each used once.
-			int num = 4;
-			bool flag = false;
-			bool flag2 = false;
-			bool flag3 = false;
-			for (int i = 0; i < num; i++)
+			int slotCount = 4;
+			bool gloryGoldShown = false;
+			bool goldShown = false;
+			bool expShown = false;
+			for (int i = 0; i < slotCount; i++)
 			{
 				GameObject gameObject = base.GetRoot().transform.FindChild(string.Format(format, i + 1)).gameObject;
 				if (null == gameObject)
 				{
 					continue;
 				}
-				if (0 < BattleData.GetInstance().newGloryGold && !flag)
+				if (0 < BattleData.GetInstance().newGloryGold && !gloryGoldShown)
 				{
 					UICommonUtil.MakeGloryCoin(BattleData.GetInstance().newGloryGold, gameObject);
-					flag = true;
+					gloryGoldShown = true;
 				}
-				else if (0 < BattleData.GetInstance().newGold && !flag2)
+				else if (0 < BattleData.GetInstance().newGold && !goldShown)
 				{
 					UICommonUtil.MakeGold(BattleData.GetInstance().newGold, gameObject);
-					flag2 = true;
+					goldShown = true;
 				}
 				else
 				{
 					// Once no reward is left to place, the loop stops and the remaining slots stay
 					// as the prefab left them.
-					if (0 >= BattleData.GetInstance().exp || flag3)
+					if (0 >= BattleData.GetInstance().exp || expShown)
 					{
 						break;
 					}
 					UICommonUtil.MakeExp(BattleData.GetInstance().exp, gameObject);
-					flag3 = true;
+					expShown = true;
 				}
 			}
 		}
@@ -224,12 +224,12 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			// A positive level difference after battle opens the level-up frame after 2300 timer
 			// units.
-			int num = LocalUserData.GetInstance().userListData.level - BattleData.GetInstance().curLevel;
-			if (0 < num)
+			int levelUps = LocalUserData.GetInstance().userListData.level - BattleData.GetInstance().curLevel;
+			if (0 < levelUps)
 			{
-				int num2 = 0;
-				Welvavex.Base.Time.TimerFactory.GetInstance().Create(2300, new Void_Void(this.OnPlayerLvUp), out num2, false, false, true);
-				Welvavex.Base.Time.TimerFactory.GetInstance().Start(num2);
+				int timerId = 0;
+				Welvavex.Base.Time.TimerFactory.GetInstance().Create(2300, new Void_Void(this.OnPlayerLvUp), out timerId, false, false, true);
+				Welvavex.Base.Time.TimerFactory.GetInstance().Start(timerId);
 			}
 		}
 

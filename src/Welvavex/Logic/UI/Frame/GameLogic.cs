@@ -399,24 +399,24 @@ namespace Welvavex.Logic.UI.Frame
             bool isNPC = false;
 
             int max = 0;
-            int inod = 0;
+            int startIndex = 0;
             // NPC opponents draw from npcForms starting at index 1. Players draw cards using
             // form.Count as the bound, starting at 0.
             if (null != this.GetDataPath(j).npcForms && 0 < this.GetDataPath(j).npcForms.Count)
             {
                 isNPC = true;
-                inod = 1;
+                startIndex = 1;
                 max =this.GetDataPath(j).npcForms.Count;
 
             }
             else
             {
                 max = pArena.form.Count;
-                inod = 0;
+                startIndex = 0;
 
             }
             
-            for (int k = inod; k < max; k++)
+            for (int k = startIndex; k < max; k++)
             {
                 int quality = 0;
                 int star = 0;

@@ -76,36 +76,36 @@ namespace Welvavex.Logic.UI.Frame
 		public void ShowArenaHeadportrait(playerArenaRank pArena)
 		{
 			AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareCard.prefab", true);
-			bool flag = false;
-			int num = 0;
+			bool isNpc = false;
+			int cardCount = 0;
 			// For an NPC opponent, npcForms is used instead of cards.
 			if (LocalUserData.GetInstance().rankInfo.npcForms != null && 0 < LocalUserData.GetInstance().rankInfo.npcForms.Count)
 			{
-				flag = true;
+				isNpc = true;
 				// The first npcForms entry is removed from the stored list itself, so each refresh
 				// of the same info drops one more entry.
 				LocalUserData.GetInstance().rankInfo.npcForms.Remove(LocalUserData.GetInstance().rankInfo.npcForms[0]);
-				num = LocalUserData.GetInstance().rankInfo.npcForms.Count;
+				cardCount = LocalUserData.GetInstance().rankInfo.npcForms.Count;
 			}
 			else
 			{
 				// For a player opponent the loop runs form.Count times but reads cards[i], so
 				// cards needs at least as many entries as form.
-				num = pArena.form.Count;
+				cardCount = pArena.form.Count;
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < cardCount; i++)
 			{
-				int num2 = 0;
+				int quality = 0;
 				int grade = 0;
 				int star = 0;
-				int num3 = 0;
-				num2 = ((!flag) ? LocalUserData.GetInstance().rankInfo.cards[i].quality : LocalUserData.GetInstance().rankInfo.npcForms[i].quality);
-				grade = ((!flag) ? LocalUserData.GetInstance().rankInfo.cards[i].grade : LocalUserData.GetInstance().rankInfo.npcForms[i].grade);
-				num3 = ((!flag) ? LocalUserData.GetInstance().rankInfo.cards[i].card_id : LocalUserData.GetInstance().rankInfo.npcForms[i].card_id);
-				star = ((!flag) ? LocalUserData.GetInstance().rankInfo.cards[i].star : LocalUserData.GetInstance().rankInfo.npcForms[i].star);
+				int cardId = 0;
+				quality = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].quality : LocalUserData.GetInstance().rankInfo.npcForms[i].quality);
+				grade = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].grade : LocalUserData.GetInstance().rankInfo.npcForms[i].grade);
+				cardId = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].card_id : LocalUserData.GetInstance().rankInfo.npcForms[i].card_id);
+				star = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].star : LocalUserData.GetInstance().rankInfo.npcForms[i].star);
 				GameObject gameObject = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-				(gameObject.gameObject.GetComponent(typeof(global::CardAttrAttachPicMono)) as global::CardAttrAttachPicMono).SetInfo(0, star, num2, 0, grade);
-				all_cards_info.all_cards_info_data allCardsInfoById = UData.Formula_cs.GetAllCardsInfoById(num3);
+				(gameObject.gameObject.GetComponent(typeof(global::CardAttrAttachPicMono)) as global::CardAttrAttachPicMono).SetInfo(0, star, quality, 0, grade);
+				all_cards_info.all_cards_info_data allCardsInfoById = UData.Formula_cs.GetAllCardsInfoById(cardId);
 				// lCards grows on each refresh and is never cleared here.
 				this.lCards.Add(gameObject);
 				gameObject.transform.FindChild("suit_num").GetComponent<global::UILabel>().text = UData.Formula_cs.ConvertCardNumber(allCardsInfoById.num);

@@ -2350,10 +2350,10 @@ namespace Welvavex.Logic.UI.Frame
                 else
                 {
                     string text = MLangMgr.Inst().GetText(91099);
-                    string str2 = MLangMgr.Inst().GetTextById(101159, new string[] { text, good.gold_current_times.ToString(), text });
+                    string message = MLangMgr.Inst().GetTextById(101159, new string[] { text, good.gold_current_times.ToString(), text });
                     string textLinkBtnNo = MLangMgr.Inst().GetText(101158);
                     // The pay frame callback runs on OK. No cancel handler is attached.
-                    MessageBox.ShowCustomBtn(str2, EMsgBoxType.eOkAndCancelBtn, new MessageBox.OnClickMsgBtnCB(PayFrame.ClickOK), null, string.Empty, textLinkBtnNo);
+                    MessageBox.ShowCustomBtn(message, EMsgBoxType.eOkAndCancelBtn, new MessageBox.OnClickMsgBtnCB(PayFrame.ClickOK), null, string.Empty, textLinkBtnNo);
                 }
             }
             else
@@ -2403,9 +2403,9 @@ namespace Welvavex.Logic.UI.Frame
                 else
                 {
                     string text = MLangMgr.Inst().GetText(91100);
-                    string str2 = MLangMgr.Inst().GetTextById(101159, new string[] { text, good.energy_current_times.ToString(), text });
+                    string message = MLangMgr.Inst().GetTextById(101159, new string[] { text, good.energy_current_times.ToString(), text });
                     string textLinkBtnNo = MLangMgr.Inst().GetText(101158);
-                    MessageBox.ShowCustomBtn(str2, EMsgBoxType.eOkAndCancelBtn, new MessageBox.OnClickMsgBtnCB(PayFrame.ClickOK), null, string.Empty, textLinkBtnNo);
+                    MessageBox.ShowCustomBtn(message, EMsgBoxType.eOkAndCancelBtn, new MessageBox.OnClickMsgBtnCB(PayFrame.ClickOK), null, string.Empty, textLinkBtnNo);
                 }
             }
             else
