@@ -86,16 +86,8 @@ namespace Welvavex.Logic.UI.Frame
         /// All four slots are always drawn, including those whose id is 0; unlike GetFourGiftsFrame
         /// this method does not skip zero ids. The root must already be loaded.
         /// </summary>
-        public void MakeGift(int _id1, int _num1, int _id2, int _num2, int _id3, int _num3, int _id4, int _num4)
+        public void MakeGift(int id, int count, int id2, int count2, int id3, int count3, int id4, int count4)
         {
-            int id = _id1;
-            int count = _num1;
-            int id2 = _id2;
-            int count2 = _num2;
-            int id3 = _id3;
-            int count3 = _num3;
-            int id4 = _id4;
-            int count4 = _num4;
             EIDType idType = Formula_cs.GetIdType(id);
             UICommonUtil.DisenableSquareCardNum(UICommonUtil.DrawGiftByType(idType, id, count, GetRoot().transform.Find("main/DailyGift/Gift1").gameObject));
             GetRoot().transform.Find("main/DailyGift/Gift1/gift_num").gameObject.GetComponent<UILabel>().text = count.ToString();

@@ -85,14 +85,8 @@ namespace Welvavex.Logic.UI.Frame
 		/// Each slot resolves the id type first, then draws the icon under its GiftN node and fills
 		/// the count and name labels. The root from OnLoadFinished must exist by this point.
 		/// </summary>
-		public void MakeGift(int _id1, int _num1, int _id2, int _num2, int _id3, int _num3, int _id4, int _num4)
+		public void MakeGift(int id1, int num1, int id2, int num2, int id3, int num3, int id4, int num4)
 		{
-			int id1 = _id1;
-			int num1 = _num1;
-			int id2 = _id2;
-			int num2 = _num2;
-			int id3 = _id3;
-			int num3 = _num3;
 			EIDType type1 = Formula_cs.GetIdType(id1);
 			GameObject copyOfGift1 = UICommonUtil.DrawGiftByType(type1, id1, num1, GetRoot().transform.Find("main/DailyGift/Gift1").gameObject);
 			// Hides the count the drawn icon would show itself, since gift_num below shows it

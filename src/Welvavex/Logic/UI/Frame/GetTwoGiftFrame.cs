@@ -79,12 +79,8 @@ namespace Welvavex.Logic.UI.Frame
 					(3<=maxIndex) ? itemList[3] : 0, (3<=maxIndex) ? itemNumList[3] : 0  );
 		}
 		
-		public void MakeGift(int _id1, int _num1, int _id2, int _num2, int _id3, int _num3, int _id4, int _num4)
+		public void MakeGift(int id1, int num1, int id2, int num2, int id3, int num3, int id4, int num4)
 		{
-			int id1 = _id1;
-			int num1 = _num1;
-			int id2 = _id2;
-			int num2 = _num2;
 			EIDType type1 = Formula_cs.GetIdType(id1);
 			// Requires the root set in OnLoadFinished; Find returns null before the prefab has
 			// loaded.
