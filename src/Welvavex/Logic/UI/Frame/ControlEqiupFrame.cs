@@ -173,15 +173,15 @@ namespace Welvavex.Logic.UI.Frame
             LocalUserData.GetInstance()._equipTreaList.Remove(LocalUserData.GetInstance()._equipTreaList[curSelectedIdx]);
         }
         /// <summary>
-        /// Feature id 14 gates strengthening by player level. Below the required level, a tip shows
+        /// Feature eReforceEquipments gates strengthening by player level. Below the required level, a tip shows
         /// that level and nothing opens.
         /// </summary>
         public void Strengthen(GameObject btnGo, UnityEngine.Object obj, string command)
         {
-            if (!UICommonUtil.CanPlayerClick(14, LocalUserData.GetInstance().userListData.level))
+            if (!UICommonUtil.CanPlayerClick((int)EHomeFeature.eReforceEquipments, LocalUserData.GetInstance().userListData.level))
             {
-                var msgid = Formula_cs.GetMsgByID(14);
-                var level = Formula_cs.GetLevelByID(14);
+                var msgid = Formula_cs.GetMsgByID((int)EHomeFeature.eReforceEquipments);
+                var level = Formula_cs.GetLevelByID((int)EHomeFeature.eReforceEquipments);
                 var msg = MLangMgr.Inst().GetTextById(msgid, new string[] { level.ToString() });
                 MessageBox.Show(msg, EMsgBoxType.eTips, null, null);
                 return;
