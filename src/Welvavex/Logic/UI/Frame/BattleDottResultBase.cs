@@ -146,8 +146,8 @@ namespace Welvavex.Logic.UI.Frame
 					else
 					{
 						GameObject gameObject = base.GetRoot().transform.FindChild(string.Format(format, num + 1)).gameObject;
-						GameObject gameObject2 = UICommonUtil.MakeHeroCard(LocalUserData.GetInstance().roleDatasDic[roleData.cardListData.id], gameObject);
-						if (null == gameObject2)
+						GameObject heroCard = UICommonUtil.MakeHeroCard(LocalUserData.GetInstance().roleDatasDic[roleData.cardListData.id], gameObject);
+						if (null == heroCard)
 						{
 							Logger.Assert(false, " itemGo FreshPlayerForm HeroCard GameObject is Null!");
 						}

@@ -224,8 +224,8 @@ namespace Welvavex.Logic.UI.Frame
                 rune_info.rune_info_data runeInfo = Formula_cs.GetRuneInfo(this.itemId);
                 UILabel component = goRoot.transform.FindChild(this.runeNum).GetComponent(typeof(UILabel)) as UILabel;
                 component.text = Formula_cs.GetRuneCount(runeInfo.id).ToString();
-                UILabel label2 = goRoot.transform.FindChild(this.runeName).GetComponent(typeof(UILabel)) as UILabel;
-                label2.text = MLangMgr.Inst().GetText(runeInfo.name);
+                UILabel nameLabel = goRoot.transform.FindChild(this.runeName).GetComponent(typeof(UILabel)) as UILabel;
+                nameLabel.text = MLangMgr.Inst().GetText(runeInfo.name);
                 UITextureWrap wrap = goRoot.transform.FindChild(this.runeIcon).GetComponent(typeof(UITextureWrap)) as UITextureWrap;
                 wrap.textureFileName = UtilForFrame.GetRuneIconFilePathByRuneInfoIconName(runeInfo.icon);
                 UITexture texture = goRoot.transform.FindChild(this.runeIcon).GetComponent(typeof(UITexture)) as UITexture;
@@ -274,8 +274,8 @@ namespace Welvavex.Logic.UI.Frame
                 int soldierCardNum = Formula_cs.GetSoldierCardNum(id, out aData);
                 component.text = soldierCardNum.ToString();
                 role_info.role_info_data roleInfo = Formula_cs.GetRoleInfo(id);
-                UILabel label2 = goRoot.transform.FindChild(this.soldierName).GetComponent(typeof(UILabel)) as UILabel;
-                label2.text = MLangMgr.Inst().GetText(roleInfo.role_name);
+                UILabel nameLabel = goRoot.transform.FindChild(this.soldierName).GetComponent(typeof(UILabel)) as UILabel;
+                nameLabel.text = MLangMgr.Inst().GetText(roleInfo.role_name);
                 UITextureWrap wrap = goRoot.transform.FindChild(this.soldierIcon).GetComponent(typeof(UITextureWrap)) as UITextureWrap;
                 wrap.textureFileName = UtilForFrame.GetSoldierHeadIconByIconName(roleInfo.icon_name);
                 UITexture texture = goRoot.transform.FindChild(this.soldierIcon).GetComponent(typeof(UITexture)) as UITexture;
@@ -295,7 +295,7 @@ namespace Welvavex.Logic.UI.Frame
                 gameObject.SetActive(true);
                 UILabel component = goRoot.transform.FindChild(this.soulNum).GetComponent(typeof(UILabel)) as UILabel;
                 all_cards_info.all_cards_info_data aAllCardInfo = Formula_cs.GetAllCardsInfoById(this.itemId);
-                // The null checks below cover components that are absent from the prefab. label3
+                // The null checks below cover components that are absent from the prefab. suitNumLabel
                 // has no such check.
                 if (null != component)
                 {
@@ -303,10 +303,10 @@ namespace Welvavex.Logic.UI.Frame
                     component.text = num.ToString();
                 }
                 role_info.role_info_data roleInfo = Formula_cs.GetRoleInfo(aAllCardInfo.hero_id);
-                UILabel label2 = goRoot.transform.FindChild(this.heroName).GetComponent(typeof(UILabel)) as UILabel;
-                if (null != label2)
+                UILabel nameLabel = goRoot.transform.FindChild(this.heroName).GetComponent(typeof(UILabel)) as UILabel;
+                if (null != nameLabel)
                 {
-                    label2.text = MLangMgr.Inst().GetText(roleInfo.role_name);
+                    nameLabel.text = MLangMgr.Inst().GetText(roleInfo.role_name);
                 }
                 UITextureWrap wrap = goRoot.transform.FindChild(this.army_Icon).GetComponent(typeof(UITextureWrap)) as UITextureWrap;
                 if (null != wrap)
@@ -318,8 +318,8 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     sprite.spriteName = UtilForFrame.GetSuitsResName((ESuit)aAllCardInfo.suits);
                 }
-                UILabel label3 = goRoot.transform.FindChild(this.soulSuitNum).GetComponent(typeof(UILabel)) as UILabel;
-                label3.text = aAllCardInfo.num.ToString();
+                UILabel suitNumLabel = goRoot.transform.FindChild(this.soulSuitNum).GetComponent(typeof(UILabel)) as UILabel;
+                suitNumLabel.text = aAllCardInfo.num.ToString();
             }
         }
 

@@ -31,8 +31,8 @@ namespace Welvavex.Logic.UI.Frame
         private void OnLoadFinished(string name, AssetRef asset)
         {
             asset.AddRef();
-            GameObject obj2 = UnityEngine.Object.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            base.SetRoot(obj2);
+            GameObject root = UnityEngine.Object.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            base.SetRoot(root);
         }
 
         public override void OnLoadAsset()

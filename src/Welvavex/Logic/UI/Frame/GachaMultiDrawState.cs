@@ -266,19 +266,19 @@ namespace Welvavex.Logic.UI.Frame
             Transform trans = null;
             // GetRoot is dereferenced here without a null check, so this must be called only while
             // the frame root exists.
-            Transform transform2 = this.frame.GetRoot().transform.FindChild("SubFrame2");
+            Transform subFrame = this.frame.GetRoot().transform.FindChild("SubFrame2");
             for (int i = 1; i <= 4; i++)
             {
-                this.frame.ShowGo(transform2, "GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button", true);
-                trans = this.frame.ShowGo(transform2, "GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button/num", show);
+                this.frame.ShowGo(subFrame, "GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button", true);
+                trans = this.frame.ShowGo(subFrame, "GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button/num", show);
                 // The price is computed from the current contiDrawCount. For example, after two
                 // successful draws the count is 3 and every card shows the third-draw price.
                 trans.GetComponent<UILabel>().text = Formula_cs.GetGachaPrice(this.frame.curGachaType, EGachaPriceType.eMultiDrawPrice, this.contiDrawCount).ToString();
-                trans = this.frame.ShowGo(transform2, "GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button/gold", show);
+                trans = this.frame.ShowGo(subFrame, "GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button/gold", show);
                 trans.GetComponent<UISprite>().spriteName = UICommonUtil.GetMoneyIconName(Formula_cs.GetGachaMoneyType(this.frame.curGachaType));
                 // The flip icon is the opposite of the price: it is hidden when the price is shown
                 // and shown when the price is hidden.
-                this.frame.ShowGo(transform2, "GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button/general_flip", !show);
+                this.frame.ShowGo(subFrame, "GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button/general_flip", !show);
             }
         }
     }

@@ -1586,16 +1586,16 @@ namespace Welvavex.Logic.UI.Frame
             {
                 icon.transform.FindChild("star" + (5 - index).ToString()).gameObject.SetActiveRecursively(false);
             }
-            BtnPressMonoHandler component2 = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
-            if (null != component2)
+            BtnPressMonoHandler pressHandler = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
+            if (null != pressHandler)
             {
                 PressParaHeroCard para = new PressParaHeroCard {
                     _data = data
                 };
-                component2.SetPara(para);
+                pressHandler.SetPara(para);
                 // Hero cards open the hero info window.
-                component2.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinHeroCard));
-                component2.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
+                pressHandler.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinHeroCard));
+                pressHandler.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
             return icon;
         }
@@ -1629,8 +1629,8 @@ namespace Welvavex.Logic.UI.Frame
             // Unlike the other two MakeHeroCard overloads, star visibility here goes through
             // UtilForFrame.ShowCardStart and not through the inline hiding loop.
             UtilForFrame.ShowCardStart(card, data.star);
-            BtnPressMonoHandler handler2 = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
-            if (null != handler2)
+            BtnPressMonoHandler pressHandler = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
+            if (null != pressHandler)
             {
                 // The card row's level, star, quality and grade are overwritten with the form's
                 // values, so the info window shows the enemy's actual strength. The row object
@@ -1644,9 +1644,9 @@ namespace Welvavex.Logic.UI.Frame
                 PressParaHeroCard para = new PressParaHeroCard {
                     _data = allCardsInfoById
                 };
-                handler2.SetPara(para);
-                handler2.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinHeroCard));
-                handler2.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
+                pressHandler.SetPara(para);
+                pressHandler.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfoWinHeroCard));
+                pressHandler.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
             }
             return card;
         }
@@ -1668,12 +1668,12 @@ namespace Welvavex.Logic.UI.Frame
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
-                PressItem item2 = new PressItem {
+                PressItem para = new PressItem {
                     _data = dataById,
                     item = item,
                     sTitle = MLangMgr.Inst().GetText(dataById.des)
                 };
-                component.SetPara(item2);
+                component.SetPara(para);
                 // Items open the simple info window.
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfo));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
@@ -1709,12 +1709,12 @@ namespace Welvavex.Logic.UI.Frame
             };
             if (null != component)
             {
-                PressItem item2 = new PressItem {
+                PressItem para = new PressItem {
                     _data = dataById,
                     item = info,
                     sTitle = MLangMgr.Inst().GetText(dataById.des)
                 };
-                component.SetPara(item2);
+                component.SetPara(para);
                 // Items open the simple info window.
                 component.AttachDelePressDown(new EventDelegatePressDown(UICommonUtil.ShowItemInfo));
                 component.AttachDelePressUp(new EventDelegatePressUp(UICommonUtil.CloseItemInfoWin));
@@ -3035,19 +3035,19 @@ namespace Welvavex.Logic.UI.Frame
                 frame.updataUserInfo4UI();
                 frame.ShowNewFeatureHalo();
             }
-            SelectMapFrame frame2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame) as SelectMapFrame;
-            if (frame2.GetRoot() != null)
+            SelectMapFrame mapFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame) as SelectMapFrame;
+            if (mapFrame.GetRoot() != null)
             {
-                frame2.RefreshUI();
-                frame2.OnEventRefreshQuestUICB();
-                UpdateQuestBtn(frame2.GetRoot());
+                mapFrame.RefreshUI();
+                mapFrame.OnEventRefreshQuestUICB();
+                UpdateQuestBtn(mapFrame.GetRoot());
             }
-            SelectPvpMapFrame frame3 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectPvpMapFrame) as SelectPvpMapFrame;
-            if (frame3.GetRoot() != null)
+            SelectPvpMapFrame pvpMapFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectPvpMapFrame) as SelectPvpMapFrame;
+            if (pvpMapFrame.GetRoot() != null)
             {
-                frame3.RefreshUI();
-                frame3.OnEventRefreshQuestUICB();
-                UpdateQuestBtn(frame3.GetRoot());
+                pvpMapFrame.RefreshUI();
+                pvpMapFrame.OnEventRefreshQuestUICB();
+                UpdateQuestBtn(pvpMapFrame.GetRoot());
             }
         }
 
