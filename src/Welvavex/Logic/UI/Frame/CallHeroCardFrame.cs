@@ -28,10 +28,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            // The bindings are crossed: Cancel runs OnYes (summon) and Confirm runs OnNo (close).
-            // The same crossing must be undone in OnDeactive.
-            GUIEventMgr.funcs[TabEvents.bCancel] += OnYes;
-            GUIEventMgr.funcs[TabEvents.bConfirm] += OnNo;
+            // Yes runs OnYes (summon) and No runs OnNo (close); OnDeactive removes both.
+            GUIEventMgr.funcs[TabEvents.bYes] += OnYes;
+            GUIEventMgr.funcs[TabEvents.bNo] += OnNo;
             Init();
         }
 
@@ -52,8 +51,8 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[TabEvents.bCancel] -= OnYes;
-            GUIEventMgr.funcs[TabEvents.bConfirm] -= OnNo;
+            GUIEventMgr.funcs[TabEvents.bYes] -= OnYes;
+            GUIEventMgr.funcs[TabEvents.bNo] -= OnNo;
             base.OnDeactive();
         }
 

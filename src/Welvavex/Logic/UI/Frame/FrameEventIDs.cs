@@ -92,9 +92,9 @@ namespace Welvavex.Logic.UI.Frame
         ClickPveGoBattleBtn = GUIFrameEventID.eActStageInfoPlay,            // ActStageInfoFrame
         PveClickInfoCloseBtn = GUIFrameEventID.eSelectMapInfoPanelClose,
         OnTabChange = GUIFrameEventID.eOperateCard_Tab,                     // TabFrameBase (TabTagMgr's tabs send it)
-        OnCardPrePage = GUIFrameEventID.eFrame_Back,                        // TabFrameBaseImpl: OnBack
-        OnCardNextPage = GUIFrameEventID.eFrame_Close,                      // OnClose
-        OnCardClose = GUIFrameEventID.eFrame_Arrow,                         // OnArrow
+        OnCardBack = GUIFrameEventID.eFrame_Back,                           // TabFrameBaseImpl: OnBack
+        OnCardClose = GUIFrameEventID.eFrame_Close,                         // OnClose
+        OnCardArrow = GUIFrameEventID.eFrame_Arrow,                         // OnArrow
         OnAdditSoliderClose = GUIFrameEventID.eCloseAddSoldier,
         OnBuyGold = GUIFrameEventID.eBuyGold,
     }
@@ -195,13 +195,13 @@ namespace Welvavex.Logic.UI.Frame
     }
 
     /// <summary>
-    /// CallHeroCardFrame (an index without a cast): bCancel runs OnYes and bConfirm OnNo, so each
+    /// CallHeroCardFrame (an index without a cast): bYes runs OnYes and bNo OnNo, so each
     /// takes the id of the button whose handler it runs.
     /// </summary>
     public class TabEvents
     {
-        public const int bCancel = (int)GUIFrameEventID.eCallHeroCardYes;
-        public const int bConfirm = (int)GUIFrameEventID.eCallHeroCardNo;
+        public const int bYes = (int)GUIFrameEventID.eCallHeroCardYes;
+        public const int bNo = (int)GUIFrameEventID.eCallHeroCardNo;
     }
 
     /// <summary>

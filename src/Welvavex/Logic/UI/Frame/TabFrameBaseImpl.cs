@@ -320,9 +320,9 @@ namespace Welvavex.Logic.UI.Frame
             // Pre-page and next-page events are wired to OnBack and OnClose, and the close event
             // is wired to OnArrow. Each subscription is removed in OnDeactive in the same pairing,
             // so any change must be made in both places.
-            GUIEventMgr.funcs[(int)GUIEventType.OnCardPrePage] += OnBack;
-            GUIEventMgr.funcs[(int)GUIEventType.OnCardNextPage] += OnClose;
-            GUIEventMgr.funcs[(int)GUIEventType.OnCardClose] += OnArrow;
+            GUIEventMgr.funcs[(int)GUIEventType.OnCardBack] += OnBack;
+            GUIEventMgr.funcs[(int)GUIEventType.OnCardClose] += OnClose;
+            GUIEventMgr.funcs[(int)GUIEventType.OnCardArrow] += OnArrow;
             GUIEventMgr.funcs[(int)GUIEventType.OnAdditSoliderClose] += OnCloseAddSoldier;
             
             GUIEventMgr.funcs[(int)GUIEventType.OnBuyGold] += UICommonUtil.OnBuyGold;
@@ -350,9 +350,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)GUIEventType.OnCardPrePage] -= OnBack;
-            GUIEventMgr.funcs[(int)GUIEventType.OnCardNextPage] -= OnClose;
-            GUIEventMgr.funcs[(int)GUIEventType.OnCardClose] -= OnArrow;
+            GUIEventMgr.funcs[(int)GUIEventType.OnCardBack] -= OnBack;
+            GUIEventMgr.funcs[(int)GUIEventType.OnCardClose] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIEventType.OnCardArrow] -= OnArrow;
             GUIEventMgr.funcs[(int)GUIEventType.OnAdditSoliderClose] -= OnCloseAddSoldier;
             
             GUIEventMgr.funcs[(int)GUIEventType.OnBuyGold] -= UICommonUtil.OnBuyGold;
