@@ -20,7 +20,7 @@ namespace Welvavex.Logic.UI.Frame
         START_SRVER_REWARD_GET_GIFT = GUIFrameEventID.eGetStartServerQuestGift, // StartServerRewardsFrame
         START_SRVER_REWARD_UNDONE = GUIFrameEventID.eClickQuestUndone,
         STORY_ENTENCE_CLICK = GUIFrameEventID.eNextEntence,                 // StoryBoardFrame
-        QUICK_UPGRADE = GUIFrameEventID.eQuickFightClose,                   // SweepSettlenebtFrame
+        QUICK_FIGHT_CLOSE = GUIFrameEventID.eQuickFightClose,               // SweepSettlenebtFrame
     }
 
     /// <summary>

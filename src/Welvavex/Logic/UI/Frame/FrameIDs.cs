@@ -109,7 +109,7 @@ namespace Welvavex.Logic.UI.Frame
 
     public enum UIFrame
     {
-        eFrameBag = GUIFrameID.eQuestFrame,                         // SelectMapBaseFrame's quest button
+        eFrameQuest = GUIFrameID.eQuestFrame,                       // SelectMapBaseFrame's quest button
     }
 
     public enum FrameEnum

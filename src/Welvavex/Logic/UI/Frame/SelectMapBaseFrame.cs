@@ -227,7 +227,7 @@ namespace Welvavex.Logic.UI.Frame {
             if (!UICommonUtil.UnlockNewFeature(EHomeFeature.eHomeQuest, true)) {
                 return;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)UIFrame.eFrameBag, false);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)UIFrame.eFrameQuest, false);
         }
 
         /// <summary>

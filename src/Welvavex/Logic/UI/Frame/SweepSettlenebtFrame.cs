@@ -143,7 +143,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIEventID.QUICK_UPGRADE] += CloseSweepFrame;
+            GUIEventMgr.funcs[(int)GUIEventID.QUICK_FIGHT_CLOSE] += CloseSweepFrame;
             itemIndex = -1;
             itemIndex = -1;
             curItemPath = itemPath;
@@ -155,7 +155,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)GUIEventID.QUICK_UPGRADE] -= CloseSweepFrame;
+            GUIEventMgr.funcs[(int)GUIEventID.QUICK_FIGHT_CLOSE] -= CloseSweepFrame;
         }
 
         public void CloseSweepFrame(GameObject btnGo, UnityEngine.Object obj, string command)
