@@ -596,11 +596,11 @@ namespace Welvavex.Logic.Formation.Mgr
             {
                 // Each card may appear once per formation. The assert reports a duplicate, and Add
                 // on the next line then throws.
-                if (curFormRole.ContainsKey((int)rfl.card_id))
+                if (curFormRole.ContainsKey(rfl.card_id))
                 {
                     Logger.Assert(false, "Wrong ! duplicate card_id in cur form_list");
                 }
-                curFormRole.Add((int)rfl.card_id, rfl);
+                curFormRole.Add(rfl.card_id, rfl);
             }
             int curTransForm = 0;
             Welvavex.Base.Db.form_list.form_list_data newFormData = null;
@@ -617,16 +617,16 @@ namespace Welvavex.Logic.Formation.Mgr
                     // Building records (team_type 3) are skipped, so only role cards are matched
                     // across formations.
                     if (fd.formListData.team_type == 3) continue;
-                    otherRoleId.Add((int)fd.formListData.card_id, fd.formListData);
+                    otherRoleId.Add(fd.formListData.card_id, fd.formListData);
                 }
                 foreach (Welvavex.Base.Db.form_list.form_list_data fd in curFormRole.Values)
                 {
-                    if (otherRoleId.ContainsKey((int)fd.card_id))
+                    if (otherRoleId.ContainsKey(fd.card_id))
                     {
-                        newFormData = otherRoleId[(int)fd.card_id];
+                        newFormData = otherRoleId[fd.card_id];
                         // Changing idx on the shared record object also changes it inside that
                         // form's cached dictionary.
-                        newFormData.idx = curFormRole[(int)fd.card_id].idx;
+                        newFormData.idx = curFormRole[fd.card_id].idx;
                     }
                     else
                     {
@@ -713,10 +713,10 @@ namespace Welvavex.Logic.Formation.Mgr
                     td.formId = lData.form_id;
                     td.LegionId = legionId;
                     Logger.Assert((td.LegionId >= 0), "role info:group_id in form_List must bigger than 0");
-                    td.Team_id = (int)lData.card_id;
-                    td.team_shape = (int)lData.team_shape;
+                    td.Team_id = lData.card_id;
+                    td.team_shape = lData.team_shape;
 
-                    Logger.Assert(roleDatasDic.ContainsKey((int)lData.card_id),
+                    Logger.Assert(roleDatasDic.ContainsKey(lData.card_id),
                         "the player don't have the role of the id:" + lData.card_id + "  or wrong  team_id !");
                     td.card_id = tempFormData.cardListData.id;
                     td.level = tempFormData.cardListData.level;
@@ -731,18 +731,18 @@ namespace Welvavex.Logic.Formation.Mgr
                     if (i == 1)
                     {   //1为兵
                         td.kind = (int)ETeamType.eSoldier;
-                        td.TeamRoleType = roleDatasDic[(int)lData.card_id].cardListData.army_id;
-                        td.teamRoleColor = RoleUtil.GetRoleColorByInt(roleDatasDic[(int)lData.card_id].roleHeroInfo.suits);
+                        td.TeamRoleType = roleDatasDic[lData.card_id].cardListData.army_id;
+                        td.teamRoleColor = RoleUtil.GetRoleColorByInt(roleDatasDic[lData.card_id].roleHeroInfo.suits);
                         // Only x and z are scaled by TeamSpace; y is taken as stored.
                         td.RelaInGroup = new Vector3(lData.pos_x * FormationCommonDef.TeamSpace, lData.pos_y, lData.pos_z * FormationCommonDef.TeamSpace);
                         td.member_num = tempFormData.cardListData.member_num;
-                        td.soldierCarceer = (ESoldierCarceer)roleDatasDic[(int)lData.card_id].roleArmyInfo.soldiers_career;
+                        td.soldierCarceer = (ESoldierCarceer)roleDatasDic[lData.card_id].roleArmyInfo.soldiers_career;
                     }
                     else
                     {   //表示i为0,英雄
                         td.kind = (int)ETeamType.eHero;
-                        td.TeamRoleType = roleDatasDic[(int)lData.card_id].cardListData.hero_id;
-                        td.teamRoleColor = RoleUtil.GetRoleColorByInt(roleDatasDic[(int)lData.card_id].roleHeroInfo.suits);
+                        td.TeamRoleType = roleDatasDic[lData.card_id].cardListData.hero_id;
+                        td.teamRoleColor = RoleUtil.GetRoleColorByInt(roleDatasDic[lData.card_id].roleHeroInfo.suits);
                         Vector3 relaPos = new Vector3(lData.hero_pos_x * FormationCommonDef.TeamSpace, lData.hero_pos_y, lData.hero_pos_z * FormationCommonDef.TeamSpace);
                         // The hero position is sent through an event before use, so listeners can
                         // adjust relaInGroupPos. RelaInGroup takes whatever the event holds
@@ -756,13 +756,13 @@ namespace Welvavex.Logic.Formation.Mgr
                         td.member_num = 1;
                         // Player heroes are registered with skill order -1.
                         td.skillOrder = -1;
-                        td.soldierCarceer = (ESoldierCarceer)roleDatasDic[(int)lData.card_id].roleHeroInfo.soldiers_career;
+                        td.soldierCarceer = (ESoldierCarceer)roleDatasDic[lData.card_id].roleHeroInfo.soldiers_career;
 
                         BattleData.GetInstance().AddSkillOrder(
                             EPlayerSide.ePlayerA,
                             td.skillOrder,
                             td.LegionId,
-                            roleDatasDic[(int)lData.card_id].roleHeroInfo.skill_id
+                            roleDatasDic[lData.card_id].roleHeroInfo.skill_id
                             , td.Star
                             );
 
@@ -967,10 +967,10 @@ namespace Welvavex.Logic.Formation.Mgr
                     td.formId = lData.form_id;
                     td.LegionId = legionId;
                     Logger.Assert((td.LegionId >= 0), "pvp  role info:group_id in form_List must bigger than 0");
-					td.Team_id = (int)lData.card_id;
-                    td.team_shape = (int)lData.team_shape;
+					td.Team_id = lData.card_id;
+                    td.team_shape = lData.team_shape;
 
-                    Logger.Assert(roleDatasDic.ContainsKey((int)lData.card_id),
+                    Logger.Assert(roleDatasDic.ContainsKey(lData.card_id),
                         "the player don't have the  pvp role of the id:" + lData.card_id + "  or wrong  team_id !");
 					td.card_id = fit.cardListData.id;
                     td.level = fit.cardListData.level;
@@ -988,30 +988,30 @@ namespace Welvavex.Logic.Formation.Mgr
 					if (i == 0)
 					{   //0为兵
                         td.kind = (int)ETeamType.eSoldier;
-                        td.TeamRoleType = roleDatasDic[(int)lData.card_id].cardListData.army_id;
-                        td.teamRoleColor = RoleUtil.GetRoleColorByInt(roleDatasDic[(int)lData.card_id].roleArmyInfo.suits);
+                        td.TeamRoleType = roleDatasDic[lData.card_id].cardListData.army_id;
+                        td.teamRoleColor = RoleUtil.GetRoleColorByInt(roleDatasDic[lData.card_id].roleArmyInfo.suits);
                         td.RelaInGroup = new Vector3(lData.pos_x * FormationCommonDef.TeamSpace, lData.pos_y, lData.pos_z * FormationCommonDef.TeamSpace);
                         td.member_num = fit.cardListData.member_num;
-                        td.soldierCarceer = (ESoldierCarceer)roleDatasDic[(int)lData.card_id].roleArmyInfo.soldiers_career;
+                        td.soldierCarceer = (ESoldierCarceer)roleDatasDic[lData.card_id].roleArmyInfo.soldiers_career;
                     }
                     else
                     {   //表示i为1,英雄
                         td.kind = (int)ETeamType.eHero;
-                        td.TeamRoleType = roleDatasDic[(int)lData.card_id].cardListData.hero_id;
-                        td.teamRoleColor = RoleUtil.GetRoleColorByInt(roleDatasDic[(int)lData.card_id].roleHeroInfo.suits);
+                        td.TeamRoleType = roleDatasDic[lData.card_id].cardListData.hero_id;
+                        td.teamRoleColor = RoleUtil.GetRoleColorByInt(roleDatasDic[lData.card_id].roleHeroInfo.suits);
                         
                         td.RelaInGroup=new Vector3(lData.hero_pos_x*FormationCommonDef.TeamSpace
                             ,lData.hero_pos_y
                             ,lData.hero_pos_z*FormationCommonDef.TeamSpace);
 
                         td.member_num = 1;
-                        td.soldierCarceer = (ESoldierCarceer)roleDatasDic[(int)lData.card_id].roleHeroInfo.soldiers_career;
+                        td.soldierCarceer = (ESoldierCarceer)roleDatasDic[lData.card_id].roleHeroInfo.soldiers_career;
 
                         BattleData.GetInstance().AddSkillOrder(
                            EPlayerSide.ePlayerB,
                            td.skillOrder,
                            td.LegionId,
-                           roleDatasDic[(int)lData.card_id].roleHeroInfo.skill_id
+                           roleDatasDic[lData.card_id].roleHeroInfo.skill_id
                            , td.Star
                            );
                     }
@@ -1079,7 +1079,7 @@ namespace Welvavex.Logic.Formation.Mgr
                     td.formId = item.pveFormInfoData.id;
                     td.LegionId = 0;
                     td.Team_id = item.pveFormInfoData.card_id;
-                    td.team_shape = (int)item.pveFormInfoData.team_shape;
+                    td.team_shape = item.pveFormInfoData.team_shape;
                     td.card_id = item.pveFormInfoData.card_id;
                     td.level = item.pveFormInfoData.level;
 					td.teamRoleColor = RoleUtil.GetRoleColorByInt(item.pveFormInfoData.suits);
@@ -1120,7 +1120,7 @@ namespace Welvavex.Logic.Formation.Mgr
 						td.formId = item.pveFormInfoData.id;
 						td.LegionId = legionId;
 						td.Team_id = item.pveFormInfoData.card_id;
-						td.team_shape = (int)item.pveFormInfoData.team_shape;
+						td.team_shape = item.pveFormInfoData.team_shape;
 						td.card_id = item.pveFormInfoData.card_id;
 						td.level = item.pveFormInfoData.level;
 						td.teamRoleColor = RoleUtil.GetRoleColorByInt(item.pveFormInfoData.suits);
