@@ -350,7 +350,7 @@ namespace Welvavex.Logic.Role.Brain
 					{
 						// Priority ranking applies only within search scope and only when this
 						// squad's career is not Normal.
-						if (num7 <= roleCommonParam.property.search_scope && ESoldierCarceer.Normal != (ESoldierCarceer)roleCommonParam.soldierCarceer)
+						if (num7 <= roleCommonParam.property.search_scope && ESoldierCarceer.Normal != roleCommonParam.soldierCarceer)
 						{
 							ESoldierCarceer eSoldierCarceer = team3.soldierCarceer;
 							if (ESoldierCarceer.Normal == eSoldierCarceer)

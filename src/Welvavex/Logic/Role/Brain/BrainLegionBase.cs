@@ -129,85 +129,85 @@ namespace Welvavex.Logic.Role.Brain
         public virtual void BuildActionChainVictory(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eVictory, (int)0));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eVictory, 0));
             needLoop = false;
         }
 
         public virtual void BuildActionChainLegionTrace(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eSearchTarget, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)4));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eIdle, (int)1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eSearchTarget, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 4));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eIdle, 1));
             needLoop = true;
         }
 
         public virtual void BuildActionChainLegionMoveToStart(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)4));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eWaitTeamUnite, (int)2));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 4));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eWaitTeamUnite, 2));
             needLoop = false;
         }
         protected virtual void BuildActionChainMove(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMoveOnlyPos, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMoveTurnAround, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagLookForward, (int)1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMoveOnlyPos, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMoveTurnAround, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagLookForward, 1));
             needLoop = false;
         }
 
         protected virtual void BuildActionChainFixedPos(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFixedPos, (int)1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFixedPos, 1));
             needLoop = false;
         }
         protected virtual void BuildActionChainFixedPosSelf(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagFixedPosSelf, (int)1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagFixedPosSelf, 1));
             needLoop = false;
         }
         protected virtual void BuildActionChainReinforce(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eWaitTeamUnite, (int)0));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eSearchTarget, (int)3));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)4));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetTeamDown, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eWaitTeamUnite, 0));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eSearchTarget, 3));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 4));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetTeamDown, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 1));
             needLoop = true;
         }
 
         protected virtual void BuildActionChainTrace(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eJumpLabel, (int)0));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eSearchTarget, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)4));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)4));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eJumpLabel, (int)1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eJumpLabel, 0));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eSearchTarget, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 4));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 4));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eJumpLabel, 1));
             needLoop = true;
         }
 
         protected virtual void BuildActionChainDefense(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eJumpLabel, (int)0));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eSearchTarget, (int)7));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)4));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eJumpLabel, (int)1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eJumpLabel, 0));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eSearchTarget, 7));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 4));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eJumpLabel, 1));
             needLoop = true;
         }
 
@@ -254,20 +254,20 @@ namespace Welvavex.Logic.Role.Brain
         protected virtual void BuildActionChainDefenseImme(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagDefense, (int)0));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)4));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetTeamDown, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eWaitTeamUnite, (int)1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagDefense, 0));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 4));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetTeamDown, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eWaitTeamUnite, 1));
             needLoop = false;
         }
 
         protected virtual void BuildActionChainAttack(out List<ActionBase> actionList, out bool needLoop)
         {
             actionList = new List<ActionBase>();
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, (int)4));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, (int)1));
-            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, (int)2));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagMove, 4));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eFlagAttack, 1));
+            actionList.Add(actionChainMgr.BuildAction(CoDef.ERoleAction.eCheckTargetLegionDown, 2));
             needLoop = false;
         }
 

@@ -798,7 +798,7 @@ namespace Welvavex.Logic.Role.Imple
         public UnityEngine.Vector3 GetOnAttackPosition(ITargetActor enemyActor, ITargetFlag iTargetFlag, UnityEngine.Vector3 targetPos, float attackRadius, float roleRadius, float distance = 0)
         {
             // activeTarget is not read after this.
-            ITargetActor activeTarget = (ITargetActor)this;
+            ITargetActor activeTarget = this;
             if (this.roleCommonObj.targetActor == enemyActor)
             {
                 // When the attacker is already our own target, the point lies on the line toward

@@ -82,7 +82,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     }
                     else
                     {
-                        int collisionResult = (int)brain.SearchCollisionTeam();
+                        int collisionResult = brain.SearchCollisionTeam();
                         // A result of 2 means a teammate is in the way; the unit pauses and checks
                         // less often, every twentieth update.
                         if (collisionResult == 2) //self teammate and is in my range to move ,stop move
