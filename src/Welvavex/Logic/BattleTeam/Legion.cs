@@ -277,7 +277,7 @@ namespace Welvavex.Logic.BattleTeam
                 return null;
             }
 
-            return TargetLegion as ILegion;
+            return TargetLegion;
         }
         //获得我方队伍(预留) source in interface
         public Team[] GetOurTeams()
@@ -287,12 +287,12 @@ namespace Welvavex.Logic.BattleTeam
         //获得英雄队伍
         public TeamBase GetHeroTeam()
         {
-            return heroTeam as TeamBase;
+            return heroTeam;
         }
         //获得普通队员军团
         public TeamBase GetMemberTeam()
         {
-            return MemberTeam as TeamBase;
+            return MemberTeam;
         }
         public override bool EnableUseSkill()
         {

@@ -1638,7 +1638,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
             PrepareSoldier ps;
             foreach (PrepareSoldier p in prepareSoldierList)
             {
-                ps = (PrepareSoldier)p;
+                ps = p;
                 ps.End();
                 ps = null;
             }

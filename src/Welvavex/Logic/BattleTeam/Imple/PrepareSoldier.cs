@@ -102,7 +102,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 				firstS.Enter();
 				BattleResult.totalA++;
                 // The counter advances after each spawn for every kind.
-                if ((int)teamToGenerate.GetKind() == (int)ERoleKind.eBuilding)
+                if (teamToGenerate.GetKind() == (int)ERoleKind.eBuilding)
                 {
                     teamToGenerate.SetRadius();
                     prepareSoliderCounter++;

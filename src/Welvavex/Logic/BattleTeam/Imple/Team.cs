@@ -1066,7 +1066,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 return;
             }
 
-            onTeamOnAttackCb((int)damage, (ETeamType)aTargetTeam.GetKind());
+            onTeamOnAttackCb(damage, (ETeamType)aTargetTeam.GetKind());
         }
 
         public void SetHealFlyNum(int healHp)
