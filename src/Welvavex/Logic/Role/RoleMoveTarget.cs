@@ -40,8 +40,7 @@ namespace Welvavex.Logic.Role
             }
             // If neither a screen point nor an object is set, the last worldTargetPos is reused,
             // which starts as the zero vector.
-            Vector3 x = this.ClampPos(this.worldTargetPos);
-            return x;
+            return this.ClampPos(this.worldTargetPos);
         }
 
         /// <summary>

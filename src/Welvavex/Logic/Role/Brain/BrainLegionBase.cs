@@ -1251,8 +1251,7 @@ namespace Welvavex.Logic.Role.Brain
 
         Legion SearchTargetActive(float searchDis)
         {
-            Legion aBestlegion = GetNearstTarget(searchDis);
-            return aBestlegion;
+            return GetNearstTarget(searchDis);
         }
 
         Legion SearchTargetPassive(float searchDis)

@@ -791,8 +791,7 @@ namespace Welvavex.Logic.Role.Imple
             }
             // If CalculateOnAttackPos returned -1 or 1, this still reads the list in range only
             // while the index stays under the list's Count.
-            Vector3 result = surroundPosList[surroundPosIndex++];
-            return result;
+            return surroundPosList[surroundPosIndex++];
         }
 
         public UnityEngine.Vector3 GetOnAttackPosition(ITargetActor enemyActor, ITargetFlag iTargetFlag, UnityEngine.Vector3 targetPos, float attackRadius, float roleRadius, float distance = 0)
@@ -1166,8 +1165,7 @@ namespace Welvavex.Logic.Role.Imple
             }
             // The damage comes from the centre flag's current real damage, not from this unit's
             // own attack.
-            float hp = atkActor.OnAttack(roleCommonObj.thisActor, roleCommonObj.brain.GetOurTeam().GetTeamRoleType(), roleCommonObj.brain.GetOurTeam(), roleCommonObj.centerFlag.GetProperty().curRealDamage, EAttackType.eNormal);
-            return hp;
+            return atkActor.OnAttack(roleCommonObj.thisActor, roleCommonObj.brain.GetOurTeam().GetTeamRoleType(), roleCommonObj.brain.GetOurTeam(), roleCommonObj.centerFlag.GetProperty().curRealDamage, EAttackType.eNormal);
         }
 
         public void FreshTargetProperty(Property targetPro)
@@ -1764,9 +1762,7 @@ namespace Welvavex.Logic.Role.Imple
 
         private BuffData OnSkillBuffAndDeBuff(int id, EAttrProType type, float value, EBuffAddType buffAddType)
         {
-            BuffData buffData = new BuffData(id, type, value , buffAddType);
-
-            return buffData;
+            return new BuffData(id, type, value , buffAddType);
         }
 
         /// <summary>

@@ -303,8 +303,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
         private float Attack()
         {
-            float TrueHp = roleCommonObj.thisActor.StartAttack(targetActor);
-            return TrueHp;
+            return roleCommonObj.thisActor.StartAttack(targetActor);
         }
 
         private void SetTargetPos(Vector3 targetPos)

@@ -122,9 +122,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
         private Vector3 GetTargetPos()
         {
-            Vector3 targetPos = centerFlag.GetPosition() + offset;
-
-            return targetPos;
+            return centerFlag.GetPosition() + offset;
         }
         
         /// <summary>
