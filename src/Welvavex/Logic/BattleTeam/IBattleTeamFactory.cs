@@ -11,8 +11,7 @@ namespace Welvavex.Logic.BattleTeam
 		/// </summary>
 		public static IBattleTeam GetInstance()
 		{
-			IBattleTeam btt = BattleTeamMgr.GetInstance();
-            return btt;
+			return BattleTeamMgr.GetInstance();
 		}
 	}
 }

@@ -67,8 +67,7 @@ namespace Welvavex.Logic.BattleTeam
                 return null;
             }
             // The dictionary indexer throws if legionId is missing for this side.
-            RoleData rd = BattleData.GetInstance().GetBattleRoleDic(playerSide)[legionId];
-            return rd;
+            return BattleData.GetInstance().GetBattleRoleDic(playerSide)[legionId];
         }
 
         public Legion GetLegion()

@@ -827,8 +827,7 @@ namespace Welvavex.Logic.Skill
             // If the child is missing, .gameObject throws before the assert can run.
             GameObject camloc = (flagGo.transform.FindChild(cameraCloseUpLoc)).gameObject;
             Logger.Assert(null != camloc, "Hero's CameraRoot is Missed!");
-            int tId = CameraAnimMgr.GetInstance().Play(camloc, cameraCloseUpAnimName);
-            return tId;
+            return CameraAnimMgr.GetInstance().Play(camloc, cameraCloseUpAnimName);
         }
 
         /// <summary>

@@ -47,8 +47,7 @@ namespace Welvavex.Logic.Scene.Impl
                 // Digits are joined then parsed, e.g. map 3, difficulty 1, type 2 gives 312; equal
                 // values always give equal hashes.
                 string strAllkeyValue = pMapId.ToString() + pCurDiff.ToString() + pType.ToString();
-                int hashcode = int.Parse(strAllkeyValue);
-                return hashcode;
+                return int.Parse(strAllkeyValue);
             }
         }
 
