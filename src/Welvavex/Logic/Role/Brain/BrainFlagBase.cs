@@ -299,10 +299,10 @@ namespace Welvavex.Logic.Role.Brain
 					if (team != null && team.IsAlive())
 					{
 						Vector3 position2 = team.GetPosition();
-						float num = Vector3.Distance(position, position2);
-						if (num < distance)
+						float curDistance = Vector3.Distance(position, position2);
+						if (curDistance < distance)
 						{
-							distance = num;
+							distance = curDistance;
 							SetTargetTeam(null);
 							aTargetFlag = team.GetCenterFlag();
 						}
@@ -318,48 +318,48 @@ namespace Welvavex.Logic.Role.Brain
 		/// </summary>
 		public virtual bool RequireTargetTeamByRoleType(out ITargetFlag aTargetFlag)
 		{
-			float num = 9999f;
-			float num2 = 9999f;
+			float nearestDistance = 9999f;
+			float nearestFreeDistance = 9999f;
 			Vector3 position = roleCommonObj.thisActor.GetPosition();
 			SortedList sortedList = new SortedList();
-			Team team = null;
-			Team team2 = null;
+			Team nearestTeam = null;
+			Team nearestFreeTeam = null;
 			SetTargetTeam(null);
 			aTargetFlag = null;
 			Team[] teams = targetLegion.Teams;
-			foreach (Team team3 in teams)
+			foreach (Team enemyTeam in teams)
 			{
-				if (team3 != null && team3.IsAlive())
+				if (enemyTeam != null && enemyTeam.IsAlive())
 				{
 					float num3 = roleCommonParam.radius;
 					float num4 = num3;
 					num3 = roleCommonParam.property.max_attack_scope;
 					float num5 = num4 + num3;
-					num3 = team3.GetCenterFlag().GetProperty().max_attack_scope;
-					float num6 = num5 + num3 + team3.GetCenterFlag().GetRadius();
-					Vector3 position2 = team3.GetPosition();
-					float num7 = Vector3.Distance(position, position2);
-					if (num7 < num)
+					num3 = enemyTeam.GetCenterFlag().GetProperty().max_attack_scope;
+					float num6 = num5 + num3 + enemyTeam.GetCenterFlag().GetRadius();
+					Vector3 position2 = enemyTeam.GetPosition();
+					float distance = Vector3.Distance(position, position2);
+					if (distance < nearestDistance)
 					{
-						num = num7;
-						team = team3;
-						aTargetFlag = team3.GetCenterFlag();
+						nearestDistance = distance;
+						nearestTeam = enemyTeam;
+						aTargetFlag = enemyTeam.GetCenterFlag();
 					}
 					// Only squads whose engage list exists and is empty count as free targets.
-					if (team3.GetCenterFlag().GetEngageList() != null && 0 >= team3.GetCenterFlag().GetEngageList().Count)
+					if (enemyTeam.GetCenterFlag().GetEngageList() != null && 0 >= enemyTeam.GetCenterFlag().GetEngageList().Count)
 					{
 						// Priority ranking applies only within search scope and only when this
 						// squad's career is not Normal.
-						if (num7 <= roleCommonParam.property.search_scope && ESoldierCarceer.Normal != roleCommonParam.soldierCarceer)
+						if (distance <= roleCommonParam.property.search_scope && ESoldierCarceer.Normal != roleCommonParam.soldierCarceer)
 						{
-							ESoldierCarceer eSoldierCarceer = team3.soldierCarceer;
+							ESoldierCarceer eSoldierCarceer = enemyTeam.soldierCarceer;
 							if (ESoldierCarceer.Normal == eSoldierCarceer)
 							{
 								// Normal enemies share key -1. On a key clash the first squad seen
 								// keeps the slot.
 								if (!sortedList.ContainsKey(-1))
 								{
-									sortedList.Add(-1, team3);
+									sortedList.Add(-1, enemyTeam);
 								}
 							}
 							else
@@ -367,14 +367,14 @@ namespace Welvavex.Logic.Role.Brain
 								int key = CAttackPriority.priority[roleCommonParam.soldierCarceer][eSoldierCarceer];
 								if (!sortedList.ContainsKey(key))
 								{
-									sortedList.Add(key, team3);
+									sortedList.Add(key, enemyTeam);
 								}
 							}
 						}
-						if (num7 < num2)
+						if (distance < nearestFreeDistance)
 						{
-							num2 = num7;
-							team2 = team3;
+							nearestFreeDistance = distance;
+							nearestFreeTeam = enemyTeam;
 						}
 					}
 				}
@@ -386,15 +386,15 @@ namespace Welvavex.Logic.Role.Brain
 				aTargetFlag = targetTeam.GetCenterFlag();
 				aTargetFlag.AddEngageList(roleCommonObj.thisActor);
 			}
-			else if (team2 != null)
+			else if (nearestFreeTeam != null)
 			{
-				SetTargetTeam(team2);
+				SetTargetTeam(nearestFreeTeam);
 				aTargetFlag = targetTeam.GetCenterFlag();
 				aTargetFlag.AddEngageList(roleCommonObj.thisActor);
 			}
-			else if (team != null)
+			else if (nearestTeam != null)
 			{
-				SetTargetTeam(team);
+				SetTargetTeam(nearestTeam);
 				aTargetFlag = targetTeam.GetCenterFlag();
 				aTargetFlag.AddEngageList(roleCommonObj.thisActor);
 			}
@@ -414,7 +414,7 @@ namespace Welvavex.Logic.Role.Brain
 		{
 			float distance = 9999f;
 			Vector3 position = roleCommonObj.thisActor.GetPosition();
-			Team team = null;
+			Team nearestTeam = null;
 			SetTargetTeam(null);
 			targetFlag = null;
 			foreach (Team enemyTeam in targetTeamList)
@@ -422,21 +422,21 @@ namespace Welvavex.Logic.Role.Brain
 				if (enemyTeam.IsAlive())
 				{
 					Vector3 position2 = enemyTeam.GetPosition();
-					float num = Vector3.Distance(position, position2);
-					if (num < distance)
+					float curDistance = Vector3.Distance(position, position2);
+					if (curDistance < distance)
 					{
-						distance = num;
-						team = enemyTeam;
+						distance = curDistance;
+						nearestTeam = enemyTeam;
 					}
 				}
 			}
-			if (team != null && team.IsAlive())
+			if (nearestTeam != null && nearestTeam.IsAlive())
 			{
-				float num2 = roleCommonParam.radius + roleCommonParam.property.max_attack_scope + team.GetCenterFlag().GetProperty().max_attack_scope + team.GetCenterFlag().GetRadius();
-				if (distance < num2)
+				float reach = roleCommonParam.radius + roleCommonParam.property.max_attack_scope + nearestTeam.GetCenterFlag().GetProperty().max_attack_scope + nearestTeam.GetCenterFlag().GetRadius();
+				if (distance < reach)
 				{
-					SetTargetTeam(team);
-					targetFlag = team.GetCenterFlag();
+					SetTargetTeam(nearestTeam);
+					targetFlag = nearestTeam.GetCenterFlag();
 					return;
 				}
 			}
@@ -475,13 +475,13 @@ namespace Welvavex.Logic.Role.Brain
 				}
 				Vector3 position = team.GetCenterFlag().GetPosition();
 				Vector3 position2 = ourTeam.GetCenterFlag().GetPosition();
-				float num = Vector3.Distance(position, position2);
-				float num2 = ourTeam.GetCenterFlag().GetRadius();
-				float num3 = team.GetCenterFlag().GetRadius();
-				float num4 = num2 + num3;
+				float distance = Vector3.Distance(position, position2);
+				float ourRadius = ourTeam.GetCenterFlag().GetRadius();
+				float otherRadius = team.GetCenterFlag().GetRadius();
+				float radiusSum = ourRadius + otherRadius;
 				// Circles overlap when the centre distance is at most the sum of the radii;
 				// touching counts as overlap.
-				if (num4 < num)
+				if (radiusSum < distance)
 				{
 					continue;
 				}
@@ -515,30 +515,30 @@ namespace Welvavex.Logic.Role.Brain
 				}
 				Vector3 position = team.GetCenterFlag().GetPosition();
 				float radius = team.GetCenterFlag().GetRadius();
-				float radius2 = thisActor.GetRadius();
-				float num = radius + radius2;
+				float actorRadius = thisActor.GetRadius();
+				float radiusSum = radius + actorRadius;
 				if (Vector3.Distance(position, targetPos) <= radius)
 				{
 					Vector3 normalized = (thisActor.GetPosition() - position).normalized;
 					// Steps back from the blocking squad toward the actor by 1.5 times the
 					// combined radius. Example: radii 3 and 1 give a 6-unit step.
-					outPos = normalized * num * 1.5f + thisActor.GetPosition();
+					outPos = normalized * radiusSum * 1.5f + thisActor.GetPosition();
 					return ETargetAndTeam.eIn;
 				}
 				Vector3 position2 = thisActor.GetPosition();
-				if (num >= Vector3.Distance(position, position2))
+				if (radiusSum >= Vector3.Distance(position, position2))
 				{
 					Vector3 lhs = (targetPos - thisActor.GetPosition()).normalized;
 					lhs = rotation * lhs;
 					Vector3 rhs = (position - thisActor.GetPosition()).normalized;
-					float num2 = Vector3.Dot(lhs, rhs);
+					float dot = Vector3.Dot(lhs, rhs);
 					// Flips the sideways direction to the side facing away from the blocking
 					// squad.
-					if (num2 > 0f)
+					if (dot > 0f)
 					{
 						lhs = -lhs;
 					}
-					outPos = lhs * num * 1.5f + position;
+					outPos = lhs * radiusSum * 1.5f + position;
 					return ETargetAndTeam.eThrough;
 				}
 			}
@@ -632,8 +632,8 @@ namespace Welvavex.Logic.Role.Brain
 			if (ourTeam != null && ourTeam.GetMemberList() != null)
 			{
 				Vector3 position = roleCommonObj.targetFlag.GetPosition();
-				Vector3 zero = new Vector3(0f, 0f, 0f);
-				float num = 0f;
+				Vector3 sum = new Vector3(0f, 0f, 0f);
+				float count = 0f;
 				using (List<Soldier>.Enumerator enumerator = ourTeam.GetMemberList().GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -641,19 +641,19 @@ namespace Welvavex.Logic.Role.Brain
 						Actor current = enumerator.Current;
 						if (current != null && current.IsAlive())
 						{
-							zero += current.GetPosition();
-							num += 1f;
+							sum += current.GetPosition();
+							count += 1f;
 						}
 					}
 				}
-				zero *= 1f / num;
+				sum *= 1f / count;
 				if (Vector3.up == lastTargetPosFromRole)
 				{
-					lastTargetPosFromRole = zero;
+					lastTargetPosFromRole = sum;
 				}
 				else
 				{
-					lastTargetPosFromRole = zero;
+					lastTargetPosFromRole = sum;
 				}
 				return lastTargetPosFromRole;
 			}
