@@ -156,12 +156,12 @@ namespace Welvavex.Logic.BattleTeam.Mgr
 
         public bool NeedToUpdateMainLegion()
         {
-            bool flag = false;
+            bool needUpdate = false;
             if (groupList != null && groupList[0] != null)
             {
-                flag = groupList[0].NeedToUpdateMainLegion();
+                needUpdate = groupList[0].NeedToUpdateMainLegion();
             }
-            return flag;
+            return needUpdate;
         }
         /// <summary>
         /// Any value other than ePlayerA maps to ePlayerA. With two sides this is a plain toggle.
@@ -308,9 +308,9 @@ namespace Welvavex.Logic.BattleTeam.Mgr
         public bool IsReadyForFight()
         {
             // Both groups must be present and ready before the fight can start.
-            bool a = groupList[0] != null && groupList[0].IsReadyForFight();
-            bool b = groupList[1] != null && groupList[1].IsReadyForFight();
-            return a && b;
+            bool aReady = groupList[0] != null && groupList[0].IsReadyForFight();
+            bool bReady = groupList[1] != null && groupList[1].IsReadyForFight();
+            return aReady && bReady;
         }
         public void Fight()
         {
@@ -471,8 +471,8 @@ namespace Welvavex.Logic.BattleTeam.Mgr
             EPlayerSide sideOfWin = EPlayerSide.ePlayerA;
             EPlayerSide side      = EPlayerSide.ePlayerB;
 
-            bool flag = groupList[(int)EPlayerSide.ePlayerA] != null && groupList[(int)EPlayerSide.ePlayerA].IsReadyForFight();
-            if (!flag)
+            bool isSideAReady = groupList[(int)EPlayerSide.ePlayerA] != null && groupList[(int)EPlayerSide.ePlayerA].IsReadyForFight();
+            if (!isSideAReady)
             {
                 // Here the group named winGroup is side A, and it loses. The names do not match
                 // their roles in this branch.

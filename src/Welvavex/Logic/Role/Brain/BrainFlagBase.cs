@@ -38,7 +38,7 @@ namespace Welvavex.Logic.Role.Brain
 		{
 			List<ActionBase> actionList = null;
 			bool needLoop = false;
-			bool flag = true;
+			bool handled = true;
 			switch (cmd)
 			{
 			case "BackToAttack":
@@ -88,12 +88,12 @@ namespace Welvavex.Logic.Role.Brain
 				FlagOnlyeIdle(cmd);
 				break;
 			default:
-				flag = false;
+				handled = false;
 				break;
 			}
 			// A handled command with a null list leaves the current chain as the previous steps
 			// left it.
-			if (flag)
+			if (handled)
 			{
 				if (actionList != null)
 				{

@@ -17,7 +17,7 @@ namespace Welvavex.Logic.Role.Brain
 		{
 			List<ActionBase> actionList = null;
 			bool needLoop = false;
-			bool flag = true;
+			bool handled = true;
 			if (cmd == "Tactic1")
 			{
 				BuildActionChainAssist(out actionList, out needLoop);
@@ -35,9 +35,9 @@ namespace Welvavex.Logic.Role.Brain
 			}
 			else
 			{
-				flag = false;
+				handled = false;
 			}
-			if (flag)
+			if (handled)
 			{
 				if (actionList != null)
 				{
