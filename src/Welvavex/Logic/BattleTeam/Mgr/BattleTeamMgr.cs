@@ -474,14 +474,12 @@ namespace Welvavex.Logic.BattleTeam.Mgr
             bool isSideAReady = groupList[(int)EPlayerSide.ePlayerA] != null && groupList[(int)EPlayerSide.ePlayerA].IsReadyForFight();
             if (!isSideAReady)
             {
-                // Here the group named winGroup is side A, and it loses. The names do not match
-                // their roles in this branch.
-                Group winGroup = groupList[(int)EPlayerSide.ePlayerA];
-                winGroup.GetReportResult();
-                winGroup.Lose();
-                Group loseGroup = groupList[(int)EPlayerSide.ePlayerB];
-                loseGroup.GetReportResult();
-                loseGroup.Win();
+                Group loserGroup = groupList[(int)EPlayerSide.ePlayerA];
+                loserGroup.GetReportResult();
+                loserGroup.Lose();
+                Group winnerGroup = groupList[(int)EPlayerSide.ePlayerB];
+                winnerGroup.GetReportResult();
+                winnerGroup.Win();
                 Win(side);
             }
             else
