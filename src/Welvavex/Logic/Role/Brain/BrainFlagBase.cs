@@ -256,25 +256,25 @@ namespace Welvavex.Logic.Role.Brain
 			targetFlag = null;
 			if (targetLegion != null)
 			{
-				Team team = null;
+				Team lastLiveTeam = null;
 				Team[] teams = targetLegion.Teams;
-				foreach (Team team2 in teams)
+				foreach (Team team in teams)
 				{
-					if (team2 == null || !team2.IsAlive())
+					if (team == null || !team.IsAlive())
 					{
 						continue;
 					}
-					if (team2.GetKind() == 1)
+					if (team.GetKind() == 1)
 					{
-						SetTargetTeam(team2);
+						SetTargetTeam(team);
 						targetFlag = targetTeam.GetCenterFlag();
 						return;
 					}
-					team = team2;
+					lastLiveTeam = team;
 				}
-				if (team != null)
+				if (lastLiveTeam != null)
 				{
-					SetTargetTeam(team);
+					SetTargetTeam(lastLiveTeam);
 					targetFlag = targetTeam.GetCenterFlag();
 				}
 			}
