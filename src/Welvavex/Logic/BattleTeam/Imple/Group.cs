@@ -1393,7 +1393,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 td.flagBirthPos = t.GetCenterFlag().GetBirthPosition();
 
                 float maxHp = -1, hp = -1;
-                float num = 0f;
+                float aliveNum = 0f;
                 float atk = 0f, def = 0f;
                 if (t.GetKind() == (int)ETeamType.eBuilding) //最后一仗建筑满血状态
                 {
@@ -1417,7 +1417,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                         td.formPos.Add(md);
                         if (soldier.IsAlive())
                         {
-                            ++num;
+                            ++aliveNum;
                         }
                     }
 
@@ -1426,14 +1426,14 @@ namespace Welvavex.Logic.BattleTeam.Imple
                     // Hp and alive-count ratios are capped at 1 and stored as whole percentages.
                     // For example, 3 of 4 soldiers alive gives am_num 75.
                     hp /= maxHp;
-                    num /= t.GetMemberList().Count;
+                    aliveNum /= t.GetMemberList().Count;
                     if (hp > 1)
                     {
                         hp = 1;
                     }
-                    if (num > 1)
+                    if (aliveNum > 1)
                     {
-                        num = 1;
+                        aliveNum = 1;
                     }
                     // Hero and soldier teams of one legion share a status entry. Whichever team
                     // comes first creates it, and the other fills in its own fields.
@@ -1446,7 +1446,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                         else
                         {
                             d.BattleStatus[td.LegionId].formStatus.am_hp = (int)(hp * 100f);
-                            d.BattleStatus[td.LegionId].formStatus.am_num = (int)(num * 100f);
+                            d.BattleStatus[td.LegionId].formStatus.am_num = (int)(aliveNum * 100f);
                         }
                     }
                     else if (t.GetCenterFlag().roleCommonParam.property.isHero)
@@ -1455,7 +1455,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                     }
                     else
                     {
-                        d.BattleStatus.Add(td.LegionId, new GroupBattleStatus(td.LegionId, 0, hp * 100, num * 100));
+                        d.BattleStatus.Add(td.LegionId, new GroupBattleStatus(td.LegionId, 0, hp * 100, aliveNum * 100));
                     }
 
                     d.TeamList.Add(td);

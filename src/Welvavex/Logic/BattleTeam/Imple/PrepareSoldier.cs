@@ -52,23 +52,23 @@ namespace Welvavex.Logic.BattleTeam.Imple
 				posTable.Add(new Vector3(0, 0, 0));
 				for (int i = 1; i <= 5; i++)
 				{
-					int num = i * 2;
-					int num2 = i - 1;
-					for (int j = 0; j < num; j++)
+					int sideLength = i * 2;
+					int shift = i - 1;
+					for (int j = 0; j < sideLength; j++)
 					{
-						posTable.Add(new Vector3(-1 * i, 0, j - num2));
+						posTable.Add(new Vector3(-1 * i, 0, j - shift));
 					}
-					for (int k = 0; k < num; k++)
+					for (int k = 0; k < sideLength; k++)
 					{
-						posTable.Add(new Vector3(k - num2, 0, i));
+						posTable.Add(new Vector3(k - shift, 0, i));
 					}
-					for (int l = 0; l < num; l++)
+					for (int l = 0; l < sideLength; l++)
 					{
-						posTable.Add(new Vector3(i, 0, -1 * (l - num2)));
+						posTable.Add(new Vector3(i, 0, -1 * (l - shift)));
 					}
-					for (int m = 0; m < num; m++)
+					for (int m = 0; m < sideLength; m++)
 					{
-						posTable.Add(new Vector3(-1 * (m - num2), 0, -1 * i));
+						posTable.Add(new Vector3(-1 * (m - shift), 0, -1 * i));
 					}
 				}
 			}
