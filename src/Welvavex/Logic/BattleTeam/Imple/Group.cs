@@ -2593,16 +2593,16 @@ namespace Welvavex.Logic.BattleTeam.Imple
                     float tDis1 = (tKVs.Value.GetCenterFlag().GetPosition() - tCenterPos).sqrMagnitude;
                     float tDis2 = (tKVs.Key.GetCenterFlag().GetPosition() - tCenterPos).sqrMagnitude;
 
-                    float ttd = tKVs.Value.GetCenterFlag().GetRadius() + tKVs.Key.GetCenterFlag().GetRadius();
+                    float tRadiusSum = tKVs.Value.GetCenterFlag().GetRadius() + tKVs.Key.GetCenterFlag().GetRadius();
 
                     if (tDis1 >= tDis2)
                     {
-                        Vector3 newPos = GetDifferentVector3(tKVs.Key.GetCenterFlag().GetPosition(), tKVs.Value.GetCenterFlag().GetPosition(), tCenterPos, ttd);
+                        Vector3 newPos = GetDifferentVector3(tKVs.Key.GetCenterFlag().GetPosition(), tKVs.Value.GetCenterFlag().GetPosition(), tCenterPos, tRadiusSum);
                         MoveOutSide(tKVs.Value, ref newPos, tCenterPos);
                     }
                     else
                     {
-                        Vector3 newPos = GetDifferentVector3(tKVs.Value.GetCenterFlag().GetPosition(), tKVs.Key.GetCenterFlag().GetPosition(), tCenterPos, ttd);
+                        Vector3 newPos = GetDifferentVector3(tKVs.Value.GetCenterFlag().GetPosition(), tKVs.Key.GetCenterFlag().GetPosition(), tCenterPos, tRadiusSum);
                         MoveOutSide(tKVs.Key, ref newPos, tCenterPos);
                     }
                 }
