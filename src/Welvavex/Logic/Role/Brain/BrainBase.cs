@@ -812,12 +812,12 @@ namespace Welvavex.Logic.Role.Brain
                         Quaternion standRot = Quaternion.FromToRotation(thisStandRad,standRad);
                         // eulerAngles.y lies in 0..360; it is folded into -180..180 so left and
                         // right of the flag line get opposite signs.
-                        float relYange = standRot.eulerAngles.y;
-                        if (relYange > 180f)
+                        float relAngle = standRot.eulerAngles.y;
+                        if (relAngle > 180f)
                         {
-                            relYange -= 360f;
+                            relAngle -= 360f;
                         }
-                        float offsetRatio = relYange * rectRatio;
+                        float offsetRatio = relAngle * rectRatio;
                         int offsetRatioInt = 0;
                         // Angles less than one slot from the flag line snap to slot 0; others
                         // truncate toward zero, e.g. 2.7 slots gives slot 2.
@@ -829,8 +829,8 @@ namespace Welvavex.Logic.Role.Brain
                         {
                             offsetRatioInt = 0;
                         }
-                        float patchYanle = offsetRatioInt * perDeg;
-                        Quaternion tempOnAttackPos = GetMemPos(patchYanle, soldier.GetPosition(), thisStandRad, targetFlagPos, targetFlagRadius + soldier.GetRadius());
+                        float slotAngle = offsetRatioInt * perDeg;
+                        Quaternion tempOnAttackPos = GetMemPos(slotAngle, soldier.GetPosition(), thisStandRad, targetFlagPos, targetFlagRadius + soldier.GetRadius());
                         soldierAttackPosDic.Add(soldier, tempOnAttackPos);
 
                     }
@@ -1160,21 +1160,21 @@ namespace Welvavex.Logic.Role.Brain
                                 return;
                             }
 
-                            Vector3 dyy = (ourPos - bPos).normalized * radiusSum - ourPos + bPos;
+                            Vector3 pushVec = (ourPos - bPos).normalized * radiusSum - ourPos + bPos;
                             // The perpendicular is turned toward the destination, so the push
                             // slides the legion round the other one instead of straight back.
-                            Vector3 rightAnglerDyy = MathUtil.RightAngleQua * dyy;
+                            Vector3 sidePush = MathUtil.RightAngleQua * pushVec;
 
 
-                            Vector3 vecTvsb = targetPos - bPos;
-                            float cosTvsb = Vector3.Dot(rightAnglerDyy, vecTvsb);
-                            if (cosTvsb < 0)
+                            Vector3 targetFromB = targetPos - bPos;
+                            float sideDot = Vector3.Dot(sidePush, targetFromB);
+                            if (sideDot < 0)
                             {
-                                rightAnglerDyy = -rightAnglerDyy;
+                                sidePush = -sidePush;
                             }
 
 
-                            Vector3 vecNarrow = rightAnglerDyy + dyy;
+                            Vector3 vecNarrow = sidePush + pushVec;
 
                             firstPos = firstPos + vecNarrow;
                         }
@@ -1665,16 +1665,16 @@ namespace Welvavex.Logic.Role.Brain
                             float radiusSqr = radiusSum * radiusSum + 0.1f;
                             if (distanceSqr1 < radiusSqr)
                             {
-                                Vector3 dyy = (ourPos - bPos).normalized * radiusSum;
+                                Vector3 pushVec = (ourPos - bPos).normalized * radiusSum;
                              
 
                                 // maxKnockLen holds a squared length and keeps the largest push
                                 // within this scan; it is reset afterwards so the next scan starts
                                 // fresh.
-                                if (dyy.sqrMagnitude > maxKnockLen)
+                                if (pushVec.sqrMagnitude > maxKnockLen)
                                 {
-                                    newTargetPos = dyy;
-                                    maxKnockLen = dyy.sqrMagnitude;
+                                    newTargetPos = pushVec;
+                                    maxKnockLen = pushVec.sqrMagnitude;
                                 }
                                 if (bRadius > knockRadius)
                                 {
