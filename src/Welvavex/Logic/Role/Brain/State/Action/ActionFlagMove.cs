@@ -248,21 +248,21 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 								if (this.param.moveType == ActionFlagMoveParam.EType.eSimple)
                                 {
                                     roleCommonObj.thisActor.SetTurnAround(targetPos - roleCommonObj.go.transform.position);
-                                    UnityEngine.Vector3 tempPosxx = targetFlag.GetPosition();
+                                    UnityEngine.Vector3 flagPos = targetFlag.GetPosition();
 
 
                                     if (roleCommonObj.brain != null)
                                     {
-                                        roleCommonObj.brain.NewCorrectTargetPos(tempPosxx);
+                                        roleCommonObj.brain.NewCorrectTargetPos(flagPos);
                                     }
 
                                     // Re-pathing waits while a knock is active, so the knock's own
                                     // destination is not overwritten.
-                                    if (tempPosxx != lastTargetPos && !roleCommonObj.brain.knock.isActive)
+                                    if (flagPos != lastTargetPos && !roleCommonObj.brain.knock.isActive)
                                     {
-                                        this.SetTargetPos(tempPosxx);
+                                        this.SetTargetPos(flagPos);
                                         this.SetUpdateFreq(10);
-                                        lastTargetPos = tempPosxx;
+                                        lastTargetPos = flagPos;
                                     }
                                 }
                             }

@@ -148,11 +148,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                 case EActionState.eRunning:
                     if (targetFlag != null && targetFlag.IsAlive())
                     {
-                        Vector3 temp1 = targetFlag.GetPosition();
-                        temp1.y = roleCommonObj.thisActor.GetPosition().y;
+                        Vector3 flatFlagPos = targetFlag.GetPosition();
+                        flatFlagPos.y = roleCommonObj.thisActor.GetPosition().y;
                         // The flag height is flattened to the unit's height, so only horizontal
                         // distance decides arrival.
-                        if ((roleCommonObj.thisActor.GetPosition() - temp1).sqrMagnitude <= catchupRadiusMin2 )
+                        if ((roleCommonObj.thisActor.GetPosition() - flatFlagPos).sqrMagnitude <= catchupRadiusMin2 )
                         {
                             state = EActionState.eDone;
                             SetUpdateFreq(1);

@@ -100,11 +100,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     // If the actor is dead the step stays in eRunning and never finishes.
                     if (roleCommonObj.thisActor != null && roleCommonObj.thisActor.IsAlive())
                     {
-                        Vector3 temp1 = roleCommonParam.targetPos;
+                        Vector3 flatTargetPos = roleCommonParam.targetPos;
                         //目标高度重设 ，因为我不需要高度差太大
-                        temp1.y = roleCommonObj.thisActor.GetPosition().y;
+                        flatTargetPos.y = roleCommonObj.thisActor.GetPosition().y;
                         //如果距离足够近则代表已经达到目的地，可以发送到达信号
-                        if ((roleCommonObj.thisActor.GetPosition() - temp1).sqrMagnitude <= 0.3f)
+                        if ((roleCommonObj.thisActor.GetPosition() - flatTargetPos).sqrMagnitude <= 0.3f)
                         {
                             state = EActionState.eDone;
                             SetUpdateFreq(1);
