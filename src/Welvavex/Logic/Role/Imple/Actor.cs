@@ -755,9 +755,7 @@ namespace Welvavex.Logic.Role.Imple
 
         public UnityEngine.Vector3 GetTargetPosition()
         {
-            UnityEngine.Vector3 r = UnityEngine.Vector3.zero;
-            r = roleCommonParam.targetPos;
-            return r;
+            return roleCommonParam.targetPos;
         }
 
         List<Vector3> surroundPosList = new List<Vector3>();
