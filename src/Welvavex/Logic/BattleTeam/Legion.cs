@@ -851,7 +851,7 @@ namespace Welvavex.Logic.BattleTeam
                 return ;
             }
             e.fly_num = true;
-            bool isPlayerA = EPlayerSide.ePlayerA == hj;
+            bool isPlayerA = EPlayerSide.ePlayerA == mPlayerSide;
 
             string value = "-" + damage.ToString();
             e.fly_num_text = value;
@@ -1062,7 +1062,7 @@ namespace Welvavex.Logic.BattleTeam
         public void HelpBuilding(Legion _targetLegion)
         {
             //只影响敌(AI)军
-            if (EPlayerSide.ePlayerB == hj && null != centerFlag)
+            if (EPlayerSide.ePlayerB == mPlayerSide && null != centerFlag)
             {
                 if (ChangeFightState(EFightState.eGoHome))
                 {
@@ -1840,7 +1840,7 @@ namespace Welvavex.Logic.BattleTeam
             formCenterPos = aCenterPos + new Vector3(0f, 0f, 20f);
             centerFlag.SetInfo(aOurTeam, aRoleType, posInForm, birthPos, -1);
             centerFlag.SetInitPos(initPos);
-            centerFlag.SetPlayerSide(hj);
+            centerFlag.SetPlayerSide(mPlayerSide);
             centerFlag.SetOurLegion(this);
             centerFlag.EnableCollisionDetection(false);
             if (bNeedActivate)
@@ -2200,7 +2200,7 @@ namespace Welvavex.Logic.BattleTeam
                 ClearFlyNum();
 
                 //战场数据
-                BattleData.GetInstance().OnDead(EFlagType.eLegion, LegionId, -1, hj);
+                BattleData.GetInstance().OnDead(EFlagType.eLegion, LegionId, -1, mPlayerSide);
                 DestroyCreateSelectedEffect();
                 if (null != centerFlag)
                 {

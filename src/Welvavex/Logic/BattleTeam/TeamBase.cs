@@ -14,7 +14,7 @@ namespace Welvavex.Logic.BattleTeam
         /// <summary>
         /// 队伍属性相关
         /// </summary>
-        protected EPlayerSide hj = EPlayerSide.ePlayerCount;
+        protected EPlayerSide mPlayerSide = EPlayerSide.ePlayerCount;
         private Property totalProperty;
 
         protected Vector3 formCenterPos = Vector3.zero;
@@ -55,7 +55,7 @@ namespace Welvavex.Logic.BattleTeam
 
         public EPlayerSide GetPlayerSide()
         {
-            return hj;
+            return mPlayerSide;
         }
 
         public virtual bool IsAlive()
@@ -136,7 +136,7 @@ namespace Welvavex.Logic.BattleTeam
 
         protected TeamBase(EPlayerSide side)
         {
-            hj = side;
+            mPlayerSide = side;
             // A team only becomes alive once SetCenterFlag runs.
             isAlive = false;
         }
@@ -172,7 +172,7 @@ namespace Welvavex.Logic.BattleTeam
             // The flag is first placed at birthPos; formCenterPos only records centerPos.
             centerFlag.SetInfo(aOurTeam, aRoleType, posInForm, birthPos, 0);
             centerFlag.SetInitPos(birthPos);
-            centerFlag.SetPlayerSide(hj);
+            centerFlag.SetPlayerSide(mPlayerSide);
             centerFlag.SetOurTeam(aOurTeam);
             // Collision detection starts off, whatever bNeedActivate is.
             centerFlag.EnableCollisionDetection(false);

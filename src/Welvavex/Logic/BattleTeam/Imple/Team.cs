@@ -96,7 +96,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         {
         }
 
-        private EPlayerSide playerSide { get { return hj; } }
+        private EPlayerSide playerSide { get { return mPlayerSide; } }
 
         public string TeamSign
         {
