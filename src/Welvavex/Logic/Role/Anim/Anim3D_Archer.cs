@@ -30,7 +30,7 @@ namespace Welvavex.Logic.Role.Anim
 		    base.Enter ();
 
 			animator.AddAnimEventCB(OnAnimEventCB);
-            if (string.IsNullOrEmpty(ls) || ls == "NULL")
+            if (string.IsNullOrEmpty(weaponStr) || weaponStr == "NULL")
             {
                 return;
             }
@@ -45,7 +45,7 @@ namespace Welvavex.Logic.Role.Anim
 			effect.srcOffset = Vector3.up;
 			effect.desOffset = Vector3.up;
 
-			typeGo = RolePrefabFactory.GetWeaponPrefab_effect(ls);
+			typeGo = RolePrefabFactory.GetWeaponPrefab_effect(weaponStr);
             Logger.Assert(null != typeGo, "load Role/Prefab/Arrow2D failed!");
 
 			effect.sprite = (Instantiate( typeGo, new Vector3(0, 1, 0), new Quaternion(0, 186, 0, 1) )) as GameObject;

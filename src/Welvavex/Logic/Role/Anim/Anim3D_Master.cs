@@ -29,12 +29,12 @@ namespace Welvavex.Logic.Role.Anim
 
 
         /// <summary>
-        /// Runs from the factory before Enter, so ls holds the bullet resource name by the time
+        /// Runs from the factory before Enter, so weaponStr holds the bullet resource name by the time
         /// Enter checks it.
         /// </summary>
         public override void InitWeapon()
         {
-            ls = GetWeaponStr();
+            weaponStr = GetWeaponStr();
 			// Projectiles never fly slower than 35 units per second; see LimitEffectSpeed.
 			throwObjMinSpeed = 35f;
         }
@@ -49,7 +49,7 @@ namespace Welvavex.Logic.Role.Anim
 
             // An empty or "NULL" bullet name means no projectile, so effect stays null and
             // StartAttack returns without firing.
-            if (string.IsNullOrEmpty(ls) || "NULL" == ls)
+            if (string.IsNullOrEmpty(weaponStr) || "NULL" == weaponStr)
             {
                 return;
             }
@@ -62,7 +62,7 @@ namespace Welvavex.Logic.Role.Anim
 			effect.srcGo = (null == ap) ? roleCommonObj.go : ((null == ap.weaponSrc) ? roleCommonObj.go:(ap.weaponSrc.gameObject));
 			effect.srcOffset = Vector3.up;
 			effect.desOffset = Vector3.up;
-            typeGo = RolePrefabFactory.GetWeaponPrefab_effect(ls, false);
+            typeGo = RolePrefabFactory.GetWeaponPrefab_effect(weaponStr, false);
             Logger.Assert(null != typeGo, "load Role/Prefab/Arrow2D failed!");
 			effect.sprite = GameObject.Instantiate(typeGo, effect.srcGo.transform.position, new Quaternion(0f, 186f, 0f, 1f)) as GameObject;
 			

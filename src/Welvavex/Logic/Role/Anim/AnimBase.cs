@@ -25,8 +25,8 @@ namespace Welvavex.Logic.Role.Anim
         /// </summary>
         public string animNamePrefix { get { return mAnimNamePrefix; } set { mAnimNamePrefix = value; } }
 
-        protected string ls = null;
-        public string mWeaponPrefabName { get { return ls; } set { ls = value; } }
+        protected string weaponStr = null;
+        public string mWeaponPrefabName { get { return weaponStr; } set { weaponStr = value; } }
 
         private IAnimator mAnimator = null;
 
