@@ -2009,16 +2009,15 @@ namespace Welvavex.Logic.Role.Imple
             float sumM = 0f;
             float sumL = 0f;
 
-            int tt = 1;
+            int fanStep = 1;
 
             for (int i = 1; i < maxOnAttackPos; ++i)
             {
-                // tt grows by one every second step, so offsets go +1, -2? No: i=1 gives -1*tt(1),
-                // i=2 gives +2, i=3 gives -2, i=4 gives +3. Points fan out on alternating sides of
-                // the first direction.
+                // fanStep grows by one on every even i, so i=1 gives -1, i=2 gives +2, i=3 gives
+                // -2, i=4 gives +3. Points fan out on alternating sides of the first direction.
                 if (i % 2 == 0)
                 {
-                    tt += 1;
+                    fanStep += 1;
                 }
                 Vector3 roleDir = Vector3.zero;
                 roleDir.x = firstDir.x;
@@ -2026,7 +2025,7 @@ namespace Welvavex.Logic.Role.Imple
                 roleDir.z = firstDir.z;
                 // 57.29578 is degrees per radian. RotateAroundLocal takes degrees. Pow(-1, i)
                 // picks the side.
-                float dev = devAngle * 57.29578f * Mathf.Pow(-1, i) * tt;
+                float dev = devAngle * 57.29578f * Mathf.Pow(-1, i) * fanStep;
 
                 MathUtil.RotateAroundLocal(ref roleDir, Vector3.up, dev);
 
