@@ -6,11 +6,7 @@ namespace Welvavex.Logic.BattleTeam
     {
         public static SkillInfo CreateSkillInfo(int aSkill_order, int aSkill_priority, int aSkill_point, int aLegionId, EPlayerSide aSide)
         {
-            SkillInfo ret = null;
-
-            ret = new SkillInfo(aSkill_order, aSkill_priority, aSkill_point, aLegionId, aSide);
-
-            return ret;
+            return new SkillInfo(aSkill_order, aSkill_priority, aSkill_point, aLegionId, aSide);
         }
     }
 }

@@ -1181,21 +1181,15 @@ namespace Welvavex.Logic.Role.Brain
         public List<ActionBase> Defense()
         {
             ClearCurAttackList();
-            List<ActionBase> actionList = new List<ActionBase>();
-            actionList = GetDefenseActionChain();
-            return actionList;
+            return GetDefenseActionChain();
         }
         public List<ActionBase> Offense()
         {
-            List<ActionBase> actionList = new List<ActionBase>();
-            actionList = GetOffenseActionChain();
-            return actionList;
+            return GetOffenseActionChain();
         }
         public List<ActionBase> Raid()
         {
-            List<ActionBase> actionList = new List<ActionBase>();
-            actionList = GetRaidActionChain();
-            return actionList;
+            return GetRaidActionChain();
         }
 
         bool SearchTargetLegion(bool active, float searchDis)
