@@ -259,20 +259,20 @@ namespace Welvavex.Logic.Skill.Impl
 
             // Code 4. Every living non-building legion on our side. Each legion adds its own flag
             // as an effect anchor, so several anchors can be recorded.
-            foreach (Legion legion2 in legion.GetOurLegionList())
+            foreach (Legion ourLegion in legion.GetOurLegionList())
             {
                 //不算建筑
-                if (ETeamType.eBuilding == legion2.GetLegionKind())
+                if (ETeamType.eBuilding == ourLegion.GetLegionKind())
                     continue;
 
-                if (legion2 != null && legion2.IsAlive())
+                if (ourLegion != null && ourLegion.IsAlive())
                 {
                     #region 选取目标队
-                    GameObject go = legion2.GetFlagGameObject();
+                    GameObject go = ourLegion.GetFlagGameObject();
                     if (go != null)
                         le.go_effect_list.Add(go);
 
-                    Team heroTeam = (Team)legion2.GetHeroTeam();
+                    Team heroTeam = (Team)ourLegion.GetHeroTeam();
 
                     if (TargetIsOk(skillData, heroTeam))
                     {
@@ -285,7 +285,7 @@ namespace Welvavex.Logic.Skill.Impl
                         }
                     }
 
-                    Team memberTeam = (Team)legion2.GetMemberTeam();
+                    Team memberTeam = (Team)ourLegion.GetMemberTeam();
                     if (TargetIsOk(skillData, memberTeam))
                     {
                         foreach (Soldier st in memberTeam.GetMemberList())
@@ -310,19 +310,19 @@ namespace Welvavex.Logic.Skill.Impl
 
             if (le.go_effect_list != null)
                 le.go_effect_list.Clear();
-            foreach (Legion legion2 in legion.GetOurLegionList())
+            foreach (Legion ourLegion in legion.GetOurLegionList())
             {
                 //不算建筑
-                if (ETeamType.eBuilding == legion2.GetLegionKind())
+                if (ETeamType.eBuilding == ourLegion.GetLegionKind())
                     continue;
 
-                if (legion2 != null && legion2.IsAlive())
+                if (ourLegion != null && ourLegion.IsAlive())
                 {
                     #region 选取目标队
                     // Code 5. Only each legion's hero actor is a target. GetGameObject is called
                     // only when a hero is returned, like the target check just
                     // below.
-                    ITargetActor target = legion2.GetHeroGameObject();
+                    ITargetActor target = ourLegion.GetHeroGameObject();
                     GameObject go = target != null ? target.GetGameObject() : null;
                     if (go != null)
                         le.go_effect_list.Add(go);
@@ -345,21 +345,21 @@ namespace Welvavex.Logic.Skill.Impl
 
             if (le.go_effect_list != null)
                 le.go_effect_list.Clear();
-            foreach (Legion legion2 in legion.GetOurLegionList())
+            foreach (Legion ourLegion in legion.GetOurLegionList())
             {
                 //不算建筑
-                if (ETeamType.eBuilding == legion2.GetLegionKind())
+                if (ETeamType.eBuilding == ourLegion.GetLegionKind())
                     continue;
 
-                if (legion2 != null && legion2.IsAlive())
+                if (ourLegion != null && ourLegion.IsAlive())
                 {
                     #region 选取目标队
-                    GameObject go = legion2.GetFlagGameObject();
+                    GameObject go = ourLegion.GetFlagGameObject();
                     if (go != null)
                         le.go_effect_list.Add(go);
 
                     // Code 6. Member teams only; hero teams are left out.
-                    Team memberTeam = (Team)legion2.GetMemberTeam();
+                    Team memberTeam = (Team)ourLegion.GetMemberTeam();
                     if (TargetIsOk(skillData, memberTeam))
                     {
                         foreach (Soldier st in memberTeam.GetMemberList())
@@ -385,13 +385,13 @@ namespace Welvavex.Logic.Skill.Impl
             // Code 7. Building legions are removed before the random draw, so a building can never
             // be picked.
             List<ILegion> _legions = new List<ILegion>();
-            foreach (Legion legion2 in legion.GetOurLegionList())
+            foreach (Legion ourLegion in legion.GetOurLegionList())
             {
                 //不算建筑
-                if (ETeamType.eBuilding == legion2.GetLegionKind())
+                if (ETeamType.eBuilding == ourLegion.GetLegionKind())
                     continue;
                 else
-                    _legions.Add(legion2);
+                    _legions.Add(ourLegion);
             }
             int num = _legions.Count;
             // UnityEngine.Random.Range with int arguments excludes the maximum. For 3 candidates
@@ -504,14 +504,14 @@ namespace Welvavex.Logic.Skill.Impl
 
             // Code 9. Candidates must be non-building legions whose hero team exists and is alive.
             // That check keeps the draw from landing on a legion whose hero team is already gone.
-            foreach (Legion legion2 in legion.GetTargetLegionList())
+            foreach (Legion enemyLegion in legion.GetTargetLegionList())
             {
-                if (ETeamType.eBuilding == legion2.GetLegionKind())
+                if (ETeamType.eBuilding == enemyLegion.GetLegionKind())
                     continue;
-                else if (null == legion2.GetHeroTeam() || !legion2.GetHeroTeam().IsAlive())
+                else if (null == enemyLegion.GetHeroTeam() || !enemyLegion.GetHeroTeam().IsAlive())
                     continue;
                 else
-                    legions.Add(legion2);
+                    legions.Add(enemyLegion);
             }
 
             // With no candidate left, nothing is selected and the effect list is left untouched.
@@ -573,12 +573,12 @@ namespace Welvavex.Logic.Skill.Impl
 
             List<ILegion> legions = new List<ILegion>();
 
-            foreach (Legion legion2 in legion.GetTargetLegionList())
+            foreach (Legion enemyLegion in legion.GetTargetLegionList())
             {
-                if (ETeamType.eBuilding == legion2.GetLegionKind())
+                if (ETeamType.eBuilding == enemyLegion.GetLegionKind())
                     continue;
                 else
-                    legions.Add(legion2);
+                    legions.Add(enemyLegion);
             }
 
             // Code 10. The upper bound passed to Random.Range is Count and is exclusive. With
@@ -632,9 +632,9 @@ namespace Welvavex.Logic.Skill.Impl
 
             // Code 11. Every living enemy legion, buildings included. Both teams are collected
             // from each one.
-            foreach (Legion legion2 in legion.GetTargetLegionList())
+            foreach (Legion enemyLegion in legion.GetTargetLegionList())
             {
-                if (legion2 != null && legion2.IsAlive())
+                if (enemyLegion != null && enemyLegion.IsAlive())
                 {
                     GameObject go = null;
                     //返回中心附近的物体  
@@ -645,12 +645,12 @@ namespace Welvavex.Logic.Skill.Impl
                         !skillData.eff_res_hit.Equals("NULL") )
                     {
                         //hasheroteam && heroteam alive
-                        if (legion2.GetHeroTeam() != null &&
-                            legion2.GetHeroTeam().IsAlive() &&
-                            legion2.GetHeroTeam().GetCenterFlag() != null &&
-                            legion2.GetHeroTeam().GetCenterFlag().IsAlive())
+                        if (enemyLegion.GetHeroTeam() != null &&
+                            enemyLegion.GetHeroTeam().IsAlive() &&
+                            enemyLegion.GetHeroTeam().GetCenterFlag() != null &&
+                            enemyLegion.GetHeroTeam().GetCenterFlag().IsAlive())
                         {
-                            go = legion2.GetHeroTeam().GetCenterFlag().GetGameObject();
+                            go = enemyLegion.GetHeroTeam().GetCenterFlag().GetGameObject();
 
                         }
                         if (go != null)
@@ -659,12 +659,12 @@ namespace Welvavex.Logic.Skill.Impl
                         }
                         else
                         {
-                            if (legion2.GetMemberTeam() != null &&
-                            legion2.GetMemberTeam().IsAlive() &&
-                            legion2.GetMemberTeam().GetCenterFlag() != null &&
-                            legion2.GetMemberTeam().GetCenterFlag().IsAlive())
+                            if (enemyLegion.GetMemberTeam() != null &&
+                            enemyLegion.GetMemberTeam().IsAlive() &&
+                            enemyLegion.GetMemberTeam().GetCenterFlag() != null &&
+                            enemyLegion.GetMemberTeam().GetCenterFlag().IsAlive())
                             {
-                                go = legion2.GetMemberTeam().GetCenterFlag().GetGameObject();
+                                go = enemyLegion.GetMemberTeam().GetCenterFlag().GetGameObject();
 
                             }
                             if (go != null)
@@ -673,7 +673,7 @@ namespace Welvavex.Logic.Skill.Impl
                             }
                             else
                             {  
-                                go = legion2.GetFlagGameObject();
+                                go = enemyLegion.GetFlagGameObject();
                                 if (go != null)
                                     le.go_effect_list.Add(go);   
                             }
@@ -681,13 +681,13 @@ namespace Welvavex.Logic.Skill.Impl
                     }
                     else
                     {
-                        go = legion2.GetFlagGameObject();
+                        go = enemyLegion.GetFlagGameObject();
                         if (go != null)
                             le.go_effect_list.Add(go);
                     }
 
                     #region 选取目标队
-                    Team heroTeam = (Team)legion2.GetHeroTeam();
+                    Team heroTeam = (Team)enemyLegion.GetHeroTeam();
                     if (TargetIsOk(skillData, heroTeam))
                     {
                         foreach (Soldier st in heroTeam.GetMemberList())
@@ -699,7 +699,7 @@ namespace Welvavex.Logic.Skill.Impl
                         }
                     }
 
-                    Team memberTeam = (Team)legion2.GetMemberTeam();
+                    Team memberTeam = (Team)enemyLegion.GetMemberTeam();
                     if (TargetIsOk(skillData, memberTeam))
                     {
                         foreach (Soldier st in memberTeam.GetMemberList())
@@ -727,14 +727,14 @@ namespace Welvavex.Logic.Skill.Impl
                 le.go_effect_list.Clear();
             // Code 12. Non-building enemy legions. Only hero team soldiers become targets, while
             // the effect sits on the hero or, failing that, on the flag.
-            foreach (Legion legion2 in legion.GetTargetLegionList())
+            foreach (Legion enemyLegion in legion.GetTargetLegionList())
             {
-                if (ETeamType.eBuilding == legion2.GetLegionKind())
+                if (ETeamType.eBuilding == enemyLegion.GetLegionKind())
                     continue;
 
-                if (legion2 != null && legion2.IsAlive())
+                if (enemyLegion != null && enemyLegion.IsAlive())
                 {
-                    ITargetActor target = legion2.GetHeroGameObject();
+                    ITargetActor target = enemyLegion.GetHeroGameObject();
                     if (target != null && target.IsAlive())
                     {
                         GameObject go = target.GetGameObject();
@@ -743,13 +743,13 @@ namespace Welvavex.Logic.Skill.Impl
                     }
                     else
                     {
-                        GameObject go = legion2.GetFlagGameObject();
+                        GameObject go = enemyLegion.GetFlagGameObject();
                         if (go != null)
                             le.go_effect_list.Add(go);
                     }
 
                     #region 选取目标队
-                            Team heroTeam = (Team)legion2.GetHeroTeam();
+                            Team heroTeam = (Team)enemyLegion.GetHeroTeam();
                             if (TargetIsOk(skillData, heroTeam))
                             {
                                 foreach (Soldier st in heroTeam.GetMemberList())
@@ -781,20 +781,20 @@ namespace Welvavex.Logic.Skill.Impl
             if (legions == null)
                 return;
 
-            Legion legion2 = null;
+            Legion enemyLegion = null;
             for (int i = 0, count = legions.Count; i < count; ++i)
             {
-                legion2 = legions[i];
-                if (legion2 != null && legion2.IsAlive() && ETeamType.eBuilding != legion2.GetLegionKind())
+                enemyLegion = legions[i];
+                if (enemyLegion != null && enemyLegion.IsAlive() && ETeamType.eBuilding != enemyLegion.GetLegionKind())
                 {
-                    GameObject go = legion2.GetFlagGameObject();
+                    GameObject go = enemyLegion.GetFlagGameObject();
                     //技能效果结束后要的 effect list
                     if (go != null)
                         le.go_effect_list.Add(go);
 
                     #region 选取目标队
                     // Code 13. Member teams of every living non-building enemy legion; hero teams are excluded.
-                    Team memberTeam = (Team)legion2.GetMemberTeam();
+                    Team memberTeam = (Team)enemyLegion.GetMemberTeam();
                     if (TargetIsOk(skillData, memberTeam))
                     {
                         foreach (Soldier st in memberTeam.GetMemberList())
@@ -1070,14 +1070,14 @@ namespace Welvavex.Logic.Skill.Impl
             List<ILegion> legions = new List<ILegion>();
             // Code 18. Selects the non-building legion whose id is 1. If several match, the last
             // one wins. If none matches, legion stays as the caster's own legion.
-            foreach (Legion legion2 in legion.GetOurLegionList())
+            foreach (Legion ourLegion in legion.GetOurLegionList())
             {
                 //不算建筑
-                if (ETeamType.eBuilding == legion2.GetLegionKind())
+                if (ETeamType.eBuilding == ourLegion.GetLegionKind())
                     continue;
-                else if (1 == legion2.GetLegiondId())
+                else if (1 == ourLegion.GetLegiondId())
                 {
-                    legion = legion2;
+                    legion = ourLegion;
                 }
             }
 
