@@ -537,7 +537,7 @@ namespace Welvavex.Logic.BattleTeam
                 // square roots.
                 float scope2 = scope * scope;
                 Team targetTeam = HeroTeam.GetCenterFlag().GetTargetTeam();
-                if (null == targetTeam || targetTeam.GetKind() == 3)
+                if (null == targetTeam || targetTeam.GetKind() == (int)ETeamType.eBuilding)
                 {
                     return null;
                 }

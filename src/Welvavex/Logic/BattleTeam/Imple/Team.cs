@@ -1437,7 +1437,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         {
             // Only kind 3 with a living team builds a ring. Any other case returns Vector3.zero,
             // and callers move toward that point.
-            if (GetKind() == 3 && IsAlive() && homePos != null)
+            if (GetKind() == (int)ETeamType.eFort && IsAlive() && homePos != null)
             {
                 if (0 < homePos.Count)
                 {

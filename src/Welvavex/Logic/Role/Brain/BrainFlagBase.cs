@@ -264,7 +264,7 @@ namespace Welvavex.Logic.Role.Brain
 					{
 						continue;
 					}
-					if (team.GetKind() == 1)
+					if (team.GetKind() == (int)ETeamType.eSoldier)
 					{
 						SetTargetTeam(team);
 						targetFlag = targetTeam.GetCenterFlag();
