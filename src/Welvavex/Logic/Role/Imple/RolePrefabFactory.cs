@@ -39,16 +39,16 @@ namespace Welvavex.Logic.Role.Imple
                 case EFlagType.eSoldier:                    
                     // The same fixed height is used for every flag type, so all units sit on one
                     // plane.
-                    pos.y = 9.987639f;
+                    pos.y = BattleTeamCommonDef.CommonBattleSceneRoleY;
                     str = LOC_ROLE_PREFAB + rolePreData.avatar_name;
                    
                     break;
                 case EFlagType.eTeam:
-                    pos.y = 9.987639f;
+                    pos.y = BattleTeamCommonDef.CommonBattleSceneFlagY;
                     str = LOC_ROLE_PREFAB + "NoneCenterFlag";
                     break;
                 case EFlagType.eLegion:
-                    pos.y = 9.987639f;
+                    pos.y = BattleTeamCommonDef.CommonBattleSceneFlagY;
                     str = LOC_ROLE_PREFAB + "NoneCenterFlag";
                     break;
             }
@@ -93,14 +93,14 @@ namespace Welvavex.Logic.Role.Imple
             {
                 case EFlagType.eSoldier:
                     str = LOC_BUILDINGS_PREFAB + "TS";
-                    pos.y = 9.987639f;
+                    pos.y = BattleTeamCommonDef.CommonBattleSceneRoleY;
                     break;
                 case EFlagType.eTeam:
-                    pos.y = 9.987639f;       
+                    pos.y = BattleTeamCommonDef.CommonBattleSceneFlagY;       
                     str = LOC_ROLE_PREFAB + "NoneCenterFlag";
                     break;
                 case EFlagType.eLegion:
-                    pos.y = 9.987639f;
+                    pos.y = BattleTeamCommonDef.CommonBattleSceneFlagY;
                     str = LOC_ROLE_PREFAB + "NoneCenterFlag";
                     break;
             }

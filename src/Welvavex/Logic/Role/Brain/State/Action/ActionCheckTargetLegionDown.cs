@@ -197,7 +197,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                 BrainLegionBase legionBrain = (BrainLegionBase)brain;
                 legionBrain.DispatchCmd("FollowLegion", null, false);
             }
-            targetPos.y = 9.987639f;
+            targetPos.y = BattleTeam.BattleTeamCommonDef.CommonBattleNavMesnFlagY;
             if (minDis == -1)
             {
                 // minDis is adjusted here but never used afterwards.

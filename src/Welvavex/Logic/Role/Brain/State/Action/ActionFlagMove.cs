@@ -317,7 +317,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             }
 
             // The destination height is pinned to a fixed ground level before path finding.
-            targetPos.y = 9.987639f;
+            targetPos.y = BattleTeamCommonDef.CommonBattleNavMesnFlagY;
             if (null != roleCommonObj.navAgent)
             {
                 roleCommonObj.SetNavDestination(targetPos);

@@ -249,7 +249,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             }
 
             //这样来统一目标高度?
-            targetPos.y = 9.987639f;
+            targetPos.y = BattleTeam.BattleTeamCommonDef.CommonBattleNavMesnFlagY;
             if (null != roleCommonObj.navAgent && roleCommonObj.navAgent.enabled)
             {
                 roleCommonObj.SetNavDestination(targetPos);

@@ -167,7 +167,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             Vector3 taragetPos = targetPos;
             // The height is pinned to a fixed value rather than the unit's own height, so
             // destinations are always sent at that plane.
-            taragetPos.y = 9.987639f;
+            taragetPos.y = BattleTeam.BattleTeamCommonDef.CommonBattleNavMesnFlagY;
  
             roleCommonObj.navAgent.stoppingDistance = 0;
             SetNavAgentSpeed();
