@@ -32,7 +32,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         /// Counts live instances: the constructor increments it and the finalizer decrements it, so
         /// the count drops only after garbage collection.
         /// </summary>
-        private static int CountC = 0;
+        private static int instanceCount = 0;
         private ITargetActor targetActor;
         private Vector3 lastTargetOffet = MathUtil.Vector3zero;
         private int attackCount;
@@ -48,12 +48,12 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
         public ActionAttack()
         {
-            CountC ++;
+            instanceCount ++;
         }
 
         ~ActionAttack()
         {
-            CountC--;
+            instanceCount--;
         }
 
         public override void SetParameter(ActionParameterBase param)
