@@ -96,13 +96,13 @@ namespace Welvavex.Logic.Role.Brain
         /// </summary>
         public override void RequireTargetLegion(out ITargetFlag targetFlag)
         {
-            base.SetTargetLegion((Welvavex.Logic.BattleTeam.Legion) null);
+            base.SetTargetLegion(null);
             targetFlag = null;
             // 9999 serves as "no candidate yet". A legion exactly 9999 or more away is never
             // chosen.
             float tempDis = 9999f;
             Vector3 pos = base.roleCommonObj.thisActor.GetPosition();
-            base.SetTargetLegion((Welvavex.Logic.BattleTeam.Legion) null);
+            base.SetTargetLegion(null);
             Welvavex.Logic.BattleTeam.Legion tempLe = null;
             foreach (Welvavex.Logic.BattleTeam.Legion le in base.targetLegionList)
             {
@@ -152,7 +152,7 @@ namespace Welvavex.Logic.Role.Brain
         protected override bool RequireTargetLegionByColor(out ITargetFlag aTargetFlag)
         {
             aTargetFlag = null;
-            base.SetTargetLegion((Welvavex.Logic.BattleTeam.Legion) null);
+            base.SetTargetLegion(null);
             return false;
         }
 
@@ -164,7 +164,7 @@ namespace Welvavex.Logic.Role.Brain
         {
             targetLegionFlag = null;
             base.targetLegion = null;
-            base.SetTargetLegion((Welvavex.Logic.BattleTeam.Legion) null);
+            base.SetTargetLegion(null);
             return false;
         }
 
@@ -180,7 +180,7 @@ namespace Welvavex.Logic.Role.Brain
             float _radius = base.roleCommonParam.radius;
             Welvavex.Logic.BattleTeam.Legion tempLe = null;
             float dis = 0f;
-            base.SetTargetLegion((Welvavex.Logic.BattleTeam.Legion) null);
+            base.SetTargetLegion(null);
             targetFlag = null;
             foreach (Welvavex.Logic.BattleTeam.Legion le in base.targetLegionList)
             {
