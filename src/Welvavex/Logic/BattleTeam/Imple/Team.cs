@@ -96,7 +96,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         {
         }
 
-        private EPlayerSide playerSide { get { return hj; } }
+        private EPlayerSide playerSide { get { return mPlayerSide; } }
 
         public string TeamSign
         {
@@ -188,8 +188,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
         public static Team CreateInstance(EPlayerSide side)
         {
-            Team team = new Team(side);
-            return team;
+            return new Team(side);
         }
 
         /// <summary>
@@ -1066,7 +1065,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 return;
             }
 
-            onTeamOnAttackCb((int)damage, (ETeamType)aTargetTeam.GetKind());
+            onTeamOnAttackCb(damage, (ETeamType)aTargetTeam.GetKind());
         }
 
         public void SetHealFlyNum(int healHp)
@@ -1438,7 +1437,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         {
             // Only kind 3 with a living team builds a ring. Any other case returns Vector3.zero,
             // and callers move toward that point.
-            if (GetKind() == 3 && IsAlive() && homePos != null)
+            if (GetKind() == (int)ETeamType.eFort && IsAlive() && homePos != null)
             {
                 if (0 < homePos.Count)
                 {

@@ -755,9 +755,7 @@ namespace Welvavex.Logic.Role.Imple
 
         public UnityEngine.Vector3 GetTargetPosition()
         {
-            UnityEngine.Vector3 r = UnityEngine.Vector3.zero;
-            r = roleCommonParam.targetPos;
-            return r;
+            return roleCommonParam.targetPos;
         }
 
         List<Vector3> surroundPosList = new List<Vector3>();
@@ -791,14 +789,13 @@ namespace Welvavex.Logic.Role.Imple
             }
             // If CalculateOnAttackPos returned -1 or 1, this still reads the list in range only
             // while the index stays under the list's Count.
-            Vector3 result = surroundPosList[surroundPosIndex++];
-            return result;
+            return surroundPosList[surroundPosIndex++];
         }
 
         public UnityEngine.Vector3 GetOnAttackPosition(ITargetActor enemyActor, ITargetFlag iTargetFlag, UnityEngine.Vector3 targetPos, float attackRadius, float roleRadius, float distance = 0)
         {
             // activeTarget is not read after this.
-            ITargetActor activeTarget = (ITargetActor)this;
+            ITargetActor activeTarget = this;
             if (this.roleCommonObj.targetActor == enemyActor)
             {
                 // When the attacker is already our own target, the point lies on the line toward
@@ -1166,8 +1163,7 @@ namespace Welvavex.Logic.Role.Imple
             }
             // The damage comes from the centre flag's current real damage, not from this unit's
             // own attack.
-            float hp = atkActor.OnAttack(roleCommonObj.thisActor, roleCommonObj.brain.GetOurTeam().GetTeamRoleType(), roleCommonObj.brain.GetOurTeam(), roleCommonObj.centerFlag.GetProperty().curRealDamage, EAttackType.eNormal);
-            return hp;
+            return atkActor.OnAttack(roleCommonObj.thisActor, roleCommonObj.brain.GetOurTeam().GetTeamRoleType(), roleCommonObj.brain.GetOurTeam(), roleCommonObj.centerFlag.GetProperty().curRealDamage, EAttackType.eNormal);
         }
 
         public void FreshTargetProperty(Property targetPro)
@@ -1764,9 +1760,7 @@ namespace Welvavex.Logic.Role.Imple
 
         private BuffData OnSkillBuffAndDeBuff(int id, EAttrProType type, float value, EBuffAddType buffAddType)
         {
-            BuffData buffData = new BuffData(id, type, value , buffAddType);
-
-            return buffData;
+            return new BuffData(id, type, value , buffAddType);
         }
 
         /// <summary>
@@ -2015,16 +2009,15 @@ namespace Welvavex.Logic.Role.Imple
             float sumM = 0f;
             float sumL = 0f;
 
-            int tt = 1;
+            int fanStep = 1;
 
             for (int i = 1; i < maxOnAttackPos; ++i)
             {
-                // tt grows by one every second step, so offsets go +1, -2? No: i=1 gives -1*tt(1),
-                // i=2 gives +2, i=3 gives -2, i=4 gives +3. Points fan out on alternating sides of
-                // the first direction.
+                // fanStep grows by one on every even i, so i=1 gives -1, i=2 gives +2, i=3 gives
+                // -2, i=4 gives +3. Points fan out on alternating sides of the first direction.
                 if (i % 2 == 0)
                 {
-                    tt += 1;
+                    fanStep += 1;
                 }
                 Vector3 roleDir = Vector3.zero;
                 roleDir.x = firstDir.x;
@@ -2032,7 +2025,7 @@ namespace Welvavex.Logic.Role.Imple
                 roleDir.z = firstDir.z;
                 // 57.29578 is degrees per radian. RotateAroundLocal takes degrees. Pow(-1, i)
                 // picks the side.
-                float dev = devAngle * 57.29578f * Mathf.Pow(-1, i) * tt;
+                float dev = devAngle * 57.29578f * Mathf.Pow(-1, i) * fanStep;
 
                 MathUtil.RotateAroundLocal(ref roleDir, Vector3.up, dev);
 
