@@ -15,8 +15,8 @@ namespace Welvavex.Base.UI
 
         public delegate void EventFunction(GameObject go, UnityEngine.Object obj, string command);
         /// <summary>
-        /// Hooks are looked up by index. Slots 30 and 31 fire when a frame is activated and
-        /// deactivated; empty slots are skipped.
+        /// Hooks are looked up by GUIFrameEventID. Slots eFrameActived and eFrameDeactived fire
+        /// when a frame is activated and deactivated; empty slots are skipped.
         /// </summary>
         public static EventFuncTable funcs = new EventFuncTable(840); 
     }

@@ -67,7 +67,7 @@ namespace Welvavex.Base.UI
 
 		/// <summary>
 		/// The scale is applied before the root is shown, so the screen never appears at the wrong
-		/// size. The active flag and hook 30 are set even when no root exists.
+		/// size. The active flag and the eFrameActived hook are set even when no root exists.
 		/// </summary>
 		public virtual void OnActive()
 		{
@@ -77,9 +77,9 @@ namespace Welvavex.Base.UI
                 NGUITools.SetActive(root, true);
             }
             active = true;
-            if (GUIEventMgr.funcs[30] != null)
+            if (GUIEventMgr.funcs[GUIFrameEventID.eFrameActived] != null)
             {
-                GUIEventMgr.funcs[30](root, null, string.Empty);
+                GUIEventMgr.funcs[GUIFrameEventID.eFrameActived](root, null, string.Empty);
             }   
 		}
 
@@ -89,11 +89,11 @@ namespace Welvavex.Base.UI
             {
                 NGUITools.SetActive(root, false);
             }
-            // Hook 31 still fires with a null root when none was set.
+            // The eFrameDeactived hook still fires with a null root when none was set.
             active = false;
-            if (GUIEventMgr.funcs[31] != null)
+            if (GUIEventMgr.funcs[GUIFrameEventID.eFrameDeactived] != null)
             {
-                GUIEventMgr.funcs[31](root, null, string.Empty);
+                GUIEventMgr.funcs[GUIFrameEventID.eFrameDeactived](root, null, string.Empty);
             }   
         }
 
