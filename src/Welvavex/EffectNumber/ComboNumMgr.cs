@@ -4,8 +4,8 @@ using Welvavex.Base.Res;
 namespace Welvavex.EffectNumber
 {
 /// <summary>
-/// Static singleton that places one ComboNum under the HUD of frame 0 and passes combo requests to
-/// it.
+/// Static singleton that places one ComboNum under the HUD of the battle frame and passes combo
+/// requests to it.
 /// </summary>
 public class ComboNumMgr
 {
@@ -29,7 +29,7 @@ public class ComboNumMgr
         }
         else
         {
-            // This is hit when GetInstance ran before frame 0 had a root, or after Release.
+            // This is hit when GetInstance ran before the battle frame had a root, or after Release.
             Welvavex.Base.Util.Logger.Assert(false, "ComboNum is null ! maybe the Frame BattleMainFrame is destroyed!!");
         }
     }   
@@ -53,11 +53,11 @@ public class ComboNumMgr
             instance = new ComboNumMgr();
         }
 		
-		// Instantiation is retried on each call until frame 0 has a root, so early calls may leave
-		// comboNum null.
+		// Instantiation is retried on each call until the battle frame has a root, so early calls
+		// may leave comboNum null.
 		if (null == _go)
 		{
-	        GameObject r = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(0).GetRoot();
+	        GameObject r = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)Welvavex.Base.UI.GUIFrameID.eStageBattleFrame).GetRoot();
 	        if (null != r)
 	        {
 	            Transform trans = r.transform.FindChild(locPath);
