@@ -18,13 +18,9 @@ namespace Welvavex.Base.NetWork
         public static ConnectState state;
         public SocketClient() { }
 
-        /// <summary>
-        /// The explicit cast throws InvalidCastException if the factory returns an object that does
-        /// not implement ISocketClient.
-        /// </summary>
         public static ISocketClient ShareInstance()
         {
-            return (ISocketClient)SocketClientFactory.GetInstance();
+            return SocketClientFactory.GetInstance();
         }
 
         public void CheckInternetReachability()

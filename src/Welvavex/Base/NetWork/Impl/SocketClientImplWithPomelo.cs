@@ -490,7 +490,7 @@ namespace Welvavex.Base.NetWork.Impl
                 IEventFactory.GetInstance().SendEvent(new Event_ConnectToServer());
                 Welvavex.Base.Util.Logger.LogMsg(" Connect To Server! ");
 
-                IEventFactory.GetInstance().SendEvent(new Welvavex.Base.Event.EventDataBase((int)Welvavex.Logic.Util.EEvent.SOCKET_CONNECTED_START_HANDSHAKE));
+                IEventFactory.GetInstance().SendEvent(new Welvavex.Base.Event.EventDataBase(Welvavex.Logic.Util.EEvent.SOCKET_CONNECTED_START_HANDSHAKE));
 
                 RecordLastCTS("pcConnect StartHandShake!");
                 // Handshake finishes asynchronously. Event_SocketConnected goes out only from this
