@@ -267,7 +267,7 @@ namespace Welvavex.Game.CameraControl.Impl
 
             // Moves a fixed step toward the target each tick, not a fraction of the distance, so
             // it can overshoot by up to one step.
-            Vector3 forwardVec = curCamVec.normalized * FollowSpeed * (float)Clock.GetInstance().GetCShapeTimeScale();
+            Vector3 forwardVec = curCamVec.normalized * FollowSpeed * Clock.GetInstance().GetCShapeTimeScale();
             if (Vector3.zero != forwardVec)
             {
                 camCache.transform.position += forwardVec;
@@ -279,7 +279,7 @@ namespace Welvavex.Game.CameraControl.Impl
         {
             if (0 < waitTime)
             {
-                waitTime -= (float)Clock.GetInstance().SysDeltaTimeSec;
+                waitTime -= Clock.GetInstance().SysDeltaTimeSec;
                 if (0 > waitTime)
                 {
                     waitTime = 0;
