@@ -368,7 +368,7 @@ namespace Welvavex.GameLib
                 // 取得首个文件夹的ID及文件个数
                 cellMap Cell = resourceMax[0];
                 int itemID = Cell.id;
-                int itemNum = (int)Cell.num;
+                int itemNum = Cell.num;
                 // Pack files are numbered from 1 to num. A zip and its md5 are queued as a pair
                 // unless a "resource_i.txt" marker already exists in persistent data.
                 for (int i = 1; i <= itemNum; i++)
