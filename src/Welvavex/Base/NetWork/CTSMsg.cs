@@ -17,7 +17,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// No parameters. The server gets an empty object.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             return jo;
@@ -30,7 +30,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTSacceptEnergyAndGiveBack():base("backend.friendHandler.acceptEnergyAndGiveBack") { }
         private String playerId;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             // Always sent, even when null. Set PlayerId before sending.
@@ -50,7 +50,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTSacceptFriendRequest():base("backend.friendHandler.acceptFriendRequest") { }
         private String playerId;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("playerId",playerId);
@@ -79,7 +79,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// All five keys are always present, including null ones.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("uuid",uuid);
@@ -123,7 +123,7 @@ namespace Welvavex.Base.NetWork
         public CTSactivityStageEnd():base("backend.mapHandler.activityStageEnd") { }
         private Int32 stageID;
         private Int32 stars;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             // Int fields default to 0 and are sent as 0 when not set.
@@ -150,7 +150,7 @@ namespace Welvavex.Base.NetWork
         public CTSactivityStageStart():base("backend.mapHandler.activityStageStart") { }
         private Int32 stageID;
         private String reinforceID;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("stageID",stageID);
@@ -180,7 +180,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTSapply4Friend():base("backend.friendHandler.apply4Friend") { }
         private String playerId;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("playerId",playerId);
@@ -201,7 +201,7 @@ namespace Welvavex.Base.NetWork
         private String pf;
         private Int32 amount;
         private String shopID;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             // pf and shopID are left out when empty, while amount is always sent, 0 if unset.
@@ -243,7 +243,7 @@ namespace Welvavex.Base.NetWork
         /// Result is sent as a raw integer. Its meaning is fixed by the server.
         /// </summary>
         private Int32 result;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("targetID",targetID);
@@ -268,7 +268,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTSarenaStart():base("backend.arenaHandler.arenaStart") { }
         private String targetID;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("targetID",targetID);
@@ -291,7 +291,7 @@ namespace Welvavex.Base.NetWork
         /// Starts as an empty list, so an unset form is sent as "form": [].
         /// </summary>
         private List<playerForm> form = new List<playerForm>();
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("form_id",form_id);
@@ -331,7 +331,7 @@ namespace Welvavex.Base.NetWork
         /// Same layout as arrangeForm but sent to the glory handler.
         /// </summary>
         private List<playerForm> form = new List<playerForm>();
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("form_id",form_id);
@@ -370,7 +370,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// Every key is sent, including a null token.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("userid",userid);
@@ -406,7 +406,7 @@ namespace Welvavex.Base.NetWork
     public class CTSbuyArenaTimes:CTSObject
     {
         public CTSbuyArenaTimes():base("backend.arenaHandler.buyArenaTimes") { }
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             return jo;
@@ -418,7 +418,7 @@ namespace Welvavex.Base.NetWork
     public class CTSbuyEnergy:CTSObject
     {
         public CTSbuyEnergy():base("backend.homeHandler.buyEnergy") { }
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             return jo;
@@ -430,7 +430,7 @@ namespace Welvavex.Base.NetWork
     public class CTSbuyGold:CTSObject
     {
         public CTSbuyGold():base("backend.homeHandler.buyGold") { }
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             return jo;
@@ -448,7 +448,7 @@ namespace Welvavex.Base.NetWork
         private Int32 type;
         private Int32 pos;
         private Int32 num;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("type",type);
@@ -478,7 +478,7 @@ namespace Welvavex.Base.NetWork
     public class CTSbuyPvpTimes:CTSObject
     {
         public CTSbuyPvpTimes():base("backend.mapHandler.buyPvpTimes") { }
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             return jo;
@@ -495,7 +495,7 @@ namespace Welvavex.Base.NetWork
         public CTSbuyShopItem():base("backend.arenaHandler.buyShopItem") { }
         private Int32 pos;
         private Int32 num;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("pos",pos);
@@ -522,7 +522,7 @@ namespace Welvavex.Base.NetWork
         private Int32 eqpt_id;
         private Int32 card_id;
         private Int32 pos;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("eqpt_id",eqpt_id);
@@ -556,7 +556,7 @@ namespace Welvavex.Base.NetWork
         private String platform;
         private String resourceVer;
         private String appVer;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("os",os);
@@ -600,7 +600,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTScombineEqptChip():base("backend.equipmentHandler.combineEqptChip") { }
         private Int32 eqptChipID;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("eqptChipID",eqptChipID);
@@ -619,7 +619,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTScombineTreasureChip():base("backend.equipmentHandler.combineTreasureChip") { }
         private Int32 treasureID;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("treasureID",treasureID);
@@ -638,7 +638,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTSdeleteFriend():base("backend.friendHandler.deleteFriend") { }
         private String playerId;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("playerId",playerId);
@@ -660,7 +660,7 @@ namespace Welvavex.Base.NetWork
         /// </summary>
         public CTSentry():base("connector.loginHandler.entry") { }
         private Int32 serverid;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("serverid",serverid);
@@ -679,7 +679,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTSequip1Key():base("backend.equipmentHandler.equip1Key") { }
         private Int32 card_id;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("card_id",card_id);
@@ -698,7 +698,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTSevolution():base("backend.cardHandler.evolution") { }
         private Int32 target_id;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("target_id",target_id);
@@ -718,7 +718,7 @@ namespace Welvavex.Base.NetWork
         public CTSexchangeCardInForm():base("backend.cardHandler.exchangeCardInForm") { }
         private Int32 formPos;
         private Int32 cardIndex;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("formPos",formPos);
@@ -745,7 +745,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// No parameters. An empty object is sent.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             return jo;
@@ -761,7 +761,7 @@ namespace Welvavex.Base.NetWork
         /// Integer code checked by the server. 0 is sent if unset.
         /// </summary>
         private Int32 packageType;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("packageType",packageType);
@@ -780,7 +780,7 @@ namespace Welvavex.Base.NetWork
     {
         public CTSfeatureOpen():base("backend.homeHandler.featureOpen") { }
         private Int32 id;
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("id",id);

@@ -12,10 +12,9 @@ namespace Welvavex.Base.NetWork
         /// </summary>
         private string mRoute = string.Empty;
         /// <summary>
-        /// Despite its name, each subclass implements this as the serializer that builds the
-        /// request body.
+        /// Each subclass builds the request body here.
         /// </summary>
-        public abstract JsonObject DeserializeObject();
+        public abstract JsonObject SerializeObject();
 
         /// <summary>
         /// The route is fixed at construction and exposed read-only through route.

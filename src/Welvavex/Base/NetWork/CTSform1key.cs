@@ -14,7 +14,7 @@ namespace Welvavex.Base.NetWork
 			
 		}
 		
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			
 			return data;

@@ -17,7 +17,7 @@ namespace Welvavex.Base.NetWork
 			
 		}
 		
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("clickIndex", clickIndex);
 			data.Add("gachaType", gachaType);

@@ -16,7 +16,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// The key name must match the server handler, since the payload is built by hand.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("gloryStageID", gloryStageID);
 			return data;

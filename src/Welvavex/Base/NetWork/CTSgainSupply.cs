@@ -18,7 +18,7 @@ namespace Welvavex.Base.NetWork
 			
 		}
 		
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("gloryStageID", gloryStageID);
 			data.Add("index", index);

@@ -17,7 +17,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// Both amounts are always sent, even when zero; nothing here checks the sign or range.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("goldQuantity", goldQuantity);
 			data.Add("diamondQuantity", diamondQuantity);

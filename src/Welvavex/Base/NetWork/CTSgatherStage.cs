@@ -18,7 +18,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// Quantity is sent as given; any limit on it is not checked on this side.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("mapID", mapID);
 			data.Add("stageID", stageID);

@@ -16,7 +16,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// The "dailyID" key must match the server side exactly.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("dailyID", dailyID);
 			return data;

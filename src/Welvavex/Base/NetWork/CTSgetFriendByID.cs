@@ -16,7 +16,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// The ID is a uint here, unlike the string player IDs used by other friend requests.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("userId", userId);
 			return data;

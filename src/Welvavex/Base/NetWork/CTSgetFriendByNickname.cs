@@ -16,7 +16,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// A null name is still added under "playerName"; it is not dropped.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("playerName", playerName);
 			return data;

@@ -19,7 +19,7 @@ namespace Welvavex.Base.NetWork
 		/// All three keys are always sent; together mapID, difficult and boxIndex select a single
 		/// box.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("mapID", mapID);
 			data.Add("difficult", difficult);

@@ -16,7 +16,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// The "missionID" key must match the server side exactly.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("missionID", missionID);
 			return data;

@@ -16,7 +16,7 @@ namespace Welvavex.Base.NetWork
 			
 		}
 		
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("serverid", serverid);
 			return data;

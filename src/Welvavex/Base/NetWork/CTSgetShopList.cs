@@ -21,7 +21,7 @@ namespace Welvavex.Base.NetWork
 			
 		}
 		
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("type", type);
 			data.Add("refresh", refresh);

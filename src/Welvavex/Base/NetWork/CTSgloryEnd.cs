@@ -29,7 +29,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// Scalar fields are added first; the key order does not matter for a JSON object.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("gloryStageID", gloryStageID);
 			data.Add("result", result);

@@ -25,7 +25,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// All four fields are always sent, even when null.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("productID", productID);
 			data.Add("receipt", receipt);

@@ -25,7 +25,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// Unlike loginAccount, every string field is sent here even when null or empty.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("userid", userid);
 			data.Add("token", token);

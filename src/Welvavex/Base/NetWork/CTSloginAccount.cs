@@ -30,7 +30,7 @@ namespace Welvavex.Base.NetWork
 		/// Optional strings are omitted when null or empty, so the server sees the key missing
 		/// rather than "".
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("os", os);
 			data.Add("device", device.toJsonObject());

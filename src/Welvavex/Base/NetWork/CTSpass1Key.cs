@@ -22,7 +22,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// All three values are sent unchecked, even when zero or negative.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("stageID", stageID);
 			data.Add("times", times);

@@ -17,7 +17,7 @@ namespace Welvavex.Base.NetWork
 		/// <summary>
 		/// The same map and stage pair is expected later in the end report.
 		/// </summary>
-		override public JsonObject DeserializeObject(){
+		override public JsonObject SerializeObject(){
 			JsonObject data=new JsonObject();
 			data.Add("mapID", mapID);
 			data.Add("stageID", stageID);

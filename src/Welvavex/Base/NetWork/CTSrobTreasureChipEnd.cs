@@ -35,7 +35,7 @@ namespace Welvavex.Base.NetWork
         /// Builds the request body; the keys must match the names the server reads. A null
         /// TargetPlayerID is still added under its key.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("targetPlayerID", targetPlayerID);

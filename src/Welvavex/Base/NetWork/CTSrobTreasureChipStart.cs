@@ -30,7 +30,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// Adds both keys even when unset, so an unset chip ID goes out as 0.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("targetPlayerID", targetPlayerID);

@@ -28,7 +28,7 @@ namespace Welvavex.Base.NetWork
         {
         }
 
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             // A null list leaves the eqpt_ids key out of the body; an empty list sends an empty

@@ -30,7 +30,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// Both keys are always written, so an unset quantity goes out as 0.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("eqptChipID", eqptChipID);

@@ -30,7 +30,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// The key names are snake_case and must match what the server expects.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("prop_id", prop_id);

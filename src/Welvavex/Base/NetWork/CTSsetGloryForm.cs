@@ -30,7 +30,7 @@ namespace Welvavex.Base.NetWork
         /// The JSON keys are camelCase (changePos, cardIndex), unlike the change_pos used in the
         /// field comment.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("changePos", changePos);

@@ -29,7 +29,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// Both values are sent unvalidated; the server decides whether the position is legal.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("cardID", cardID);

@@ -16,7 +16,7 @@ namespace Welvavex.Base.NetWork
         {
         }
 
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
 

@@ -25,7 +25,7 @@ namespace Welvavex.Base.NetWork
         {
         }
 
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             // A null Souls leaves the key out. A null element in the list would throw inside the

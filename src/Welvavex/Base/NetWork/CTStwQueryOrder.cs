@@ -33,7 +33,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// A null orderid or sdkVersion is still written under its key.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("appId", appId);

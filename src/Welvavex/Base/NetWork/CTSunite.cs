@@ -22,7 +22,7 @@ namespace Welvavex.Base.NetWork
         {
         }
 
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("target_id", target_id);

@@ -23,7 +23,7 @@ namespace Welvavex.Base.NetWork
         {
         }
 
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("self_status", self_status);

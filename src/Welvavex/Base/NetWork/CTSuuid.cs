@@ -33,7 +33,7 @@ namespace Welvavex.Base.NetWork
         /// <summary>
         /// All three strings are written even when null.
         /// </summary>
-        public override JsonObject DeserializeObject()
+        public override JsonObject SerializeObject()
         {
             JsonObject jo = new JsonObject();
             jo.Add("uuid", uuid);

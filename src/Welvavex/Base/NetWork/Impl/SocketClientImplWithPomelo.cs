@@ -210,7 +210,7 @@ namespace Welvavex.Base.NetWork.Impl
             RecordLastCTS(cts);
 
             // Fire-and-forget. No handler is registered and no reply is expected.
-            pc.notify(cts.route, cts.DeserializeObject());
+            pc.notify(cts.route, cts.SerializeObject());
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace Welvavex.Base.NetWork.Impl
             {
                 // This reply delegate runs on the network thread, so it only queues the reply
                 // under the lock. Update runs the handler.
-                pc.request(cts.route, cts.DeserializeObject(), delegate (string rote, SimpleJson.JsonObject jo)
+                pc.request(cts.route, cts.SerializeObject(), delegate (string rote, SimpleJson.JsonObject jo)
                 {
                     Event_SocketResponseMsg eResponse = new Event_SocketResponseMsg();
                     eResponse.sendRoute = rote;
