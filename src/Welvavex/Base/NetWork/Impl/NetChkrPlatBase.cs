@@ -39,10 +39,10 @@ namespace Welvavex.Base.NetWork.Impl
         /// </summary>
         public virtual bool IsNetSwitched()
         {
-            ENetType types = GetNetType();
+            ENetType curNetType = GetNetType();
 
             //  第一条件
-            if (ENetType.eNoUsableNet == types)
+            if (ENetType.eNoUsableNet == curNetType)
             {   
                 Logger.LogWarning("ZZZZZ NetChkrIOS.IsNetSwitched =false: ENetType.eNoUsableNet == curNetType");
                 return false;
@@ -51,16 +51,16 @@ namespace Welvavex.Base.NetWork.Impl
             //  第二条件
             if (ENetType.eNoUsableNet == lastAvailType)
             {
-                lastAvailType = types;
+                lastAvailType = curNetType;
                 Logger.LogWarning("ZZZZZ NetChkrIOS.IsNetSwitched =false: ENetType.eNoUsableNet == lastAvailType");
                 return false;
             }
             
             //  第三条件
-            if( ( lastAvailType != types ) && ENetType.eNoUsableNet != types )
+            if( ( lastAvailType != curNetType ) && ENetType.eNoUsableNet != curNetType )
             {
-                Logger.LogWarning("ZZZZZ NetChkrIOS.IsNetSwitched =true:" + lastAvailType + " != " + types );
-                lastAvailType = types;
+                Logger.LogWarning("ZZZZZ NetChkrIOS.IsNetSwitched =true:" + lastAvailType + " != " + curNetType );
+                lastAvailType = curNetType;
                 return true;
             }
             
