@@ -125,12 +125,12 @@ namespace Welvavex.Base.NetWork
 
 				if(jo.ContainsKey("rankAward"))
 				{
-                	// If rankAward is not an object, lfdS is null; arenaRankAward.Parse then
+                	// If rankAward is not an object, rankAwardJo is null; arenaRankAward.Parse then
                 	// throws on ContainsKey and logs the error, so rankAward ends up as an empty
                 	// record.
-                	JsonObject lfdS = jo["rankAward"] as JsonObject;
+                	JsonObject rankAwardJo = jo["rankAward"] as JsonObject;
                 	// rankAward stays null when the key is absent.
-                	rec.rankAward = arenaRankAward.Parse(lfdS);
+                	rec.rankAward = arenaRankAward.Parse(rankAwardJo);
 				}
 
 				if(jo.ContainsKey("buy_cnt"))
