@@ -255,20 +255,20 @@ namespace Welvavex.Base.NetWork.Impl
             {
                 // This reply delegate runs on the network thread, so it only queues the reply
                 // under the lock. Update runs the handler.
-                pc.request(cts.route, cts.SerializeObject(), delegate (string rote, SimpleJson.JsonObject jo)
+                pc.request(cts.route, cts.SerializeObject(), delegate (string route, SimpleJson.JsonObject jo)
                 {
                     Event_SocketResponseMsg eResponse = new Event_SocketResponseMsg();
-                    eResponse.sendRoute = rote;
+                    eResponse.sendRoute = route;
                     IEventFactory.GetInstance().SendEvent(eResponse);
 
                     // A reply whose handler was already cleared, for example by ClearTimeOutMsg,
                     // is dropped.
                     lock (objForLock)
                     {
-                        if (registedCallbacks.ContainsKey(rote))
+                        if (registedCallbacks.ContainsKey(route))
                         {
-                            SyncDicOperate(lEvents, null, rote, jo, EDicOperateType.eAdd);
-                            Welvavex.Base.Util.Logger.LogMsg("Receive Msg route : " + rote + " jo :" + jo.ToString());
+                            SyncDicOperate(lEvents, null, route, jo, EDicOperateType.eAdd);
+                            Welvavex.Base.Util.Logger.LogMsg("Receive Msg route : " + route + " jo :" + jo.ToString());
                         }
                     }
                 });
