@@ -73,7 +73,7 @@ namespace Welvavex.Base.NetWork.Impl
 
             // Worker-thread code posts events through "SEND_SOCKET_EVENT", and this listener
             // passes them on to IEventFactory.
-            Welvavex.Base.Event.EventSystem.Instance().RegistEventListener("SEND_SOCKET_EVENT", SendEDbByEventSys);
+            Welvavex.Base.Event.EventSystem.Instance().RegistEventListener("SEND_SOCKET_EVENT", OnSendSocketEvent);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Welvavex.Base.NetWork.Impl
         public void Shutdown()
         {
             // Unregister first so no event is forwarded into a half-torn-down client.
-            Welvavex.Base.Event.EventSystem.Instance().UnregistEventListener("SEND_SOCKET_EVENT", SendEDbByEventSys);
+            Welvavex.Base.Event.EventSystem.Instance().UnregistEventListener("SEND_SOCKET_EVENT", OnSendSocketEvent);
 
             if (sEventHelper != null)
             {
@@ -601,7 +601,7 @@ namespace Welvavex.Base.NetWork.Impl
             EventSystem.Instance().DispatchEvent("SEND_SOCKET_EVENT", eDb);
         }
 
-        void SendEDbByEventSys(EventBase eb)
+        void OnSendSocketEvent(EventBase eb)
         {
             // Events without an EventDataBase payload are ignored. A payload of another type
             // reaches SendEvent as null.
