@@ -839,12 +839,12 @@ namespace Welvavex.Base.UI.Impl
             activeQueue.Clear();
 
             //call events for frame avtived successfully.
-            foreach (int samid in activeSucceedId)
+            foreach (int activatedId in activeSucceedId)
             {
-                GUIFrame frame = frameDic[samid];
+                GUIFrame frame = frameDic[activatedId];
                 //Notice the opened frame 
                 Welvavex.Logic.Util.Event_GuiNotice evtData = new Welvavex.Logic.Util.Event_GuiNotice();
-                evtData.frameId = samid;
+                evtData.frameId = activatedId;
                 evtData.noticeType = Logic.Util.EGuiNoticeType.eBeforeFrameActive;
                 Welvavex.Base.Event.IEventFactory.GetInstance().SendEvent(evtData);
                 frame.OnActive();
