@@ -14,7 +14,7 @@ namespace Welvavex.EffectNumber
 {
 	public class FlyNumPool
 	{
-		private AssetRef prefabGo;
+		private AssetRef prefabRef;
 
 		//已开启的池的个数
 		private int maxTemp = 100;
@@ -35,11 +35,11 @@ namespace Welvavex.EffectNumber
 		/// </summary>
 		private FlyNumPool()
 		{
-			prefabGo = IResFact.Inst().LoadAssetImmediately( prefabPath, true);
+			prefabRef = IResFact.Inst().LoadAssetImmediately( prefabPath, true);
 			for( int i = 0; i < maxTemp; ++i )
 			{
 				indexList.AddLast( i );
-				GameObject go = Object.Instantiate( prefabGo.Asset ) as GameObject ;
+				GameObject go = Object.Instantiate( prefabRef.Asset ) as GameObject ;
 				go.SetActiveRecursively( false );
 				numList.Add( go );
 			}
@@ -71,7 +71,7 @@ namespace Welvavex.EffectNumber
 
 			// An index past numList gets a fresh object appended, which matches the index only
 			// while indices are handed out in order.
-			go = Object.Instantiate( prefabGo.Asset, _goPos, Quaternion.identity ) as GameObject;
+			go = Object.Instantiate( prefabRef.Asset, _goPos, Quaternion.identity ) as GameObject;
 			numList.Add(go);
 			return go;
 		}
@@ -91,10 +91,10 @@ namespace Welvavex.EffectNumber
 			indexList.Clear();
 			instance = null;
 
-			if( prefabGo != null )
+			if( prefabRef != null )
 			{
-				prefabGo.Release();
-				prefabGo = null;
+				prefabRef.Release();
+				prefabRef = null;
 			}
 			instance = null;
 		}
