@@ -15,10 +15,10 @@ public class ComboNumMgr
     private static  ComboNum	comboNum = null;
     static string   locPath = "TopRight/Layer1/Hithit";
     static string   path	= "UI/Prefab/ComboNum.prefab";
-	static AssetRef	obj;
+	static AssetRef	prefabRef;
     private ComboNumMgr()
     {
-		obj = Welvavex.Base.Res.IResFact.Inst().LoadAssetImmediately(path, true);
+		prefabRef = Welvavex.Base.Res.IResFact.Inst().LoadAssetImmediately(path, true);
     }
 
     public void Combo(int _maxC , bool isNew = true, int _beginC = 1)
@@ -40,9 +40,9 @@ public class ComboNumMgr
 
         comboNum = null;
         instance = null;
-		if (obj != null){
-			obj.Release();
-			obj = null;
+		if (prefabRef != null){
+			prefabRef.Release();
+			prefabRef = null;
 		}
     }
 
@@ -61,7 +61,7 @@ public class ComboNumMgr
 	        if (null != r)
 	        {
 	            Transform trans = r.transform.FindChild(locPath);
-				_go = GameObject.Instantiate(obj.Asset) as GameObject;
+				_go = GameObject.Instantiate(prefabRef.Asset) as GameObject;
 				_go.transform.parent = trans;
 				_go.transform.localScale = Vector3.one;
 				_go.transform.localPosition = Vector3.zero;
