@@ -261,12 +261,12 @@ namespace Welvavex.Base.MLan
 			// After the split, keys sit at odd indexes. " xxx: #count# " splits into 3 pieces, so
 			// there is one key, at index 1.
 			int keyCount = (int)(strs.Length * 0.5f);
-			int chMax = 0;
+			int keyIndex = 0;
 			FieldInfo fieldInfo = null;
 			string strKey = string.Empty;
 			for (int i = 0; i < keyCount; i++) {
-				chMax = i * 2 + 1;
-				strKey = strs[chMax];
+				keyIndex = i * 2 + 1;
+				strKey = strs[keyIndex];
 				// Only public fields match; a token with no such field stays as #token#.
 				fieldInfo = dataObj.GetType().GetField(strKey);
 				if (fieldInfo == null) {
