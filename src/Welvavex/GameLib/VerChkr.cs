@@ -109,12 +109,12 @@ namespace Welvavex.GameLib
             }
 
             // 发送版本协议
-            SocketClient.ShareInstance().SendMsg(chkVer, new Action<JsonObject>(data2 => {
+            SocketClient.ShareInstance().SendMsg(chkVer, new Action<JsonObject>(data => {
 
                 Logger.LogMsg("UPDATE! GetCheckVer! ");
                 STCcheckVer vChkResp = new STCcheckVer();
-                ErrorCode errCode = vChkResp.Parse(data2);
-                Logger.LogError("STCCheckVer:" + data2.ToString());
+                ErrorCode errCode = vChkResp.Parse(data);
+                Logger.LogError("STCCheckVer:" + data.ToString());
 
                 if (errCode == ErrorCode.OK)
                 {
