@@ -38,18 +38,18 @@ namespace Welvavex.Base.NetWork
 			// empty.
 			if(cards != null){
 				System.Collections.Generic.List<object> arr = new System.Collections.Generic.List<object>();
-				foreach(gloryFormUpdate info1 in cards)
+				foreach(gloryFormUpdate card in cards)
 				{
-					arr.Add(info1.toJsonObject());
+					arr.Add(card.toJsonObject());
 				}
 				data.Add("cards", arr);
 			}
 			// Same rule for npcs: null omits the key, while an empty list sends [].
 			if(npcs != null){
 				System.Collections.Generic.List<object> arr = new System.Collections.Generic.List<object>();
-				foreach(gloryFormUpdate info2 in npcs)
+				foreach(gloryFormUpdate npc in npcs)
 				{
-					arr.Add(info2.toJsonObject());
+					arr.Add(npc.toJsonObject());
 				}
 				data.Add("npcs", arr);
 			}
