@@ -17,7 +17,7 @@ namespace Welvavex.EffectNumber
 		private AssetRef prefabRef;
 
 		//已开启的池的个数
-		private int maxTemp = 100;
+		private int poolSize = 100;
 		/// <summary>
 		/// 所有的飘字预设
 		/// </summary>
@@ -30,13 +30,13 @@ namespace Welvavex.EffectNumber
 		string prefabPath = "Role/Prefab/FlyNum.prefab";
 
 		/// <summary>
-		/// Instantiates maxTemp hidden copies up front so early numbers do not pay for
+		/// Instantiates poolSize hidden copies up front so early numbers do not pay for
 		/// instantiation.
 		/// </summary>
 		private FlyNumPool()
 		{
 			prefabRef = IResFact.Inst().LoadAssetImmediately( prefabPath, true);
-			for( int i = 0; i < maxTemp; ++i )
+			for( int i = 0; i < poolSize; ++i )
 			{
 				indexList.AddLast( i );
 				GameObject go = Object.Instantiate( prefabRef.Asset ) as GameObject ;
@@ -58,7 +58,7 @@ namespace Welvavex.EffectNumber
 			{
 				for(int i = 0; i < 5; ++i)
 				{
-					indexList.AddLast( maxTemp++ );
+					indexList.AddLast( poolSize++ );
 				}
 			}
 
@@ -87,7 +87,7 @@ namespace Welvavex.EffectNumber
 				}
 				numList.Clear();
 			}
-            maxTemp = 1;
+            poolSize = 1;
 			indexList.Clear();
 			instance = null;
 
@@ -116,7 +116,7 @@ namespace Welvavex.EffectNumber
 						numList.RemoveAt( i );
 						indexList.Remove( i );
 						MonoBehaviour.Destroy( go );
-						maxTemp--;
+						poolSize--;
 					}
 					else
 					{
