@@ -272,7 +272,6 @@ namespace Welvavex.Base.UI.Impl
 
         public void Bottom4FrameStack(bool aCleanAll = false)
         {
-            var stocks = frameStack.GetEnumerator();
             int frameId = -1;
             // ToArray lists the top first, so the last cell is the bottom frame. With bottom A, B,
             // top C, cells is [C, B, A]: C and B close and A is opened again as the only entry.
@@ -333,8 +332,6 @@ namespace Welvavex.Base.UI.Impl
                 frameDic[id].OnLoadAsset();
             }
 
-            Dictionary<string, System.Object> outParam = new Dictionary<string, object>();
-            outParam.Add("frame", "open");
             return true;
         }
 
