@@ -207,8 +207,7 @@ namespace Welvavex.Base.MLan
 		{
 			string str = GetText(id, lang);
 			// Throws FormatException if the text's {n} placeholders exceed the args given.
-			string result = string.Format(str, args);
-			return result;
+			return string.Format(str, args);
 		}
 		
 		
@@ -229,8 +228,7 @@ namespace Welvavex.Base.MLan
 		public string GetFormatTextByAlias(string alias, string lang, params object[] args)
 		{
 			string str = GetTextByAlias(alias, lang);
-			string result = string.Format(str, args);
-			return result;
+			return string.Format(str, args);
 		}
 		
 		//根据对象的成员变量来调用，格式：xxx: #count#
