@@ -96,8 +96,7 @@ namespace Welvavex.Base.NetWork.Impl
         public List<object> GetCachedMsgCpy()
         {
             // A shallow copy, so callers can iterate over it while the cache changes.
-            List<object> cpyList = new List<object>(cacheMsg);
-            return cpyList;        
+            return new List<object>(cacheMsg);
         }
 
         //  清理缓存的消息
