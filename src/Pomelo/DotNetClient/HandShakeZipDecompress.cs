@@ -17,7 +17,6 @@ namespace Pomelo.DotNetClient
         public static string Decompress(byte [] byteSrc)
         {
             ZlibStream zip = new ZlibStream(new MemoryStream(byteSrc), CompressionMode.Decompress);
-            string dataString = string.Empty;
             byte[] buffer = new byte[4096];
             MemoryStream tempStream  =new MemoryStream();
             int count = -1;
@@ -31,8 +30,7 @@ namespace Pomelo.DotNetClient
                 Console.Write("HandShakeZipDecompress Decompress null!");
                 return string.Empty;
             }
-            dataString = Encoding.UTF8.GetString(tempStream.ToArray());
-            return dataString;
+            return Encoding.UTF8.GetString(tempStream.ToArray());
         }
 
       
