@@ -4,8 +4,8 @@ using Welvavex.Base.Res;
 namespace Welvavex.EffectNumber
 {
 /// <summary>
-/// Static singleton that places one ComboNum under the HUD of frame 0 and passes combo requests to
-/// it.
+/// Static singleton that places one ComboNum under the HUD of the battle frame and passes combo
+/// requests to it.
 /// </summary>
 public class ComboNumMgr
 {
@@ -15,10 +15,10 @@ public class ComboNumMgr
     private static  ComboNum	comboNum = null;
     static string   locPath = "TopRight/Layer1/Hithit";
     static string   path	= "UI/Prefab/ComboNum.prefab";
-	static AssetRef	obj;
+	static AssetRef	prefabRef;
     private ComboNumMgr()
     {
-		obj = Welvavex.Base.Res.IResFact.Inst().LoadAssetImmediately(path, true);
+		prefabRef = Welvavex.Base.Res.IResFact.Inst().LoadAssetImmediately(path, true);
     }
 
     public void Combo(int _maxC , bool isNew = true, int _beginC = 1)
@@ -29,7 +29,7 @@ public class ComboNumMgr
         }
         else
         {
-            // This is hit when GetInstance ran before frame 0 had a root, or after Release.
+            // This is hit when GetInstance ran before the battle frame had a root, or after Release.
             Welvavex.Base.Util.Logger.Assert(false, "ComboNum is null ! maybe the Frame BattleMainFrame is destroyed!!");
         }
     }   
@@ -40,9 +40,9 @@ public class ComboNumMgr
 
         comboNum = null;
         instance = null;
-		if (obj != null){
-			obj.Release();
-			obj = null;
+		if (prefabRef != null){
+			prefabRef.Release();
+			prefabRef = null;
 		}
     }
 
@@ -53,15 +53,15 @@ public class ComboNumMgr
             instance = new ComboNumMgr();
         }
 		
-		// Instantiation is retried on each call until frame 0 has a root, so early calls may leave
-		// comboNum null.
+		// Instantiation is retried on each call until the battle frame has a root, so early calls
+		// may leave comboNum null.
 		if (null == _go)
 		{
-	        GameObject r = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(0).GetRoot();
+	        GameObject r = Welvavex.Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)Welvavex.Base.UI.GUIFrameID.eStageBattleFrame).GetRoot();
 	        if (null != r)
 	        {
 	            Transform trans = r.transform.FindChild(locPath);
-				_go = GameObject.Instantiate(obj.Asset) as GameObject;
+				_go = GameObject.Instantiate(prefabRef.Asset) as GameObject;
 				_go.transform.parent = trans;
 				_go.transform.localScale = Vector3.one;
 				_go.transform.localPosition = Vector3.zero;

@@ -14,10 +14,10 @@ namespace Welvavex.EffectNumber
 {
 	public class FlyNumPool
 	{
-		private AssetRef prefabGo;
+		private AssetRef prefabRef;
 
 		//已开启的池的个数
-		private int maxTemp = 100;
+		private int poolSize = 100;
 		/// <summary>
 		/// 所有的飘字预设
 		/// </summary>
@@ -30,16 +30,16 @@ namespace Welvavex.EffectNumber
 		string prefabPath = "Role/Prefab/FlyNum.prefab";
 
 		/// <summary>
-		/// Instantiates maxTemp hidden copies up front so early numbers do not pay for
+		/// Instantiates poolSize hidden copies up front so early numbers do not pay for
 		/// instantiation.
 		/// </summary>
 		private FlyNumPool()
 		{
-			prefabGo = IResFact.Inst().LoadAssetImmediately( prefabPath, true);
-			for( int i = 0; i < maxTemp; ++i )
+			prefabRef = IResFact.Inst().LoadAssetImmediately( prefabPath, true);
+			for( int i = 0; i < poolSize; ++i )
 			{
 				indexList.AddLast( i );
-				GameObject go = Object.Instantiate( prefabGo.Asset ) as GameObject ;
+				GameObject go = Object.Instantiate( prefabRef.Asset ) as GameObject ;
 				go.SetActiveRecursively( false );
 				numList.Add( go );
 			}
@@ -58,7 +58,7 @@ namespace Welvavex.EffectNumber
 			{
 				for(int i = 0; i < 5; ++i)
 				{
-					indexList.AddLast( maxTemp++ );
+					indexList.AddLast( poolSize++ );
 				}
 			}
 
@@ -71,7 +71,7 @@ namespace Welvavex.EffectNumber
 
 			// An index past numList gets a fresh object appended, which matches the index only
 			// while indices are handed out in order.
-			go = Object.Instantiate( prefabGo.Asset, _goPos, Quaternion.identity ) as GameObject;
+			go = Object.Instantiate( prefabRef.Asset, _goPos, Quaternion.identity ) as GameObject;
 			numList.Add(go);
 			return go;
 		}
@@ -87,14 +87,14 @@ namespace Welvavex.EffectNumber
 				}
 				numList.Clear();
 			}
-            maxTemp = 1;
+            poolSize = 1;
 			indexList.Clear();
 			instance = null;
 
-			if( prefabGo != null )
+			if( prefabRef != null )
 			{
-				prefabGo.Release();
-				prefabGo = null;
+				prefabRef.Release();
+				prefabRef = null;
 			}
 			instance = null;
 		}
@@ -116,7 +116,7 @@ namespace Welvavex.EffectNumber
 						numList.RemoveAt( i );
 						indexList.Remove( i );
 						MonoBehaviour.Destroy( go );
-						maxTemp--;
+						poolSize--;
 					}
 					else
 					{

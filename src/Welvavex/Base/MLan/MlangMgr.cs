@@ -207,8 +207,7 @@ namespace Welvavex.Base.MLan
 		{
 			string str = GetText(id, lang);
 			// Throws FormatException if the text's {n} placeholders exceed the args given.
-			string result = string.Format(str, args);
-			return result;
+			return string.Format(str, args);
 		}
 		
 		
@@ -229,8 +228,7 @@ namespace Welvavex.Base.MLan
 		public string GetFormatTextByAlias(string alias, string lang, params object[] args)
 		{
 			string str = GetTextByAlias(alias, lang);
-			string result = string.Format(str, args);
-			return result;
+			return string.Format(str, args);
 		}
 		
 		//根据对象的成员变量来调用，格式：xxx: #count#
@@ -261,12 +259,12 @@ namespace Welvavex.Base.MLan
 			// After the split, keys sit at odd indexes. " xxx: #count# " splits into 3 pieces, so
 			// there is one key, at index 1.
 			int keyCount = (int)(strs.Length * 0.5f);
-			int chMax = 0;
+			int keyIndex = 0;
 			FieldInfo fieldInfo = null;
 			string strKey = string.Empty;
 			for (int i = 0; i < keyCount; i++) {
-				chMax = i * 2 + 1;
-				strKey = strs[chMax];
+				keyIndex = i * 2 + 1;
+				strKey = strs[keyIndex];
 				// Only public fields match; a token with no such field stays as #token#.
 				fieldInfo = dataObj.GetType().GetField(strKey);
 				if (fieldInfo == null) {

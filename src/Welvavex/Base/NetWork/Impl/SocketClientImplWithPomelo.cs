@@ -73,7 +73,7 @@ namespace Welvavex.Base.NetWork.Impl
 
             // Worker-thread code posts events through "SEND_SOCKET_EVENT", and this listener
             // passes them on to IEventFactory.
-            Welvavex.Base.Event.EventSystem.Instance().RegistEventListener("SEND_SOCKET_EVENT", SendEDbByEventSys);
+            Welvavex.Base.Event.EventSystem.Instance().RegistEventListener("SEND_SOCKET_EVENT", OnSendSocketEvent);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Welvavex.Base.NetWork.Impl
         public void Shutdown()
         {
             // Unregister first so no event is forwarded into a half-torn-down client.
-            Welvavex.Base.Event.EventSystem.Instance().UnregistEventListener("SEND_SOCKET_EVENT", SendEDbByEventSys);
+            Welvavex.Base.Event.EventSystem.Instance().UnregistEventListener("SEND_SOCKET_EVENT", OnSendSocketEvent);
 
             if (sEventHelper != null)
             {
@@ -210,7 +210,7 @@ namespace Welvavex.Base.NetWork.Impl
             RecordLastCTS(cts);
 
             // Fire-and-forget. No handler is registered and no reply is expected.
-            pc.notify(cts.route, cts.DeserializeObject());
+            pc.notify(cts.route, cts.SerializeObject());
         }
 
         /// <summary>
@@ -255,20 +255,20 @@ namespace Welvavex.Base.NetWork.Impl
             {
                 // This reply delegate runs on the network thread, so it only queues the reply
                 // under the lock. Update runs the handler.
-                pc.request(cts.route, cts.DeserializeObject(), delegate (string rote, SimpleJson.JsonObject jo)
+                pc.request(cts.route, cts.SerializeObject(), delegate (string route, SimpleJson.JsonObject jo)
                 {
                     Event_SocketResponseMsg eResponse = new Event_SocketResponseMsg();
-                    eResponse.sendRoute = rote;
+                    eResponse.sendRoute = route;
                     IEventFactory.GetInstance().SendEvent(eResponse);
 
                     // A reply whose handler was already cleared, for example by ClearTimeOutMsg,
                     // is dropped.
                     lock (objForLock)
                     {
-                        if (registedCallbacks.ContainsKey(rote))
+                        if (registedCallbacks.ContainsKey(route))
                         {
-                            SyncDicOperate(lEvents, null, rote, jo, EDicOperateType.eAdd);
-                            Welvavex.Base.Util.Logger.LogMsg("Receive Msg route : " + rote + " jo :" + jo.ToString());
+                            SyncDicOperate(lEvents, null, route, jo, EDicOperateType.eAdd);
+                            Welvavex.Base.Util.Logger.LogMsg("Receive Msg route : " + route + " jo :" + jo.ToString());
                         }
                     }
                 });
@@ -490,7 +490,7 @@ namespace Welvavex.Base.NetWork.Impl
                 IEventFactory.GetInstance().SendEvent(new Event_ConnectToServer());
                 Welvavex.Base.Util.Logger.LogMsg(" Connect To Server! ");
 
-                IEventFactory.GetInstance().SendEvent(new Welvavex.Base.Event.EventDataBase((int)Welvavex.Logic.Util.EEvent.SOCKET_CONNECTED_START_HANDSHAKE));
+                IEventFactory.GetInstance().SendEvent(new Welvavex.Base.Event.EventDataBase(Welvavex.Logic.Util.EEvent.SOCKET_CONNECTED_START_HANDSHAKE));
 
                 RecordLastCTS("pcConnect StartHandShake!");
                 // Handshake finishes asynchronously. Event_SocketConnected goes out only from this
@@ -601,7 +601,7 @@ namespace Welvavex.Base.NetWork.Impl
             EventSystem.Instance().DispatchEvent("SEND_SOCKET_EVENT", eDb);
         }
 
-        void SendEDbByEventSys(EventBase eb)
+        void OnSendSocketEvent(EventBase eb)
         {
             // Events without an EventDataBase payload are ignored. A payload of another type
             // reaches SendEvent as null.

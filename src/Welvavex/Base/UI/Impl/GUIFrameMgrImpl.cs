@@ -272,7 +272,6 @@ namespace Welvavex.Base.UI.Impl
 
         public void Bottom4FrameStack(bool aCleanAll = false)
         {
-            var stocks = frameStack.GetEnumerator();
             int frameId = -1;
             // ToArray lists the top first, so the last cell is the bottom frame. With bottom A, B,
             // top C, cells is [C, B, A]: C and B close and A is opened again as the only entry.
@@ -333,8 +332,6 @@ namespace Welvavex.Base.UI.Impl
                 frameDic[id].OnLoadAsset();
             }
 
-            Dictionary<string, System.Object> outParam = new Dictionary<string, object>();
-            outParam.Add("frame", "open");
             return true;
         }
 
@@ -839,12 +836,12 @@ namespace Welvavex.Base.UI.Impl
             activeQueue.Clear();
 
             //call events for frame avtived successfully.
-            foreach (int samid in activeSucceedId)
+            foreach (int activatedId in activeSucceedId)
             {
-                GUIFrame frame = frameDic[samid];
+                GUIFrame frame = frameDic[activatedId];
                 //Notice the opened frame 
                 Welvavex.Logic.Util.Event_GuiNotice evtData = new Welvavex.Logic.Util.Event_GuiNotice();
-                evtData.frameId = samid;
+                evtData.frameId = activatedId;
                 evtData.noticeType = Logic.Util.EGuiNoticeType.eBeforeFrameActive;
                 Welvavex.Base.Event.IEventFactory.GetInstance().SendEvent(evtData);
                 frame.OnActive();
