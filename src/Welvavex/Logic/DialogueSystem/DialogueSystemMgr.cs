@@ -69,8 +69,8 @@ namespace Welvavex.Logic.DialogueSystem
             word_list = Formula_cs.GetStoryListByStoryId(session_id);
             // Each dialogue adds one handler; FinishDialogue removes it, so starting a new
             // dialogue before the old one ends subscribes it twice.
-            DialogueSystemEventMgr.funcs[0] += CheckDialogue;
-            // Shows the first line at once; later lines wait for funcs[0] to be raised.
+            DialogueSystemEventMgr.funcs[(int)DialogueSystemEventID.eCheckDialogueStep] += CheckDialogue;
+            // Shows the first line at once; later lines wait for eCheckDialogueStep to be raised.
             CheckDialogue();
         }
 
@@ -89,7 +89,7 @@ namespace Welvavex.Logic.DialogueSystem
             word_id = 0;
             words_count  = 0;
             // Unsubscribe comes before closing the view so no further event reaches this manager.
-            DialogueSystemEventMgr.funcs[0] -= CheckDialogue;
+            DialogueSystemEventMgr.funcs[(int)DialogueSystemEventID.eCheckDialogueStep] -= CheckDialogue;
 			HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)FrameEnum.Home) as HomeFrame;
 			frame.CloseDialogue();
         }
