@@ -84,6 +84,29 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void ACardAtTheLastGradeButOneCanEvolveToTheLast()
+        {
+            DbTests.StartDb();
+            LocalUserData.GetInstance().userListData.level = 5;
+            RoleData rd = Formula_cs.GetRoleData(card_list.GetDataById(1));
+            int quality = rd.cardListData.quality, grade = rd.cardListData.grade;
+            try
+            {
+                // The shipped rows ask no level, gold or runes for quality 4's grades.
+                rd.cardListData.quality = 4;
+                rd.cardListData.grade = 4;
+                Assert.True(Formula_cs.CardCoundBeEvolved(rd));
+                rd.cardListData.grade = 5;
+                Assert.False(Formula_cs.CardCoundBeEvolved(rd));
+            }
+            finally
+            {
+                rd.cardListData.quality = quality;
+                rd.cardListData.grade = grade;
+            }
+        }
+
+        [Fact]
         public void PurchaseEndsUnpaid()
         {
             Platform_Local platform = (Platform_Local)PlatformFactory.GetInstance();

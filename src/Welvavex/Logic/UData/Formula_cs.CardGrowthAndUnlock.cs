@@ -181,9 +181,8 @@ namespace Welvavex.Logic.UData
                 return false;
             }
 
-            // After the advance, quality 4 grade 5 means the card was already at 4/4 or 4/5;
-            // Evolve leaves 4/5 unchanged, so this blocks evolving past the last step.
-            if (quality == 4 && grade == 5)
+            // A card already at quality 4 grade 5 has no further step; 4/4 may still evolve to it.
+            if (CardQualityNGradeMax(roleData))
                 return false;
 
             return true;
