@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Welvavex.Base.Res;
+using Welvavex.Base.Res.Imple;
 using Xunit;
 
 namespace Welvavex.Tests
@@ -20,6 +22,26 @@ namespace Welvavex.Tests
             Assert.Equal(Application.persistentDataPath, res.GetResPath(EResPathType.ePersData));
             Assert.Equal(Application.streamingAssetsPath, res.GetResPath(EResPathType.ePackData));
             Assert.Equal(res.GetResPath(EResPathType.eLocal), res.GetResPath(EResPathType.kResPath_DataProj));
+        }
+
+        [Fact]
+        public void AFileAskedForAgainFromItsFinishListenerIsLoadedAgain()
+        {
+            ResMgr mgr = new ResMgr();
+            mgr.CacheMgr.Start();
+            List<WWW> answers = new List<WWW>();
+            // The file is missing: the listener retries once after the error.
+            mgr.Loader.AddWWWFileDownloadTask("missing.txt", (name, www) =>
+            {
+                answers.Add(www);
+                mgr.Loader.AddWWWFileDownloadTask(name, (again, retried) => answers.Add(retried));
+            });
+            mgr.Loader.Update();
+            mgr.Loader.Update();
+
+            Assert.Equal(2, answers.Count);
+            Assert.NotNull(answers[0].error);
+            Assert.NotSame(answers[0], answers[1]);
         }
     }
 }

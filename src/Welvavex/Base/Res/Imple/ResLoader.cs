@@ -195,16 +195,21 @@ namespace Welvavex.Base.Res.Imple
                     }
                 }
             }
-            // Every finished task runs FinishTask before any is released, since Release clears the
-            // WWW that FinishTask and its listeners read.
+            // Finished names leave the map before any listener runs, so a listener that asks for
+            // one again (e.g. a retry after an error) starts a new task instead of joining the
+            // finished one. Every finished task runs FinishTask before any is released, since
+            // Release clears the WWW that FinishTask and its listeners read.
+            foreach (string doneName in doneNames)
+            {
+                this.downloadMap.Remove(doneName);
+            }
             foreach (DownloadTask doneTask in doneTasks)
             {
                 doneTask.FinishTask();
             }
-            foreach (string doneName in doneNames)
+            foreach (DownloadTask doneTask in doneTasks)
             {
-                this.downloadMap[doneName].Release();
-                this.downloadMap.Remove(doneName);
+                doneTask.Release();
             }
             // Only tasks still running get Update, which drives the stall timer.
             foreach (DownloadTask runningTask in this.downloadMap.Values)
