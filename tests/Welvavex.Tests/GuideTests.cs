@@ -1,3 +1,5 @@
+using Welvavex.Base.UI;
+using Welvavex.Logic.NewbieGuide;
 using Xunit;
 
 namespace Welvavex.Tests
@@ -16,6 +18,17 @@ namespace Welvavex.Tests
                 run.WaitFor("level: Battle_Scene_20", 300);
                 lock (run.Log) Assert.Contains("NewbieGuideStepMgr StartGuide 2", run.Log.ToString());
             }
+        }
+
+        [Fact]
+        public void AnAutoClickStepEndsWhenNoHandlerIsOnItsEvent()
+        {
+            bool finished = false;
+            Step_ClickBtnAuto step = new Step_ClickBtnAuto();
+            step.frameEventId = GUIFrameEventID.eNewBieGuideBtnEvent;
+            step.onFinished = s => finished = true;
+            step.Enter();
+            Assert.True(finished);
         }
     }
 }

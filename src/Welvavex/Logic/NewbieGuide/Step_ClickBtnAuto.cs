@@ -20,12 +20,12 @@ namespace Welvavex.Logic.NewbieGuide
         {
             base.Enter();
 
-			// With no handler attached, Exit is never called and the step stays active.
+			// With no handler attached there is nothing to fire, and the step still ends.
 			if (GUIEventMgr.funcs[(int)_frameEventId] != null)
 			{
 				GUIEventMgr.funcs[(int)_frameEventId](null,null,string.Empty);
-				Exit();
 			}
+			Exit();
         }
 
         public override void Exit()
