@@ -70,6 +70,25 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void AnEditToAQueriedFormRowIsWhatSaveWrites()
+        {
+            StartDb();
+            pve_form_list.InsertData(9903);
+            try
+            {
+                // The row is cached by the insert; the query hands back that cached row.
+                pve_form_list.GetDataByQuery(new[] { "id" }, new[] { "=" }, new[] { "9903" })[0].level = 7;
+                pve_form_list.SaveData(9903);
+                pve_form_list.UnLoadAllData();
+                Assert.Equal(7, pve_form_list.GetDataById(9903).level);
+            }
+            finally
+            {
+                pve_form_list.DeleteData(9903);
+            }
+        }
+
+        [Fact]
         public void StageAndMapTablesMatchRowsOnTheirKeyColumns()
         {
             StartDb();

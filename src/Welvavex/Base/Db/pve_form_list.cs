@@ -172,8 +172,7 @@ namespace Welvavex.Base.Db
 		
 		/// <summary>
 		/// Reads every remaining row of the reader. When an id is already cached, the cached object
-		/// is kept and the returned list holds a separate new object for that id. Later edits to
-		/// that list entry are not what SaveData writes.
+		/// is kept and returned in the list, so edits to that list entry are what SaveData writes.
 		/// </summary>
 		private static List<pve_form_list_data> readData(SqliteDataReader reader) {
 			List<pve_form_list_data> _dataList = new List<pve_form_list_data>();
@@ -207,7 +206,7 @@ namespace Welvavex.Base.Db
 				if (!dataMap.ContainsKey(_id)) {
 					dataMap.Add (_id, data);
 				}
-				_dataList.Add(data);
+				_dataList.Add(dataMap [_id]);
 			}
 			DataBaseMgr.GetInstance().dynamicDBA.Close();
 			return _dataList;
