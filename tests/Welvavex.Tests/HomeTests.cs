@@ -288,6 +288,21 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void EnergyIsGivenBackToAPlayerWhoIsNoFriend()
+        {
+            // Berit (20002) sent energy but is not on the friend list.
+            using (GameRun run = GameRun.ToHome(GameRun.PlayerJson(data => data["player"]["x"]["energyIn"] = new JsonArray("20001", "20002"))))
+            {
+                run.Do("event eHome2Social eStageHomeFrame", "run 30");
+                string screen = run.Do("event eOperateCard_Tab eSocialCommonFrame 4", "run 30");
+                Assert.Contains("socialprower(Clone)/left/InputName/Label = \"2\"", screen);
+
+                run.Do("click FriendRootScrollPower(Clone)/Anchor/Offset/FindFriendpower(Clone)/GiveButton#1", "run 30");
+                lock (run.Log) Assert.Contains("backend.friendHandler.acceptEnergyAndGiveBack {\"playerId\":\"20002\"} -> 200", run.Log.ToString());
+            }
+        }
+
+        [Fact]
         public void TheStoreListsItsGoodsAndABuyShowsTheTabsMessage()
         {
             using (GameRun run = GameRun.ToHome())

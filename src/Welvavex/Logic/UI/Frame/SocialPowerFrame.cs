@@ -365,7 +365,7 @@ namespace Welvavex.Logic.UI.Frame
             // works on the row that was tapped even if the list changes meanwhile. The command
             // string is the player_id stored as the button's EventMsg in OnShow.
             playerFriend pf = UData.SocialData.Get().getFrindbyId(command);
-            GameObject _go = gameObjectsDic[pf.player_id];
+            GameObject _go = gameObjectsDic[command];
 
             UIUtil.BlockScreenForWaiting(true);
             CTSacceptEnergyAndGiveBack msg = new CTSacceptEnergyAndGiveBack();
