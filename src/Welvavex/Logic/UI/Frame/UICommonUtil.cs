@@ -2274,8 +2274,7 @@ namespace Welvavex.Logic.UI.Frame
                 // writes slot 0, so the enum values and the array order must stay aligned, and a
                 // value of 0 must never reach this line.
                 LocalUserData.GetInstance().first_click_btn[((int) feature) - 1] = 1;
-                // The screen stays blocked until the reply arrives. It is unblocked only inside
-                // the success branch of the callback.
+                // The screen stays blocked until the reply arrives, whatever its code.
                 UIUtil.BlockScreenForWaiting(true);
                 CTSfeatureOpen open = new CTSfeatureOpen {
                     Id = (int) feature
@@ -2283,9 +2282,9 @@ namespace Welvavex.Logic.UI.Frame
                 SocketClient.ShareInstance().SendMsg(open, delegate (JsonObject jd) {
                     STCfeatureOpen result = new STCfeatureOpen();
                     result.Parse(jd);
+                    UIUtil.BlockScreenForWaiting(false);
                     if (result.code == ErrorCode.OK)
                     {
-                        UIUtil.BlockScreenForWaiting(false);
                         // The server's feature list replaces the local first-click state. This can
                         // overwrite the slot that was set optimistically above.
                         LocalUserData.GetInstance().UpdateFirstClickFeature(result.Features);
