@@ -396,28 +396,30 @@ namespace Welvavex.Logic.UI.Frame
 
 		/// <summary>
 		/// The chosen cards are marked as tower-owned locally before the server replies, and that
-		/// change stays even if the reply is not OK. The request is sent with no fields filled in
-		/// from the selection.
+		/// change stays even if the reply is not OK. Each chosen card is sent in its own request,
+		/// at its place in the selection as the tower position.
 		/// </summary>
 		private void SetTowerForm(List<GridContentUserData> selected)
 		{
-			UIUtil.BlockScreenForWaiting(true);
-			var cts = new CTSsetTowerForm();
-			foreach(var selectedItem in selected) {
-				var card = ((UserDataForCardList) selectedItem);
+			for(int i=0; i<selected.Count; ++i) {
+				var card = ((UserDataForCardList) selected[i]);
 				if(card.roleData != null) {
 					card.roleData.cardListData.used_by = (byte)ECardOwner.eTower;
+
+					UIUtil.BlockScreenForWaiting(true);
+					var cts = new CTSsetTowerForm();
+					cts.CardID = card.roleData.cardListData.id;
+					cts.FormPosition = i;
+					SocketClient.ShareInstance().SendMsg(cts, jd =>
+						{
+							var stc = new STCsetTowerForm();
+							stc.Parse(jd);
+							// As in GetPassiveSkill, the screen is unblocked whatever the reply code.
+							UIUtil.BlockScreenForWaiting(false);
+						}
+					);
 				}
 			}
-
-			SocketClient.ShareInstance().SendMsg(cts, jd =>
-				{
-					var stc = new STCsetTowerForm();
-					stc.Parse(jd);
-					// As in GetPassiveSkill, the screen is unblocked whatever the reply code.
-					UIUtil.BlockScreenForWaiting(false);
-				}
-			);
 		}
 
 		/**
