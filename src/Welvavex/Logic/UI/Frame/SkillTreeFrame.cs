@@ -315,11 +315,12 @@ namespace Welvavex.Logic.UI.Frame
 			for(int i=0; i<cardCount; ++i)
 			{
 				var cardId = passiveSkill.card[i];
-				// The dictionary indexer throws on an id that is not a key, so the null check
-				// below only covers ids mapped to null. Grid paths are built from i+1, so card i
+				// An id that is no card of the player's (0 for an empty slot) leaves roleData null,
+				// which the check below skips. Grid paths are built from i+1, so card i
 				// fills slot i+1; more than five cards would look up a sixth grid that has no
 				// fixed path here.
-				var roleData = LocalUserData.GetInstance().roleDatasDic[cardId];
+				RoleData roleData;
+				LocalUserData.GetInstance().roleDatasDic.TryGetValue(cardId, out roleData);
 				if(roleData != null) {
 					int fc = roleData.cardListData.force;
 					//只有是有的牌的时候才显示,，点击空的位置弹出武卡列表进行选择
