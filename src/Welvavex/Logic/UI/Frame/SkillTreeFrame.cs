@@ -315,11 +315,12 @@ namespace Welvavex.Logic.UI.Frame
 			for(int i=0; i<cardCount; ++i)
 			{
 				var cardId = passiveSkill.card[i];
-				// The dictionary indexer throws on an id that is not a key, so the null check
-				// below only covers ids mapped to null. Grid paths are built from i+1, so card i
+				// An id that is no card of the player's (0 for an empty slot) leaves roleData null,
+				// which the check below skips. Grid paths are built from i+1, so card i
 				// fills slot i+1; more than five cards would look up a sixth grid that has no
 				// fixed path here.
-				var roleData = LocalUserData.GetInstance().roleDatasDic[cardId];
+				RoleData roleData;
+				LocalUserData.GetInstance().roleDatasDic.TryGetValue(cardId, out roleData);
 				if(roleData != null) {
 					int fc = roleData.cardListData.force;
 					//只有是有的牌的时候才显示,，点击空的位置弹出武卡列表进行选择
@@ -396,28 +397,30 @@ namespace Welvavex.Logic.UI.Frame
 
 		/// <summary>
 		/// The chosen cards are marked as tower-owned locally before the server replies, and that
-		/// change stays even if the reply is not OK. The request is sent with no fields filled in
-		/// from the selection.
+		/// change stays even if the reply is not OK. Each chosen card is sent in its own request,
+		/// at its place in the selection as the tower position.
 		/// </summary>
 		private void SetTowerForm(List<GridContentUserData> selected)
 		{
-			UIUtil.BlockScreenForWaiting(true);
-			var cts = new CTSsetTowerForm();
-			foreach(var selectedItem in selected) {
-				var card = ((UserDataForCardList) selectedItem);
+			for(int i=0; i<selected.Count; ++i) {
+				var card = ((UserDataForCardList) selected[i]);
 				if(card.roleData != null) {
 					card.roleData.cardListData.used_by = (byte)ECardOwner.eTower;
+
+					UIUtil.BlockScreenForWaiting(true);
+					var cts = new CTSsetTowerForm();
+					cts.CardID = card.roleData.cardListData.id;
+					cts.FormPosition = i;
+					SocketClient.ShareInstance().SendMsg(cts, jd =>
+						{
+							var stc = new STCsetTowerForm();
+							stc.Parse(jd);
+							// As in GetPassiveSkill, the screen is unblocked whatever the reply code.
+							UIUtil.BlockScreenForWaiting(false);
+						}
+					);
 				}
 			}
-
-			SocketClient.ShareInstance().SendMsg(cts, jd =>
-				{
-					var stc = new STCsetTowerForm();
-					stc.Parse(jd);
-					// As in GetPassiveSkill, the screen is unblocked whatever the reply code.
-					UIUtil.BlockScreenForWaiting(false);
-				}
-			);
 		}
 
 		/**
