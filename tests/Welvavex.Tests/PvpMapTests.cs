@@ -72,6 +72,18 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void TheLostDefencesRevengeButtonRaidsItsStage()
+        {
+            using (GameRun run = GameRun.ToHome(Data()))
+            {
+                ToIntelligence(run);
+                run.Do("event eClickIntelligenceItem eIntelligenceFrame 7", "run 30", "event eClickIntelligenceRevenge IntelligenceFrame(Clone)/right/Button");
+                run.WaitFor("eStageBattleFrameEm", 600);
+                Assert.Contains("backend.mapHandler.pvpStart {\"mapID\":13,\"stageID\":1301} -> 200", Log(run));
+            }
+        }
+
+        [Fact]
         public void ThePvpMapBuysATry()
         {
             using (GameRun run = GameRun.ToHome(Data()))

@@ -335,8 +335,8 @@ namespace Welvavex.Logic.UI.Frame
                 root.transform.FindChild("right/background/Res_Robbed").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(9002);
             }
             root.transform.FindChild("right/background/Res_Robbed_Num").gameObject.GetComponent<UILabel>().text = intelligence.Intelligence_data.res.ToString();
-            // The revenge button is turned off for every report shown here.
-            EnableBtn(false);
+            // The revenge button is on, carrying the report id, only for a lost defence.
+            EnableBtn(pType == 0 && result == 0, id);
             // The portrait path is built from the card's hero icon name with an "_L" suffix.
             root.transform.FindChild("right/background/Army_Icon/Army_Icon").gameObject.GetComponent<UITextureWrap>().textureFileName = "UI/Textures/Potrait/" + Formula_cs.GetRoleInfo(Formula_cs.GetAllCardsInfoById(intelligence.Intelligence_data.card_id).hero_id).icon_name + "_L";
             // p_type 0 and 1 each get their own pair of enemy and resource captions, matching the
