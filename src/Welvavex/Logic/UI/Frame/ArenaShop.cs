@@ -29,9 +29,10 @@ namespace Welvavex.Logic.UI.Frame
         public void OpenShop(EventDataBase eData) 
         {
             Event_ArenaDataChanged vrData = (Event_ArenaDataChanged)eData;
+            // The new shopType is used by the redraw below and by later purchases and refreshes.
+            shopType = vrData.shopType;
             // refType 0 forwards to another frame. Any other value redraws the currency header and
-            // refreshes the existing cells in place. shopType is assigned only after that, so the
-            // redraw still uses the previous shop type.
+            // refreshes the existing cells in place.
             if (0 == vrData.refType)
             {
                 GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eArenaShop, false);
@@ -40,8 +41,6 @@ namespace Welvavex.Logic.UI.Frame
                 RefShopInfo();
                 ReFreshShopList(1); //刷新已经存在的商店列表数据
             }
-            // The new shopType is used by later purchases and refreshes.
-            shopType = vrData.shopType;
         }
 
         public override void OnInitOnce()
