@@ -142,10 +142,13 @@ namespace Welvavex.Logic.UI.Frame
         {
             GetRoot().transform.FindChild("Tittle/arena_shop").GetComponent<UILabel>().text = Welvavex.Logic.UData.Formula_cs.GetShopTypeTab(shopType, ref shopIcon);
             // Formula_cs.GetShopTypeTab fills shopIcon through the ref parameter. A null icon
-            // hides the token icon, count and divider.
+            // hides the token icon, count and divider; an icon shows them again.
             if (shopIcon != null)
             {
                 (GetRoot().transform.FindChild("token/token_icon").GetComponent(typeof(UITextureWrap)) as UITextureWrap).textureFileName = shopIcon;
+                GetRoot().transform.FindChild("token/token_icon").gameObject.SetActive(true);
+                GetRoot().transform.FindChild("token/num").gameObject.SetActive(true);
+                GetRoot().transform.FindChild("token/pipe").gameObject.SetActive(true);
             }
             else
             {
