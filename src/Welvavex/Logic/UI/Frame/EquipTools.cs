@@ -274,11 +274,8 @@ public class EquipTools
 	public void OnEquipPackageExpand(EPackType packType,Void_Void endCb = null){
 		getListTabNumber = GUIFrameMgrFactory.GetInstance().GetFrame((int)FrameID.EquipList) as IFrameWithEquipInfo;
 		refCb = endCb;
-		// Only pack types below 5 replace the stored tab; otherwise the last tab is reused, while
-		// the dialog text still reads this packType.
-		if((int)packType < 5){
-			tabNum = packType;
-		}
+		// The request expands the same pack the dialog text reads.
+		tabNum = packType;
 		MessageBox.Show(MLangMgr.Inst().GetTextById(70155,new string[]{"5",
 			MLangMgr.Inst().GetText( Formula_cs.GetEquipInfo((int)packType).bag_name), 
 			Formula_cs.GetEquipInfo((int)packType).diamond.ToString()}),
