@@ -3,8 +3,12 @@ using UnityEngine;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.CoDef;
+using Welvavex.Base.Db;
+using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.CoDef;
+using Welvavex.Logic.Skill.Impl;
+using Welvavex.Logic.Util;
 using Xunit;
 
 namespace Welvavex.Tests
@@ -84,12 +88,10 @@ namespace Welvavex.Tests
             EngineHost.Step(0f);
         }
 
-        [Fact]
-        public void LegionBrainTakesCommands()
+        /// <summary>A hero team of card 1 on the side, as the battle group makes it, with its legion flag.</summary>
+        static Legion HeroLegion(EPlayerSide side)
         {
-            DbTests.StartDb();
-            // A hero team of card 1 on our side, as the battle group makes it, with its legion flag.
-            Team team = Team.CreateInstance(EPlayerSide.ePlayerA);
+            Team team = Team.CreateInstance(side);
             team.SetTeamRoleType(1);
             team.SetKind((int)ETeamType.eHero);
             team.SetCardId(1);
@@ -101,7 +103,15 @@ namespace Welvavex.Tests
             Legion legion = new Legion(team, team.GetKind());
             legion.AddTeam(team, team.GetKind());
             legion.SetCenterFlag(team, 1, Vector3.zero, Vector3.zero, Vector3.zero, true);
-            Flag flag = legion.GetCenterFlag();
+            return legion;
+        }
+
+        [Fact]
+        public void LegionBrainTakesCommands()
+        {
+            DbTests.StartDb();
+            // A hero team of card 1 on our side, as the battle group makes it, with its legion flag.
+            Flag flag = HeroLegion(EPlayerSide.ePlayerA).GetCenterFlag();
             BrainBase brain = flag.roleCommonObj.brain;
 
             // Our side's legion starts idle, with no action chain.
@@ -128,6 +138,30 @@ namespace Welvavex.Tests
             Assert.Equal(ERoleAction.eStop, brain.GetActionType());
 
             flag.Destroy();
+            EngineHost.Step(0f);
+        }
+
+        [Fact]
+        public void ALockingSkillTakesTheSoldiersOfTheLockedEnemyLegion()
+        {
+            DbTests.StartDb();
+            Legion ours = HeroLegion(EPlayerSide.ePlayerA), theirs = HeroLegion(EPlayerSide.ePlayerB);
+            Team ourTeam = (Team)ours.GetHeroTeam(), theirTeam = (Team)theirs.GetHeroTeam();
+            foreach (Team team in new[] { ourTeam, theirTeam })
+            {
+                // Each team with its own flag and one soldier, as the group places them.
+                team.SetCenterFlag(team, 1, team.RelaInLegion, Vector3.zero, Vector3.zero, true);
+                team.AddMember(team, 1, Vector3.zero, Vector3.zero, true, 1);
+            }
+            ours.TargetLegion = theirs;
+
+            Event_HeroSkill cast = new Event_HeroSkill { Legion = ours, ep = new EffectParas(Vector3.zero, null, Vector2.zero, 2f, 2f) };
+            skill_active_info_data_Extend skill = new skill_active_info_data_Extend { skillData = new skill_active_info.skill_active_info_data { skill_target = 3 } };
+            List<ITargetActor> targets = new List<ITargetActor>();
+            SkillSearchTargetsFilter.GetInstance().Filter(skill, ref targets, cast);
+            Assert.Same(theirTeam.GetMemberList()[0], Assert.Single(targets));
+
+            foreach (Flag flag in new[] { ours.GetCenterFlag(), theirs.GetCenterFlag(), ourTeam.GetCenterFlag(), theirTeam.GetCenterFlag() }) flag.Destroy();
             EngineHost.Step(0f);
         }
     }

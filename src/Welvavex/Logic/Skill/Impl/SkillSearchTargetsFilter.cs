@@ -205,9 +205,9 @@ namespace Welvavex.Logic.Skill.Impl
         private void FilterTargets3(ref List<ITargetActor> targetActorList, EventDataBase data, skill_active_info_data_Extend skillData)
         {
             Event_HeroSkill le = (Event_HeroSkill)data;
-            // Code 3. Takes soldiers from the caster's own legion, but anchors the effect on the
-            // object recorded in the event parameters rather than on a flag.
-            ILegion legion = le.Legion;
+            // Code 3. Takes soldiers from the enemy legion the caster has locked onto, but anchors
+            // the effect on the object recorded in the event parameters rather than on a flag.
+            ILegion legion = le.Legion.GetTargetLegion();
 
             if (le.go_effect_list != null)
                 le.go_effect_list.Clear();
