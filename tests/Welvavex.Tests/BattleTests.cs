@@ -164,5 +164,14 @@ namespace Welvavex.Tests
             foreach (Flag flag in new[] { ours.GetCenterFlag(), theirs.GetCenterFlag(), ourTeam.GetCenterFlag(), theirTeam.GetCenterFlag() }) flag.Destroy();
             EngineHost.Step(0f);
         }
+
+        [Fact]
+        public void AttackIsCalculatedIntoAttackAndLeavesTheDefense()
+        {
+            RoleCommonParameter rcp = new RoleCommonParameter { property = new Property { attack_base = 40f, defense = 10f } };
+            RoleUtil.CalculateAtk(rcp);
+            Assert.Equal(40f, rcp.property.attack);
+            Assert.Equal(10f, rcp.property.defense);
+        }
     }
 }

@@ -247,17 +247,17 @@ namespace Welvavex.Logic.Role
         }
 
         /// <summary>
-        /// The result is written into defense, not into an attack field.
+        /// The result is written into attack, from attack_base.
         /// </summary>
         public static void CalculateAtk(RoleCommonParameter rcp, bool have_skill = false)
         {
             if (have_skill)
             {
-                rcp.property.defense = rcp.property.attack_base * (1 + SkillFactory.GetInstance().GetCurrentUseSkillAtkEnhance());
+                rcp.property.attack = rcp.property.attack_base * (1 + SkillFactory.GetInstance().GetCurrentUseSkillAtkEnhance());
             }
             else
             {
-                rcp.property.defense = rcp.property.attack_base;
+                rcp.property.attack = rcp.property.attack_base;
             }
         }
 
