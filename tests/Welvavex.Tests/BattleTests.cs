@@ -8,6 +8,7 @@ using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Skill.Impl;
+using Welvavex.Logic.TimeClock;
 using Welvavex.Logic.Util;
 using Xunit;
 
@@ -172,6 +173,16 @@ namespace Welvavex.Tests
             RoleUtil.CalculateAtk(rcp);
             Assert.Equal(40f, rcp.property.attack);
             Assert.Equal(10f, rcp.property.defense);
+        }
+
+        [Fact]
+        public void AttackDefenseAndSpeedAreEachCalculatedFromTheirBases()
+        {
+            RoleCommonParameter rcp = new RoleCommonParameter { property = new Property { attack_base = 40f, defense_base = 10f, defaultMoveSpeed = 2f, moveSpeed = 0f } };
+            RoleUtil.CalculateAtkDefSpd(rcp);
+            Assert.Equal(40f, rcp.property.attack);
+            Assert.Equal(10f, rcp.property.defense);
+            Assert.Equal(2f * GameClock.GetInstance().GetSysBalanceTimeScale(), rcp.property.moveSpeed);
         }
     }
 }

@@ -262,20 +262,21 @@ namespace Welvavex.Logic.Role
         }
 
         /// <summary>
-        /// Both assignments target defense, so only the second one takes effect.
+        /// Sets attack and defense from their bases, then the move speed as CalculateSpeed does.
         /// </summary>
         public static void CalculateAtkDefSpd(RoleCommonParameter rcp, bool have_skill = false)
         {
             if (have_skill)
             {
-                rcp.property.defense = rcp.property.attack_base * (1 + SkillFactory.GetInstance().GetCurrentUseSkillAtkEnhance());
+                rcp.property.attack = rcp.property.attack_base * (1 + SkillFactory.GetInstance().GetCurrentUseSkillAtkEnhance());
                 rcp.property.defense = rcp.property.defense_base * (1 + SkillFactory.GetInstance().GetCurrentUseSkillDefEnhance());
             }
             else
             {
-                rcp.property.defense = rcp.property.attack_base;
+                rcp.property.attack = rcp.property.attack_base;
                 rcp.property.defense = rcp.property.defense_base;
             }
+            CalculateSpeed(rcp, have_skill);
         }
         #endregion
 
