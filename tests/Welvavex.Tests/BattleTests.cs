@@ -8,7 +8,9 @@ using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Skill.Impl;
+using Welvavex.Logic.Stage;
 using Welvavex.Logic.TimeClock;
+using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 using Xunit;
 
@@ -183,6 +185,44 @@ namespace Welvavex.Tests
             Assert.Equal(40f, rcp.property.attack);
             Assert.Equal(10f, rcp.property.defense);
             Assert.Equal(2f * GameClock.GetInstance().GetSysBalanceTimeScale(), rcp.property.moveSpeed);
+        }
+
+        /// <summary>A battle stage on a scene root with the two sides' places.</summary>
+        class FormStage : NeedForRole
+        {
+            public FormStage() : base(0)
+            {
+                sceneRoot = new GameObject("scene");
+                new GameObject("OffensePos").transform.parent = sceneRoot.transform;
+                new GameObject("DefensePos").transform.parent = sceneRoot.transform;
+            }
+            public void SetOffenseRole() { SetPlayerRole(EGroupState.eOffense); }
+        }
+
+        [Fact]
+        public void AFormsBuildingEntryMakesNoLegionOfTheCardBeforeIt()
+        {
+            DbTests.StartDb();
+            LocalUserData user = LocalUserData.GetInstance();
+            user.roleDatasDic[901] = Formula_cs.GetRoleDataByAllCardsInfo(1, 1, 1, 101, 1, 0, 1, 1);
+            // The card in place 1, then the building (team type 3) in place 0.
+            user.formDatasDic[1] = new Dictionary<int, FormListData>
+            {
+                { 1, new FormListData { formListData = new form_list.form_list_data { form_id = 1, team_type = 2, card_id = 901, idx = 1 } } },
+                { 0, new FormListData { formListData = new form_list.form_list_data { form_id = 1, team_type = 3, idx = 0 } } },
+            };
+            try
+            {
+                new FormStage().SetOffenseRole();
+                Dictionary<int, BattleLegionData> legions = BattleData.GetInstance().mLegionDataDic;
+                Assert.Same(user.roleDatasDic[901], legions[1].roleData);
+                Assert.Null(legions[0].roleData);
+            }
+            finally
+            {
+                user.roleDatasDic.Remove(901);
+                user.formDatasDic.Remove(1);
+            }
         }
     }
 }

@@ -283,14 +283,13 @@ namespace Welvavex.Logic.Stage
             playerRoleDic.Clear();
             curLegionDic.Clear();
 
-            UData.RoleData roleData = null;
             foreach (KeyValuePair<int, UData.FormListData> formData in formDic)
             {
                 Logger.LogMsg("SetPlayerRole.idx:" + formData.Key);
 
-                // Entries with team_type 3 add no role, but AddPlayerLegion below still runs with
-                // roleData left over from the previous entry, or null if the first entry is one of
-                // them.
+                // Entries with team_type 3 add no role, and AddPlayerLegion below then gets null
+                // and adds no legion for them.
+                UData.RoleData roleData = null;
                 if (!playerRoleDic.ContainsKey(formData.Key) && formData.Value.formListData.team_type != 3)
                 {
                     // The dictionary indexer throws KeyNotFoundException if the card_id has no
