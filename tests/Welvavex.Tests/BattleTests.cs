@@ -3,8 +3,15 @@ using UnityEngine;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.CoDef;
+using Welvavex.Base.Db;
+using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.CoDef;
+using Welvavex.Logic.Skill.Impl;
+using Welvavex.Logic.Stage;
+using Welvavex.Logic.TimeClock;
+using Welvavex.Logic.UData;
+using Welvavex.Logic.Util;
 using Xunit;
 
 namespace Welvavex.Tests
@@ -84,12 +91,10 @@ namespace Welvavex.Tests
             EngineHost.Step(0f);
         }
 
-        [Fact]
-        public void LegionBrainTakesCommands()
+        /// <summary>A hero team of card 1 on the side, as the battle group makes it, with its legion flag.</summary>
+        static Legion HeroLegion(EPlayerSide side)
         {
-            DbTests.StartDb();
-            // A hero team of card 1 on our side, as the battle group makes it, with its legion flag.
-            Team team = Team.CreateInstance(EPlayerSide.ePlayerA);
+            Team team = Team.CreateInstance(side);
             team.SetTeamRoleType(1);
             team.SetKind((int)ETeamType.eHero);
             team.SetCardId(1);
@@ -101,7 +106,15 @@ namespace Welvavex.Tests
             Legion legion = new Legion(team, team.GetKind());
             legion.AddTeam(team, team.GetKind());
             legion.SetCenterFlag(team, 1, Vector3.zero, Vector3.zero, Vector3.zero, true);
-            Flag flag = legion.GetCenterFlag();
+            return legion;
+        }
+
+        [Fact]
+        public void LegionBrainTakesCommands()
+        {
+            DbTests.StartDb();
+            // A hero team of card 1 on our side, as the battle group makes it, with its legion flag.
+            Flag flag = HeroLegion(EPlayerSide.ePlayerA).GetCenterFlag();
             BrainBase brain = flag.roleCommonObj.brain;
 
             // Our side's legion starts idle, with no action chain.
@@ -129,6 +142,87 @@ namespace Welvavex.Tests
 
             flag.Destroy();
             EngineHost.Step(0f);
+        }
+
+        [Fact]
+        public void ALockingSkillTakesTheSoldiersOfTheLockedEnemyLegion()
+        {
+            DbTests.StartDb();
+            Legion ours = HeroLegion(EPlayerSide.ePlayerA), theirs = HeroLegion(EPlayerSide.ePlayerB);
+            Team ourTeam = (Team)ours.GetHeroTeam(), theirTeam = (Team)theirs.GetHeroTeam();
+            foreach (Team team in new[] { ourTeam, theirTeam })
+            {
+                // Each team with its own flag and one soldier, as the group places them.
+                team.SetCenterFlag(team, 1, team.RelaInLegion, Vector3.zero, Vector3.zero, true);
+                team.AddMember(team, 1, Vector3.zero, Vector3.zero, true, 1);
+            }
+            ours.TargetLegion = theirs;
+
+            Event_HeroSkill cast = new Event_HeroSkill { Legion = ours, ep = new EffectParas(Vector3.zero, null, Vector2.zero, 2f, 2f) };
+            skill_active_info_data_Extend skill = new skill_active_info_data_Extend { skillData = new skill_active_info.skill_active_info_data { skill_target = 3 } };
+            List<ITargetActor> targets = new List<ITargetActor>();
+            SkillSearchTargetsFilter.GetInstance().Filter(skill, ref targets, cast);
+            Assert.Same(theirTeam.GetMemberList()[0], Assert.Single(targets));
+
+            foreach (Flag flag in new[] { ours.GetCenterFlag(), theirs.GetCenterFlag(), ourTeam.GetCenterFlag(), theirTeam.GetCenterFlag() }) flag.Destroy();
+            EngineHost.Step(0f);
+        }
+
+        [Fact]
+        public void AttackIsCalculatedIntoAttackAndLeavesTheDefense()
+        {
+            RoleCommonParameter rcp = new RoleCommonParameter { property = new Property { attack_base = 40f, defense = 10f } };
+            RoleUtil.CalculateAtk(rcp);
+            Assert.Equal(40f, rcp.property.attack);
+            Assert.Equal(10f, rcp.property.defense);
+        }
+
+        [Fact]
+        public void AttackDefenseAndSpeedAreEachCalculatedFromTheirBases()
+        {
+            RoleCommonParameter rcp = new RoleCommonParameter { property = new Property { attack_base = 40f, defense_base = 10f, defaultMoveSpeed = 2f, moveSpeed = 0f } };
+            RoleUtil.CalculateAtkDefSpd(rcp);
+            Assert.Equal(40f, rcp.property.attack);
+            Assert.Equal(10f, rcp.property.defense);
+            Assert.Equal(2f * GameClock.GetInstance().GetSysBalanceTimeScale(), rcp.property.moveSpeed);
+        }
+
+        /// <summary>A battle stage on a scene root with the two sides' places.</summary>
+        class FormStage : NeedForRole
+        {
+            public FormStage() : base(0)
+            {
+                sceneRoot = new GameObject("scene");
+                new GameObject("OffensePos").transform.parent = sceneRoot.transform;
+                new GameObject("DefensePos").transform.parent = sceneRoot.transform;
+            }
+            public void SetOffenseRole() { SetPlayerRole(EGroupState.eOffense); }
+        }
+
+        [Fact]
+        public void AFormsBuildingEntryMakesNoLegionOfTheCardBeforeIt()
+        {
+            DbTests.StartDb();
+            LocalUserData user = LocalUserData.GetInstance();
+            user.roleDatasDic[901] = Formula_cs.GetRoleDataByAllCardsInfo(1, 1, 1, 101, 1, 0, 1, 1);
+            // The card in place 1, then the building (team type 3) in place 0.
+            user.formDatasDic[1] = new Dictionary<int, FormListData>
+            {
+                { 1, new FormListData { formListData = new form_list.form_list_data { form_id = 1, team_type = 2, card_id = 901, idx = 1 } } },
+                { 0, new FormListData { formListData = new form_list.form_list_data { form_id = 1, team_type = 3, idx = 0 } } },
+            };
+            try
+            {
+                new FormStage().SetOffenseRole();
+                Dictionary<int, BattleLegionData> legions = BattleData.GetInstance().mLegionDataDic;
+                Assert.Same(user.roleDatasDic[901], legions[1].roleData);
+                Assert.Null(legions[0].roleData);
+            }
+            finally
+            {
+                user.roleDatasDic.Remove(901);
+                user.formDatasDic.Remove(1);
+            }
         }
     }
 }
