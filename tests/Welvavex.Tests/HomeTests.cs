@@ -297,5 +297,27 @@ namespace Welvavex.Tests
                 run.WaitFor("= \"Text 70158\"", 30);
             }
         }
+
+        /// <summary>A good on the second tab priced in gold (no diamond price, -1) shows its gold price.</summary>
+        [Fact]
+        public void TheStoresGoldGoodShowsItsGoldPrice()
+        {
+            using (GameRun run = GameRun.ToHome())
+            {
+                // The player's database again, from the shipped SQL and the one good more (newer than the SQL, so kept).
+                run.StopPlayer();
+                string sql = Path.Combine(run.Root, "shop.sql");
+                File.WriteAllText(sql, File.ReadAllText(Welvavex.Base.Db.StaticDbBuilder.ShippedSqlPath()) + "\nINSERT INTO shop_info_ios (id, tab, name, s_icon, description, num, gold, diamond) VALUES (2, 1, 20, 'gold_1', 20, 1, 300, -1);\n");
+                Welvavex.Base.Db.StaticDbBuilder.Build(sql, Path.Combine(run.Root, "client/data/LocalRes/static_client.bytes"));
+                run.StartPlayer();
+                run.WaitFor("user_account = \"player1\"", 600);
+                run.Do("event eEntryGame");
+                run.WaitFor("eStageHomeFrame", 600);
+
+                run.Do("event eHome2Market eStageHomeFrame", "run 60");
+                string screen = run.Do("event eShopCategory eShopFrame 1", "run 30");
+                Assert.Contains("shopCell(Clone)/Button/Label = \"300\"", screen);
+            }
+        }
     }
 }

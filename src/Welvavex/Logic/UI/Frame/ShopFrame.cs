@@ -242,7 +242,7 @@ namespace Welvavex.Logic.UI.Frame {
             else
             {
                 priceType.spriteName = "gold";
-				lab.text = product.data.diamond.ToString();
+				lab.text = product.data.gold.ToString();
             }
             UISprite sp = cell.transform.FindChild("icon").GetComponent<UISprite>();
             sp.spriteName = product.data.s_icon;
