@@ -606,17 +606,20 @@ namespace Welvavex.Logic.UI.Frame
             int cardQuality = data.cardListData.quality;
             int cardGrade = data.cardListData.grade;
             // Evolve advances local copies of quality and grade only. The card data itself stays
-            // untouched, and the health preview below is computed at the evolved step.
+            // untouched, and the attack and health previews below are computed at the evolved step.
             Formula_cs.Evolve(ref cardQuality, ref cardGrade); //提升功能只在此卡可进化情况下有效
 
             float attack = Formula_cs.GetRoleCommonAttack(data.roleArmyInfo, 
                 data.cardInfoData, 
                 data.cardListData
             );
+            card_list_data evolvedData = new card_list_data() { level = data.cardListData.level, quality = cardQuality, grade = cardGrade, star = data.cardListData.star };
+            card_list_data evolvedDiff = null;
+            Formula_cs.ReFreshCardList(evolvedData, data.roleArmyInfo, data.cardInfoData, Welvavex.Logic.Role.CoDef.ETeamType.eSoldier, ref evolvedDiff);
             float attacknew = Formula_cs.GetRoleCommonAttack(
                 data.roleArmyInfo, 
                 data.cardInfoData,
-                data.cardListData
+                evolvedData
             );
             
             string attack_plus = (attacknew - attack).ToString();
