@@ -82,10 +82,9 @@ namespace Welvavex.Logic.UI.Frame
 			if (LocalUserData.GetInstance().rankInfo.npcForms != null && 0 < LocalUserData.GetInstance().rankInfo.npcForms.Count)
 			{
 				isNpc = true;
-				// The first npcForms entry is removed from the stored list itself, so each refresh
-				// of the same info drops one more entry.
-				LocalUserData.GetInstance().rankInfo.npcForms.Remove(LocalUserData.GetInstance().rankInfo.npcForms[0]);
-				cardCount = LocalUserData.GetInstance().rankInfo.npcForms.Count;
+				// The first npcForms entry is skipped, as the arena list skips it; the stored list
+				// itself is left whole.
+				cardCount = LocalUserData.GetInstance().rankInfo.npcForms.Count - 1;
 			}
 			else
 			{
@@ -99,10 +98,10 @@ namespace Welvavex.Logic.UI.Frame
 				int grade = 0;
 				int star = 0;
 				int cardId = 0;
-				quality = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].quality : LocalUserData.GetInstance().rankInfo.npcForms[i].quality);
-				grade = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].grade : LocalUserData.GetInstance().rankInfo.npcForms[i].grade);
-				cardId = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].card_id : LocalUserData.GetInstance().rankInfo.npcForms[i].card_id);
-				star = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].star : LocalUserData.GetInstance().rankInfo.npcForms[i].star);
+				quality = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].quality : LocalUserData.GetInstance().rankInfo.npcForms[i + 1].quality);
+				grade = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].grade : LocalUserData.GetInstance().rankInfo.npcForms[i + 1].grade);
+				cardId = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].card_id : LocalUserData.GetInstance().rankInfo.npcForms[i + 1].card_id);
+				star = ((!isNpc) ? LocalUserData.GetInstance().rankInfo.cards[i].star : LocalUserData.GetInstance().rankInfo.npcForms[i + 1].star);
 				GameObject gameObject = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
 				(gameObject.gameObject.GetComponent(typeof(global::CardAttrAttachPicMono)) as global::CardAttrAttachPicMono).SetInfo(0, star, quality, 0, grade);
 				all_cards_info.all_cards_info_data allCardsInfoById = UData.Formula_cs.GetAllCardsInfoById(cardId);
