@@ -76,6 +76,15 @@ namespace Welvavex.Logic.UI.Frame
 		public void ShowArenaHeadportrait(playerArenaRank pArena)
 		{
 			AssetRef assetRef = IResFact.Inst().LoadAssetImmediately("UI/Prefab/Icon/SquareCard.prefab", true);
+			// The cards of an earlier refresh are destroyed before the new ones fill the slots.
+			foreach (GameObject oldCard in this.lCards)
+			{
+				if (oldCard != null)
+				{
+					UnityEngine.Object.Destroy(oldCard);
+				}
+			}
+			this.lCards.Clear();
 			bool isNpc = false;
 			int cardCount = 0;
 			// For an NPC opponent, npcForms is used instead of cards.
@@ -105,7 +114,7 @@ namespace Welvavex.Logic.UI.Frame
 				GameObject gameObject = UnityEngine.Object.Instantiate(assetRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
 				(gameObject.gameObject.GetComponent(typeof(global::CardAttrAttachPicMono)) as global::CardAttrAttachPicMono).SetInfo(0, star, quality, 0, grade);
 				all_cards_info.all_cards_info_data allCardsInfoById = UData.Formula_cs.GetAllCardsInfoById(cardId);
-				// lCards grows on each refresh and is never cleared here.
+				// lCards holds this refresh's cards, which the next refresh destroys.
 				this.lCards.Add(gameObject);
 				gameObject.transform.FindChild("suit_num").GetComponent<global::UILabel>().text = UData.Formula_cs.ConvertCardNumber(allCardsInfoById.num);
 				gameObject.transform.FindChild("suit").GetComponent<global::UISprite>().spriteName = CardUtils.ConvertSuits4id(allCardsInfoById.suits);
