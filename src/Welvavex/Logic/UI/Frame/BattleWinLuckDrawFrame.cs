@@ -142,10 +142,14 @@ namespace Welvavex.Logic.UI.Frame
             {
                 STCpveGacha stcThreeCard = new STCpveGacha();
                 stcThreeCard.Parse(jd);
+                UIUtil.BlockScreenForWaiting(false);
                 if (stcThreeCard.code == ErrorCode.OK)
                 {
-                    UIUtil.BlockScreenForWaiting(false);
                     showGacha(stcThreeCard);                    
+                }
+                else
+                {
+                    Welvavex.Base.Event.EventSystem.Instance().DispatchEvent("nethint", stcThreeCard.code);
                 }
                 return;
             });
