@@ -24,24 +24,28 @@ namespace Welvavex.Tests
             Assert.Equal(res.GetResPath(EResPathType.eLocal), res.GetResPath(EResPathType.kResPath_DataProj));
         }
 
+        /// <summary>A finish listener that asks for the same file once more, as a retry after an error does.</summary>
+        class Retry
+        {
+            public ResMgr mgr;
+            public List<WWW> answers = new List<WWW>();
+            void OnFirst(string name, WWW www) { answers.Add(www); mgr.GetWWWFile(name, new WWWLoadListener(this, "OnAgain"), false); }
+            void OnAgain(string name, WWW www) { answers.Add(www); }
+        }
+
         [Fact]
         public void AFileAskedForAgainFromItsFinishListenerIsLoadedAgain()
         {
-            ResMgr mgr = new ResMgr();
-            mgr.CacheMgr.Start();
-            List<WWW> answers = new List<WWW>();
+            Retry retry = new Retry { mgr = new ResMgr() };
+            retry.mgr.CacheMgr.Start();
             // The file is missing: the listener retries once after the error.
-            mgr.Loader.AddWWWFileDownloadTask("missing.txt", (name, www) =>
-            {
-                answers.Add(www);
-                mgr.Loader.AddWWWFileDownloadTask(name, (again, retried) => answers.Add(retried));
-            });
-            mgr.Loader.Update();
-            mgr.Loader.Update();
+            retry.mgr.GetWWWFile("missing.txt", new WWWLoadListener(retry, "OnFirst"), false);
+            retry.mgr.Loader.Update();
+            retry.mgr.Loader.Update();
 
-            Assert.Equal(2, answers.Count);
-            Assert.NotNull(answers[0].error);
-            Assert.NotSame(answers[0], answers[1]);
+            Assert.Equal(2, retry.answers.Count);
+            Assert.NotNull(retry.answers[0].error);
+            Assert.NotSame(retry.answers[0], retry.answers[1]);
         }
     }
 }

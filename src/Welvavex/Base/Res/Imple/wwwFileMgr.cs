@@ -98,11 +98,14 @@ namespace Welvavex.Base.Res.Imple
 			if(funcMap.ContainsKey(name) &&
 				funcMap[name].Count > 0)
 			{
-				foreach (WWWLoadListener listener in funcMap[name])
+				// Taken out of the map before the listeners run, so one that asks for the name
+				// again (e.g. a retry after an error) starts a new request.
+				List<WWWLoadListener> listeners = funcMap[name];
+				funcMap.Remove(name);
+				foreach (WWWLoadListener listener in listeners)
 				{
 					listener.Invoke(name, www);
 				}
-				funcMap.Remove(name);
 			}
 			
 			// Remote listeners are served only when the finished URL is remote, so a local result
@@ -112,11 +115,12 @@ namespace Welvavex.Base.Res.Imple
 				this.owner.CacheMgr.IsUrlRemote( owner.CacheMgr.DecodeUrl( www.url) )
 				)
 			{
-				foreach(WWWLoadListener listener in rtFuncMap[name])
+				List<WWWLoadListener> listeners = rtFuncMap[name];
+				rtFuncMap.Remove(name);
+				foreach(WWWLoadListener listener in listeners)
 				{
 					listener.Invoke(name, www);
 				}
-				rtFuncMap.Remove(name);
 			}
 		}
 		#endregion
