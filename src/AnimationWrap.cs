@@ -81,9 +81,9 @@ public  AnimationWrap(Animation animComp)
             return;
         }
 
-        // Looks up the state of the default clip, not of whichever clip is playing now; it throws
-        // if no default clip is set.
-        var curAnimState = mAnimation[mAnimation.clip.name];
+        // Looks up the state of the clip Play started last, or of the default clip before any
+        // Play; it throws if neither is set.
+        var curAnimState = mAnimation[mCurClipName ?? mAnimation.clip.name];
         if (!Logger.Assert(null != curAnimState, "warning! no animation found currently!"))
         {
             return;
@@ -102,7 +102,7 @@ public  AnimationWrap(Animation animComp)
         {
             return -1;
         }
-        var curAnimState = mAnimation[mAnimation.clip.name];
+        var curAnimState = mAnimation[mCurClipName ?? mAnimation.clip.name];
         if (!Logger.Assert(null != curAnimState, "warning! no animation found currently!"))
         {
             return -1;
@@ -196,6 +196,7 @@ public  AnimationWrap(Animation animComp)
         state.speed = clipFps;
 
         mAnimation.Play(animName);
+        mCurClipName = animName;
     }
 
     public bool IsPlay(string animName)
@@ -237,7 +238,7 @@ public  AnimationWrap(Animation animComp)
         {
             return;
         }
-        var state = mAnimation[mAnimation.clip.name];
+        var state = mAnimation[mCurClipName ?? mAnimation.clip.name];
         if (null == state)
         {
             return;
@@ -262,7 +263,7 @@ public  AnimationWrap(Animation animComp)
             return;
         }
 
-        var state = mAnimation[mAnimation.clip.name];
+        var state = mAnimation[mCurClipName ?? mAnimation.clip.name];
         if (null == state)
         {
             return;
@@ -386,5 +387,6 @@ public  AnimationWrap(Animation animComp)
     private Component[] effPlayers = null;
     private AnimEventCB aAnimEventCb;
     private float mLastPauseSpeed = 1;
+    private string mCurClipName = null;
     #endregion private variant
 }

@@ -91,6 +91,26 @@ namespace Welvavex.Tests
             EngineHost.Step(0f);
         }
 
+        [Fact]
+        public void PauseHoldsTheClipThatPlayStartedAndResumeRunsItOnAtItsSpeed()
+        {
+            GameObject model = new GameObject("model");
+            Animation anim = model.AddComponent<Animation>();
+            anim.clip = new AnimationClip { name = "idle", length = 2f };
+            anim.AddClip(new AnimationClip { name = "run", length = 2f }, "run");
+            AnimationWrap wrap = model.AddComponent<AnimationWrap>();
+
+            wrap.Play("run", 0f, Welvavex.Logic.Role.Anim.EPlayMode.eLoop, 2f);
+            wrap.Pause();
+            EngineHost.Step(0.25f);
+            Assert.Equal(0f, anim["run"].time);
+            wrap.Resume();
+            EngineHost.Step(0.25f);
+            Assert.Equal(0.5f, anim["run"].time);
+            Object.Destroy(model);
+            EngineHost.Step(0f);
+        }
+
         /// <summary>A hero team of card 1 on the side, as the battle group makes it, with its legion flag.</summary>
         static Legion HeroLegion(EPlayerSide side)
         {
