@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using Ionic.Zip;
 using UnityEngine;
 using Welvavex.Base.Res;
 using Welvavex.Base.Res.Imple;
@@ -46,6 +48,35 @@ namespace Welvavex.Tests
             Assert.Equal(2, retry.answers.Count);
             Assert.NotNull(retry.answers[0].error);
             Assert.NotSame(retry.answers[0], retry.answers[1]);
+        }
+
+        /// <summary>Runs one download: the md5Error its finish handler reports, or null if it reports nothing in 10 s.</summary>
+        static bool? Download(string uri, string dest)
+        {
+            DownMgr down = new DownMgr();
+            down.AddDownloadURL(uri, dest);
+            System.Threading.ManualResetEventSlim done = new System.Threading.ManualResetEventSlim();
+            bool md5Error = false;
+            down.SetDowningHandler(max => { });
+            down.SetCompletedHandler(error => { md5Error = error; done.Set(); });
+            down.StartDownLoad();
+            return done.Wait(10000) ? md5Error : (bool?)null;
+        }
+
+        [Fact]
+        public void AFilePackedInTheAppIsCopiedOutByItsJarAddress()
+        {
+            // As the streaming assets of an Android player are addressed: jar:file://<apk>!/assets/<file>.
+            string dir = Path.Combine(Path.GetTempPath(), "welvavex-jar-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            using (ZipFile apk = new ZipFile())
+            {
+                apk.AddEntry("assets/res/curSrcVersion", "res:1;");
+                apk.Save(dir + "/app.apk");
+            }
+
+            Assert.False(Download("jar:file://" + dir + "/app.apk!/assets/res/curSrcVersion", dir + "/curSrcVersion"));
+            Assert.Equal("res:1;", File.ReadAllText(dir + "/curSrcVersion"));
         }
     }
 }

@@ -365,15 +365,14 @@ namespace Welvavex.Base.Res.Imple
 
                     if (data.uri.StartsWith("jar:file"))
                     {
-                        WWW www = new WWW(data.uri);
-                        while (!www.isDone && www.error == null)
+                        //WWW只能在主线程创建，这里直接从安装包(zip)里读出该文件
+                        string[] jar = data.uri.Substring("jar:file://".Length).Split(new string[] { "!/" }, StringSplitOptions.None);
+                        ZipFile apk = ZipFile.Read(jar[0]);
+                        ZipEntry asset = apk[jar[1]];
+                        if (asset != null)
                         {
-                            Thread.Sleep(200);
-                        }
-                        if (www.error == null)
-                        {
-                            downloadTotalSize += www.bytes.Length;
-                            outStream.Write(www.bytes, 0, www.bytes.Length);
+                            downloadTotalSize += asset.UncompressedSize;
+                            asset.Extract(outStream);
                             outStream.Flush();
                             outStream.Close();
 
@@ -391,6 +390,7 @@ namespace Welvavex.Base.Res.Imple
                             Debug.Log("www download file failed :" + data.uri);
 
                         }
+                        apk.Dispose();
                     }
                     else
                     {
