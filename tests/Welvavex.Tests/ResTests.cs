@@ -77,6 +77,8 @@ namespace Welvavex.Tests
 
             Assert.False(Download("jar:file://" + dir + "/app.apk!/assets/res/curSrcVersion", dir + "/curSrcVersion"));
             Assert.Equal("res:1;", File.ReadAllText(dir + "/curSrcVersion"));
+            // A file the package lacks fails, and the finish handler reports it as an error.
+            Assert.True(Download("jar:file://" + dir + "/app.apk!/assets/res/missing", dir + "/missing"));
         }
     }
 }

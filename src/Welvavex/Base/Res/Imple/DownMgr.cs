@@ -455,6 +455,16 @@ namespace Welvavex.Base.Res.Imple
                         finishDownloadCount++;
                     }
                 }
+                else
+                {
+                    //下载失败的文件也计入（不解压），完成时按出错上报
+                    lock (mDownLoadCompletedDataList)
+                    {
+                        md5Error = true;
+                        mDownLoadCompletedDataList.Add(data);
+                        finishDownloadCount++;
+                    }
+                }
             }
         }
     }
