@@ -50,17 +50,22 @@ namespace Welvavex.Tests
             Assert.NotSame(retry.answers[0], retry.answers[1]);
         }
 
-        /// <summary>Runs one download: the md5Error its finish handler reports, or null if it reports nothing in 10 s.</summary>
-        static bool? Download(string uri, string dest)
+        /// <summary>Runs the downloads: the md5Error its finish handler reports, or null if it reports nothing in 10 s.</summary>
+        static bool? Download(DownMgr down)
         {
-            DownMgr down = new DownMgr();
-            down.AddDownloadURL(uri, dest);
             System.Threading.ManualResetEventSlim done = new System.Threading.ManualResetEventSlim();
             bool md5Error = false;
             down.SetDowningHandler(max => { });
             down.SetCompletedHandler(error => { md5Error = error; done.Set(); });
             down.StartDownLoad();
             return done.Wait(10000) ? md5Error : (bool?)null;
+        }
+
+        static bool? Download(string uri, string dest)
+        {
+            DownMgr down = new DownMgr();
+            down.AddDownloadURL(uri, dest);
+            return Download(down);
         }
 
         [Fact]
@@ -79,6 +84,31 @@ namespace Welvavex.Tests
             Assert.Equal("res:1;", File.ReadAllText(dir + "/curSrcVersion"));
             // A file the package lacks fails, and the finish handler reports it as an error.
             Assert.True(Download("jar:file://" + dir + "/app.apk!/assets/res/missing", dir + "/missing"));
+        }
+
+        [Fact]
+        public void AnUpdatePackWhoseMd5FileFailedIsReportedAsAnError()
+        {
+            // The pack's zip arrives, its .md5 does not: the check has nothing to compare with.
+            string dir = Path.Combine(Path.GetTempPath(), "welvavex-md5-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            using (ZipFile pack = new ZipFile())
+            {
+                pack.AddEntry("checksum", "RES_VERSION=2");
+                pack.Save(dir + "/resource_1.zip");
+            }
+            using (ZipFile apk = new ZipFile())
+            {
+                apk.AddFile(dir + "/resource_1.zip", "assets");
+                apk.Save(dir + "/app.apk");
+            }
+            Directory.CreateDirectory(dir + "/update");
+            DownMgr down = new DownMgr();
+            down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.zip", dir + "/update/resource_1.zip", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
+            down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.md5", dir + "/update/resource_1.md5", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
+
+            Assert.True(Download(down));
+            Assert.False(File.Exists(dir + "/update/checksum"));
         }
     }
 }

@@ -272,7 +272,7 @@ namespace Welvavex.Base.Res.Imple
                             string folderPath = Path.GetDirectoryName(data.destpath);
                             string name = Path.GetFileNameWithoutExtension(data.destpath);
                             string path = folderPath + "/" + name + ".md5";
-                            string md5Value = File.ReadAllText(path);
+                            string md5Value = File.Exists(path) ? File.ReadAllText(path) : string.Empty;
                             md5Value = md5Value.Trim(new char[] { '\r', ' ', '\n' });
                             if (data.isNeedMD5Hash && !data.MD5Hash.Equals(md5Value))
                             {
