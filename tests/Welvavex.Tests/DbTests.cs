@@ -89,6 +89,24 @@ namespace Welvavex.Tests
         }
 
         [Fact]
+        public void AnEditToAQueriedPvpStageRowIsWhatSaveWrites()
+        {
+            StartDb();
+            pvp_stage_list.InsertData(9902);
+            try
+            {
+                pvp_stage_list.GetDataByQuery(new[] { "stage_id" }, new[] { "=" }, new[] { "9902" })[0].level = 7;
+                pvp_stage_list.SaveAllData();
+                pvp_stage_list.UnLoadAllData();
+                Assert.Equal(7, pvp_stage_list.GetDataById(9902).level);
+            }
+            finally
+            {
+                pvp_stage_list.DeleteData(9902);
+            }
+        }
+
+        [Fact]
         public void StageAndMapTablesMatchRowsOnTheirKeyColumns()
         {
             StartDb();

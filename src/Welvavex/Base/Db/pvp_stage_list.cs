@@ -165,7 +165,7 @@ namespace Welvavex.Base.Db
        
       /// <summary>
       /// Each row not yet cached under its stage_id is added. An already cached stage_id keeps its
-      /// old object, while the list gets the new copy, so the two can diverge.
+      /// old object, and the list gets that cached object, so edits to it are what SaveData writes.
       /// </summary>
       private static List<pvp_stage_list_data> readData(SqliteDataReader reader) 
       { 
@@ -208,7 +208,7 @@ namespace Welvavex.Base.Db
             {
                 dataMap.Add(stage_id, data); 
             }
-            list.Add(data); 
+            list.Add(dataMap[stage_id]); 
          } 
          // Closes the connection only once the reader is exhausted.
          DataBaseMgr.GetInstance().dynamicDBA.Close(); 
