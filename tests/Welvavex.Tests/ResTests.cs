@@ -87,7 +87,7 @@ namespace Welvavex.Tests
         }
 
         [Fact]
-        public void AnUpdatePackWhoseMd5FileFailedIsReportedAsAnError()
+        public void AnUpdatePackWhoseMd5FileFailedIsReportedAsAnErrorAndItsRetryIsNot()
         {
             // The pack's zip arrives, its .md5 does not: the check has nothing to compare with.
             string dir = Path.Combine(Path.GetTempPath(), "welvavex-md5-" + System.Guid.NewGuid().ToString("N"));
@@ -109,6 +109,19 @@ namespace Welvavex.Tests
 
             Assert.True(Download(down));
             Assert.False(File.Exists(dir + "/update/checksum"));
+
+            // The retry, as the boot makes it after an error, finds the .md5 and reports no error.
+            File.WriteAllText(dir + "/resource_1.md5", System.BitConverter.ToString(System.Security.Cryptography.MD5.HashData(File.ReadAllBytes(dir + "/resource_1.zip"))).Replace("-", "").ToLower());
+            using (ZipFile apk = ZipFile.Read(dir + "/app.apk"))
+            {
+                apk.AddFile(dir + "/resource_1.md5", "assets");
+                apk.Save();
+            }
+            down.ClearDownloadURL();
+            down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.zip", dir + "/update/resource_1.zip", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
+            down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.md5", dir + "/update/resource_1.md5", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
+            Assert.False(Download(down));
+            Assert.Equal("RES_VERSION=2", File.ReadAllText(dir + "/update/checksum"));
         }
     }
 }

@@ -127,6 +127,7 @@ namespace Welvavex.Base.Res.Imple
             downloadDataCount = mDownLoadDataList.Count;
             mDownLoadCompletedDataList.Clear();
             isDownloadCompleted = false;
+            md5Error = false;
             
             ThreadPool.QueueUserWorkItem(new WaitCallback(DownloaderMainThreadProc));
             for (int i = 0; i < threadNum; i++)
