@@ -270,6 +270,16 @@ namespace Welvavex.Logic.UI.Frame
             TowerSkillTabFrame tabframe = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTowerSkillTabFrame) as TowerSkillTabFrame;
             int skill_type = tabframe.skill_type;
 
+            // A skill type with no saved entry gets an empty one, keyed like the server's entries,
+            // so the picks below have somewhere to be stored.
+            if (!LocalUserData.GetInstance().skillListDic.ContainsKey(skill_type))
+            {
+                skill_list.skill_list_data sdata = new skill_list.skill_list_data();
+                sdata.id = skill_type;
+                sdata.skill_type = skill_type;
+                LocalUserData.GetInstance().AddSkillData(sdata);
+            }
+
             SkillListData skilldata = LocalUserData.GetInstance().skillListDic[skill_type];
             skilldata.skillData.card1 = 0;
             skilldata.skillData.card2 = 0;
