@@ -51,6 +51,8 @@ namespace Welvavex.Tests
                 run.Do("event eDottReset eDottFrame");
                 screen = run.WaitFor(Road + "dottNameLa = \"1\"", 60);
                 Assert.Contains(Road + "reSetTimes = \"2/3\"", screen);
+                // Slot 4 lay past the last stage before the reset; after it, it shows stage 4.
+                Assert.Contains(Road + "Unit/Unit4/SquareCard(Clone)/suit = Heart", screen);
             }
         }
 

@@ -452,6 +452,8 @@ namespace Welvavex.Logic.UI.Frame
                 Logger.LogWarning(" eData is Null!! index;" + (index + curStage));
                 return;
             }
+            // A slot hidden past the last stage is shown again once it has a stage (after a reset).
+            tRoot.gameObject.SetActive(true);
             
 
             GameObject go = UICommonUtil.MakeDottStageIcon(eData, tRoot.gameObject);
