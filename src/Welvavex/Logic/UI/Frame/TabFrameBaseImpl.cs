@@ -376,11 +376,11 @@ namespace Welvavex.Logic.UI.Frame
         {
             if (!UICommonUtil.UnlockNewFeature(EHomeFeature.eHeroAddSoldier, false))
             {
-                ShowLock("Tab/BannerBtn3/lock", true);
+                ShowLock("Tab/BannerBtn2/lock", true);
             }
             if (!UICommonUtil.UnlockNewFeature(EHomeFeature.eHeroEvolve, false))
             {
-                ShowLock("Tab/BannerBtn2/lock", true);
+                ShowLock("Tab/BannerBtn3/lock", true);
             }
             if (!UICommonUtil.UnlockNewFeature(EHomeFeature.eHeroGrowStar, false))
             {
