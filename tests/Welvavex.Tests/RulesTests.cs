@@ -1,9 +1,12 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Welvavex.Base.Db;
+using Welvavex.Base.NetWork;
 using Welvavex.Base.Plat;
 using Welvavex.Logic.Pay;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.UData;
+using Welvavex.Logic.UI.Frame;
 using Xunit;
 
 namespace Welvavex.Tests
@@ -114,6 +117,46 @@ namespace Welvavex.Tests
 
             Assert.Equal("order-7", platform.lastPayment.orderId);
             Assert.False(platform.lastPayment.paid);
+        }
+
+        /// <summary>The home's quest button: its progress widgets, hidden while no type-2 mission is held, show again when one comes.</summary>
+        [Fact]
+        public void TheQuestButtonShowsItsProgressAgainWhenATypeTwoMissionComes()
+        {
+            DbTests.StartDb();
+            GameObject root = new GameObject("home"), anchor = new GameObject("Anchor_RT"), btn = new GameObject("QuestBtn"), gift = new GameObject("Gift");
+            anchor.transform.parent = root.transform;
+            btn.transform.parent = anchor.transform;
+            gift.transform.parent = btn.transform;
+            GameObject percent = new GameObject("percent"), bar = new GameObject("Progress Bar"), icon = new GameObject("Gift_icon");
+            foreach (GameObject go in new[] { percent, bar, icon })
+            {
+                go.transform.parent = gift.transform;
+            }
+            UILabel label = percent.AddComponent<UILabel>();
+            bar.AddComponent<UISlider>();
+            icon.AddComponent<UITextureWrap>();
+            List<MissionData> missions = LocalUserData.GetInstance().missions;
+            List<MissionData> held = new List<MissionData>(missions);
+            missions.Clear();
+            try
+            {
+                UICommonUtil.UpdateQuestBtn(root);
+                Assert.False(percent.activeSelf);
+
+                // Quest row 2 is of type 2, with a length of 1.
+                missions.Add(new MissionData { mission = new playerMission { id = 2, done = 1 }, data = quest_info.GetDataById(2) });
+                UICommonUtil.UpdateQuestBtn(root);
+                Assert.Equal("1/1", label.text);
+                Assert.True(percent.activeSelf && bar.activeSelf && icon.activeSelf);
+            }
+            finally
+            {
+                missions.Clear();
+                missions.AddRange(held);
+                Object.Destroy(root);
+                EngineHost.Step(0f);
+            }
         }
     }
 }

@@ -3052,7 +3052,8 @@ namespace Welvavex.Logic.UI.Frame
 
         /// <summary>
         /// Shows only the first mission whose obj_type is 2, then returns. If no such mission
-        /// exists, the three widgets are hidden instead.
+        /// exists, the three widgets are hidden instead, and a later refresh with one shows them
+        /// again.
         /// </summary>
         public static void UpdateQuestBtn(GameObject root)
         {
@@ -3070,6 +3071,9 @@ namespace Welvavex.Logic.UI.Frame
                     checkNumber.sliderValue = Mathf.Max(Mathf.Min(1f, ((float) data.mission.done) / ((float) data.data.obj_length)), 0.01f);
                     int id = data.data.id1;
                     DrawSmallTex(id, texture, EIconSizeType.small);
+                    checkLabel.gameObject.SetActive(true);
+                    checkNumber.gameObject.SetActive(true);
+                    texture.gameObject.SetActive(true);
                     return;
                 }
             }
