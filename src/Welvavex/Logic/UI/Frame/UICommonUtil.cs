@@ -1632,11 +1632,10 @@ namespace Welvavex.Logic.UI.Frame
             BtnPressMonoHandler pressHandler = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != pressHandler)
             {
-                // The card row's level, star, quality and grade are overwritten with the form's
-                // values, so the info window shows the enemy's actual strength. The row object
-                // comes from a shared lookup, so the new values are visible to any other holder of
-                // the same row.
-                all_cards_info.all_cards_info_data allCardsInfoById = Formula_cs.GetAllCardsInfoById(data.card_id);
+                // A copy of the card row takes the form's level, star, quality and grade, so the
+                // info window shows the enemy's actual strength and the cached row keeps its own.
+                all_cards_info.all_cards_info_data row = Formula_cs.GetAllCardsInfoById(data.card_id);
+                all_cards_info.all_cards_info_data allCardsInfoById = new all_cards_info.all_cards_info_data(row.id, row.card_id, row.card_type, row.name, row.description, row.suits, row.num, row.quality, row.level, row.grade, row.grade_exp, row.star, row.hero_id, row.army_id, row.army_num, row.card_soul_id, row.whole_card_id, row.available);
                 allCardsInfoById.level = data.level;
                 allCardsInfoById.star = data.star;
                 allCardsInfoById.quality = data.quality;
