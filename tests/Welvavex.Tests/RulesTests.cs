@@ -186,5 +186,25 @@ namespace Welvavex.Tests
         {
             return new pve_form_info.pve_form_info_data { card_id = 1, hero_id = 1, army_id = 101, member_num = 10, suits = 1, num = 1, level = 9, star = 3, quality = 2, grade = 2 };
         }
+
+        [Fact]
+        public void AnEnemySoldierIconLeavesTheCardRowAsItWas()
+        {
+            DbTests.StartDb();
+            all_cards_info.UnLoadAllData();
+            GameObject root = new GameObject("army1");
+            root.AddComponent<BtnPressMonoHandler>();
+            try
+            {
+                UICommonUtil.MakeSoldierSquareIcon(EnemyForm(), root, true);
+                Assert.Equal(1, all_cards_info.GetDataById(1).level);
+                Assert.Equal(1, all_cards_info.GetDataById(1).star);
+            }
+            finally
+            {
+                Object.Destroy(root);
+                EngineHost.Step(0f);
+            }
+        }
     }
 }

@@ -2181,10 +2181,11 @@ namespace Welvavex.Logic.UI.Frame
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
-                // This applies the same overwrite as for hero cards: the looked-up card row takes
-                // the form's level, star, quality and grade before it is handed to the info
-                // window.
-                all_cards_info.all_cards_info_data allCardsInfoById = Formula_cs.GetAllCardsInfoById(formData.card_id);
+                // This applies the same overwrite as for hero cards: a copy of the looked-up card
+                // row takes the form's level, star, quality and grade before it is handed to the
+                // info window.
+                all_cards_info.all_cards_info_data row = Formula_cs.GetAllCardsInfoById(formData.card_id);
+                all_cards_info.all_cards_info_data allCardsInfoById = new all_cards_info.all_cards_info_data(row.id, row.card_id, row.card_type, row.name, row.description, row.suits, row.num, row.quality, row.level, row.grade, row.grade_exp, row.star, row.hero_id, row.army_id, row.army_num, row.card_soul_id, row.whole_card_id, row.available);
                 allCardsInfoById.level = formData.level;
                 allCardsInfoById.star = formData.star;
                 allCardsInfoById.quality = formData.quality;
