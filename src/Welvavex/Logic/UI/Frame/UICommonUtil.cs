@@ -1632,11 +1632,10 @@ namespace Welvavex.Logic.UI.Frame
             BtnPressMonoHandler pressHandler = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != pressHandler)
             {
-                // The card row's level, star, quality and grade are overwritten with the form's
-                // values, so the info window shows the enemy's actual strength. The row object
-                // comes from a shared lookup, so the new values are visible to any other holder of
-                // the same row.
-                all_cards_info.all_cards_info_data allCardsInfoById = Formula_cs.GetAllCardsInfoById(data.card_id);
+                // A copy of the card row takes the form's level, star, quality and grade, so the
+                // info window shows the enemy's actual strength and the cached row keeps its own.
+                all_cards_info.all_cards_info_data row = Formula_cs.GetAllCardsInfoById(data.card_id);
+                all_cards_info.all_cards_info_data allCardsInfoById = new all_cards_info.all_cards_info_data(row.id, row.card_id, row.card_type, row.name, row.description, row.suits, row.num, row.quality, row.level, row.grade, row.grade_exp, row.star, row.hero_id, row.army_id, row.army_num, row.card_soul_id, row.whole_card_id, row.available);
                 allCardsInfoById.level = data.level;
                 allCardsInfoById.star = data.star;
                 allCardsInfoById.quality = data.quality;
@@ -2182,10 +2181,11 @@ namespace Welvavex.Logic.UI.Frame
             BtnPressMonoHandler component = (BtnPressMonoHandler) root.GetComponent(typeof(BtnPressMonoHandler));
             if (null != component)
             {
-                // This applies the same overwrite as for hero cards: the looked-up card row takes
-                // the form's level, star, quality and grade before it is handed to the info
-                // window.
-                all_cards_info.all_cards_info_data allCardsInfoById = Formula_cs.GetAllCardsInfoById(formData.card_id);
+                // This applies the same overwrite as for hero cards: a copy of the looked-up card
+                // row takes the form's level, star, quality and grade before it is handed to the
+                // info window.
+                all_cards_info.all_cards_info_data row = Formula_cs.GetAllCardsInfoById(formData.card_id);
+                all_cards_info.all_cards_info_data allCardsInfoById = new all_cards_info.all_cards_info_data(row.id, row.card_id, row.card_type, row.name, row.description, row.suits, row.num, row.quality, row.level, row.grade, row.grade_exp, row.star, row.hero_id, row.army_id, row.army_num, row.card_soul_id, row.whole_card_id, row.available);
                 allCardsInfoById.level = formData.level;
                 allCardsInfoById.star = formData.star;
                 allCardsInfoById.quality = formData.quality;
@@ -3052,7 +3052,8 @@ namespace Welvavex.Logic.UI.Frame
 
         /// <summary>
         /// Shows only the first mission whose obj_type is 2, then returns. If no such mission
-        /// exists, the three widgets are hidden instead.
+        /// exists, the three widgets are hidden instead, and a later refresh with one shows them
+        /// again.
         /// </summary>
         public static void UpdateQuestBtn(GameObject root)
         {
@@ -3070,6 +3071,9 @@ namespace Welvavex.Logic.UI.Frame
                     checkNumber.sliderValue = Mathf.Max(Mathf.Min(1f, ((float) data.mission.done) / ((float) data.data.obj_length)), 0.01f);
                     int id = data.data.id1;
                     DrawSmallTex(id, texture, EIconSizeType.small);
+                    checkLabel.gameObject.SetActive(true);
+                    checkNumber.gameObject.SetActive(true);
+                    texture.gameObject.SetActive(true);
                     return;
                 }
             }
