@@ -3,6 +3,7 @@ using UnityEngine;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.CoDef;
+using Welvavex.Logic.Formation.Mgr;
 using Welvavex.Base.Db;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Brain;
@@ -185,6 +186,44 @@ namespace Welvavex.Tests
             Assert.Equal(40f, rcp.property.attack);
             Assert.Equal(10f, rcp.property.defense);
             Assert.Equal(2f * GameClock.GetInstance().GetSysBalanceTimeScale(), rcp.property.moveSpeed);
+        }
+
+        [Fact]
+        public void ASkillGroupFiresTheSkillAfterTheChosenOneWhenAnUnusableOneBeforeItIsRemoved()
+        {
+            DbTests.StartDb();
+            // Legion 1 of card 1 on the enemy side, a hero and a soldier team; legion 2 has its role data but no legion on the field.
+            TeamData hero = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eHero, 1, ESuit.eSpade, 1, 1, 1, 1, 0, 1);
+            TeamData soldiers = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eSoldier, 1, ESuit.eSpade, 1, 2, 1, 1, 0, 1);
+            TeamData.GetMembers(1, 1, hero.formPos);
+            TeamData.GetMembers(1, 1, soldiers.formPos);
+            IBattleTeamFactory.GetInstance().AddPlayerRoleTeams(EPlayerSide.ePlayerB, new[] { hero, soldiers }, Vector3.zero, Vector3.zero);
+            Dictionary<int, RoleData> roles = BattleData.GetInstance().GetBattleRoleDic(EPlayerSide.ePlayerB);
+            roles[1] = roles[2] = Formula_cs.GetRoleDataByAllCardsInfo(1, 1, 1, 101, 1, 0, 1, 1);
+            BattleData.GetInstance().InitEnergyDotDic(EPlayerSide.ePlayerB, 0f);
+            try
+            {
+                int ends = 0;
+                SkillGroup group = new SkillGroup(EPlayerSide.ePlayerB, () => { ends++; return true; });
+                // Each costs more energy than the side has, so no skill event is sent.
+                group.AddInfo(new SkillInfo(1, 1, 99, 2, EPlayerSide.ePlayerB));
+                group.AddInfo(new SkillInfo(1, 2, 99, 1, EPlayerSide.ePlayerB));
+                group.AddInfo(new SkillInfo(1, 3, 99, 1, EPlayerSide.ePlayerB));
+
+                // The second skill fires and the first is taken out: the third is still to come.
+                Assert.True(group.UseSkill());
+                Assert.Equal(0, ends);
+                Assert.True(group.UseSkill());
+                Assert.Equal(1, ends);
+            }
+            finally
+            {
+                roles.Remove(1);
+                roles.Remove(2);
+                BattleData.GetInstance().EnergyDotDic.Remove(EPlayerSide.ePlayerB);
+                IBattleTeamFactory.GetInstance().ClearLegionById(EPlayerSide.ePlayerB, 1);
+                EngineHost.Step(0f);
+            }
         }
 
         /// <summary>A battle stage on a scene root with the two sides' places.</summary>

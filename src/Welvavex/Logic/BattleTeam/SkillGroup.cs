@@ -76,7 +76,7 @@ namespace Welvavex.Logic.BattleTeam
             skillQueue.Sort(SkillInfo.SortSkillorder);
             mEnergyNeeded += skillInfo.skill_point;
 
-            // The index length follows the queue length after each add; Remove does not update it.
+            // The index length follows the queue length after each add and each Remove.
             infoIndex.SetIndexLen(skillQueue.Count);
 
             return true;
@@ -88,9 +88,15 @@ namespace Welvavex.Logic.BattleTeam
             {
                 return;
             }
+            // A skill removed before the current one moves the index back with the list.
+            if (skillQueue.IndexOf(aSi) < infoIndex.CurIndex - 1)
+            {
+                infoIndex.CurIndex--;
+            }
             skillQueue.Remove(aSi);
             // Keeps the energy total equal to the sum of the remaining skills.
             mEnergyNeeded -= aSi.skill_point;
+            infoIndex.SetIndexLen(skillQueue.Count);
         }
 
         /// <summary>
@@ -125,7 +131,7 @@ namespace Welvavex.Logic.BattleTeam
                 curInfo = skillQueue[infoIndex.CurIndex - 1];
             }
 
-            // Removes unusable skills before firing; the index was taken before this removal.
+            // Removes unusable skills before firing; Remove keeps the index on the chosen skill.
             ClearEnableSkillInfo();
 
             UseSkill(curInfo);
