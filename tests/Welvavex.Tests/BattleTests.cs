@@ -1,10 +1,13 @@
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.Formation.Mgr;
 using Welvavex.Base.Db;
+using Welvavex.Base.Time;
+using Welvavex.Base.Time.Impl;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.CoDef;
@@ -222,6 +225,46 @@ namespace Welvavex.Tests
                 roles.Remove(2);
                 BattleData.GetInstance().EnergyDotDic.Remove(EPlayerSide.ePlayerB);
                 IBattleTeamFactory.GetInstance().ClearLegionById(EPlayerSide.ePlayerB, 1);
+                EngineHost.Step(0f);
+            }
+        }
+
+        [Fact]
+        public void AHealOverTimeGivesTheArmyItsHealOnceOverTheDuration()
+        {
+            DbTests.StartDb();
+            // Legion 3 of card 1 on the enemy side, a hero and a team of soldier role 101.
+            TeamData hero = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eHero, 1, ESuit.eSpade, 1, 1, 1, 1, 0, 3);
+            TeamData soldiers = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eSoldier, 101, ESuit.eSpade, 1, 2, 1, 1, 0, 3);
+            TeamData.GetMembers(1, 1, hero.formPos);
+            TeamData.GetMembers(1, 1, soldiers.formPos);
+            IBattleTeamFactory.GetInstance().AddPlayerRoleTeams(EPlayerSide.ePlayerB, new[] { hero, soldiers }, Vector3.zero, Vector3.zero);
+            Legion legion = IBattleTeamFactory.GetInstance().GetLegionById(EPlayerSide.ePlayerB, 3);
+            Soldier healer = legion.Teams[0].GetMemberList()[0], soldier = legion.Teams[1].GetMemberList()[0];
+            int healed = 0;
+            soldier.AttachOnSkillHeal(hp => healed += hp);
+            Clock clock = Clock.GetInstance();
+            int scale = clock.GetCShapeTimeScale();
+            try
+            {
+                // A heal of 300 for the army over 3 seconds.
+                skill_active_info_data_Extend skill = new skill_active_info_data_Extend { skillData = new skill_active_info.skill_active_info_data { army_ratio = 100, add_to = 300 }, duration = 3 };
+                new SkillDamageCal().TreatmentOverTime(healer, skill, new List<ITargetActor> { soldier });
+                // Each frame counts as a second or more.
+                clock.SetCShapeTimeScale(1000);
+                for (int i = 0; i < 6; i++)
+                {
+                    Thread.Sleep(2);
+                    clock.Update();
+                    ((TimerMgr)TimerFactory.GetInstance()).Update();
+                }
+                Assert.Equal(300, healed);
+            }
+            finally
+            {
+                clock.SetCShapeTimeScale(scale);
+                clock.Update();
+                IBattleTeamFactory.GetInstance().ClearLegionById(EPlayerSide.ePlayerB, 3);
                 EngineHost.Step(0f);
             }
         }

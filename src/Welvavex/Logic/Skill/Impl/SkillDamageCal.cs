@@ -786,11 +786,12 @@ namespace Welvavex.Logic.Skill.Impl
             float heroHeal = PropertyUtil.CalHpRecover(heroActor.GetCenterFlag().GetProperty(), null,
                 data, data.hero_ratio);
 
-            // The value -1 means a one-off direct heal. Any other value scales only the hero heal
-            // for the over-time case.
+            // The value -1 means a one-off direct heal. Any other value scales the hero and army
+            // heals for the over-time case.
             if (-1f != duration_Rec)
             {
                 heroHeal *= duration_Rec;
+                armyHeal *= duration_Rec;
             }
 
             for (int i = 0, n = receiverList.Count; i < n; i++)
@@ -835,10 +836,9 @@ namespace Welvavex.Logic.Skill.Impl
             data_TreatmentOverTime = data;
             receiverList_TreatmentOverTime = receiverList;
             
-            // Each tick heals hero targets by 1/Duration of the full heal, so over Duration ticks
-            // they get about the whole amount. Example: a heal of 300 over Duration 3 gives 100
-            // per tick. Army heals are not scaled and land in full on every tick. A Duration of 0
-            // makes this reciprocal infinite.
+            // Each tick heals hero and army targets by 1/Duration of the full heal, so over
+            // Duration ticks they get about the whole amount. Example: a heal of 300 over Duration
+            // 3 gives 100 per tick. A Duration of 0 makes this reciprocal infinite.
             treamMentOverTimeDuration_Reciprocal = 1f / data_TreatmentOverTime.Duration;
             ClearTreamentOverTime();
           
