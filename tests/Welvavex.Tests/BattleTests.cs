@@ -1,9 +1,13 @@
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.CoDef;
+using Welvavex.Logic.Formation.Mgr;
 using Welvavex.Base.Db;
+using Welvavex.Base.Time;
+using Welvavex.Base.Time.Impl;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Brain;
 using Welvavex.Logic.Role.CoDef;
@@ -205,6 +209,84 @@ namespace Welvavex.Tests
             Assert.Equal(40f, rcp.property.attack);
             Assert.Equal(10f, rcp.property.defense);
             Assert.Equal(2f * GameClock.GetInstance().GetSysBalanceTimeScale(), rcp.property.moveSpeed);
+        }
+
+        [Fact]
+        public void ASkillGroupFiresTheSkillAfterTheChosenOneWhenAnUnusableOneBeforeItIsRemoved()
+        {
+            DbTests.StartDb();
+            // Legion 1 of card 1 on the enemy side, a hero and a soldier team; legion 2 has its role data but no legion on the field.
+            TeamData hero = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eHero, 1, ESuit.eSpade, 1, 1, 1, 1, 0, 1);
+            TeamData soldiers = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eSoldier, 1, ESuit.eSpade, 1, 2, 1, 1, 0, 1);
+            TeamData.GetMembers(1, 1, hero.formPos);
+            TeamData.GetMembers(1, 1, soldiers.formPos);
+            IBattleTeamFactory.GetInstance().AddPlayerRoleTeams(EPlayerSide.ePlayerB, new[] { hero, soldiers }, Vector3.zero, Vector3.zero);
+            Dictionary<int, RoleData> roles = BattleData.GetInstance().GetBattleRoleDic(EPlayerSide.ePlayerB);
+            roles[1] = roles[2] = Formula_cs.GetRoleDataByAllCardsInfo(1, 1, 1, 101, 1, 0, 1, 1);
+            BattleData.GetInstance().InitEnergyDotDic(EPlayerSide.ePlayerB, 0f);
+            try
+            {
+                int ends = 0;
+                SkillGroup group = new SkillGroup(EPlayerSide.ePlayerB, () => { ends++; return true; });
+                // Each costs more energy than the side has, so no skill event is sent.
+                group.AddInfo(new SkillInfo(1, 1, 99, 2, EPlayerSide.ePlayerB));
+                group.AddInfo(new SkillInfo(1, 2, 99, 1, EPlayerSide.ePlayerB));
+                group.AddInfo(new SkillInfo(1, 3, 99, 1, EPlayerSide.ePlayerB));
+
+                // The second skill fires and the first is taken out: the third is still to come.
+                Assert.True(group.UseSkill());
+                Assert.Equal(0, ends);
+                Assert.True(group.UseSkill());
+                Assert.Equal(1, ends);
+            }
+            finally
+            {
+                roles.Remove(1);
+                roles.Remove(2);
+                BattleData.GetInstance().EnergyDotDic.Remove(EPlayerSide.ePlayerB);
+                IBattleTeamFactory.GetInstance().ClearLegionById(EPlayerSide.ePlayerB, 1);
+                EngineHost.Step(0f);
+            }
+        }
+
+        [Fact]
+        public void AHealOverTimeGivesTheArmyItsHealOnceOverTheDuration()
+        {
+            DbTests.StartDb();
+            // Legion 3 of card 1 on the enemy side, a hero and a team of soldier role 101.
+            TeamData hero = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eHero, 1, ESuit.eSpade, 1, 1, 1, 1, 0, 3);
+            TeamData soldiers = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eSoldier, 101, ESuit.eSpade, 1, 2, 1, 1, 0, 3);
+            TeamData.GetMembers(1, 1, hero.formPos);
+            TeamData.GetMembers(1, 1, soldiers.formPos);
+            IBattleTeamFactory.GetInstance().AddPlayerRoleTeams(EPlayerSide.ePlayerB, new[] { hero, soldiers }, Vector3.zero, Vector3.zero);
+            Legion legion = IBattleTeamFactory.GetInstance().GetLegionById(EPlayerSide.ePlayerB, 3);
+            Soldier healer = legion.Teams[0].GetMemberList()[0], soldier = legion.Teams[1].GetMemberList()[0];
+            int healed = 0;
+            soldier.AttachOnSkillHeal(hp => healed += hp);
+            Clock clock = Clock.GetInstance();
+            int scale = clock.GetCShapeTimeScale();
+            try
+            {
+                // A heal of 300 for the army over 3 seconds.
+                skill_active_info_data_Extend skill = new skill_active_info_data_Extend { skillData = new skill_active_info.skill_active_info_data { army_ratio = 100, add_to = 300 }, duration = 3 };
+                new SkillDamageCal().TreatmentOverTime(healer, skill, new List<ITargetActor> { soldier });
+                // Each frame counts as a second or more.
+                clock.SetCShapeTimeScale(1000);
+                for (int i = 0; i < 6; i++)
+                {
+                    Thread.Sleep(2);
+                    clock.Update();
+                    ((TimerMgr)TimerFactory.GetInstance()).Update();
+                }
+                Assert.Equal(300, healed);
+            }
+            finally
+            {
+                clock.SetCShapeTimeScale(scale);
+                clock.Update();
+                IBattleTeamFactory.GetInstance().ClearLegionById(EPlayerSide.ePlayerB, 3);
+                EngineHost.Step(0f);
+            }
         }
 
         /// <summary>A battle stage on a scene root with the two sides' places.</summary>
