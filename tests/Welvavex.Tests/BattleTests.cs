@@ -215,12 +215,8 @@ namespace Welvavex.Tests
         public void ASkillGroupFiresTheSkillAfterTheChosenOneWhenAnUnusableOneBeforeItIsRemoved()
         {
             DbTests.StartDb();
-            // Legion 1 of card 1 on the enemy side, a hero and a soldier team; legion 2 has its role data but no legion on the field.
-            TeamData hero = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eHero, 1, ESuit.eSpade, 1, 1, 1, 1, 0, 1);
-            TeamData soldiers = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eSoldier, 1, ESuit.eSpade, 1, 2, 1, 1, 0, 1);
-            TeamData.GetMembers(1, 1, hero.formPos);
-            TeamData.GetMembers(1, 1, soldiers.formPos);
-            IBattleTeamFactory.GetInstance().AddPlayerRoleTeams(EPlayerSide.ePlayerB, new[] { hero, soldiers }, Vector3.zero, Vector3.zero);
+            // Legion 1 of card 1 on the enemy side; legion 2 has its role data but no legion on the field.
+            EnemyCardLegion(1, 1);
             Dictionary<int, RoleData> roles = BattleData.GetInstance().GetBattleRoleDic(EPlayerSide.ePlayerB);
             roles[1] = roles[2] = Formula_cs.GetRoleDataByAllCardsInfo(1, 1, 1, 101, 1, 0, 1, 1);
             BattleData.GetInstance().InitEnergyDotDic(EPlayerSide.ePlayerB, 0f);
@@ -253,12 +249,8 @@ namespace Welvavex.Tests
         public void AHealOverTimeGivesTheArmyItsHealOnceOverTheDuration()
         {
             DbTests.StartDb();
-            // Legion 3 of card 1 on the enemy side, a hero and a team of soldier role 101.
-            TeamData hero = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eHero, 1, ESuit.eSpade, 1, 1, 1, 1, 0, 3);
-            TeamData soldiers = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eSoldier, 101, ESuit.eSpade, 1, 2, 1, 1, 0, 3);
-            TeamData.GetMembers(1, 1, hero.formPos);
-            TeamData.GetMembers(1, 1, soldiers.formPos);
-            IBattleTeamFactory.GetInstance().AddPlayerRoleTeams(EPlayerSide.ePlayerB, new[] { hero, soldiers }, Vector3.zero, Vector3.zero);
+            // Legion 3 of card 1 on the enemy side, with a team of soldier role 101.
+            EnemyCardLegion(3, 101);
             Legion legion = IBattleTeamFactory.GetInstance().GetLegionById(EPlayerSide.ePlayerB, 3);
             Soldier healer = legion.Teams[0].GetMemberList()[0], soldier = legion.Teams[1].GetMemberList()[0];
             int healed = 0;
@@ -287,6 +279,16 @@ namespace Welvavex.Tests
                 IBattleTeamFactory.GetInstance().ClearLegionById(EPlayerSide.ePlayerB, 3);
                 EngineHost.Step(0f);
             }
+        }
+
+        /// <summary>A legion of card 1 on the enemy side, as the battle group adds it: a hero team and a team of the soldier role.</summary>
+        static void EnemyCardLegion(int legionId, int soldierRole)
+        {
+            TeamData hero = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eHero, 1, ESuit.eSpade, 1, 1, 1, 1, 0, legionId);
+            TeamData soldiers = new TeamData(1, 1, 1f, Vector3.zero, Vector3.zero, 1, (int)ETeamType.eSoldier, soldierRole, ESuit.eSpade, 1, 2, 1, 1, 0, legionId);
+            TeamData.GetMembers(1, 1, hero.formPos);
+            TeamData.GetMembers(1, 1, soldiers.formPos);
+            IBattleTeamFactory.GetInstance().AddPlayerRoleTeams(EPlayerSide.ePlayerB, new[] { hero, soldiers }, Vector3.zero, Vector3.zero);
         }
 
         /// <summary>A battle stage on a scene root with the two sides' places.</summary>

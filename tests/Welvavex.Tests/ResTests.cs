@@ -104,8 +104,12 @@ namespace Welvavex.Tests
             }
             Directory.CreateDirectory(dir + "/update");
             DownMgr down = new DownMgr();
-            down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.zip", dir + "/update/resource_1.zip", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
-            down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.md5", dir + "/update/resource_1.md5", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
+            System.Action addPack = () =>
+            {
+                down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.zip", dir + "/update/resource_1.zip", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
+                down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.md5", dir + "/update/resource_1.md5", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
+            };
+            addPack();
 
             Assert.True(Download(down));
             Assert.False(File.Exists(dir + "/update/checksum"));
@@ -118,8 +122,7 @@ namespace Welvavex.Tests
                 apk.Save();
             }
             down.ClearDownloadURL();
-            down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.zip", dir + "/update/resource_1.zip", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
-            down.AddDownloadURL("jar:file://" + dir + "/app.apk!/assets/resource_1.md5", dir + "/update/resource_1.md5", DownMgr.DECOMPRESSION_TYPE.GZIP, true);
+            addPack();
             Assert.False(Download(down));
             Assert.Equal("RES_VERSION=2", File.ReadAllText(dir + "/update/checksum"));
         }

@@ -159,44 +159,25 @@ namespace Welvavex.Tests
             }
         }
 
-        /// <summary>An enemy's icon in a PVE form, on a slot that opens the info window: the form's values go to the window, not to the card row the table keeps.</summary>
+        /// <summary>An enemy's hero and soldier icons in a PVE form, on a slot that opens the info window: the form's values go to the window, not to the card row the table keeps.</summary>
         [Fact]
-        public void AnEnemyHeroIconLeavesTheCardRowAsItWas()
+        public void AnEnemysIconsLeaveTheCardRowAsItWas()
         {
             DbTests.StartDb();
-            // The icon's lookup is the first of card 1's row, so the table keeps the row it hands back.
-            all_cards_info.UnLoadAllData();
+            // A PVE form of card 1 (hero 1, soldiers 101) stronger than the card row.
+            pve_form_info.pve_form_info_data form = new pve_form_info.pve_form_info_data { card_id = 1, hero_id = 1, army_id = 101, member_num = 10, suits = 1, num = 1, level = 9, star = 3, quality = 2, grade = 2 };
             GameObject root = new GameObject("army1");
             root.AddComponent<BtnPressMonoHandler>();
             try
             {
-                UICommonUtil.MakeHeroCard(EnemyForm(), root);
+                // Each icon's lookup is the first of card 1's row, so the table keeps the row it hands back.
+                all_cards_info.UnLoadAllData();
+                UICommonUtil.MakeHeroCard(form, root);
                 Assert.Equal(1, all_cards_info.GetDataById(1).level);
                 Assert.Equal(1, all_cards_info.GetDataById(1).star);
-            }
-            finally
-            {
-                Object.Destroy(root);
-                EngineHost.Step(0f);
-            }
-        }
 
-        /// <summary>A PVE form of card 1 (hero 1, soldiers 101) stronger than the card row.</summary>
-        static pve_form_info.pve_form_info_data EnemyForm()
-        {
-            return new pve_form_info.pve_form_info_data { card_id = 1, hero_id = 1, army_id = 101, member_num = 10, suits = 1, num = 1, level = 9, star = 3, quality = 2, grade = 2 };
-        }
-
-        [Fact]
-        public void AnEnemySoldierIconLeavesTheCardRowAsItWas()
-        {
-            DbTests.StartDb();
-            all_cards_info.UnLoadAllData();
-            GameObject root = new GameObject("army1");
-            root.AddComponent<BtnPressMonoHandler>();
-            try
-            {
-                UICommonUtil.MakeSoldierSquareIcon(EnemyForm(), root, true);
+                all_cards_info.UnLoadAllData();
+                UICommonUtil.MakeSoldierSquareIcon(form, root, true);
                 Assert.Equal(1, all_cards_info.GetDataById(1).level);
                 Assert.Equal(1, all_cards_info.GetDataById(1).star);
             }
